@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Forms;
+using UAManagement.Context;
+
+namespace Dralalio.Context
+{
+    /// <summary>
+    /// Context class for SIMBA Settings
+    /// </summary>
+    public class CSimbaContext : CBaseContext
+    {
+        /// <summary>
+        /// Erzeugt eine SimbaContext-Instanz
+        /// </summary>
+        /// <param name="sUnidesIniPath">Path to unides.ini</param>
+        /// <param name="sSNIniPath">Path to sn.ini</param>
+        /// <param name="sUnidesConstr">Connection string aus der Unides.ini</param>
+        public CSimbaContext(string sUnidesIniPath, string sSNIniPath, string sUnidesConstr)
+        {
+            // Adds no settings of its own, so only the base context settings are loaded.
+            Initialize(sUnidesIniPath, sSNIniPath, sUnidesConstr);
+        }
+
+
+        /// <summary>
+        /// Initialisiert den SimbaContext
+        /// </summary>
+        /// <param name="sUnidesIniPath">PATH String to unides.ini</param>
+        /// <param name="sSNIniPath">PATH String to sn.ini</param>
+        public override void Initialize(string sUnidesIniPath, string sSNIniPath, string sUnidesConstr)
+        {
+            // Nothing beyond the base initialisation is loaded for this interface.
+            base.Initialize(sUnidesIniPath, sSNIniPath, sUnidesConstr);
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using common_cs.Classification.BasicClassifier;
+
+namespace common_cs.Classification {
+    /// <summary>
+    /// Hält die Objektdaten in ein einer kompakten Datenstruktur im Speicher vor.
+    /// </summary>
+    public class ClassifierStorageMemory : IClassifierStorage {
+        
+        #region ClassifierIndexesStoriageContext Members
+
+        public void Open() {
+        }
+
+        public void Close() {
+        }
+
+        /// <summary>
+        /// Term values are stored as serialized statistic strings in the format of
+        /// ClassifierTermIndex.ConvertDataToString.
+        /// </summary>
+        Dictionary<string, string> _Terme = new Dictionary<string, string>();
+        Dictionary<int, ClassIndex> _Categories = new Dictionary<int, ClassIndex>();
+        List<Domain> _Domains = new List<Domain>();
+
+        /// <summary>
+        /// Operations on TERM_DATA throw here; this store works only with string values.
+        /// </summary>
+        TERM_DATA IClassifierStorage.GetTerm(string sTermName) {
+            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+        }
+
+        public TERM_DATA[] GetTerms(string sTermClass) {
+            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+        }
+
+        TERM_DATA[] IClassifierStorage.GetTerms(ClassIndex cat) {
+            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+        }
+
+        public void UpdateTerm(TERM_DATA term) {
+            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+        }
+
+        public void AddNewTerm(TERM_DATA term) {
+            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+        }
+
+        public string GetTerm(string sTermName) {
+            string sValue = null;
+            _Terme.TryGetValue(sTermName, out sValue);
+            return sValue;
+        }
+
+
+        public void UpdateTerm( string sTermName, string sValue) {
+            _Terme[sTermName] = sValue;
+        }
+
+        public void AddNewTerm(string sTermName, string sValue) {
+            // Dictionary.Add throws when the name is already present; UpdateTerm overwrites
+            // instead.
+            _Terme.Add(sTermName, sValue);
+        }
+
+        /// <summary>
+        /// Returns every category whatever the domainID; a store may hold only one domain's
+        /// categories.
+        /// </summary>
+        public List<ClassIndex> GetCategories(int domainID) {
+            return _Categories.Values.ToList();
+        }
+
+        public void UpdateCategory(ClassIndex cat) {
+            _Categories[cat.ID] = cat;
+        }
+
+        /// <summary>
+        /// A new ID is given from the current count only when the incoming ID is not a key yet.
+        /// After a deletion the count can equal an existing ID, which makes Add throw.
+        /// </summary>
+        public void AddNewCategory(ClassIndex cat) {
+            if (!_Categories.ContainsKey(cat.ID)) {
+                cat.ID = _Categories.Count;
+                _Categories.Add(cat.ID, cat);
+            }
+        }        
+
+        public Domain GetDomain(string sDomainName) {
+            return _Domains.Find(d => d.Name == sDomainName);
+        }
+
+        public void AddNewDomain(string sDomainName) {
+            if (_Domains.Find(d => d.Name == sDomainName) == null) {
+                // Domain IDs come from the list count, so a domain added after a deletion can
+                // reuse an ID that is still in use.
+                _Domains.Add(new Domain(sDomainName, _Domains.Count));
+            }
+        }
+
+        public string[] GetTerms(ClassIndex cat) {
+            List<string> lst = new List<string>();
+            foreach (var term in _Terme) {
+                // The pattern matches the serialized form "D:x C:y N:". It is a substring test, so
+                // domain 1 category 2 also matches "D:11 C:2 N:".
+                if (term.Value.Contains(string.Format("D:{0} C:{1} N:", cat.DomainID, cat.ID))) {
+                    lst.Add(term.Key);
+                }
+            }
+            return lst.ToArray();
+        }
+
+        public void DeleteTerm(string sTermName) {
+            _Terme.Remove(sTermName);
+        }
+
+        public void DeleteDomain(string sDomainName) {
+            _Domains.RemoveAll(d => d.Name == sDomainName);
+        }
+
+        public void DeleteCategory(ClassIndex cat) {
+            _Categories.Remove(cat.ID);
+        }
+
+        #endregion
+
+        #region IClassifierIndexStorage Members
+        /// <summary>
+        ///     ist standardmäßig geöffnet
+        /// </summary>
+        public bool IsOpen() {
+            // Nothing has to be opened in memory, so Open, Close and the pool methods do nothing.
+            return true;
+        }
+
+        public void OpenConnectionPool() {
+        }
+
+        public void CloseConnectionPool() {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Activities.Presentation;
+using System.Activities.Presentation.Metadata;
+using System.ComponentModel;
+using System.Collections.ObjectModel;
+using System.Activities;
+
+
+namespace ActivityLib.Externe
+{
+    /// <summary>
+    /// Interaction logic for ExternFieldInputDesigner.xaml
+    /// </summary>
+    public partial class ExternFieldInputDesigner     
+    {
+       /// <summary>
+       /// Static, so every designer instance shares one list and the last data-context change wins.
+       /// </summary>
+       static ObservableCollection<string> lstFields = new ObservableCollection<string>();
+        public static void RegisterMetadata(AttributeTableBuilder builder)
+        {
+            Type targetType = typeof(ExternFieldInput);
+
+            builder.AddCustomAttributes(targetType, targetType.GetProperty("ExecutionTyp"), new BrowsableAttribute(false));
+            builder.AddCustomAttributes(targetType, targetType.GetProperty("FeldName"), new BrowsableAttribute(false));
+
+        }
+        /// <summary>
+        /// Collects the names of the root workflow's arguments to offer as field choices, leaving
+        /// out the SplitField, CustomSplitField and CWFData types.
+        /// </summary>
+        void ExternFieldInputDesigner_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            System.Activities.Presentation.Converters.ModelToObjectValueConverter conv = new System.Activities.Presentation.Converters.ModelToObjectValueConverter();
+            ActivityBuilder builder = (ActivityBuilder)conv.Convert(this.ModelItem.Root, typeof(ActivityBuilder), null, null);
+
+            lstFields = new ObservableCollection<string>();
+
+            foreach (DynamicActivityProperty prop in builder.Properties)
+            {
+                Console.WriteLine("Type : {0}", prop.Type);
+                // Assumes every argument type is generic, such as InArgument<T>; a non-generic
+                // type has no element 0 and throws here.
+                Console.WriteLine("InArgument.Type : {0}", prop.Type.GetGenericArguments()[0]);
+                Type t = prop.Type.GetGenericArguments()[0];
+                if ((t.Equals(typeof(Types.SplitField))) ||
+                    (t.Equals(typeof(Types.CustomSplitField))) ||
+                    (t.Equals(typeof(Types.CWFData))))
+                {
+                    
+                }
+                else
+                {
+                    Console.WriteLine("--> Name : {0}", prop.Name);
+
+                    // Keeps names unique.
+                    if (!lstFields.Contains(prop.Name))
+                    {
+                        lstFields.Add(prop.Name);
+                    }
+                }
+            }            
+        }
+        public ObservableCollection<string> GetFields()
+        {
+            return lstFields;
+        }
+        /// <summary>
+        /// Fixed label, since the target is always the workflow's external user.
+        /// </summary>
+        public string FullnameString
+        {
+            get
+            {
+                return "ExternenBenutzer";
+            }
+        }
+        public ExternFieldInputDesigner()
+        {
+            InitializeComponent();
+            this.DataContextChanged += new DependencyPropertyChangedEventHandler(ExternFieldInputDesigner_DataContextChanged);
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace Dralalio.L1
+{
+}

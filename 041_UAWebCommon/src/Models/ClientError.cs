@@ -1,0 +1,8 @@
+namespace UAWebCommon.Models;
+
+public class ClientError
+{
+    public string message;
+
+    public string timestamp;
+}

@@ -1,0 +1,8 @@
+namespace UAWebCommon.Models;
+
+public class FullTextSearchResult
+{
+    public string InstanceId;
+
+    public int Status;
+}

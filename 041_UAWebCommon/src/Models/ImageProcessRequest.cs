@@ -1,0 +1,8 @@
+namespace UAWebCommon.Models;
+
+public class ImageProcessRequest
+{
+    public string pageUID;
+
+    public string[] operationStack;
+}

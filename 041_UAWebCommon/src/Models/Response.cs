@@ -1,0 +1,6 @@
+namespace UAWebCommon.Models;
+
+public class Response : object
+{
+    public CapIndexInfoObjects response;
+}

@@ -1,0 +1,9 @@
+using UAManagement;
+using UAWebCommon.DocAccess;
+
+namespace UAWebCommon.Models;
+
+public class ThumbItem
+{
+    private FILE_ITEM_BASE64 thumb { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace UAWebCommon.Models;
+
+public class WorkflowDeleteRequest
+{
+    public string id { get; set; }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+
+namespace Dralalio.UACommonDlg
+{
+    public partial class DlgWFBerechtigung : Form
+    {
+        UAManagement.FENSAREX.WF_RIGHTS_MODE _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.NOWF;
+
+        public DlgWFBerechtigung()
+        {
+            InitializeComponent();
+            Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular,
+                                           System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+
+        }
+        public DlgWFBerechtigung(UAManagement.FENSAREX.WF_RIGHTS_MODE state)
+        {
+            InitializeComponent();
+            Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular,
+                                           System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+
+            _flagState = state; 
+            
+            // Only this constructor preselects a button; the parameterless one leaves all
+            // unchecked.
+            this.Load += new EventHandler(DlgWFBerechtigung_Load);
+        }
+
+        void DlgWFBerechtigung_Load(object sender, EventArgs e)
+        {
+            // A mode outside these three cases leaves every button unchecked.
+            switch (_flagState)
+            {
+                case UAManagement.FENSAREX.WF_RIGHTS_MODE.NOWF: rbutNoRights.Checked = true; break;
+                case UAManagement.FENSAREX.WF_RIGHTS_MODE.GROUPWF: rbutGroupRights.Checked = true; break;
+                case UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANTWF: rbutMandantRights.Checked = true; break;
+            }
+        }
+        private void butOk_Click(object sender, EventArgs e)
+        {
+            // Start from NOWF so that OK with no button checked, as after the parameterless
+            // constructor or an unknown mode, returns no restriction.
+            _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.NOWF;
+
+            if (rbutGroupRights.Checked)
+                _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.GROUPWF;
+            if (rbutMandantRights.Checked)
+                _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANTWF;
+
+           
+
+            // Setting DialogResult closes the modal dialog.
+            DialogResult = DialogResult.OK;
+        }
+        private void butCancel_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.Cancel;
+        }
+        /// <summary>
+        /// After Cancel this still returns the mode passed in, or NOWF.
+        /// </summary>
+        public UAManagement.FENSAREX.WF_RIGHTS_MODE GetWF_RighsState()
+        { return _flagState; }
+        
+    }
+}

@@ -1,0 +1,24 @@
+namespace Dralalio.UACommonUD.IdxFieldValidation
+{
+	using Dralalio.Common.UIComponent;
+	using Infragistics.Win;
+
+	public enum ICON_STYLE
+	{
+		WARNING,
+		ERROR,
+		INFORMATION
+	}
+
+	/// <summary>
+	/// RESETED marks a field whose earlier validation result was cleared.
+	/// </summary>
+	public enum FieldState
+	{
+		NORMAL,
+		WARNING,
+		ERROR,
+		INFORMATION,
+		RESETED
+	}
+}
