@@ -210,10 +210,6 @@ namespace ApproveService
         private static AutoResetEvent instanceUnloaded
             = new AutoResetEvent(false);
 
-        private class InstanceData
-        {
-        }
-
         private static Dictionary<string, Dictionary<string, CJobInfo>> _PufferInvited =
             new Dictionary<string, Dictionary<string, CJobInfo>>();
 

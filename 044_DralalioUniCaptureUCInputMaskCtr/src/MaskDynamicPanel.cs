@@ -28,7 +28,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
    /// Aus soll keine Referenz gemacht werden sondern aus einer ID wider ein 
    /// Objekt erstellt werden können.
    /// </summary>
-   public class MaskDynamicPanel : UAOcrTransmitterCtrl, IPersonenKontenNrSelected
+   public partial class MaskDynamicPanel : UAOcrTransmitterCtrl, IPersonenKontenNrSelected
    {
       #region Privat
 

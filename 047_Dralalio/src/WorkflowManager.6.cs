@@ -90,16 +90,6 @@ namespace Dralalio
             return WfResult;
         }
 
-        public enum AROResult
-        {
-            NONE,
-            IS_RECHNUNG_AND_NO_RECHNUNG_MIXED,
-            IS_RECHUNG_ARO_EQUALS,
-            IS_RECHNUNG_ARO_NOT_EQUALS,
-            NO_RECHNUNG_ARO_EQUALS,
-            NO_RECHNUNG_ARO_NOT_EQUALS
-        }
-
         /// <summary>
         /// Reads the ARO archive type of each selected document and tells whether they are all
         /// invoices, all non-invoices, or mixed, and whether their types match.

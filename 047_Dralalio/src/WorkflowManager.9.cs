@@ -28,7 +28,6 @@ namespace Dralalio
         /// This supplies ConnStrUD for every method that opens its own connection, and the database
         /// type for GetDBTime.
         /// </summary>
-        private CSystemContext _sysContext;
 
         /// <summary>
         /// Liste der WF's mit Infos

@@ -601,7 +601,6 @@ namespace Dralalio.UACommonUD
             }
         }
 
-        public enum CancelWorkingAutoJobRes { OK, JOB_COMPLETED, JOB_NOT_FOUND, JOB_IS_FETCHED, NO_JOB_SERVER_CONNECTION, UNKNOWN_ERROR };
         /// <summary>
         /// Bricht eine Automatisch gestartete Verarbeitung im JobServer ab, wenn sich der Job im Status
         /// Working befindet.

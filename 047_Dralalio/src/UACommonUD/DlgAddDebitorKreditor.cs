@@ -6,7 +6,7 @@ using Dralalio.UACommonUD;
 
 namespace Dralalio.UACommonUD
 {
-	public class DlgAddDebitorKreditor : Form
+	public partial class DlgAddDebitorKreditor : Form
 	{
 		private int _nMandNr;
 		private int _nKanzlei;

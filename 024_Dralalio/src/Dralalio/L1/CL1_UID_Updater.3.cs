@@ -16,9 +16,8 @@ namespace Dralalio.L1
     /// step reports a failure the same way: a status message (one step omits it), an ERROR log
     /// entry, and then an exception that stops the step.
     /// </summary>
-    public class CL1_UID_Updater
+    public partial class CL1_UID_Updater
     {
-        string _sCategory;
 
         #region UpdateTables
 

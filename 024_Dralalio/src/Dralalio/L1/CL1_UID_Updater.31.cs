@@ -24,7 +24,6 @@ namespace Dralalio.L1
         /// Ordered list of update steps. Its last entry is read as the newest step by
         /// GetLastUpdateFunctionUID.
         /// </summary>
-        private List<CL1UIDUpdateFunctionDelegate> _delList;
 
         /// <summary>
         /// The GUID in this attribute identifies the step. It is also repeated in the error text

@@ -14,7 +14,6 @@ namespace Dralalio.L1
     /// </summary>
     public partial class CL1_UID_Updater
     {
-        List<CL1UIDUpdateFunctionDelegate> _delList;
 
 
 

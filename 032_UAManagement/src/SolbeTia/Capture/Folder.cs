@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
-using SolbeTia.Helpers;
+using UAManagement.Helpers;
 
-namespace SolbeTia.Capture
+namespace UAManagement.Capture
 {
     /// <summary>
     /// Verwaltung der Mappen (Ordner) (SYS_MAPPEN)

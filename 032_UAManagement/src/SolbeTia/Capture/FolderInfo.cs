@@ -1,6 +1,6 @@
 using System;
 
-namespace SolbeTia.Capture
+namespace UAManagement.Capture
 {
     /// <summary>
     /// Mappen-Prositionen (SYS_MAPPEN)

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
-using SolbeTia.Mandanten;
+using UAManagement.Mandanten;
 
-namespace SolbeTia.Email {
+namespace UAManagement.Email {
 	/// <summary>
 	/// Data access for the SYS_POP3_ACCOUNTS table: one row per mail account with its receive
 	/// settings, optional SMTP forwarding and OAuth data for both directions.

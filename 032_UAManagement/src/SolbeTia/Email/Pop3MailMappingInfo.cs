@@ -1,7 +1,7 @@
 using System;
 using System.Data.Odbc;
 
-namespace SolbeTia.Email {
+namespace UAManagement.Email {
 	/// <summary>
 	/// Maps an incoming mail address to a client and to the job numbers used when jobs are created
 	/// automatically.

@@ -1,4 +1,4 @@
-namespace SolbeTia.Email {
+namespace UAManagement.Email {
 	/// <summary>
 	/// Primary key of a mail-to-client mapping record.
 	/// </summary>

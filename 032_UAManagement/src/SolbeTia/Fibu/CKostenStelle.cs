@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Odbc;
 using System.Data;
-using SolbeTia.Helpers;
+using UAManagement.Helpers;
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     public class CKostenStelle
     {

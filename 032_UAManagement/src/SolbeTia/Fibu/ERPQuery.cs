@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
 
-using SolbeTia.Helpers;
+using UAManagement.Helpers;
 
 
 
-namespace SolbeTia.Fibu { 
+namespace UAManagement.Fibu { 
 /// <summary>
 /// Data access for the ERPQUERYS table. Every method expects an already open connection and does
 /// not open or close it.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
-using SolbeTia.Helpers;
+using UAManagement.Helpers;
 
-namespace SolbeTia.Fibu { 
+namespace UAManagement.Fibu { 
 /// <summary>
 /// Stores file passwords in SYS_FILEPWDS, always encrypted in the PWD column.
 /// </summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Odbc;
 
-namespace SolbeTia.Fibu { 
+namespace UAManagement.Fibu { 
 /// <summary>
 /// Companies linked to GetMyInvoice, keyed by MandNr, Kanzlei, BetriebNr, Fibu and Prim_Uid.
 /// Methods open a closed connection themselves but never close it.

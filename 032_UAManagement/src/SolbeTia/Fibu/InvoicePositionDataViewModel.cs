@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace SolbeTia.Fibu { 
+namespace UAManagement.Fibu { 
 /// <summary>
 /// Wrapper for a list of invoice lines plus an error, for use as an IManageInfo.
 /// </summary>

@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     /// <summary>
     /// Common header for account records. Every [DataMember] takes part in the WCF contract, so

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Linq;
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     public class SachKonto
     {
@@ -846,7 +846,7 @@ order by NR";
             // The stored account is read again so that only changed columns are written; if
             // nothing differs, KONTEN is not touched.
             SachKontoInfo oldSK = GetById(newSK.MANDNR, newSK.KANZLEI, newSK.FIBU, newSK.BETRIEBNR, newSK.NR, con);
-            List<SolbeTia.Helpers.CDbFunctions.SQL_PARA> lssp = new List<SolbeTia.Helpers.CDbFunctions.SQL_PARA>();
+            List<UAManagement.Helpers.CDbFunctions.SQL_PARA> lssp = new List<UAManagement.Helpers.CDbFunctions.SQL_PARA>();
             if (oldSK == null || oldSK.Error != null)
             {
                 retVal = new BoolResult();
@@ -856,33 +856,33 @@ order by NR";
             }
             if (oldSK.BEZEICHNUNG != newSK.BEZEICHNUNG)
             {
-                lssp.Add(new SolbeTia.Helpers.CDbFunctions.SQL_PARA("BESCHREIBUNG", newSK.BEZEICHNUNG));
+                lssp.Add(new UAManagement.Helpers.CDbFunctions.SQL_PARA("BESCHREIBUNG", newSK.BEZEICHNUNG));
             }
             if (oldSK.KST != newSK.KST)
             {
-                lssp.Add(new SolbeTia.Helpers.CDbFunctions.SQL_PARA("KST", newSK.KST));
+                lssp.Add(new UAManagement.Helpers.CDbFunctions.SQL_PARA("KST", newSK.KST));
             }
             if (oldSK.KTR != newSK.KTR)
             {
-                lssp.Add(new SolbeTia.Helpers.CDbFunctions.SQL_PARA("KTR", newSK.KTR));
+                lssp.Add(new UAManagement.Helpers.CDbFunctions.SQL_PARA("KTR", newSK.KTR));
             }
-            SolbeTia.Helpers.CDbFunctions.SQL_PARA[] sp = lssp.ToArray();
+            UAManagement.Helpers.CDbFunctions.SQL_PARA[] sp = lssp.ToArray();
             retVal = new BoolResult();
             retVal.Result = true;
             if (sp.Length > 0)
             {
-                SolbeTia.Helpers.CDbFunctions.SQL_PARA[] spKeys = new SolbeTia.Helpers.CDbFunctions.SQL_PARA[]{
-                    new SolbeTia.Helpers.CDbFunctions.SQL_PARA("MANDNR",newSK.MANDNR),
-                    new SolbeTia.Helpers.CDbFunctions.SQL_PARA("KANZLEI",newSK.KANZLEI),
-                    new SolbeTia.Helpers.CDbFunctions.SQL_PARA("FIBU",newSK.FIBU),
-                    new SolbeTia.Helpers.CDbFunctions.SQL_PARA("BETRIEBNR",newSK.BETRIEBNR),
-                    new SolbeTia.Helpers.CDbFunctions.SQL_PARA("NR",newSK.NR)
+                UAManagement.Helpers.CDbFunctions.SQL_PARA[] spKeys = new UAManagement.Helpers.CDbFunctions.SQL_PARA[]{
+                    new UAManagement.Helpers.CDbFunctions.SQL_PARA("MANDNR",newSK.MANDNR),
+                    new UAManagement.Helpers.CDbFunctions.SQL_PARA("KANZLEI",newSK.KANZLEI),
+                    new UAManagement.Helpers.CDbFunctions.SQL_PARA("FIBU",newSK.FIBU),
+                    new UAManagement.Helpers.CDbFunctions.SQL_PARA("BETRIEBNR",newSK.BETRIEBNR),
+                    new UAManagement.Helpers.CDbFunctions.SQL_PARA("NR",newSK.NR)
 
                 };
 
                 try
                 {
-                    retVal.Result = SolbeTia.Helpers.CDbFunctions.InsertOrUpdateTable("KONTEN", spKeys, sp, con,false);
+                    retVal.Result = UAManagement.Helpers.CDbFunctions.InsertOrUpdateTable("KONTEN", spKeys, sp, con,false);
 
                 }
                 catch (Exception ex)

@@ -1,7 +1,7 @@
 using System;
 using System.Data.Odbc;
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     /// <summary>
     /// Data access for one bookkeeping entry per HEFT_ID in SYS_BU_MAIN, with a copy kept in

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Linq;
-using SolbeTia.Helpers;
+using UAManagement.Helpers;
 
 
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     public class SysBuSplit
     {

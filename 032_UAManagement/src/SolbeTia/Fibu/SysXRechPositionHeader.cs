@@ -4,9 +4,9 @@ using System.Data.Common;
 using System.Data.Odbc;
 using System.Linq;
 using System.Threading.Tasks;
-using SolbeTia.Helpers;
+using UAManagement.Helpers;
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     /// <summary>
     /// Data access for the header row of an incoming e-invoice in SYS_XRECH_POSITIONHEADER and its

@@ -2,7 +2,7 @@ using System;
 using System.Data.Odbc;
 using System.Linq;
 
-namespace SolbeTia.Fibu {
+namespace UAManagement.Fibu {
     /// <summary>
     /// Reads and writes the eleven text lines Z01 to Z11 of a payment QR code, keyed by HEFT_ID, in
     /// either the live table or the archive table. Every method opens the given connection when it

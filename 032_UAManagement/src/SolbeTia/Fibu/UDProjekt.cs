@@ -4,7 +4,7 @@ using System.Data.Odbc;
 using System.Linq;
 
 
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     /// <summary>
     /// Project rows live in PROJEKTE. The number of the last created project is kept as text in

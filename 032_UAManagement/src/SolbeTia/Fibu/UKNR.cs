@@ -1,10 +1,10 @@
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Data.Odbc;
-    using SolbeTia.Helpers;
+    using UAManagement.Helpers;
 
     /// <summary>
     /// Data access for sub-accounts (table SYS_UKNR) under a general ledger account (table KONTEN).

@@ -1,4 +1,4 @@
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     using System.ComponentModel;
 

@@ -1,4 +1,4 @@
-namespace SolbeTia.Fibu
+namespace UAManagement.Fibu
 {
     public class ZahlungsInfo
     {

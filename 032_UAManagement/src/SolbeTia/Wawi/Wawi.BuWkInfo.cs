@@ -1,6 +1,6 @@
 using System.Data.Odbc;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// Goods-receipt booking line that adds RECH_HEFT_ID to the fields of BuWkInfoBase.

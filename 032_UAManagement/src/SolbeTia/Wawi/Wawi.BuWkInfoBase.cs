@@ -1,6 +1,6 @@
 using System;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// Booking line with optional price and quantity corrections; a null correction value means no

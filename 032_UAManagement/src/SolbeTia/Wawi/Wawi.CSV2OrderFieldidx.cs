@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.Odbc;
 using System.Linq;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// Static data access for SYS_CSV2ORDER_FIELDIDX; every method opens the passed connection if

@@ -1,6 +1,6 @@
 using System.Data.Odbc;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// One mapping row of an import profile: internal field type and name against the column index

@@ -1,6 +1,6 @@
 using System.Data.Odbc;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// Import profile header; WE_INTERVAL is not filled by any of the reader methods in

@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.Odbc;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// Static data access for SYS_CSV2ORDER_PROFILES; connections are opened when needed and left

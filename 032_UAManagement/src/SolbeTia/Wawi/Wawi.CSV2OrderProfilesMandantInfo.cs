@@ -1,6 +1,6 @@
 using System.Data.Odbc;
 
-namespace SolbeTia.Wawi
+namespace UAManagement.Wawi
 {
     /// <summary>
     /// Assignment row linking a client, identified by MANDANTENNR, KANZLEI and FIBU, to an import

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Data.Odbc;
-using SolbeTia.Fibu;
-using SolbeTia.Helpers;
+using UAManagement.Fibu;
+using UAManagement.Helpers;
 
-namespace SolbeTia.WorkflowManagment
+namespace UAManagement.WorkflowManagment
 {
     public class WFMain_OLD
     {

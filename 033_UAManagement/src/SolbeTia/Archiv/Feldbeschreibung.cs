@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace SolbeTia.Archiv
+namespace UAManagement.Archiv
 {
 	/// <summary>
 	/// Die Klasse mit der die normalen Felder einer Erfassungsmaske definiert werden.

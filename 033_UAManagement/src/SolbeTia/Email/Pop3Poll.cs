@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.Odbc;
-namespace SolbeTia.Email
+namespace UAManagement.Email
 {
     /// <summary>
     /// Stores polling entries in SYS_POP3_POLLING, each linking one job definition and one POP3
@@ -22,11 +22,11 @@ namespace SolbeTia.Email
                 // is not written here.
                 if ((info.JobDef.PKey == null) || (String.IsNullOrEmpty(info.JobDef.PKey.ID)))
                 {
-                    new SolbeTia.Jobs.JobDef().InsertOrUpdate(info.JobDef, con);
+                    new UAManagement.Jobs.JobDef().InsertOrUpdate(info.JobDef, con);
                 }
                 if ((info.Pop3Acc.PKey == null) || (String.IsNullOrEmpty(info.Pop3Acc.PKey.ID)))
                 {
-                    new SolbeTia.Email.CPop3Acc().InsertOrUpdate(info.Pop3Acc, con);
+                    new UAManagement.Email.CPop3Acc().InsertOrUpdate(info.Pop3Acc, con);
                 }
                 info.PKey = new Pop3PollKey();
                 info.PKey.ID = sId;
@@ -66,7 +66,7 @@ namespace SolbeTia.Email
                 if (jobResult.Error) {
                     return new Result(true, jobResult.Message, info);
                 }
-                Email.CPop3Acc.Result emailResult = new SolbeTia.Email.CPop3Acc().InsertOrUpdate(info.Pop3Acc, con);
+                Email.CPop3Acc.Result emailResult = new UAManagement.Email.CPop3Acc().InsertOrUpdate(info.Pop3Acc, con);
                 if (emailResult.Error) {
                     return new Result(true, emailResult.Message, info);
                 }
@@ -102,7 +102,7 @@ namespace SolbeTia.Email
                 }
                 try
                 {
-                    SolbeTia.Jobs.JobDef job = new SolbeTia.Jobs.JobDef();
+                    UAManagement.Jobs.JobDef job = new UAManagement.Jobs.JobDef();
                     job.Delete(result.Data[0].JobDef.PKey, con);
                 }
                 catch
