@@ -57,7 +57,7 @@ def write(a, pending=None):
     for stub, users in L['stubs'].items():
         if nos & set(users):
             p = 'stubs/%s/%s.csproj' % (stub, stub)
-            refs.append('    <ProjectReference Include="%s" Condition="Exists(\'%s\') And \'$(NoStubs)\' != \'true\'" />' % (rel(path, p), rel(path, p)))
+            refs.append('    <ProjectReference Include="%s" Condition="Exists(\'$(MSBuildThisFileDirectory)%s\') And \'$(NoStubs)\' != \'true\'" />' % (rel(path, p), rel(path, p)))
     for pkg, ver, users in L['packages']:
         if nos & set(users):
             refs.append('    <PackageReference Include="%s" Version="%s" />' % (pkg, ver))
@@ -69,7 +69,7 @@ def write(a, pending=None):
         out += ['    <%s>%s</%s>' % (k, v, k) for k, v in props]
         out.append('  </PropertyGroup>')
     out.append('  <ItemGroup Label="%s" Condition="\'$(AllFiles)\' != \'true\'">' % MARK)
-    for kind, f in sorted(set(pending) - set(props), key=lambda t: t[1]):
+    for kind, f in sorted(set(pending) - set(props), key=lambda t: (t[1], t[0])):
         out.append('    <%s Remove="%s" />' % (kind, f))
     out += ['  </ItemGroup>', '</Project>', '']
     open(path, 'w').write('\n'.join(out))
