@@ -56,6 +56,11 @@ def settle(a, reset):
 def main():
     args = [x for x in sys.argv[1:] if not x.startswith('--')]
     reset = '--reset' in sys.argv
+    import glob
+    for stub in sorted(glob.glob(os.path.join(ROOT, 'stubs', '*', '*.csproj'))):
+        rc, out = subprocess.run(['dotnet', 'build', stub, '-nologo', '-v:q'], capture_output=True, text=True).returncode, ''
+        if rc:
+            print('stand-in does not build:', stub, flush=True)
     todo = [a for a in gen.L['assemblies'] if not args or a['name'] in args]
     done = {a['name'] for a in gen.L['assemblies']} - {a['name'] for a in todo}
     with ThreadPoolExecutor(int(os.environ.get('JOBS', '4'))) as ex:

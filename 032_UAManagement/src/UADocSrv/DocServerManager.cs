@@ -817,7 +817,7 @@ namespace UADocSrv
         {
             try
             {
-                return AddGeneralFileItem(byteArray, sFileName, sErsteller, (IUADocSrvTransfer)_client);
+                return AddGeneralFileItem(byteArray, sFileName, sErsteller, _client.Service);
             }
             catch (Exception ex)
 
@@ -948,7 +948,7 @@ namespace UADocSrv
                 {
                     Parallel.ForEach(filenames, file =>
                     {
-                        BoolResult bResult = DeleteFileItem(file, DokArt, sUserId, (IUADocSrvTransfer)_client);
+                        BoolResult bResult = DeleteFileItem(file, DokArt, sUserId, _client.Service);
                         if (bResult.Result == false)
                         { 
                             result.Add(bResult);
@@ -1002,7 +1002,7 @@ namespace UADocSrv
         {
             try
             {
-                return DeleteFileItem(sFilename, DokArt, sUserId, (IUADocSrvTransfer)_client);
+                return DeleteFileItem(sFilename, DokArt, sUserId, _client.Service);
             }
             catch (Exception ex)
             {
@@ -1187,7 +1187,7 @@ namespace UADocSrv
             try
             {
 
-                return AddGeneralFileItem(fi, sFileName, sErsteller, (IUADocSrvTransfer)_client);
+                return AddGeneralFileItem(fi, sFileName, sErsteller, _client.Service);
 
             }
             catch (Exception ex)

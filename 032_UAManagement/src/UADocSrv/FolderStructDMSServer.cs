@@ -4,8 +4,6 @@ using UAManagement;
 using UAManagement.Archiv;
 
 using System.Runtime.Serialization;
-using UAManagement.DiskSpaceChecker;
-using UXMLFunctions;
 
 namespace UADocSrv {
     public enum Storagelocation {

@@ -8,13 +8,9 @@ using System.Drawing.Imaging;
 
 using UAManagement;
 using UAManagement.Archiv;
-using UAManagement.SN;
 
-using UniAccess;
-using UniAccess.SQL;
 using System.Diagnostics.Eventing.Reader;
 using UADocSrv;
-using UXMLFunctions;
 
 
 namespace UADocSrv {

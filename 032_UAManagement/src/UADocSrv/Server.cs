@@ -6,9 +6,6 @@ using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.Media;
 using UAManagement;
-using static UAManagement.PJTools;
-using static UAManagement.CUDPJTools;
-using static UAManagement.SQLTools;
 using System.Xml.Serialization;
 
 namespace UADocSrv

@@ -6,16 +6,11 @@ using System.Xml.Serialization;
 using UAManagement;
 using UAManagement.Archiv;
 using UAManagement.FENSAREX;
-using UAManagement.SN;
 
 using System.Data.SqlTypes;
 using System.Drawing.Printing;
-using UAManagement.UDScan;
 
-using UAManagement.Logger;
 using UAManagement.CAbgleich;
-using Util.PADA;
-using UXMLFunctions;
 
 namespace UADocSrv
 {

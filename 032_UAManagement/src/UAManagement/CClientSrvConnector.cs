@@ -1,8 +1,6 @@
 using MimeKit;
 using System;
 using UAManagement;
-using UAManagement.Factory;
-using UAManagement.IManagement;
 using UAManagement.Logging;
 using UAManagement.Server;
 

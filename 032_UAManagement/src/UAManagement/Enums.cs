@@ -3,7 +3,6 @@ using System.Drawing.Printing;
 using System.Drawing;
 using UAManagement;
 using System.Diagnostics.Eventing.Reader;
-using UAManagement.UDScan.MainMenu;
 using System.ComponentModel;
 
 namespace UAManagement
@@ -365,7 +364,10 @@ namespace UAManagement
         DB_BASETABLE_CREATION_ERROR = -5,
         UNIDES_INI_FIBU_ERROR = -6,
         SN_INI_DBTYP_ERROR = -7,
-        OK = 0
+        OK = 0,
+        // the names the callers of the contexts use for OK
+        NO_ERROR = OK,
+        UAM_OK = OK
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace UAManagement.Archiv
 	/// Zusammenfassende Beschreibung für CArchivFeld.
 	/// </summary>
 
-	public class Feld
+	public partial class Feld
 	{
         public static Feldbeschreibung[]
             GetFeldbeschreibungById(string ID, OdbcConnection conn, bool bWithSysFields)

@@ -1,4 +1,3 @@
-using DocumentStorage;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,9 +8,7 @@ using System.Linq;
 using System.Management;
 using System.Text;
 using System.Text.RegularExpressions;
-using UAManagement.Common;
 using Dralalio.Context;
-using UNI_AMS.Properties;
 
 
 namespace UAManagement.Helpers
@@ -55,7 +52,7 @@ namespace UAManagement.Helpers
     /// <summary>
     /// Allgemeine Klasse für Helferfunktionen auf der Datenbank
     /// </summary>
-    public class CDbFunctions
+    public partial class CDbFunctions
     {
         public static string S_MSG_DB_NOT_ACCESSIBLE = "Die Datenbank ist nicht erreichbar";
 
@@ -477,7 +474,7 @@ CREATE TABLE {0}
     /// <summary>
     /// Allgemeine Helferklassen
     /// </summary>
-    public class CHelpFunctions
+    public partial class CHelpFunctions
     {
         [System.Runtime.InteropServices.DllImport("kernel32")]
         public static extern long WritePrivateProfileString(string section, string key, string val, string filePath);

@@ -3,13 +3,10 @@ using System.Windows.Forms;
 using System.Data.Odbc;
 using System.Xml.Serialization;
 
-using BasicUADataTypes;
 
 using UAManagement.CapManage;
 using UAManagement.Helpers;
-using UAManagement.RemotingDataTransfer;
 using System.ServiceModel;
-using UAManagement.Net;
 
 namespace Dralalio.Context
 {

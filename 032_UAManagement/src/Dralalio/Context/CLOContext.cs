@@ -8,10 +8,6 @@ using System.Xml.Serialization;
 using System.ServiceModel.Description;
 
 using UAManagement.Helpers;
-using UAManagement.Net;
-using UAManagement.RemotingDataTransfer;
-using UAManagement.TransferData;
-using BasicUADataTypes;
 using UAManagement.CapManage;
 
 namespace Dralalio.Context

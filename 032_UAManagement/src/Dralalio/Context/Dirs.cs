@@ -525,7 +525,7 @@ namespace Dralalio.Context
             int? iGlobaleSys_ID = -1;
             string sBemerkung = string.Empty;
 
-            using (OdbcConnection clsConn = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection clsConn = new OdbcConnection(_sBririvanConnStr))
             {
                 clsConn.Open();
 
@@ -550,7 +550,7 @@ namespace Dralalio.Context
             string sExternDMSPathUC = String.Empty;
             // A second connection is opened for the second parameter; both use the same connection
             // string, and iGlobaleSys_ID and sBemerkung are reused and overwritten.
-            using (OdbcConnection clsConn = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection clsConn = new OdbcConnection(_sBririvanConnStr))
             {
                 clsConn.Open();
                 LoadSysPara("EXTERN_DMSPATH_UC", ref iGlobaleSys_ID, ref sExternDMSPathUC, ref sBemerkung, clsConn);
@@ -755,7 +755,7 @@ namespace Dralalio.Context
             _sSNIniPath = fiSNIni.FullName;
 
             // The base context needs both ini paths and the connection string before any
-            // LoadSysPara or GetPropertys call, because those use _sUnidesConnStr set here.
+            // LoadSysPara or GetPropertys call, because those use _sBririvanConnStr set here.
             base.Initialize(_sUnidesIniPath, _sSNIniPath, CDBContext.GetUnidesConnStr(_sUnidesIniPath, _sSNIniPath));
 
             //Lädt Werte aus DB:
@@ -770,7 +770,7 @@ namespace Dralalio.Context
             int? iGlobaleSys_ID = -1;
             string sBemerkung = string.Empty;
 
-            using (OdbcConnection clsConn = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection clsConn = new OdbcConnection(_sBririvanConnStr))
             {
                 clsConn.Open();
 
@@ -787,7 +787,7 @@ namespace Dralalio.Context
             }
 
             string sExternDMSPathUC = String.Empty;
-            using (OdbcConnection clsConn = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection clsConn = new OdbcConnection(_sBririvanConnStr))
             {
                 clsConn.Open();
                 LoadSysPara("EXTERN_DMSPATH_UC", ref iGlobaleSys_ID, ref sExternDMSPathUC, ref sBemerkung, clsConn);

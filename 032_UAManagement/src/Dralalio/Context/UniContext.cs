@@ -1,4 +1,3 @@
-using UAManagement.FileVersions;
 using System;
 
 namespace Dralalio.Context
@@ -56,5 +55,9 @@ namespace Dralalio.Context
         SN_INI_NOT_FOUND = -2,
 
         OK = 0,
+
+        // the names the callers of the contexts use for OK
+        NoError = OK,
+        Ok = OK
     }
 }

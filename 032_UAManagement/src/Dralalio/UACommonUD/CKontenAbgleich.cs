@@ -306,7 +306,7 @@ namespace Dralalio.UACommonUD
         {
             // The casts need exact boxed types: NR must be a long and the other key values ints.
             // An int stored for NR throws InvalidCastException.
-            Fibu.PersonenKontoInfo p = Fibu.PersonenKonto.GetById((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"], (int)k.Data["FIBU"], (int)k.Data["BETRIEBNR"], (long)k.Data["NR"], (int)k.Data["SA"], _ODBCConnection, true);
+            UAManagement.Fibu.PersonenKontoInfo p = UAManagement.Fibu.PersonenKonto.GetById((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"], (int)k.Data["FIBU"], (int)k.Data["BETRIEBNR"], (long)k.Data["NR"], (int)k.Data["SA"], _ODBCConnection, true);
             if (p == null) return 0;
             // Nothing is updated, and 0 is returned, when neither default posting has a UID.
             if (p.KontenVorschlag == null || string.IsNullOrEmpty(p.KontenVorschlag.UID))
@@ -317,7 +317,7 @@ namespace Dralalio.UACommonUD
             p.KontenVorschlag = null;
             p.KontenVorschlaege = null;
 
-            BoolResult r = Fibu.PersonenKonto.Update(p, _ODBCConnection);
+            BoolResult r = UAManagement.Fibu.PersonenKonto.Update(p, _ODBCConnection);
             if(r == null || r.Error != null || r.Result == false) return 0;
             return 1;
         }
@@ -333,9 +333,9 @@ namespace Dralalio.UACommonUD
 
         public bool AddStandardKontierungVALLERA(CKAPersonenkonto k, long nGegenkonto, int nBU, int nUKNR = -1)
         {
-            Fibu.PersonenKontoInfo p = Fibu.PersonenKonto.GetById((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"], (int)k.Data["FIBU"], (int)k.Data["BETRIEBNR"], (long)k.Data["NR"], (int)k.Data["SA"], _ODBCConnection, true);
+            UAManagement.Fibu.PersonenKontoInfo p = UAManagement.Fibu.PersonenKonto.GetById((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"], (int)k.Data["FIBU"], (int)k.Data["BETRIEBNR"], (long)k.Data["NR"], (int)k.Data["SA"], _ODBCConnection, true);
             if (p == null) return false;
-            if (p.KontenVorschlag == null) p.KontenVorschlag = new Fibu.Sys_Konten_VorschlagInfo();
+            if (p.KontenVorschlag == null) p.KontenVorschlag = new UAManagement.Fibu.Sys_Konten_VorschlagInfo();
             // The posting keeps the existing UID. Failing that, it takes the UID of
             // KontenVorschlaege, and only when neither exists does it get a new 32-character
             // upper-case GUID.
@@ -353,7 +353,7 @@ namespace Dralalio.UACommonUD
             // is given.
             p.KontenVorschlag.UKNR = nUKNR;
             
-            BoolResult r = Fibu.PersonenKonto.Update(p, _ODBCConnection);
+            BoolResult r = UAManagement.Fibu.PersonenKonto.Update(p, _ODBCConnection);
             return r != null && r.Error == null && r.Result;
         }
 
@@ -542,12 +542,12 @@ namespace Dralalio.UACommonUD
                 throw new Exception("Die Datenbank muss vorher geöffnet werden.\n\nFühren Sie vorher \"CKontenAbgleich.Open()\" durch.");
             }
 
-            BoolResult r = Fibu.UKNR.Exists(unterkonto.MANDNR, unterkonto.KANZLEI, unterkonto.BETRIEBNR, unterkonto.FIBU, unterkonto.SK_NR, unterkonto.UKNR, _ODBCConnection);
+            BoolResult r = UAManagement.Fibu.UKNR.Exists(unterkonto.MANDNR, unterkonto.KANZLEI, unterkonto.BETRIEBNR, unterkonto.FIBU, unterkonto.SK_NR, unterkonto.UKNR, _ODBCConnection);
             // A failed existence check returns false without creating anything.
             if(r == null || r.Error != null) return false;                
             if (r.Result)
             {
-                r = Fibu.UKNR.Update(unterkonto, _ODBCConnection);
+                r = UAManagement.Fibu.UKNR.Update(unterkonto, _ODBCConnection);
                 // The update result is checked without a null check, unlike the Exists result
                 // above.
                 if (r.Result == false)
@@ -555,7 +555,7 @@ namespace Dralalio.UACommonUD
             }
             else
             {
-                Fibu.UKNRInfo nr = Fibu.UKNR.Create(unterkonto.MANDNR, unterkonto.KANZLEI, unterkonto.BETRIEBNR, unterkonto.FIBU, unterkonto.SK_NR, unterkonto.UKNR, unterkonto.BEZEICHNUNG, _ODBCConnection);
+                UAManagement.Fibu.UKNRInfo nr = UAManagement.Fibu.UKNR.Create(unterkonto.MANDNR, unterkonto.KANZLEI, unterkonto.BETRIEBNR, unterkonto.FIBU, unterkonto.SK_NR, unterkonto.UKNR, unterkonto.BEZEICHNUNG, _ODBCConnection);
                 if(nr == null || nr.Error != null)
                     return false;
             }

@@ -6,7 +6,7 @@ namespace UAManagement.Fibu
     /// Shared key of client, office, accounting unit and FIBU for the booking suggestion settings.
     /// The USE_ flags state which suggestion fields are applied.
     /// </summary>
-    public class ZUGFeRDVorschlagFelderInfoBase : UAManagement.Fibu.IManageInfo
+    public class ZUGFeRDVorschlagFelderInfoBase : UAManagement.IManageInfo
     {
         private int _nMandNr;
         private int _nKanzlei;
@@ -57,7 +57,7 @@ namespace UAManagement.Fibu
             ZUGFERD_NUR_HAUPTBUCHUNG = bZUGFERD_NUR_HAUPTBUCHUNG;
         }
     }
-    public class ZUGFeRDVorschlagFelderInfo : ZUGFeRDVorschlagFelderInfoBase, UAManagement.Fibu.IManageInfo
+    public class ZUGFeRDVorschlagFelderInfo : ZUGFeRDVorschlagFelderInfoBase, UAManagement.IManageInfo
     {
         private ZUGFeRDKontierungsInfo[] _SettingInfos;
         public ZUGFeRDKontierungsInfo[] KontierungsVoschlaege { get => _SettingInfos; set => _SettingInfos = value; }

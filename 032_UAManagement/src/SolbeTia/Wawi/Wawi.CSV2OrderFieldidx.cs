@@ -1,5 +1,3 @@
-using BULieferschein.Kernel.Struktur;
-using BULieferschein.Kernel.Struktur.CStart;
 using System;
 using System.Collections.Generic;
 using System.Data;

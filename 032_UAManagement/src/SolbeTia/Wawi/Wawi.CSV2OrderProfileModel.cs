@@ -1,4 +1,3 @@
-using BULieferschein.Manager;
 using System;
 using System.Collections.Generic;
 using System.Data;

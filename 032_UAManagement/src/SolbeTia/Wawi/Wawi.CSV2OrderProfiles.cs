@@ -1,4 +1,3 @@
-using BULieferschein.Kernel.Struktur;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -13,7 +13,7 @@ namespace UAManagement.Archiv
         /// The name is made unique first so the archive and all its shelves get IDs built from it
         /// before validation and insert.
         /// </summary>
-        public static bool Import(ArchivInfo srcArcInfo, string sNewName, OdbcConnection conn, Context.DBType type, Context.FIBU fibu)
+        public static bool Import(ArchivInfo srcArcInfo, string sNewName, OdbcConnection conn, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu)
         {
             GetUniqueName(sNewName, conn, out string sName, out string sID);
 
@@ -36,7 +36,7 @@ namespace UAManagement.Archiv
         /// <summary>
         /// An archive without shelves always passes.
         /// </summary>
-        public static BoolResult AnalyseNewArchiv(ArchivInfo ai, OdbcConnection con, Context.DBType type, bool bCheckForFieldTypeMismatch = true)
+        public static BoolResult AnalyseNewArchiv(ArchivInfo ai, OdbcConnection con, Dralalio.Context.DBType type, bool bCheckForFieldTypeMismatch = true)
         {
             if (ai.Regale != null)
             {
@@ -58,7 +58,7 @@ namespace UAManagement.Archiv
         /// Opens and closes its own connection; any exception, including one while opening, is
         /// reported only as false.
         /// </summary>
-        public static bool Import(ArchivInfo srcArcInfo, string sNewName, string sConn,  Context.DBType type, Context.FIBU fibu)
+        public static bool Import(ArchivInfo srcArcInfo, string sNewName, string sConn,  Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu)
         {
             OdbcConnection con = null;
 
@@ -128,7 +128,7 @@ namespace UAManagement.Archiv
         /// <summary>
         /// The name goes through BuildID twice: once here and again inside SetID.
         /// </summary>
-        public static ArchivInfo Create(string sName, string sPath, OdbcConnection con, Context.DBType type, Context.FIBU fibu)
+        public static ArchivInfo Create(string sName, string sPath, OdbcConnection con, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu)
         {
             //initialize result
             ArchivInfo result = new ArchivInfo();
@@ -153,7 +153,7 @@ namespace UAManagement.Archiv
         /// not wrapped in a transaction, so a failing shelf leaves the archive row and earlier
         /// shelves in place.
         /// </summary>
-        public static bool Create(ArchivInfo ai, OdbcConnection con, Context.DBType type, Context.FIBU fibu)
+        public static bool Create(ArchivInfo ai, OdbcConnection con, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu)
         {
             bool bError = false;
 
@@ -859,13 +859,13 @@ order by ANAME, AR, ARO";
         /// Loads the full tree first so the shelves can be deleted; an unknown ID makes GetById
         /// return null.
         /// </summary>
-        public static CManageError Delete(string ID, Context.DBType type, Context.FIBU fibu, OdbcConnection con)
+        public static CManageError Delete(string ID, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu, OdbcConnection con)
         {
             return Delete(Archiv.GetById(ID, con, true, true, true, false), type, fibu, con);
         }
 
 
-        private static CManageError Delete(ArchivInfo ai, Context.DBType type, Context.FIBU fibu, OdbcConnection con)
+        private static CManageError Delete(ArchivInfo ai, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu, OdbcConnection con)
         {
             bool bError = false;
             CManageError result = null;

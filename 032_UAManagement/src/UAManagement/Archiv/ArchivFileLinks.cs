@@ -32,7 +32,7 @@ namespace UAManagement.Archiv
             if(info == null || string.IsNullOrWhiteSpace(info.ID) || string.IsNullOrWhiteSpace(info.ARCHIV_ID) || string.IsNullOrWhiteSpace(info.FILENAME))
                 throw new ArgumentException("Argument: ArchivFileLinkInfo darf nicht null oder leer sein.");
 
-            using (OdbcConnection con = new OdbcConnection(this._context.BririvanConnectionString))
+            using (OdbcConnection con = new OdbcConnection(this._context.UnidesConnectionString))
             {
                 con.Open();
                 OdbcCommand cmd = new OdbcCommand("", con);
@@ -80,7 +80,7 @@ namespace UAManagement.Archiv
         /// <returns>Ein BoolResult, welches den Erfolg / Misserfolg des Löschens repräsentiert.</returns>
         public BoolResult Delete(ArchivFileLinkInfo info)
         {
-            using (OdbcConnection con = new OdbcConnection(this._context.BririvanConnectionString))
+            using (OdbcConnection con = new OdbcConnection(this._context.UnidesConnectionString))
             {
                 con.Open();
                 return this.Delete(info.ID,con);
@@ -94,7 +94,7 @@ namespace UAManagement.Archiv
         /// <returns>Ein BoolResult, welches den Erfolg / Misserfolg des Löschens repräsentiert.</returns>
         public BoolResult Delete(string sArchivFileLinkId)
         {
-            using (OdbcConnection con = new OdbcConnection(this._context.BririvanConnectionString))
+            using (OdbcConnection con = new OdbcConnection(this._context.UnidesConnectionString))
             {
                 con.Open();
                 return this.Delete(sArchivFileLinkId, con);
@@ -147,7 +147,7 @@ namespace UAManagement.Archiv
         /// <returns>Ein ArchivFileLinkInfo Objekt, welches den ENtrag repräsentiert.</returns>
         public ArchivFileLinkInfo GetById(string sArchivFileLinkId)
         {
-            using (OdbcConnection con = new OdbcConnection(this._context.BririvanConnectionString))
+            using (OdbcConnection con = new OdbcConnection(this._context.UnidesConnectionString))
             {
                 con.Open();
                 return this.GetById(sArchivFileLinkId, con);
@@ -321,7 +321,7 @@ namespace UAManagement.Archiv
         /// <returns>ein Array an ArchivFileLinkInfo Objekten -> array<ArchivFileLinkInfo>.</returns>
         public ArchivFileLinkInfo[] GetByWhere(string sWhereCondition)
         {
-            using (OdbcConnection con = new OdbcConnection(this._context.BririvanConnectionString))
+            using (OdbcConnection con = new OdbcConnection(this._context.UnidesConnectionString))
             {
                 con.Open();
                 return this.GetByWhere(sWhereCondition, con);

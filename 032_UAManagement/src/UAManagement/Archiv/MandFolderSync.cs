@@ -547,14 +547,14 @@ namespace UAManagement.Archiv
             // "^(?!UNDELETABLE)$" matches only an empty string. Because an empty sOName skips the
             // check, this entry applies when no folder name is given.
             Add(new FolderTypeInfo() { ANamePattern = "^SYSTEM$", RNamePattern = "^ERFASSUNG$", ONamePattern = "^(?!UNDELETABLE)$",
-                FolderType = FOLDER_TYPE.BRIRIVAN_ERFASSUNG_ORDNER,
+                FolderType = FOLDER_TYPE.UNIDES_ERFASSUNG_ORDNER,
                 AllowEditFieldLayoutFibuFields = false,
                 AllowEditFieldLayout = false,
                 AllowDeleteRenameFolder = false,
                 AllowUseZusatzfelderView = false});
 
             Add(new FolderTypeInfo() { ANamePattern = "^SYSTEM$", RNamePattern = "^ERFASSUNG$", ONamePattern = ".*",
-                FolderType = FOLDER_TYPE.BRIRIVAN_ERFASSUNG_ORDNER,
+                FolderType = FOLDER_TYPE.UNIDES_ERFASSUNG_ORDNER,
                 AllowEditFieldLayoutFibuFields = true,
                 AllowSepaFields = true,
                 AllowEditFieldLayout = true,

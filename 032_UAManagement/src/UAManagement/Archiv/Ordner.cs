@@ -64,7 +64,7 @@ namespace UAManagement.Archiv
         public static bool Import(
             RegalInfo ri, OrdnerInfo srcOrdnerInfo, 
             string sNewName, OdbcConnection conn,
-            Context.DBType type, Context.FIBU fibu)
+            Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu)
         {
             string orgName, sID;
             GetUniqueName(ri.ANAME, ri.RNAME, sNewName, conn, out orgName, out sID);
@@ -87,7 +87,7 @@ namespace UAManagement.Archiv
         public static bool Import(
             RegalInfo ri, OrdnerInfo srcOrdnerInfo, 
             string sNewName, string sConn,
-           Context.DBType type, Context.FIBU fibu)
+           Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu)
         {
             OdbcConnection oconn = null;
 
@@ -116,7 +116,7 @@ namespace UAManagement.Archiv
         /// Validation stops at the first index field or capture-mask field that fails and returns
         /// its result. A null oi, or null lists, count as valid.
         /// </summary>
-        public static BoolResult AnalyseNewOrdner(OrdnerInfo oi, OdbcConnection con, Context.DBType dbType, bool bCheckForFieldTypeMismatch = true)
+        public static BoolResult AnalyseNewOrdner(OrdnerInfo oi, OdbcConnection con, Dralalio.Context.DBType dbType, bool bCheckForFieldTypeMismatch = true)
         {
             if (oi != null)
             {
@@ -309,7 +309,7 @@ WHERE REGALE.AR  = ?";
         /// The return value is true exactly when oi.Error is still null, so a stale Error passed in
         /// also counts as failure.
         /// </summary>
-        public static bool Create(OrdnerInfo oi, OdbcConnection con, Context.DBType type, Context.FIBU fibu, bool bAutoAdminRights = true, bool bCheckForFieldTypeMismatch = true,
+        public static bool Create(OrdnerInfo oi, OdbcConnection con, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu, bool bAutoAdminRights = true, bool bCheckForFieldTypeMismatch = true,
             bool bCheckBasisregalNameConflict = true)
         {
             string regalID = oi.ANAME + ":" + oi.RNAME;
@@ -452,7 +452,7 @@ WHERE REGALE.AR  = ?";
         /// returned object carries Error on failure, so callers must check Error rather than null.
         /// </summary>
         public static OrdnerInfo Create(RegalInfo regalInfo, string sOrdnerName, string sPath, OdbcConnection con, 
-            Context.DBType dbType, Context.FIBU fibu, bool bAutoAdminRights = true, bool bCheckBasisregalNameConflict = true)
+            Dralalio.Context.DBType dbType, Dralalio.Context.FIBU fibu, bool bAutoAdminRights = true, bool bCheckBasisregalNameConflict = true)
         {
             OrdnerInfo oi = new OrdnerInfo();
             if (!Regal.IsValid(regalInfo) || string.IsNullOrEmpty(sOrdnerName) || sOrdnerName.Length > 255)
@@ -611,7 +611,7 @@ WHERE REGALE.AR  = ?";
         /// A missing folder with bErrorIfNotExist false counts as a successful delete and returns
         /// null.
         /// </summary>
-        public static CManageError Delete(string ID, Context.DBType type, Context.FIBU fibu, OdbcConnection con, bool bErrorIfNotExist=true)
+        public static CManageError Delete(string ID, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu, OdbcConnection con, bool bErrorIfNotExist=true)
         {
             OrdnerInfo oi = GetById(ID, con, true, true, bErrorIfNotExist);
             if (oi == null) return null; // OrdnerInfo existirt nicht und muss nicht gelöscht werden
@@ -623,7 +623,7 @@ WHERE REGALE.AR  = ?";
         /// already gone. Only IDs with exactly three parts are touched, and other IDs return null
         /// without deleting anything.
         /// </summary>
-        public static CManageError Delete(OrdnerInfo oi, Context.DBType type, Context.FIBU fibu, OdbcConnection con)
+        public static CManageError Delete(OrdnerInfo oi, Dralalio.Context.DBType type, Dralalio.Context.FIBU fibu, OdbcConnection con)
         {
             bool exOccured = false;
             CManageError error = null;
@@ -742,7 +742,7 @@ where ARO = ?
         /// <param name="dbType"></param>
         /// <param name="conn"></param>
         /// <returns></returns>
-        public static BoolResult RenameFolderForAllMandanten(string sOName, string sNewName, Context.DBType dbType, OdbcConnection conn)
+        public static BoolResult RenameFolderForAllMandanten(string sOName, string sNewName, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
             //BASISREGAL Systemordner
             if ((sOName == "RECHNUNGEN" ||sOName == "AUSGANGSRECHNUNGEN"||sOName== "EINGANGSRECHNUNGEN"))
@@ -750,7 +750,7 @@ where ARO = ?
             try
             {
                 string ss;
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     // Sets BESCHR on the folder with this ONAME in every client shelf. The
                     // template row itself is excluded by RNAME!='BASISREGAL' and is renamed by the
@@ -799,7 +799,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
         /// For a template folder all client copies are renamed first and then the template itself.
         /// If the template lookup fails, only the template row is renamed.
         /// </summary>
-        public static CManageError Rename(string ID, string NewName, Context.DBType dbType, OdbcConnection con)
+        public static CManageError Rename(string ID, string NewName, Dralalio.Context.DBType dbType, OdbcConnection con)
         {
             CManageError error = null;
             try
@@ -960,12 +960,12 @@ ORDNER.ARO=MAND_REGAL.ARO";
         /// <param name="iMandantenNr"></param>
         /// <param name="sFolderName"></param>
         /// <returns></returns>
-        public static AROInfo BuildMandantAROInfo(int iMandantenNr, int iKanzlei, string sFolderName,  Context.FIBU fibu)
+        public static AROInfo BuildMandantAROInfo(int iMandantenNr, int iKanzlei, string sFolderName,  Dralalio.Context.FIBU fibu)
         {
             AROInfo rEC = new AROInfo();
 
             // #981
-            if (fibu == Context.FIBU.WAC && iKanzlei == -1)
+            if (fibu == Dralalio.Context.FIBU.WAC && iKanzlei == -1)
                 rEC.sABeschr = "Kanzlei";
             else
             {
@@ -994,7 +994,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
         /// <param name="dbType"></param>
         /// <param name="conn"></param>
         /// <returns></returns>
-        public static OrdnerInfo CreateBasisFolder(string sFolderName, Context.FIBU iFibu, Context.DBType dbType, OdbcConnection conn)
+        public static OrdnerInfo CreateBasisFolder(string sFolderName, Dralalio.Context.FIBU iFibu, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
             OrdnerInfo oiBasisOrdnerInfo;
             bool bFolderAlreadyExists;
@@ -1028,19 +1028,19 @@ ORDNER.ARO=MAND_REGAL.ARO";
 
             switch (iFibu)
             {
-                case Context.FIBU.DATEV:
+                case Dralalio.Context.FIBU.DATEV:
                     Feld.AddDatevFields(oiBasisOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.DORRINEX:
+                case Dralalio.Context.FIBU.DORRINEX:
                     Feld.AddDorrinexFields(oiBasisOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.INTEGRA:
+                case Dralalio.Context.FIBU.INTEGRA:
                     Feld.AddDorrinexFields(oiBasisOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.ADATA:
+                case Dralalio.Context.FIBU.ADATA:
                     Feld.AddAdataFields(oiBasisOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.WAC:
+                case Dralalio.Context.FIBU.WAC:
                     Feld.AddWACFields(oiBasisOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
                 default:
@@ -1060,7 +1060,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
         /// <param name="dbType"></param>
         /// <param name="conn"></param>
         /// <returns></returns>
-        public static OrdnerInfo CreateMandantFolder(string szKuerzel, int iMandantenNr, int iKanzlei, string sFolderName, Context.FIBU iFibu, Context.DBType dbType, OdbcConnection conn)
+        public static OrdnerInfo CreateMandantFolder(string szKuerzel, int iMandantenNr, int iKanzlei, string sFolderName, Dralalio.Context.FIBU iFibu, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
             OrdnerInfo newMandantOrdnerInfo;
             bool bFolderAlreadyExists;
@@ -1097,19 +1097,19 @@ ORDNER.ARO=MAND_REGAL.ARO";
             // Felder anlegen
             switch (iFibu)
             {
-                case Context.FIBU.DATEV:
+                case Dralalio.Context.FIBU.DATEV:
                     Feld.AddDatevFields(newMandantOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.DORRINEX:
+                case Dralalio.Context.FIBU.DORRINEX:
                     Feld.AddDorrinexFields(newMandantOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.INTEGRA:
+                case Dralalio.Context.FIBU.INTEGRA:
                     Feld.AddDorrinexFields(newMandantOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.ADATA:
+                case Dralalio.Context.FIBU.ADATA:
                     Feld.AddAdataFields(newMandantOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
-                case Context.FIBU.WAC:
+                case Dralalio.Context.FIBU.WAC:
                     Feld.AddWACFields(newMandantOrdnerInfo, bFolderAlreadyExists, conn, dbType);
                     break;
                 default:
@@ -1210,7 +1210,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
         /// <param name="fibu"></param>
         /// <param name="conn"></param>
         /// <returns></returns>
-        public static BoolResult SyncZusatzfelder(string sSourceARO, string sTargetARO, Context.DBType dbType, Context.FIBU fibu,
+        public static BoolResult SyncZusatzfelder(string sSourceARO, string sTargetARO, Dralalio.Context.DBType dbType, Dralalio.Context.FIBU fibu,
             OdbcConnection conn, bool bSyncBasisOrdnerWithMandantenOrdner=true)
         {
             try
@@ -1250,7 +1250,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
         /// Überträgt Felder und Ordner aus Basisordnder nach Mandantenregalen
         /// </summary>
         /// <param name="sBasisARO"></param>
-        public static BoolResult SyncBasisOrdnerWithMandantenOrdner(string sBasisARO, Context.DBType dbType, Context.FIBU fibu, OdbcConnection conn)
+        public static BoolResult SyncBasisOrdnerWithMandantenOrdner(string sBasisARO, Dralalio.Context.DBType dbType, Dralalio.Context.FIBU fibu, OdbcConnection conn)
         {
             OrdnerInfo basisFolder = GetById(sBasisARO, conn, true, true);
             if (basisFolder == null || basisFolder.Error != null)
@@ -1273,7 +1273,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
                 // The admin rights on every client copy are removed first, because each copy gets
                 // exactly one new 'Administratoren' row with full J/J/J rights further below.
                 // Rights of other groups on the copies are left as they are.
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     ss = @"
     delete  from GRUPPENRECHTE where NAME='Administratoren' and
@@ -1310,7 +1310,7 @@ ORDNER.ARO=MAND_REGAL.ARO";
             // ORDNER
             try
             {
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     // Each client shelf receives one ORDNER row copied from the template folder.
                     // The ID is the shelf's AR plus ':' plus the template's ONAME, for example
@@ -1360,7 +1360,7 @@ SELECT CONCAT(AR ,':',?) as ARO,? as ONAME, RNAME,ANAME,? as BESCHR, ? as PATH, 
             // #1170 Ordnerrechte setzen nach Ordnererstellung einzeln
             try
             {
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     ss = @"
 insert into GRUPPENRECHTE
@@ -1404,7 +1404,7 @@ SELECT 'Administratoren' as NAME, CONCAT(AR ,':',?) as ARO, 'J' as SCHREIBEN, 'J
         /// The order is folder rows, then rights, then fields. The template row itself is not
         /// deleted here.
         /// </summary>
-        public static BoolResult DeleteBasisOrdner(OrdnerInfo basisFolder, Context.DBType dbType, OdbcConnection conn)
+        public static BoolResult DeleteBasisOrdner(OrdnerInfo basisFolder, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
 
             // Mandantenordner löschen
@@ -1430,12 +1430,12 @@ SELECT 'Administratoren' as NAME, CONCAT(AR ,':',?) as ARO, 'J' as SCHREIBEN, 'J
         /// <param name="dbType"></param>
         /// <param name="conn"></param>
         /// <returns></returns>
-        private static BoolResult DeleteAllBasisordnerFromGruppenrechte(OrdnerInfo basisFolder, Context.DBType dbType, OdbcConnection conn)
+        private static BoolResult DeleteAllBasisordnerFromGruppenrechte(OrdnerInfo basisFolder, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
             string ss;
             try
             {
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     ss = @"
     delete  from GRUPPENRECHTE where 
@@ -1471,12 +1471,12 @@ SELECT 'Administratoren' as NAME, CONCAT(AR ,':',?) as ARO, 'J' as SCHREIBEN, 'J
             return new BoolResult(true, "");
         }
 
-        private static BoolResult DeleteAllBasisordnerFromFelderTable(OrdnerInfo basisFolder, Context.DBType dbType, OdbcConnection conn)
+        private static BoolResult DeleteAllBasisordnerFromFelderTable(OrdnerInfo basisFolder, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
             string ss;
             try
             {
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     ss = @"
     delete  from FELDER where 
@@ -1651,12 +1651,12 @@ SELECT 'Administratoren' as NAME, CONCAT(AR ,':',?) as ARO, 'J' as SCHREIBEN, 'J
         /// <param name="basisFolder"></param>
         /// <param name="dbType"></param>
         /// <param name="conn"></param>
-        private static BoolResult DeleteAllBasisordnerFromOrdnerTable(OrdnerInfo basisFolder, Context.DBType dbType, OdbcConnection conn)
+        private static BoolResult DeleteAllBasisordnerFromOrdnerTable(OrdnerInfo basisFolder, Dralalio.Context.DBType dbType, OdbcConnection conn)
         {
             string ss;
             try
             {
-                if (dbType == Context.DBType.MSSQL)
+                if (dbType == Dralalio.Context.DBType.MSSQL)
                 {
                     ss = @"
 delete from ORDNER where 

@@ -6,9 +6,6 @@ using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using UAManagement.Helpers;
 using UAManagement.Capture;
-using UAManagement.GlobalResources;
-using UAManagement.Client;
-using UAManagement.WorkflowProcessing;
 using System.Data;
 using System.Data.Odbc;
 

@@ -5,8 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using Dralalio.Context;
-using UAManagement.Enumerations;
-using UAManagement.Structs;
 using UAManagement.Helpers;
 
 namespace UAManagement.Context

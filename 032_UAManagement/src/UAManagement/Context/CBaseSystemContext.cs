@@ -6,9 +6,7 @@ namespace UAManagement.Context
 	using System.Globalization;
 	using System.Windows.Forms;
 
-	using UAManagement.Enumerations;
 	using UAManagement.Helpers;
-	using UAManagement.Structs;
 	using Dralalio.Context;
 		
 	/// <summary>
@@ -80,7 +78,7 @@ namespace UAManagement.Context
 			{
 				// A missing key reads as "0", so the flag is false unless the ini holds a value
 				// other than "0".
-				if (CHelpFunctions.GetValueFromBririvanIni("KVK", "KVK_CLIP_SCAN", "0", this._dirs.BririvanIniPath) == "0")
+				if (CHelpFunctions.GetValueFromBririvanIni("KVK", "KVK_CLIP_SCAN", "0", this._dirs.UnidesIniPath) == "0")
 				{
 					return false;
 				}

@@ -8,22 +8,22 @@ namespace UAManagement.CustomFilter
 {
     public static class CustomFilterHelper
     {
-        public static List<Context.CustomFilter> GetFilters(int modul, CBaseSystemContext baseSystemContext, string sKuerzel)
+        public static List<CustomFilter> GetFilters(int modul, CBaseSystemContext baseSystemContext, string sKuerzel)
         {
-            List<Context.CustomFilter> filters = new List<Context.CustomFilter>();
-            List<Context.CustomFilter> filtersForDocName = GetFiltersForDocName();
+            List<CustomFilter> filters = new List<CustomFilter>();
+            List<CustomFilter> filtersForDocName = GetFiltersForDocName();
             filters.AddRange(filtersForDocName);
 
-            List<Context.CustomFilter> filtersForWorkflowName = GetFiltersForWorkflowName();
+            List<CustomFilter> filtersForWorkflowName = GetFiltersForWorkflowName();
             filters.AddRange(filtersForWorkflowName);
 
-            List<Context.CustomFilter> filtersForIndex = GetFiltersForIndex(modul, baseSystemContext, sKuerzel);
+            List<CustomFilter> filtersForIndex = GetFiltersForIndex(modul, baseSystemContext, sKuerzel);
             filters.AddRange(filtersForIndex);
 
             return filters;
         }
 
-        public static List<string> GetFilteredDocIDs(string sConnStrUD, string sStapelID, List<Context.CustomFilter> customFilters, bool inverted = false)
+        public static List<string> GetFilteredDocIDs(string sConnStrUD, string sStapelID, List<CustomFilter> customFilters, bool inverted = false)
         {
             IEnumerable<string> result = null;
             List<string> docIDsForIndex = GetFilteredDocIDsForIndex(sConnStrUD, sStapelID, customFilters);
@@ -46,9 +46,9 @@ namespace UAManagement.CustomFilter
             return result != null ? result.ToList() : new List<string>();
         }
 
-        public static List<Context.CustomFilter> GetFiltersForIndex(int modul, CBaseSystemContext baseSystemContext, string sKuerzel)
+        public static List<CustomFilter> GetFiltersForIndex(int modul, CBaseSystemContext baseSystemContext, string sKuerzel)
         {
-            List<Context.CustomFilter> filters = new List<Context.CustomFilter>();
+            List<CustomFilter> filters = new List<CustomFilter>();
 
             if (modul == 0)
             {
@@ -63,7 +63,7 @@ namespace UAManagement.CustomFilter
                     {
                         foreach (var erf in erfassungFields)
                         {
-                            Context.CustomFilter fExtern = new Context.CustomFilter
+                            CustomFilter fExtern = new CustomFilter
                             {
                                 CustomFilterType = CustomFilterTypes.IndexField,
                                 FilterName = erf._externName,
@@ -91,7 +91,7 @@ namespace UAManagement.CustomFilter
                             while (dr.Read())
                             {
                                 String name = dr["NAME"].ToString();
-                                Context.CustomFilter fExtern = new Context.CustomFilter
+                                CustomFilter fExtern = new CustomFilter
                                 {
                                     CustomFilterType = CustomFilterTypes.IndexField,
                                     FilterName = name,
@@ -112,24 +112,24 @@ namespace UAManagement.CustomFilter
             return listToEdit.OrderBy(x => x.FilterDisplayName).ToList();
         }
 
-        private static List<Context.CustomFilter> GetFiltersForDocName()
+        private static List<CustomFilter> GetFiltersForDocName()
         {
-            return new List<Context.CustomFilter>{
-                new Context.CustomFilter{CustomFilterType = CustomFilterTypes.DocName, FilterName="Heftungsname", FilterDisplayName="Heftungsname"}
+            return new List<CustomFilter>{
+                new CustomFilter{CustomFilterType = CustomFilterTypes.DocName, FilterName="Heftungsname", FilterDisplayName="Heftungsname"}
             };
         }
 
-        private static List<Context.CustomFilter> GetFiltersForFolderName()
+        private static List<CustomFilter> GetFiltersForFolderName()
         {
-            return new List<Context.CustomFilter> {
-                new Context.CustomFilter{CustomFilterType = CustomFilterTypes.FolderName, FilterName="Mappenname", FilterDisplayName="Mappenname"}
+            return new List<CustomFilter> {
+                new CustomFilter{CustomFilterType = CustomFilterTypes.FolderName, FilterName="Mappenname", FilterDisplayName="Mappenname"}
             };
         }
 
-        private static List<Context.CustomFilter> GetFiltersForWorkflowName()
+        private static List<CustomFilter> GetFiltersForWorkflowName()
         {
-            return new List<Context.CustomFilter> {
-                new Context.CustomFilter{CustomFilterType = CustomFilterTypes.WorkflowName, FilterName="Workflowname", FilterDisplayName="Workflowname"}
+            return new List<CustomFilter> {
+                new CustomFilter{CustomFilterType = CustomFilterTypes.WorkflowName, FilterName="Workflowname", FilterDisplayName="Workflowname"}
             };
         }
 
@@ -199,10 +199,10 @@ namespace UAManagement.CustomFilter
             return invertedResult;
         }
 
-        private static List<string> GetFilteredDocIDsForWorkflowName(string sConnStrUD, string sStapelID, List<Context.CustomFilter> customFilters)
+        private static List<string> GetFilteredDocIDsForWorkflowName(string sConnStrUD, string sStapelID, List<CustomFilter> customFilters)
         {
             List<string> result = null;
-            IEnumerable<Context.CustomFilter> filtersForWorkflowNames = customFilters.Where(x => x.CustomFilterType == CustomFilterTypes.WorkflowName && !string.IsNullOrEmpty(x.FilterValue));
+            IEnumerable<CustomFilter> filtersForWorkflowNames = customFilters.Where(x => x.CustomFilterType == CustomFilterTypes.WorkflowName && !string.IsNullOrEmpty(x.FilterValue));
             if (filtersForWorkflowNames.Any())
             {
                 result = new List<string>();
@@ -220,7 +220,7 @@ namespace UAManagement.CustomFilter
                     using (OdbcCommand odbcCmdWF = new OdbcCommand(odbcCommandTextWF, odbcConn))
                     {
                         odbcCmdWF.Parameters.AddWithValue("", sStapelID);
-                        foreach (Context.CustomFilter f in filtersForWorkflowNames)
+                        foreach (CustomFilter f in filtersForWorkflowNames)
                         {
                             odbcCmdWF.CommandText += " OR WFPOOL.NAME LIKE ?";
                             odbcCmdWF.Parameters.AddWithValue("", "%" + f.FilterValue + "%");
@@ -241,7 +241,7 @@ namespace UAManagement.CustomFilter
             return result;
         }
 
-        private static List<string> GetFilteredDocIDsForDocOrFolderName(string sConnStrUD, string sStapelID, List<Context.CustomFilter> customFilters, CustomFilterTypes filterType)
+        private static List<string> GetFilteredDocIDsForDocOrFolderName(string sConnStrUD, string sStapelID, List<CustomFilter> customFilters, CustomFilterTypes filterType)
         {
             if (filterType != CustomFilterTypes.DocName && filterType != CustomFilterTypes.FolderName)
             {
@@ -249,7 +249,7 @@ namespace UAManagement.CustomFilter
             }
             List<string> result = null;
             string tableName = filterType == CustomFilterTypes.DocName ? "SYS_DMS_HEFT" : "SYS_MAPPEN";
-            IEnumerable<Context.CustomFilter> filtersForDocNames = customFilters.Where(x => x.CustomFilterType == filterType && !string.IsNullOrEmpty(x.FilterValue));
+            IEnumerable<CustomFilter> filtersForDocNames = customFilters.Where(x => x.CustomFilterType == filterType && !string.IsNullOrEmpty(x.FilterValue));
             if (filtersForDocNames.Any())
             {
                 result = new List<string>();
@@ -266,7 +266,7 @@ namespace UAManagement.CustomFilter
                     {
                         odbcCmdForDocName.Parameters.AddWithValue("", sStapelID);
 
-                        foreach (Context.CustomFilter docNameFilter in filtersForDocNames)
+                        foreach (CustomFilter docNameFilter in filtersForDocNames)
                         {
                             odbcCmdForDocName.CommandText += " OR " + tableName + ".NAME LIKE ?";
                             odbcCmdForDocName.Parameters.AddWithValue("", "%" + docNameFilter.FilterValue + "%");
@@ -288,10 +288,10 @@ namespace UAManagement.CustomFilter
             return result;
         }
 
-        private static List<string> GetFilteredDocIDsForIndex(string sConnStrUD, string sStapelID, List<Context.CustomFilter> customFilters)
+        private static List<string> GetFilteredDocIDsForIndex(string sConnStrUD, string sStapelID, List<CustomFilter> customFilters)
         {
             List<string> result = null;
-            IEnumerable<Context.CustomFilter> indexFilters = customFilters.Where(x => x.CustomFilterType == CustomFilterTypes.IndexField && !string.IsNullOrEmpty(x.FilterValue));
+            IEnumerable<CustomFilter> indexFilters = customFilters.Where(x => x.CustomFilterType == CustomFilterTypes.IndexField && !string.IsNullOrEmpty(x.FilterValue));
             if (indexFilters.Any())
             {
                 result = new List<string>();
@@ -324,9 +324,9 @@ namespace UAManagement.CustomFilter
             return result;
         }
 
-        private static void BuildSysIndexTabQueryForIndex(OdbcCommand odbcCmd, IEnumerable<Context.CustomFilter> customFilters)
+        private static void BuildSysIndexTabQueryForIndex(OdbcCommand odbcCmd, IEnumerable<CustomFilter> customFilters)
         {
-            foreach (Context.CustomFilter indexFieldFilter in customFilters)
+            foreach (CustomFilter indexFieldFilter in customFilters)
             {
                 if (indexFieldFilter.FilterArt == 14 || indexFieldFilter.FilterArt == 7)
                 {

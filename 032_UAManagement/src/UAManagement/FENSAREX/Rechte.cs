@@ -100,7 +100,7 @@ namespace UAManagement.FENSAREX
         /// Makes sure the user's own group can read and write the folder, creating that group first
         /// if needed. A false result means one of the two updates reported an error.
         /// </summary>
-        public static bool SetFolderRightToUser(UserInfo user, Archiv.OrdnerInfo ordner, bool bSBAFlag, OdbcConnection conn)
+        public static bool SetFolderRightToUser(UserInfo user, OrdnerInfo ordner, bool bSBAFlag, OdbcConnection conn)
         {
             GruppenInfo groupToUser = Gruppe.CreateAutoUserGroup(null, user.KUERZEL, user.NAME, bSBAFlag, conn, null);
             RechteInfo folderRight = null;

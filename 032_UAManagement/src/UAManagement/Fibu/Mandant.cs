@@ -17,13 +17,13 @@ namespace UAManagement.Fibu
         public const string AUTOADDNEWMANDANTTOSUENABLED_SETTINGSNAME = "Automatische Zugriffsrechte für den Systembenutzer (SU)";
         public const string AUTOKIFLAGFORNEWMANDANTBYSUENABLED_SETTINGSNAME = "Jobserver verwendet Lerndaten";
 
-        public static MandantDocumentInfo GetDocumentStatistic(int nMandNr, int nKanzlei, int nBetriebNr, TormelinModulInternal modul) { return GetDocumentStatistic(nMandNr, nKanzlei, nBetriebNr, modul,  new CBaseSystemContext(null, null)); }
+        public static MandantDocumentInfo GetDocumentStatistic(int nMandNr, int nKanzlei, int nBetriebNr, UniarchModulInternal modul) { return GetDocumentStatistic(nMandNr, nKanzlei, nBetriebNr, modul,  new CBaseSystemContext(null, null)); }
         /// <summary>
         /// Counts distinct Heftungen and all pages of the client's Stapel in one module. The inner
         /// joins mean Stapel without Mappen, Heft or pages add nothing; with no match both counts
         /// come back as 0.
         /// </summary>
-        public static MandantDocumentInfo GetDocumentStatistic(int nMandNr, int nKanzlei, int nBetriebNr, TormelinModulInternal modul, CBaseSystemContext baseSysContext)
+        public static MandantDocumentInfo GetDocumentStatistic(int nMandNr, int nKanzlei, int nBetriebNr, UniarchModulInternal modul, CBaseSystemContext baseSysContext)
         {
             MandantDocumentInfo di = new MandantDocumentInfo();
             using (OdbcConnection con = new OdbcConnection(baseSysContext.ConContext.ConnStrUD))
@@ -55,13 +55,13 @@ where SYS_STAPEL.MANDNR=? and SYS_STAPEL.KANZLEI=? and SYS_STAPEL.BETRIEBNR=? an
             return di;
         }
 
-        public static MandantDocumentInfo GetDocumentStatisticByUser(int nMandNr, int nKanzlei, int nBetriebNr, string sKuerzel, TormelinModulInternal modul) { return GetDocumentStatisticByUser(nMandNr, nKanzlei, nBetriebNr, sKuerzel, modul, new CBaseSystemContext(null, null)); }
+        public static MandantDocumentInfo GetDocumentStatisticByUser(int nMandNr, int nKanzlei, int nBetriebNr, string sKuerzel, UniarchModulInternal modul) { return GetDocumentStatisticByUser(nMandNr, nKanzlei, nBetriebNr, sKuerzel, modul, new CBaseSystemContext(null, null)); }
 
         /// <summary>
         /// Same counts as GetDocumentStatistic, limited to Stapel whose USER_ID equals the given
         /// Kuerzel.
         /// </summary>
-        public static MandantDocumentInfo GetDocumentStatisticByUser(int nMandNr, int nKanzlei, int nBetriebNr, string sKuerzel, TormelinModulInternal modul, CBaseSystemContext baseSysContext)
+        public static MandantDocumentInfo GetDocumentStatisticByUser(int nMandNr, int nKanzlei, int nBetriebNr, string sKuerzel, UniarchModulInternal modul, CBaseSystemContext baseSysContext)
         {
             MandantDocumentInfo di = new MandantDocumentInfo();
             using (OdbcConnection con = new OdbcConnection(baseSysContext.ConContext.ConnStrUD))
@@ -1358,7 +1358,7 @@ from MANDANTENRECHTE mr where KUERZEL = 'SU' and FIBU = {1}", sValue, nFibu);
             com.Parameters.AddWithValue("", nMandNr);
             com.Parameters.AddWithValue("", nKanzlei);
             com.Parameters.AddWithValue("", nBetriebNr);
-            com.Parameters.AddWithValue("", (int)Dralalio.Context.ServerType.ST_IMPORT);
+            com.Parameters.AddWithValue("", (int)UAManagement.Server.WCFServerType.WCFJobServer);
             using (OdbcDataReader dr = com.ExecuteReader())
             {
                 if (dr.Read())
@@ -1376,7 +1376,7 @@ from MANDANTENRECHTE mr where KUERZEL = 'SU' and FIBU = {1}", sValue, nFibu);
             com.Parameters.AddWithValue("", nMandNr);
             com.Parameters.AddWithValue("", nKanzlei);
             com.Parameters.AddWithValue("", nBetriebNr);
-            com.Parameters.AddWithValue("", (int)Dralalio.Context.ServerType.ST_WORKFLOWENGINE);
+            com.Parameters.AddWithValue("", (int)UAManagement.Server.WCFServerType.WCFApproveServer);
             using (OdbcDataReader dr = com.ExecuteReader())
             {
                 if (dr.Read())

@@ -1,6 +1,5 @@
 using System;
 using UAManagement.Capture;
-using UAManagement.DataBase;
 using UAManagement.Email;
 using UAManagement.Fibu;
 using UAManagement.Helpers;
@@ -8,10 +7,8 @@ using UAManagement.Interfaces;
 using UAManagement.Jobs;
 using UAManagement.Logging;
 using UAManagement.Server;
-using UAManagement.Sql;
 using UAManagement.Viewer;
 using UAManagement.WorkflowManagment;
-using Object = UAManagement.WorkflowManagment.SNObject;
 
 namespace UAManagement.Helpers
 {

@@ -1,4 +1,3 @@
-using UAManagement.DataBase;
 using UAManagement.Logging;
 using UAManagement.Server;
 using UAManagement.WorkflowManagment;

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Odbc;
 using UAManagement.Capture;
-using UAManagement.Common;
 using UAManagement.Helpers;
 using UAManagement.Logging;
 

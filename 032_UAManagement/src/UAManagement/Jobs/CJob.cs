@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
 using UAManagement.Capture;
-using UAManagement.Common;
-using UAManagement.DataSync;
 using UAManagement.Helpers;
 using UAManagement.Logging;
 

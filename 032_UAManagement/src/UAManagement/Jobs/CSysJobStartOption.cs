@@ -9,7 +9,7 @@ namespace UAManagement.Jobs
         public string JobDisplayName { get; set; }
         public JobStartOption StartOption { get; set; }
         public string StartTime { get; set; }
-        public TormelinModulInternal Modul { get; set; }
+        public UniarchModulInternal Modul { get; set; }
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ namespace UAManagement.Jobs
                 {
                     // StartOption and Modul are cast directly from int columns. Any other column
                     // type throws an InvalidCastException.
-                    retList.Add(new CSysJobStartOptionInfo { JobDisplayName = rd["JobDisplayName"].ToString(), StartOption = (JobStartOption)((int)rd["StartOption"]), StartTime = rd["StartTime"].ToString(), Modul=(TormelinModulInternal)(int)rd["Modul"] });
+                    retList.Add(new CSysJobStartOptionInfo { JobDisplayName = rd["JobDisplayName"].ToString(), StartOption = (JobStartOption)((int)rd["StartOption"]), StartTime = rd["StartTime"].ToString(), Modul=(UniarchModulInternal)(int)rd["Modul"] });
                 }
             }
 

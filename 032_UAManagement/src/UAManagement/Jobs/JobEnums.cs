@@ -1,9 +1,7 @@
 using UAManagement.Capture;
 using Dralalio.Context;
 using UAManagement.CustomFilter;
-using UAManagement.DataBase;
 using UAManagement.Jobs;
-using UAManagement.Sql;
 
 namespace UAManagement.Jobs
 {

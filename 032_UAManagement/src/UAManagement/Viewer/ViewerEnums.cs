@@ -1,4 +1,3 @@
-using UAManagement.Sql;
 using UAManagement.WorkflowManagment;
 
 namespace UAManagement.Viewer

@@ -109,7 +109,7 @@ namespace UAManagement.Wawi
                 // On MSSQL, split marks that share this item's invoice document (RECH_HEFT_ID =
                 // UID_HEFT) and WK uid are removed before the item row. The join needs the item
                 // row to still exist, so the two deletes must stay in this order.
-                if (ctx.DbType == Context.DBType.MSSQL)
+                if (ctx.DbType == Dralalio.Context.DBType.MSSQL)
                 {
                     using (OdbcCommand command = new OdbcCommand("delete from SYS_SPLIT_MARK where  ID_SPLIT_MARK in (select ID_SPLIT_MARK from SYS_BU_WK inner join SYS_SPLIT_MARK on (SYS_BU_WK.RECH_HEFT_ID = SYS_SPLIT_MARK.UID_HEFT and SYS_BU_WK.UID_WK = SYS_SPLIT_MARK.UID_WK) where SYS_BU_WK.ID_BU_WK=?)", conn))
                     {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 using UAManagement.Helpers;
 using System.Windows;
-using UAManagement.Data;
-using UAManagement.CustomEventArgs;
 using System.Data;
 using System.Security.Principal;
 

@@ -5,10 +5,7 @@ using System.Data.Odbc;
 using System.Data;
 using System.Windows.Forms;
 using UAManagement.Email;
-using Logging.Helpers;
 using Dralalio.Context;
-using Dralalio.Helpers;
-using UAManagement.Extensions;
 
 namespace UAManagement.Wawi
 {

@@ -5,7 +5,6 @@ using System.Net.Mail;
 using System.Data.Odbc;
 using UAManagement.Logging;
 using UAManagement.Server;
-using UAManagement.Workflow;
 using UAManagement.Helpers;
 
 using UAManagement.Email;

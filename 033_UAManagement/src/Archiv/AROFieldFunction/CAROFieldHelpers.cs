@@ -10,7 +10,7 @@ using UAManagement.Helpers;
 
 namespace UAManagement.Archiv.AROFieldFunction
 {
-    public class CAROFieldHelpers
+    public partial class CAROFieldHelpers
     {
         public enum FieldSelectType
         {

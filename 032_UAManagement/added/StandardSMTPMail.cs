@@ -1,0 +1,63 @@
+// Added for the build: sending one plain-text mail with the system's SMTP settings
+// (UAManagement.Email.StandardSMTPMail), not in the snapshot. Written from its callers (CSammelEMail,
+// Logger, the services): the settings come from SYSPARA_ (SMTPSettings.GetInfo) or are passed in,
+// the sender is SMTPEMAILFROM unless given, and UASmtpClient does the sending for every AUTH_TYPE.
+using System;
+using System.Data.Odbc;
+using UAManagement.Server;
+
+namespace UAManagement.Email
+{
+    public static class StandardSMTPMail
+    {
+        public static BoolResult Send(string sTo, string sSubject, string sBody, OdbcConnection con)
+        {
+            SMTPSettingsInfo info;
+            try
+            {
+                info = SMTPSettings.GetInfo(con);
+            }
+            catch (Exception ex)
+            {
+                return new BoolResult(false, "Die SMTP-Einstellungen konnten nicht gelesen werden: " + ex.Message);
+            }
+            if (info.Error != null)
+            {
+                return new BoolResult { Result = false, Error = info.Error };
+            }
+            return Send(sTo, sSubject, sBody, info, info.SMTPEMAILFROM);
+        }
+
+        public static BoolResult Send(string sTo, string sSubject, string sBody, string sConn)
+        {
+            using (OdbcConnection con = new OdbcConnection(sConn))
+            {
+                return Send(sTo, sSubject, sBody, con);
+            }
+        }
+
+        public static BoolResult Send(string sTo, string sSubject, string sBody, SMTPSettingsInfo info, string sEmailFrom)
+        {
+            if (string.IsNullOrWhiteSpace(sTo))
+            {
+                return new BoolResult(false, "Es wurde kein Empfänger angegeben.");
+            }
+            try
+            {
+                using (UASmtpClient client = new UASmtpClient())
+                {
+                    client.Init(info, sEmailFrom);
+                    client.AddTo(new[] { sTo });
+                    client.AddSubject(sSubject);
+                    client.AddBody(sBody);
+                    client.Send();
+                }
+                return new BoolResult(true);
+            }
+            catch (Exception ex)
+            {
+                return new BoolResult(false, string.Format("Die E-Mail an {0} konnte nicht gesendet werden: {1}", sTo, ex.Message));
+            }
+        }
+    }
+}
