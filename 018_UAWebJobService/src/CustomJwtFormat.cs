@@ -6,7 +6,6 @@ using Microsoft.Owin.Security;
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
 using UAWebCommon.Helpers;
-using UAWebCommon.OAuth;
 
 namespace UAWebJobService
 {

@@ -6,7 +6,6 @@ using System.Web.Http;
 using System.Web.Http.Dispatcher;
 using UAWebCommon;
 using UAWebCommon.Helpers;
-using UAWebCommon.OAuth;
 
 namespace UAWebJobService
 {

@@ -46,13 +46,21 @@ namespace UAManagement.Helpers
 
         /// <summary>
         /// Which column of a SYSPARA_ row GetValueFromSysPara returns; STR reads CHAR_WERT like
-        /// CHAR_WERT.
+        /// CHAR_WERT, the NUMERIC_ kinds read INT_WERT, VALUEFROMXML reads XML_SETTINGS.
         /// </summary>
         public enum SysParaValueType
         {
             INT_WERT,
             CHAR_WERT,
-            STR
+            STR,
+            // Added for callers that use these names.
+            NUMERIC_KANZLEI_LEVEL = 3,
+            NUMERIC_GLOBAL_LEVEL = 4,
+            VALUEFROMXML = 5,
+            STRING = CHAR_WERT,
+            sysparaTypeSTR = CHAR_WERT,
+            STRING_WERT = CHAR_WERT,
+            EXACTVALUE = INT_WERT
         }
 
         /// <summary>
@@ -61,7 +69,8 @@ namespace UAManagement.Helpers
         /// </summary>
         public static string GetValueFromSysPara(string sName, SysParaValueType type, OdbcConnection con)
         {
-            string sColumn = type == SysParaValueType.INT_WERT ? "INT_WERT" : "CHAR_WERT";
+            string sColumn = (type == SysParaValueType.INT_WERT || type == SysParaValueType.NUMERIC_KANZLEI_LEVEL || type == SysParaValueType.NUMERIC_GLOBAL_LEVEL)
+                ? "INT_WERT" : type == SysParaValueType.VALUEFROMXML ? "XML_SETTINGS" : "CHAR_WERT";
             if (con.State != ConnectionState.Open)
             {
                 con.Open();

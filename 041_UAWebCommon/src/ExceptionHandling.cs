@@ -55,8 +55,8 @@ namespace UAWebCommon
         public override void OnException(HttpActionExecutedContext context)
         {
             LogPool
-                .Get(ProductName.UAUnbekannt, "")
-                .WriteLogEntry(LogEntryType.Error, "Unhandled-WebApi-Exception: " + context.Exception.ToString(), null);
+                .Get(ProductName.FIX_GarlaTix, "")
+                .WriteLogEntry(LogEntryType.ERROR, "Unhandled-WebApi-Exception: " + context.Exception.ToString(), null);
 
             base.OnException(context);
         }
@@ -87,8 +87,8 @@ namespace UAWebCommon
         private void CurrentDomain_FirstChanceException(object sender, System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs e)
         {
             LogPool
-                    .Get(ProductName.UAServiceWin, "")
-                    .WriteLogEntry(LogEntryType.Error, "FirstChance-Owin-Exception: " + e.Exception.ToString(), null);
+                    .Get(ProductName.FIX_UA_FirstChanceExceptions, "")
+                    .WriteLogEntry(LogEntryType.ERROR, "FirstChance-Owin-Exception: " + e.Exception.ToString(), null);
         }
 
         /// <summary>

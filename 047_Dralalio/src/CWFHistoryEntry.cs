@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Dralalio.ApproveService;
 
 namespace Dralalio
 {

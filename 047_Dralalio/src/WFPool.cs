@@ -3,13 +3,11 @@ using System.IO;
 using System.Data.Odbc;
 using System.Data;
 using System.ServiceModel;
-using Dralalio.UAServiceReference;
 using UAManagement;
 using System.Runtime.Remoting.Messaging;
 using WELTADOR;
 using System.Runtime.Serialization;
 using common_cs;
-using UAManagement.Mand;
 
 
 namespace Dralalio

@@ -8,38 +8,22 @@ using System.ComponentModel;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 
-using UAManagement.Utils;
 
 using Infragistics.Win.UltraWinTreeNav;
-using Dralalio.Views;
-using UniArch.Helper;
-using zentarix.sys;
 
-using Dralalio.Account;
-using common_cs.Utils.Account;
-using UAServiceManagement;
-using common_cs.Account;
 using UAManagement.Archiv;
-using Dralalio.Controller;
-using UAManagement.Controller;
 using UAManagement.FENSAREX;
 using UAManagement;
 using Dralalio.ApproveService;
 using Dralalio.Context;
-using Dralalio.Dialogs;
 using common_cs;
 using Infragistics.Win.UltraWinToolbars;
 using System.Collections;
 using UAManagement.Serializer;
 using UAManagement.Capture;
 using common_cs.WFJobManagment;
-using Dralalio.Workflow.ADFS2;
 using UAManagement.Server;
-using common_cs.ClassHelper;
 
-using data_tool.Controller;
-using UA_Contracts.ADFS;
-using WorkflowDefinition;
 using System.Data.Odbc;
 
 namespace Dralalio

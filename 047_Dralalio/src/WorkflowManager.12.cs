@@ -9,7 +9,6 @@ using UAManagement.FENSAREX;
 using common_cs;
 using System.Security.Cryptography;
 using UAManagement.Logging;
-using Dralalio.Credentials;
 using System.ServiceModel;
 
 namespace Dralalio

@@ -4,7 +4,6 @@ using System.Linq;
 
 using System.Data;
 
-using ECMHandling;
 using UAManagement;
 using Dralalio.Context;
 using system = System;
@@ -12,18 +11,10 @@ using UAManagement.Helpers;
 using UAManagement.FENSAREX;
 using System.ServiceModel;
 using System.ServiceModel.Security.Tokens;
-using UAManagement.Annotation;
-using Dralalio.ArchiveService;
-using UAManagement.ArchiveSpace;
-using Annotation = UAManagement.Annotation.Annotation;
-using UAManagement.SystemSetting;
 using System.Xml.Serialization;
-using UAManagement.Enthalten;
 using Dralalio.ApproveService;
 using System.ServiceModel.Channels;
-using UAManagement.SqlQuerys;
 using UAManagement.Logging;
-using UAManagement.FromTo;
 using UAManagement.Server;
 
 namespace Dralalio

@@ -10,9 +10,7 @@ using System.Management;
 using System.Text.RegularExpressions;
 
 using Dralalio;
-using Dralalio.Capture;
 using UAManagement.Logging;
-using UAManagement.User;
 using UAManagement.Fibu;
 using Dralalio.Context;
 

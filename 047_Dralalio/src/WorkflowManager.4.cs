@@ -13,9 +13,6 @@ namespace Dralalio
 
     using common_cs;
 
-    using ECI.Objects;
-    using ECI.Objects.Version7;
-    using ECI.Util;
 
     using Infragistics.Win;
     using Infragistics.Win.UltraWinGrid;
@@ -27,35 +24,19 @@ namespace Dralalio
     using Dralalio.ApproveService;
     using Dralalio.Common;
     using Dralalio.Context;
-    using Dralalio.Services;
-    using Dralalio.Services.V2;
     using Dralalio.UACommonDlg;
     using Dralalio.UACommonUD;
-    using Dralalio.UAForms;
-    using Dralalio.UAServiceDS;
 
-    using DralalioMiddleware.ClasslibraryModels;
 
-    using UniarchMessage = DralalioMiddleware.ClasslibraryModels.UniarchMessage;
 
-    using UAAnnotations.Helpers;
-    using UAAnnotations.Models;
-    using UAAnnotations.Services;
-    using UAAnnotations.Services.Interfaces;
-    using UAAnnotations.Routing;
 
     using UAManagement;
-    using UAManagement.Annotations;
     using UAManagement.FENSAREX;
-    using UAManagement.FENSAREX.Lohnbuchhaltung;
     using UAManagement.Capture;
-    using UAManagement.DMS;
     using UAManagement.Helpers;
-    using UAManagement.PortalService;
     using UAManagement.Server;
     using UAManagement.WorkflowManagment;
 
-    using static UAManagement.Helpers2.CHelpFunctions2;
 
 
     public partial class WorkflowManager

@@ -5,18 +5,14 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using common_cs;
-using UAManagement.UADesktopServices;
 using Dralalio.Common;
 using Dralalio.Context;
 
-using MsgLang = Dralalio.UADesktopServices.CLocMessageString;
 using UAManagement;
-using Dralalio.StaticHelper;
 using System.Data.Common;
 using Dralalio.ApproveService;
 using Dralalio;
 using System.Data;
-using Dralalio.Workflow;
 using UAManagement.Archiv;
 
 namespace Dralalio

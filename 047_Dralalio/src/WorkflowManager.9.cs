@@ -1,6 +1,4 @@
-using access;
 using common_cs;
-using Subsembly.Sepa;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,13 +8,9 @@ using System.Data.Odbc;
 using System.IO;
 using Microsoft.Win32;
 using System.Management;
-using Dralalio.Helper;
 using FENSAREX = UAManagement.FENSAREX;
 using UAManagement.Server;
-using UAManagement.Base;
 using ApproveSvc = Dralalio.ApproveService;
-using UAManagement.Client.FENSAREX;
-using UAManagement.FENSAREX.Client;
 using Dralalio.Context;
 using UAServiceDS;
 

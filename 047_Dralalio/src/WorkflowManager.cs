@@ -9,7 +9,6 @@ using System.ServiceModel;
 using System.Windows.Forms;
 using Dralalio.ApproveService;
 using Dralalio.Context;
-using Dralalio.Datenbankschema;
 using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using Dralalio.UACommonUD;

@@ -8,7 +8,6 @@ using System.ServiceModel.Security;
 using System.Timers;
 using System.Windows.Forms;
 using Dralalio.ApproveService;
-using Dralalio.Help;
 using Dralalio.UACommonUD;
 using Dralalio.Context;
 
@@ -24,9 +23,7 @@ using UAManagment.UserStatistics;
 using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using common_cs;
-using Dralalio.UACommon.Help;
 using UAManagement;
-using Dralalio.UACommon.Database;
 
 namespace Dralalio
 {

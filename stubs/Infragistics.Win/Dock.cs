@@ -278,6 +278,12 @@ namespace Infragistics.Win.UltraWinDock
         {
             initializing = false;
             foreach (DockAreaPane a in DockAreas) Attach(a);
+            foreach (var p in ControlPanes)
+            {
+                var w = p.Window; if (w == null || !p.Closed) continue;
+                w.Visible = false;
+                var area = w.Parent as WindowDockingArea; if (area != null) area.Visible = area.Controls.OfType<DockableWindow>().Any(x => x.Visible);
+            }
             RefreshTabs();
         }
 
@@ -325,7 +331,11 @@ namespace Infragistics.Win.UltraWinDock
                     w.Controls.Add(cp.Control);
                     host.Controls.Add(w);
                 }
-                else if (area != null && area.DockingArea == null) area.DockingArea = w.Parent as WindowDockingArea;
+                else
+                {
+                    cp.Control.Dock = DockStyle.Fill;
+                    if (area != null && area.DockingArea == null) area.DockingArea = w.Parent as WindowDockingArea;
+                }
             }
         }
 

@@ -93,9 +93,17 @@ namespace Infragistics.Win.UltraWinEditors
                 if (sel != null && base.Items.Contains(sel)) base.SelectedItem = sel;
             }
             finally { rebuilding = false; }
+            if (pendingIndex > -2 && pendingIndex < base.Items.Count) { int i = pendingIndex; pendingIndex = -2; base.SelectedIndex = i; }
         }
         public ValueList ValueList { get { return valueList; } }
         public new ValueListItemsCollection Items { get { return valueList.ValueListItems; } }
+        int pendingIndex = -2;
+        /// <summary>An index beyond the current items is kept until the items arrive.</summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { if (value >= base.Items.Count && DataSource == null) { pendingIndex = value; return; } pendingIndex = -2; base.SelectedIndex = value; }
+        }
         public AppearanceBase Appearance { get { return Look.Get(ref appearance); } set { appearance = value; if (value != null) value.ApplyTo(this); } }
         public bool AlwaysInEditMode { get; set; }
         public bool ShowOverflowIndicator { get; set; }
@@ -283,10 +291,9 @@ namespace Infragistics.Win.UltraWinEditors
             foreach (var b in buttons) { Controls.Remove(b); b.Dispose(); }
             buttons.Clear();
             int x = ItemOrigin.X, y = ItemOrigin.Y;
-            using (var g = CreateGraphics())
             {
                 int total = 0; int h = 0;
-                foreach (ValueListItem i in Items) { h = Math.Max(h, (int)g.MeasureString(i.DisplayText, Font).Height + 4); total += h + ItemSpacingVertical; }
+                foreach (ValueListItem i in Items) { h = Math.Max(h, TextRenderer.MeasureText(i.DisplayText, Font).Height + 4); total += h + ItemSpacingVertical; }
                 bool horizontal = Height > 0 && total + ItemOrigin.Y > Height && Items.Count > 1;
                 foreach (ValueListItem i in Items)
                 {
@@ -424,8 +431,10 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     /// <summary>Colour swatch button that opens the ColorDialog.</summary>
-    public class UltraColorPicker : Button
+    public class UltraColorPicker : Button, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         Color color = Color.Empty;
         public UltraColorPicker() { TextAlign = ContentAlignment.MiddleRight; }
         public event EventHandler ColorChanged;
@@ -445,8 +454,10 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     /// <summary>Combo of the installed font family names.</summary>
-    public class UltraFontNameEditor : ComboBox
+    public class UltraFontNameEditor : ComboBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public UltraFontNameEditor()
         {
             AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend; AutoCompleteSource = AutoCompleteSource.ListItems;

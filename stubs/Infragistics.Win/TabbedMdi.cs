@@ -231,15 +231,27 @@ namespace Infragistics.Win.UltraWinTabbedMdi
                 if (mdiParent == value) return;
                 mdiParent = value;
                 if (value == null) return;
-                client = value.Controls.OfType<MdiClient>().FirstOrDefault();
-                strip = new TabControl { Dock = DockStyle.Top, Height = 24, Visible = false };
-                strip.SelectedIndexChanged += (s, e) => { if (!syncing && strip.SelectedTab != null) { var t = strip.SelectedTab.Tag as MdiTab; if (t != null) t.Activate(); } };
-                strip.MouseUp += StripMouseUp;
-                value.Controls.Add(strip);
-                if (client != null) { client.ControlAdded += (s, e) => Track(e.Control as Form); client.Resize += (s, e) => LayoutGroups(); strip.SendToBack(); client.BringToFront(); }
+                value.ControlAdded += (s, e) => EnsureClient();
+                value.HandleCreated += (s, e) => EnsureClient();
                 value.MdiChildActivate += (s, e) => OnChildActivate();
-                foreach (var f in value.MdiChildren) Track(f);
+                EnsureClient();
             }
+        }
+
+        /// <summary>Finds the MdiClient (it exists once IsMdiContainer is set) and puts the tab strip right above it.</summary>
+        void EnsureClient()
+        {
+            if (client != null || mdiParent == null) return;
+            client = mdiParent.Controls.OfType<MdiClient>().FirstOrDefault();
+            if (client == null) return;
+            strip = new TabControl { Dock = DockStyle.Top, Height = 22, Visible = false };
+            strip.SelectedIndexChanged += (s, e) => { if (!syncing && strip.SelectedTab != null) { var t = strip.SelectedTab.Tag as MdiTab; if (t != null) t.Activate(); } };
+            strip.MouseUp += StripMouseUp;
+            mdiParent.Controls.Add(strip);
+            strip.BringToFront();
+            client.ControlAdded += (s, e) => Track(e.Control as Form);
+            client.Resize += (s, e) => LayoutGroups();
+            foreach (var f in mdiParent.MdiChildren) Track(f);
         }
 
         internal void RaiseResized(MdiTabGroup g) { var h = TabGroupResized; if (h != null) h(this, new MdiTabGroupResizedEventArgs(g)); }

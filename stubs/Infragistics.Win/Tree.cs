@@ -487,6 +487,8 @@ namespace Infragistics.Win.UltraWinTree
             hotNode = n;
             if (n != null) { var h = MouseEnterElement; if (h != null) h(this, new UIElementEventArgs(new NodeTextUIElement { Control = this, Rect = n.Bounds, Context = n })); }
         }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); ApplyOverride(); }
+        protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); if (Visible) ApplyStyleAll(); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); ApplyStyleAll(); }
         protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); ApplyStyleAll(); }
     }

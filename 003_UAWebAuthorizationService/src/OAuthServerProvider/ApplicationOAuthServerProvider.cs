@@ -93,7 +93,7 @@ namespace UAWebAuthorizationService.OAuthServerProvider
             var identity = new ClaimsIdentity("JWT");
 
             CConnectionContext cConCntx = new CConnectionContext();
-            cConCntx.Init();
+            cConCntx.Init(null, null);
             using (OdbcConnection odbcCon = new OdbcConnection(cConCntx.UnidesConnectionString))
             {
                 odbcCon.Open();
@@ -313,7 +313,7 @@ namespace UAWebAuthorizationService.OAuthServerProvider
                         identity.AddClaim(new Claim(ClaimTypes.Role, "UA_CAN_START_WORKFLOW;" + oAppUser.RECHTE.CanStartWebWorkflow.ToString()));
                         identity.AddClaim(new Claim(ClaimTypes.Role, "UA_CAN_REDIRECT_WORKFLOW;" + oAppUser.RECHTE.CanRedirectWebWorkflow.ToString()));
 
-                        int iStartModuls = FENSAREX.User.GetStartModul(oUserInfo.KUERZEL, odbcCon);
+                        int iStartModuls = UAManagement.FENSAREX.User.GetStartModul(oUserInfo.KUERZEL, odbcCon);
                         identity.AddClaim(new Claim(ClaimTypes.Role, "START_MODUL;" + iStartModuls.ToString()));
                         identity.AddClaim(new Claim(ClaimTypes.Role, "IS_SBA;" + GetSBAFlag().ToString()));
                     }
@@ -369,7 +369,8 @@ namespace UAWebAuthorizationService.OAuthServerProvider
                 return new BoolResult(false, "REQUIRE_USER_LOGIN");
             }
 
-            return DeepLinkMng.ValidateDeepLink(dli, sAuthUserName, dbType, odbcCon);
+            var oValidResult = DeepLinkMng.ValidateDeepLink(dli, sAuthUserName, dbType, odbcCon);
+            return oValidResult.Result == DeepLinkMng.VALID_RES.OK ? new BoolResult(true) : new BoolResult(false, oValidResult.Error?.ErrorMsg);
         }
 
         private static string NormailizeGUID(string pid)
@@ -438,7 +439,7 @@ namespace UAWebAuthorizationService.OAuthServerProvider
             OEM_TYPE eOemFromSysPara = OEM_TYPE.NONE;
 
             CConnectionContext cConCntx = new CConnectionContext();
-            cConCntx.Init();
+            cConCntx.Init(null, null);
             using (OdbcConnection odbcCon = new OdbcConnection(cConCntx.UnidesConnectionString))
             {
                 odbcCon.Open();

@@ -10,8 +10,6 @@ using Infragistics.Win.UltraWinEditors;
 using UAManagement;
 using UAManagement.FENSAREX;
 using UAManagement.Helpers;
-using Dralalio.DB.Helpers;
-using UAManagement.Security;
 using System.Data.Odbc;
 using Dralalio.Context;
 
@@ -67,7 +65,7 @@ namespace common_cs
         OdbcConnection conn = new OdbcConnection( this._UserContext.Data.SystemContext.Data.DBContext.ConnStrUD );
         conn.Open();
 
-        FENSAREX.User.UpdatePwd( this._UserContext.Data.StrKuerzel, cryptPwd, conn, this._UserContext.Data.SystemContext.Data.DBContext.DbType );
+        UAManagement.FENSAREX.User.UpdatePwd( this._UserContext.Data.StrKuerzel, cryptPwd, conn, this._UserContext.Data.SystemContext.Data.DBContext.DbType );
         conn.Close();
 
         MessageBox.Show( "Das Passwort wurde erfolgreich aktualisiert!", "Dralalio", MessageBoxButtons.OK, MessageBoxIcon.Information );

@@ -14,7 +14,7 @@ namespace common_cs
 
         [DllImport("shell32.dll")]
         public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, 
-                                                  ref SHFILEINFO psfi, uint cbSizeFileInfo,
+                                                  ref Shell32.SHFILEINFO psfi, uint cbSizeFileInfo,
                                                   uint uFlags);
 
         [DllImport("User32.dll")]
@@ -62,13 +62,13 @@ namespace common_cs
         {
             try
             {
-                var smallIconInfo = new SHFILEINFO();
+                var smallIconInfo = new Shell32.SHFILEINFO();
 
                 Win32.SHGetFileInfo(fName, 0, ref smallIconInfo,
                     (uint)Marshal.SizeOf(smallIconInfo),
                     Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON);
 
-                var largeIconInfo = new SHFILEINFO();
+                var largeIconInfo = new Shell32.SHFILEINFO();
 
                 Win32.SHGetFileInfo(fName, 0, ref largeIconInfo,
                     (uint)Marshal.SizeOf(largeIconInfo),

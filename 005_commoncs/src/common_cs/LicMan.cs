@@ -21,6 +21,9 @@ namespace common_cs
         private DBType _dbType;
         private string _SysSnKey;
 
+        /// <summary>System key of the licence data; the real value is not in the snapshot (placeholder like the other keys).</summary>
+        public const string DEFAULT_USR_BINDING_SECRET = "<LICENSE_USER_BINDING_SECRET>";
+
         public LicMan(CSystemContext systemContext, String sSysKey) :
             this(systemContext.Data.DBContext.ConnStrUD, systemContext.Data.DBContext.DbType, sSysKey)
         {}

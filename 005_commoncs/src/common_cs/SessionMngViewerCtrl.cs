@@ -16,7 +16,6 @@ using Dralalio.Context;
 using Infragistics.Win;
 using System.Timers;
 using Infragistics.Win.UltraWinEditors;
-using UAHost;
 
 namespace common_cs
 {

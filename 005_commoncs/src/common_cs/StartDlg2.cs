@@ -8,9 +8,6 @@ using System.Text.RegularExpressions;
 using Dralalio.Context;
 using UAManagement.FENSAREX;
 using UAManagement.Helpers;
-using common_cs.License;
-using UAManagement.Licensing;
-using Dralalio.Session;
 
 
 namespace common_cs

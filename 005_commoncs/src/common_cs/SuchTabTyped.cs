@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 using UAManagement.Archiv;
 using UAManagement.Helpers;
-using UAManagement.XMLObjects;
 
 using Dralalio.Context;
 using System.Text.RegularExpressions;

@@ -10,8 +10,6 @@ using System.Linq;
 using UAManagement;
 using UAManagement.Archiv;
 
-using Dralalio.Helpers;
-using L1.Extensions;
 using Context = Dralalio.Context;
 
 namespace common_cs
@@ -30,7 +28,7 @@ namespace common_cs
         protected int _fetchOffset = 0;
         protected int _fetchNextCount = -1;
 
-        private static string BuildSQLFieldsFilter(Tuple<FelderbeschrBase, string>[] fieldsFilter, Context.DBType dbType, Context.FIBU fibu)
+        private static string BuildSQLFieldsFilter(Tuple<FelderbeschrBase, string>[] fieldsFilter, Dralalio.Context.DBType dbType, Dralalio.Context.FIBU fibu)
         {
             List<FelderbeschrBase> tFeldDescription = new List<FelderbeschrBase>();
             List<string> tValues = new List<string>();
@@ -70,27 +68,27 @@ namespace common_cs
                         switch (dbType)
                         {
 
-                            case Context.DBType.POSTGRESQL:
-                            case Context.DBType.HSQLDB:
+                            case Dralalio.Context.DBType.POSTGRESQL:
+                            case Dralalio.Context.DBType.HSQLDB:
                                 //not supported
                                 break;
 
-                            case Context.DBType.MYSQL:
-                                strValue = PrepareForFulltextSearch(strValue, Context.DBType.MYSQL);
+                            case Dralalio.Context.DBType.MYSQL:
+                                strValue = PrepareForFulltextSearch(strValue, Dralalio.Context.DBType.MYSQL);
                                 if (strValue == null)
                                     return null;
                                 tmp = string.Format(" MATCH ({0}) AGAINST ('{1}' IN BOOLEAN MODE)", internName, strValue);
                                 break;
 
-                            case Context.DBType.ORACLE:
-                                strValue = PrepareForFulltextSearch(strValue, Context.DBType.ORACLE);
+                            case Dralalio.Context.DBType.ORACLE:
+                                strValue = PrepareForFulltextSearch(strValue, Dralalio.Context.DBType.ORACLE);
                                 if (strValue == null)
                                     return null;
                                 tmp = string.Format(" CONTAINS ({0},'{1}')>0", internName, strValue);
                                 break;
 
-                            case Context.DBType.MSSQL:
-                                strValue = PrepareForFulltextSearch(strValue, Context.DBType.MSSQL);
+                            case Dralalio.Context.DBType.MSSQL:
+                                strValue = PrepareForFulltextSearch(strValue, Dralalio.Context.DBType.MSSQL);
                                 if (strValue == null)
                                     return null;
                                 tmp = string.Format(" CONTAINS ({0},'{1}')", internName, strValue);
@@ -142,7 +140,7 @@ namespace common_cs
                         else if (internName == "SYS_SUCHTAB.ARO")
                         {
                             //jira 319 nach Aro im Modul Fibu-Eingang unterscheiden zwischen Kontoauszüge und Rechnungen
-                            if (fibu == Context.FIBU.FIBU_IN && strValue.EndsWith(":RECHNUNGEN"))
+                            if (fibu == Dralalio.Context.FIBU.FIBU_IN && strValue.EndsWith(":RECHNUNGEN"))
                             {
                                 tmp = string.Format(" ({0} = '{1}' OR  {0} = '{2}') ", internName, strValue.Replace(":RECHNUNGEN", ":EINGANGSRECHNUNGEN"), strValue.Replace(":RECHNUNGEN", ":AUSGANGSRECHNUNGEN"));
                             }
@@ -153,7 +151,7 @@ namespace common_cs
                         }
                         else
                         {
-                            if (dbType == Context.DBType.MYSQL)
+                            if (dbType == Dralalio.Context.DBType.MYSQL)
                             {
                                 if (strValue.Contains("%") || strValue.Contains("_"))
                                 {
@@ -208,7 +206,7 @@ namespace common_cs
             return decimal.TryParse(strValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out parsed);
         }
 
-        private static string PrepareForFulltextSearch(string strValue, Context.DBType dbtype)
+        private static string PrepareForFulltextSearch(string strValue, Dralalio.Context.DBType dbtype)
         {
             Regex reg = new Regex(@"\*");
             MatchCollection mc = reg.Matches(strValue);
@@ -229,12 +227,12 @@ namespace common_cs
             {
                 var d = String.Format("{0}-{1}-{2}", mc[0].Groups["year"], mc[0].Groups["month"], mc[0].Groups["day"]);
                 var dString = String.Format("{2}-{1}-{0}", mc[0].Groups["year"], mc[0].Groups["month"], mc[0].Groups["day"]);
-                if (dbtype == Context.DBType.MSSQL)
+                if (dbtype == Dralalio.Context.DBType.MSSQL)
                     strValue = String.Format("\"{0}\" OR \"{1}\"", d, dString);
                 else
                     strValue = String.Format("\"{0}\" \"{1}\"", d, dString);
             }
-            else if (dbtype == Context.DBType.MSSQL && !Regex.Match(strValue, "\"*\"").Success)
+            else if (dbtype == Dralalio.Context.DBType.MSSQL && !Regex.Match(strValue, "\"*\"").Success)
             {
                 var strResult = "";
                 var m = Regex.Matches(strValue, @"(?<term>[^\s]+?)(\s|$)");
@@ -317,7 +315,7 @@ namespace common_cs
                         Limit = iLimit;
                         SearchAllRevisionDocs = bSearchAllRevisionDocs;
 
-                        if (_SSTSettings.UA_VIEW_LAST_YEAR_LIMIT && _SSTSettings.DbType == Context.DBType.MYSQL && tDataFilter != null)
+                        if (_SSTSettings.UA_VIEW_LAST_YEAR_LIMIT && _SSTSettings.DbType == Dralalio.Context.DBType.MYSQL && tDataFilter != null)
                         {
                             if (!Array.Exists(tDataFilter, m => m.Item1.InternName == "A_DATUM" || m.Item1.InternName == "A_ZEIT"))
                             {
@@ -630,7 +628,7 @@ END as DOC_LINK
                 _AROEXT_field_1 = _AROEXT_field;
             }
 
-            if (glbSettings.DbType == Context.DBType.MYSQL && !string.IsNullOrEmpty(_aroext_join))
+            if (glbSettings.DbType == Dralalio.Context.DBType.MYSQL && !string.IsNullOrEmpty(_aroext_join))
             {
                 //Jira: UA-3536
                 _aroext_join = _aroext_join.Replace(TMP_V_KUERZEL_ORDNER_EXT.TableName, (TMP_V_KUERZEL_ORDNER_EXT as TempTableHandlerTwice).DuplicatedTempTable.TableName);
@@ -645,7 +643,7 @@ END as DOC_LINK
                 {
                     fetchNextCount = iLimit - fetchOffset;
                 }
-                if (glbSettings.DbType == Context.DBType.MSSQL)
+                if (glbSettings.DbType == Dralalio.Context.DBType.MSSQL)
                 {
                     _ora_top_n_manually = string.Format("OFFSET {0} ROWS FETCH NEXT {1} ROWS ONLY", fetchOffset, fetchNextCount);
                 }
@@ -654,7 +652,7 @@ END as DOC_LINK
                     _ora_top_n_pre_manually = string.Format(" LIMIT {0} OFFSET {1} ", fetchNextCount + fetchOffset, fetchOffset);
                 }
             }
-            else if (glbSettings.DbType == Context.DBType.MSSQL)
+            else if (glbSettings.DbType == Dralalio.Context.DBType.MSSQL)
             {
                 _ora_top_n_pre_manually = string.Format(" TOP {0} ", iLimit);
             }
@@ -694,7 +692,7 @@ END as DOC_LINK
             }
 
             string sqlQuery;
-            if (glbSettings.DbType == Context.DBType.MSSQL)
+            if (glbSettings.DbType == Dralalio.Context.DBType.MSSQL)
             {
                 sqlQuery = string.Format(@"
 

@@ -149,13 +149,13 @@ namespace common_cs
 
         
 
-        protected override void BuildSQLQueryAndExecute(System.Data.Odbc.OdbcConnection conn, TempTableHandler TMP_V_KUERZEL_ORDNER_EXT)
+        protected override void BuildSQLQueryAndExecute(System.Data.Odbc.OdbcConnection conn, TempTableHandler TMP_V_KUERZEL_ORDNER_EXT, string[] convertFieldsToNumeric = null)
         {
         }
 
 
         protected override string BuildQuery(string sCustumDataFilter, int iLimit, bool bSearchAllRevisionDocs, TempTableHandler TMP_V_KUERZEL_ORDNER_EXT,
-            bool bUseStdSort = true, string sCustomOrder = "")
+            bool bUseStdSort = true, string sCustomOrder = "", string[] convertFieldsToNumeric = null)
         {
 
             var useStdOrder = false;
@@ -172,7 +172,7 @@ namespace common_cs
 
             var sLimitFrom = _iLimitFrom;
             var sLimitTo = _iLimitTo;
-            var sSQLQueryIn = base.BuildQuery(sCustumDataFilter, Math.Min(iLimit, sLimitTo), bSearchAllRevisionDocs, TMP_V_KUERZEL_ORDNER_EXT,useStdOrder, _customSQL);
+            var sSQLQueryIn = base.BuildQuery(sCustumDataFilter, Math.Min(iLimit, sLimitTo), bSearchAllRevisionDocs, TMP_V_KUERZEL_ORDNER_EXT,useStdOrder, _customSQL, convertFieldsToNumeric);
 
             // The ROW_NUMBER order sorts on the converted decimal column, so UMSATZ is sorted as a
             // number; only " UMSATZ " with spaces on both sides is replaced.

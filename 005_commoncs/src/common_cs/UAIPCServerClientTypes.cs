@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
-using System.ServiceModel.Discovery;
 
 namespace common_cs
 {
@@ -128,14 +127,76 @@ namespace common_cs
 		DMS = 5,
 		WF_SERVER = 6,
 		SYSTEM = 7,
-		JOB_SERVER = 8
+		JOB_SERVER = 8,
+		// further names the programs use, each with its own number
+		BM = 100,
+		Business = 101,
+		Client = 102,
+		COMBINED = 103,
+		Concurrent = 104,
+		Core = 105,
+		DATEV = 106,
+		Demo = 107,
+		DMC_SERVER_WIN = 108,
+		EncryptedArchive = 109,
+		Enterprise = 110,
+		Erfassung = 111,
+		eServices = 112,
+		LM_DocsOfWork = 113,
+		LM_None = 114,
+		LM_NURVIEW = 115,
+		MAN_FIBU_TROUBLE = 116,
+		ManagementRulesAndBooking = 117,
+		MembershipOptionBeratungEnabled = 118,
+		Model1 = 119,
+		MODTYP_UNICAP = 120,
+		MODTYP_UNIDES = 121,
+		Modul_Finanzbuchhaltung = 122,
+		MODUL_UD = 123,
+		ModulWebClient = 124,
+		Olymp = 125,
+		Premium = 126,
+		Professional = 127,
+		QS = 128,
+		Rechnungspruefung = 129,
+		REMOTE = 130,
+		RightAOcrTransmitter = 131,
+		RULE = 132,
+		SAP_MM = 133,
+		Search = 134,
+		SearchAdress = 135,
+		SearchAro = 136,
+		Single = 137,
+		STANDARD = 138,
+		Standard = 139,
+		SuchControlUltra = 140,
+		TormelinPortal = 141,
+		TormelinPortal_UDSearch = 142,
+		UA_MASTER = 143,
+		UA_MASTER_WaWi = 144,
+		UACLOUD = 145,
+		UARCCapturing = 146,
+		UBOSY = 147,
+		UD = 148,
+		UD_BASE = 149,
+		UniDMS = 150,
+		UniOffice = 151,
+		UNIQUA_Light_As_User = 152,
+		UniSubstitute = 153,
+		Uniview = 154,
+		UV = 155,
+		UV_NEU_CLIENT = 156,
+		VDE = 157,
+		WEB_SERVICE = 158
 	}
 
 	public enum LicenseType
 	{
 		NAMED = 0,
 		CONCURENT = 1,
-		MACHINE = 2
+		MACHINE = 2,
+		// further names the programs use, each with its own number
+		eWorkflowApproveService = 100
 	}
 
 	public enum MacModus

@@ -1,10 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
-using uaManagement.Annotation;
-using uaManagement.Bookmark;
 using GdPicture;
 using Ionic.Zip;
-using uaManagement;
+using UAManagement;
 using Infragistics.Win;
 
 namespace common_cs {

@@ -80,7 +80,7 @@ namespace DatevConnectApiClient.Client
             // add file parameter, if any
             if (fileParams != null)
                 foreach (var param in fileParams)
-                    request.AddFile(param.Value.Name, param.Value.Writer, param.Value.FileName, param.Value.ContentType);
+                    request.AddFile(param.Value.Name, param.Value.Writer, param.Value.FileName, param.Value.ContentLength, param.Value.ContentType);
 
             if (postBody != null)
                 request.AddParameter("application/json", postBody, ParameterType.RequestBody);

@@ -21,7 +21,7 @@ namespace DatevConnectApiClient.Models
         Phone = 2,
 
         [EnumMember(Value = "email")]
-        Email = 3,
+        ElectronicMail = 3,
 
         [EnumMember(Value = "url")]
         Url = 4,

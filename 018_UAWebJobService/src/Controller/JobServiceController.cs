@@ -17,7 +17,6 @@ using UAWebCommon;
 using UAWebCommon.JobAccess;
 using UAWebCommon.Models;
 using UAWebCommon.Models.RequestInfos;
-using UAWebCommon.OAuth;
 
 namespace UAWebJobService.Controller
 {

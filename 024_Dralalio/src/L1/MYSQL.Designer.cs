@@ -1360,5 +1360,41 @@ namespace L1 {
                 return ResourceManager.GetString("MYSQL_WFTEMPLATEFIELDS", resourceCulture);
             }
         }
+        
+        internal static string MYSQL_UADMS_CreateTable_SYS_ARC_TRACKING_RECORDS {
+            get {
+                return ResourceManager.GetString("MYSQL_UADMS_CreateTable_SYS_ARC_TRACKING_RECORDS", resourceCulture);
+            }
+        }
+        
+        internal static string MYSQL_UADMS_CreateTable_SYS_ARC_TRACKING_RECORD_VALUES {
+            get {
+                return ResourceManager.GetString("MYSQL_UADMS_CreateTable_SYS_ARC_TRACKING_RECORD_VALUES", resourceCulture);
+            }
+        }
+        
+        internal static string MYSQL_UADMS_CreateTable_SYS_TRACKING_RECORDS {
+            get {
+                return ResourceManager.GetString("MYSQL_UADMS_CreateTable_SYS_TRACKING_RECORDS", resourceCulture);
+            }
+        }
+        
+        internal static string MYSQL_UADMS_CreateTable_SYS_TRACKING_RECORD_VALUES {
+            get {
+                return ResourceManager.GetString("MYSQL_UADMS_CreateTable_SYS_TRACKING_RECORD_VALUES", resourceCulture);
+            }
+        }
+        
+        internal static string MYSQL_UADMS_aktdms {
+            get {
+                return ResourceManager.GetString("MYSQL_UADMS_aktdms", resourceCulture);
+            }
+        }
+        
+        internal static string MYSQL_UADMS_lastdms {
+            get {
+                return ResourceManager.GetString("MYSQL_UADMS_lastdms", resourceCulture);
+            }
+        }
     }
 }

@@ -8,6 +8,9 @@ using System.Runtime.Serialization;
 namespace UADocSrv {
     public enum Storagelocation {
         RECHNUNGSWESEN, 
-        ALLGEMEIN
+        ALLGEMEIN,
+        // Added for callers that use these names.
+        storagelocation_rechungswesen = 2,
+        storagelocation_allgemein = ALLGEMEIN
     }
 }

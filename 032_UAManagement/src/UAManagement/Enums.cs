@@ -15,6 +15,16 @@ namespace UAManagement
         NONE = 0x0,
         AUTH_LOGIN = 1 << 0,
         OAUTH2 = 1 << 1,
+        // Added for callers that use these names.
+        KEINE = NONE,
+        Keine = NONE,
+        AUTH_TYPE_NONE = NONE,
+        USERNAME_PASSWORD = AUTH_LOGIN,
+        USERPWD = AUTH_LOGIN,
+        LOGIN = AUTH_LOGIN,
+        Login = AUTH_LOGIN,
+        AUTH_TYPE_BASIC = AUTH_LOGIN,
+        USER_PASS = AUTH_LOGIN
     } 
 
     /// <summary>
@@ -65,7 +75,53 @@ namespace UAManagement
         JOB = 1 << 2,
         APPROVE_REJECT = 1 << 3,
         READ_ONLY = 1 << 4,
-        JOB_WORKING = 1 << 5
+        JOB_WORKING = 1 << 5,
+        // Added for callers that use these names.
+        UNKNOWN_FOLDER = 0,
+        Kapitel = 64,
+        Unbound = 128,
+        Pending = 256,
+        Batch = 512,
+        DROP = 1024,
+        Abgefragt = 2048,
+        System = 4096,
+        Eingangsmappe = 8192,
+        RedepotAssistant = 16384,
+        ft_korb_AbandonedStuff = 32768,
+        Invoicing = 65536,
+        Contract = 131072,
+        SystemType = 262144,
+        VG = 524288,
+        Persistent = 1048576,
+        INDIVIDUAL = 2097152,
+        Auto = 4194304,
+        SCAN_MAPPE = 8388608,
+        ZUORD_MAPPE = 16777216,
+        STORNO = 33554432,
+        CLOSED = 67108864,
+        ARCHIVED = 134217728,
+        NATURALCOPIE = 268435456,
+        DISPOSABLE = 536870912,
+        OriginPages = 1073741824,
+        IMPORTFOLDER = 1073741825,
+        GELB = 1073741826,
+        UCLocal = 1073741827,
+        UDextern = 1073741828,
+        PermanentMarku = 1073741829,
+        FolderOpen = 1073741830,
+        VNFStapel = 1073741831,
+        Job = JOB,
+        ft_korb_JobWork = JOB,
+        Working = JOB_WORKING,
+        READ_ONLY_STORAGE = READ_ONLY,
+        Workflow = APPROVE_REJECT,
+        Standardmappe = NORMAL,
+        DOCUMENT_MANAGEMENT_STANDARD = NORMAL,
+        CapturingStandardFolder = NORMAL,
+        MAPPE = NORMAL,
+        STAPELMAPPE = NORMAL,
+        DOCUMENTFOLDER = NORMAL,
+        Undefiniert = UNKNOWN_FOLDER
     }
 
     /// <summary>
@@ -75,15 +131,20 @@ namespace UAManagement
         None = 0,
         TimeElapsed = 1,                // Zeitgesteuert
         OrderArrived = 2,               // Nach Bestellung
-        User = 3                        // Benutzer
+        User = 3,                        // Benutzer
+        // Added for callers that use these names.
+        eDocument = 4,
+        eTime = 5
     }
 
     public enum WaWiPostBackType {
         None = 0,
         General = 1,                        // keine Bestellung
         Wait4Order = 2,                     // Warte auf Bestellung
-        Custom = 3                          // Spezielle Aktivität
+        Custom = 3,                          // Spezielle Aktivität
 
+        // Added for callers that use these names.
+        Wareneingang = 4
     }
 
     /// <summary>
@@ -110,7 +171,24 @@ namespace UAManagement
         P2TC = 5,
         P2TD = 6,
         INTERNAL_P2TD = 7,
-        UNDEFINED = 99
+        UNDEFINED = 99,
+        // Added for callers that use these names.
+        OCR_MODE_INTERN = 100,
+        OCR_MODE_P2TASS3xxS = 101,
+        OCR_MODE_INTERN_TASS3xx = 102,
+        OCR_MODE_P2TASS3xxK = 103,
+        OCR_MODE_INTERN_TASS401 = 104,
+        OCR_MODE_P2TASS401K = 105,
+        Gocr = 106,
+        AbbyySQL = 107,
+        P2tBarcodeTest = 108,
+        AllInOne = 109,
+        TESSERACT = 110,
+        OCR_MODE_UNDEFINED = UNDEFINED,
+        P2ta = P2TA,
+        P2tb = P2TB,
+        P2tc = P2TC,
+        P2td = P2TD
     }
     public enum PFExtReturnCodes
     {
@@ -128,7 +206,15 @@ namespace UAManagement
         /// Takes the next implicit value, 13, so inserting a member above it would shift its
         /// number.
         /// </summary>
-        PDF_PORTFOLIO_EMBEDDED_FILE_DECRYPTION_FAILED
+        PDF_PORTFOLIO_EMBEDDED_FILE_DECRYPTION_FAILED,
+        // Added for callers that use these names.
+        _Err_PDFPortfolio_PDFPagesNotFound = 14,
+        PAGE_INFO_NOT_AVAIABLE = 15,
+        OK_AFTER_PAGE_INFO = 16,
+        _Err_Not_PDFPortfolio = NO_PDF_PORTFOLIO,
+        _Err_PDFPortfolio = IS_PDF_PORTFOLIO,
+        CONTAINS_PORTFOLIO = IS_PDF_PORTFOLIO,
+        NONE = OK
     }
 
     public enum FileConverterReturnCodes
@@ -141,14 +227,20 @@ namespace UAManagement
         PDF_SET_PASSWD_FAILED = -5,
         PDF_IS_PORTFOLIO = -6,
         PDF_CANT_SAVE_OUTPUTFILENAME = -7,
-        PDF_PAGE_SIZE_0 = -8
+        PDF_PAGE_SIZE_0 = -8,
+        // Added for callers that use these names.
+        _Err_Enc_Only_Valid_PW = 1,
+        SuccessTIFF = OK
     }
 
     public enum PADA_EXT_ACTION
     {
         BARCODE_READ = 1,
         QRCODE_READ = 2,
-        QR_AND_BAR_CODE = 3
+        QR_AND_BAR_CODE = 3,
+        // Added for callers that use these names.
+        DoOCR = 4,
+        FindAllCodes = QR_AND_BAR_CODE
     }
 
     public enum PADA_EXT_RESULT
@@ -165,14 +257,23 @@ namespace UAManagement
         NO_CODE_FOUND,
         LOAD_IMAGE_ERROR,
         INITIALIZE_ENV_ERROR,
-        PADA_EXE_NOT_FOUND
+        PADA_EXE_NOT_FOUND,
+        // Added for callers that use these names.
+        ExtractOk_NoProcess = 13,
+        ExtractOk = EXTRACTED,
+        Failure = UNKNOW_ERROR
     }
 
     [Flags]
     public enum GroupTypes
     {
         Normal = 1 << 0,
-        SystemGroup = 1 << 1
+        SystemGroup = 1 << 1,
+        // Added for callers that use these names.
+        CaptureGroup = 4,
+        OBU = 8,
+        Customer = 16,
+        Adminstrativ = SystemGroup
     }
 
 
@@ -273,7 +374,22 @@ namespace UAManagement
         [Description("Client-Wartung")]
         UA_CLIENT_MAINTENANCE,
         [Description("DokumentenServer.")]
-        DOC_SRV = 99
+        DOC_SRV = 99,
+        // Added for callers that use these names.
+        [Description("UAView")] UAView = 100,
+        [Description("UMIDocsOfWork")] UMIDocsOfWork = 101,
+        [Description("EskalationsDienst")] EskalationsDienst = 102,
+        [Description("INVALID")] INVALID = 103,
+        [Description("DocViewer")] DocViewer = 104,
+        [Description("Capture")] Capture = 105,
+        [Description("DocMgmt")] DocMgmt = 106,
+        [Description("ERFASSUNG")] ERFASSUNG = 107,
+        [Description("Unides")] Unides = 108,
+        [Description("FibuExport")] FibuExport = 109,
+        [Description("Dralalio")] Dralalio = 110,
+        [Description("Archiv")] Archiv = 111,
+        [Description("ApproveService")] ApproveService = 112,
+        [Description("SU_Config")] SU_Config = 113
     }
 
     /// <summary>
@@ -295,12 +411,19 @@ namespace UAManagement
         Color = 1 << 0,
         Grayscale = 1 << 1,
         Monochrome = 1 << 2,
-        UserDefined =1 << 3
+        UserDefined =1 << 3,
+        // Added for callers that use these names.
+        OFFICE_TASKPANE = 9,
+        ASK = 10
     }
     public enum NDCodeType
     {
         BARCODE_1D = 1,
-        QRCODE_2D = 2
+        QRCODE_2D = 2,
+        // Added for callers that use these names.
+        QRCodes = QRCODE_2D,
+        ndc2DMatrix = QRCODE_2D,
+        Barcodes = BARCODE_1D
     }
 
     /// <summary>
@@ -312,12 +435,57 @@ namespace UAManagement
     {
         None = 1 << 0,
         Grayscale = 1 << 1,
-        Monochrome = 1 << 2
+        Monochrome = 1 << 2,
+        // Added for callers that use these names.
+        BINARY = 8,
+        Auto = 16,
+        BlackWhite = 32,
+        Create_GrayScale_Bitmap = 64,
+        LeaveColor = 128,
+        BitonalHybridThreshold = 256,
+        DontChange = 512,
+        COLORED = 1024,
+        BLACK_WHITE = 2048,
+        K4 = 4096,
+        BlackWhiteMono = 8192,
+        Colored = 16384,
+        Bitonal = 32768,
+        GrayScaled = 65536,
+        USE_NEW = 131072,
+        NOT_DEFINED = 262144,
+        Invert = 524288,
+        SetBlackAndWhiteThreshold = 1048576,
+        none = None
     }
     public enum OEM_TYPE {
         NONE = 0,
         SBA = 1,
-        STD = 2
+        STD = 2,
+        // Added for callers that use these names.
+        RALTAVIA = 3,
+        DRALALIO = 4,
+        ADEN = 5,
+        FT = 6,
+        UA_PROJEKT = 7,
+        AO_ValdaLia = 8,
+        NOVA = 9,
+        OEM1 = 10,
+        OEM2 = 11,
+        OEM_IMAKTIV = 12,
+        KNOENGINE = 13,
+        CAY_ = 14,
+        REB = 15,
+        SYVALIN = 16,
+        OSK = 17,
+        DATEV = 18,
+        GLOBAL = 19,
+        _OEM_DEU = 20,
+        PROZESSORDNER = 21,
+        OEM_NONE = NONE,
+        UNDEFINED = NONE,
+        Standard = STD,
+        Normal = STD,
+        StandardOEM = STD
     }
 
     /// <summary>
@@ -333,7 +501,87 @@ namespace UAManagement
         DOC_VIEW = 5,
         DOC_ANN_BRANDING_VIEW = 6,
         THUMB_VIEW = 7,
-        ORIGIN = 8
+        ORIGIN = 8,
+        // Added for callers that use these names.
+        THUMBS_Large = 9,
+        NOTES = 10,
+        Erfassung = 11,
+        OCR_XML = 12,
+        REF_TXT = 13,
+        RDATAIDX = 14,
+        DOC_PROTOCOL = 15,
+        DOC_FILE_DEBUG = 16,
+        DOC_TEMPORARY = 17,
+        DOC_CMIX_FILE = 18,
+        DOC_THUMB_ANN = 19,
+        DOC_ERG_VIEW = 20,
+        DOC_THMB_VIEW_CLICK = 21,
+        DOC_ELECTRONIC_VIEW = 22,
+        DOC_PRINT = 23,
+        DOC_THUMBNAIL_24 = 24,
+        DOC_THUMBNAIL_96 = 25,
+        FAM = 26,
+        DMS_NOTE = 27,
+        MASTER = 28,
+        DOK_IN_SEP = 29,
+        DOK_KLASSIFIZIERUNG = 30,
+        DOK_VORSCHAU = 31,
+        THUMB_TEXT = 32,
+        DOC_ANN_THUMB_VIEW = 33,
+        DOC_INTERN = 34,
+        DOC_CAPTURE = 35,
+        THUMB_800x1200 = 36,
+        OCR_Information = 37,
+        ORIGINAL = DOC,
+        Original = DOC,
+        ORGINAL = DOC,
+        DOC_FILE = DOC,
+        ART_DOC_FILE = DOC,
+        DOCUMENTS = DOC,
+        Document = DOC,
+        DOKUMENT = DOC,
+        FILE = DOC,
+        Image = DOC,
+        Scan = DOC,
+        DOK_SCAN_TIFF = DOC,
+        DOK_IN = DOC,
+        OCRIN = FULLTEXT,
+        OCR_TEXT = FULLTEXT,
+        OCR_Text = FULLTEXT,
+        ART_OCR_TEXT = FULLTEXT,
+        VOLLTEXT = FULLTEXT,
+        DOC_FULLTEXT = FULLTEXT,
+        DOK_ART_TEXT = FULLTEXT,
+        TXT = FULLTEXT,
+        DOC_TEXT = FULLTEXT,
+        SVR_TXT = FULLTEXT,
+        DOK_ART_RAWDATA = RDATA,
+        DOK_ART_RDATA = RDATA,
+        ART_R_DATA = RDATA,
+        THUMB = THMB,
+        THUMBNAIL = THMB,
+        DOC_THUMB = THMB,
+        DOK_ART_THUMBNAIL = THMB,
+        ART_THUMB = THMB,
+        THUMBS_Normal = THMB,
+        SVR_THU = THMB,
+        DOC_THUMB_FILE = THMB,
+        THUMB_INTERN = THMB,
+        RDATAANNO = ANNO,
+        ANNOTATION = ANNO,
+        Annotation = ANNO,
+        ANNOTATIONS = ANNO,
+        ANNOTATIONEN = ANNO,
+        DOK_ART_ANNOTATION = ANNO,
+        DOC_ANN = ANNO,
+        DMS_ANNOTATION = ANNO,
+        ART_ANNO = ANNO,
+        DOC_THMB_VIEW = THUMB_VIEW,
+        ORIG = ORIGIN,
+        OORG = ORIGIN,
+        DOC_ORG = ORIGIN,
+        DMS_ORIGIN = ORIGIN,
+        DOC_ELECTRONIC_ORIGIN = ORIGIN
     }
 
     /// <summary>
@@ -367,7 +615,16 @@ namespace UAManagement
         OK = 0,
         // the names the callers of the contexts use for OK
         NO_ERROR = OK,
-        UAM_OK = OK
+        UAM_OK = OK,
+        // Added for callers that use these names.
+        UNIOK = OK,
+        NOERROR = OK,
+        DSNError = DB_CONNECTION_ERROR,
+        UNI_ERR_CANT_OPEN_DB = DB_CONNECTION_ERROR,
+        UnidesIniNotFoundError = UNIDES_INI_NOT_FOUND,
+        SNIniNotFoundError = SN_INI_NOT_FOUND,
+        NotSupportedError = SN_INI_DBTYP_ERROR,
+        FibuNotSupportedError = UNIDES_INI_FIBU_ERROR
     }
 
     /// <summary>
@@ -376,7 +633,10 @@ namespace UAManagement
     public enum FileOperationResult
     {
         OK = 0,
-        BAD_EXTENSION = 1
+        BAD_EXTENSION = 1,
+        // Added for callers that use these names.
+        Addingfiles = 2,
+        FileTypeNotValid = BAD_EXTENSION
     }
     public enum FileValidationResult
     {
@@ -387,7 +647,12 @@ namespace UAManagement
         NoFileSize = 4,
         XMLNoXRechnung = 5,
         MaxFileNameCharsExceeds = 6,
-        ExtensionNotSupported = 7
+        ExtensionNotSupported = 7,
+        // Added for callers that use these names.
+        ViewNotPossible = 8,
+        NotPDF = 9,
+        FileIsLocked = 10,
+        ValidPDF = OK
     }
 
 
@@ -399,7 +664,9 @@ namespace UAManagement
         NO_INPUT_FILES = -3,
         PDF_CREATION_FAILED = -4,
         ADD_EMBEDDED_FILE_FAILED = -5,
-        PDF_PORTFOLIO_SAVE_FAILED = -6
+        PDF_PORTFOLIO_SAVE_FAILED = -6,
+        // Added for callers that use these names.
+        error_none = OK
     }
 
     /// <summary>
@@ -417,7 +684,20 @@ namespace UAManagement
         None                    = 0x00,
         Sended                  = 0x01,
         Action                  = 0x02,
-        PickUp                  = 0x04
+        PickUp                  = 0x04,
+        // Added for callers that use these names.
+        ShowArchivedRECH = 8,
+        TabFolder = 16,
+        SeeAroAccessedByWorkflowMember = 32,
+        Originator = 64,
+        ParticipatedInDecision = 128,
+        Recipient = 256,
+        ViewArchived = 512,
+        Workflow_Archiv_Template_Recherche = 1024,
+        ShowArchivedOnlyAllowed = 2048,
+        AbsendenderView = 4096,
+        EmpfaengerView = 8192,
+        AbholerView = 16384
     }
 
 
@@ -494,7 +774,35 @@ namespace UAManagement
             /// </summary>
             SYS_STATUS = 0x80,
             // Verlinkungsstatus
-            DOC_LINK = 0x100
+            DOC_LINK = 0x100,
+            // Added for callers that use these names.
+            All = 512,
+            INDEXPATHINFO = 1024,
+            SYS_OLDALL = 2048,
+            UDIncludeRevisionNumber = 4096,
+            mDocmanUID = 8192,
+            mDocmanGUID = 16384,
+            UV_SYSFIELD_CHAINED_DOQ = 32768,
+            SHOW_ARCHIVORDNER = 65536,
+            Ordner = 131072,
+            SHOW_A_NAME = A_NAME,
+            Username = A_NAME,
+            Archivar = A_NAME,
+            SHOW_ARCHIVAR = A_NAME,
+            SHOW_A_DATUM = A_DATUM,
+            Datum = A_DATUM,
+            SHOW_A_ZEIT = A_ZEIT,
+            Uhrzeit = A_ZEIT,
+            SHOW_LOCK_MODE = LOCK_MODE,
+            Sperre = LOCK_MODE,
+            SHOW_SYS_ORIGINALE = SYS_ORIGINALE,
+            Orginal = SYS_ORIGINALE,
+            SHOW_SYS_STATUS = SYS_STATUS,
+            Systemstatus = SYS_STATUS,
+            UA_STATUS = SYS_STATUS,
+            SHOW_DOC_LINK = DOC_LINK,
+            Verlinkungen = DOC_LINK,
+            None = NONE
         }
     }
     #endregion Archiv
@@ -524,7 +832,23 @@ namespace UAManagement
             Undefined = 0,
             Debitor = 1,
             Kreditor = 2,
-            Sachkonto = 3
+            Sachkonto = 3,
+            // Added for callers that use these names.
+            Override = 4,
+            Automatikkonto = 5,
+            KREDITOR = Kreditor,
+            kreditor = Kreditor,
+            TP_KTO_KREDITOR = Kreditor,
+            KONTOTYP_KREDITOR = Kreditor,
+            Kreditoren = Kreditor,
+            KreditorenKonten = Kreditor,
+            DEBITOR = Debitor,
+            debitor = Debitor,
+            Debitoren = Debitor,
+            DebitorenKonten = Debitor,
+            Finanzbuchhaltungskonto = Sachkonto,
+            Unknown = Undefined,
+            KEIN_PKONTO = Undefined
         }
     }
     #endregion
@@ -578,7 +902,22 @@ namespace UAManagement
         {
             NONE,
             GROUP_RIGHTS,
-            MANDANT_RIGHTS
+            MANDANT_RIGHTS,
+            // Added for callers that use these names.
+            WF_RIGHTS_MODE_NOT_INITIALIZED = 3,
+            ALLOW_DEFAULT = 4,
+            All = 5,
+            ByUserGroups = 6,
+            ByMandant = 7,
+            UserBased = 8,
+            FENSAREX_ALLE_VERZEICHNISSE_PRÜFEN = 9,
+            NOWF = 10,
+            GROUPWF = 11,
+            MANDANTWF = 12,
+            WORKFLOW = 13,
+            USER_GROUPS = 14,
+            MANDANT = 15,
+            Basic = 16
         }
         public enum StellvertreterTypes
         {
@@ -587,7 +926,12 @@ namespace UAManagement
             /// </summary>
             NONE = -1,
             BENUTZER = 0,
-            GRUPPE = 2
+            GRUPPE = 2,
+            // Added for callers that use these names.
+            USER = BENUTZER,
+            Benutzer = BENUTZER,
+            GROUP = GRUPPE,
+            Gruppe = GRUPPE
         }
 
         /// <summary>

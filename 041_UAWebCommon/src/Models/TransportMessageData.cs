@@ -6,7 +6,7 @@ public class TransportMessageData
 
     public MessageInfo messageInfo { get; set; }
 
-    public object customData { get; set; }
+    public dynamic customData { get; set; }
 }
 
 public class MessageInfo

@@ -68,6 +68,7 @@ namespace Dralalio.ApproveService {
         /// property grids, and its setter raises no event.
         /// </summary>
         [global::System.ComponentModel.BrowsableAttribute(false)]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public global::System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;

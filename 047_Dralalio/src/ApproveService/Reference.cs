@@ -65,6 +65,7 @@ namespace Dralalio.ApproveService {
         
         /// <remarks/>
         [System.ComponentModel.BrowsableAttribute(false)]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;

@@ -2,7 +2,6 @@ using System;
 using Dralalio.Context;
 using Dralalio.UACommon;
 using UAManagement.Logging;
-using UAManagement.Models;
 using UAManagement.Helpers;
 
 namespace ArchivService

@@ -2,7 +2,6 @@ using System;
 using Dralalio.UACommon;
 using Dralalio.Context;
 using UAManagement.Logging;
-using UAManagement.Models;
 using UAManagement.Helpers;
 
 namespace ArchivService

@@ -14,22 +14,15 @@ using System.Collections.Generic;
 using UAManagement;
 using common_cs;
 using UAServiceDS;
-using Dralalio.UAService;
 
-using Dralalio.Common.UAKernel;
 
 using DbFun = UAManagement.Helpers.CDbFunctions;
-using Dralalio.TableInfo;
 using UAManagement.Logging;
 using Dralalio.UACommon;
-using Dralalio.Service;
 using System.ServiceModel;
 using Dralalio.Common;
 using Dralalio.Context;
-using Dralalio.Dialogs;
-using UC_UD.v001;
 using UAManagement.Helpers;
-using UD_UC_V002;
 
 namespace Dralalio.Common
 {

@@ -19,25 +19,16 @@ using UAServiceDS.DSArchiv;
 using System.Threading;
 
 using common_cs;
-using common_cs.Document;
-using common_cs.HttpContextTools;
-using common_cs.ErrorManager;
-using common_cs.Packaging;
-using common_cs.Archive.ArchiveFox;
-using common_cs.GDPicture;
-using common_cs.Helpers;
 using Dralalio.DB;
 using Dralalio.DB.Interfaces;
 using Dralalio.DB.Factories;
-using common_cs.ExternFibu;
 using Dralalio.UACommonUD;
 using UAManagement;
 using Dralalio.Context;
-using Dralalio.Domain;
 using UAManagement.Capture;
 using Dralalio.UACommon;
 using System.Text.RegularExpressions;
-using static Dralalio.Common.WorkflowManagerBase;
+using static Dralalio.WorkflowManagerBase;
 using UAManagement.Helpers;
 using Dralalio.UACommonUD.ExternalFibu;
 

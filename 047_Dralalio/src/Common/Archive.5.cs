@@ -6,13 +6,9 @@ using System.Security.Cryptography;
 using System.Text;
 using Dralalio.Common;
 using UAManagement;
-using UAManagement.ADH;
-using UAManagement.ADH.Dictionary;
 using UAManagement.Archiv;
 using UAManagement.FENSAREX;
-using UAManagement.FENSAREX.SysVersion;
 using UAManagement.Helpers;
-using Dralalio.Common.CStart;
 using UAManagement.Fibu;
 using System.Linq;
 using Dralalio.Context;
@@ -21,17 +17,10 @@ using System.Security.Principal;
 using common_cs;
 using System.Text.RegularExpressions;
 using Infragistics.Win.UltraWinEditors;
-using UAManagement.FENSAREX.SysComponents;
-using UAAnnotations;
-using ECI.Base;
-using ECI.Catalogs;
-using UAManagement.FENSAREX.ConnectApi;
 using System.Runtime.CompilerServices;
-using UAManagement.Organizer;
 using Dralalio.UACommon;
 using Dralalio.UACommonUD;
 using Dralalio.DB;
-using UAManagement.DMS;
 
 namespace Dralalio.Common
 {

@@ -7,7 +7,6 @@ using System.IO;
 using System.Data.Odbc;
 using WELTADOR;
 using UAManagement;
-using UAManagement.CaseManagement;
 using UAManagement.Logging;
 using UAManagement.Wiedervorlage;
 

@@ -11,9 +11,7 @@ using System.IO;
 using System.Management;
 using System.IdentityModel.Tokens;
 using System.ServiceModel.Security;
-using IFSCOMLib;
 
-using SELF32Lib;
 using common_cs;
 
 using System.Runtime.Serialization.Json;
@@ -24,7 +22,6 @@ using Dralalio.DB;
 using Dralalio.UACommon;
 using Dralalio.UACommonUD;
 using UAManagement;
-using Dralalio.Common.SearchService;
 using Dralalio.UAAnnotations;
 using Infragistics.Win.UltraWinGrid;
 using Dralalio.DB.dSBewegungsDatenTableAdapters;

@@ -19,7 +19,6 @@ using System.Text.RegularExpressions;
 using Dralalio.UACommonUD.ArcExportUDD2;
 using System.Runtime.InteropServices;
 using System.Globalization;
-using Subsembly.Sepa;
 
 namespace Dralalio.Common
 {

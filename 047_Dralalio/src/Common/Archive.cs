@@ -13,8 +13,6 @@ using Dralalio.UACommon;
 using UAManagement;
 using System.Runtime.InteropServices;
 using System.Text;
-using common_cs.FileSystem;
-using Dralalio.UACommonResources.FileSystem;
 using StreamWriter = System.IO.StreamWriter;
 using System.Data.Odbc;
 using System.ComponentModel;

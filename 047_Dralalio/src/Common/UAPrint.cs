@@ -18,11 +18,9 @@ using GdPicture;
 using Infragistics.Win.UltraWinToolbars;
 using UAManagement.Interfaces;
 using System.Drawing.Text;
-using common_cs.Extensions;
 
 using Dralalio.Context;
 using Dralalio.UAAnnotations;
-using common_cs.EMail;
 using common_cs;
 using Microsoft.VisualBasic;
 

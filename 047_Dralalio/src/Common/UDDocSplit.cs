@@ -10,10 +10,9 @@ using UAManagement.Fibu;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 using WELTADOR;
-using SELF32Lib;
 using UAServiceDS;
 using Infragistics.Win.UltraWinTabControl;
-using Dralalio.DB.dSBewegungsDaten;
+using static Dralalio.DB.dSBewegungsDaten;
 using Dralalio.Common;
 
 namespace Dralalio.Common

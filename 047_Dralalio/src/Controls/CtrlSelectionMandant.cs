@@ -16,7 +16,6 @@ using Infragistics.Win.Misc;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using Dralalio.Common.Dlg;
-using DLGArchiveStorage;
 using Exception = System.Exception;
 
 namespace Dralalio.Controls

@@ -11,12 +11,8 @@ using System.Threading.Tasks;
 using Infragistics.Shared;
 
 using UAManagement.Fibu;
-using Common_UAWVBaseFibn;
-using UA.GMI2;
-using UA.GMI2.Model;
 using Infragistics.Win.UltraWinGrid;
 using Dralalio.UACommonUD.IdxFieldValidation;
-using Dralalio.BusinessAccess;
 using UAManagement.Helpers;
 using Dralalio.UACommonUD;
 

@@ -88,7 +88,7 @@ namespace UACommon
         /// <param name="sIgnoreChar">zu ignorierende zeichen</param>
         /// <param name="sTextPath">unter welchen Path liegt der Name</param>
         /// <returns>true wenn alles in ordnung</returns>
-        public bool Lade(string sTextName, char[] sIgnoreChar, string sTextPath)
+        public bool Lade(string sTextName, char[] sIgnoreChar = null, string sTextPath = null)
         {
             // State is cleared first so that a file without a marker leaves nChrInfo at 0, and
             // Lade returns false.

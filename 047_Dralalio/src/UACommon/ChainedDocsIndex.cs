@@ -4,7 +4,6 @@ using System.Linq;
 using Dralalio.UACommon.ExtendedDocIndex;
 using System.Data.Odbc;
 using UAManagement;
-using UAManagement.CB;
 using Dralalio.UACommonUD;
 using UAManagement.Context;
 
@@ -258,6 +257,38 @@ namespace Dralalio.UACommon
             }
 
             return retVal;
+        }
+
+        /// <summary>
+        /// Creates the stored links of this document once more under sNewUID (the in-memory rows
+        /// are not used). Stops at the first link that cannot be written.
+        /// </summary>
+        public override bool DB_CopyTo(OdbcConnection conn, string sNewUID)
+        {
+            if (conn.State != System.Data.ConnectionState.Open)
+            {
+                conn.Open();
+            }
+
+            bool bHasError = false;
+            ChainedDocsChecker.CHAINED_DOC[] links = ChainedDocsChecker.GetChainedDocs(DocUID, conn, out bHasError, this._BaseSystemContext.CurrentCultureInfo);
+            if (bHasError)
+            {
+                _LastExceptions.Add(new CManageError(ChainedDocsChecker.GetLastError()));
+                return false;
+            }
+
+            foreach (ChainedDocsChecker.CHAINED_DOC link in links)
+            {
+                BoolResult boolRes = ChainedDocsChecker.CREATE_CHAIN_LINK(sNewUID, link, conn);
+                if (!BoolResult.ToBool(boolRes))
+                {
+                    _LastExceptions.Add(boolRes.Error ?? new CManageError("Fehler beim Kopieren der Verlinkungen (HeftID: " + sNewUID + ")"));
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         public void SetInfoData(ChainedDocsChecker.CHAINED_DOC[] infoData)

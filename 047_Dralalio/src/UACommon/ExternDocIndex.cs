@@ -4,7 +4,6 @@ using UAManagement.Context;
 using System.Data;
 using UAManagement.Helpers;
 using System.Data.Odbc;
-using UAManagement.DBTool;
 using System.Collections.Generic;
 
 namespace Dralalio.UACommon

@@ -11,7 +11,6 @@ using Dralalio.Context;
 using Dralalio.Common;
 using common_cs;
 using UAManagement.Logging;
-using UAManagement.Database;
 
 namespace Dralalio.UACommon
 {

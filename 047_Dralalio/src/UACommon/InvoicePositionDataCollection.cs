@@ -6,7 +6,6 @@ using System.Linq;
 using UAManagement;
 using UAManagement.Context;
 using UAManagement.Fibu;
-using UAManagement.UAWS.DS;
 using Dralalio.Common;
 using Dralalio.Context;
 using Dralalio.UACommon.ExtendedDocIndex;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using UAManagement.Context;
 using UAManagement.Serializer;
-using UAManagement.XRechHelper;
 using UAManagement.Helpers;
 using System.Data.Odbc;
 using System.Text.RegularExpressions;

@@ -6,11 +6,8 @@ using System.Data.Odbc;
 using System.Data;
 using System.Windows.Forms;
 using UAManagement.FENSAREX;
-using HelperLibrary.Logging;
-using UAManagement.Utilities;
 using UAManagement.Context;
 using Dralalio.Context;
-using UAManagement.ADO;
 
 namespace Dralalio.UACommon
 {

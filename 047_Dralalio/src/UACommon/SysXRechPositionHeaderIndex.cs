@@ -4,7 +4,6 @@ using UAManagement;
 using UAManagement.Context;
 using UAManagement.Fibu;
 using Dralalio.UACommon.ExtendedDocIndex;
-using Dralalio.UAService;
 
 namespace Dralalio.UACommon
 {

@@ -19,7 +19,6 @@ namespace Dralalio.UACommonDlg
 	using System.Linq;
 	using common_cs;
 	using Dralalio.Properties;
-	using Common.ExceptionMng;
 
 	public class BuWkViewAll : UVComponent, IBuWkGrid
 	{

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using UAManagement.Wawi;
-using Dralalio.UACommonLib;
 using Dralalio.UACommonUD;
 using Dralalio.UACommonDlg.WaWiOrders;
 using common_cs;

@@ -17,10 +17,6 @@ using Infragistics.Win.UltraWinEditors;
 
 using Dralalio.Context;
 using Dralalio.DB;
-using Dralalio.Framework;
-using Dralalio.Displays;
-using Dralalio.Labels;
-using Dralalio.VBSupport;
 
 
 

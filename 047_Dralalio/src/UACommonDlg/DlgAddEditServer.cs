@@ -1,5 +1,3 @@
-using BaseGUI;
-using Database;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -7,10 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using UADocSrv;
 using UAManagement;
-using UAManagement.Communication.Common;
 using UAManagement.Server;
-using Dralalio.DB.SQLite;
-using Dralalio.UA; 
 using Dralalio.UAServiceLib;
 using common_cs.GUIControls;
 using Dralalio.UACommonUD;

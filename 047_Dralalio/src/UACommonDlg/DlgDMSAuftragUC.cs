@@ -3,16 +3,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Common;
-using Tormelin;
 using Dralalio.Context;
-using UADataCache;
 using Dralalio;
 using UAServiceDS;
 using Infragistics.Win.UltraWinGrid;
 using common_cs;
 
-namespace UACommonDlg
+namespace Dralalio.UACommonDlg
 {
 	/// <summary>
 	/// Zusammenfassung für Dialog.
@@ -53,7 +50,7 @@ namespace UACommonDlg
 		#endregion Variablen
 
 		#region Konstruktor
-		public DlgDMSAuftragUC(CSystemContext systemContext, CUserContext userContext, CMandantContext mandatenContext, string strFolderUID, TormelinModul modul, string sBetreff)
+		public DlgDMSAuftragUC(CSystemContext systemContext, CUserContext userContext, CMandantContext mandatenContext, string strFolderUID, UniarchModul modul, string sBetreff)
 			: base(systemContext, userContext, mandatenContext, modul)
 		{
 			//
@@ -89,8 +86,8 @@ namespace UACommonDlg
 			#endregion Prüfung ausgewähltem MA/Gruppe
 
 			// Empfängertyp (User oder Gruppe)
-			ReceiveType grTarget = (ReceiveType)cbxAn.SelectedItem.DataValue;
-			string strTargetUID = (string)cbxAn.SelectedItem.Tag;
+			ReceiveType grTarget = (ReceiveType)(cbxAn.SelectedItem as Infragistics.Win.ValueListItem).DataValue;
+			string strTargetUID = (string)(cbxAn.SelectedItem as Infragistics.Win.ValueListItem).Tag;
 
 			Console.WriteLine((Enum.Parse(typeof(ReceiveType), grTarget.ToString())).ToString());
 

@@ -19,9 +19,9 @@ using Dralalio.UACommonUD;
 using Dralalio.UACommonUD.Konten;
 
 using UAManagement.CAbgleich;
-using static UACommonDlg.DlgVorgangsBase;
+using static Dralalio.UACommonDlg.DlgVorgangsBase;
 
-namespace UACommonDlg
+namespace Dralalio.UACommonDlg
 {
     /// <summary>
     /// Dialog that sends a task for a folder or for selected documents to a user or group. It lists

@@ -8,7 +8,6 @@ using common_cs;
 
 using Dralalio.Context;
 using Dralalio.DB;
-using Dralalio.UAException;
 
 namespace UACommonDlg
 {

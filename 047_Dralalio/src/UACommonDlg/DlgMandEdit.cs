@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using Dralalio.UAFuncs;
 using Dralalio.Context;
 
-using UAManagement.Adata;
 using UAManagement.Helpers;
 using UAManagement.Fibu;
 using UADecoder;
@@ -12,7 +10,6 @@ using UADecoder;
 using MandMan;
 using System.Drawing;
 
-using Dralalio.Helper;
 using System.ServiceProcess;
 using System.IO;
 using Infragistics.Win.UltraWinEditors;

@@ -4,13 +4,11 @@ using System.Windows.Forms;
 
 using Dralalio.Common;
 using Dralalio.UACommonUD;
-using Dralalio.UACommon.ServiceImpl;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
-using ArchivDoc.Util;
 
 namespace Dralalio.UACommonDlg
 {

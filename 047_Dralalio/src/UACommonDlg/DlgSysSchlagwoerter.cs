@@ -12,7 +12,6 @@ using Infragistics.Win.Misc;
 using UAManagement;
 using UAManagement.Fibu;
 
-using static Dralalio.UAHelp.UAGlobalHelp;
 
 namespace Dralalio.UACommonDlg
 {

@@ -16,6 +16,7 @@ using UAManagement.Wiedervorlage;
 using Dralalio.Context;
 using Dralalio.Common;
 using Dralalio.UACommonUD;
+using Dralalio.UACommonDlg;
 
 namespace UACommonDlg
 {

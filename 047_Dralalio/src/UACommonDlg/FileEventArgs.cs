@@ -3,12 +3,10 @@ using System.IO;
 using System.Runtime.Remoting.Contexts;
 using System.Windows.Forms;
 
-using SELF32Lib;
 
 using Infragistics.Win.UltraWinGrid;
 
 using Dralalio.DB;
-using Dralalio.UAMng;
 
 namespace Dralalio.UACommonDlg
 {

@@ -739,7 +739,7 @@ namespace Dralalio.UACommonDlg
         {
             // Opens the quantity correction for the first selected row. The host reloads through
             // ValueCorrected only when the dialog returns OK.
-            Wawi.CSV2Order.DlgCorrectWaWiValues corFrm = new Wawi.CSV2Order.DlgCorrectWaWiValues(UAManagement.Wawi.BuWk.CORRECTION_TYPE.Menge, _orderGrid.Selected.Rows[0].ListObject as BuWkInfo);
+            Wawi.CSV2Order.DlgCorrectWaWiValues corFrm = new Wawi.CSV2Order.DlgCorrectWaWiValues(UAManagement.Wawi.BuWk.CORRECTION_TYPE.AMOUNT, _orderGrid.Selected.Rows[0].ListObject as BuWkInfo);
 
             if (corFrm.ShowDialog() == DialogResult.OK)
             {
@@ -765,7 +765,7 @@ namespace Dralalio.UACommonDlg
             // ResetCorrection subscriber.
             if (MessageBox.Show("Sind Sie sicher, dass alle Preis-Korrekturen gelöscht werden sollen?", "Korrektur-Preise zurücksetzen", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
-                StartResetCorrectionValues(BuWk.CORRECTION_TYPE.Preis);
+                StartResetCorrectionValues(BuWk.CORRECTION_TYPE.PRICE);
             }
         }
 
@@ -773,7 +773,7 @@ namespace Dralalio.UACommonDlg
         {
             if (MessageBox.Show("Sind Sie sicher, dass alle Mengen-Korrekturen gelöscht werden sollen?", "Korrektur-Mengen zurücksetzen", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
-                StartResetCorrectionValues(BuWk.CORRECTION_TYPE.Menge);
+                StartResetCorrectionValues(BuWk.CORRECTION_TYPE.AMOUNT);
             }
         }
 
@@ -824,7 +824,7 @@ namespace Dralalio.UACommonDlg
         private void nettoPreisToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Context.CSystemContext userContext = new Context.CSystemContext();
-            Wawi.CSV2Order.DlgCorrectPriceValues corFrm = new Wawi.CSV2Order.DlgCorrectPriceValues(UAManagement.Wawi.BuWk.CORRECTION_TYPE.Preis, _orderGrid.Selected.Rows[0].ListObject as BuWkInfo, userContext, "Netto");
+            Wawi.CSV2Order.DlgCorrectPriceValues corFrm = new Wawi.CSV2Order.DlgCorrectPriceValues(UAManagement.Wawi.BuWk.CORRECTION_TYPE.PRICE, _orderGrid.Selected.Rows[0].ListObject as BuWkInfo, userContext, "Netto");
 
             if (corFrm.ShowDialog() == DialogResult.OK)
             {
@@ -835,7 +835,7 @@ namespace Dralalio.UACommonDlg
         private void bruttoPreisToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Context.CSystemContext userContext = new Context.CSystemContext();
-            Wawi.CSV2Order.DlgCorrectPriceValues corFrm = new Wawi.CSV2Order.DlgCorrectPriceValues(UAManagement.Wawi.BuWk.CORRECTION_TYPE.Preis, _orderGrid.Selected.Rows[0].ListObject as BuWkInfo, userContext, "Brutto");
+            Wawi.CSV2Order.DlgCorrectPriceValues corFrm = new Wawi.CSV2Order.DlgCorrectPriceValues(UAManagement.Wawi.BuWk.CORRECTION_TYPE.PRICE, _orderGrid.Selected.Rows[0].ListObject as BuWkInfo, userContext, "Brutto");
 
             if (corFrm.ShowDialog() == DialogResult.OK)
             {

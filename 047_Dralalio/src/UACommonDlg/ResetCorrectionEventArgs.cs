@@ -1,7 +1,6 @@
-using PeltaVio.Basics;
 using System;
 using UAManagement.Wawi;
-using UAManagement.Wawi.BuWk;
+using static UAManagement.Wawi.BuWk;
 
 namespace Dralalio.UACommonDlg
 {

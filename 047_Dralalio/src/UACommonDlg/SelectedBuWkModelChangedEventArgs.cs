@@ -1,4 +1,3 @@
-using PeltaVio.Basics;
 using System;
 using UAManagement.Wawi;
 

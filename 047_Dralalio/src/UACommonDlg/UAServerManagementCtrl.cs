@@ -19,11 +19,8 @@ using UAManagement.FENSAREX;
 using System.ComponentModel;
 using Dralalio.UACommonUD;
 using Dralalio.UAServiceLib;
-using UAManagement.Database;
 using Dralalio.UACommonDlg.JobOverview;
-using Dralalio.UADocSrvProxy;
 using common_cs.GUIControls;
-using Dralalio.UAServiceClientProxy;
 
 namespace Dralalio.UACommonDlg
 {

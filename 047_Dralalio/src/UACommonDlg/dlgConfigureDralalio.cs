@@ -1,18 +1,12 @@
 using System;
 using System.Windows.Forms;
-using Dralalio.UA.Data;
 using Dralalio.UAServiceLib;
 using Dralalio.UACommonUD;
-using UtilityLib;
 using UAManagement.Server;
 using UAManagement;
 using Dralalio.UACommon;
-using UAManagement.Variables;
-using Dralalio.UAServerHandler;
-using Dralalio.UA.UIHelpers;
 using System.ServiceModel.Description;
 using System.ServiceModel;
-using UAManagement.WCF;
 using Infragistics.Win.UltraWinTree;
 using Dralalio.ApproveService;
 

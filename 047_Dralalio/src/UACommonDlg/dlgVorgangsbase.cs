@@ -14,7 +14,7 @@ using common_cs;
 using UAManagement.Fibu;
 using UAManagement.FENSAREX;
 
-namespace UACommonDlg
+namespace Dralalio.UACommonDlg
 {
     /// <summary>
     /// The base dialog fills the recipient list and the target clients, and writes one

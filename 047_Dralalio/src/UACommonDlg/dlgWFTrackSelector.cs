@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
-using Dralalio.DB.BusinessObjects;
 
 namespace Dralalio.UACommonDlg
 {

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using common_cs;
 using Dralalio.Context;
 using Dralalio.Common;
-using Dralalio.UACommonDB;
-using Dralalio.UACommonLRU;
 using Dralalio.UACommonUD;
 
 namespace Dralalio.UACommonUD

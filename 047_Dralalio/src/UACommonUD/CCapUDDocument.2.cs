@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Dralalio.UACommon;
 using UAManagement.Fibu;
-using UAManagement.ClipperFunctions;
 using System.Text;
 using Dralalio.UACommon;
 using Dralalio.UACommonUD.Konten;
@@ -14,23 +13,18 @@ using Dralalio.Context;
 using Dralalio.Common;
 using UAManagement.Archiv;
 using common_cs;
-using UAManagement.OCRRules;
 using UAManagement.Helpers;
 using UAManagement.Capture;
 using UAManagement.Context;
 using System.Data.Odbc;
-using UAManagement.DBManagement.InformationMappings;
 using System.Data;
 using UAManagement.Archiv.AROFieldFunction;
 using UAManagement.Exceptions;
 using UAManagement;
 using System.Text.RegularExpressions;
 using Ionic.Zip;
-using UAManagement.DatevConnect;
 using DoublettenChecker = UAManagement.S2D.DoublettenChecker;
-using UAManagement.Reports.FilingPlan;
 using OperationResult = UAManagement.OCRRules.Mask.OperationResult;
-using UAManagement.Keto;
 
 namespace Dralalio.UACommonUD
 {

@@ -17,24 +17,17 @@ using UAEDIDocumentInfo = UAManagement.StructClasses.EDIInterface.UAEDIDocumentI
 using UAEDIDocumentState = UAManagement.StructClasses.EDIInterface.UAEDIDocumentState;
 
 using common_cs;
-using common_cs.Config;
 
-using common_cs.LogUtils.Builtin.Detail;
-using common_cs.LogUtilsV2.Builtin.Detail;
-using common_cs.LogUtilsV3.Builtin.Detail;
 
 using Dralalio.Common;
 using Dralalio.Context;
-using Dralalio.DATEV.DatevAPINETClient.Implementation;
 
 using UAManagement.Archiv;
-using UAManagement.Costs;
 using UAManagement.DataSets.UAServiceDS;
 
 using UAManagement.Helpers;
 using UAManagement.Logging;
 using UAManagement.SystemClasses;
-using UAManagement.Utils;
 
 using UADateFormat = UAManagement.Helpers.UAFormat.Date;
 using UADateTimeFormat = UAManagement.Helpers.UAFormat.DateTime;

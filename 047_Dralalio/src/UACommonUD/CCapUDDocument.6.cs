@@ -11,17 +11,11 @@ using UAManagement.Capture;
 using UAManagement.Archiv;
 using UAManagement.Fibu;
 using UAManagement;
-using UAKernel;
-using UAKernel.FSMgr;
 
 using common_cs;
-using common_cs.WCF.Client;
 using Dralalio.Common;
-using Dralalio.Accounting;
 using System.ServiceProcess;
-using Saxon.Api;
 using System.Xml.XPath;
-using ECI.UAHeftAPIClient;
 using Dralalio.UACommon.ExtendedDocIndex;
 using System.Collections.Generic;
 using System.Linq;

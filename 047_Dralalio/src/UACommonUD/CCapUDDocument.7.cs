@@ -13,8 +13,6 @@ using UAManagement;
 using common_cs;
 using UAManagement.Capture;
 using UAManagement.Helpers;
-using Dralalio.UACommon.DatabaseAccess;
-using UAManagement.Errors;
 using UAManagement.Context;
 using static Dralalio.UACommon.ExtendedDocIndex.CapIndexHelper;
 

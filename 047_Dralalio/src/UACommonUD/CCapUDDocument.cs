@@ -5,25 +5,17 @@ using System.Data.Odbc;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using Feb;
 using GdPicture14;
 using common_cs;
 using Dralalio.Context;
 using Dralalio.Common;
-using Dralalio.UACommon.Structures;
-using Dralalio.WinFormsControls;
 using Dralalio.UACommonDlg;
 using UAManagement.Capture;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 using UAManagement.Helpers;
-using UAManagement.Capture.Thumbs;
-using UAManagement.Common;
 using Dralalio.UACommon.ExtendedDocIndex;
 using UAManagement.Archiv.AROFieldFunction;
 using UAManagement.Archiv;
-using UAManagement.Archiv.AROFieldFunction.FieldValueAndCheck;
-using Dralalio.UACommonUD.Helper;
-using UAManagement.Rights;
 
 using CheckIndexResult = UAManagement.Archiv.AROFieldFunction.CAROFieldHelpers.CheckIndexResult;
 

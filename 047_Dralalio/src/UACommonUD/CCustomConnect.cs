@@ -7,11 +7,9 @@ using System.Data.Odbc;
 using System.Data;
 using Dralalio.Common;
 using Dralalio.DB;
-using UATeiler;
 using UAManagement;
 using Dralalio.Context;
 using Dralalio.DB.Sql;
-using UAExternCustom;
 using Dralalio.UACommonUD.IdxFieldValidation;
 using Dralalio.UACommonUD.FibuSettingsCtrl;
 

@@ -7,7 +7,6 @@ using UAManagement;
 using UAManagement.Fibu;
 using Dralalio.Context;
 
-using ECI;
 
 using Dralalio.DB;
 

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 
 using Dralalio.DB;
 using Dralalio.Context;
-using Dralalio.UACommonUD.XMLConverter;
 
-using SepaInterface;
 
 namespace Dralalio.UACommonUD
 {

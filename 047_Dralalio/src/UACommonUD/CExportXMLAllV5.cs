@@ -12,8 +12,6 @@ using UAManagement;
 using Dralalio.Common;
 using UAManagement.Fibu;
 using UAManagement.Viewer;
-using UAManagement.Imaging;
-using UAManagement.Archiving;
 using UAManagement.Wawi;
 
 using Dralalio.DB;

@@ -17,9 +17,7 @@ using UAManagement;
 using UAManagement.Helpers;
 using UAManagement.Viewer;
 using UAManagement.Wawi;
-using UAManagement.AppCore;
 
-using UAnnoBase;
 
 
 namespace Dralalio.UACommonUD

@@ -9,16 +9,13 @@ using System.Data.Odbc;
 using Dralalio;
 using Dralalio.Common;
 using Dralalio.Context;
-using Dralalio.DMS;
 using Dralalio.DB;
-using Dralalio.UADataSetController;
 using Dralalio.UACommonUD;
 using Dralalio.UACommonUD.Konten;
 
 using UAManagement;
 using UAManagement.Fibu;
 using UAManagement.FENSAREX;
-using UAManagement.LZDMD;
 using UAManagement.Viewer;
 using UAManagement.Wawi;
 

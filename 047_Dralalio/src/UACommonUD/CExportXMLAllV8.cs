@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Dralalio.UACommonUD.Transfer;
-using Dralalio.UACommonUD.Export;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.Odbc;
@@ -13,18 +11,14 @@ using Dralalio.Common;
 using Dralalio.DB;
 using common_cs;
 using System.IO;
-using Dralalio.UACommon.Tokens;
 using System.Windows.Input;
-using UAManagement.Dokumente;
 using Newtonsoft.Json.Linq;
 using Dralalio.UACommonUD.Konten;
 using UAManagement.Fibu;
 using UAManagement;
 using Dralalio.Context;
-using saxonHelper;
 using UAManagement.Wawi;
 using UAManagement.Viewer;
-using ECI;
 using UAManagement.Logging;
 
 namespace Dralalio.UACommonUD

@@ -14,7 +14,6 @@ using Dralalio.UACommonUD.Konten;
 
 using common_cs;
 using UAManagement.Viewer;
-using Dralalio.Dokumentenarchiv;
 using Dralalio.Context;
 
 namespace Dralalio.UACommonUD

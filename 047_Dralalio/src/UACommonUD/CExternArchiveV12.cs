@@ -2,11 +2,7 @@ using System.Data.Odbc;
 using UAManagement;
 using Dralalio.Common;
 using Dralalio.UACommon.ExtendedDocIndex;
-using Dralalio.Common.ExtendedDocIndex;
-using Dralalio.Common.ExtendedDocIndex.Exporters;
-using Dralalio.Common.ExtendedDocIndex.Importers;
 using common_cs;
-using Dralalio.Common.ExtendedDocIndex.Plugin;
 using Dralalio.Context;
 
 namespace Dralalio.UACommonUD

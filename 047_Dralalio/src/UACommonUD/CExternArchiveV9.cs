@@ -2,9 +2,7 @@ using System.Data.SqlClient;
 
 using common_cs;
 using UAManagement;
-using UAManagement.CCAP;
 using Dralalio.Context;
-using Dralalio.UAInterface;
 
 namespace Dralalio.UACommonUD
 {

@@ -11,7 +11,6 @@ using GdPicture14;
 using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using System.Text.RegularExpressions;
-using Dralalio.Common.ExtendedDocIndex;
 using Dralalio.Context;
 
 namespace Dralalio.UACommonUD

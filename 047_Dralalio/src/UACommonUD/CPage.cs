@@ -8,25 +8,16 @@ using System.Data.Odbc;
 using System.Data;
 using System.Windows.Forms;
 using Dralalio.DB;
-using Dralalio.Common.ProgSett;
 using common_cs;
-using UAManagement.Records;
 using UAManagement.Interfaces;
 using UAManagement.Fibu;
 using UAManagement;
-using UAManagement.Interface;
 using UAManagement.FENSAREX;
 using Dralalio.UAAnnotations;
-using DralalioUDCommonException;
-using UAUpdate.gms;
 using static DralalioUDCommonException.DralalioUDException;
-using UAMessage;
 using Dralalio.Context;
-using Dralalio.UAConfig;
-using CommonException;
 using UAManagement.Context;
 using System.Linq;
-using UAComponent.Common;
 using Dralalio.Common;
 
 namespace Dralalio.UACommonUD

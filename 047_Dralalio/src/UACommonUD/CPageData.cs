@@ -1,7 +1,6 @@
 using Infragistics.Win.UltraWinListView;
 using System;
 using Dralalio.Common;
-using Dralalio.UACommon.MandantSetup;
 
 namespace Dralalio.UACommonUD
 {

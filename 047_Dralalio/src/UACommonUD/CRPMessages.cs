@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Odbc;
 using System.Windows.Forms;
-using Dralalio.Debug;
 using Dralalio.Common;
 using Dralalio.DB.DSReports;
 using Dralalio.DB.DSReports.PruefberichtTableAdapters;

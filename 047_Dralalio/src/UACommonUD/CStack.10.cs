@@ -4,17 +4,12 @@ using Dralalio.Common;
 using System.Data.Odbc;
 using System.Windows.Forms;
 using Dralalio.Context;
-using Dralalio.DbDataManagement;
 using Dralalio.UACommonDlg;
-using Dralalio.UACOMMON.Modul.Settings;
-using UAStackManager;
 using common_cs;
 using UAManagement;
 using UAManagement.Capture;
-using UAManagement.Capture.Local;
-using UAManagement.Local.Stapel;
 using UAManagement.Logging;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 
 namespace Dralalio.UACommonUD
 {

@@ -1,7 +1,4 @@
-using CommonUD;
 using common_cs;
-using common_cs.Behaviors;
-using common_cs.Logistik;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,7 +6,6 @@ using System.Data.Odbc;
 using System.Linq;
 using System.Windows.Forms;
 using UAManagement;
-using UAManagement.Annotation;
 using static UAManagement.Capture.Stapel;
 using UAManagement.Fibu;
 using UAManagement.Jobs;
@@ -18,9 +14,6 @@ using Dralalio.ApproveService;
 using Dralalio.Common;
 using Dralalio.Context;
 using Dralalio.UACommon;
-using Dralalio.UACommonUD.Properties;
-using DralalioLibDB;
-using utils.Tools;
 
 namespace Dralalio.UACommonUD
 {

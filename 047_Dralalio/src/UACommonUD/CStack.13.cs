@@ -9,9 +9,7 @@ using Dralalio.Context;
 using System.Management;
 
 using Dralalio.ApproveService;
-using Dralalio.ProcessSettingsService;
 using Dralalio.UACommonDlg;
-using Dralalio.UACommonTools;
 using Dralalio.UAServiceLib;
 
 using UAManagement.Jobs;
@@ -19,29 +17,21 @@ using Dralalio.UAServiceDS;
 using common_cs;
 using System.Drawing.Printing;
 using UAManagement.Fibu;
-using Dralalio.UACommonUD.SEPA;
 using UAManagement.Server;
 using System.ServiceModel.Description;
 using System.IO.Compression;
 using System.ServiceModel;
 using UAManagement;
 using Infragistics.Documents.Excel;
-using UA.GMI2;
 using Newtonsoft.Json.Linq;
 
 using File = System.IO.File;
 using StartWorkflowResult = Dralalio.ApproveService.StartWorkflowResult;
-using LogisticLib;
 using UAManagement.CustomFilter;
 using UAManagement.Capture;
 
 using Dralalio.DB.UADBHelper;
-using UAManagement.Capture.Workflow.Tasks;
-using UAManagement.Capture.Workflow.Tasks.Implementation;
-using UAManagement.Safety;
-using UAManagement.WorkflowService;
 using System.Data.Common;
-using UAManagement.BlackBox;
 using System.Text;
 
 namespace Dralalio.UACommonUD
@@ -992,17 +982,17 @@ namespace Dralalio.UACommonUD
                         }
                     case StackFilterLightState.REDYELLOW:
                         {
-                            sqlHeft += string.Format(" AND Heftung.SIGNAL_STATE <> {0}", (int)LightStates.GREEN);
+                            sqlHeft += string.Format(" AND Heftung.SIGNAL_STATE <> {0}", (int)ThumbSLightState.GREEN);
                             break;
                         }
                     case StackFilterLightState.REDGREEN:
                         {
-                            sqlHeft += string.Format(" AND Heftung.SIGNAL_STATE <> {0}", (int)LightStates.YELLOW);
+                            sqlHeft += string.Format(" AND Heftung.SIGNAL_STATE <> {0}", (int)ThumbSLightState.YELLOW);
                             break;
                         }
                     case StackFilterLightState.GREENYELLOW:
                         {
-                            sqlHeft += string.Format(" AND Heftung.SIGNAL_STATE <> {0}", (int)LightStates.RED);
+                            sqlHeft += string.Format(" AND Heftung.SIGNAL_STATE <> {0}", (int)ThumbSLightState.RED);
                             break;
                         }
                 }

@@ -5,13 +5,10 @@ using System.Windows.Forms;
 using Dralalio.Context;
 using System.Linq;
 using System.Xml.Linq;
-using Dralalio.Dialogs;
 using System.Xml.XPath;
 using common_cs;
 using Dralalio.Common;
-using QNDocLib;
 using UAManagement;
-using UAAnnotations;
 
 namespace Dralalio.UACommonUD
 {

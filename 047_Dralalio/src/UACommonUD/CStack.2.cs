@@ -14,8 +14,6 @@ using Dralalio.UAServiceLib;
 
 namespace Dralalio.UACommonUD
 {
-	using UACommonUD.Capture;
-	using UACommonUD.Events;
 
 	public partial class CStack
     {

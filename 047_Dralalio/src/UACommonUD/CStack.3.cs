@@ -9,7 +9,6 @@ using UAManagement.Capture;
 using UAManagement.Server;
 using UAManagement.Jobs;
 using Dralalio.UAServiceLib;
-using UAManagement.Action;
 using Dralalio.Common;
 using Dralalio.UACommon;
 using Dralalio.UACommonUD;

@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using UAManagement.Context;
-using globalDlg;
 using common_cs;
-using UAManagement.Capture.ExtendedDocIndex;
 using Dralalio.DB;
-using UARG;
 using System.Windows.Forms;
 using System.Data.Odbc;
 using UAManagement.Helpers;
 using Dralalio.UACommon;
 using Dralalio.Context;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 
 namespace Dralalio.UACommonUD
 {

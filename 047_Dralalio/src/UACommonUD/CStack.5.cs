@@ -4,21 +4,15 @@ using System.Linq;
 using System.Windows.Forms;
 using UAManagement;
 using System.Data.Odbc;
-using UAMethods;
-using Dralalio.Common.OCR;
-using UAManagement.OCR;
 using System.Transactions;
 using Dralalio.Common;
 using Dralalio.Context;
-using UAManagement.Capture.Stapel;
-using Dralalio.Common.Archive;
-using Dralalio.Common.Printing;
+using static UAManagement.Capture.Stapel;
+using static Dralalio.Common.Archive;
 using Dralalio.UACommonUD.UADocPrinter;
 using Dralalio.Common.Dlg;
 using common_cs;
-using UAManagement.Capture.DynIndex;
 using System.Windows.Forms.VisualStyles;
-using common_cs.Report.Json;
 
 namespace Dralalio.UACommonUD
 {

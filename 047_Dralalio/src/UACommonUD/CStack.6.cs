@@ -5,7 +5,6 @@ using Dralalio.Context;
 using UAManagement.Capture;
 using System.Data.Odbc;
 using Dralalio.Common;
-using GuiProgress;
 using UAManagement.Jobs;
 using UAManagement.Helpers;
 using common_cs;

@@ -8,18 +8,11 @@ using System.Security.Cryptography;
 
 using Dralalio.Common;
 using Dralalio.Context;
-using Dralalio.Export;
 using common_cs;
-using common_cs.EvalDB;
-using common_cs.Sys;
-using Dralalio.Finance;
-using common_cs.Spez;
 
 using UAManagement;
 using UAManagement.Capture;
 using UAManagement.Context;
-using UAManagement.Capture.Archive;
-using UAManagement.Finance;
 using DatevConnectApiClient;
 
 namespace Dralalio.UACommonUD

@@ -10,7 +10,6 @@ using UAManagement;
 using Dralalio.Context;
 using common_cs;
 using UAManagement.Logging;
-using UAManagement.Logging.Records.UUD;
 using Dralalio.UACommon.ExtendedDocIndex;
 using Dralalio.Common;
 

@@ -5,8 +5,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.Windows.Forms;
 using common_cs;
-using Dralalio.Client.UD.DocImportService;
-using Dralalio.Client.UD.UAService;
 using Dralalio.Common;
 using Dralalio.Context;
 using UAManagement;

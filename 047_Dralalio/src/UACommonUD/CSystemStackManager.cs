@@ -1,14 +1,11 @@
 using System;
 using System.Data.OleDb;
-using Dralalio.Data;
 using Dralalio.Context;
 using System.Data.Odbc;
 using UAManagement.Context;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 using System.ServiceModel;
 using Infragistics.Win.UltraWinListView;
-using Dralalio.Capture.PoolDocIndex;
-using Dralalio.UAUiManagement;
 using System.Xml.Serialization;
 using common_cs;
 

@@ -19,7 +19,7 @@ using Ionic.Zip;
 using UAManagement;
 using UAManagement.FENSAREX;
 using UAManagement.CAbgleich;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 using UAManagement.Fibu;
 using UAManagement.Helpers;
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dralalio.Context;
 using Dralalio.UACommonUD.IdxFieldValidation;
-using UniCoder;
 
 namespace Dralalio.UACommonUD
 {

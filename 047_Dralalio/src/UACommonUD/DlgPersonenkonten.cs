@@ -10,14 +10,11 @@ using Infragistics.Win.UltraWinGrid;
 
 using UAManagement.CAbgleich;
 using UAManagement.Fibu;
-using UAManagement.Users;
 using UAManagement.Helpers;
 using Dralalio.Context;
 using Dralalio.UACommonUD.ExternalFibu;
 using Dralalio.UACommonUD.Konten;
-using Dralalio.UACommonUD.ImportExport;
 using common_cs;
-using common_cs.Koordinatensystem;
 using common_cs.GUIControls;
 using Dralalio.UACommonDlg;
 using Infragistics.Win;

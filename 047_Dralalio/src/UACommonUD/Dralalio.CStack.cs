@@ -17,35 +17,9 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Microsoft.SqlServer.Server;
 using Dralalio.ApproveService;
-using Dralalio.Arbeitszeiterfassung;
-using Dralalio.Arbeitszeiterfassung.CeTe;
-using Dralalio.ConvGD;
 using Dralalio.DB;
-using Dralalio.DBIO.DocumentBaseSchemaV2;
-using Dralalio.DLG;
-using Dralalio.DMS;
-using Dralalio.DocProcessing;
-using Dralalio.Documents;
-using Dralalio.DocumentViewers;
-using Dralalio.ECI;
-using Dralalio.Ext;
-using Dralalio.FregService;
-using Dralalio.Helpers;
-using Dralalio.Helpers.Widgets;
-using Dralalio.KasseIO;
-using Dralalio.MobileWork;
-using Dralalio.Output;
-using Dralalio.Server;
-using Dralalio.Server.ChangeStack;
-using Dralalio.Server.Rights;
-using Dralalio.Server.WORM;
-using Dralalio.SubProcess;
 using Dralalio.UACommonDlg;
 using Dralalio.UACommonUD;
-using Dralalio.UADlg;
-using Dralalio.UAOutlook;
-using Dralalio.UC;
-using WFEngine;
 
 
 

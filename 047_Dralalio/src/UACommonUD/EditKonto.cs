@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using UAManagement;
 using Dralalio.Context;
 using Dralalio.UACommonUD.Konten;
-using ECI.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinListView;
 

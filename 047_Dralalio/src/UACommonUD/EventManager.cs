@@ -4,7 +4,6 @@ using System.Data.Odbc;
 using System.Windows.Forms;
 using Dralalio.Context;
 using System.Linq;
-using Dralalio.Dialogs;
 using System.Xml.XPath;
 using common_cs;
 using Dralalio.Common;

@@ -2,15 +2,10 @@ using System.Windows.Forms;
 
 
 using common_cs;
-using Dralalio.Constant;
 
 using Dralalio.Context;
 
-using Commonfile;
-using Dralalio.COCR;
-using UADatabase;
 using UAManagement;
-using Dralalio.Enums;
 
 namespace Dralalio.UACommonUD
 {

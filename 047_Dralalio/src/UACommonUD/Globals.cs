@@ -71,7 +71,16 @@ namespace Dralalio.UACommonUD
 		GREEN			= 3,
 		REDYELLOW		= 4,
 		REDGREEN		= 5,
-		GREENYELLOW		= 6
+		GREENYELLOW		= 6,
+		// Names used by the thumbnail view and the web service for the same filters.
+		NoFilter		= NONE,
+		LightOff		= NONE,
+		StateRed		= RED,
+		StateYellow		= YELLOW,
+		StateGreen		= GREEN,
+		StateRedYellow	= REDYELLOW,
+		StateRedGreen	= REDGREEN,
+		StateYellowGreen	= GREENYELLOW
 	}
 
 	public enum ThumbSLightState

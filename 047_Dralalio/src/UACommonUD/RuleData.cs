@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Dralalio.UAManagement;
 
 namespace Dralalio.UACommonUD
 {

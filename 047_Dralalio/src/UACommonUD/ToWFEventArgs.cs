@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Dralalio.UAManagement;
 
 namespace Dralalio.UACommonUD
 {

@@ -9,7 +9,6 @@ using Dralalio.Common;
 using Dralalio.UAServiceLib;
 using UAManagement;
 using UAManagement.Context;
-using UAManagement.Hotfolders;
 using UAManagement.Fibu;
 
 using Kontodefinitionen = UAManagement.Fibu.Kontodefinitionen;
@@ -22,8 +21,6 @@ using Buchungstextdefinition = UAManagement.Fibu.Buchungstextdefinition;
 
 using common_cs;
 
-using Dralalio.UAWorkStreams;
-using Dralalio.UAWorkStreams.Properties;
 
 using common_cs.WFItemManager;
 
@@ -32,11 +29,7 @@ using Dralalio.UAAnnotations;
 
 using UAHotfolders = UAManagement.Hotfolders;
 
-using Dralalio.JobServ;
 
-using Dralalio.LibCommonDialogs;
-using Dralalio.LibCommonDialogs.Dockings;
-using Dralalio.LibCommonDialogs.Ribbon;
 
 namespace Dralalio.UACommonUD
 {

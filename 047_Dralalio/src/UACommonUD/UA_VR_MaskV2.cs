@@ -6,29 +6,16 @@ using Infragistics.Win.UltraWinListView;
 using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.UltraWinTabControl;
 #region
-using WELTADOR.Banking.Sepa;
 #endregion
 using System;
 using System.ComponentModel;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Dralalio.Common;
-using Dralalio.Common.Data;
-using Dralalio.Common.Docs;
 using Dralalio.Context;
 using Dralalio.UACommon;
-using Dralalio.UACommon.Business;
-using Dralalio.ShortcutHandling.FIBU;
-using UA.FormsFIBU;
-using Dralalio.Business;
 using Dralalio.Controls;
-using Dralalio.Displayables;
-using Dralalio.Localization;
-using Dralalio.Support;
 using static Dralalio.Business.enu.Det;
-using UANumberService.Generator;
-using Dralalio.DralalioDB;
-using Dralalio.Business.zgoVerw;
 #endregion
 
 namespace Dralalio.UACommonUD

@@ -1,4 +1,3 @@
-using Subsembly.Sepa;
 using System;
 using System.Data;
 using System.Data.Odbc;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UAManagement;
 using UAManagement.Context;
 using UAManagement.Helpers;
 using System.Security;

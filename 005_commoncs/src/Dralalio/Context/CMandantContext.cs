@@ -1,6 +1,5 @@
 using System;
 
-using Dralalio.DB.OdbcDataProvider;
 using System.Data.Odbc;
 using UAManagement.FENSAREX;
 using System.Windows.Forms;

@@ -14,7 +14,6 @@ using UAManagement.SystemClasses;
 using common_cs;
 using common_cs.Classification;
 using common_cs.Adata;
-using Dralalio.UACommon;
 
 
 namespace Dralalio.Context

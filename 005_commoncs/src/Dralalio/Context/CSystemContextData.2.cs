@@ -139,7 +139,7 @@ namespace Dralalio.Context
         {
             get
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     _workflowMonitorViewType_Runnings = (WorlflowMonitorViewTypes)LoadSysPara("WORKFLOW_MONITOR_RUNNING_VIEWTYPE", 4, netObj);
@@ -148,7 +148,7 @@ namespace Dralalio.Context
             }
             set
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     SaveSysPara("WORKFLOW_MONITOR_RUNNING_VIEWTYPE", (int)value, "", "", netObj);
@@ -164,7 +164,7 @@ namespace Dralalio.Context
         {
             get
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     _workflowMonitorViewType_Archived = (WorlflowMonitorViewTypes)LoadSysPara("WORKFLOW_MONITOR_ARCHIVED_VIEWTYPE", 4, netObj);
@@ -173,7 +173,7 @@ namespace Dralalio.Context
             }
             set
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     SaveSysPara("WORKFLOW_MONITOR_ARCHIVED_VIEWTYPE",(int)value,"","", netObj);
@@ -189,7 +189,7 @@ namespace Dralalio.Context
         {
             get
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     _workflowRedirect = (WorkflowRedirectTypes)LoadSysPara("WORKFLOW_REDIRECT_ACTION", 2, netObj);
@@ -198,7 +198,7 @@ namespace Dralalio.Context
             }
             set
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     SaveSysPara("WORKFLOW_REDIRECT_ACTION", (int)value, "", "", netObj);
@@ -214,7 +214,7 @@ namespace Dralalio.Context
         {
             get
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     _workflowRedirect = (WorkflowRedirectTypes)LoadSysPara("WORKFLOW_RUECKFRAGE_ACTION", 2, netObj);
@@ -223,7 +223,7 @@ namespace Dralalio.Context
             }
             set
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     SaveSysPara("WORKFLOW_RUECKFRAGE_ACTION", (int)value, "", "", netObj);
@@ -239,7 +239,7 @@ namespace Dralalio.Context
         {
             get
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     _workflowRedirect = (WorkflowRedirectTypes)LoadSysPara("WORKFLOW_POSTBACK_ELAPSED_ACTION", 2, netObj);
@@ -248,7 +248,7 @@ namespace Dralalio.Context
             }
             set
             {
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     SaveSysPara("WORKFLOW_POSTBACK_ELAPSED_ACTION", (int)value, "", "", netObj);
@@ -372,7 +372,7 @@ namespace Dralalio.Context
                 int result = 0;
                 try
                 {
-                    using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                    using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                     {
                         netObj.Open();
                         result = LoadSysPara("ALLOW_UV_FILE_ADD", 0, netObj);
@@ -550,7 +550,7 @@ namespace Dralalio.Context
                         int? dbIsActive = -1;
                         string dbMaskValuesString = string.Empty;
                         string dbMaskConfigString = string.Empty;
-                        using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                        using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                         {
                             netObj.Open();
                             // For every other edition the mask values are reloaded from the
@@ -727,7 +727,7 @@ namespace Dralalio.Context
             {
                 try
                 {
-                    using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                    using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                     {
                         netObj.Open();
                         _StackTransferUser = (STACK_TRANSFER_RIGHTS)LoadSysPara("STACK_TRANSFER_RIGHTS", 0, netObj);
@@ -744,7 +744,7 @@ namespace Dralalio.Context
                 // The field is updated before saving, so if the connection or save throws, the
                 // field already holds the new value.
                 _StackTransferUser = value;
-                using (OdbcConnection netObj = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection netObj = new OdbcConnection(_sBririvanConnStr))
                 {
                     netObj.Open();
                     SaveSysPara("STACK_TRANSFER_RIGHTS", (int)_StackTransferUser, string.Empty, string.Empty, netObj);

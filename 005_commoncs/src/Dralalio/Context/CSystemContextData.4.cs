@@ -364,7 +364,7 @@ namespace Dralalio.Context
 
 
 
-            using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
             {
 
@@ -412,7 +412,7 @@ namespace Dralalio.Context
 
             {
 
-                using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                 {
 
@@ -479,7 +479,7 @@ namespace Dralalio.Context
 
 
 
-            using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
             {
 
@@ -843,7 +843,7 @@ namespace Dralalio.Context
 
                 {
 
-                    this._SessionMng = new CSessionMng(dbCtx.ConnStrUD, dbCtx.DbType, true);
+                    _SessionMng = new CSessionMng(dbCtx.ConnStrUD, dbCtx.DbType, true);
 
 
 
@@ -851,11 +851,11 @@ namespace Dralalio.Context
 
                     // The session UID is stored only when the open returns OK. Otherwise the
                     // manager is kept but _SessionUID stays unset.
-                    if (this._SessionMng.OpenNewSession(out sInfo).Result == SESSION_RES.OK)
+                    if (_SessionMng.OpenNewSession(out sInfo).Result == SESSION_RES.OK)
 
                     {
 
-                        this._SessionUID = sInfo.SessionUID;
+                        _SessionUID = sInfo.SessionUID;
 
                     }
 
@@ -865,7 +865,7 @@ namespace Dralalio.Context
 
                 {
 
-                    this._SessionMng = null;
+                    _SessionMng = null;
 
                 }
 
@@ -931,7 +931,7 @@ namespace Dralalio.Context
 
                 {
 
-                    using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                    using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                     {
 
@@ -1050,7 +1050,7 @@ namespace Dralalio.Context
 
             {
 
-                using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                 {
 
@@ -1072,7 +1072,7 @@ namespace Dralalio.Context
                 // is cached even though nothing is stored.
                 _StdWorkflowUD = value;
 
-                using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                 {
 
@@ -1250,7 +1250,7 @@ namespace Dralalio.Context
 
                     string sSQLInsert = "INSERT INTO SYSPARA_ (NAME,INT_WERT) VALUES (?,?)";
 
-                    using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                    using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                     {
 
@@ -1316,7 +1316,7 @@ namespace Dralalio.Context
 
             {
 
-                using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                 {
 
@@ -1337,7 +1337,7 @@ namespace Dralalio.Context
                 // The field is cached before the module check, just like the UD setter.
                 _StdWorkflowUC = value;
 
-                using (OdbcConnection conn = new OdbcConnection(_sUnidesConnStr))
+                using (OdbcConnection conn = new OdbcConnection(_sBririvanConnStr))
 
                 {
 

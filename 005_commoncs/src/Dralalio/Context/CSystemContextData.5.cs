@@ -11,14 +11,11 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Dralalio.L1;
 using System.Data.SqlClient;
-using Dralalio.DB;
 using UAManagement.Server;
 using UAManagement;
-using UATenantService;
 using UAManagement.Exceptions;
 using System.Net.Mail;
 using System.Net.Sockets;
-using System.ServiceModel.Discovery;
 using System.ServiceModel;
 
 namespace Dralalio.Context
@@ -110,7 +107,7 @@ namespace Dralalio.Context
             { // Only set up for MSSql DB
                 try
                 {
-                    using (OdbcConnection con = new OdbcConnection(_sUnidesConnStr))
+                    using (OdbcConnection con = new OdbcConnection(_sBririvanConnStr))
                     {
                         con.Open();
                         // If SYS_SUCHTAB has no full-text index, ExecuteScalar returns null and
@@ -139,7 +136,7 @@ namespace Dralalio.Context
         {
             // One connection is shared for all three modules, so each module check runs on the
             // same open connection.
-            using (OdbcConnection con = new OdbcConnection(_sUnidesConnStr))
+            using (OdbcConnection con = new OdbcConnection(_sBririvanConnStr))
             {
                 con.Open();
                 CheckAddSystemModulStapel(UniarchModul.UD, con);

@@ -439,7 +439,7 @@ namespace Dralalio.Context
                     {
                         // The file path comes from the DIR/MEDVRLG ini entry, with a fixed default
                         // path when the entry is missing.
-                        FileInfo fi = new FileInfo(CHelpFunctions.GetValueFromBririvanIni("DIR", "MEDVRLG", @"c:\dralalio\EXP\plus-iso.vor", _directoryContext.BririvanIniPath));
+                        FileInfo fi = new FileInfo(CHelpFunctions.GetValueFromBririvanIni("DIR", "MEDVRLG", @"c:\dralalio\EXP\plus-iso.vor", _directoryContext.UnidesIniPath));
                         if (fi.Exists)
                         {
                             // Read with the system's ANSI code page through Encoding.Default, not

@@ -3,13 +3,11 @@ using System.Data.Odbc;
 using System.IO;
 using System.Resources;
 using System.Windows.Forms;
-using Dralalio.DB;
 using UAManagement;
 using UAManagement.FENSAREX;
 using UAManagement.Context;
 using UAManagement.Logging;
 using UAManagement.Server;
-using Dralalio.Workflow;
 
 namespace Dralalio.Context
 {
@@ -920,7 +918,30 @@ namespace Dralalio.Context
             ExportExisting_Strno = 3,
             ExportExisting_Delete = 4,
             ConfirmedExportNew = 5,
-            ConfirmedExportExiting_Delete = 6
+            ConfirmedExportExiting_Delete = 6,
+            /// <summary>
+            /// Path always asked (the stored default 0, as Ask)
+            /// </summary>
+            AlwaysAsk = Ask,
+            AlwaysRelativeToKath40 = 7,
+            TryAlwaysReuseLast = 8,
+            AlwaysReuseLast = 9,
+            /// <summary>
+            /// Only relevant if no Export specified, then ExportSavingSettings are not relevant
+            /// </summary>
+            NONE = 10,
+            /// <summary>
+            /// Shows SaveFileDialog
+            /// </summary>
+            NOFIXPATH = 11,
+            /// <summary>
+            /// Saves CSV/XML automatically in Path.GetTempPath() with AD_ESTAT created filename
+            /// </summary>
+            FIXPATH = 12,
+            /// <summary>
+            /// Saves CSV/XML in folder specified in EXPORT_PATH(DIRECTORY) variable + Mandantenname + date + filename
+            /// </summary>
+            FIXPATH_MAND = 13
         }
 
         public enum ExportType
@@ -939,7 +960,20 @@ namespace Dralalio.Context
             DTV_DUO = 11,
             GDI_NEW = 12,
             SAP_XML = 13,
-            SYNERGIE_SDAT = 14
+            SYNERGIE_SDAT = 14,
+            DATEV_CEDAR = 15,
+            DATEV_VERSUS_JVA = 16,
+            /// <summary>
+            /// (INTERNAL) Does not specify/define any export
+            /// </summary>
+            NONE = 17,
+            /// <summary>
+            /// (UI VISIBLE) CSV / XML export
+            /// </summary>
+            SAP_CSV_Export = 18,
+            KARTHAGO_CSV_EXPORT = 19,
+            WARENEINGANG_CSV_EXPORT = 20,
+            WARENEINGANG_CSV_EXPORT_EXT1 = 21
         }
 
         /// <summary>

@@ -185,21 +185,6 @@ namespace Dralalio.Context
             }
         }
 
-        public enum ExportType
-        {
-            /// <summary>
-            /// (INTERNAL) Does not specify/define any export
-            /// </summary>
-            NONE = 0,
-            /// <summary>
-            /// (UI VISIBLE) CSV / XML export
-            /// </summary>
-            SAP_CSV_Export = 1,
-            KARTHAGO_CSV_EXPORT = 2,
-            WARENEINGANG_CSV_EXPORT = 3,
-            WARENEINGANG_CSV_EXPORT_EXT1 = 4,
-        }
-
         /// <summary>
         /// How the downloaded Document (PDF) shall be handled
         /// </summary>
@@ -213,29 +198,6 @@ namespace Dralalio.Context
             /// (*/ANM)/"_custom_position" parameterized postion which inculdes pos_1,pos_2,pos_3, i.e. pos-positioning e.g. for multi screen environments
             /// </summary>
             Nothing = 1,
-        }
-
-        /// <summary>
-        /// How the Export shall be saved
-        /// </summary>
-        public enum ExportSavingSettingsType
-        {
-            /// <summary>
-            /// Only relevant if no Export specified, then ExportSavingSettings are not relevant
-            /// </summary>
-            NONE = 0,
-            /// <summary>
-            /// Shows SaveFileDialog
-            /// </summary>
-            NOFIXPATH = 1,
-            /// <summary>
-            /// Saves CSV/XML automatically in Path.GetTempPath() with AD_ESTAT created filename
-            /// </summary>
-            FIXPATH = 2,
-            /// <summary>
-            /// Saves CSV/XML in folder specified in EXPORT_PATH(DIRECTORY) variable + Mandantenname + date + filename
-            /// </summary>
-            FIXPATH_MAND = 3,
         }
 
         /// <summary>
@@ -292,8 +254,17 @@ namespace Dralalio.Context
             /// <summary>
             /// Ausschließlich Transfers zwischen Gruppenrepräsentanten sind erlaubt
             /// </summary>
-            ONLY_REP = 3
+            ONLY_REP = 3,
+            MYSTACK_ONLY = 4,
+            OTHERS_STACK_ONLY = 5,
+            NONE = 6,
+            FROM_ALL = 7
         }
+
+        /// <summary>
+        /// Value of the system parameter SBA: 1 forces the external DMS (no own UI style).
+        /// </summary>
+        public enum SBAEXTERN { NO_EXTERN = 0, FORCE_EXTERN = 1 }
 
         /// Sagt aus, ob das System repariert werden muss
         public enum SystemState { UPDATE, INVALID_DBREVISION, OK };

@@ -1,7 +1,6 @@
 using System.Data.Odbc;
 using System.Globalization;
 using System.IO;
-using UAServiceDS;
 using UAManagement.Server;
 using System.Collections.Generic;
 using common_cs.Classification;
@@ -15,10 +14,8 @@ using System.Security;
 using UADocSrv;
 using UAManagement.Context;
 using UAManagement.WorkflowManagment;
-using UAManagement.Searcher;
 using System.Runtime.InteropServices;
 using UAManagement;
-using Dralalio.DB;
 
 namespace Dralalio.Context {
     public partial class CSystemContextData : CBaseContext {
@@ -88,11 +85,6 @@ namespace Dralalio.Context {
 
         private bool _bEnableFieldValidation = false;
 
-        /// <summary>
-        /// MYSTACK_ONLY is 0 and OTHERS_STACK_ONLY is 1. Keep that order if the value is stored or
-        /// compared as an int.
-        /// </summary>
-        private enum STACK_TRANSFER_RIGHTS { MYSTACK_ONLY = 0, OTHERS_STACK_ONLY };
         private STACK_TRANSFER_RIGHTS _StackTransferUser = STACK_TRANSFER_RIGHTS.MYSTACK_ONLY;
 
         /// <summary>
@@ -152,49 +144,13 @@ namespace Dralalio.Context {
 
         #region UName specific temp dirs for pdf-prints
 
-        private class CPrnTmpDirs {
-            //singleton-pattern
-            private static CPrnTmpDirs _instance;
-            /// <summary>
-            /// This is the lock object for creating the instance only. Reading or writing myValue
-            /// is not guarded by it.
-            /// </summary>
-            private static object syncRoot = new Object();
-
-            public string myValue {
-                get;
-                set;
-            }
-
-
-            public static CPrnTmpDirs Instance {
-                get {
-                    // Double-checked locking: the outer test avoids the lock once the instance
-                    // exists, and the inner test stops two threads that both passed the outer test
-                    // from each creating an instance.
-                    if (_instance == null) {
-                        lock (syncRoot) {
-                            if (_instance == null)
-                                _instance = new CPrnTmpDirs();
-                        }
-                    }
-
-                    // Once created, the same instance is returned for the rest of the process.
-                    return _instance;
-                }
-            }
-        }
-
-        /// <summary>
-        /// This field holds its own instance built with new, separate from CPrnTmpDirs.Instance.
-        /// </summary>
         private CPrnTmpDirs _PrnTmpDir = new CPrnTmpDirs();
         #endregion
 
         private Dictionary<string, int> _dicAlphNumMonth;
 
         //Classifiers
-        private ClassifierIndex _UDAnalyseTIndex = new ClassifierIndex(-1, "");  //-1 means undefined
+        private ClassifierIndex _UDAnalyseTIndex = null;  // loaded on first use (UDAROClassifier)
 
         /// <summary>
         /// False is the default here. The trailing note gives true for classifier search.

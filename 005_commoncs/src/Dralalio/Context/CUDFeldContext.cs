@@ -7,7 +7,6 @@ using System.Linq;
 using UAManagement;
 using UAManagement.Archiv;
 using UAManagement.Context;
-using Dralalio.DB;
 
 namespace Dralalio.Context
 {

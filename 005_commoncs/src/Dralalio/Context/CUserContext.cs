@@ -251,7 +251,7 @@ namespace Dralalio.Context
             CLicense lic = new CLicense();
             CLicense.Result licResult = lic.GetLicence(sHerstellerID, data, inLicModel);
 
-            if (licResult != CLicense.Result.SUCCESSFUL)
+            if (licResult != CLicense.Result.OK)
                 data.Dispose();
 
             switch (licResult)

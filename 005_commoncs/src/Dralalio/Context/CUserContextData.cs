@@ -12,8 +12,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using UAManagement;
-using UAManagement.Speicher;
-using UAManagement.Speicher.FileOperations;
 using UAManagement.Archiv;
 using UAManagement.Archiv.AROFieldFunction;
 using UAManagement.Context;

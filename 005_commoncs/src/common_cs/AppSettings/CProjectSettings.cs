@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UAManagement.UA_Sys;
 using System.Windows.Forms;
 
 namespace common_cs.AppSettings

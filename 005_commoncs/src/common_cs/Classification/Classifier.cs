@@ -15,7 +15,8 @@ namespace common_cs.Classification {
         public enum EstimatorType { 
             Multinomial = 0,
             Bernoulli = 1,   // verwendet zwar Bernoulli Schätzung, wendet sie aber nur auf die Support Terms an --> Modifizierte Bernoulli Schätzung
-            Odds
+            Odds,
+            SVM
         }
         private const double NAGATIVE_MIN_VALUE = double.MinValue;
 
@@ -57,7 +58,7 @@ namespace common_cs.Classification {
         /// <summary>
         /// Berechnet den Klassen Support für alle Kategorien, in denen die Terme des Dokuments vorkommen.
         /// </summary>
-        public static ClassSupport[] ComputeClassSupport(ClassifierDataInstance dataInstance, ClassifierIndex index, EstimatorType type, double dLaplaceConst, bool bInclApriProb, int iMinInstanceCount) {
+        public static ClassSupport[] ComputeClassSupport(ClassifierDataInstance dataInstance, ClassifierIndex index, EstimatorType type, double dLaplaceConst, bool bInclApriProb = false, int iMinInstanceCount = 3) {
             ClassIndex[] categories = index.GetTermsIncludedClasses(dataInstance.ClassifyTerms.Values.ToArray<ClassifierDataInstanceTerm>());
             return Classifier.ComputeClassSupport(categories, dataInstance.ClassifyTerms, index, type, dLaplaceConst, bInclApriProb, iMinInstanceCount);
         }

@@ -54,7 +54,7 @@ namespace common_cs.Classification
         /// Opens the store only long enough to load the domain's categories, keyed by
         /// BuildCategoryUID, then closes it again.
         /// </summary>
-        public ClassifierIndex(IClassifierStorage source, BasicClassifier.Domain domain, string sStopWordsListPath)
+        public ClassifierIndex(IClassifierStorage source, BasicClassifier.Domain domain, string sStopWordsListPath = null)
         {
             _iDomain = domain;
             _Source = source;
@@ -613,12 +613,12 @@ namespace common_cs.Classification
                 ClassifierDataInstanceTerm catTermDataInst = Classifier.CreateCatDataInstanceTerm(category, curTermIndex);
                 switch (_iDomain.EstimatorType)
                 {
-                    case Classifier.EstimatorType.ESTIM_MULTINOMIAL:                        
+                    case Classifier.EstimatorType.Multinomial:                        
                         p = Classifier.ComputeClassSupportMultinomial(Classifier.STD_LAPLACE_CONST, category, catTermDataInst);
                         break;
                     #region "SVM-Code"
-                    case Classifier.EstimatorType.ESTIM_ODDS:
-                    case Classifier.EstimatorType.ESTIM_SVM:
+                    case Classifier.EstimatorType.Odds:
+                    case Classifier.EstimatorType.SVM:
                         ClassStatistics classStatistic = curTermIndex.GetClassStatistic(category);
 
                         // Laplace-smoothed document counts inside and outside the category.

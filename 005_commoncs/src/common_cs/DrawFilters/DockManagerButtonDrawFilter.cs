@@ -4,7 +4,6 @@ using System.Drawing;
 using common_cs;
 using System;
 using System.Windows.Forms;
-using common_cs.Buttons.BitmapButton;
 #endregion
 
 namespace common_cs.DrawFilters

@@ -6,8 +6,7 @@ using Dralalio.Context;
 
 using Infragistics.Win;
 
-using Dralalio.UAManagement;
-using Dralalio.UAServiceDS;
+using UAManagement;
 
 namespace common_cs.SessionMng
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.IO;
-using Dralalio.Interface;
 using Dralalio.Context;
 
 namespace common_cs.WFItemManager

@@ -14,6 +14,9 @@ namespace Dralalio.L1
 {
     public class CL1
     {
+        /// <summary>Value RunCommand/RunCommandUD return for a failed statement.</summary>
+        public const int UPUID_RETURN_ERROR = -1;
+
         private OdbcConnection conUnides, conUADMS;
         private int _nARCVersion;
         /// <summary>

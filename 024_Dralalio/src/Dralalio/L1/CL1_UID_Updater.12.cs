@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dralalio.UC_Service;
 using UAManagement.Logging;
 
 namespace Dralalio.L1

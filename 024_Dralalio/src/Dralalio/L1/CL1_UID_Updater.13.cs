@@ -1,12 +1,6 @@
 using System;
 using System.Windows.Forms;
-using UAManagement.Caching;
-using UAManagement.DatabaseProperties;
-using UAManagement.Caching.Structs;
-using Dralalio.L1.Structs;
-using UAManagement.Caching.Enums;
 using System.Data.SqlClient;
-using UAManagement.L2;
 using UAManagement.Logging;
 
 namespace Dralalio.L1

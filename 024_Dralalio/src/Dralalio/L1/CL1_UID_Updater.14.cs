@@ -1,5 +1,4 @@
 using UAManagement.Server;
-using UAManagement.Workspace;
 using UAManagement.Logging;
 using System;
 using System.Data;

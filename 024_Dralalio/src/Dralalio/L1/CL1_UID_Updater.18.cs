@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using UAManagement.Logging;
 
 using Dralalio.Context;
-using UAManagement.Security;
-using UAManagement.DataTypes;
-using UAManagement.SQLHelpers;
 using System.Data;
 
 
@@ -381,7 +378,7 @@ namespace Dralalio.L1
 
                     // This connection is used only to read the server version. It is disposed
                     // before the update runs through RunCommandUD.
-                    using (OdbcConnection cn = new OdbcConnection(l1.ConnectionContext.BririvanConnectionString))
+                    using (OdbcConnection cn = new OdbcConnection(l1.ConnectionContext.UnidesConnectionString))
                     {
                         cn.Open();
                         OdbcCommand c = new OdbcCommand("", cn);
@@ -633,7 +630,7 @@ namespace Dralalio.L1
                     throw new Exception(sError);
                 }
 
-                using (OdbcConnection cn = new OdbcConnection(l1.ConnectionContext.BririvanConnectionString))
+                using (OdbcConnection cn = new OdbcConnection(l1.ConnectionContext.UnidesConnectionString))
                 {
                     cn.Open();
                     OdbcCommand c = new OdbcCommand("", cn);

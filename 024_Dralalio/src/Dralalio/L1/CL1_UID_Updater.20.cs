@@ -1,7 +1,6 @@
  using System;
 using System.Linq;
 
-using Dralalio.MetaDB;
 using Dralalio.Context;
 
 using UAManagement.Logging;

@@ -17,7 +17,7 @@ namespace Dralalio.L1
         /// Update-UID - 10.02.2014
         /// Erstellung von Default Rechnungswesentemplate für den Default-Kunden
         /// </summary>
-        [Attributes.UpdateUID("D6CF5586-9A77-41E5-B99F-D494365A63BD")]
+        [UpdateUID("D6CF5586-9A77-41E5-B99F-D494365A63BD")]
         private void Create_Default_RechnungswesenTemplate(CL1 l1)
         {
             List<CArcFieldHelper> list = new List<CArcFieldHelper>();
@@ -200,7 +200,7 @@ namespace Dralalio.L1
             }
         }
 
-        [Attributes.UpdateUID("DDB4479C-02C9-42AE-BC05-DBCB13E3DDA8")]
+        [UpdateUID("DDB4479C-02C9-42AE-BC05-DBCB13E3DDA8")]
         private void AlterTable_WFDataFields_AddPrimary(CL1 l1)
         {
             // Starts at 0, so a database type other than SQL Server or MySQL runs nothing and is
@@ -235,7 +235,7 @@ namespace Dralalio.L1
             }
         }
 
-        [Attributes.UpdateUID("450E5921-B535-4A76-A169-9C74CCD7044F")]
+        [UpdateUID("450E5921-B535-4A76-A169-9C74CCD7044F")]
         private void AlterTable_SYS_DMS_HEFT_AddDocFix(CL1 l1)
         {
             int result = 0;
@@ -268,7 +268,7 @@ namespace Dralalio.L1
             }
         }
 
-        [Attributes.UpdateUID("53E85D35-D44E-4405-BA82-8DF4407D2403")]
+        [UpdateUID("53E85D35-D44E-4405-BA82-8DF4407D2403")]
         private void Create_V_KONTEN_VORSCHLAG(CL1 l1)
         {
             // The right outer join keeps every SYS_KONTEN_VORSCHLAG row. BESCHREIBUNG is null
@@ -307,7 +307,7 @@ from         LIEFERANTEN inner join
             }
         }
 
-        [Attributes.UpdateUID("X3E85D35-D44E-4405-BA82-8DF4407D2403")]
+        [UpdateUID("X3E85D35-D44E-4405-BA82-8DF4407D2403")]
         private void Create_V_KONTEN_VORSCHLAG_V2(CL1 l1)
         {
             // Same joins as V_KONTEN_VORSCHLAG, plus STEUER_SATZ, under the name
@@ -335,7 +335,7 @@ from         LIEFERANTEN inner join
             }
         }
 
-        [Attributes.UpdateUID("XY3E85D35-D44E-4405-BA82-8DF4407D2403")]
+        [UpdateUID("XY3E85D35-D44E-4405-BA82-8DF4407D2403")]
         private void Create_V_KONTEN_VORSCHLAG_V3(CL1 l1)
         {
             // Adds TEXT as KV_TEXT to the V2 columns. KV_TEXT avoids a clash with a plain TEXT
@@ -367,7 +367,7 @@ from         LIEFERANTEN inner join
         /// <summary>
         /// Alter Table BENUTZER MBF, 050522A1-7C8F-498E-A30D-5B8EC5F385C0
         /// </summary>
-        [Attributes.UpdateUID("050522A1-7C8F-498E-A30D-5B8EC5F385C0")]
+        [UpdateUID("050522A1-7C8F-498E-A30D-5B8EC5F385C0")]
         private void AlterTable_BNUTZER_ADD_MBF(CL1 l1)
         {
             // Both branches throw a bare exception on -1, so failures of either statement reach
@@ -402,7 +402,7 @@ from         LIEFERANTEN inner join
             }
         }
 
-        [Attributes.UpdateUID("EC49239F-5591-43D0-9EFB-4E91DEDB42A0")]
+        [UpdateUID("EC49239F-5591-43D0-9EFB-4E91DEDB42A0")]
         private void CreateJournalBUSplitView(CL1 l1)
         {
             // The WHERE clause drops rows with no folder, document or split entry, so the left
@@ -448,7 +448,7 @@ WHERE (SYS_MAPPEN.ID IS NOT NULL) AND (SYS_DMS_HEFT.ID IS NOT NULL) AND (sbs.BU_
         }
 
 
-        [Attributes.UpdateUID("2AEC315D-9060-42C7-820D-3FA9D67875AE")]
+        [UpdateUID("2AEC315D-9060-42C7-820D-3FA9D67875AE")]
         private void CreateJornalBUMainView(CL1 l1)
         {
             // One row per document in a folder. A document without a SYS_BU_MAIN row still

@@ -5,19 +5,10 @@ using Dralalio;
 using UAManagement;
 using Dralalio.Context;
 using System.Data.Odbc;
-using Dralalio.UIDX.UID.Ablage;
-using Dralalio.UIDX.UID.Kernel;
-using Dralalio.UIDX.UID.Kernel.Index;
 using System.Windows.Forms;
-using Dralalio.WF.Ablage;
-using Dralalio.KI.Entity;
 using UAManagement.Logging;
-using Dralalio.KI.Ablage;
 
 using System.Data.SqlClient;
-using UAManagement.Billing;
-using Dralalio.VN.Platform;
-using Dralalio.KI.UID.Kernel;
 
 namespace Dralalio.L1
 {

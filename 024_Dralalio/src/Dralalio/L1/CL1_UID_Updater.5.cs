@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Linq;
 
 using UAManagement.Logging;
-using UAManagement.AdapterLayer;
 
 using Dralalio.Context;
 

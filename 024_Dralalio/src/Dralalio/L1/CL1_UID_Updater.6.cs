@@ -3,15 +3,9 @@ using System.Windows.Forms;
 using System.Data.Odbc;
 
 using Dralalio.Context;
-using Dralalio.TransferContainers;
 
-using UAManagement.TransportCache;
-using UAManagement.GenericFunctions;
 using UAManagement.Logging;
-using UAManagement.BarcodeLib;
 
-using UAManagement.AsyncTask;
-using UAManagement.SafeInvoke;
 
 namespace Dralalio.L1
 {

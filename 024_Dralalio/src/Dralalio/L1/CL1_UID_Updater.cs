@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using DralaLioMissing;
-using DralaLioNonIds;
-using DralaLio.DralaLioNonIds;
 using Dralalio.L1;
 using UAManagement;
 
-using ACM;
-using ACM.Settings;
 
 namespace Dralalio.L1
 {

@@ -8,24 +8,6 @@ using L1;
 namespace Dralalio.L1
 
 {
-    /// <summary>
-    /// Marks an update method with the identifier under which it is recorded. It is allowed on
-    /// methods only, so each update is one method.
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Method)]
-    class UpdateUID : Attribute
-    {
-        String sUpdateUID;
-        public UpdateUID(string sUID)
-        {
-            // An empty identifier leaves sUpdateUID at null instead of storing the empty string.
-            if (sUID != "")
-            {
-                this.sUpdateUID = sUID;
-            }
-        }
-    }
-
     
     public partial class CL1_UID_Updater
     {
@@ -145,7 +127,7 @@ namespace Dralalio.L1
                     // This uses its own connection built from the connection string instead of
                     // going through RunCommandUD. The using block closes it even when the
                     // statement throws.
-                    using (OdbcConnection conn = new OdbcConnection(l1.ConnectionContext.BririvanConnectionString))
+                    using (OdbcConnection conn = new OdbcConnection(l1.ConnectionContext.UnidesConnectionString))
                     {
                         conn.Open();
                         OdbcCommand objCommand = new OdbcCommand("ALTER TABLE SYS_SUCHTAB  ADD FULLTEXT INDEX IDX_VOLLTEXT (VOLLTEXT)", conn);

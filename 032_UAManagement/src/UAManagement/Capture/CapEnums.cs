@@ -17,6 +17,33 @@ namespace UAManagement.Capture
 
         NONE,
 
+        // Added for callers that use these names.
+        NODE_PAGES = 5,
+        DOCCONTAINER = 6,
+        NODE_OBJECT = 7,
+        NODE_VORGANG = 8,
+        Heading = 9,
+        Folder = MAPPE,
+        NODE_FOLDER = MAPPE,
+        FOLDER = MAPPE,
+        TYPE_MAPPE = MAPPE,
+        Mapping = MAPPE,
+        Document = HEFTUNG,
+        NODE_DOCUMENT = HEFTUNG,
+        NODE_DOKUMENT = HEFTUNG,
+        TYPE_DOC = HEFTUNG,
+        DOCUMENT = HEFTUNG,
+        Dokument = HEFTUNG,
+        Page = SEITE,
+        NODE_PAGE = SEITE,
+        PAGE = SEITE,
+        TYPE_SEITE = SEITE,
+        Leaf = SEITE,
+        Stack = STAPEL,
+        NODE_STAPEL = STAPEL,
+        Seite = SEITE,
+        Heftung = HEFTUNG,
+        Mappe = MAPPE
     }
    
     /// <summary>
@@ -30,5 +57,28 @@ namespace UAManagement.Capture
         ZUGFERD,
 
         XRECHNUNG,
+        // Added for callers that use these names.
+        NONE = -1,
+        Nachweis = 3,
+        InA1_xml = 4,
+        InA23_xml = 5,
+        Printout = 6,
+        EnumRechnung_TG = 7,
+        RG_XML = 8,
+        RG = 9,
+        ARCHIV = 10,
+        RG_EINGANG = 11,
+        Invoice = 12,
+        Eingang = 13,
+        PDFPortfolio = 14,
+        HTML = 15,
+        ZUGFeRD = ZUGFERD,
+        ModulZUGFERD = ZUGFERD,
+        xRechnung = XRECHNUNG,
+        ModulXRechnung = XRECHNUNG,
+        XMLRechnung = XRECHNUNG,
+        ERechnung = XRECHNUNG,
+        Document = STANDARD,
+        NotSet = NONE
     }
 }

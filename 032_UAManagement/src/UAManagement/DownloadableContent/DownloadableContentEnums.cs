@@ -13,6 +13,10 @@ namespace UAManagement.DownloadableContent
             NET,
 
             WEB_ARC,
+            // Added for callers that use these names.
+            REPORTING = 4,
+            uniview = 5,
+            DRALALIO = 6
         }
 
         public enum DownloadableContentType
@@ -24,6 +28,11 @@ namespace UAManagement.DownloadableContent
             CSV_EXPORT,
 
             SAVE_AS,
+            // Added for callers that use these names.
+            EXCEL = 4,
+            FileDownload = 5,
+            UNKNOWN = NONE,
+            SAVE_DOCUMENT = SAVE_AS
         }
 
         /// <summary>
@@ -40,6 +49,13 @@ namespace UAManagement.DownloadableContent
 
             ERROR,
 
+            // Added for callers that use these names.
+            AUTO_DOWNLOAD_READY = 4,
+            UPLOAD_NEEDED = 5,
+            Done = FINISHED,
+            Failed = ERROR,
+            Writing = WORKING,
+            UNKNOWN = NONE
         }
         
 }

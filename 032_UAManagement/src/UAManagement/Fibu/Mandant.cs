@@ -1132,7 +1132,10 @@ from MANDANTENRECHTE mr where KUERZEL = 'SU' and FIBU = {1}", sValue, nFibu);
         {
             OK = 0,
             GROUP_RIGHT_CAN_NOT_UPDATED = -2,
-            FOLDER_CAN_NOT_CREATED = -3
+            FOLDER_CAN_NOT_CREATED = -3,
+            // Added for callers that use these names.
+            SUCCESS = OK,
+            BuildMandantFolderResult_NoError = OK
         }
 
         /// <summary>

@@ -80,7 +80,10 @@ namespace UAManagement.Fibu
             // ART 3 "Berechnung des BU-Vs über einen prozentualen Anteil i. Bezug auf den gesamten, im BuchAkt enthaltenen Buchungsbetrag der betreffenden BU- Seite"
             PERCENT_GESAMTBETRAG,
             // ART 4 "Berechnung des BU-Vs über den verbleibenden Restbetrag (vor evtl. einbehaltener Kaution)"
-            REST
+            REST,
+            // Added for callers that use these names.
+            PROZENT = 4,
+            Restbetrag = 5
         }
         /// <summary>
         /// Der Vorschlagswert [sys_bu_vorschl].[wert]

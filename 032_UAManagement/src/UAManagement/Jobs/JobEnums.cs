@@ -11,7 +11,9 @@ namespace UAManagement.Jobs
     public enum JobStartOption
     {
         Sofort = 1,
-        Zeitgesteuert = 2
+        Zeitgesteuert = 2,
+        // Added for callers that use these names.
+        TimeLineTable = Zeitgesteuert
     }
 
     /// <summary>
@@ -22,7 +24,11 @@ namespace UAManagement.Jobs
         Owner = 1,
         User = 2,
         Group = 3,
-        Undefined = 4
+        Undefined = 4,
+        // Added for callers that use these names.
+        Absender = 5,
+        Benutzer = 6,
+        Gruppe = 7
     }
 
     /// <summary>
@@ -57,6 +63,25 @@ namespace UAManagement.Jobs
         AUTO_WEB_EXTERN_FIBU = 12,
 
         AUTO_ARCHIVE_WF=13,
+        // Added for callers that use these names.
+        OCR_AND_PAGE_RULES = 14,
+        ARCHIVIEREN = AUTO_ARCHIVIEREN,
+        ARCHIVE = AUTO_ARCHIVIEREN,
+        AUTOMATIC_JOBSRV_ARCHIVE = AUTO_ARCHIVIEREN,
+        ANALYSE = AUTO_ANALYSE,
+        OCR = AUTO_OCR,
+        AUTOMATIC_JOBSRV_OCR = AUTO_OCR,
+        DATEN_EXTRAKTION = AUTO_DATENEXTRAKTION,
+        AUTOMATIC_JOBSRV_DATAEXTRACTION = AUTO_DATENEXTRAKTION,
+        DAE = AUTO_DATENEXTRAKTION,
+        ADD_PAGES = AUTO_HINZULADEN,
+        ADD_FILE = AUTO_HINZULADEN,
+        XML_EXPORT = AUTO_XML_EXPORT,
+        CREATE_XML_EXPORT = AUTO_XML_EXPORT,
+        SAVE_AS = AUTO_SAVE_AS,
+        SAVE_AS_NATIVE_FILE = AUTO_SAVE_AS,
+        No_AutoJob = NONE,
+        UNKNOWN = NONE
     }
 
     /// <summary>
@@ -67,6 +92,11 @@ namespace UAManagement.Jobs
         General = 1,
         Invoice = 2,
         Undefined = 3,
-        InvoiceSelMand = 4
+        InvoiceSelMand = 4,
+        // Added for callers that use these names.
+        Rechnungswesen_Kanzlei_Unsicher = 5,
+        Allgemein = General,
+        Rechnungswesen = Invoice,
+        Rechnungswesen_Kanzlei = InvoiceSelMand
     }
 }

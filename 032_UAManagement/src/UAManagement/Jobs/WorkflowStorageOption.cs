@@ -39,7 +39,20 @@ namespace UAManagement.Jobs
         {
             Standard = 1,
             Folder = 2,
-            Stack = 4
+            Stack = 4,
+            // Added for callers that use these names.
+            WorkflowStorageTypeSingle = 5,
+            WorkflowStorageTypeMulti = 6,
+            WorkflowStorageTypeMultiEx = 7,
+            Mixed = 8,
+            Mandant = 9,
+            Option = 10,
+            EREchnungsStack = 11,
+            StackWithFolders = 12,
+            SeparateStacks = 13,
+            NormalFolder = 14,
+            CoverFolder = 15,
+            StandardContainer = 16
         }
 
         private string _sApprovedContainerName = string.Empty;

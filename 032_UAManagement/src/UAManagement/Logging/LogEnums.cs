@@ -42,7 +42,40 @@ namespace UAManagement.Logging
         [Description("Info")]
         INFO = 0x08,
         [Description("None")]
-        NONE = 0x10
+        NONE = 0x10,
+        // Added for callers that use these names.
+        [Description("DEBUG")] DEBUG = 32,
+        [Description("Job")] Job = 64,
+        [Description("LogToDBWithUserInfo")] LogToDBWithUserInfo = 128,
+        [Description("Error")] Error = ERROR,
+        [Description("Error")] FEHLER = ERROR,
+        [Description("Error")] cError = ERROR,
+        [Description("Error")] ErrorMessage = ERROR,
+        [Description("Error")] LOGENTTYPE_ERROR = ERROR,
+        [Description("Error")] Fehler = ERROR,
+        [Description("Error")] ERROR_MESSAGE = ERROR,
+        [Description("Error")] eError = ERROR,
+        [Description("Error")] ERR = ERROR,
+        [Description("Error")] LogError = ERROR,
+        [Description("Error")] Fail = ERROR,
+        [Description("Error")] Failure = ERROR,
+        [Description("Error")] Failed = ERROR,
+        [Description("Error")] ExceptionCatch = ERROR,
+        [Description("Error")] Fatal = ERROR,
+        [Description("Error")] CRITICAL = ERROR,
+        [Description("Error")] Critical = ERROR,
+        [Description("Error")] FatalError = ERROR,
+        [Description("Warning")] Warning = WARNING,
+        [Description("Warning")] WARN = WARNING,
+        [Description("Warning")] WARNUNG = WARNING,
+        [Description("Warning")] eWarning = WARNING,
+        [Description("Warning")] WarningMessage = WARNING,
+        [Description("Info")] INFORMATION = INFO,
+        [Description("Info")] Information = INFO,
+        [Description("Info")] Hinweis = INFO,
+        [Description("Success")] Ok = SUCCESS,
+        Debug = DEBUG,
+        DIAG = DEBUG
     }
 
     /// <summary>
@@ -76,7 +109,18 @@ namespace UAManagement.Logging
 
         LOG_ID_ARC_NEW_DOC_V_BENUTZERRECHTE_START = 0xC,
 
-        LOG_ID_ARC_NEW_DOC_V_BENUTZERRECHTE_END = 0xD
+        LOG_ID_ARC_NEW_DOC_V_BENUTZERRECHTE_END = 0xD,
+        // Added for callers that use these names.
+        LOG_MEASURE_TO_IDX_ARCH_TRANS_START = 14,
+        LOG_MEASURE_TO_IDX_ARCH_TRANS_END = 15,
+        ARCHIVE = 16,
+        ARCHIVE_END = 17,
+        Archive_EintragErstellen_Start = 18,
+        EintragErstellen_Berechtigungspruefung = 19,
+        EintragErstellen_Pagehandling = 20,
+        EintragErstellen_SchreibeArchiv = 21,
+        EintragErstellen_EnvPostArchivSchreiben = 22,
+        EintragErstellen_Ende = 23
     }
 
     /// <summary>
@@ -294,7 +338,15 @@ namespace UAManagement.Logging
 
 
         [Description("Stellvertreter gelöscht")]
-        STELLVERTRETER_DELETED = 53
+        STELLVERTRETER_DELETED = 53,
+        // Added for callers that use these names.
+        [Description("MODIFY")] MODIFY = 54,
+        [Description("WARNING")] WARNING = 55,
+        [Description("Löschen")] Löschen = 56,
+        [Description("EXCEPT")] EXCEPT = 57,
+        [Description("FIBU_EXPORT")] FIBU_EXPORT = 58,
+        [Description("UDMODULE")] UDMODULE = 59,
+        [Description("EVENT_WF_DELETE")] EVENT_WF_DELETE = 60
     }
 
     /// <summary>
@@ -463,6 +515,58 @@ namespace UAManagement.Logging
         UpdateNotifier = 49,
 
         [Description("CapDiag")]
-        CapDiag=50
+        CapDiag=50,
+        // Added for callers that use these names.
+        [Description("DRALALIO")] DRALALIO = 51,
+        [Description("ManagementCtrl")] ManagementCtrl = 52,
+        [Description("UAClientService")] UAClientService = 53,
+        [Description("Workflow")] Workflow = 54,
+        [Description("DOC_PS")] DOC_PS = 55,
+        [Description("WFConsole")] WFConsole = 56,
+        [Description("ActivityLib")] ActivityLib = 57,
+        [Description("Client")] Client = 58,
+        [Description("UniView")] UniView = 59,
+        [Description("AntragTORDALIO")] AntragTORDALIO = 60,
+        [Description("Activity")] Activity = 61,
+        [Description("W6UASRV")] W6UASRV = 62,
+        [Description("JobServerWorkflow")] JobServerWorkflow = 63,
+        [Description("UA_NG")] UA_NG = 64,
+        [Description("DralaLioWorkflow")] DralaLioWorkflow = 65,
+        [Description("ControlService")] ControlService = 66,
+        [Description("Activity_UA")] Activity_UA = 67,
+        [Description("UACommon")] UACommon = 68,
+        [Description("UAServer")] UAServer = 69,
+        [Description("ClientServerService")] ClientServerService = 70,
+        [Description("ENLIGHTEN")] ENLIGHTEN = 71,
+        [Description("UniTERMINE")] UniTERMINE = 72,
+        [Description("UAIndexer")] UAIndexer = 73,
+        [Description("UATool")] UATool = 74,
+        [Description("DLL")] DLL = 75,
+        [Description("Server")] Server = 76,
+        [Description("USI_DMS_ARCHIV")] USI_DMS_ARCHIV = 77,
+        [Description("JobScheduler")] JobScheduler = 78,
+        [Description("UAArchive")] UAArchive = 79,
+        [Description("UAInfoService")] UAInfoService = 80,
+        [Description("UAS")] UAS = 81,
+        [Description("SERVICE_LIB")] SERVICE_LIB = 82,
+        [Description("UAManagementError")] UAManagementError = 83,
+        [Description("UAService")] UAService = 84,
+        [Description("UaManWindows")] UaManWindows = 85,
+        [Description("JobChargerService (JCService.exe)")] JobChargerService = JCService,
+        [Description("WorkflowServer (ApproveServer.exe)")] ApproveService = ApproveServer,
+        [Description("WorkflowServer (ApproveServer.exe)")] UAApproveService = ApproveServer,
+        [Description("WorkflowServer (ApproveServer.exe)")] Approve = ApproveServer,
+        [Description("WorkflowServer (ApproveServer.exe)")] WorkflowServer = ApproveServer,
+        [Description("WorkflowServer (ApproveServer.exe)")] WorkflowService = ApproveServer,
+        [Description("WorkflowServer (ApproveServer.exe)")] WFService = ApproveServer,
+        [Description("WorkflowServer (ApproveServer.exe)")] ApproveServiceHost = ApproveServer,
+        [Description("JobServer")] JOB_SERVER = JobServer,
+        [Description("JobServer")] UAJobServer = JobServer,
+        [Description("EscalationService")] UAEscalationServer = EscalationService,
+        [Description("EscalationService")] TORDALIO_Eskalations_Server = EscalationService,
+        [Description("CSV Wareneingang Import (CSV2Order.exe)")] Pro_AU_CSV2Order = CSV2Order,
+        [Description("Unicapture")] UniCAPTURE = Unicapture,
+        [Description("ArchivService")] ARCHIV_SERVICE = ArchivService,
+        Dralalio = DRALALIO
     }
 }

@@ -272,7 +272,18 @@ values (?,?,?,?,?,?,?,?)";
             PORT_IS_ZERO = 256,
             ART_IS_ZERO = 512,
             FINGERABDR_EMPTY = 1024,
-            FINGERABDR_TOOLONG = 2048
+            FINGERABDR_TOOLONG = 2048,
+            // Added for callers that use these names.
+            None = OK,
+            BeschreibungTooLong = BESCHR_TOOLONG,
+            PortIllegal = PORT_IS_ZERO,
+            ArtNotSelected = ART_IS_ZERO,
+            FingerAbdruckEmpty = FINGERABDR_EMPTY,
+            FingerAbdruckTooLong = FINGERABDR_TOOLONG,
+            NameEmpty = NAME_EMPTY,
+            NameTooLong = NAME_TOOLONG,
+            HostEmpty = HOST_EMPTY,
+            HostTooLong = HOST_TOOLONG
         }
 
         public static CheckServerInfoResult CheckServerInfoWithoutId(ServerInfo serverInfo)

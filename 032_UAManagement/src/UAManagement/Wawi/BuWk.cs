@@ -51,6 +51,17 @@ namespace UAManagement.Wawi
             LINKED_AUTO_SAFE,
             LINKED_INCOMPLETE,
             LINKED_COMPLETE,
+            // Added for callers that use these names.
+            ORDERED = 5,
+            MANUAL = 6,
+            LINKED_MANUELL = 7,
+            LINKED_VORSCHLAG = 8,
+            LINK_CANCELED = 9,
+            LINK_FAILED = 10,
+            OPEN = UNLINKED,
+            NOT_LINKED = UNLINKED,
+            CORRECT_WITH_HIGH_SECURITY = LINKED_AUTO_SAFE,
+            CORRECT_WITH_LOWSECURITY = LINKED_AUTO_UNSAFE
         }
 
         /// <summary>Creates a BuWkInfo in the table SYS_BU_WK.</summary>

@@ -36,7 +36,11 @@ namespace UAManagement.Wiedervorlage
         {
             Vorgang = 0,
             Mail = 1,
-            DeepLink = 2
+            DeepLink = 2,
+            // Added for callers that use these names.
+            DLINK = 3,
+            INTERN = 4,
+            MAIL = Mail
         }
         #endregion Enums
 

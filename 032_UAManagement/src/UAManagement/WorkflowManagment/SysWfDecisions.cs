@@ -13,7 +13,12 @@ namespace UAManagement.WorkflowManagment
             GENEHMIGT = 1,
             KENNTNISNAHME = 2,
             WEITERLEITUNG = 3,
-            RUECKFRAGE = 4
+            RUECKFRAGE = 4,
+            // Added for callers that use these names.
+            FORWARDED = 5,
+            Approve = 6,
+            Acnowledged = 7,
+            Decline = 8
         }
 
         #endregion

@@ -16,7 +16,18 @@ namespace UAManagement.Archiv.AROFieldFunction
         {
             WHITHOUT_APPENDED,
             APPENDED,
-            ALL
+            ALL,
+            // Added for callers that use these names.
+            SELECT_ORDER = 3,
+            FSTDocument = 4,
+            ForNormaleMask = 5,
+            ForCaptureMask = 6,
+            CustomFields = 7,
+            SELECT_APPENDED = APPENDED,
+            APPENDED_FIELDS = APPENDED,
+            StandardAndAppended = ALL,
+            OwnFieldsFirst = WHITHOUT_APPENDED,
+            All = ALL
         }
 
         public const int ARC_FELD_INPLACE_DATUM = 1;

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Data.Odbc;
 using UAManagement.Context;
-using UAManagement.DataPool;
-using UAManagement.StoredProceduresAndTables;
 using Dralalio.Context;
 using UAManagement.Helpers;
 using Dralalio.UACommon.ArchivServiceActions;

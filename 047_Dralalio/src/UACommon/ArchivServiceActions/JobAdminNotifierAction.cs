@@ -8,7 +8,6 @@ using UAManagement.Logging;
 using Dralalio.Context;
 using UAManagement.Email;
 using UAManagement.Helpers;
-using UAManagement.Client.Svc;
 
 namespace Dralalio.UACommon.ArchivServiceActions
 {

@@ -7,7 +7,6 @@ using UAManagement.Logging;
 using Dralalio.Context;
 using UAManagement.Email;
 using UAManagement.Helpers;
-using UAManagement.Client.Svc;
 
 namespace Dralalio.UACommon.ArchivServiceActions
 {

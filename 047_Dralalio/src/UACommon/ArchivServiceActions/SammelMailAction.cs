@@ -3,7 +3,6 @@ namespace Dralalio.UACommon.ArchivServiceActions
 	using System;
 	using System.Linq;
 	using UAManagement;
-	using UAManagement.InterfaceCentral.Helpers;
 	using Dralalio.Context;
 	using UAManagement.Logging;
 	using UAManagement.WorkflowManagment;

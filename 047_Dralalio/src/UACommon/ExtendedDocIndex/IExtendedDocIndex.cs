@@ -1,6 +1,5 @@
 using System.Data.Odbc;
 using UAManagement.Context;
-using UAManagement.ErrorHandling;
 
 namespace Dralalio.UACommon.ExtendedDocIndex
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Linq;
-using Dralalio.UACommon.BusinessObjects;
 using Dralalio.UACommon.ExtendedDocIndex;
-using Dralalio.Util;
 using UAManagement;
 using UAManagement.Context;
 

@@ -12,7 +12,6 @@ using common_cs;
 using UAManagement;
 using UAManagement.Archiv;
 using UAManagement.FENSAREX;
-using UAManagement.Crypt;
 using UAManagement.Email;
 using UAManagement.Fibu;
 using UAManagement.Helpers;
@@ -21,12 +20,8 @@ using UAManagement.Wiedervorlage;
 using Dralalio;
 using Dralalio.Common;
 using Dralalio.Context;
-using Dralalio.Exports;
 using Dralalio.UACommonUD;
-using Dralalio.wsUAServiceDS;
 using GdPicture14;
-using UAManagement.Excel;
-using UAManagement.Archiv.FolderOption.Workflow;
 using System.Linq;
 
 namespace Dralalio.UACommon.Wiedervorlage

@@ -8,7 +8,6 @@ using UAManagement.Interfaces;
 using UAManagement.Fibu;
 using Dralalio.Controls;
 using Infragistics.Win.UltraWinGrid;
-using Dralalio.UAControlsExtension;
 using System.IO;
 
 namespace Dralalio.UACommonDlg.SEPA

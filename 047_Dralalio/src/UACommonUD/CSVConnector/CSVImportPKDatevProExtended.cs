@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Dralalio.Context;
 using Dralalio.DB;
-using UAManagement.ExternalSource.DATEV;
 
 using UAManagement;
 using UAManagement.Fibu;

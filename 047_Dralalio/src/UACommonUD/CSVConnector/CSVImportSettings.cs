@@ -13,8 +13,6 @@ using Dralalio.Context;
 using common_cs.AppSettings;
 
 using Dralalio.DB;
-using Dralalio.FibuIF;
-using UAManagement.ExternalSource.DATEV;
 
 namespace Dralalio.UACommonUD.CSVConnector
 {

@@ -12,7 +12,7 @@ using Dralalio.UACommonUD.IdxFieldValidation;
 using Dralalio.UACommonUD.Konten;
 using UAManagement;
 using UAManagement.CAbgleich;
-using UAManagement.CLKZ;
+using static UAManagement.CLKZ;
 using UAManagement.Helpers;
 
 namespace Dralalio.UACommonUD.ExternalFibu

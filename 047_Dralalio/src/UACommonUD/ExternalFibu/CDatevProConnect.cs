@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using common_cs;
-using UAAnnotations;
 
 namespace Dralalio.UACommonUD.ExternalFibu
 {

@@ -7,7 +7,6 @@ namespace Dralalio.UACommonUD.ExternalFibu {
 	using System.Text;
 	using System.Collections.Generic;
 	using Dralalio.Context;
-	using Dralalio.UALog;
 	using Dralalio.UACommonUD;
 	using Dralalio.UACommonUD.Konten;
 	using UAManagement;
@@ -16,7 +15,6 @@ namespace Dralalio.UACommonUD.ExternalFibu {
 	using Dralalio.UACommonUD.IdxFieldValidation;
 	using Dralalio.DB;
 	using Dralalio.DB.WACViews;
-	using Dralalio.UACommonUD.ExternalFibu.WAC.DirektExport_V3;
 	using KontoTyp = UAManagement.CAbgleich.KontoTyp;
 
 	/// <summary>

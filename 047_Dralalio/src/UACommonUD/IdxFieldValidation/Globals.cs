@@ -1,6 +1,5 @@
 namespace Dralalio.UACommonUD.IdxFieldValidation
 {
-	using Dralalio.Common.UIComponent;
 	using Infragistics.Win;
 
 	public enum ICON_STYLE

@@ -5,10 +5,7 @@ using System.Data.Odbc;
 using System.Linq;
 using UAManagement.Fibu;
 using Dralalio.Context;
-using Dralalio.UAClientUD.PColum;
 using Dralalio.UACommonUD.Konten;
-using Dralalio.UACommonUD.BU;
-using Dralalio.UAgWin.Context;
 
 namespace Dralalio.UACommonUD.LiefDataTransfer
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Dralalio.Reports;
 using Dralalio.DB.DSReports;
 using Microsoft.Reporting.WinForms;
 

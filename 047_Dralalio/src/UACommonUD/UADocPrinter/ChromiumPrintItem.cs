@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using WELTADOR;
 using common_cs;
 using System.Drawing.Printing;
-using Dralalio.UAClasses;
-using Dralalio.UACommonUD.UIFunctions;
 using Dralalio.Context;
 
 namespace Dralalio.UACommonUD.UADocPrinter

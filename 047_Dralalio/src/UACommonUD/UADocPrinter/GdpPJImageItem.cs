@@ -4,7 +4,6 @@ using System.Drawing;
 using common_cs;
 using System.IO;
 using Dralalio.UAAnnotations;
-using Dralalio.Annotations.Interfaces;
 using Dralalio.Common;
 using UAManagement.Interfaces;
 using GdPicture;

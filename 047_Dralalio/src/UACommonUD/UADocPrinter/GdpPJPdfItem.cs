@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using common_cs;
 using System.Drawing;
 using Dralalio.UAAnnotations;
-using Dralalio.Annotations.Interfaces;
 using UAManagement.Interfaces;
 using Dralalio;
 

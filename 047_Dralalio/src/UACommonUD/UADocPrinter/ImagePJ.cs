@@ -2,9 +2,7 @@ using System;
 using System.Drawing.Printing;
 using common_cs;
 using Dralalio.UAAnnotations;
-using Dralalio.Annotations.Interfaces;
 using System.Drawing;
-using Weltador.Slib.BaseTypes;
 using Dralalio.Common;
 using UAManagement.Interfaces;
 

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using WELTADOR;
 using System.IO;
 using System.Drawing.Printing;
-using ECI.WindowsForms;
 using common_cs;
 using System.Windows.Forms;
 

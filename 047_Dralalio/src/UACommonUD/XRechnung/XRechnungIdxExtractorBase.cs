@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text;
 using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
-using Dralalio.UACommonUD.XMLConverter;
 using Dralalio.UACommonUD.XRechnungSemanticModel;
 
 namespace Dralalio.UACommonUD.XRechnung

@@ -8,8 +8,6 @@ using UAManagement.Capture;
 using UAManagement.Context;
 using UAManagement.Fibu;
 using common_cs.Adata;
-using Dralalio.UACommonUD.Adata;
-using Dralalio.UACommon.FiBu;
 using UAManagement;
 using Dralalio.UACommonUD.XRechnung;
 

@@ -12,7 +12,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
 using Dralalio;
 using Dralalio.Context;
-using UAStart;
 using System.Linq;
 using System.Security.Principal;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data.Odbc;
 using UAManagement.Jobs;
 using Dralalio.UACommonUD;
-using UAManagement.Security;
 using Dralalio.UACommon;
 using UAManagement.Capture;
 

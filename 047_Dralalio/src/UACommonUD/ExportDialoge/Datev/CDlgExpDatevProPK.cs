@@ -11,7 +11,6 @@ using common_cs;
 using common_cs.AppSettings;
 using Infragistics.Win.Misc;
 using System.IO;
-using GMI;
 
 namespace Dralalio.UACommonUD.ExportDialoge.Datev
 {

@@ -4,11 +4,9 @@ using System.Drawing.Design;
 using System.IO;
 using System.Windows.Forms;
 using Dralalio.Context;
-using Dralalio.Framework.UI.UADocViewer;
 using Dralalio.UACommonUD.FileConnectors.Datev;
 using Dralalio.UACommonUD.FileConnectors;
 using Dralalio.UACommonUD.CSVConnector;
-using Dralalio.UACommonUD.ExportDialoge.Datev.ExpDatevDTADlgs;
 
 namespace Dralalio.UACommonUD.ExportDialoge.Datev
 {

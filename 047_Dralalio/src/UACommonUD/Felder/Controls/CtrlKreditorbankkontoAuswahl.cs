@@ -6,11 +6,9 @@ using System.IO;
 using System.Windows.Forms;
 using Dralalio.Context;
 using common_cs;
-using Dralalio.UAManagement;
 
 using UAManagement.Fibu;
 
-using Dralalio.UACommonUD.ExternFibu.Vs;
 using Dralalio.UACommonUD.IdxFieldValidation;
 using Dralalio.Common.Dlg;
 

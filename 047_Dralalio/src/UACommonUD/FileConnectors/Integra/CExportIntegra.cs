@@ -8,7 +8,6 @@ using UAManagement;
 using Dralalio.Context;
 using Dralalio.DB;
 using Dralalio.UACommonUD.Konten;
-using Dralalio.UACommonUD.IO;
 using System.Windows.Forms;
 
 namespace Dralalio.UACommonUD.FileConnectors.Integra

@@ -1,0 +1,12 @@
+// Added for the build: namespaces of the DataSet code that files of this assembly name only in a
+// using directive, with no type of them in use (the designer code that filled them is not in the
+// snapshot). Declaring them lets those directives compile; they hold nothing.
+namespace Dralalio.DB.Helpers { }
+namespace Dralalio.DB.Repositories { }
+namespace Dralalio.DB.DataContext { }
+namespace Dralalio.DB.Contracts { }
+namespace Dralalio.DB.dSBewegungsDataSetTableAdapters { }
+namespace UAServiceDS.DS { }
+namespace UAServiceDS.SRDataSet { }
+namespace UAServiceDS.FENSAREXTableAdapters { }
+namespace UAServiceDSTableAdapters { }

@@ -1,0 +1,10 @@
+// Missing own type (survey D): output format of Archive.InvoiceExportAsSingleFile: one multi-page
+// TIFF (BuildTif) or otherwise a PDF (BuildPDF).
+namespace Dralalio.Common
+{
+    public enum INV_OUT_FILE_TYPE
+    {
+        PDF,
+        MULTI_TIFF,
+    }
+}

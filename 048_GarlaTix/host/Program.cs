@@ -1,0 +1,48 @@
+// Start of the web services: serves GarlaTix.Startup (every service branch: /api/arc, /api/cap,
+// /api/job, /api/wf, /api/man, /api/auth, /Token) on the address of a setting, until Ctrl+C or
+// SIGTERM.
+using System;
+using System.Configuration;
+using System.Threading;
+using Microsoft.Owin.Hosting;
+
+namespace GarlaTix.Host
+{
+    internal static class Program
+    {
+        private static int Main()
+        {
+            string url = Setting("GARLATIX_URL", "GarlaTixUrl");
+            if (url == null)
+            {
+                string port = Setting("GARLATIX_PORT", "GarlaTixPort");
+                if (port == null)
+                {
+                    Console.Error.WriteLine("GarlaTix.Host: no address; set GARLATIX_URL or GARLATIX_PORT (or GarlaTixUrl / GarlaTixPort in GarlaTix.Host.exe.config).");
+                    return 2;
+                }
+                url = "http://127.0.0.1:" + port + "/";
+            }
+
+            var stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
+
+            using (WebApp.Start(url, app => new GarlaTix.Startup().Configuration(app)))
+            {
+                Console.WriteLine("GarlaTix listens on " + url);
+                stop.WaitOne();
+            }
+            return 0;
+        }
+
+        /// <summary>The environment variable, else the appSettings entry; null when both are empty.</summary>
+        private static string Setting(string environmentVariable, string appSetting)
+        {
+            string value = Environment.GetEnvironmentVariable(environmentVariable);
+            if (string.IsNullOrWhiteSpace(value))
+                value = ConfigurationManager.AppSettings[appSetting];
+            return string.IsNullOrWhiteSpace(value) ? null : value.Trim();
+        }
+    }
+}
