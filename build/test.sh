@@ -3,7 +3,9 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+make -s -C native || exit 1
 dotnet build All.sln -nologo -v:q -clp:NoSummary || exit 1
+db/create.sh >/dev/null && config/install.sh >/dev/null || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 pass=0; fail=0
 for dll in tests/*/bin/Debug/*.Tests.dll; do

@@ -12,7 +12,7 @@ using UAManagement.Fibu;
 
 namespace UAManagement.FENSAREX
 {
-    public static class User
+    public static partial class User
     {
         /// <summary>
         /// True when the code is not empty, not longer than the BENUTZER column and made of

@@ -443,7 +443,7 @@ namespace Dralalio.Thmb
 
         #region InitializeMenuStripsByModul
 
-        private void InitializeMenuStripsByModul(TormelinModul uaModul)
+        private void InitializeMenuStripsByModul(UniarchModul uaModul)
         {
             // Items are only disabled here, never re-enabled. If the user lacks the e-mail right,
             // the items stay off for the lifetime of the control.
@@ -459,7 +459,7 @@ namespace Dralalio.Thmb
                 tsmiSendAsEMail_Page_Mult.Enabled = false;
             }
 
-            if (uaModul == TormelinModul.UD)
+            if (uaModul == UniarchModul.UD)
             {
                 this.tsmiSetUnexportedFibuDoc_Mult.Text = "Exportkennung Index zurücksetzen";
                 this.tsmiSetExportedFibuDoc_Mult.Text = "Exportkennung Index setzen";
@@ -501,7 +501,7 @@ namespace Dralalio.Thmb
                 this.toolStrip1.Items.Insert(2, tsb);
             }
 
-            if (uaModul == TormelinModul.UC)
+            if (uaModul == UniarchModul.UC)
             {
                 if (Context.SystemContext.Data.OEM == OEM_TYPE.OEM_IMAKTIV)
                 {
@@ -525,7 +525,7 @@ namespace Dralalio.Thmb
         /// The initialization runs first because it renames items and swaps handlers before the
         /// visibility passes evaluate the menus.
         /// </summary>
-        private void BuildContextMenuStripsByModul(TormelinModul uaModul)
+        private void BuildContextMenuStripsByModul(UniarchModul uaModul)
         {
             InitializeMenuStripsByModul(uaModul);
             SetContextMenuStripVisibilityByModul_cmsStack(uaModul);

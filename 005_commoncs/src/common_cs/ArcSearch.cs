@@ -7,6 +7,8 @@ using System.Linq;
 using UAManagement.Archiv;
 using UAManagement.Helpers;
 
+using StringKeyValuePaarInfo = Dralalio.L1.CL1_UID_Updater.StringKeyValuePaarInfo;
+
 namespace common_cs
 {
 	public class ArcSearch

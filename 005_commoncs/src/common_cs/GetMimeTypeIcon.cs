@@ -74,15 +74,15 @@ namespace common_cs
                     (uint)Marshal.SizeOf(largeIconInfo),
                     Win32.SHGFI_ICON | Win32.SHGFI_LARGEICON);
 
-                m_SmallMimeTypeIcon = Icon.FromHandle(smallIconInfo.hIcon).Clone
+                m_SmallMimeTypeIcon = Icon.FromHandle(new IntPtr(smallIconInfo.hIcon)).Clone
                     () as Icon;
 
-                Win32.DestroyIcon(smallIconInfo.hIcon);
+                Win32.DestroyIcon(new IntPtr(smallIconInfo.hIcon));
 
-                m_LargeMimeTypeIcon = Icon.FromHandle(largeIconInfo.hIcon).Clone
+                m_LargeMimeTypeIcon = Icon.FromHandle(new IntPtr(largeIconInfo.hIcon)).Clone
                     () as Icon;
 
-                Win32.DestroyIcon(largeIconInfo.hIcon);
+                Win32.DestroyIcon(new IntPtr(largeIconInfo.hIcon));
             }
             catch (Exception ex)
             {

@@ -522,7 +522,7 @@ namespace common_cs
                     
                     // Every stored password is tried in turn against the file; the first one that
                     // opens it wins.
-                    var lstPasswd = new PdfPasswd(ctxt.BririvanConnectionString).GetPasswords();
+                    var lstPasswd = new PdfPasswd(ctxt.UnidesConnectionString).GetPasswords();
                     foreach (var item in lstPasswd)
                     {
                         bPwdOK = PdfPasswd.TrySetPassword(strPDFFilename, item);

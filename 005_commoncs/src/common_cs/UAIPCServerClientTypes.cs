@@ -257,7 +257,8 @@ namespace common_cs
 		UNICAP = 0,
 		UNIDES = 1,
 		ARC = 2,
-		DMS = 3
+		DMS = 3,
+		NORMAL_MANDANT_ARC = 4
 	}
 
 	public enum PruefEnum

@@ -243,7 +243,7 @@ namespace UAManagement
 	}
 
 	[Serializable]
-	public class CManageError : ICloneable
+	public partial class CManageError : ICloneable
 	{
 		public String ErrorMsg { get; set; }
 		public String ErrorStackTrace { get; set; }
@@ -277,7 +277,7 @@ namespace UAManagement
 		}
 	}
 
-	public class ByteResult
+	public partial class ByteResult
 	{
 		private Byte[] m_Result = new Byte[0];
 
@@ -310,7 +310,7 @@ namespace UAManagement
 		}
 	}
 
-	public class BoolResult
+	public partial class BoolResult
 	{
 		private bool m_Result;
 

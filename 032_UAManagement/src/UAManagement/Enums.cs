@@ -121,7 +121,7 @@ namespace UAManagement
         MAPPE = NORMAL,
         STAPELMAPPE = NORMAL,
         DOCUMENTFOLDER = NORMAL,
-        Undefiniert = UNKNOWN_FOLDER
+        Undefiniert = 1073741832
     }
 
     /// <summary>
@@ -543,7 +543,7 @@ namespace UAManagement
         FILE = DOC,
         Image = DOC,
         Scan = DOC,
-        DOK_SCAN_TIFF = DOC,
+        DOK_SCAN_TIFF = 39,
         DOK_IN = DOC,
         OCRIN = FULLTEXT,
         OCR_TEXT = FULLTEXT,
@@ -555,7 +555,7 @@ namespace UAManagement
         TXT = FULLTEXT,
         DOC_TEXT = FULLTEXT,
         SVR_TXT = FULLTEXT,
-        DOK_ART_RAWDATA = RDATA,
+        DOK_ART_RAWDATA = 38,
         DOK_ART_RDATA = RDATA,
         ART_R_DATA = RDATA,
         THUMB = THMB,
@@ -566,7 +566,7 @@ namespace UAManagement
         THUMBS_Normal = THMB,
         SVR_THU = THMB,
         DOC_THUMB_FILE = THMB,
-        THUMB_INTERN = THMB,
+        THUMB_INTERN = 40,
         RDATAANNO = ANNO,
         ANNOTATION = ANNO,
         Annotation = ANNO,
@@ -624,7 +624,16 @@ namespace UAManagement
         UnidesIniNotFoundError = UNIDES_INI_NOT_FOUND,
         SNIniNotFoundError = SN_INI_NOT_FOUND,
         NotSupportedError = SN_INI_DBTYP_ERROR,
-        FibuNotSupportedError = UNIDES_INI_FIBU_ERROR
+        FibuNotSupportedError = UNIDES_INI_FIBU_ERROR,
+        // names the common_cs contexts use (CSystemContextData)
+        ERR_XML_SN_INI_FILE_NOT_EXIST = SN_INI_NOT_FOUND,
+        ERR_XML_UNIDES_INI_FILE_NOT_EXIST = UNIDES_INI_NOT_FOUND,
+        SN_ini_not_Found = SN_INI_NOT_FOUND,
+        Unides_ini_not_Found = UNIDES_INI_NOT_FOUND,
+        // the status CBaseSystemContext.DbStatus has after a successful start
+        KeinEintragInRegistry = OK,
+        // start value before an initialisation has given a status
+        INTERNAL_ERROR = -8
     }
 
     /// <summary>
@@ -776,19 +785,18 @@ namespace UAManagement
             // Verlinkungsstatus
             DOC_LINK = 0x100,
             // Added for callers that use these names.
-            All = 512,
+            // All nine system fields of the result list.
+            All = A_NAME | A_DATUM | A_ZEIT | FULLNAME | LOCK_MODE | AROEXT | SYS_ORIGINALE | SYS_STATUS | DOC_LINK,
             INDEXPATHINFO = 1024,
             SYS_OLDALL = 2048,
             UDIncludeRevisionNumber = 4096,
             mDocmanUID = 8192,
             mDocmanGUID = 16384,
             UV_SYSFIELD_CHAINED_DOQ = 32768,
-            SHOW_ARCHIVORDNER = 65536,
-            Ordner = 131072,
             SHOW_A_NAME = A_NAME,
             Username = A_NAME,
-            Archivar = A_NAME,
-            SHOW_ARCHIVAR = A_NAME,
+            Archivar = FULLNAME,
+            SHOW_ARCHIVAR = FULLNAME,
             SHOW_A_DATUM = A_DATUM,
             Datum = A_DATUM,
             SHOW_A_ZEIT = A_ZEIT,
@@ -802,7 +810,12 @@ namespace UAManagement
             UA_STATUS = SYS_STATUS,
             SHOW_DOC_LINK = DOC_LINK,
             Verlinkungen = DOC_LINK,
-            None = NONE
+            SHOW_ARCHIVORDNER = AROEXT,
+            Ordner = AROEXT,
+            // A bit no field uses rather than a second 0: with two zero-valued names Mono writes
+            // the extra one into the name of every value (ToString), which the result table
+            // compares with its column names.
+            None = 0x40000000
         }
     }
     #endregion Archiv
@@ -846,7 +859,7 @@ namespace UAManagement
             debitor = Debitor,
             Debitoren = Debitor,
             DebitorenKonten = Debitor,
-            Finanzbuchhaltungskonto = Sachkonto,
+            Finanzbuchhaltungskonto = 6,
             Unknown = Undefined,
             KEIN_PKONTO = Undefined
         }

@@ -403,9 +403,13 @@ CREATE TABLE {0}
                     string sDesc = displayAttribute == null ? "" : displayAttribute.Description;
                     // Unboxing to int succeeds only for enums whose underlying type is int; any
                     // other underlying type throws and the call returns an error. Members sharing
-                    // a value give duplicate INTWERT keys, which the primary key rejects on
-                    // insert.
-                    rows.Add(new DescriptionRow { Key = (int)enumValue, Description = sDesc });
+                    // a value (other spellings of one member) give one row, as INTWERT is the key.
+                    int nKey = (int)enumValue;
+                    if (rows.Exists(r => r.Key == nKey))
+                    {
+                        continue;
+                    }
+                    rows.Add(new DescriptionRow { Key = nKey, Description = sDesc });
                 }
                 if (conn.State != System.Data.ConnectionState.Open)
                 {

@@ -9,7 +9,7 @@ namespace UAManagement.Helpers
     /// The queue runs jobs in batches on one background thread at a time. A job equal to one
     /// already incoming, processing or completed is refused.
     /// </summary>
-    public class SequenceProcessQuee<T>
+    public partial class SequenceProcessQuee<T>
     {
         public event EventHandler<JobProcessingEventArgs<T>> ProcessingJob;
 
@@ -58,9 +58,9 @@ namespace UAManagement.Helpers
             {
                 // Contains uses Equals. With value types such as int, a second job with the same
                 // value is rejected while the first is still held.
-                if (_IncommingJobs.Contains(job) == true ||
+                if (!_AllowDuplicateJobs && (_IncommingJobs.Contains(job) == true ||
                     _ProcessingJobs.Contains(job) == true ||
-                    _CompletedJobs.Contains(job) == true)
+                    _CompletedJobs.Contains(job) == true))
                     return false;
 
                 _IncommingJobs.Add(job);

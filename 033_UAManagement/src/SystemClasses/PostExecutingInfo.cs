@@ -4,7 +4,7 @@ namespace UAManagement.SystemClasses
     /// Result handed back after a call. It says whether the calling program may be started, and
     /// with which path and parameters.
     /// </summary>
-    public class PostExecutingInfo
+    public partial class PostExecutingInfo
     {
         /// <summary>
         /// Wenn false, darf das Exe, das den Aufruf gestartet hat,  

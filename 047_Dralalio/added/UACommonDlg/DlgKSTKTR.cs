@@ -11,7 +11,10 @@ namespace Dralalio.UACommonDlg
     public enum MODUS
     {
         MOD_KST,
-        MOD_KTR
+        MOD_KTR,
+        // the same two modes under the names UDAdataSplitMask (046) uses
+        KST = MOD_KST,
+        KTR = MOD_KTR
     }
 
     public class DlgKSTKTR : Form

@@ -77,7 +77,7 @@ namespace Dralalio.Stellvertreter {
 			// These case labels match only if Benutzer and Gruppe equal the DataValues 0 and 2 set
 			// in InitializeComponent.
 			switch ( (UAManagement.FENSAREX.StellvertreterTypes)cbeTyp.SelectedItem.DataValue ) {
-				case UAManagement.FENSAREX.StellvertreterTypes.Benutzer:
+				case UAManagement.FENSAREX.StellvertreterTypes.BENUTZER:
 					UAManagement.FENSAREX.UserInfos infos = UAManagement.FENSAREX.User.GetAll ( m_con );
 					if ( m_curUsrInfo == null ) {
 						// Looked up once per control. First throws if m_UsedKuerzel is not among
@@ -104,7 +104,7 @@ namespace Dralalio.Stellvertreter {
 					}
 
 					break;
-				case UAManagement.FENSAREX.StellvertreterTypes.Gruppe:
+				case UAManagement.FENSAREX.StellvertreterTypes.GRUPPE:
 					UAManagement.FENSAREX.GruppenInfos groups = UAManagement.FENSAREX.Gruppe.GetAll ( m_con );
 					if ( groups.Error == null ) {
 						// Only active groups (INAKTIV == 0) are offered.
@@ -138,13 +138,13 @@ namespace Dralalio.Stellvertreter {
 			string sNewKuerzel = cbeStellvertreter.SelectedItem.DataValue.ToString ();
 			UAManagement.FENSAREX.StellvertreterTypes type = (UAManagement.FENSAREX.StellvertreterTypes)cbeTyp.SelectedItem.DataValue;
 			switch ( type ) {
-				case UAManagement.FENSAREX.StellvertreterTypes.Benutzer:
+				case UAManagement.FENSAREX.StellvertreterTypes.BENUTZER:
 					diffRights.AddRange (CheckRights ( sNewKuerzel ));
 					// ListObject is a UserInfo only while the Benutzer list is bound.
 					UAManagement.FENSAREX.UserInfo userInfo = cbeStellvertreter.SelectedItem.ListObject as UAManagement.FENSAREX.UserInfo;
 					sMessage3 = string.Format ( "der Benutzer {0}" , userInfo.CombinedUserString );
 					break;
-				case UAManagement.FENSAREX.StellvertreterTypes.Gruppe:
+				case UAManagement.FENSAREX.StellvertreterTypes.GRUPPE:
 					// For a group, every member is checked against the original user. If the
 					// lookup errors or the group is empty, no client warning is produced.
 					// Duplicates across members are harmless, since only the count is tested.
@@ -166,12 +166,12 @@ namespace Dralalio.Stellvertreter {
 				lstWarnings.Add("globalen Rechte");
 				// The verb agrees with the subject: "kann" for one user, "können" for a group's
 				// members.
-				sMessage2 = string.Format("Unterschiedliche globale Rechte können dazu führen, dass {0} nicht alle Dokumente von Benutzer {1} bearbeiten {2}.", sMessage3, m_curUsrInfo.CombinedUserString, type.Equals(UAManagement.FENSAREX.StellvertreterTypes.Benutzer) ? "kann" : "können");
+				sMessage2 = string.Format("Unterschiedliche globale Rechte können dazu führen, dass {0} nicht alle Dokumente von Benutzer {1} bearbeiten {2}.", sMessage3, m_curUsrInfo.CombinedUserString, type.Equals(UAManagement.FENSAREX.StellvertreterTypes.BENUTZER) ? "kann" : "können");
 			}
 
 			if ( diffRights.Count > 0 ) {
 				lstWarnings.Add ( "Mandantenrechte" );
-				sMessage = string.Format ( "Unterschiedliche Mandantenrechte können dazu führen, dass {0} nicht alle Dokumente der Mandanten von Benutzer {1} bearbeiten {2}." , sMessage3 , m_curUsrInfo.CombinedUserString , type.Equals ( UAManagement.FENSAREX.StellvertreterTypes.Benutzer ) ? "kann" : "können" );
+				sMessage = string.Format ( "Unterschiedliche Mandantenrechte können dazu führen, dass {0} nicht alle Dokumente der Mandanten von Benutzer {1} bearbeiten {2}." , sMessage3 , m_curUsrInfo.CombinedUserString , type.Equals ( UAManagement.FENSAREX.StellvertreterTypes.BENUTZER ) ? "kann" : "können" );
 
 			}
 
@@ -222,7 +222,7 @@ namespace Dralalio.Stellvertreter {
 		private bool CheckGlobalRights() {
 			UAManagement.FENSAREX.GlobaleRechteInfo grights = null;
 			switch ((UAManagement.FENSAREX.StellvertreterTypes)cbeTyp.SelectedItem.DataValue) {
-				case UAManagement.FENSAREX.StellvertreterTypes.Benutzer:
+				case UAManagement.FENSAREX.StellvertreterTypes.BENUTZER:
 					UAManagement.FENSAREX.UserInfo info = null;
 					info = UAManagement.FENSAREX.User.GetById(cbeStellvertreter.SelectedItem.DataValue.ToString(), m_con);
 					if (info.Error != null) {
@@ -230,7 +230,7 @@ namespace Dralalio.Stellvertreter {
 					}
 					grights = info.RECHTE;
 					break;
-				case UAManagement.FENSAREX.StellvertreterTypes.Gruppe:
+				case UAManagement.FENSAREX.StellvertreterTypes.GRUPPE:
 					grights = UAManagement.FENSAREX.CGlobaleRechte.GetByGroup(cbeStellvertreter.SelectedItem.DataValue.ToString(), m_con, true);
 					if (grights == null || grights.Error != null) {
 						return true;

@@ -98,13 +98,13 @@ namespace Dralalio.UACommon
                 gruppe = Gruppe.Create("KVK Benutzer", "KVK Benutzer", null, con, GroupTypes.OBU);
             }
 
-            if ((ordner = GetById(sKVK14_ARO, con)) == null)
+            if ((ordner = GetById(sKVK14_ARO, con, true, false, false)) == null)
             {
 
                 // The native return value is ignored, and success is judged only by whether the
                 // folder can be found afterwards.
                 CreateFolderKVK14CPP(szKuerzel, szUnidesIni);
-                ordner = GetById(sKVK14_ARO, con);
+                ordner = GetById(sKVK14_ARO, con, true, false, false);
 
                 // Standard-Gruppenrechte setzen
                 if (ordner != null && gruppe != null && gruppe.Error == null)
@@ -144,11 +144,11 @@ namespace Dralalio.UACommon
                 gruppe = Gruppe.Create("KVK Benutzer", "KVK Benutzer", null, con, GroupTypes.OBU);
             }
 
-            if ((ordner = GetById(sKVK08_ARO, con)) == null)
+            if ((ordner = GetById(sKVK08_ARO, con, true, false, false)) == null)
             {
 
                 CreateFolderKVK08CPP(szKuerzel, szUnidesIni);
-                ordner = GetById(sKVK08_ARO, con);
+                ordner = GetById(sKVK08_ARO, con, true, false, false);
                 // Standard-Gruppenrechte setzen
                 if (ordner != null && gruppe != null && gruppe.Error == null)
                 {

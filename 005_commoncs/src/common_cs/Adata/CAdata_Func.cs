@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
+using System.Runtime.InteropServices;
+using System.Text;
+using Dralalio.DB;
 using Dralalio.Context;
 
 namespace common_cs.Adata
@@ -10,7 +13,9 @@ namespace common_cs.Adata
     /// global DSN of the installation and the DSN of each Mandant. The tables inside the ADATA
     /// database (Mandanten, Betriebe) are not described in the snapshot; MandantExistInGlobal and
     /// GetAdataBetriebe therefore cannot look into them and report NOT_OK, which makes the
-    /// Mandant work decoupled from ADATA (the mode the programs offer for that case).
+    /// Mandant work decoupled from ADATA (the mode the programs offer for that case); the code
+    /// lists and cost centres of ADATA come back as empty tables for the same reason. The account
+    /// values of a posting (GetAdataKontoWerteExt) come from the native library commonVALLERA.
     /// </summary>
     public static class CAdata_Func
     {
@@ -113,5 +118,21 @@ namespace common_cs.Adata
                 lstBetriebNr = new List<int>();
             return CanOpen(sDSN) ? Status.NOT_OK : Status.CONNECTION_ERROR;
         }
+
+        /// <summary>Default values of an ADATA account (VAT key, currency, bank, terms, suggested contra account).</summary>
+        [DllImport("commonVALLERA.dll", EntryPoint = "GetAdataKontoWerteExt")]
+        public static extern int GetAdataKontoWerteExt(int nSA, long nKonto, StringBuilder sbMw1MwstKz, StringBuilder sbWKZ, StringBuilder sbBLZ,
+                                                       StringBuilder sbBankkonto, StringBuilder sbZKZ, StringBuilder sbNT, StringBuilder sbSKTage,
+                                                       StringBuilder sbSKProzent, StringBuilder sbGKonto);
+
+        public static DSAdataErfassung.SADataTable GetAdataSATable() { return new DSAdataErfassung().SA; }
+        public static DSAdataErfassung.BKZDataTable GetBKZTable() { return new DSAdataErfassung().BKZ; }
+        public static DSAdataErfassung.ZKZDataTable GetZKZTable() { return new DSAdataErfassung().ZKZ; }
+        public static DSAdataErfassung.RADataTable GetRATable() { return new DSAdataErfassung().RA; }
+        public static DSAdataErfassung.WKZDataTable GetWKZTable() { return new DSAdataErfassung().WKZ; }
+        public static DSAdataErfassung.MWDataTable GetMWKrediTable() { return new DSAdataErfassung().MW; }
+        public static DSAdataErfassung.MWDataTable GetMWDebiTable() { return new DSAdataErfassung().MW; }
+        public static DSAdataErfassung.KSTDataTable GetAdataKstTable(string sDSN, int nBetriebNr, int nMandNr) { return new DSAdataErfassung().KST; }
+        public static DSAdataErfassung.KTRDataTable GetAdataKTRTable(string sDSN, int nBetriebNr, int nMandNr) { return new DSAdataErfassung().KTR; }
     }
 }

@@ -23,7 +23,7 @@ namespace common_cs.SessionMng
         [System.Diagnostics.DebuggerStepThrough()]
         private void InitializeComponent()
         {
-            this.sessionMngViewerCtrl1 = new common_cs.SessionMng.SessionMngViewerCtrl();
+            this.sessionMngViewerCtrl1 = new common_cs.SessionMngViewerCtrl();
             this.btnRefreshSettings = new System.Windows.Forms.Button();
             this.btnResetMandLock = new System.Windows.Forms.Button();
             this.btnSessionDeactivate = new System.Windows.Forms.Button();

@@ -27,7 +27,7 @@ namespace common_cs.SessionMng
             this.components = new System.ComponentModel.Container();
             this.btnResetMandLock = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
-            this.sessionMngViewerCtrl1 = new common_cs.SessionMng.SessionMngViewerCtrl();
+            this.sessionMngViewerCtrl1 = new common_cs.SessionMngViewerCtrl();
             this.btnMaintenanceActivate = new System.Windows.Forms.Button();
             this.btnMaintenanceDeactivate = new System.Windows.Forms.Button();
             this.cbHierarchical = new System.Windows.Forms.CheckBox();

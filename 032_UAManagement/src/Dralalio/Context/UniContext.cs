@@ -3,10 +3,10 @@ using System;
 namespace Dralalio.Context
 {
     /// <summary>
-    /// Marked as flags, but DATEV is 0 and values such as 5, 6 and 7 overlap other bits, so WAC (6)
-    /// equals ADATA | SIMBA.
+    /// Not a set of flags: DATEV is 0 and values such as 5, 6 and 7 overlap other bits, and nothing
+    /// combines them. (It carried [Flags]; with the other spellings of DATEV that are 0 as well,
+    /// Mono then wrote those names into the text of every value, which file patterns use.)
     /// </summary>
-    [Flags]
     public enum FIBU
     {
         DATEV = 0,
@@ -249,7 +249,7 @@ namespace Dralalio.Context
         NONE=6,
         // Added for callers that use these names.
         ACCESS = 7,
-        OLEDB = 8,
+        OLEDB = MSSQL,
         POSTGRES = 9,
         OLEDB_OFFICE = 10,
         SQL_ANYSBASE = 11,
@@ -271,7 +271,7 @@ namespace Dralalio.Context
         mssql = MSSQL,
         DbTypeMsSQL = MSSQL,
         sqlserver = MSSQL,
-        SQLSERVER11 = MSSQL,
+        SQLSERVER11 = 20, // its own value: SuchTabTyped has separate branches for it and SQLSERVER12 (= MSSQL)
         SqlServer = MSSQL,
         MSSQL_2000 = MSSQL,
         MsSql = MSSQL,

@@ -77,7 +77,7 @@ namespace UAManagement.Archiv
 
 	[Serializable]
 	[System.Diagnostics.DebuggerDisplay("szName = {szName} ArcIdxKey = {ArcIdxKey}")]
-	public class Feldbeschreibung : FelderbeschrBase, ICloneable
+	public partial class Feldbeschreibung : FelderbeschrBase, ICloneable
 	{
 		#region Variablen
 		private int m_xa;					// 3.) Koordinaten des Feldes 

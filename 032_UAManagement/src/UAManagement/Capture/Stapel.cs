@@ -65,7 +65,7 @@ namespace UAManagement.Capture
             Default = STANDARD,
             STANDARD_STAPEL = STANDARD,
             STT_BENUTZERDEFINIERT = CUSTOM,
-            STT_USER = CUSTOM,
+            STT_USER = 1073741829,
             BU_KVK14 = KVK14,
             KvkStackBestand = KVK14,
             STT_KVK_2014 = KVK14,

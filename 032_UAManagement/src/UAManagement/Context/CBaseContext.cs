@@ -13,7 +13,7 @@ namespace UAManagement.Context
     /// Caches SYSPARA_ values in three dictionaries keyed "Section_Property" (for example
     /// "FIBU_Mode" for section FIBU and property Mode), with the ini file at cd as the fallback.
     /// </summary>
-    public class CBaseContext
+    public partial class CBaseContext
     {
             #region protected Attribute
 
@@ -346,11 +346,11 @@ namespace UAManagement.Context
             get { return this._sDefault; }
         }
 
-        public PropertyItem(string sSection, string sProperty, string sDefault)
+        public PropertyItem(string LongName, string ShortName, string Deffault)
         {
-            this._sSection = sSection;
-            this._sProperty = sProperty;
-            this._sDefault = sDefault;
+            this._sSection = LongName;
+            this._sProperty = ShortName;
+            this._sDefault = Deffault;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace UAManagement.Email
     /// OAUTH2. Init must run first, and the setters then write to the message that belongs to the
     /// chosen client.
     /// </summary>
-    public class UASmtpClient : IDisposable
+    public partial class UASmtpClient : IDisposable
     {
 
         MailKit.Net.Smtp.SmtpClient _clientMailKit;

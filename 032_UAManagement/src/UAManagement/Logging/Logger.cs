@@ -523,7 +523,7 @@ namespace UAManagement.Logging
                                            string sBenName,
                                            PROT_ART enArt,
                                            string sMessage,
-                                           DBEventInfos Infos)
+                                           DBEventInfos Infos = null)
         {
             lock (_instanz)
             {
