@@ -26,7 +26,15 @@ namespace UAManagement.Wiedervorlage
             Wait = 0,
             InProgress,
             Error,
-            Sended
+            Sended,
+            // Added for callers that use these names: the reminder job marks the entries it reads
+            // (READ_FOR_TASK), sets them to READ_SUCCESS or READ_ERROR, and puts an entry it could
+            // not finish back to UNPROCESSED.
+            UNPROCESSED = Wait,
+            READ_FOR_TASK = InProgress,
+            StatusBearbeitung = InProgress,
+            READ_ERROR = Error,
+            READ_SUCCESS = Sended
         }
         /// <summary>
         /// Selects which MODUL values GetByDBSrvDateNow reads: Vorgang uses 0 and 1, Mail uses 23
