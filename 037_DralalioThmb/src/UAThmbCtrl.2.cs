@@ -1,4 +1,5 @@
 using Infragistics.Win;
+using Appearance = Infragistics.Win.Appearance;
 using Infragistics.Win.UltraWinRadialMenu;
 using Infragistics.Win.UltraWinToolTip;
 using Infragistics.Win.UltraWinTree;

@@ -96,7 +96,18 @@ namespace Infragistics.Win.UltraWinEditors
             if (pendingIndex > -2 && pendingIndex < base.Items.Count) { int i = pendingIndex; pendingIndex = -2; base.SelectedIndex = i; }
         }
         public ValueList ValueList { get { return valueList; } }
-        public new ValueListItemsCollection Items { get { return valueList.ValueListItems; } }
+        /// <summary>The value list; while the combo is bound (DataSource), a list of the bound rows as items.</summary>
+        public new ValueListItemsCollection Items
+        {
+            get
+            {
+                if (DataSource == null) return valueList.ValueListItems;
+                var bound = new ValueList();
+                foreach (object o in base.Items)
+                    bound.ValueListItems.Add(new ValueListItem(string.IsNullOrEmpty(ValueMember) ? o : FilterItemOnProperty(o, ValueMember), GetItemText(o)) { ListObject = o });
+                return bound.ValueListItems;
+            }
+        }
         int pendingIndex = -2;
         /// <summary>An index beyond the current items is kept until the items arrive.</summary>
         public override int SelectedIndex
@@ -155,6 +166,7 @@ namespace Infragistics.Win.UltraWinEditors
             set
             {
                 if (value == null) { base.SelectedIndex = -1; return; }
+                if (DataSource != null && value.ListObject != null && base.Items.Contains(value.ListObject)) { base.SelectedItem = value.ListObject; return; }
                 if (base.Items.Contains(value)) base.SelectedItem = value;
                 else { var f = valueList.FindByDataValue(value.DataValue); if (f != null) base.SelectedItem = f; }
             }
