@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
-using uaManagement;
+using UAManagement;
 
 namespace Dralalio.UAAnnotations
 {

@@ -260,7 +260,7 @@ namespace Dralalio.UAAnnotations
             return ressourcContent.StartsWith(STAMP_PROVIDER_ROUTING_ID);
         }
 
-        public override StringArrayResult GetUserStamps()
+        public override UAManagement.StringArrayResult GetUserStamps()
         {
             var r = new List<string>();
 
@@ -290,7 +290,7 @@ namespace Dralalio.UAAnnotations
                         while (rd.Read())
                         {
                             string title = rd["TITLE"].ToString();
-                            int signal = CDbFunctions.ConvertDBValueSafe<int>(rd, signalAttr, 0, false);
+                            int signal = CDbFunctions.ConvertDBValueSafe<int>(rd[signalAttr], 0, false);
                             // Each database row becomes a resource string without SVG content, so
                             // the SVG is loaded later by title.
                             var str = BuildDbSvgRessourceString(title, signal);
@@ -300,7 +300,7 @@ namespace Dralalio.UAAnnotations
                 }
             }
 
-            return new StringArrayResult(r.ToArray());
+            return new UAManagement.StringArrayResult(r.ToArray());
         }
 
         /// <summary>

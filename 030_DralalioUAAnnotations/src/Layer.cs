@@ -16,7 +16,7 @@ namespace Dralalio.UAAnnotations
         private int _LayerID = -1;
         private string _LayerGUID = "";
         private System.Drawing.Image _BackUpImage;
-        private BorderStyle _BorderStyle = BorderStyle.NORMAL;
+        private BorderStyle _BorderStyle = BorderStyle.DEFALUT;
 
         #region protected member
 

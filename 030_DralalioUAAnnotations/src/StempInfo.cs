@@ -148,7 +148,7 @@ namespace Dralalio.UAAnnotations
     /// <summary>
     /// The text and bShowName arguments are not stored by this constructor.
     /// </summary>
-    public UAAnnObject(ANNENUM type, string text, string author, Font font, bool bShowName)
+    public UAAnnObject(ANNENUM type, string text, string author, Font font = null, bool bShowName = true)
     {
       this._points = new List<Point>();
       this.FontAppearance = font;
@@ -156,7 +156,7 @@ namespace Dralalio.UAAnnotations
       this._ObjectTyp = type;
     }
 
-    public static UAAnnObject CreateNewSTEMP_TEXT(string sAuthor, Font defaultFont)
+    public static UAAnnObject CreateNewSTEMP_TEXT(string sAuthor, Font defaultFont = null)
     {
       UAAnnObject newAnnoObj = new UAAnnObject(ANNENUM.STEMP_TEXT, "", sAuthor, defaultFont, true);
       UAAnnObject.SetDefaultSTEMP_TEXT(newAnnoObj, true);

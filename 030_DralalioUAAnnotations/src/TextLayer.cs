@@ -158,7 +158,7 @@ namespace Dralalio.UAAnnotations
       this.TextControl.Multiline = true;
       this.TextControl.Font = _TextFont;
       this.TextControl.BackColor = Color.Yellow;
-      this.TextControl.BorderStyle = BorderStyle.None;
+      this.TextControl.BorderStyle = System.Windows.Forms.BorderStyle.None;
       this.TextControl.LostFocus += new EventHandler(TextControl_LostFocus);
       this.TextControl.KeyPress += TextControl_KeyPress;
 

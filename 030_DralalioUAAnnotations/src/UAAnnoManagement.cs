@@ -390,8 +390,8 @@ namespace Dralalio.UAAnnotations
 				if (fiAnno != null)
 					if (!annoManMerged.Load(fiAnno.FullName, IntPtr.Zero))
 						return false;
-				System.Collections.Generic.List<Layer> lstLayers = annoManMerged.Manager.GetLayer(sCustomStampID);
-				// An empty list is not null and therefore counts as existing.
+				Layer lstLayers = annoManMerged.Manager.GetLayer(sCustomStampID);
+				// GetLayer gives null when no layer carries the ID.
 				return (lstLayers != null);
 
 			}

@@ -149,7 +149,7 @@ namespace Dralalio.DB
 
         public virtual int Update(DataTable table)
         {
-            using (OdbcDataAdapter da = new OdbcDataAdapter("SELECT * FROM " + _tableName, Connection))
+            using (OdbcDataAdapter da = UpdateAdapter(table))
             using (OdbcCommandBuilder cb = new OdbcCommandBuilder(da))
             {
                 da.TableMappings.Add("Table", table.TableName);
@@ -168,12 +168,49 @@ namespace Dralalio.DB
             {
                 return 0;
             }
-            using (OdbcDataAdapter da = new OdbcDataAdapter("SELECT * FROM " + _tableName, Connection))
+            using (OdbcDataAdapter da = UpdateAdapter(rows[0].Table))
             using (OdbcCommandBuilder cb = new OdbcCommandBuilder(da))
             {
                 da.TableMappings.Add("Table", rows[0].Table.TableName);
                 return da.Update(rows);
             }
+        }
+
+        /// <summary>
+        /// The adapter whose commands the command builder derives: it selects the columns that the
+        /// database table and the DataTable have in common, so a table that holds only some of the
+        /// table's columns (or extra ones of its own) writes those it has.
+        /// </summary>
+        private OdbcDataAdapter UpdateAdapter(DataTable table)
+        {
+            System.Collections.Generic.List<string> columns = new System.Collections.Generic.List<string>();
+            bool open = Connection.State == ConnectionState.Open;
+            if (!open)
+            {
+                Connection.Open();
+            }
+            try
+            {
+                using (OdbcCommand cmd = new OdbcCommand("SELECT * FROM " + _tableName + " WHERE 1 = 0", Connection))
+                using (OdbcDataReader reader = cmd.ExecuteReader(CommandBehavior.SchemaOnly))
+                {
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        if (table.Columns.Contains(reader.GetName(i)))
+                        {
+                            columns.Add(reader.GetName(i));
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (!open)
+                {
+                    Connection.Close();
+                }
+            }
+            return new OdbcDataAdapter("SELECT " + string.Join(", ", columns.ToArray()) + " FROM " + _tableName, Connection);
         }
     }
 }

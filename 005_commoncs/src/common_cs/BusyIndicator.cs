@@ -25,7 +25,7 @@ namespace common_cs
 		/// </summary>
 		/// <param name="alongAction">Action welche während der Busyanzeige ausgeführt wird.</param>
 		/// <param name="sActionText">Anzuzeigender Text.</param>
-		public static void ShowDlgFuzzyWait(Action alongAction, string sActionText)
+		public static void ShowDlgFuzzyWait(System.Action alongAction, string sActionText)
 		{
 			// Runs the action while a busy dialog is shown and returns only when the dialog's wait
 			// ends.

@@ -34,6 +34,10 @@ namespace common_cs
         [DllImport("kernel32")]
         public static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
 
+        // Byte-buffer form: the whole buffer comes back (a key list holds NULs, where a StringBuilder ends).
+        [DllImport("kernel32")]
+        public static extern int GetPrivateProfileString(string section, string key, string def, byte[] retVal, int size, string filePath);
+
         [DllImport("kernel32")]
         public static extern int GetPrivateProfileInt(string section, string key, int def, string filePath);
 

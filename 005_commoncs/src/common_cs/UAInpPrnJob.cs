@@ -247,10 +247,11 @@ namespace common_cs
                         uapRet.TxtFiles.Add("");
                     }
                 }
-                string sAllKeys = new string(' ', 32000);
+                byte[] bAllKeys = Encoding.Default.GetBytes(new string(' ', 32000));
                 // Passing a null key returns all key names of the section, each ending in a NUL,
                 // followed by an extra NUL and padding.
-                CHelpers.GetPrivateProfileString("FELDER", null, "", sAllKeys, 32000, sExternJobDescriptionFilePath);
+                CHelpers.GetPrivateProfileString("FELDER", null, "", bAllKeys, 32000, sExternJobDescriptionFilePath);
+                string sAllKeys = Encoding.Default.GetString(bAllKeys);
                 List<string> keys = new List<string>(sAllKeys.Split(new[] { '\0' }));
                 // Splitting on NUL leaves an empty string after the final terminator and the
                 // padding tail at the end; the two trailing items are dropped so only real key

@@ -5,3 +5,4 @@ namespace Dralalio.DB.REFITEMS { }
 namespace Dralalio.DB.Generics { }
 namespace Dralalio.DB.Extensions { }
 namespace Dralalio.DB.DataSetsDecNum { }
+namespace Dralalio.DB.Models.Mandanten { }

@@ -2,3 +2,4 @@
 // using directive, with no type of them in use (the designer code that filled them is not in the
 // snapshot). Declaring them lets those directives compile; they hold nothing.
 namespace Dralalio.DB.Erfassung { }
+namespace UniConfigUDSQL { }

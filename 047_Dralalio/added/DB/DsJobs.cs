@@ -2,10 +2,7 @@
 // the snapshot. Tables, columns (with the types their values need), keys, relations and table
 // adapters are the ones the callers use; the adapters read and write through the ODBC connection
 // the callers hand them (DbSupport.cs in common_cs). The deputy queries (FillByStellvertreter...)
-// are rebuilt from their parameters: jobs of the module not addressed to or created by the user
-// whose addressee the user deputises for (SYS_BENUTZER_STELLVERTRETER, as in CStellvertreter),
-// directly or through a group (GRPBEN), within the deputy period. The second and third user
-// arguments of the FIBU-bound queries take no part in them.
+// follow the job-list query of UAWebCommon JobAccess, whose parameters they take in the same order.
 using System;
 using System.Data;
 using Dralalio.DB;
@@ -122,20 +119,41 @@ namespace UAServiceDS.DsJobsTableAdapters
     {
         public SYS_DMS_JOBSTableAdapter() : base("SYS_DMS_JOBS") { }
 
-        public virtual int FillByStellvertreterResultModulUD(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int fibu, string ersteller, string kuerzel, int modul, string an, string userId, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
+        // The job list of a user with his deputies, the query of UAWebCommon JobAccess: jobs of
+        // the module addressed to the user (1), to a group of his (2), to a user he deputises
+        // for (3) or to a group that deputises (4) within the deputy period, or to a group whose
+        // member he deputises for (5). The FIBU-bound forms keep to the mandants the user may
+        // see (MANDANTENRECHTE).
+        private const string Joins =
+            " LEFT JOIN SYS_BENUTZER_STELLVERTRETER SB ON SB.KUERZEL = J.AN" +
+            " LEFT JOIN GRPBEN SG ON SG.GRPNAME = SB.NAME" +
+            " LEFT JOIN GRPBEN GD ON GD.GRPNAME = J.AN" +
+            " LEFT JOIN SYS_BENUTZER_STELLVERTRETER GDS ON GDS.KUERZEL = GD.BENKUERZEL" +
+            " LEFT JOIN GRPBEN GDSG ON GDSG.GRPNAME = GDS.NAME";
+
+        private const string Addressed =
+            " J.WFMODUL = ? AND (J.AN = ? OR GD.BENKUERZEL = ?" +
+            " OR ((SB.NAME = ? OR SG.BENKUERZEL = ?) AND SB.BEGINDATE <= ? AND SB.ENDDATE >= ?)" +
+            " OR ((GDS.NAME = ? OR GDSG.BENKUERZEL = ?) AND GDS.BEGINDATE <= ? AND GDS.ENDDATE >= ?))";
+
+        private const string WithRights =
+            "SELECT DISTINCT J.* FROM SYS_DMS_JOBS J" +
+            " INNER JOIN MANDANTENRECHTE MR ON J.MANDNR = MR.MANDANT AND J.KANZLEI = MR.KANZLEI AND MR.FIBU = ? AND MR.KUERZEL = ?" +
+            Joins + " WHERE MR.KUERZEL = ? AND" + Addressed;
+
+        public virtual int FillByStellvertreterResultModulUD(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int fibu, string kuerzelRights, string kuerzel, int modul, string an, string grpBenKuerzel, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
         {
-            return FillSql(dataTable, "SELECT * FROM SYS_DMS_JOBS WHERE FIBU = ? AND WFMODUL = ? AND AN <> ? AND USERID <> ? AND (AN IN (SELECT KUERZEL FROM SYS_BENUTZER_STELLVERTRETER WHERE ((NAME = ? AND TYP = 0) OR (BENKUERZEL = ? AND TYP = 2)) AND BEGINDATE <= ? AND ENDDATE >= ?) OR AN IN (SELECT GRPBEN.GRPNAME FROM GRPBEN JOIN SYS_BENUTZER_STELLVERTRETER S ON GRPBEN.BENKUERZEL = S.KUERZEL WHERE ((S.NAME = ? AND S.TYP = 0) OR (S.BENKUERZEL = ? AND S.TYP = 2)) AND S.BEGINDATE <= ? AND S.ENDDATE >= ?))", fibu, modul, an, userId, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
+            return FillSql(dataTable, WithRights, fibu, kuerzelRights, kuerzel, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
         }
 
-        public virtual int FillByStellvertreterModulREB(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int fibu, string ersteller, string kuerzel, int modul, string an, string userId, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
+        public virtual int FillByStellvertreterModulREB(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int fibu, string kuerzelRights, string kuerzel, int modul, string an, string grpBenKuerzel, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
         {
-            return FillSql(dataTable, "SELECT * FROM SYS_DMS_JOBS WHERE FIBU = ? AND WFMODUL = ? AND AN <> ? AND USERID <> ? AND (AN IN (SELECT KUERZEL FROM SYS_BENUTZER_STELLVERTRETER WHERE ((NAME = ? AND TYP = 0) OR (BENKUERZEL = ? AND TYP = 2)) AND BEGINDATE <= ? AND ENDDATE >= ?) OR AN IN (SELECT GRPBEN.GRPNAME FROM GRPBEN JOIN SYS_BENUTZER_STELLVERTRETER S ON GRPBEN.BENKUERZEL = S.KUERZEL WHERE ((S.NAME = ? AND S.TYP = 0) OR (S.BENKUERZEL = ? AND S.TYP = 2)) AND S.BEGINDATE <= ? AND S.ENDDATE >= ?))", fibu, modul, an, userId, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
+            return FillSql(dataTable, WithRights, fibu, kuerzelRights, kuerzel, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
         }
 
-        public virtual int FillByStellvertreterModulUC(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int modul, string an, string userId, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
+        public virtual int FillByStellvertreterModulUC(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int modul, string an, string grpBenKuerzel, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
         {
-            return FillSql(dataTable, "SELECT * FROM SYS_DMS_JOBS WHERE WFMODUL = ? AND AN <> ? AND USERID <> ? AND (AN IN (SELECT KUERZEL FROM SYS_BENUTZER_STELLVERTRETER WHERE ((NAME = ? AND TYP = 0) OR (BENKUERZEL = ? AND TYP = 2)) AND BEGINDATE <= ? AND ENDDATE >= ?) OR AN IN (SELECT GRPBEN.GRPNAME FROM GRPBEN JOIN SYS_BENUTZER_STELLVERTRETER S ON GRPBEN.BENKUERZEL = S.KUERZEL WHERE ((S.NAME = ? AND S.TYP = 0) OR (S.BENKUERZEL = ? AND S.TYP = 2)) AND S.BEGINDATE <= ? AND S.ENDDATE >= ?))", modul, an, userId, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
+            return FillSql(dataTable, "SELECT DISTINCT J.* FROM SYS_DMS_JOBS J" + Joins + " WHERE" + Addressed, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
         }
-
     }
 }

@@ -70,6 +70,21 @@ namespace Dralalio.DB
                 Col("U_ST_ID", typeof(string));
                 Col("WORKFLOW", typeof(string));
                 Col("W_IDNR", typeof(string));
+                // Further columns of the table that callers reach by name (row["MANDNR"], Select
+                // filters) on tables they build themselves.
+                Col("MANDNR", typeof(int));
+                Col("KANZLEI", typeof(int));
+                Col("FIBU", typeof(int));
+                Col("BETRIEBNR", typeof(int));
+                Col("FORMULAR", typeof(string));
+                Col("NZT", typeof(int));
+                Col("ZKZ", typeof(int));
+                Col("SP", typeof(string));
+                Col("ST", typeof(int));
+                Col("MKZ", typeof(int));
+                Col("VORSCHLAG_UID", typeof(string));
+                Col("ASK_USER_IF_EMPTY_VORSCHLAG", typeof(int));
+                Col("KI_ENABLED", typeof(int));
             }
 
             public DataColumn ALT_BU_KONTOColumn { get { return Columns["ALT_BU_KONTO"]; } }

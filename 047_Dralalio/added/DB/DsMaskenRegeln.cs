@@ -332,7 +332,8 @@ namespace Dralalio.DB.DsMaskenRegelnTableAdapters
 
         public virtual int FillByTemplateMaskType(Dralalio.DB.DsMaskenRegeln.SYS_MASKENDataTable dataTable, int fibu)
         {
-            return FillWhere(dataTable, "MASK_NAME LIKE 'UD_Vorlage_%' AND FIBU = ?", fibu);
+            // Rule-set templates are the masks saved with ART RULE_TEMPLATE (UDRuleManager).
+            return FillWhere(dataTable, "ART = ? AND FIBU = ?", (int)Dralalio.UACommonUD.Mask_Art.RULE_TEMPLATE, fibu);
         }
 
     }
@@ -343,7 +344,11 @@ namespace Dralalio.DB.DsMaskenRegelnTableAdapters
 
         public virtual int FillByMandant(Dralalio.DB.DsMaskenRegeln.SYS_MASKEN_LIEFDataTable dataTable, int fibu, int mandNr, int kanzlei, int betrieb)
         {
-            return FillSql(dataTable, "SELECT SYS_MASKEN.*, LIEFERANTEN.NR, LIEFERANTEN.BEZEICHNUNG FROM SYS_MASKEN LEFT JOIN LIEFERANTEN ON LIEFERANTEN.NR = SYS_MASKEN.KREDITOR AND LIEFERANTEN.FIBU = ? AND LIEFERANTEN.MANDNR = ? AND LIEFERANTEN.KANZLEI = ? AND LIEFERANTEN.BETRIEBNR = ? WHERE SYS_MASKEN.FIBU = ?", fibu, mandNr, kanzlei, betrieb, fibu);
+            // The masks of one mandant with the supplier (SA 2, Kreditor) each names, if the
+            // mandant has it; NR, BEZEICHNUNG and FIBU come from the supplier and stay NULL without.
+            return FillSql(dataTable, "SELECT M.MASK_NAME, M.KREDITOR, M.ART, M.LAST_EDITOR, M.LAST_UPDATE, L.NR, L.BEZEICHNUNG, L.FIBU FROM SYS_MASKEN M" +
+                " LEFT JOIN LIEFERANTEN L ON L.NR = M.KREDITOR AND L.MANDNR = M.MANDANT AND L.KANZLEI = M.KANZLEI AND L.BETRIEBNR = ? AND L.SA = 2" +
+                " WHERE M.FIBU = ? AND M.MANDANT = ? AND M.KANZLEI = ?", betrieb, fibu, mandNr, kanzlei);
         }
 
     }

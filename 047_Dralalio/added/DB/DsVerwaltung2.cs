@@ -122,6 +122,8 @@ namespace Dralalio.DB
 
             protected override void InitColumns()
             {
+                Col("ID", typeof(string));
+                Key("ID");
                 Col("FROM_MULTITIFF", typeof(int));
                 Col("HAS_ALL_DATA", typeof(int));
                 Col("MAPPEN_ID", typeof(string));
@@ -352,7 +354,7 @@ namespace Dralalio.DB.DsVerwaltung2TableAdapters
 
         public virtual int FillByHeftID(Dralalio.DB.DsVerwaltung2.SYS_DMS_HEFTDataTable dataTable, string heftId)
         {
-            return FillWhere(dataTable, "SYS_ID = ?", heftId);
+            return FillWhere(dataTable, "ID = ?", heftId);
         }
 
     }
@@ -374,7 +376,9 @@ namespace Dralalio.DB.DsVerwaltung2TableAdapters
 
         public virtual int FillByUser(Dralalio.DB.DsVerwaltung2.SYS_LO_ARTDataTable dataTable, string kuerzel)
         {
-            return FillWhere(dataTable, "KUERZEL = ?", kuerzel);
+            // The user's own local destinations and the shared ones (global, WCF): the global
+            // default place is written once under SU at the first start (CLOContext).
+            return FillWhere(dataTable, "KUERZEL = ? OR TYP <> ?", kuerzel, (int)common_cs.LO_ART_TYP.LOCAL);
         }
 
     }

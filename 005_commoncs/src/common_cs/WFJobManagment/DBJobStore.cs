@@ -104,17 +104,17 @@ namespace common_cs.WFJobManagment
 
             // The stored WFMODUL value is translated from WF_MODUL to CWorkflow.WorkflowModul, so
             // the two enums are not written as the same number.
-            if (jobRow.WfModul == (int)WF_MODUL.MANDANT)
+            if (jobRow.WfModul == (int)WF_MODUL.Rechungswesen)
             {
                 insertCommand.Parameters.AddWithValue("", (int)CWorkflow.WorkflowModul.MANDANT);
                 if (insertIntoOuterTable) { outerInsertCommand.Parameters.AddWithValue("", (int)CWorkflow.WorkflowModul.MANDANT); }
             }
-            else if (jobRow.WfModul == (int)WF_MODUL.BK)
+            else if (jobRow.WfModul == (int)WF_MODUL.Allgemein)
             {
                 insertCommand.Parameters.AddWithValue("", (int)CWorkflow.WorkflowModul.BUCHHALTUNG);
                 if (insertIntoOuterTable) { outerInsertCommand.Parameters.AddWithValue("", (int)CWorkflow.WorkflowModul.BUCHHALTUNG); }
             }
-            else if(jobRow.WfModul == (int)WF_MODUL.WF_MODUL_UNBEKANNT)
+            else if(jobRow.WfModul == 0)
             {
                 // When the module is unknown, a non-zero Mandant number is taken to mean the
                 // Mandant module; MandNr 0 falls back to Buchhaltung. For example, MandNr 4711 is

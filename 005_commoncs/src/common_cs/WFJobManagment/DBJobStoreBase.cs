@@ -22,7 +22,7 @@ namespace common_cs.WFJobManagment
     /// its own connection or on a connection the caller holds). DBJobStore keeps them in the
     /// database.
     /// </summary>
-    public abstract class DBJobStoreBase
+    public abstract partial class DBJobStoreBase
     {
         protected CSystemContext _SystemContext;
 
