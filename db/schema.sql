@@ -841,3 +841,51 @@ CREATE TABLE IF NOT EXISTS SYS_BU_SPLIT_ARC (
   PRIMARY KEY (BU_SLPIT_GUID)
 );
 
+
+-- e-invoice account-assignment suggestions (047 added/UACommonUD/CZUGFerd.cs): which suggestion
+-- fields are used per mandant key, and the suggestions per tax type, tax category and VAT rate.
+CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_FIELD_SETTINGS (
+  MANDNR                       INT NOT NULL,
+  KANZLEI                      INT NOT NULL,
+  BETRIEBNR                    INT NOT NULL,
+  FIBU                         INT NOT NULL,
+  USE_GKONTO                   INT NOT NULL DEFAULT 0,
+  USE_KOST1                    INT NOT NULL DEFAULT 0,
+  USE_KOST2                    INT NOT NULL DEFAULT 0,
+  USE_SL_BU                    INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (MANDNR, KANZLEI, BETRIEBNR, FIBU)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_SETTINGS (
+  MANDNR                       INT NOT NULL,
+  KANZLEI                      INT NOT NULL,
+  BETRIEBNR                    INT NOT NULL,
+  FIBU                         INT NOT NULL,
+  STEUERART                    VARCHAR(20) NOT NULL,
+  STEUERKATEGORIE              VARCHAR(20) NOT NULL,
+  MWST                         VARCHAR(20) NOT NULL,
+  GKONTO                       BIGINT NULL,
+  KOST1                        VARCHAR(255) NULL,
+  KOST2                        VARCHAR(255) NULL,
+  SL_BU                        VARCHAR(255) NULL,
+  PRIMARY KEY (MANDNR, KANZLEI, BETRIEBNR, FIBU, STEUERART, STEUERKATEGORIE, MWST)
+);
+
+-- ZUGFeRD/XRechnung XML of a document (047 added/Other/UACommon/ZUGPFeRDIndex.cs): one row per
+-- document in capture (HEFT_ID) and per archived document; ID is the XML's own id. XMLFILENAME
+-- and DATA are the names Archive reads (Common/Archive.11.cs).
+CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_XMLS (
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  ID                           VARCHAR(64) NOT NULL,
+  XMLFILENAME                  VARCHAR(255) NULL,
+  DATA                         LONGTEXT NULL,
+  PRIMARY KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_XMLS_ARC (
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  ID                           VARCHAR(64) NOT NULL,
+  XMLFILENAME                  VARCHAR(255) NULL,
+  DATA                         LONGTEXT NULL,
+  PRIMARY KEY (HEFT_ID)
+);

@@ -22,7 +22,7 @@ using Dralalio.Common.Dlg;
 using Dralalio.Context;
 using ImageViewerControl;
 using UAManagement.Helpers;
-using UAAnnotations;
+using Dralalio.UAAnnotations;
 using DocumentViewer;
 using Dralalio.UACommonUD;
 using Dralalio.UACommonUD.UADocPrinter;

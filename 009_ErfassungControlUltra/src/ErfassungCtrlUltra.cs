@@ -18,7 +18,7 @@ using System.Linq.Expressions;
 using UAManagement.Logging;
 using Infragistics.Win;
 using UAManagement;
-using Dralalio.UACommonUD.DlgKostenStellen;
+using static Dralalio.UACommonUD.DlgKostenStellen;
 using Dralalio.Felder.Implementation.Controls;
 using Dralalio.UADataSets;
 using Infragistics.Win.UltraWinTabControl;

@@ -258,14 +258,14 @@ namespace ApproveService
                         if (reader["ISGROUP"].ToString() == "0")
                         {
                             result = new ArchivUser();
-                            result.IconType = UAMember.ICON_TYPE.DEFAULT;
+                            result.IconType = default(UAMember.ICON_TYPE);
                             result.Identity = reader["ALIAS"].ToString();
                             result.Name = "";
                         }
                         else
                         {
                             result = new ArchivGroup();
-                            result.IconType = UAMember.ICON_TYPE.DEFAULT;
+                            result.IconType = default(UAMember.ICON_TYPE);
                             result.Identity = reader["ALIAS"].ToString();
                         }
                     }

@@ -20,23 +20,17 @@ using UAManagement.Helpers;
 using UAManagement.Helpers.Workflow;
 
 using System.Security.Cryptography;
-using ApproveService.Helpers;
 using System.Threading;
 using System.Linq;
 using Ionic.Zip;
 using common_cs;
 using common_cs.WCFStorageService;
-using ApproveService.Helpers.Entities.WorkflowStep;
 using UAManagement.Jobs;
 using UAManagement.SystemClasses;
 using common_cs.WCFJobManagment;
 using System.ServiceModel;
 using System.Runtime.DurableInstancing;
 
-using InstanceEntry = common_cs.WorkflowInstanceStore.InstanceEntry;
-using InstanceTransaction = common_cs.WorkflowInstanceStore.InstanceTransaction;
-using InstanceValue = common_cs.WorkflowInstanceStore.InstanceValue;
-using InstanceValueConsistency = common_cs.WorkflowInstanceStore.InstanceValueConsistency;
 using UAManagement.Helpers.Cryptography;
 using UAManagement.WorkflowManagment;
 using WELTADOR.ServiceBase;

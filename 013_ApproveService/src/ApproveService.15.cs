@@ -31,6 +31,8 @@ using Dralalio.Common;
 using Dralalio.Context;
 using Dralalio.DB;
 using LogPool = UAManagement.Logging.LogPool;
+using CJobInfo = Dralalio.CJobInfo;
+using UAMember = Dralalio.UAMember;
 
 namespace ApproveService
 {
@@ -312,7 +314,7 @@ namespace ApproveService
             set { _Checked = value; }
         }
 
-        private ICON_TYPE _iconType = ICON_TYPE.USER;
+        private ICON_TYPE _iconType = ICON_TYPE.BENUTZER;
 
         public override ICON_TYPE IconType
         {
@@ -328,6 +330,10 @@ namespace ApproveService
             get { return Kuerzel; }
             set { Kuerzel = value; }
         }
+
+        public override int TypeToGenerate { get; set; }
+
+        public override bool IsInfo { get; set; }
     }
 
     public class ArchivGroup : UAMember
@@ -364,7 +370,7 @@ namespace ApproveService
             set { _Checked = value; }
         }
 
-        private ICON_TYPE _iconType = ICON_TYPE.GROUP;
+        private ICON_TYPE _iconType = ICON_TYPE.GRUPPE;
 
         public override ICON_TYPE IconType
         {
@@ -380,6 +386,10 @@ namespace ApproveService
             get { return _Name; }
             set { _Name = value; }
         }
+
+        public override int TypeToGenerate { get; set; }
+
+        public override bool IsInfo { get; set; }
     }
 
     public class WorkflowSearchResult

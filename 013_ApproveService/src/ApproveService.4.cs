@@ -13,7 +13,6 @@ using UAManagement.Logging;
 using UAManagement.Serializer;
 using UAManagement.WorkflowManagment;
 using Dralalio;
-using ApproveService.Types;
 using System.Activities.Statements;
 using System.Activities.Hosting;
 
@@ -21,16 +20,16 @@ namespace ApproveService
 {
     public partial class ApproveService : IApproveService, WELTADOR.ServiceBase.IUniarchServiceBase, IDisposable
     {
-        public UAManagement.WorkflowManagment.ImportWorkflowResult ImportWorkflowPackage(UAManagement.WorkflowManagment.ImportWorkflowPackageInfo workflowPackage)
+        public ImportWorkflowResult ImportWorkflowPackage(ImportWorkflowPackageInfo workflowPackage)
         {
             PrintInfo(new System.Diagnostics.StackTrace(), new string[] { "- workflowPackage.Filename  :  " + Path.GetFileName(workflowPackage.FileName) });
-            UAManagement.WorkflowManagment.ImportWorkflowResult result = new UAManagement.WorkflowManagment.ImportWorkflowResult();
+            ImportWorkflowResult result = new ImportWorkflowResult();
 
-            result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.NONE;
+            result.ErrorFlag = ImportWorkflowPackageError.NONE;
             result.ErrorMessage = string.Empty;
 
-            List<UAManagement.WorkflowManagment.ProcessedAction> processedActions = new List<UAManagement.WorkflowManagment.ProcessedAction>();
-            UAManagement.WorkflowManagment.ProcessedAction action = new UAManagement.WorkflowManagment.ProcessedAction();
+            List<ProcessedAction> processedActions = new List<ProcessedAction>();
+            ProcessedAction action = new ProcessedAction();
 
             /// Kopiere das Importpaket in das temp Verzeichnis
             string tempFilename = string.Empty;
@@ -54,14 +53,14 @@ namespace ApproveService
                     }
                 }
                 Console.WriteLine("{0, 5}", "OK");
-                action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
+                action.Result = ActionResult.OK;
             }
             catch (Exception ex)
             {
                 result.ErrorMessage = ex.ToString();
-                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.WRITING_STREAM;
+                result.ErrorFlag = ImportWorkflowPackageError.WRITING_STREAM;
                 action.ErrorMessage = string.Format("Fehler\nDetails : {0}", ex.ToString());
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                processedActions.Add(new ProcessedAction(action));
                 Console.WriteLine("{0, 5}", "Failed");
                 UAManagement.Logging.LogPool.Get(UAManagement.Logging.ProductName.UAS).WriteLogEntry(UAManagement.Logging.LogEntryType.ERROR, string.Format("ImportWorkflowPackage\n\tPakage : {0}\nFehler : {1}", workflowPackage.FileName, ex.ToString()));
             }
@@ -70,14 +69,14 @@ namespace ApproveService
             FileInfo info = new System.IO.FileInfo(tempFilename);
             if (info.Length > 104857600)
             {
-                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.FILE_TOO_BIG;
+                result.ErrorFlag = ImportWorkflowPackageError.FILE_TOO_BIG;
                 action.ErrorMessage = "Die Dateigröße darf 100MB nicht übersteigen.";
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                processedActions.Add(new ProcessedAction(action));
                 result.ProcessedActions = processedActions.ToArray();
                 return result;
             }
 
-            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+            processedActions.Add(new ProcessedAction(action));
 
             ZipFile zFile = null;
             try
@@ -86,9 +85,9 @@ namespace ApproveService
             }
             catch (Exception)
             {
-                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.UNZIP_PACKAGE;
+                result.ErrorFlag = ImportWorkflowPackageError.UNZIP_PACKAGE;
                 action.ErrorMessage = "Fehler beim entpacken des Workflowpakets.";
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                processedActions.Add(new ProcessedAction(action));
                 result.ProcessedActions = processedActions.ToArray();
                 return result;
             }
@@ -108,13 +107,13 @@ namespace ApproveService
             {
                 result.ErrorMessage = ex.ToString();
                 action.ErrorMessage = ex.ToString();
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                processedActions.Add(new ProcessedAction(action));
+                action.Result = ActionResult.Fehlgeschlagen;
                 result.ProcessedActions = processedActions.ToArray();
                 return result;
             }
-            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+            action.Result = ActionResult.OK;
+            processedActions.Add(new ProcessedAction(action));
 
             /// Entpacken des Pakets in den temp Ordner
             action.Action = string.Format("Entpacken des Import-Pakets {0}", Path.GetFileName(workflowPackage.FileName));
@@ -127,14 +126,14 @@ namespace ApproveService
             {
                 result.ErrorMessage = ex.ToString();
                 action.ErrorMessage = ex.ToString();
-                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.UNZIP_PACKAGE;
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                result.ErrorFlag = ImportWorkflowPackageError.UNZIP_PACKAGE;
+                processedActions.Add(new ProcessedAction(action));
+                action.Result = ActionResult.Fehlgeschlagen;
                 result.ProcessedActions = processedActions.ToArray();
                 return result;
             }
-            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+            action.Result = ActionResult.OK;
+            processedActions.Add(new ProcessedAction(action));
 
 
 
@@ -154,8 +153,8 @@ namespace ApproveService
                 }
 
             }
-            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+            action.Result = ActionResult.OK;
+            processedActions.Add(new ProcessedAction(action));
 
             /// Deserialisierung der WorkflowExportData.xml
             TemplateContainer cnotp = null;
@@ -167,21 +166,21 @@ namespace ApproveService
                 try
                 {
                     cnotp = CXmlSerializer.Deserialize<TemplateContainer>(path);
-                    action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
+                    action.Result = ActionResult.OK;
                 }
                 catch (Exception ex)
                 {
                     result.ErrorMessage = ex.ToString();
                     action.ErrorMessage = ex.ToString();
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                    action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
-                    result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.CREATE_DATA_OBJECT;
+                    processedActions.Add(new ProcessedAction(action));
+                    action.Result = ActionResult.Fehlgeschlagen;
+                    result.ErrorFlag = ImportWorkflowPackageError.CREATE_DATA_OBJECT;
                     result.ProcessedActions = processedActions.ToArray();
                     Console.WriteLine("{0, 5}", "Failed");
                     return result;
                 }
             }
-            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+            processedActions.Add(new ProcessedAction(action));
 
 
 
@@ -226,9 +225,9 @@ namespace ApproveService
                         }
 
                         action.ErrorMessage = string.Format("Fehler\nDetails : Es existieren mehrere Datentypen von dem Feld {0}", field.ArcField);
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
-                        result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.FIELD_MISMATCH;
+                        processedActions.Add(new ProcessedAction(action));
+                        action.Result = ActionResult.Fehlgeschlagen;
+                        result.ErrorFlag = ImportWorkflowPackageError.FIELD_MISMATCH;
                         result.ProcessedActions = processedActions.ToArray();
                         return result;
                     }
@@ -237,8 +236,8 @@ namespace ApproveService
                 }
 
 
-                action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                action.Result = ActionResult.OK;
+                processedActions.Add(new ProcessedAction(action));
 
                 // DataTemplate Modifikation
                 action.Action = string.Format("Prüfe Template");
@@ -248,7 +247,7 @@ namespace ApproveService
                 CWFDataTemplate dataTemplate = null;
                 switch (workflowPackage.ImportTemplateOption)
                 {
-                    case UAManagement.WorkflowManagment.ImportWorkflowTemplateOption.APPEND:
+                    case ImportWorkflowTemplateOption.APPEND:
                         {
                             // Existenz prüfen
                             CWFDataTemplate dataTemplateExists = Types.CWFDataTemplate.GetTemplateByName(_sysContext, cnotp.DataTemplate.Name, connection);
@@ -258,7 +257,7 @@ namespace ApproveService
                                 BoolResult compareResult = CompareTemplates(WFD_GetDataTemplate(dataTemplateExists.Guid), cnotp.DataTemplate);
                                 if (!compareResult.Result)
                                 {
-                                    workflowPackage.ImportTemplateOption = UAManagement.WorkflowManagment.ImportWorkflowTemplateOption.NONE;
+                                    workflowPackage.ImportTemplateOption = ImportWorkflowTemplateOption.NONE;
                                 }
                             }
                         }
@@ -269,7 +268,7 @@ namespace ApproveService
 
 
                 dataTemplate = GetTemplateFromImportAction(cnotp, workflowPackage.ImportTemplateOption.Value, ref processedActions, ref result, connection);
-                if (result.ErrorFlag != UAManagement.WorkflowManagment.ImportWorkflowPackageError.NONE)
+                if (result.ErrorFlag != ImportWorkflowPackageError.NONE)
                 {
                     return result;
                 }
@@ -278,11 +277,11 @@ namespace ApproveService
                 Types.CWFDataField dataField = null;
 
 
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                processedActions.Add(new ProcessedAction(action));
                 action.Action = string.Format("Prüfe Globale Felder");
-                action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
+                action.Result = ActionResult.Information;
 
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                processedActions.Add(new ProcessedAction(action));
 
 
                 // Lade alle nach der Art sortiere Liste der DataFields
@@ -316,8 +315,8 @@ namespace ApproveService
                     if (existField != null)
                     {
                         Console.WriteLine("{0, 5}", "EXISTS");
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Existiert;
+                        processedActions.Add(new ProcessedAction(action));
                         // Vergleich der Datenfelder in den Feldereinstellungen
                         // Diese sollten identisch sein
                         Types.CWFDataField existFieldWithConflict = workflowFields.DataFields.Cast<Types.CWFDataField>().Where(c => c.FieldArt == exportField.FieldArt && c.Name == exportField.Name && c.ArcField != exportField.ArcField).FirstOrDefault();
@@ -325,11 +324,11 @@ namespace ApproveService
                         if (existFieldWithConflict != null)
                         {
                             action.Action = string.Format("Die Archivfeld Zuordnung unterscheiden sich.\nZiel-System : Datenfeld : {0} - Archivfeld : {1}\nQuell-System : Datenfeld : {2} - Archivfeld : {3}", existFieldWithConflict.Name, existFieldWithConflict.ArcField, dFields.Name, dFields.ArcField);
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Fehlgeschlagen;
+                            processedActions.Add(new ProcessedAction(action));
 
                             result.ErrorMessage = string.Format("Die Archivfeld Zuordnung unterscheidet sich, das Datenfeld {0}\nkann nicht angelegt werden.", existFieldWithConflict.Name);
-                            result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.CREATE_DATAFIELD;
+                            result.ErrorFlag = ImportWorkflowPackageError.CREATE_DATAFIELD;
                             result.ProcessedActions = processedActions.ToArray();
 
 
@@ -343,8 +342,8 @@ namespace ApproveService
 
                         try
                         {
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlend;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Fehlend;
+                            processedActions.Add(new ProcessedAction(action));
 
                             action.Action = string.Format("\tErstelle DatenFeld");
                             Console.WriteLine("{0, 5}", "NOT_EXISTS - Creating DataField");
@@ -363,8 +362,8 @@ namespace ApproveService
                             action.Action = string.Format("ArchivFeld");
                             if (!string.IsNullOrWhiteSpace(tmp))
                             {
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlend;
-                                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                                action.Result = ActionResult.Fehlend;
+                                processedActions.Add(new ProcessedAction(action));
 
                                 FeldInfo create = new FeldInfo();
                                 create.ARO = "SYSTEM:WORKFLOWS:DATENFELDER";
@@ -395,30 +394,30 @@ namespace ApproveService
                                 BoolResult addFieldResult = UAManagement.Archiv.Feld.AddNewIndexField(create, _sysContext.Data.DBContext.DbType, connection, false, true);
                                 if (!addFieldResult.Result && addFieldResult.Error != null)
                                 {
-                                    action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                    action.Result = ActionResult.Fehlgeschlagen;
                                     action.ErrorMessage = addFieldResult.Error.ErrorMsg;
                                     result.ErrorMessage = addFieldResult.Error.ErrorMsg;
 
-                                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                                    processedActions.Add(new ProcessedAction(action));
 
-                                    result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.CREATE_ARC_FIELD;
+                                    result.ErrorFlag = ImportWorkflowPackageError.CREATE_ARC_FIELD;
                                     result.ProcessedActions = processedActions.ToArray();
                                     return result;
                                 }
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                                action.Result = ActionResult.OK;
+                                processedActions.Add(new ProcessedAction(action));
                             }
                             else
                             {
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
-                                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                                action.Result = ActionResult.Existiert;
+                                processedActions.Add(new ProcessedAction(action));
                             }
                         }
                         catch (Exception ex)
                         {
                             result.ErrorMessage = ex.ToString();
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                            result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.CREATE_ARC_FIELD;
+                            processedActions.Add(new ProcessedAction(action));
+                            result.ErrorFlag = ImportWorkflowPackageError.CREATE_ARC_FIELD;
                             result.ProcessedActions = processedActions.ToArray();
                             return result;
                         }
@@ -431,8 +430,8 @@ namespace ApproveService
                     action.Action = "Prüfe Datenfeld in der Template";
                     if (existTemplateField == null)
                     {
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlend;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Fehlend;
+                        processedActions.Add(new ProcessedAction(action));
                         action.Action = string.Format("Erstelle Datenfeld {0}", dFields.Name);
                         Console.WriteLine("{0, 5}", "NOT_EXIST");
                         // aktualisieren der Template
@@ -464,53 +463,53 @@ namespace ApproveService
                             case CWFDataTemplate.Result.FailedIO:
                                 {
                                     Console.WriteLine("{0, 5}", "Failed {0}", insertResult.ToString());
-                                    action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                    action.Result = ActionResult.Fehlgeschlagen;
                                     action.ErrorMessage = "Fehler beim Aktualisieren der Template";
                                     result.ErrorMessage = "Fehler beim Aktualisieren der Template";
-                                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                                    result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.UPDATE_TEMPLATE;
+                                    processedActions.Add(new ProcessedAction(action));
+                                    result.ErrorFlag = ImportWorkflowPackageError.UPDATE_TEMPLATE;
                                     result.ProcessedActions = processedActions.ToArray();
                                     return result;
                                 }
                             case CWFDataTemplate.Result.Success:
                                 Console.WriteLine("{0, 5}", "OK");
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
+                                action.Result = ActionResult.OK;
                                 break;
                             default:
                                 break;
                         }
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.OK;
+                        processedActions.Add(new ProcessedAction(action));
                     }
                     else
                     {
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Existiert;
+                        processedActions.Add(new ProcessedAction(action));
                         Console.WriteLine("{0, 5}", "EXISTS");
                     }
 
 
                 }
                 action.Action = "Aktualisieren der XAML Template";
-                if (workflowPackage.ImportTemplateOption.HasValue && workflowPackage.ImportTemplateOption.Value == UAManagement.WorkflowManagment.ImportWorkflowTemplateOption.BUILD_NEW)
+                if (workflowPackage.ImportTemplateOption.HasValue && workflowPackage.ImportTemplateOption.Value == ImportWorkflowTemplateOption.BUILD_NEW)
                 {
                     if (!WFD_TemplateBuilderUpdateDataTemplate(dataTemplate.Guid))
                     {
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                        action.Result = ActionResult.Fehlgeschlagen;
                         action.ErrorMessage = "Fehler beim Aktualisieren der XAML Template";
                         result.ErrorMessage = "Fehler beim Aktualisieren der XAML Template";
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                        result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.UPDATE_TEMPLATE;
+                        processedActions.Add(new ProcessedAction(action));
+                        result.ErrorFlag = ImportWorkflowPackageError.UPDATE_TEMPLATE;
                         result.ProcessedActions = processedActions.ToArray();
                         return result;
                     }
                     else
                     {
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
+                        action.Result = ActionResult.OK;
                     }
                 }
 
-                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                processedActions.Add(new ProcessedAction(action));
 
                 Console.WriteLine(string.Format("Prüfe Workflow auswahl"));
 
@@ -546,40 +545,40 @@ namespace ApproveService
                     if (!IsInsideFolder(workflowConfigPath, workflowXamlPath))
                     {
                         action.Action = string.Format("Ungültiger Workflow-Pfad {0}", container.PoolItemInfo.XAML);
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Fehlgeschlagen;
+                        processedActions.Add(new ProcessedAction(action));
 
                         action.Action = string.Format("{0} wird entfernt", container.PoolItemInfo.WFNAME);
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Information;
+                        processedActions.Add(new ProcessedAction(action));
                         continue;
                     }
                     string[] workflowInArguments = ExportWorkflow.GetWorkflowInArguments(workflowXamlPath);
                     action.Action = string.Format("Prüfe {0}", container.PoolItemInfo.WFNAME);
-                    action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                    action.Result = ActionResult.Information;
+                    processedActions.Add(new ProcessedAction(action));
 
                     action.Action = "Vergleiche Template-Datenfelder mit Workflow-Datenfeldern";
                     // Überprüfe ob die Anzahl der Datenfelder gleich bleibt
                     if (cnotp.DataTemplate.DataFields.Length != workflowInArguments.Length)
                     {
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Fehlgeschlagen;
+                        processedActions.Add(new ProcessedAction(action));
 
                         action.Action = string.Format("{0} wird entfernt", container.PoolItemInfo.WFNAME);
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Information;
+                        processedActions.Add(new ProcessedAction(action));
                         continue;
                     }
 
-                    action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                    action.Result = ActionResult.OK;
+                    processedActions.Add(new ProcessedAction(action));
 
                     if (container.Groups.Length > 0)
                     {
                         action.Action = string.Format("Prüfe Gruppen");
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        action.Result = ActionResult.Information;
+                        processedActions.Add(new ProcessedAction(action));
                     }
                     // Lege alle Template Gruppen an
                     foreach (GroupInfos gi in container.Groups)
@@ -595,15 +594,15 @@ namespace ApproveService
                                 groupAssign.Add(gi.Name, existsGroup.NAME);
                             }
                             Console.WriteLine("{0, 5}", "EXISTS");
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Existiert;
+                            processedActions.Add(new ProcessedAction(action));
                             continue;
                         }
                         else
                         {
                             Console.WriteLine("{0, 5}", "NOT_EXISTS");
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlend;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Fehlend;
+                            processedActions.Add(new ProcessedAction(action));
                             action.Action = string.Format("Erstelle Gruppe {0}", gi.Name);
                             Console.Write("{0, -30}", string.Format("Create Group : {0}", gi.Name));
                             // Gruppe erstellen
@@ -612,16 +611,16 @@ namespace ApproveService
                             if (gResult != null && gResult.Error != null)
                             {
                                 Console.WriteLine("{0, 5}", "Failed");
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                action.Result = ActionResult.Fehlgeschlagen;
                                 action.ErrorMessage = gResult.Error.ErrorMsg;
                                 result.ErrorMessage = gResult.Error.ErrorMsg;
-                                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
-                                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.CREATE_GROUP;
+                                processedActions.Add(new ProcessedAction(action));
+                                result.ErrorFlag = ImportWorkflowPackageError.CREATE_GROUP;
                                 result.ProcessedActions = processedActions.ToArray();
                                 return result;
                             }
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.OK;
+                            processedActions.Add(new ProcessedAction(action));
                             Console.WriteLine("{0, 5}", "OK");
                         }
                     }
@@ -659,28 +658,28 @@ namespace ApproveService
                             File.Copy(originalPath, destinationPath);
 
                             Console.WriteLine("{0, 5}", "OK");
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
+                            action.Result = ActionResult.OK;
                         }
                         else
                         {
                             Console.WriteLine("{0, 5}", "Exists");
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
+                            action.Result = ActionResult.Existiert;
                         }
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine("{0, 5}", "Failed");
-                        action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                        action.Result = ActionResult.Fehlgeschlagen;
                         action.ErrorMessage = ex.ToString();
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        processedActions.Add(new ProcessedAction(action));
                         result.ErrorMessage = ex.ToString();
-                        result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.COPY_WORKFLOW;
+                        result.ErrorFlag = ImportWorkflowPackageError.COPY_WORKFLOW;
                         result.ProcessedActions = processedActions.ToArray();
                         return result;
                     }
                     container.PoolItemInfo.SYS_ID = tempGuid;
                     container.PoolItemInfo.XAML = System.IO.Path.GetFileName(destinationPath);
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                    processedActions.Add(new ProcessedAction(action));
 
                     action.Action = string.Format("Workflow in die Datenbank einfügen");
                     Console.Write("{0, -30}", string.Format("\nInsert Db PoolItem "));
@@ -701,24 +700,24 @@ namespace ApproveService
                         if (cmds.ExecuteNonQuery() > 0)
                         {
                             Console.WriteLine("{0, 5}", "OK");
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
+                            action.Result = ActionResult.OK;
                         }
                         else
                         {
                             Console.WriteLine("{0, 5}", "Failed");
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                            action.Result = ActionResult.Fehlgeschlagen;
                         }
                     }
                     catch (Exception ex)
                     {
                         action.ErrorMessage = ex.ToString();
-                        processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                        processedActions.Add(new ProcessedAction(action));
                         result.ErrorMessage = ex.ToString();
-                        result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.DB_INSERT_WF;
+                        result.ErrorFlag = ImportWorkflowPackageError.DB_INSERT_WF;
                         result.ProcessedActions = processedActions.ToArray();
                         return result;
                     }
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                    processedActions.Add(new ProcessedAction(action));
 
                     /// Workflow an die Liste der zu erstellen WFPOOleintrege hinzufügen
                     workflowMetaInfos.Add(container.PoolItemInfo);
@@ -734,8 +733,8 @@ namespace ApproveService
                     UAManagement.WorkflowManagment.WFPflichtfeldInfos tmpPflichtfelder = CWF_Pflichtfelder.GetByTemplate_ID(dataTemplate.Guid, connection);
 
                     action.Action = string.Format("Prüfe Pflichtfelder der Template");
-                    action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                    action.Result = ActionResult.Information;
+                    processedActions.Add(new ProcessedAction(action));
 
                     UAManagement.WorkflowManagment.WFPflichtfeldInfos.WFPflichtFeldInfo[] dField = cnotp.PflichtFelder.Where(c => c.Art == 100).ToArray();
                     UAManagement.WorkflowManagment.WFPflichtfeldInfos.WFPflichtFeldInfo[] sField = cnotp.PflichtFelder.Where(c => c.Art != 100).ToArray();
@@ -751,14 +750,14 @@ namespace ApproveService
                         Console.WriteLine("\nPflichtfeld im Container:");
                         if (exists != null)
                         {
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Existiert;
+                            processedActions.Add(new ProcessedAction(action));
                             Console.WriteLine("\nPflichtfeld in der DB:");
                         }
                         else
                         {
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlend;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Fehlend;
+                            processedActions.Add(new ProcessedAction(action));
                             Console.WriteLine("\nPflichtfeld in der DB: INSERT PFLICHTFELD");
                             // Pflichtfeld nicht vorhanden, es wird hinzugefügt.
 
@@ -770,23 +769,23 @@ namespace ApproveService
                             BoolResult resultTmp = CWF_Pflichtfelder.Create(Guid.NewGuid().ToString("N"), dataTemplate.Guid, dataFieldTmp.Guid, pflichtfeld.FeldName, connection);
                             if (resultTmp.Error != null)
                             {
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                action.Result = ActionResult.Fehlgeschlagen;
                                 action.ErrorMessage = resultTmp.Error != null ? "Fehler beim Hinzufügen des Pflichtfeldes: " + resultTmp.Error.ErrorMsg : "Undefinierter Fehler beim Hinzufügen des Pflichtfeldes " + pflichtfeld.FeldName;
-                                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                                processedActions.Add(new ProcessedAction(action));
                                 result.ErrorMessage = resultTmp.Error != null ? "Fehler beim Hinzufügen des Pflichtfeldes: " + resultTmp.Error.ErrorMsg : "Undefinierter Fehler beim Hinzufügen des Pflichtfeldes " + pflichtfeld.FeldName;
-                                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.DB_TEMPLATE_PFLICHTFELDER;
+                                result.ErrorFlag = ImportWorkflowPackageError.DB_TEMPLATE_PFLICHTFELDER;
                                 result.ProcessedActions = processedActions.ToArray();
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                action.Result = ActionResult.Fehlgeschlagen;
                                 return result;
                             }
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.OK;
+                            processedActions.Add(new ProcessedAction(action));
                         }
                     }
 
                     action.Action = string.Format("Prüfe Split-Pflichtfelder der Template");
-                    action.Result = UAManagement.WorkflowManagment.ActionResult.Information;
-                    processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                    action.Result = ActionResult.Information;
+                    processedActions.Add(new ProcessedAction(action));
 
                     sField = dField;
 
@@ -801,14 +800,14 @@ namespace ApproveService
                         Console.WriteLine("\nPflichtfeld im Container:");
                         if (exists != null)
                         {
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Existiert;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Existiert;
+                            processedActions.Add(new ProcessedAction(action));
                             Console.WriteLine("\nPflichtfeld in der DB:");
                         }
                         else
                         {
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlend;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.Fehlend;
+                            processedActions.Add(new ProcessedAction(action));
                             Console.WriteLine("\nPflichtfeld in der DB: INSERT PFLICHTFELD");
                             // Pflichtfeld nicht vorhanden, es wird hinzugefügt.
 
@@ -820,17 +819,17 @@ namespace ApproveService
                             BoolResult resultTmp = CWF_Pflichtfelder.Create(Guid.NewGuid().ToString("N"), dataTemplate.Guid, dataFieldTmp.Guid, pflichtfeld.FeldName, connection);
                             if (resultTmp.Error != null)
                             {
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                action.Result = ActionResult.Fehlgeschlagen;
                                 action.ErrorMessage = resultTmp.Error != null ? "Fehler beim Hinzufügen des Pflichtfeldes: " + resultTmp.Error.ErrorMsg : "Undefinierter Fehler beim Hinzufügen des Pflichtfeldes " + pflichtfeld.FeldName;
-                                processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                                processedActions.Add(new ProcessedAction(action));
                                 result.ErrorMessage = resultTmp.Error != null ? "Fehler beim Hinzufügen des Pflichtfeldes: " + resultTmp.Error.ErrorMsg : "Undefinierter Fehler beim Hinzufügen des Pflichtfeldes " + pflichtfeld.FeldName;
-                                result.ErrorFlag = UAManagement.WorkflowManagment.ImportWorkflowPackageError.DB_TEMPLATE_PFLICHTFELDER;
+                                result.ErrorFlag = ImportWorkflowPackageError.DB_TEMPLATE_PFLICHTFELDER;
                                 result.ProcessedActions = processedActions.ToArray();
-                                action.Result = UAManagement.WorkflowManagment.ActionResult.Fehlgeschlagen;
+                                action.Result = ActionResult.Fehlgeschlagen;
                                 return result;
                             }
-                            action.Result = UAManagement.WorkflowManagment.ActionResult.OK;
-                            processedActions.Add(new UAManagement.WorkflowManagment.ProcessedAction(action));
+                            action.Result = ActionResult.OK;
+                            processedActions.Add(new ProcessedAction(action));
                         }
                     }
                 }
@@ -850,7 +849,7 @@ namespace ApproveService
                 }
             }
 
-            result.Infos = UAManagement.WorkflowManagment.ExportWorkflow.GetWorkflowInfos(this._serverConfig.WorkflowDir, workflowMetaInfos.ToArray());
+            result.Infos = ExportWorkflow.GetWorkflowInfos(this._serverConfig.WorkflowDir, workflowMetaInfos.ToArray());
             result.ProcessedActions = processedActions.ToArray();
             result.Result = true;
             return result;

@@ -1,5 +1,5 @@
 using ApproveService.Workflow;
-using UAManagement.WorkflowManagment.WFPflichtfeldInfos;
+using static UAManagement.WorkflowManagment.WFPflichtfeldInfos;
 
 
 namespace ApproveService

@@ -10,7 +10,7 @@ using UAServiceDS.DS;
 using Dralalio.Context;
 using ApproveService.Workflow;
 using UAManagement.WorkflowManagment;
-using UAManagement.WorkflowManagment.WFPflichtfeldInfos;
+using static UAManagement.WorkflowManagment.WFPflichtfeldInfos;
 
 namespace ApproveService
 {	

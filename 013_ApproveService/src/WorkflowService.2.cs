@@ -4,7 +4,7 @@ using ApproveService.Workflow;
 using Dralalio;
 using UAManagement;
 using UAManagement.FENSAREX;
-using UAManagement.WorkflowManagment.WFPflichtfeldInfos;
+using static UAManagement.WorkflowManagment.WFPflichtfeldInfos;
 using UAServiceDS.DS;
 using Dralalio.Context;
 

@@ -197,7 +197,7 @@ namespace ApproveServer
                 Dirs DirsUA = new Dirs();
                 DirsUA.Initialize();
                 CDBContext dbContext = new CDBContext();
-                dbContext.Initialize();
+                dbContext.Initialize(new UAManagement.CConnectionContext());
                 string ErrMsg = "";
                 common_cs.DBWCFJobServerData dbWf = new common_cs.DBWCFJobServerData(UAManagement.Server.WCFServerType.EWorkflowServer);
 
@@ -354,7 +354,7 @@ namespace ApproveServer
                     Dirs DirsUA = new Dirs();
                     DirsUA.Initialize();
                     CDBContext dbContext = new CDBContext();
-                    dbContext.Initialize();
+                    dbContext.Initialize(new UAManagement.CConnectionContext());
                     Dralalio.ApproveService.IApproveService approveService = Dralalio.WorkflowManager.GetApproveService(Dralalio.UACommonUD.UAWCF.GetServerInfo(dbContext.ConnStrUD, UAManagement.Server.WCFServerType.EWorkflowServer, dbContext.DbType));
 
                     bool bOK = false;

@@ -15,7 +15,8 @@ namespace Dralalio.Viewer.Controls.IndexFieldManagerCtrl
     public enum FieldRuleFormMode
     {
         EDIT,
-        ADD_NEW
+        ADD_NEW,
+        RULE_DETAILS
     };
 
     public partial class SQLConditionBuilder : Form

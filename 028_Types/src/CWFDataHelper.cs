@@ -807,7 +807,7 @@ namespace Types {
             }
             if (!String.IsNullOrEmpty(sHeftID)) {
                 CConnectionContext ctx = new CConnectionContext();
-                ctx.Init();
+                ctx.Init(null, null);
 
                 cmdInfo.Parameters.Clear();
                 // TIME_STEMP is set with the database's own time function, not by a parameter, so

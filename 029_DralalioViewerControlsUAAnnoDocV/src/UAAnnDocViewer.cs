@@ -12,7 +12,7 @@ using common_cs;
 using Infragistics.Win.AppStyling;
 using Infragistics.Win.UltraWinDock;
 using ImageViewerControl;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 using UAManagement;
 using Dralalio.Common;
 using Dralalio.UAAnnotations;

@@ -8,7 +8,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Dralalio.UACommonUD;
 
-using UAAnnotations;
+using Dralalio.UAAnnotations;
 
 using Infragistics.Win.UltraWinToolTip;
 

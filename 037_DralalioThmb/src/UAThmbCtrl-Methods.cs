@@ -22,7 +22,6 @@ namespace Dralalio.Thmb
     using Dralalio.UACommonUD;
     using Dralalio.UDConnection;
     using Dralalio.UDWorker;
-    using Dralalio.Dralalio.Common;
     using Dralalio.Utilities;
 
     public partial class UAThmbCtrl : UVComponent, IUAThmbCtrl, IDocumentIDsSelectable

@@ -19,15 +19,11 @@ using Dralalio.UACommon;
 using Dralalio.UACommon.Cli;
 using Dralalio.UACommon.Workflow;
 using Dralalio.UACommonUD;
-using Dralalio.UAManagement.UARegister;
 using DralaLio.UAFax.Fax;
 using DralaLio.UAFax.Fax.EInvoices.Settings;
 using Dralalio.UAFile;
 using Dralalio.UAJobServe;
 using Dralalio.UAMail;
-using Dralalio.UAManagement;
-using Dralalio.UAManagement.Capture;
-using Dralalio.UAManagement.SysLog;
 using Dralalio.UAMape;
 using Dralalio.UAMape.Metaserver;
 using Dralalio.UAOCR.PDF;
@@ -37,7 +33,7 @@ using Dralalio.UAScan;
 
 namespace Dralalio.Thmb
 {
-	public partial class UAThmbCtrl : UVComponent, IDocumentIDsSelectable, IUAThmbCtrl
+	public partial class UAThmbCtrl : common_cs.UVComponent, IDocumentIDsSelectable, IUAThmbCtrl
 	{
 		private void SetContextMenuStrip()
 		{

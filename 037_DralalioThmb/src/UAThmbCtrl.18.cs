@@ -7,8 +7,6 @@ using System.Drawing;
 
 using common_cs;
 using Dralalio.Msg;
-using Dralalio.Thmb.Common;
-using Dralalio.Thmb.UARadialMenu;
 using UAManagement;
 using UAManagement.Capture;
 using Dralalio.Common;

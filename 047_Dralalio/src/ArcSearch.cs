@@ -7,6 +7,9 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using UAManagement.Archiv;
 using UAManagement.Helpers;
+using SuchTabTypedPaging = common_cs.SuchTabTypedPaging;
+using IgGridResponseHelper = common_cs.IgGridResponseHelper;
+using UriHelper = common_cs.UriHelper;
 
 
 // ReSharper disable once CheckNamespace

@@ -82,7 +82,7 @@ namespace Dralalio
                     throw new Exception("Dieser Operator ist nicht mit dem Spaltentyp kompatibel! (Spaltenname: '" + _curColumn._externName + "' Spaltentyp: '" + art.ToString() + "')");
 
                 // Intervals are only allowed with an AND conjunction.
-                if (conjunction != SqlConjunction.and)
+                if (conjunction != SqlConjunction.AND)
                     throw new Exception("Intervallabfragen sind nur mit einer UND-Verknüpfung pro Spalte erlaubt! (z.B.: ... and X>100 and X<1000)");
                 // >= sets the lower bound and <= sets the upper bound. Each may be set only once
                 // per column.
@@ -122,7 +122,7 @@ namespace Dralalio
                 if (!bColumnCompatible)
                     throw new Exception("Dieser Operator ist nicht mit dem Spaltentyp kompatibel! (Spaltenname: '" + _curColumn._externName + "' Spaltentyp: '" + art.ToString() + "')");
 
-                if (conjunction != SqlConjunction.and)
+                if (conjunction != SqlConjunction.AND)
                     throw new Exception("Intervallabfragen sind nur mit einer UND-Verknüpfung pro Spalte erlaubt! (z.B.: ... and X>100 and X<1000)");
                 if (op == SqlOperatorNum.greaterthanorequalto)
                 {

@@ -94,9 +94,9 @@ namespace Dralalio
 
                 if (bAddRunnigWorkflows)
                 {
-                    CJobInfo[] jobInfos = GetInvitedJobs(sKuerzel, 16);
+                    ApproveService.CJobInfo[] jobInfos = GetInvitedJobs(sKuerzel, 16);
 
-                    foreach (CJobInfo jobInfo in jobInfos)
+                    foreach (ApproveService.CJobInfo jobInfo in jobInfos)
                     {
                         idsOfFieldInstances.Add(jobInfo.WF_INSTANCEID);
                     }
@@ -846,9 +846,9 @@ where SYS_DMS_JOBS.ID=? order by WFINVITEDUSER.TIME_STAMP", con);
                 //get the running workflows
                 if (bIncludeRunningWorkflows)
                 {
-                    CJobInfo[] jobInfos = GetInvitedJobs(sKuerzel, 16);
+                    ApproveService.CJobInfo[] jobInfos = GetInvitedJobs(sKuerzel, 16);
 
-                    foreach (CJobInfo jobInfo in jobInfos)
+                    foreach (ApproveService.CJobInfo jobInfo in jobInfos)
                     {
                         idsOfFieldInstances.Add(jobInfo.WF_INSTANCEID);
                     }
@@ -1007,7 +1007,7 @@ where SYS_DMS_JOBS.ID=? order by WFINVITEDUSER.TIME_STAMP", con);
         /// <param name="sKuerzel">User Kuerzel</param>
         /// <param name="seletedMember">UserObjekt</param>
         /// <returns></returns>
-        public int CreateInvitedUserAlias(CJobInfo jobInfo, string sKuerzel, UAMember seletedMember)
+        public int CreateInvitedUserAlias(ApproveService.CJobInfo jobInfo, string sKuerzel, ApproveService.UAMember seletedMember)
         {
             IApproveService wf = null;
             try

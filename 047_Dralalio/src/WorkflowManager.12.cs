@@ -213,7 +213,7 @@ namespace Dralalio
                                 GetDocFromArchivAndAddToFolder(lstUIDSToStart.ToArray(), usrContext, tmpFolder, sTmpAuslagerungsDir, ref sARO, ref sA_NAME, con);
                             else
                             {
-                                common_cs.BusyIndicator.ShowDlgFuzzyWait(new Action(() =>
+                                common_cs.BusyIndicator.ShowDlgFuzzyWait(new System.Action(() =>
                                 {
                                     GetDocFromArchivAndAddToFolder(lstUIDSToStart.ToArray(), usrContext, tmpFolder, sTmpAuslagerungsDir, ref sARO, ref sA_NAME, con);
                                 }), "Workflow Vorbereitungen...");

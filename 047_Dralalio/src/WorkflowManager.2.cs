@@ -466,10 +466,10 @@ namespace Dralalio
             return result;
         }
 
-        public UAMember GetAlias(string sSubmitter, string sWFInstanceID)
+        public Dralalio.ApproveService.UAMember GetAlias(string sSubmitter, string sWFInstanceID)
         {
             Dralalio.ApproveService.IApproveService approveService = null;
-            UAMember uaUser = null;
+            Dralalio.ApproveService.UAMember uaUser = null;
 
             try
             {

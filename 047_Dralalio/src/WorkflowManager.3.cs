@@ -80,7 +80,7 @@ namespace Dralalio
             {
                 // Runs on every path, including the early return above. approveService is null
                 // here when GetApproveService itself threw.
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
 
             return lResult.ToArray();
@@ -159,7 +159,7 @@ namespace Dralalio
             }
             finally
             {
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
 
             return lResult.ToArray();
@@ -194,7 +194,7 @@ namespace Dralalio
             }
             finally
             {
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
 
         }
@@ -242,7 +242,7 @@ namespace Dralalio
             }
             finally
             {
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
             return wfi;
         }
@@ -368,7 +368,7 @@ namespace Dralalio
             }
             finally
             {
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
 
             return res;
@@ -412,7 +412,7 @@ namespace Dralalio
             }
             finally
             {
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
 
             return res;
@@ -456,7 +456,7 @@ namespace Dralalio
             }
             finally
             {
-                this.Disconnect(approveService);
+                Disconnect(approveService);
             }
 
             return res;

@@ -480,7 +480,7 @@ namespace Dralalio
                 try
                 {
 
-                    WFPoolItemInfoExt wfInfo = service.GetLastRevisionsFromName(stdWorkfloInfo.WorkflowName);
+                    ApproveService.WFPoolItemInfoExt wfInfo = service.GetLastRevisionsFromName(stdWorkfloInfo.WorkflowName);
                     if (wfInfo == null)
                     {
                         result.Result = WorkflowInfoResult.WFInfoResult.WF_NOT_EXISTS;
@@ -722,7 +722,7 @@ namespace Dralalio
                             {
                                 doc = dmsFolder.ItemCollection[0] as CCapUDDocument;
                                 CCapUDDocument.ArchivierenInternResult archRes = CCapUDDocument.ArchivierenInternResult.UNKNOWN_ERROR;
-                                sysManager.UserContext.SystemContext.Resources.ProgressInfo.ShowProgress = false;   // kein Fenster für Archivieren anzeigen
+                                sysManager.UserContext.Data.SystemContext.Resources.ProgressInfo.ShowProgress = false;   // kein Fenster für Archivieren anzeigen
                                 // An exception from AutoArchiveIntern is rethrown and leaves
                                 // InsertToStack before the job row or folder is touched. The
                                 // finally still switches the progress window back on.
@@ -737,7 +737,7 @@ namespace Dralalio
                                 }
                                 finally
                                 {
-                                    sysManager.UserContext.SystemContext.Resources.ProgressInfo.ShowProgress = true;   // wieder für normales Archivieren auf TRUE setzen, da Singleton
+                                    sysManager.UserContext.Data.SystemContext.Resources.ProgressInfo.ShowProgress = true;   // wieder für normales Archivieren auf TRUE setzen, da Singleton
                                 }
                                 // OK and WARN_ARCHIVED both count as success. Any other result
                                 // shows an error box, but the fetch continues.

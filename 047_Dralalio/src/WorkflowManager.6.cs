@@ -240,9 +240,9 @@ namespace Dralalio
         /// Like GetInvitedJobsList, but returns full job info objects. An empty array stands for
         /// both "none" and "failed".
         /// </summary>
-        public CJobInfo[] GetInvitedJobs(string sKuerzel, int nModul)
+        public ApproveService.CJobInfo[] GetInvitedJobs(string sKuerzel, int nModul)
         {
-            List<CJobInfo> InvitedJobs = new List<CJobInfo>();
+            List<ApproveService.CJobInfo> InvitedJobs = new List<ApproveService.CJobInfo>();
 
             if (!CheckWorkflowService())
                 return InvitedJobs.ToArray();

@@ -664,7 +664,7 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
         /// Liste der WF's mit Infos für Stellvertreterfunktion
         /// </summary>
         /// <param name="UserKuerzel">Kürzel des Benutzers, für den die Stellvertreter geprüft werden</param>
-        /// <param name="ablageTypen">AblageTyp FIBU=0, UNICAPTURE=1, REB=2</param>
+        /// <param name="ablageTypen">AblageTyp Unides (FIBU)=0, Unicapture=1, Rechnungseingangsbuch (REB)=2</param>
         /// <returns></returns>
         public CWFCompletedInfo[] GetWorkflowsWithStellvertreter(string UserKuerzel, AblageTyp[] ablageTypen, FIBU fibu)
         {
@@ -697,7 +697,7 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
             // InvalidOperationException if no time was returned.
             DateTime? dbTime = UAManagement.Helpers.CDbFunctions.GetDBTime(_sysContext.Data.DBContext.DbType, ta_jobs.Connection);
             #region Fülle das AblageTypkorrespondierende DataTable in das Dataview
-            // Every entry in ablageTypen must be FIBU, UCS or REBVIEWER. Any other value leaves
+            // Every entry in ablageTypen must be Unides, Unicapture or Rechnungseingangsbuch. Any other value leaves
             // dview as it was after the previous pass, or null on the first pass. The adapter
             // arguments are positional, and the literal 4 is the SERVERTYP passed to the query.
             // The row filter keeps only SERVERTYP 4 rows before they are merged into dsJobsTemp.
@@ -705,17 +705,17 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
             {
                 switch (item)
                 {
-                    case AblageTyp.FIBU:
+                    case AblageTyp.Unides:
                         ta_jobs.FillByStellvertreterResultModulUD(dsJobs.SYS_DMS_JOBS, (int)fibu, UserKuerzel, UserKuerzel, 4, UserKuerzel, UserKuerzel, UserKuerzel, UserKuerzel, dbTime.Value, dbTime.Value, UserKuerzel, UserKuerzel, dbTime.Value, dbTime.Value);
                         dview = new DataView(dsJobs.SYS_DMS_JOBS);
                         dview.RowFilter = "SERVERTYP=4";
                         break;
-                    case AblageTyp.UCS:
+                    case AblageTyp.Unicapture:
                         ta_jobs.FillByStellvertreterModulUC(dsJobs.SYS_DMS_JOBS, 4, UserKuerzel, UserKuerzel, UserKuerzel, UserKuerzel, dbTime.Value, dbTime.Value, UserKuerzel, UserKuerzel, dbTime.Value, dbTime.Value);
                         dview = new DataView(dsJobs.SYS_DMS_JOBS);
                         dview.RowFilter = "SERVERTYP=4";
                         break;
-                    case AblageTyp.REBVIEWER:
+                    case AblageTyp.Rechnungseingangsbuch:
                         ta_jobs.FillByStellvertreterModulREB(dsJobs.SYS_DMS_JOBS, (int)fibu, UserKuerzel, UserKuerzel, 4, UserKuerzel, UserKuerzel, UserKuerzel, UserKuerzel, dbTime.Value, dbTime.Value, UserKuerzel, UserKuerzel, dbTime.Value, dbTime.Value);
                         dview = new DataView(dsJobs.SYS_DMS_JOBS);
                         dview.RowFilter = "SERVERTYP=4";

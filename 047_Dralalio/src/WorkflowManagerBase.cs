@@ -24,6 +24,7 @@ using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using common_cs;
 using UAManagement;
+using Mandant = UAManagement.Fibu.Mandant;
 
 namespace Dralalio
 {
@@ -599,7 +600,7 @@ namespace Dralalio
             }
         }
 
-        public CWFCompletedInfo[] GetSendedWorkflowInfoFromIds(string[] sWFInstanceIds)
+        public ApproveService.CWFCompletedInfo[] GetSendedWorkflowInfoFromIds(string[] sWFInstanceIds)
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
@@ -619,7 +620,7 @@ namespace Dralalio
             }
         }
 
-        public CWFCompletedInfo[] GetWaitForActionWorkflowInfoFromIds(string[] sWFInstanceIds)
+        public ApproveService.CWFCompletedInfo[] GetWaitForActionWorkflowInfoFromIds(string[] sWFInstanceIds)
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
@@ -639,7 +640,7 @@ namespace Dralalio
             }
         }
 
-        public CWFCompletedInfo[] GetWaitForPickUpWorkflowInfoFromIds(string[] sWFInstanceIds)
+        public ApproveService.CWFCompletedInfo[] GetWaitForPickUpWorkflowInfoFromIds(string[] sWFInstanceIds)
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
@@ -659,7 +660,7 @@ namespace Dralalio
             }
         }
 
-        public CWFCompletedInfo[] GetCompletedWorkflowInfoFromIds(string[] sWFInstanceIds)
+        public ApproveService.CWFCompletedInfo[] GetCompletedWorkflowInfoFromIds(string[] sWFInstanceIds)
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
@@ -1370,9 +1371,9 @@ namespace Dralalio
         /// <summary>
         /// Throws through CheckServiceIsNull when no channel could be created.
         /// </summary>
-        public CWFCompletedInfo[] GetRunningWorkflows(string sAbsender)
+        public ApproveService.CWFCompletedInfo[] GetRunningWorkflows(string sAbsender)
         {
-            List<CWFCompletedInfo> runningWorkflows = new List<CWFCompletedInfo>();
+            List<ApproveService.CWFCompletedInfo> runningWorkflows = new List<ApproveService.CWFCompletedInfo>();
             IApproveService approveService = GetApproveService();
 
             CheckServiceIsNull(approveService);

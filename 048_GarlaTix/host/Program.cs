@@ -18,10 +18,11 @@ namespace GarlaTix.Host
                 string port = Setting("GARLATIX_PORT", "GarlaTixPort");
                 if (port == null)
                 {
-                    Console.Error.WriteLine("GarlaTix.Host: no address; set GARLATIX_URL or GARLATIX_PORT (or GarlaTixUrl / GarlaTixPort in GarlaTix.Host.exe.config).");
+                    Console.Error.WriteLine("GarlaTix.Host: no address; set GARLATIX_URL or GARLATIX_PORT (or GarlaTixUrl / GarlaTixPort in GarlaTix.Host.exe.config); GARLATIX_HOST (GarlaTixHost) names the host, default localhost.");
                     return 2;
                 }
-                url = "http://127.0.0.1:" + port + "/";
+                // loopback by name; GARLATIX_HOST / GarlaTixHost names another host
+                url = "http://" + (Setting("GARLATIX_HOST", "GarlaTixHost") ?? "localhost") + ":" + port + "/";
             }
 
             var stop = new ManualResetEvent(false);

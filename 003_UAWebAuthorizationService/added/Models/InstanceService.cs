@@ -11,6 +11,8 @@ using System.Data.Odbc;
 using System.Linq;
 using System.Security.Claims;
 using System.Security.Principal;
+using common_cs;
+using Dralalio.Context;
 using Microsoft.Owin.Security;
 using UAManagement;
 using UAManagement.FENSAREX;
@@ -27,6 +29,7 @@ namespace AuthorizationService.Models
         private readonly object _lock = new object();
         private readonly Dictionary<string, AuthenticationTicket> _refreshTokens = new Dictionary<string, AuthenticationTicket>();
         private readonly HashSet<string> _tokensInRefresh = new HashSet<string>();
+        private CUserContext _userContext;
 
         private InstanceService(string clientId, string userName)
         {
@@ -92,20 +95,91 @@ namespace AuthorizationService.Models
         public static InstanceService StartNewInstance(string userName, string clientId, string password)
         {
             var instance = new InstanceService(clientId, userName);
+            InstanceService older = GetInstance(instance.InstanceUID);
             _instances[instance.InstanceUID] = instance;
+            if (older != null)
+                older.ReleaseInstance();
             return instance;
         }
 
         /// <summary>
         /// Sign-in of a user with password (or, with <paramref name="bAuthByRefreshToken"/>, with a
-        /// permanent token checked before). The sign-in of the suite builds the user context, which
-        /// checks password and licence (common_cs Dralalio.Context.CUserContext.Build); that context
-        /// is not in the build yet, so every sign-in is refused here until it is.
+        /// token of a running session of the same user). The password sign-in is the suite's own:
+        /// the user context (common_cs Dralalio.Context.CUserContext.Build) checks user, password
+        /// and the licence of the module the client stands for; its refusal comes back with the
+        /// suite's login message (CHelpers.CreateLoginErrorMessage). The new session keeps that
+        /// context (and with it the licence) until it ends.
         /// </summary>
         public static BoolResult StartNewInstance(string userName, string password, string clientId, bool bAuthByRefreshToken, OdbcConnection con, out UserInfo appUser)
         {
             appUser = null;
-            return new BoolResult(false, "Die Anmeldung ist nicht möglich: Benutzer- und Lizenzprüfung (CUserContext) fehlen in dieser Installation.");
+            CUserContext userContext;
+            if (bAuthByRefreshToken && GetInstanceByToken(password) != null)
+            {
+                // the session the token belongs to has signed in already; the new one takes over its context
+                InstanceService previous = GetInstanceByToken(password);
+                if (previous.UserName != userName || previous._userContext == null)
+                    return new BoolResult(false, "Ungültiges Token.");
+                userContext = previous._userContext;
+                previous._userContext = null;
+            }
+            else
+            {
+                userContext = new CUserContext();
+                CUserContext.Result result;
+                lock (_signInLock)
+                {
+                    try
+                    {
+                        if (_systemContext == null)
+                            _systemContext = new CSystemContext(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        return new BoolResult(false, "Die Anmeldung ist nicht möglich: " + ex.Message);
+                    }
+                    result = userContext.Build(_systemContext, HerstellerID, userName, password, GetLicenseModel(clientId));
+                }
+                if (result != CUserContext.Result.SUCCESSFUL)
+                {
+                    string message;
+                    bool licenceProblem;
+                    CHelpers.CreateLoginErrorMessage(result, out message, out licenceProblem, false);
+                    userContext.Dispose();
+                    return new BoolResult(false, message);
+                }
+            }
+
+            appUser = userContext.Data.UsrInfo ?? GetUserInfoByUserName(userName, con);
+            InstanceService instance = StartNewInstance(userName, clientId, password);
+            instance._userContext = userContext;
+            return new BoolResult(true);
+        }
+
+        /// <summary>Producer id the suite's web services sign in with.</summary>
+        private const string HerstellerID = "5973916284575656";
+
+        /// <summary>
+        /// The system context of this host, built from the installed configuration at the first
+        /// sign-in (as every program's start does; again at the next one when that failed). Sign-ins
+        /// run one at a time on it.
+        /// </summary>
+        private static CSystemContext _systemContext;
+        private static readonly object _signInLock = new object();
+
+        /// <summary>
+        /// Licence model of the module a client stands for (the permission switch of the sign-in
+        /// names the same modules); the other clients sign in as the web client.
+        /// </summary>
+        public static LicenseModel GetLicenseModel(string clientId)
+        {
+            switch ((clientId ?? "").ToLowerInvariant())
+            {
+                case "1991345352.unides.api.tordalio.com": return LicenseModel.UNIDES;
+                case "1991345352.capture.api.tordalio.com": return LicenseModel.CAP;
+                case "1991345352.uniview.api.tordalio.com": return LicenseModel.VIEWER;
+                default: return LicenseModel.ModulWebClient;
+            }
         }
 
         /// <summary>The user whose code (KUERZEL) is <paramref name="userName"/>, or null.</summary>
@@ -219,6 +293,12 @@ namespace AuthorizationService.Models
         public void ReleaseInstance()
         {
             ((ICollection<KeyValuePair<string, InstanceService>>)_instances).Remove(new KeyValuePair<string, InstanceService>(InstanceUID, this));
+            if (_userContext != null)
+            {
+                _userContext.DisposeLicense();
+                _userContext.Dispose();
+                _userContext = null;
+            }
         }
 
         /// <summary>Ends this session when it belongs to <paramref name="identity"/>.</summary>

@@ -44,11 +44,13 @@ namespace common_cs
         {
             _hwnd = hwnd;
             _attachments.Clear();
+            _receivers.Clear();
         }
 
         public void Logout()
         {
             _attachments.Clear();
+            _receivers.Clear();
             _hwnd = IntPtr.Zero;
         }
 
@@ -72,6 +74,7 @@ namespace common_cs
             MimeMessage msg = new MimeMessage();
             msg.Subject = sSubject ?? "";
             msg.Headers.Add("X-Unsent", "1");
+            AddReceiversTo(msg);
             BodyBuilder body = new BodyBuilder();
             string text = sText ?? "";
             if ((flags & MailFlag.AttachmentsShowFilenames) != 0 && _attachments.Count > 0)

@@ -8,7 +8,10 @@ namespace common_cs
 	{
 		Person = 0,
 		Gruppe = 1,
-		Workflow = 2
+		Workflow = 2,
+		// Added for callers (user by short name; role): own values, not aliases of Person/Gruppe.
+		USER = 3,
+		ROLLE = 4
 	}
 
 	public struct AKT_DOK_INFO
@@ -27,7 +30,12 @@ namespace common_cs
 		Unides = 0,
 		Unicapture = 1,
 		Rechnungseingangsbuch = 2,
-		Rechnungseingangsbuch_Only = 4
+		Rechnungseingangsbuch_Only = 4,
+		// Added for callers (WorkflowManager's inbox/outbox filters): own bits, not aliases.
+		Ablage = 8,
+		AblageMitherledigung = 0x10,
+		ExternInWF = 0x20,
+		ExternOutWF = 0x40
 	}
 
 	public enum Action
@@ -92,7 +100,18 @@ namespace common_cs
 		Restarted = 0x800,
 		Sended = 0x1000,
 		WaitingForAction = 0x2000,
-		WaitingForPickUp = 0x4000
+		WaitingForPickUp = 0x4000,
+		// Added for callers: own bits, not aliases (Enum.ToString under Mono picks either name of
+		// a shared value).
+		Invalid = 0x8000,
+		Aborted = 0x10000,
+		JOBSTATUS_RUNNING = 0x20000,
+		JOBSTATUS_FINISHED = 0x40000,
+		JOBSTATUS_REINIT = 0x80000,
+		JOBSTATUS_WAITING = 0x100000,
+		JOBSTATUS_ABORTED = 0x200000,
+		JOBSTATUS_ERROR = 0x400000,
+		JOBSTATUS_COMPLETED = 0x800000
 	}
 
 	public enum KeepOrigin
@@ -107,7 +126,13 @@ namespace common_cs
 		WCF = 1,
 		LOCAL = 2,
 		GLOBAL = 3,
-		NONE = 4
+		NONE = 4,
+		// Added for callers (DlgLOArt: network/local list-of-values kind; DlgLOArt_LocalGlobal):
+		// own values, not aliases.
+		NETZ = 5,
+		LOKAL = 6,
+		Lokal = 7,
+		Global = 8
 	}
 
 	public enum LOCK_TYPE
@@ -372,7 +397,23 @@ namespace common_cs
 		[System.ComponentModel.Description("Kein Modul.")]
 		None = 8,
 		[System.ComponentModel.Description("Workflow.")]
-		WF = 0x10
+		WF = 0x10,
+		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name
+		// of a shared value). UNKNOWN is the unset value.
+		UNKNOWN = 0,
+		RECHNUNGSWESEN = 0x20,
+		ALLGEMEIN = 0x40,
+		UD = 0x80,
+		UC = 0x100,
+		NUTZERDOKUMENTE = 0x200,
+		Archiv = 0x400,
+		DOK = 0x800,
+		ablagekorb = 0x1000,
+		scanned = 0x2000,
+		ZAWorkflow = 0x4000,
+		CaptureWorkflow = 0x8000,
+		WF_MODUL_KOST = 0x10000,
+		WF_MODUL_HV = 0x20000
 	}
 
 	public interface IAnnoSupportableView

@@ -71,7 +71,7 @@ namespace common_cs
     /// advanced with Step; Start2/Step2/Stop2 drive the lower bar alone. CancelOperation is set
     /// when the user presses the cancel button.
     /// </summary>
-    public interface IUAProgressInfo
+    public partial interface IUAProgressInfo
     {
         int BarCount { get; set; }
         bool ShowProgress { get; set; }
@@ -93,7 +93,7 @@ namespace common_cs
     }
 
     /// <summary>Progress without user interface (services): keeps the counters only.</summary>
-    public class IdleProgressBar : IUAProgressInfo
+    public partial class IdleProgressBar : IUAProgressInfo
     {
         public int BarCount { get; set; } = 1;
         public bool ShowProgress { get; set; }
@@ -117,7 +117,7 @@ namespace common_cs
     /// Progress window with two bars. A step of -1 advances a bar by one. The window shows while
     /// a bar runs (and ShowProgress is not switched off) and closes when all bars have stopped.
     /// </summary>
-    public class UAProgressInfo : IUAProgressInfo
+    public partial class UAProgressInfo : IUAProgressInfo
     {
         private Form _form;
         private readonly ProgressBar[] _bars = new ProgressBar[2];

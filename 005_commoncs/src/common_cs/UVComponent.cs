@@ -6,11 +6,8 @@ using Dralalio.Context;
 namespace common_cs
 {
     /// <summary>The contexts a component works in (set with UVComponent.SetContext).</summary>
-    public class UVComponentContext
+    public class UVComponentContext : BaseModulContext
     {
-        public UniarchModul Modul { get; set; }
-        public CSystemContext SystemContext { get; set; }
-        public CUserContext UserContext { get; set; }
         public CMandantContext MandantContext { get; set; }
     }
 

@@ -18,6 +18,7 @@ using common_cs;
 using UAManagement;
 using Dralalio;
 using Dralalio.ApproveService;
+using CWFInfo = Dralalio.CWFInfo;
 using Dralalio.Context;
 
 

@@ -16,11 +16,11 @@ using System.Activities.Hosting;
 
 using Dralalio;
 using Dralalio.Common;
-using Dralalio.UAManagement;
+using UAManagement;
 using Dralalio.Model;
 using Dralalio.Update;
 using Dralalio.Store;
-using Dralalio.Types;
+using Types;
 using Dralalio.Block;
 using Dralalio.Context;
 using Dralalio.Context.UAExpress;

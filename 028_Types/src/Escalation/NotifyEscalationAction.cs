@@ -612,7 +612,7 @@ namespace Types.Escalation
                                     foreach (MailAddress receiver in mailMessage.To)
                                     {
 
-                                        WorkflowManagment.CSammelEMail.CreateSammelEmailEintrag(
+                                        UAManagement.WorkflowManagment.CSammelEMail.CreateSammelEmailEintrag(
                                             sWFInstanceId,
                                             sFileName,
                                             receiver.Address,
@@ -629,7 +629,7 @@ namespace Types.Escalation
                                     foreach (MailAddress receiver in mailMessage.CC)
                                     {
 
-                                        WorkflowManagment.CSammelEMail.CreateSammelEmailEintrag(
+                                        UAManagement.WorkflowManagment.CSammelEMail.CreateSammelEmailEintrag(
                                             sWFInstanceId,
                                             sFileName,
                                             receiver.Address,

@@ -12,7 +12,7 @@ namespace UAManagement
     /// decrypted credentials. The three Init methods differ only in where the DSNs and sn.ini come
     /// from.
     /// </summary>
-    public class CConnectionContext
+    public partial class CConnectionContext
     {
         /// <summary>
         /// These native setters are called only by InitDocumentServer, so the other two Init

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using System.Web.Http;
 using UAWebCommon.Helpers;
-using UAWebCommon.StackManager;
 
 namespace UAWebArchivService.Controller;
 

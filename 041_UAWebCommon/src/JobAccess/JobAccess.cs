@@ -13,6 +13,7 @@ using UAManagement.Helpers;
 using UAManagement.Jobs;
 using UAManagement.Server;
 using common_cs;
+using WFItemManager = common_cs.WFItemManager;
 using Dralalio;
 using Dralalio.Context;
 using Dralalio.UACommon.ExtendedDocIndex;

@@ -19,6 +19,7 @@ using UAManagement.Server;
 using UAWebCommon.Helpers;
 using UAWebCommon.Models;
 using UAWebManagementService;
+using ClientError = UAWebCommon.Models.ClientError;
 
 namespace UAWebManagementService.Controller
 {
@@ -187,7 +188,7 @@ namespace UAWebManagementService.Controller
                 using (OdbcConnection con = new OdbcConnection(bsContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    smtpInfoOut = SMTPSettings.Update(smtpInfo.SMTPHOST, smtpInfo.SMTPPORT, smtpInfo.SMTPUSERNAME, smtpInfo.SMTPPASSWD, smtpInfo.AuthType, smtpInfo.SSLEnabled, con);
+                    smtpInfoOut = SMTPSettings.Update(smtpInfo.SMTPHOST, smtpInfo.SMTPPORT, smtpInfo.SMTPUSERNAME, smtpInfo.SMTPPASSWD, smtpInfo.OAUTH_SMTP_CLIENT_ID, smtpInfo.OAUTH_SMTP_TENANT_ID, smtpInfo.OAUTH_SMTP_MSALV3_TOKEN, smtpInfo.OAUTH_SMTP_REDIRECT_URI, smtpInfo.OAUTH_SMTP_MAIL_SCOPE, smtpInfo.OAUTH_REDIRECT_URI, smtpInfo.OAUTH_MAIL_SCOPE, smtpInfo.SMTPEMAILFROM, smtpInfo.AuthType, smtpInfo.SSLEnabled, con);
                     if(smtpInfoOut.Error != null)
                     {
                         obsRes.Error = smtpInfoOut.Error;

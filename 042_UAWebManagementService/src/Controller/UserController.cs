@@ -9,6 +9,7 @@ using System.Security.Claims;
 
 using UAManagement;
 using UAManagement.FENSAREX;
+using UAManagement.Context;
 using UAWebCommon;
 using UAWebCommon.Helpers ;
 using UAWebCommon.Models;

@@ -67,7 +67,7 @@ namespace Dralalio.DB
                 Col("NETTO", typeof(double));
                 Col("N_T", typeof(int));
                 Col("RA", typeof(int));
-                Col("RG_ART", typeof(string));
+                Col("RG_ART", typeof(int));
                 Col("SA", typeof(int));
                 Col("SH", typeof(string));
                 Col("SK_FRIST", typeof(System.DateTime));
@@ -201,7 +201,7 @@ namespace Dralalio.DB
             public double NETTO { get { return Get<double>("NETTO"); } set { Set("NETTO", value); } }
             public int N_T { get { return Get<int>("N_T"); } set { Set("N_T", value); } }
             public int RA { get { return Get<int>("RA"); } set { Set("RA", value); } }
-            public string RG_ART { get { return Get<string>("RG_ART"); } set { Set("RG_ART", value); } }
+            public int RG_ART { get { return Get<int>("RG_ART"); } set { Set("RG_ART", value); } }
             public int SA { get { return Get<int>("SA"); } set { Set("SA", value); } }
             public string SH { get { return Get<string>("SH"); } set { Set("SH", value); } }
             public System.DateTime SK_FRIST { get { return Get<System.DateTime>("SK_FRIST"); } set { Set("SK_FRIST", value); } }
@@ -393,7 +393,7 @@ namespace Dralalio.DB
                 Col("NETTO", typeof(double));
                 Col("N_T", typeof(int));
                 Col("RA", typeof(int));
-                Col("RG_ART", typeof(string));
+                Col("RG_ART", typeof(int));
                 Col("SA", typeof(int));
                 Col("SH", typeof(string));
                 Col("SK_FRIST", typeof(System.DateTime));
@@ -525,7 +525,7 @@ namespace Dralalio.DB
             public double NETTO { get { return Get<double>("NETTO"); } set { Set("NETTO", value); } }
             public int N_T { get { return Get<int>("N_T"); } set { Set("N_T", value); } }
             public int RA { get { return Get<int>("RA"); } set { Set("RA", value); } }
-            public string RG_ART { get { return Get<string>("RG_ART"); } set { Set("RG_ART", value); } }
+            public int RG_ART { get { return Get<int>("RG_ART"); } set { Set("RG_ART", value); } }
             public int SA { get { return Get<int>("SA"); } set { Set("SA", value); } }
             public string SH { get { return Get<string>("SH"); } set { Set("SH", value); } }
             public System.DateTime SK_FRIST { get { return Get<System.DateTime>("SK_FRIST"); } set { Set("SK_FRIST", value); } }

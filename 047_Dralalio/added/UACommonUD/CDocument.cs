@@ -133,6 +133,14 @@ namespace Dralalio.UACommonUD
             DocStateChanged?.Invoke(this, new DocStateChangedEventArgs(_docState, Guid, stack != null ? stack.Guid : string.Empty));
         }
 
+        /// <summary>Reports the given state change of the document.</summary>
+        protected virtual void OnDocStateChanged(object sender, DocStateChangedEventArgs e)
+        {
+            if (SuspressMessage)
+                return;
+            DocStateChanged?.Invoke(sender, e);
+        }
+
         public void BeginUpdate()
         {
             _nUpdateCount++;
@@ -272,9 +280,10 @@ namespace Dralalio.UACommonUD
         public bool AutoOCR { get; set; }
         public bool AutoAnalyse { get; set; }
 
-        public CDocumentData AllData { get { return _data; } }
+        /// <summary>HAS_ALL_DATA of the document row: 1 (or 0) when its index data are complete.</summary>
+        public int AllData { get { return _data.HAS_ALL_DATA; } set { _data.HAS_ALL_DATA = value; } }
 
-        public string Ersteller { get { return _data.ERSTELLER; } }
+        public string Ersteller { get { return _data.ERSTELLER; } set { _data.ERSTELLER = value; } }
         public DateTime ModifyDate { get; set; } = DateTime.Now;
         public string Stack_id { get { CStack stack = GetStack(); return stack != null ? stack.Guid : _data.STAPEL_ID; } }
         public string Folder_id { get { return _parent != null ? _parent.Guid : _data.MAPPEN_ID; } }
@@ -282,10 +291,10 @@ namespace Dralalio.UACommonUD
         public int CountPages { get { return _collection.Count; } }
         public int GMI_UID { get { return _data.GMI_UID; } }
         public bool WF_HAS_USERNOTE { get { return _data.WF_HAS_USERNOTE; } }
-        public bool HasChain { get { return _data.HAS_CHAIN; } }
+        public bool HasChain { get { return _data.HAS_CHAIN; } set { _data.HAS_CHAIN = value; } }
         public bool HasERAnno { get { return _data.HAS_ERANNO; } set { _data.HAS_ERANNO = value; } }
-        public int? KositCountErr { get { return _data.KositCountErr; } }
-        public int? KositCountWarn { get { return _data.KositCountWarn; } }
+        public int? KositCountErr { get { return _data.KositCountErr; } set { _data.KositCountErr = value; } }
+        public int? KositCountWarn { get { return _data.KositCountWarn; } set { _data.KositCountWarn = value; } }
         public DocContainerArt RG_Art { get { return _data.ART; } }
         public bool DOCFIX { get { return _data.DOCFIX; } }
         public bool ReadOnly { get { return _data.READ_ONLY; } set { _data.READ_ONLY = value; } }

@@ -11,6 +11,7 @@ using Dralalio.Common;
 using Dralalio.Context;
 using UAManagement;
 using UAManagement.Capture;
+using Dralalio.UACommon;
 
 namespace Dralalio.UACommonUD
 {
@@ -32,6 +33,12 @@ namespace Dralalio.UACommonUD
         private int _pos;
         private UniarchModul _modul;
         private int _nUpdateCount = 0;
+
+        /// <summary>A folder of the module of its stack (UniarchModul.UA when the parent is no stack).</summary>
+        public CFolder(string guid, string name, string stapelGuid, int pos, IStackItem parent)
+            : this(guid, name, stapelGuid, pos, parent, parent is CStack stack ? stack.Modul : UniarchModul.UA)
+        {
+        }
 
         public CFolder(string guid, string name, string stapelGuid, int pos, IStackItem parent, UniarchModul modul)
         {
@@ -274,6 +281,11 @@ namespace Dralalio.UACommonUD
         /// Adds a document. A document loaded from the database (bLoaded) is only hooked up; a new
         /// one is reported as created.
         /// </summary>
+        public void Add(CDocument doc)
+        {
+            Add(doc, false);
+        }
+
         public void Add(CDocument doc, bool bLoaded)
         {
             if (doc == null)
@@ -698,6 +710,33 @@ namespace Dralalio.UACommonUD
         }
 
         /// <summary>
+        /// Reads the health insurance card data of every document with the template (KVK 08 on a
+        /// KVK08 stack, else KVK 14).
+        /// </summary>
+        public void AnalyseKVK(Dralalio.UACommonDlg.KVK_VORLAGE vorlage)
+        {
+            CStack stack = Stack;
+            bool bKvk08 = stack != null && stack.StackType == UAManagement.Capture.Stapel.StackTypes.KVK08;
+            BeginUpdate();
+            try
+            {
+                foreach (CCapUDDocument doc in _collection.OfType<CCapUDDocument>().ToList())
+                {
+                    if (bKvk08)
+                        doc.AnalyseKVK08(vorlage);
+                    else
+                        doc.AnalyseKVK14(vorlage);
+                    if (_SystemContext.Resources.ProgressInfo != null && _SystemContext.Resources.ProgressInfo.CancelOperation)
+                        break;
+                }
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
         /// Extracts the index data of every document (analysis without progress bar).
         /// </summary>
         public void DataExtraction()
@@ -945,6 +984,65 @@ namespace Dralalio.UACommonUD
                 }
             }
             doc.SaveToDB();
+            return doc;
+        }
+
+        /// <summary>
+        /// Adds an e-invoice as a new document of this folder: a ZUGFeRD/Factur-X PDF (its pages; the
+        /// embedded invoice XML is kept as the document's ZUGFeRD index) or an XRechnung XML file (as its
+        /// page). Returns the document, or null with the reason in sErr.
+        /// </summary>
+        public CCapUDDocument AddZUGFerdFile(string sFile, out string sErr, bool bShowProgress, AdjustColorType? colorType = null)
+        {
+            sErr = "";
+            bool bXml = Path.GetExtension(sFile).Equals(".xml", StringComparison.OrdinalIgnoreCase);
+            string sXml;
+            if (bXml)
+            {
+                sXml = File.ReadAllText(sFile);
+            }
+            else
+            {
+                string sExtractor = _SystemContext.Data.DirectoryContext.Exe.ZUGFERDEXTRACTOR;
+                bool bOk = !string.IsNullOrEmpty(sExtractor) && File.Exists(sExtractor)
+                    ? CZUGFerd.IsZUGFerd(sFile, sExtractor, _SystemContext.Data.ZUGFeRD_Extractor_Timeout, out sXml)
+                    : CZUGFerd.IsZUGFerd(sFile, out sXml);
+                if (!bOk)
+                {
+                    sErr = sXml;
+                    return null;
+                }
+            }
+
+            DocContainerArt art = bXml ? DocContainerArt.ModulXRechnung : DocContainerArt.ModulZUGFERD;
+            CCapUDDocument doc = new CCapUDDocument(null, Path.GetFileNameWithoutExtension(sFile), this, _modul, _collection.Count + 1, art);
+            doc.AutoOCR = AutoOCR;
+            doc.AutoAnalyse = AutoAnalyse;
+            doc.SuspressMessage = SuspressMessage;
+            if (doc.SaveToDB() != 0)
+            {
+                sErr = string.Format("Das Dokument für '{0}' konnte nicht angelegt werden.", Path.GetFileName(sFile));
+                return null;
+            }
+
+            List<string> lstErrors = new List<string>();
+            if (!doc.AddFile(new List<string> { sFile }, bShowProgress, ref lstErrors, _SystemContext.Resources.UAPasswdDialog, colorType))
+                sErr = lstErrors.Count > 0 ? string.Join(Environment.NewLine, lstErrors) : string.Format("Die Datei '{0}' konnte nicht eingelesen werden.", Path.GetFileName(sFile));
+
+            if (!bXml)
+            {
+                ZUGPFeRDIndex zIdx = new ZUGPFeRDIndex(_SystemContext.Data.GetBaseSystemContext(), doc.Guid);
+                zIdx.SetInfoData(new ZUGPFeRDIndexInfo { ID = System.Guid.NewGuid().ToString("N"), XMLFilename = Path.GetFileNameWithoutExtension(sFile) + ".xml", XMLData = sXml });
+                using (OdbcConnection con = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+                {
+                    con.Open();
+                    if (!zIdx.Save(con))
+                        sErr = string.Format("Die ZUGFeRD-Daten von '{0}' konnten nicht gespeichert werden.", Path.GetFileName(sFile));
+                }
+            }
+
+            doc.SaveToDB();
+            Add(doc, false);
             return doc;
         }
 

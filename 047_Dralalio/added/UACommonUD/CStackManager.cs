@@ -244,6 +244,11 @@ namespace Dralalio.UACommonUD
         /// Adds a stack. A stack loaded from the database (bLoaded) is only hooked up; a new one is
         /// announced through StackCreated.
         /// </summary>
+        public void Add(CStack stack)
+        {
+            Add(stack, false);
+        }
+
         public void Add(CStack stack, bool bLoaded)
         {
             if (stack == null || _collection.Contains(stack))
@@ -700,6 +705,18 @@ namespace Dralalio.UACommonUD
         public static void LogMsg(string sMessage)
         {
             CLogger.WriteLogEntry(LogEntryType.WARNING, sMessage);
+        }
+
+        /// <summary>Writes the message with the given entry type, naming the module it comes from.</summary>
+        public static void LogMsg(string sMessage, LogEntryType type, UniarchModul modul)
+        {
+            CLogger.WriteLogEntry(type, "[" + modul + "] " + sMessage);
+        }
+
+        /// <summary>Writes the message with the given entry type for this manager's module.</summary>
+        public void LogMsg(string sMessage, LogEntryType type)
+        {
+            LogMsg(sMessage, type, Modul);
         }
 
         public int ConvertINT32(string sValue, int nDefault)

@@ -180,6 +180,9 @@ namespace Dralalio.Common {
         MULTITIFF = 8,
         
         NONE = 16,
+        
+        // Added for callers (document sent as e-mail in its original format): own bit, not an alias.
+        ORG = 32,
     }
     
     public interface IEventNode {

@@ -310,7 +310,7 @@ namespace Dralalio.Common
         {
 
             bool bOk = true;
-            var iFibu = ExternalFibu.IExternalFibuHelper.GetExternFibu(
+            var iFibu = IExternalFibuHelper.GetExternFibu(
 				                                                        systemContext,
 				                                                        _MandantenContext.Data.UserContext,
 				                                                        _MandantenContext,

@@ -40,6 +40,7 @@ using System.Runtime.ConstrainedExecution;
 using Ionic.Zip;
 using System.Dynamic;
 using static UAManagement.BoolResult;
+using Helpers = UAManagement.Helpers;
 
 namespace Dralalio.Common
 {
@@ -356,14 +357,14 @@ namespace Dralalio.Common
           {
             String sOcrOut = Path.Combine(diOrder.FullName, "_ocrout", Guid.NewGuid().ToString("N") + ".txt");
 
-            OCR.DoOCR(_SystemContext.Data.OcrMode, fiOcrIn.FullName, sOcrOut, diOCR.FullName, fiP2Tcfg, OPTIONAL_DATADIRECTORY:OcrDataDir);
+            OCR.DoOCR(_SystemContext.Data.OcrMode, fiOcrIn.FullName, sOcrOut, diOCR.FullName, fiP2Tcfg, TessDataDir: OcrDataDir);
             FileInfo fiOcrOut = new FileInfo(sOcrOut);
             // A missing output file counts as an OCR failure, because DoOCR's outcome is judged
             // only by the file it writes.
             if (fiOcrOut == null || !fiOcrOut.Exists)
               return new AddFileResult(ArchiveNewDocumentResult.PAGE_CREATION_ERROR, null);
 
-            if (!udDok.AddPage(fiOcrIn.FullName, fiOcrOut.FullName))
+            if (!udDok.AddPage(fiOcrIn.FullName, fiOcrOut.FullName, "", "", ""))
             {
               return new AddFileResult(ArchiveNewDocumentResult.PAGE_CREATION_ERROR, null);
             }
@@ -422,7 +423,7 @@ namespace Dralalio.Common
               return new AddFileResult(ArchiveNewDocumentResult.PAGE_CREATION_ERROR, null);
             }
 
-            if (!udDok.AddPage(fiOcrIn.FullName, fiOcrOut.FullName))
+            if (!udDok.AddPage(fiOcrIn.FullName, fiOcrOut.FullName, "", "", ""))
             {
               return new AddFileResult(ArchiveNewDocumentResult.PAGE_CREATION_ERROR, null);
             }

@@ -21,6 +21,7 @@ using System.Runtime.CompilerServices;
 using Dralalio.UACommon;
 using Dralalio.UACommonUD;
 using Dralalio.DB;
+using Mandant = UAManagement.Fibu.Mandant;
 
 namespace Dralalio.Common
 {

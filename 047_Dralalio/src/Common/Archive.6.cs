@@ -13,7 +13,6 @@ using UAManagement.Wiedervorlage;
 using common_cs;
 
 using Dralalio.UACommon;
-using DatevConnectApiClient.Model.DmsDocument;
 using UAServiceDS;
 
 namespace Dralalio.Common

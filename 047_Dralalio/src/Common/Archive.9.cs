@@ -390,7 +390,7 @@ namespace Dralalio.Common
 				this.UserContext.Data.StrKuerzel,
 				this.UserContext.Data.StrPasswd,
 				LicenseModel.Client);
-			if (ucRes != Dralalio.Context.CUserContext.Result.SUCCESSFULL)
+			if (ucRes != Dralalio.Context.CUserContext.Result.SUCCESSFUL)
 			{
 				MessageBox.Show(
 					"Kein Einloggen in Unicapture möglich." + "\n" + "Es wurden keine Daten transferiert.",

@@ -17,6 +17,8 @@ using StreamWriter = System.IO.StreamWriter;
 using System.Data.Odbc;
 using System.ComponentModel;
 using Dralalio.UACommonUD;
+using Helpers = UAManagement.Helpers;
+using ArcExportUDD2 = Dralalio.UACommonUD.ArcExportUDD2;
 
 namespace Dralalio.Common
 {
@@ -89,7 +91,7 @@ szUser, int nMandnr);
 
         private OdbcConnection conn = null;
         private bool _CanStartUnides = false;
-        private bool _CanStartUnicaptute = false;
+        private bool _CanStartUnicapture = false;
         private bool _CanStartUniView = false;
         private bool _CanStartArchivManager = false;
         private bool _CanStartBenutzerManager = false;

@@ -238,7 +238,7 @@ namespace Dralalio.Common
         }
 
         //Metatag.UserNote
-        public bool CreateNewAnnotation(CSystemContext system, int pageIndex, string sCustomStampID, string sKuerzelAutor, UAManagement.Interfaces.ANNENUM annoType, RectangleF bounds, string text = null, CustomStampStyle style = null, MetricUnit unit = MetricUnit.mm)
+        public bool CreateNewAnnotation(CSystemContext system, int pageIndex, string sCustomStampID, string sKuerzelAutor, UAManagement.Interfaces.ANNENUM annoType, RectangleF bounds, string text = null, CustomStampStyle style = null, MetricUnit unit = MetricUnit.Pixel)
         {
             if (pageIndex < 0 || pageIndex >= DocPages.Count)
                 return false;

@@ -118,7 +118,7 @@ namespace Dralalio.Common
         /// </summary>
         private void BuildGlobalList() {
             _listGlobal.Clear();
-            string strFilterGlobal = string.Format("TYP = {0}", (int)common_cs.LO_ART_TYP.Global);
+            string strFilterGlobal = string.Format("TYP = {0}", (int)common_cs.LO_ART_TYP.GLOBAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow2 = ds.SYS_LO_ART.Select(strFilterGlobal) as DsVerwaltung2.SYS_LO_ARTRow[];
             foreach (DsVerwaltung2.SYS_LO_ARTRow row in nwRow2) {
                 _listGlobal.Add(row);
@@ -129,7 +129,7 @@ namespace Dralalio.Common
         /// </summary>
         private void BuildLocalList() {
             _listLocal.Clear();
-            string strQuery = string.Format("TYP = {0}", (int)common_cs.LO_ART_TYP.Lokal);
+            string strQuery = string.Format("TYP = {0}", (int)common_cs.LO_ART_TYP.LOCAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strQuery) as DsVerwaltung2.SYS_LO_ARTRow[];
             foreach (DsVerwaltung2.SYS_LO_ARTRow row in nwRow)
             {
@@ -147,7 +147,7 @@ namespace Dralalio.Common
         {
             // Return codes for AddLocal: 0 on success, -1 when the name already exists for this
             // user, -2 when the insert fails.
-            string strFilter = string.Format("NAME = '{0}' AND Kuerzel = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.Lokal);
+            string strFilter = string.Format("NAME = '{0}' AND Kuerzel = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.LOCAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
             // A name is unique per user and type: a second local destination with the same name
             // returns -1 before anything is written. The same name may still exist as a global or
@@ -162,7 +162,7 @@ namespace Dralalio.Common
                 // characters. LastGeneratedID is set before the save, so it holds the new ID even
                 // when the add returns -2.
                 _LastGeneratedID = System.Guid.NewGuid().ToString().Replace("-", "").ToUpper();
-                DsVerwaltung2.SYS_LO_ARTRow nwArt = ds.SYS_LO_ART.AddSYS_LO_ARTRow(_LastGeneratedID, strName, "", strPath, _strKuerzel, "pwd", "127.0.0.1", 0, 0, Convert.ToInt32(Enum.Parse(typeof(common_cs.LO_ART_TYP), common_cs.LO_ART_TYP.Lokal.ToString())), 0, modul);
+                DsVerwaltung2.SYS_LO_ARTRow nwArt = ds.SYS_LO_ART.AddSYS_LO_ARTRow(_LastGeneratedID, strName, "", strPath, _strKuerzel, "pwd", "127.0.0.1", 0, 0, Convert.ToInt32(Enum.Parse(typeof(common_cs.LO_ART_TYP), common_cs.LO_ART_TYP.LOCAL.ToString())), 0, modul);
                 ta.Update(ds);
                 // Uid changes only after the save succeeds, so after a failed add it still holds
                 // the previous ID.
@@ -175,7 +175,7 @@ namespace Dralalio.Common
         }
 
         public int EditLocal(string strID, string strName, string strPath) {
-            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.Lokal);
+            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.LOCAL);
             try {
                 DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
                 // Returns 0 even when no row has this ID, so a 0 result does not prove that a row
@@ -208,7 +208,7 @@ namespace Dralalio.Common
             // must not be null, because this comparison sits outside the try.
             if (strName.Equals(strNewName) && strPath.Equals(strNewPath))
                 return 0;
-            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strName), EscapeFilterValue(strPath), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.Lokal);
+            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strName), EscapeFilterValue(strPath), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.LOCAL);
             try
             {
                 DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
@@ -217,7 +217,7 @@ namespace Dralalio.Common
                     // The new name is checked against this user's local rows before the row is
                     // changed, so a rename onto an existing name returns -1 and leaves the row as
                     // it was.
-                    strFilter = string.Format("NAME = '{0}'  AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strNewName), strNewPath, EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.Lokal);
+                    strFilter = string.Format("NAME = '{0}'  AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strNewName), strNewPath, EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.LOCAL);
                     DsVerwaltung2.SYS_LO_ARTRow[] nwCheck = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
                     if (nwCheck.Length != 0)
                         return -1;
@@ -233,7 +233,7 @@ namespace Dralalio.Common
             return 0;
         }
         public int DeleteLocal(string strName, string strPath) {
-            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(strPath), (int)common_cs.LO_ART_TYP.Lokal);
+            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(strPath), (int)common_cs.LO_ART_TYP.LOCAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
             try {
                 if (nwRow.Length != 0) {
@@ -254,7 +254,7 @@ namespace Dralalio.Common
         }
 
         public int DeleteLocal(string strID) {
-            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.Lokal);
+            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.LOCAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
             try {
                 if (nwRow.Length != 0) {
@@ -279,7 +279,7 @@ namespace Dralalio.Common
         /// <returns></returns>
         public int AddGlobal(string strName, string strPath)
         {
-            string strFilter = string.Format("NAME = '{0}' AND Kuerzel = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.Global);
+            string strFilter = string.Format("NAME = '{0}' AND Kuerzel = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.GLOBAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
             if (nwRow.Length != 0)
                 return -1;
@@ -287,7 +287,7 @@ namespace Dralalio.Common
             {
                 int modul = Convert.ToInt16(Enum.Parse(typeof(common_cs.UniarchModul), _modul.ToString()));
                 _LastGeneratedID = System.Guid.NewGuid().ToString().Replace("-", "").ToUpper();
-                DsVerwaltung2.SYS_LO_ARTRow nwArt = ds.SYS_LO_ART.AddSYS_LO_ARTRow(_LastGeneratedID, strName, "", strPath, _strKuerzel, "pwd", "", 0, 0, (int)common_cs.LO_ART_TYP.Global, 0, modul);
+                DsVerwaltung2.SYS_LO_ARTRow nwArt = ds.SYS_LO_ART.AddSYS_LO_ARTRow(_LastGeneratedID, strName, "", strPath, _strKuerzel, "pwd", "", 0, 0, (int)common_cs.LO_ART_TYP.GLOBAL, 0, modul);
                 ta.Update(ds);
                 _sys_id = nwArt.SYS_ID;
             }
@@ -310,7 +310,7 @@ namespace Dralalio.Common
         {
             if (strName.Equals(strNewName) && strPath.Equals(strNewPath))
                 return 0;
-            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strName), EscapeFilterValue(strPath), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.Global);
+            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strName), EscapeFilterValue(strPath), EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.GLOBAL);
             try
             {
                 DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
@@ -318,7 +318,7 @@ namespace Dralalio.Common
                 {
                     // Same guard as for local destinations: a rename onto a name this user already
                     // uses for a global destination returns -1 and leaves the row as it was.
-                    strFilter = string.Format("NAME = '{0}'  AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strNewName), strNewPath, EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.Global);
+                    strFilter = string.Format("NAME = '{0}'  AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strNewName), strNewPath, EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.GLOBAL);
                     DsVerwaltung2.SYS_LO_ARTRow[] nwCheck = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
                     if (nwCheck.Length != 0)
                         return -1;
@@ -335,7 +335,7 @@ namespace Dralalio.Common
         }
 
         public int EditGlobal(string strID, string strName, string strPath) {
-            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.Global);
+            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.GLOBAL);
 
             try
             {
@@ -362,7 +362,7 @@ namespace Dralalio.Common
         /// <returns></returns>
         public int DeleteGlobal(string strName, string strPath)
         {
-            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(strPath), (int)common_cs.LO_ART_TYP.Global);
+            string strFilter = string.Format("NAME = '{0}' AND PATH = '{1}' AND TYP = {2}", EscapeFilterValue(strName), EscapeFilterValue(strPath), (int)common_cs.LO_ART_TYP.GLOBAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
             try {
                 if (nwRow.Length != 0) {
@@ -381,7 +381,7 @@ namespace Dralalio.Common
 
 
         public int DeleteGlobal(string strID) {
-            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.Global);
+            string strFilter = String.Format("SYS_ID = '{0}' AND TYP = {1}", EscapeFilterValue(strID), (int)common_cs.LO_ART_TYP.GLOBAL);
             DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
             try {
                 if (nwRow.Length != 0) {
@@ -527,10 +527,10 @@ namespace Dralalio.Common
                 case common_cs.LO_ART_TYP.WCF:
                     BuildWCFList();
                     break;
-                case common_cs.LO_ART_TYP.Lokal:
+                case common_cs.LO_ART_TYP.LOCAL:
                     BuildLocalList();
                     break;
-                case common_cs.LO_ART_TYP.Global:
+                case common_cs.LO_ART_TYP.GLOBAL:
                     BuildGlobalList();
                     break;
                 default:

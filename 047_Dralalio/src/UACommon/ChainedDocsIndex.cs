@@ -65,7 +65,7 @@ namespace Dralalio.UACommon
 
             this.ClearRows();
 
-            BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINK(this.DocUID, null, conn);
+            BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINK(this.DocUID, null, conn, false);
             retVal = boolRes.Result;
             if (!retVal)
             {
@@ -182,7 +182,7 @@ namespace Dralalio.UACommon
             this.ClearRows();
 
             bool bHasError = false;
-            ChainedDocsChecker.CHAINED_DOC[] retVal = ChainedDocsChecker.GetChainedDocs(DocUID, conn, out bHasError, this._BaseSystemContext.CurrentCultureInfo);
+            ChainedDocsChecker.CHAINED_DOC[] retVal = ChainedDocsChecker.GetChainedDocs(DocUID, conn, out bHasError, this._BaseSystemContext.CurrentCultureInfo, false);
 
             _RowCollection.AddRange(retVal);
 
@@ -206,7 +206,7 @@ namespace Dralalio.UACommon
         /// </summary>
         public override bool Save(OdbcConnection conn)
         {
-            BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINKS(this.DocUID, conn);
+            BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINKS(this.DocUID, conn, false);
             if (!BoolResult.ToBool(boolRes))
             {
                 string sErr = boolRes.Error != null ? boolRes.Error.ToString() : "";
@@ -217,7 +217,7 @@ namespace Dralalio.UACommon
 
             foreach (ChainedDocsChecker.CHAINED_DOC row in _RowCollection)
             {
-                BoolResult boolRes2 = ChainedDocsChecker.CREATE_CHAIN_LINK(this.DocUID, row, conn);
+                BoolResult boolRes2 = ChainedDocsChecker.CREATE_CHAIN_LINK(this.DocUID, row, conn, false);
                 if (!BoolResult.ToBool(boolRes2))
                 {
                     string sErr = boolRes2.Error != null ? boolRes2.Error.ToString() : "";
@@ -235,7 +235,7 @@ namespace Dralalio.UACommon
         /// </summary>
         public override bool SaveAs(OdbcConnection conn, string sDocUID)
         {
-            BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINKS(sDocUID, conn);
+            BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINKS(sDocUID, conn, false);
             if (!BoolResult.ToBool(boolRes))
             {
                 string sErr = boolRes.Error != null ? boolRes.Error.ToString() : "";
@@ -246,7 +246,7 @@ namespace Dralalio.UACommon
 
             foreach (ChainedDocsChecker.CHAINED_DOC row in _RowCollection)
             {
-                BoolResult boolRes2 = ChainedDocsChecker.CREATE_CHAIN_LINK(sDocUID, row, conn);
+                BoolResult boolRes2 = ChainedDocsChecker.CREATE_CHAIN_LINK(sDocUID, row, conn, false);
                 if (!BoolResult.ToBool(boolRes2))
                 {
                     string sErr = boolRes2.Error != null ? boolRes2.Error.ToString() : "";
@@ -271,7 +271,7 @@ namespace Dralalio.UACommon
             }
 
             bool bHasError = false;
-            ChainedDocsChecker.CHAINED_DOC[] links = ChainedDocsChecker.GetChainedDocs(DocUID, conn, out bHasError, this._BaseSystemContext.CurrentCultureInfo);
+            ChainedDocsChecker.CHAINED_DOC[] links = ChainedDocsChecker.GetChainedDocs(DocUID, conn, out bHasError, this._BaseSystemContext.CurrentCultureInfo, false);
             if (bHasError)
             {
                 _LastExceptions.Add(new CManageError(ChainedDocsChecker.GetLastError()));
@@ -280,7 +280,7 @@ namespace Dralalio.UACommon
 
             foreach (ChainedDocsChecker.CHAINED_DOC link in links)
             {
-                BoolResult boolRes = ChainedDocsChecker.CREATE_CHAIN_LINK(sNewUID, link, conn);
+                BoolResult boolRes = ChainedDocsChecker.CREATE_CHAIN_LINK(sNewUID, link, conn, false);
                 if (!BoolResult.ToBool(boolRes))
                 {
                     _LastExceptions.Add(boolRes.Error ?? new CManageError("Fehler beim Kopieren der Verlinkungen (HeftID: " + sNewUID + ")"));

@@ -47,12 +47,12 @@ namespace Dralalio.UACommonDlg
                     this.lbErsteller.Text = doc.Erstellername;
                 }
 
-                UAManagement.Capture.CWFInstanceInfo[] instanzen = Dralalio.UACommonUD.CDocument.GetDocumentHistoryData(this._systemContext, sDocId, odbcConByUD);
+                Dralalio.CWFInstanceInfo[] instanzen = Dralalio.UACommonUD.CDocument.GetDocumentHistoryData(this._systemContext, sDocId, odbcConByUD);
 
                 // Entries from all process instances go into one list in instance order, and are
                 // not sorted here.
                 List<CWFHistoryEntry> allHistorys = new List<CWFHistoryEntry>();
-                foreach (UAManagement.Capture.CWFInstanceInfo instanz in instanzen)
+                foreach (Dralalio.CWFInstanceInfo instanz in instanzen)
                 {
                     allHistorys.AddRange(instanz.History.ToArray());
                 }

@@ -90,7 +90,7 @@ namespace UACommonDlg
         /// <summary>
         /// Zugreifendes Modul
         /// </summary>
-        private TormelinModul _modul = TormelinModul.UNIFRAME;
+        private UniarchModul _modul = UniarchModul.NONE;
 
         #region TCP-Timeout
 
@@ -142,7 +142,7 @@ namespace UACommonDlg
         /// <summary>
         /// Konstruktor des Dialogs
         /// </summary>
-        public DlgLOArt_WCF(CSystemContext systemContext, CUserContext userContext, TormelinModul modul, Dralalio.Common.MODE mode)
+        public DlgLOArt_WCF(CSystemContext systemContext, CUserContext userContext, UniarchModul modul, Dralalio.Common.MODE mode)
         {
             this.InitializeComponent();
             // This is set after InitializeComponent, so it overrides the font from the designer.

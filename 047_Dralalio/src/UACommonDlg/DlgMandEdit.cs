@@ -5,7 +5,6 @@ using Dralalio.Context;
 
 using UAManagement.Helpers;
 using UAManagement.Fibu;
-using UADecoder;
 
 using MandMan;
 using System.Drawing;

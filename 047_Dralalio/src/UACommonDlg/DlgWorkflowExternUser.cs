@@ -187,7 +187,7 @@ namespace Dralalio.UACommonDlg
                 _selectedExternUser = gridWorkflowExternUser.Selected.Rows[0].ListObject as WorkflowExternUserInfo;
                 using (OdbcConnection conn = new OdbcConnection(_mandContext.Data.SystemContext.Data.DBContext.ConnStrUD))
                 {
-                    BoolResult ret = WorkflowExternUser.CanEditDelete((Int32)_selectedExternUser.ID, conn);
+                    BoolResult ret = WorkflowExternUser.CanEditDelete(_selectedExternUser.ID, conn);
                     btnDelete.Enabled = true;
                     btnEdit.Enabled = true;
 
@@ -198,7 +198,7 @@ namespace Dralalio.UACommonDlg
 
                     if (result == DialogResult.Yes)
                     {
-                        BoolResult boolRet = WorkflowExternUser.Delete((Int32)_selectedExternUser.ID, conn);
+                        BoolResult boolRet = WorkflowExternUser.Delete(_selectedExternUser.ID, conn);
                         if (!boolRet.Result)
                         {
                             common_cs.GUIControls.DetailMessageBox.Show(this, "Es ist ein Fehler beim Löschen des externen Benutzers aufgetreten.", "Fehler beim Löschen",

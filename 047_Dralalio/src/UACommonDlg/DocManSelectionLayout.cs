@@ -51,10 +51,10 @@ namespace UACommonDlg
 
 
         /// <summary>
-        /// StorageType.User keeps these values separately for each user of the given context.
+        /// StorageType.USER_BASED keeps these values separately for each user of the given context.
         /// </summary>
         public DocManSelectionLayout(CUserContextData userContext)
-            : base(null, userContext, null, StorageType.User)
+            : base(null, userContext, null, StorageType.USER_BASED)
         { 
         
         }

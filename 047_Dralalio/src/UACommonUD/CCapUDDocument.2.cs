@@ -23,9 +23,8 @@ using UAManagement.Exceptions;
 using UAManagement;
 using System.Text.RegularExpressions;
 using Ionic.Zip;
-using DoublettenChecker = UAManagement.S2D.DoublettenChecker;
-using OperationResult = UAManagement.OCRRules.Mask.OperationResult;
 
+using ExtendedDocIndex = Dralalio.UACommon.ExtendedDocIndex;
 namespace Dralalio.UACommonUD
 {
 	public partial class CCapUDDocument : CDocument

@@ -36,7 +36,6 @@ using Dralalio.UACommonUD.XRechnung;
 using System.Data.SqlTypes;
 using Microsoft.Reporting.WinForms;
 using System.Runtime.CompilerServices;
-using static UAManagement.Glb.Addon.Autoindex.AutoIndexModule;
 
 namespace Dralalio.UACommonUD
 {
@@ -458,7 +457,7 @@ namespace Dralalio.UACommonUD
 				}
                 // This runs after the nPK_NR assignment, so a positive stack account replaces the
                 // Konto given by the caller.
-                if (Parent != null && Parent.Parent != null && ((CStack)Parent.Parent).StackType == StackTyp.AMS)
+                if (Parent != null && Parent.Parent != null && ((CStack)Parent.Parent).StackType == Stapel.StackTypes.AMS)
                 {
 
 					if (((CStack)Parent.Parent).PK_NR > 0)

@@ -285,14 +285,14 @@ namespace Dralalio.UACommonUD
                 int nIndex = 1;
                 // A non-digit gives 0, not 1, because TryParse always overwrites the out value.
                 int.TryParse(qrCode.Substring(16, 1), out nIndex);
-                var loadResult = UAManagement.Mask.LoadMaskOutgoingInvoiceRechnungen(con, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu, UserContext.Data.StrKuerzel, nIndex, false, out mask);
+                var loadResult = Mask.LoadMaskOutgoingInvoiceRechnungen(con, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu, UserContext.Data.StrKuerzel, nIndex, false, out mask);
                 // When no mask can be loaded, nothing is extracted and no error is reported.
-                if (loadResult != UAManagement.Mask.OperationResult.Ok) return;
+                if (loadResult != Mask.OperationResult.Ok) return;
             }
             else
             {
-                UAManagement.Mask.OperationResult loadResult = UAManagement.Mask.LoadKreditorMaskRechnungen(con, UserContext.Data.StrKuerzel, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, nPKNr, _MandantContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu, false, out mask);
-                if (loadResult != UAManagement.Mask.OperationResult.Ok) return;
+                Mask.OperationResult loadResult = Mask.LoadKreditorMaskRechnungen(con, UserContext.Data.StrKuerzel, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, nPKNr, _MandantContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu, false, out mask);
+                if (loadResult != Mask.OperationResult.Ok) return;
             }
             // Rules must be loaded before GetRules and MatchRuleTypeToPage can find any.
             mask.LoadRulesFromDB(con);
@@ -319,7 +319,7 @@ namespace Dralalio.UACommonUD
                 // sharing TmpDir share these files.
                 if (pg.FullTextFile != null && !File.Exists(tempDirOcrFile))
                 {
-                    UAServiceDS.UA_BYTEFILE udo = pg.FullTextFile.GetFile();
+                    UA_BYTEFILE udo = pg.FullTextFile.GetFile();
                     File.WriteAllBytes(tempDirOcrFile, udo.FileBytes);
                 }
                 // This returns from the whole method, so later pages are not processed once a page
@@ -378,7 +378,7 @@ namespace Dralalio.UACommonUD
             string tempDir = string.Empty;
             // A fresh GUID keeps parallel analyses, even by the same user, in separate temp
             // folders.
-            tempDir = Path.Combine(_UserContext.Data.DEF_TMP, _UserContext.Data.StrKuerzel + Guid.NewGuid().ToString("N").ToUpper());
+            tempDir = Path.Combine(_UserContext.Data.DEF_TMP, _UserContext.Data.StrKuerzel + System.Guid.NewGuid().ToString("N").ToUpper());
             if (!Directory.Exists(tempDir)) Directory.CreateDirectory(tempDir);
             // The three steps are OCR, analysis and saving the result.
             int lProgressKey = _SystemContext.Resources.ProgressInfo.Start(2, 0, 3, "Heftungsanalyse", false);
@@ -414,7 +414,7 @@ namespace Dralalio.UACommonUD
                     // tempDir.
                     if (pg.FullTextFile != null)
                     {
-                        UAServiceDS.UA_BYTEFILE udo = pg.FullTextFile.GetFile();
+                        UA_BYTEFILE udo = pg.FullTextFile.GetFile();
                         File.WriteAllBytes(tempDir + "\\" + pg.FullTextFile.Data.SYS_ID + ".txt", udo.FileBytes);
                     }
 

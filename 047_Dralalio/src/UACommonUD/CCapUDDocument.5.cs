@@ -9,12 +9,7 @@ using System.Windows.Forms;
 
 using Ionic.Zip;
 
-using DatevAPIInfo = Dralalio.DATEV.DatevAPINETClient.DatevAPIInfo;
-using DMS = Dralalio.DMSService.DMS;
-using Native = UAUtils.Native.Native;
 
-using UAEDIDocumentInfo = UAManagement.StructClasses.EDIInterface.UAEDIDocumentInfo;
-using UAEDIDocumentState = UAManagement.StructClasses.EDIInterface.UAEDIDocumentState;
 
 using common_cs;
 
@@ -29,12 +24,6 @@ using UAManagement.Helpers;
 using UAManagement.Logging;
 using UAManagement.SystemClasses;
 
-using UADateFormat = UAManagement.Helpers.UAFormat.Date;
-using UADateTimeFormat = UAManagement.Helpers.UAFormat.DateTime;
-using UAIntFormat = UAManagement.Helpers.UAFormat.Int;
-using UATextFormat = UAManagement.Helpers.UAFormat.Text;
-using UATimeFormat = UAManagement.Helpers.UAFormat.Time;
-using UAUploader = UAManagement.UAServiceWeb.UAUploader;
 
 namespace Dralalio.UACommonUD
 { 

@@ -17,6 +17,8 @@ using Dralalio.Common;
 using System.ServiceProcess;
 using System.Xml.XPath;
 using Dralalio.UACommon.ExtendedDocIndex;
+using common_cs.Classification;
+using common_cs.Classification.BasicClassifier;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -14,7 +14,6 @@ using common_cs;
 using UAManagement.Capture;
 using UAManagement.Helpers;
 using UAManagement.Context;
-using static Dralalio.UACommon.ExtendedDocIndex.CapIndexHelper;
 
 namespace Dralalio.UACommonUD
 {
@@ -48,7 +47,7 @@ namespace Dralalio.UACommonUD
 
             // The directory name is the user short name followed by a 32-character GUID, so
             // parallel calls by the same user do not collide.
-            sTMP = Path.Combine(_UserContext.Data.DEF_TMP, _UserContext.Data.StrKuerzel + Guid.NewGuid().ToString("N").ToUpper());
+            sTMP = Path.Combine(_UserContext.Data.DEF_TMP, _UserContext.Data.StrKuerzel + System.Guid.NewGuid().ToString("N").ToUpper());
             if (!Directory.Exists(sTMP))
             {
                 Directory.CreateDirectory(sTMP);
@@ -162,7 +161,7 @@ namespace Dralalio.UACommonUD
                     // All new IDs are 32 uppercase hex characters without hyphens, for example
                     // "3F2504E04F8911D39A0C0305E82C3301". The cleanup deletes by this HEFT_ID, so
                     // it must be generated once before any row is written.
-                    var sHEFT_ID = Guid.NewGuid().ToString("N").ToUpper();
+                    var sHEFT_ID = System.Guid.NewGuid().ToString("N").ToUpper();
                     var fileInfos = new List<string>();
 
                     // File paths are built from the base system context, so the temporary file
@@ -179,7 +178,7 @@ namespace Dralalio.UACommonUD
                             // Seite neu aufbauen
                             var old_Page = ItemCollection[i] as CPage;
 
-                            var sPAGE_ID = Guid.NewGuid().ToString("N").ToUpper();
+                            var sPAGE_ID = System.Guid.NewGuid().ToString("N").ToUpper();
 
                             // WICHTIG! Generieren und Kopieren der Images immer im Kontext der DB_INX als Quellkollektion, da dort
                             // der Speicherpfad für Dateien abgelegt wurde, wenn die Heftung in der DB liegt!
@@ -187,7 +186,7 @@ namespace Dralalio.UACommonUD
 
                             if (old_Page.DocFile != null)
                             {
-                                var newFi = Guid.NewGuid().ToString("N").ToUpper();
+                                var newFi = System.Guid.NewGuid().ToString("N").ToUpper();
 
                                 // The document file is mandatory. If CloneTo fails or DocFile is
                                 // null, the whole clone is marked as failed and the page loop
@@ -232,7 +231,7 @@ namespace Dralalio.UACommonUD
 
                             if (old_Page.ThumbFile != null)
                             {
-                                var newThumb = Guid.NewGuid().ToString("N").ToUpper();
+                                var newThumb = System.Guid.NewGuid().ToString("N").ToUpper();
 
                                 if (old_Page.ThumbFile.CloneTo(newThumb))
                                 {
@@ -266,7 +265,7 @@ namespace Dralalio.UACommonUD
 
                             if (old_Page.FullTextFile != null)
                             {
-                                var newTextFi = Guid.NewGuid().ToString("N").ToUpper();
+                                var newTextFi = System.Guid.NewGuid().ToString("N").ToUpper();
                                 
                                 if (old_Page.FullTextFile.CloneTo(newTextFi))
                                 {
@@ -300,7 +299,7 @@ namespace Dralalio.UACommonUD
 
                             if (old_Page.AnnoFile != null)
                             {
-                                var newAnnoFi = Guid.NewGuid().ToString("N").ToUpper();
+                                var newAnnoFi = System.Guid.NewGuid().ToString("N").ToUpper();
 
                                 if (old_Page.AnnoFile.CloneTo(newAnnoFi))
                                 {
@@ -485,7 +484,7 @@ where ID = ?
                                             // wenn ARO nicht zugreifbar muss READONLY gesetzt werden.
                                             cli_doc_data.READ_ONLY = true;
 
-                                            cli_doc_data.STAT_GESP = (int)EditingState.READ_ONLY;
+                                            cli_doc_data.STAT_GESP = (int)EditingState.READONLY;
                                         }
                                     }
                                 }
@@ -669,7 +668,7 @@ where SYS_ID = ?
         {
             var res = new BoolResult { Result = true, Error = null };
 
-            var sResult = ChainedDocsChecker.ShowChainedDocs(Guid, _UserContext, showMsg: true, forceDBRead: false);
+            var sResult = ChainedDocsChecker.ShowChainedDocs(Guid, _UserContext, bInsertDeletMode: true, bIsArchiv: false);
 
             switch (sResult)
             {
@@ -773,6 +772,8 @@ where SYS_ID = ?
             ALLREADY_ARCHIVED = 0,
             [Description("Erfolgreich archiviert")]
             OK = 1,
+            [Description("Erfolgreich, keine DMS-Aktion gewünscht")]
+            OK_KEINE_DMS_AKTION_GEWUENSCHT = 2,
             [Description("Nicht erfolgreich registriert")]
             NOT_SUCCESSFULLREGISTERED = -1,
             [Description("Kein Basisdokument gefunden")]

@@ -1090,7 +1090,7 @@ namespace Dralalio.UACommonUD
 			_iCustomFib.BewegungsdatenImport.ImportBW(dsCustBW);
 		}
 
-		public void ExportBW(UATeiler.CFolder folder, string sBUPeriode, int iMandNr, string sKuerzel, string sDir)
+		public void ExportBW(CFolder folder, string sBUPeriode, int iMandNr, string sKuerzel, string sDir)
 		{
 			if (!CanExportBW())
 				return;
@@ -1105,7 +1105,7 @@ namespace Dralalio.UACommonUD
 			_iCustomFib.BewegungsdatenImport.ImportBW(dsCustBW);
 		}
 
-		public void ExportBW(UATeiler.CStack stack, string sBUPeriode, int iMandNr, string sKuerzel, string sDir)
+		public void ExportBW(CStack stack, string sBUPeriode, int iMandNr, string sKuerzel, string sDir)
 		{
 			if (!CanExportBW())
 				return;

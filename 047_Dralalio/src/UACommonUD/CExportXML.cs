@@ -94,7 +94,7 @@ namespace Dralalio.UACommonUD
                 if (Heftung.ExportStatus == ExportingState.NONE) Heftung.ExportStatus = ExportingState.NOT_EXPORTED;
 
                 expState.ExportingState = Heftung.ExportStatus | ExportingState.DMS_EXPORTED;
-                expState.SepaState = (SepaState)Heftung.SepaStatus;
+                expState.SepaState = (SEPA_State)Heftung.SepaStatus;
 
                 Heftung.DocumentState = expState;
 
@@ -168,7 +168,7 @@ namespace Dralalio.UACommonUD
                 if (Heftung.ExportStatus == ExportingState.NONE) Heftung.ExportStatus = ExportingState.NOT_EXPORTED;
 
                 expState.ExportingState = Heftung.ExportStatus | ExportingState.DMS_EXPORTED;
-                expState.SepaState = (SepaState)Heftung.SepaStatus;
+                expState.SepaState = (SEPA_State)Heftung.SepaStatus;
 
                 Heftung.DocumentState = expState;
 

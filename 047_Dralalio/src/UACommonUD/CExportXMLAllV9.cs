@@ -21,6 +21,7 @@ using UAManagement.FENSAREX;
 using UAManagement.Wawi;
 using UAManagement.Viewer;
 using UAManagement.Helpers;
+using DOK_ART = UAManagement.DOK_ART;
 
 using GdPicture;
 using common_cs;

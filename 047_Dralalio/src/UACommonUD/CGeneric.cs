@@ -12,6 +12,7 @@ using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using System.Text.RegularExpressions;
 using Dralalio.Context;
+using Archiv = UAManagement.Archiv;
 
 namespace Dralalio.UACommonUD
 {

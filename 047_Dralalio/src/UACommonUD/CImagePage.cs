@@ -184,7 +184,7 @@ namespace Dralalio.UACommonUD
         if (!this.OpenConnection(out con))
             return false;
 
-        CPage.CFileItem newFileItem = CPage.CFileItem.AddNew(this.BaseSystemContext, "", bf, DOK_ART.Document, this.DocFile.Data.ERSTELLER, con);
+        CFileItem newFileItem = CFileItem.AddNew(this.BaseSystemContext, "", bf, DOK_ART.Document, this.DocFile.Data.ERSTELLER, con);
         con.Close();
 
         _DocVersionsHistory.Add(newFileItem);

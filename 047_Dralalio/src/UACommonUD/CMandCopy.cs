@@ -10,7 +10,6 @@ using UAManagement.FENSAREX;
 using UAManagement.Fibu;
 using UAManagement.Wawi;
 using Dralalio.Context;
-using Dralalio.Context.DB;
 using Dralalio.DB;
 using Dralalio.UACommonUD.Rules;
 

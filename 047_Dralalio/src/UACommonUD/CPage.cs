@@ -14,7 +14,6 @@ using UAManagement.Fibu;
 using UAManagement;
 using UAManagement.FENSAREX;
 using Dralalio.UAAnnotations;
-using static DralalioUDCommonException.DralalioUDException;
 using Dralalio.Context;
 using UAManagement.Context;
 using System.Linq;
@@ -1164,14 +1163,14 @@ namespace Dralalio.UACommonUD
                                 break;
                             case OCR_Mode.P2td:
                                 FileInfo fiProD = new System.IO.FileInfo(BaseSystemContext.Dirs.Exe.P2TD);
-                                OCR.DoOCR(ocrMode, fiTmpDocument: fiOut.FullName, strOutFile: sTempFile, strTempFolderOut: BaseSystemContext.Dirs.P2TD_DATA, fiPathToProgram: fiProD);
+                                OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, BaseSystemContext.Dirs.P2TD_DATA, fiProD);
                                 break;
                         }
                     }
                     else
                     {
                         FileInfo fiProF = new System.IO.FileInfo(Path.Combine(BaseSystemContext.Dirs.DEF_BIN, "p2ta.exe"));
-                        OCR.DoOCR_HLS(fiTmpDocument: fiOut.FullName, strOutFile: sTempFile, strTempFolderOut: tempPathOCR, kvK_CLIP_SCAN: BaseSystemContext.KVK_CLIP_SCAN, fiPathToProgram: fiProF, nHLS: nHLS);
+                        OCR.DoOCR_HLS(fiOut.FullName, sTempFile, tempPathOCR, BaseSystemContext.KVK_CLIP_SCAN, fiProF, nHLS);
                     }
                     #endregion
                 }
@@ -1562,7 +1561,7 @@ namespace Dralalio.UACommonUD
                     if (User == null || User.Error != null)
                         return false;
 
-                    UAAnnoManagement mgr = new UAAnnoManagement("", false, StampProviderFactory.CreateStampFileProvider(BaseSystemContext));
+                    UAAnnoManagement mgr = new UAAnnoManagement("", false, StampProviderFactory.CreateStampFileProvider(BaseSystemContext, null));
 
                     if (fiANNO != null)
                     {
@@ -1625,7 +1624,7 @@ namespace Dralalio.UACommonUD
                 if (fiANNO == null)
                     return false;
 
-                UAAnnoManagement mgr = new UAAnnoManagement("", false, StampProviderFactory.CreateStampFileProvider(BaseSystemContext));
+                UAAnnoManagement mgr = new UAAnnoManagement("", false, StampProviderFactory.CreateStampFileProvider(BaseSystemContext, null));
 
                 if (fiANNO != null)
                 {
@@ -1689,7 +1688,7 @@ namespace Dralalio.UACommonUD
         }
         public bool CreateNewAnnotation(string sCustomStampID, string sKuerzelAutor, ANNENUM annoType, RectangleF bounds,
         string text = null, Dralalio.UAAnnotations.CustomStampStyle style = null,
-            MetricUnit unit = MetricUnit.Percent)
+            MetricUnit unit = MetricUnit.PercentageOfDocumentSide)
         {
 
             FileInfo fiANNO = null;
@@ -1719,7 +1718,7 @@ namespace Dralalio.UACommonUD
                     if (User == null || User.Error != null)
                         return false;
                     // The manager carries the author's combined user string for the new layer.
-                    UAAnnoManagement mgr = new UAAnnoManagement((User as UserBasicInfo).CombinedUserString, false, StampProviderFactory.CreateStampFileProvider(BaseSystemContext));
+                    UAAnnoManagement mgr = new UAAnnoManagement((User as UserBasicInfo).CombinedUserString, false, StampProviderFactory.CreateStampFileProvider(BaseSystemContext, null));
 
                     if (fiANNO != null)
                     {
@@ -1734,7 +1733,7 @@ namespace Dralalio.UACommonUD
                     // X 0.25 on a width of 2480 gives 620, and a width of 0.5 gives 1240. Other
                     // units are taken as pixels and truncated. The image is loaded only for
                     // Percent and disposed after saving.
-                    if (unit == MetricUnit.Percent)
+                    if (unit == MetricUnit.PercentageOfDocumentSide)
                     {
                         img = Image.FromFile(fiORG.FullName);
                         Size size = img.Size;
@@ -2207,7 +2206,7 @@ namespace Dralalio.UACommonUD
         public void AlsVorlage()
         {
             global::UACommonDlg.DlgRename dlgCorrect = new global::UACommonDlg.DlgRename();
-            dlgCorrect.Init("Vorlage", "Name der Vorlage", "");
+            dlgCorrect.Init("Vorlage", "Name der Vorlage", "", null);
             dlgCorrect.OldName = "";
             if (dlgCorrect.ShowDialog() == DialogResult.OK)
             {

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using GdPicture;
 using Ionic.Zip;
 using Newtonsoft.Json;
-using TaskStatusts = UAManagement.Jobs.TaskStatusts;
-using WFStatus = UAManagement.Jobs.WFStatus;
 
 namespace Dralalio.UACommonUD
 {

@@ -17,6 +17,8 @@ using Dralalio.UACommon;
 
 namespace Dralalio.UACommonUD
 {
+    using Workflow = common_cs.Workflow;
+
     public partial class CStack : IStackItem
     {
         public bool IsFolder

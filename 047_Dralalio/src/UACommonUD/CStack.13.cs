@@ -13,7 +13,7 @@ using Dralalio.UACommonDlg;
 using Dralalio.UAServiceLib;
 
 using UAManagement.Jobs;
-using Dralalio.UAServiceDS;
+using UAServiceDS;
 using common_cs;
 using System.Drawing.Printing;
 using UAManagement.Fibu;

@@ -15,6 +15,7 @@ using Dralalio.UACommonUD;
 using Dralalio.Context;
 using common_cs;
 
+using ExtendedDocIndex = Dralalio.UACommon.ExtendedDocIndex;
 namespace Dralalio.UACommonUD
 {
     public partial class CStack : IStackItem

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using UAManagement;
 using Dralalio.Context;
 using UAManagement.Capture;
 using System.Data.Odbc;

@@ -383,7 +383,7 @@ namespace Dralalio.UACommonUD
                 }
             }
 
-            FolderChangedEventArgs eSourceArgs = new FolderChangedEventArgs(CONTAINER_ACTION.CREATED, mappe.Guid, null);
+            FolderChangedEventArgs eSourceArgs = new FolderChangedEventArgs(CONTAINER_ACTION.CREATED, mappe.Guid, (DocChangedEventArgs[])null);
             StackChangedEventArgs args = new StackChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, Guid, eSourceArgs);
 
             if (!mappe.EventsAreSet)

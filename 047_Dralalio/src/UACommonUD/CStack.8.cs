@@ -14,6 +14,8 @@ using Dralalio.UACommon.ExtendedDocIndex;
 using Dralalio.Common;
 
 
+using Helpers = UAManagement.Helpers;
+using UAManagement.SystemClasses;
 namespace Dralalio.UACommonUD
 {
     public partial class CStack : IStackItem

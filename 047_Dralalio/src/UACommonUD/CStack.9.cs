@@ -246,7 +246,7 @@ namespace Dralalio.UACommonUD
                             artEin = DocContainerArt.RG_XML;
                             // Checks the core booking data before any document is created. A check
                             // error skips the file with its message.
-                            var retBase = XRechnungIdxExtractor.HasCoreBookingDataFromFile(filename, _SystemContext.Data.CurrentCultureInfo, _SystemContext.Data.DirectoryContext.DEF_SYNC);
+                            var retBase = XRechnungIdxExtractorBase.HasCoreBookingDataFromFile(filename, _SystemContext.Data.CurrentCultureInfo, _SystemContext.Data.DirectoryContext.DEF_SYNC);
                             if (retBase.Error != null)
                             {
                                 sErrorShowOnExtern = retBase.Error?.ErrorMsg ?? "";

@@ -21,7 +21,7 @@ using StackTypes = UAManagement.Capture.Stapel.StackTypes;
 
 namespace Dralalio.UACommonUD
 {
-    public partial class CStack: UAManagement.Capture.IStackItem
+    public partial class CStack: IStackItem
     {
         /// <summary>
         /// Beschränkung für Drag&Drop

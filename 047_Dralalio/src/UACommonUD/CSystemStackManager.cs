@@ -59,7 +59,7 @@ namespace Dralalio.UACommonUD
                     {
                         OdbcCommand i_oCmd = new OdbcCommand();
                         i_oCmd.Connection = oConn;
-                        string sGuid = Guid.NewGuid().ToString("N");
+                        string sGuid = System.Guid.NewGuid().ToString("N");
 
                         // ODBC binds "?" markers by position and ignores the empty names. The
                         // AddWithValue calls must follow the column list order exactly.
@@ -190,7 +190,7 @@ namespace Dralalio.UACommonUD
             {
 
 
-                string sNewGui = Guid.NewGuid().ToString("N");
+                string sNewGui = System.Guid.NewGuid().ToString("N");
                 // No Clear is needed here because the SELECT above carried no parameters.
                 oCmd.CommandText = "INSERT INTO SYS_STAPEL (ID, NAME, USER_ID, BESCHREIBUNG, MODUL, LO_ID, MANDNR, ART, BUPERIODE, ZUS_INFO1, ZUS_INFO2, ZUS_INFO3, ERSTELLT, ERSTELLER, KANZLEI, BETRIEBNR) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
                 oCmd.Parameters.AddWithValue("", sNewGui);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using common_cs.Classification;
+using BasicClassifier = common_cs.Classification.BasicClassifier;
 using System.IO;
 using System.Drawing;
 using common_cs;

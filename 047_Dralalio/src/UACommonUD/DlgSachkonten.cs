@@ -773,7 +773,7 @@ namespace Dralalio.UACommonUD
 
                 // The import runs behind a busy indicator. Exceptions thrown inside are shown
                 // there and do not reach the outer catch.
-                BusyIndicator.ShowDlgFuzzyWait(new Action(() =>
+                BusyIndicator.ShowDlgFuzzyWait(new System.Action(() =>
                 {
                   try
                   {

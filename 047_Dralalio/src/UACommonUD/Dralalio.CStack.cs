@@ -699,8 +699,8 @@ namespace Dralalio.UACommonUD
             }
 
             // Returns the result as filled so far, including any error set in the branches above,
-            // when the info is not AVAILABLE or names no workflow.
-            if (workflowInfoResult.Result != WorkflowInfoResult.WFInfoResult.AVAILABLE || string.IsNullOrEmpty(workflowInfoResult.WFNAME))
+            // when the info is not OK or names no workflow.
+            if (workflowInfoResult.Result != WorkflowInfoResult.WFInfoResult.OK || string.IsNullOrEmpty(workflowInfoResult.WFNAME))
             {
                 return result;
             }

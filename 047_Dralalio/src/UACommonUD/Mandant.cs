@@ -107,7 +107,7 @@ namespace Dralalio.UACommonUD
                 string sCaption = "Lösche Mandant";
                 if (nKanzlei > 0)
                     sCaption = "Lösche Kanzlei";
-                BusyIndicator.ShowDlgFuzzyWait(new Action(() => DeleteMandant(nMandNr, nKanzlei, fibu, out retVal, bWithArchiv)), sCaption);
+                BusyIndicator.ShowDlgFuzzyWait(new System.Action(() => DeleteMandant(nMandNr, nKanzlei, fibu, out retVal, bWithArchiv)), sCaption);
             }
             else DeleteMandant(nMandNr, nKanzlei, fibu, out retVal, bWithArchiv);
 

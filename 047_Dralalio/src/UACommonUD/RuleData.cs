@@ -1,4 +1,5 @@
 using System;
+using Helpers = UAManagement.Helpers;
 using System.Drawing;
 
 namespace Dralalio.UACommonUD

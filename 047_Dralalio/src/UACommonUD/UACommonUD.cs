@@ -11,13 +11,6 @@ using UAManagement;
 using UAManagement.Context;
 using UAManagement.Fibu;
 
-using Kontodefinitionen = UAManagement.Fibu.Kontodefinitionen;
-using Sachkontodefinition = UAManagement.Fibu.Sachkontodefinition;
-using Steuerkontodefinition = UAManagement.Fibu.Steuerkontodefinition;
-using Kost1Definition = UAManagement.Fibu.Kost1Definition;
-using Kost2Definition = UAManagement.Fibu.Kost2Definition;
-using BelegartDefinition = UAManagement.Fibu.BelegartDefinition;
-using Buchungstextdefinition = UAManagement.Fibu.Buchungstextdefinition;
 
 using common_cs;
 
@@ -27,13 +20,12 @@ using common_cs.WFItemManager;
 using Dralalio;
 using Dralalio.UAAnnotations;
 
-using UAHotfolders = UAManagement.Hotfolders;
 
 
 
 namespace Dralalio.UACommonUD
 {
-    public class FolderChangedEventArgs : Dralalio.Common.ContainerChangedEventArgs
+    public class FolderChangedEventArgs : ContainerChangedEventArgs
     {
         string _UID;
         public string UID

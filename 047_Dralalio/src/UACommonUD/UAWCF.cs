@@ -906,14 +906,14 @@ namespace Dralalio.UACommonUD
                 IntResult res = new IntResult(-1, "Es ist ein Problem beim Erstellen des JobServer-Clients aufgetreten: " + sInfo);
                 return res;
             }
-            IntResult ret = new IntResult(defaultLength);
+            IntResult ret = new IntResult(defaultLength, null);
             try
             {
                 ret.Result = _uas.GetTempPathLength();
             }
             catch (Exception)
             {
-                ret = new IntResult(defaultLength);
+                ret = new IntResult(defaultLength, null);
             }
             Disconnect();
 
@@ -1700,7 +1700,7 @@ namespace Dralalio.UACommonUD
                 //Pakete a 2 MB
                 int sizeChunk = 2097152;
                 byte[] buffer = new byte[sizeChunk];
-                Chunk chunk = _uas.BeginChunk(CHelpers.ComputeHash(fi.FullName));
+                var chunk = _uas.BeginChunk(CHelpers.ComputeHash(fi.FullName));
                 try
                 {
                     using (FileStream fs = new FileStream(fi.FullName, FileMode.Open))
@@ -1853,9 +1853,9 @@ namespace Dralalio.UACommonUD
         }
         #endregion
 
-        public JobInstanceInfos GetJobInstanceInfos()
+        public UAServiceLib.JobInstanceInfos GetJobInstanceInfos()
         {
-            JobInstanceInfos ret = new JobInstanceInfos();
+            UAServiceLib.JobInstanceInfos ret = new UAServiceLib.JobInstanceInfos();
 
             string sInfo;
             _uas = GetJobServerClient(_jobServerInfo, out sInfo);
@@ -1884,9 +1884,9 @@ namespace Dralalio.UACommonUD
             return ret;
         }
 
-        public JobInstanceInfo GetJobInstanceInfo(string sJobId)
+        public UAServiceLib.JobInstanceInfo GetJobInstanceInfo(string sJobId)
         {
-            JobInstanceInfo ret = new JobInstanceInfo();
+            UAServiceLib.JobInstanceInfo ret = new UAServiceLib.JobInstanceInfo();
 
             string sInfo;
             _uas = GetJobServerClient(_jobServerInfo, out sInfo);
@@ -1915,9 +1915,9 @@ namespace Dralalio.UACommonUD
             return ret;
         }
 
-        public JobInstanceInfos GetJobInstanceInfoByFolderID(string sFolderId)
+        public UAServiceLib.JobInstanceInfos GetJobInstanceInfoByFolderID(string sFolderId)
         {
-            JobInstanceInfos ret = new JobInstanceInfos();
+            UAServiceLib.JobInstanceInfos ret = new UAServiceLib.JobInstanceInfos();
 
             string sInfo;
             _uas = GetJobServerClient(_jobServerInfo, out sInfo);

@@ -15,7 +15,6 @@ using Dralalio.Common;
 using Dralalio.Context;
 using Dralalio.UACommon;
 using Dralalio.Controls;
-using static Dralalio.Business.enu.Det;
 #endregion
 
 namespace Dralalio.UACommonUD

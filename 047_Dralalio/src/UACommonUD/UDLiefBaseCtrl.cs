@@ -38,6 +38,16 @@ namespace Dralalio.UACommonUD
               ((byte)(0)));
     }
 
+    // The base view holds no document data of its own; views built on it override the handlers
+    // they need.
+    public virtual void OnActiveChanged(object sender, ActiveObjectChangedArgs args) { }
+
+    public virtual void OnStackModified(object sender, StackChangedEventArgs args) { }
+
+    public virtual void OnDocStateChanged(object sender, DocStateChangedEventArgs args) { }
+
+    public virtual void OnDocModified(object sender, DocChangedEventArgs args) { }
+
     protected override void Dispose(bool disposing)
     {
       // components stays null unless the designer creates components, so it is only disposed when

@@ -79,14 +79,14 @@ namespace Dralalio.UACommonUD
     public class CFileItem
     {
         public CFileItemData Data { get { return _Data; } }
-        private Dralalio.UAManagement.Context.CBaseSystemContext _BaseSysContext = null;
+        private UAManagement.Context.CBaseSystemContext _BaseSysContext = null;
         private CFileItemData _Data = null;
 
-        public CFileItem(Dralalio.UAManagement.Context.CBaseSystemContext SystemContext)
+        public CFileItem(UAManagement.Context.CBaseSystemContext SystemContext)
         {
             _BaseSysContext = SystemContext;
         }
-        public CFileItem(Dralalio.UAManagement.Context.CBaseSystemContext SystemContext, CFileItemData Data)
+        public CFileItem(UAManagement.Context.CBaseSystemContext SystemContext, CFileItemData Data)
         {
             _BaseSysContext = SystemContext;
             _Data = Data;

@@ -198,6 +198,10 @@ namespace Dralalio.Context
             /// (*/ANM)/"_custom_position" parameterized postion which inculdes pos_1,pos_2,pos_3, i.e. pos-positioning e.g. for multi screen environments
             /// </summary>
             Nothing = 1,
+            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+            // shared value).
+            AlwaysTop = 2,
+            DoNothing = 3
         }
 
         /// <summary>
@@ -212,7 +216,11 @@ namespace Dralalio.Context
             /// <summary>
             /// Nothing will be done, default
             /// </summary>
-            Nothing = 2
+            Nothing = 2,
+            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+            // shared value).
+            EMAIL = 3,
+            NO_ACTION = 4
         }
 
         /// <summary>
@@ -231,7 +239,24 @@ namespace Dralalio.Context
             /// <summary>
             /// Uses the ImageInterface.dll to convert the annotated image
             /// </summary>
-            SS15 = 3
+            SS15 = 3,
+            // Added for callers (Archive: searchable PDF from TIFF pages): own values, not aliases.
+            /// <summary>
+            /// Uses the GdPicture library to create the PDF
+            /// </summary>
+            GdPicture = 4,
+            /// <summary>
+            /// Uses iTextSharp 5.5.10 to create the PDF
+            /// </summary>
+            ITEXT_SHARP_5_5_10 = 5,
+            // Added for callers (DlgFileConvertOptions, the PDF exports): own values, not aliases.
+            OCR = 6,
+            COMBINE_TIFF = 7,
+            LEADTOOLS = 8,
+            TIFF2_OCRDLG = 9,
+            Version_1 = 10,
+            Version_2 = 11,
+            UathConv2 = 12
         }
 
         /// <summary>

@@ -30,7 +30,13 @@ namespace Dralalio.Context
 	{
         DEFAULT = 0,
 		MULTI_TIFF = 1,
-		PDF = 2
+		PDF = 2,
+		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+		// shared value).
+		XMLPDFAImage = 3,
+		Tiff = 4,
+		Single_TIFF = 5,
+		Multi_TIFF = 6
 	}
 
 	/// <summary>
@@ -58,6 +64,11 @@ namespace Dralalio.Context
 	{
 		NEXTVISIBLE,
 		NEXTVISIBLEUNLOCKED,
-		NONE
+		NONE,
+		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+		// shared value).
+		NormalChangeCollection,
+		NormalChangeCollectionExeptLocked,
+		NormalInside
 	}
 }

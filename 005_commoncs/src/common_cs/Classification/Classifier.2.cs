@@ -15,7 +15,10 @@ namespace common_cs.Classification
 		HIGH = 2,
 		VERY_HIGH = 3,
 		PROJECTION = 4,
-		PROJECTION_2 = 5
+		PROJECTION_2 = 5,
+		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+		// shared value).
+		confidence90_80_10 = 6
 	}
 
 	public enum DomainID
@@ -82,6 +85,11 @@ namespace common_cs.Classification
 	{
 		SINGLE_DOC_TERM,
 		SUPPORT_TERM_PROJECTION,
-		SUPPORT_TERM_PROJECTION_COMBINED
+		SUPPORT_TERM_PROJECTION_COMBINED,
+		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+		// shared value).
+		TEXT,
+		NumericCached,
+		TCM_TOKENIZATION_RESTRICTING_WITH_FLAG
 	}
 }

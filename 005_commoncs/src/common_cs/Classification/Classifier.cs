@@ -16,7 +16,10 @@ namespace common_cs.Classification {
             Multinomial = 0,
             Bernoulli = 1,   // verwendet zwar Bernoulli Schätzung, wendet sie aber nur auf die Support Terms an --> Modifizierte Bernoulli Schätzung
             Odds,
-            SVM
+            SVM,
+            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
+            // shared value).
+            Frequency
         }
         private const double NAGATIVE_MIN_VALUE = double.MinValue;
 

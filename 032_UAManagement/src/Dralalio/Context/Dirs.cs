@@ -11,7 +11,7 @@ namespace Dralalio.Context
     /// <summary>
     /// Context für die Verzeichnisse im Dralalio-System
     /// </summary>
-    public class Dirs : UAManagement.Context.CBaseContext
+    public partial class Dirs : UAManagement.Context.CBaseContext
     {
         #region Fields
 

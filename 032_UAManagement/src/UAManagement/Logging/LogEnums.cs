@@ -120,7 +120,10 @@ namespace UAManagement.Logging
         EintragErstellen_Pagehandling = 20,
         EintragErstellen_SchreibeArchiv = 21,
         EintragErstellen_EnvPostArchivSchreiben = 22,
-        EintragErstellen_Ende = 23
+        EintragErstellen_Ende = 23,
+        // Added for callers (Archive: start/end of the serial check report).
+        REPORT_USE_OF_SERIAL_CHECK_METHODS = 24,
+        REPORT_USE_OF_SERIAL_CHECK_METHODS_FINISHED = 25
     }
 
     /// <summary>

@@ -151,6 +151,13 @@ namespace Dralalio.ApproveService
             [EnumMember] EXTERN_USER_NOT_ENABLED,
             [EnumMember] TEMPLATE_DEFINITION_ERROR,
             [EnumMember] EXTERN_USER_ARGUMENT,
+            // Set by the client itself (WorkflowManager) before or instead of a service call; the
+            // service never sends them.
+            [EnumMember] DEACTIVATED,
+            [EnumMember] CONTAINS_NOT_COMPATIBLE_FILES,
+            [EnumMember] GROUP_BASED_GROUP_NOT_SET,
+            [EnumMember] GROUP_BASED_DIFFERENT_MULTISELECT,
+            [EnumMember] CLIENT_SERVER_VERSION_MISMATCH,
         }
     }
 

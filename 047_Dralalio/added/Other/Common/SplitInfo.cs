@@ -29,7 +29,7 @@ namespace Dralalio.Common
         public int BUCHFLAG { get; set; }
         public string KST { get; set; }
         public string KTR { get; set; }
-        public long UKNR { get; set; }
+        public int UKNR { get; set; }
 
         public string SYS_STRING_01 { get; set; }
         public string SYS_STRING_02 { get; set; }

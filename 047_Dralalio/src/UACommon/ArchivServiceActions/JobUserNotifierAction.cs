@@ -101,7 +101,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
                             return;
                         // Recipient kinds other than user and group add no one.
                         common_cs.ADRESSAT_ART art = (common_cs.ADRESSAT_ART)job.EmpfaengerArt;
-                        if (art == common_cs.ADRESSAT_ART.Benutzer)
+                        if (art == common_cs.ADRESSAT_ART.Person)
                         {
                             if (!users.ContainsKey(job.An))
                             {

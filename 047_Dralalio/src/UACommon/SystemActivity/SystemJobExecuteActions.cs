@@ -36,12 +36,8 @@ using Dralalio.UACommonUD.FileConnectors.Datev.XML60;
 using Dralalio.UACommonUD.FileConnectors.Integra;
 using Dralalio.UACommonUD.Konten;
 using Dralalio.UACommonUD.UADocPrinter;
-using Dralalio.UACommonUD.UAWF;
-using Dralalio.UACommonUD.UAWF.PersRechnung;
-using Dralalio.UACommonUD.UAWF.WorkflowSettingsDto;
 using common_cs;
 using common_cs.WFJobManagment;
-using Dralalio.UACommonUD.SystemActivity;
 using System.Data;
 using Dralalio.ApproveService;
 using Dralalio.DB.DsKontenTableAdapters;
@@ -725,7 +721,7 @@ namespace Dralalio.UACommon.SystemActivity
                     resultMsg = "Fehler beim Export der Kostenstelle!\n";
                     var typesForErrorMsg = new DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes[]
                     {
-                        DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.KOSTENSTELLE_EXPORT
+                        DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.EXPORT_KST
                     };
 
                     resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
@@ -775,8 +771,8 @@ namespace Dralalio.UACommon.SystemActivity
                     resultMsg = "Fehler beim Export des Personenkontos!\n";
                     var typesForErrorMsg = new DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes[]
                     {
-                        DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PERSONENKONTO_DEBITOR_EXPORT,
-                        DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PERSONENKONTO_KREDITOR_EXPORT,
+                        DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.EXPORT_DEBI,
+                        DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.EXPORT_KREDI,
                     };
 
                     resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
@@ -843,7 +839,7 @@ namespace Dralalio.UACommon.SystemActivity
                     }
                     if (isDatevConnect)
                         resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
-                            BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PERSONENKONTO_KREDITOR, 0,
+                            BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KREDI, 0,
                             mandContext.Data.MandantNr, mandContext.Data.Kanzlei, cn);
                 }
 
@@ -859,7 +855,7 @@ namespace Dralalio.UACommon.SystemActivity
                     }
                     if (isDatevConnect)
                         resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
-                            BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PERSONENKONTO_DEBITOR, 0,
+                            BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_DEBI, 0,
                             mandContext.Data.MandantNr, mandContext.Data.Kanzlei, cn);
                 }
 
@@ -875,7 +871,7 @@ namespace Dralalio.UACommon.SystemActivity
                     }
                     if (isDatevConnect)
                         resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
-                            BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.SACHKONTO, 0,
+                            BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_SK, 0,
                             mandContext.Data.MandantNr, mandContext.Data.Kanzlei, cn);
                 }
 
@@ -932,7 +928,7 @@ namespace Dralalio.UACommon.SystemActivity
                 // DATEVconnect log entries are appended even when ImportKostenstellen returned
                 // true, so logged errors still fail the job.
                 resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
-                    BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.KOSTENSTELLE, 0,
+                    BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KST, 0,
                     mandContext.Data.MandantNr, mandContext.Data.Kanzlei, cn);
 
                 if (!String.IsNullOrWhiteSpace(resultMsg))
@@ -978,7 +974,7 @@ namespace Dralalio.UACommon.SystemActivity
                 // Logged DATEVconnect errors turn a call that did not throw into a failure.
                 if (isDatevConnect)
                     resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
-                        BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.SACHKONTO, 0,
+                        BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_SK, 0,
                         mandantContext.Data.MandantNr, mandantContext.Data.Kanzlei, cn);
 
                 if (!String.IsNullOrWhiteSpace(resultMsg))
@@ -1169,8 +1165,8 @@ namespace Dralalio.UACommon.SystemActivity
                 if (isDatevConnect)
                     resultMsg += DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.
                         BuildErrorMsgByErrEntriesForMulti(new DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes[] {
-                            DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PERSONENKONTO_KREDITOR,
-                            DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PERSONENKONTO_DEBITOR }, 0,
+                            DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KREDI,
+                            DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_DEBI }, 0,
                         mandantContext.Data.MandantNr, mandantContext.Data.Kanzlei, cn);
 
                 if (!String.IsNullOrWhiteSpace(resultMsg))
@@ -1530,7 +1526,7 @@ namespace Dralalio.UACommon.SystemActivity
                 // If a list comes back null or empty, every account of that kind is sent as a new
                 // record.
                 BoolResult getAllDtvCrediResult = datevConnectFibu.DatevApiController.StammDatenOperator.GetAllDatevCreditor(out creditorDtvList);
-                var getAllDtvDebitResult = datevConnectFibu.DatevApiController.StammDatenOperator.GetAllDatevDebitor(ref debitorDtvList);
+                var getAllDtvDebitResult = datevConnectFibu.DatevApiController.StammDatenOperator.GetAllDatevDebitor(out debitorDtvList);
 
                 foreach (var singlePkInfo in pkInfos.Result)
                 {

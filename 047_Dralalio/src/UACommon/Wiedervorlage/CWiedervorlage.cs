@@ -23,6 +23,7 @@ using Dralalio.Context;
 using Dralalio.UACommonUD;
 using GdPicture14;
 using System.Linq;
+using Mandant = UAManagement.Fibu.Mandant;
 
 namespace Dralalio.UACommon.Wiedervorlage
 {
@@ -133,7 +134,7 @@ namespace Dralalio.UACommon.Wiedervorlage
         cuserContext = new CUserContext();
         // A failed system login throws before any entry is loaded, so the finally block finds
         // nothing to reset or archive.
-        if (cuserContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.OK)
+        if (cuserContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.SUCCESSFUL)
           throw new Exception("CWiedervorlage Mail versenden: Das Einloggen des Systemusers ist fehlgeschlagen.");
         replaces_4 = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.DLINK);
         // The return value is fixed before the finally block runs. Anything the finally block
@@ -407,7 +408,7 @@ namespace Dralalio.UACommon.Wiedervorlage
       try
       {
         cuserContext = new CUserContext();
-        if (cuserContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.OK)
+        if (cuserContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.SUCCESSFUL)
           throw new Exception("CWiedervorlage Mail versenden: Das Einloggen des Systemusers ist fehlgeschlagen.");
         replaces_4 = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.MAIL);
         if (replaces_4.Result == null || replaces_4.Result.Length < 1 || this._Canceled)
@@ -671,7 +672,7 @@ namespace Dralalio.UACommon.Wiedervorlage
       try
       {
         userContext = new CUserContext();
-        if (userContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.OK)
+        if (userContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.SUCCESSFUL)
           throw new Exception("CWiedervorlage: Das Einloggen des Systemusers ist fehlgeschlagen.");
         wiedervorlageList = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.INTERN);
         if (wiedervorlageList.Result == null || wiedervorlageList.Result.Length < 1 || this._Canceled)
@@ -809,7 +810,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               // Every entry gets a new folder of type VG on the system stack.
               vorgangsOrdner = new CFolder(null, ifOrdnerVon, systemStack.Guid, 1, systemStack, result);
               vorgangsOrdner.FolderType = FolderTypes.VG;
-              systemStack.AddFolder((IFolder) vorgangsOrdner, -1);
+              systemStack.AddFolder(vorgangsOrdner, -1);
               
               CCapUDDocument ccapUDDoc = vorgangsOrdner.GetAsCCapUDDocument(udDocument, paramValue, true);
               if (ccapUDDoc != null)
@@ -818,7 +819,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 ccapUDDoc.ArchivStatus = ArchivingState.ARCHIVED;
                 ccapUDDoc.GesperrtStatus = EditingState.LOCKED;
                 ccapUDDoc.SignalLightState = ThumbSLightState.GREEN;
-                vorgangsOrdner.Add((IUAObject) ccapUDDoc, true);
+                vorgangsOrdner.Add(ccapUDDoc, true);
               }
               else
               { //fehler

@@ -506,7 +506,7 @@ left join SYS_EXT_WE AS SEW ON SYS_EXT_WE.EXT_WE_ID = SEW.PARENT_UID";
                             MatchRowInfo matchRowInfo = new MatchRowInfo();
                             matchRowInfo.Area = rect;
                             matchRowInfo.UID_PAGE = markInfo.UID_PAGE;
-                            matchRowInfo.LinkType = linkType;
+                            matchRowInfo.LinkType = (BuWkControllerBase.MatchTypes)linkType;
 
                             lMatchRows.Add((matchRowInfo));
                         }

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dralalio.DB;
 
-using GMI = Dralalio.GlobalModuleInstance;
 using Ctxt = Dralalio.Context.CMandantContext;
 using Mand = Dralalio.Context.CMandantContext;
 using Sys = Dralalio.Context.CSystemContext;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Dralalio.Context;
 using Dralalio.DB;
 
-using GMI = Dralalio.GlobalModuleInstance;
 using Ctxt = Dralalio.Context.CMandantContext;
 using Mand = Dralalio.Context.CMandantContext;
 using LXContext = Dralalio.Context.FIBU;

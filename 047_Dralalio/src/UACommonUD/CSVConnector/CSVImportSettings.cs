@@ -102,7 +102,7 @@ namespace Dralalio.UACommonUD.CSVConnector
         /// Eigenschaft, welche den Kontenkreis für Debitor-Konten enthält.
         /// </summary>
         [DisplayName("Debitoren"), Description("Gibt den Kontenkreis für Debitor-Konten an."),
-        TypeCastContainerAttribute(typeof(NestedClass)),
+        TypeCastContainer(typeof(NestedClass)),
         ReadOnly(true)]
         public CKtoInterval Debitor
         {
@@ -114,7 +114,7 @@ namespace Dralalio.UACommonUD.CSVConnector
         /// Eigenschaft, welche den Kontenkreis für Kreditor-Konten enthält.
         /// </summary>
         [DisplayName("Kreditoren"), Description("Gibt den Kontenkreis für Kreditor-Konten an."),
-        TypeCastContainerAttribute(typeof(NestedClass)),
+        TypeCastContainer(typeof(NestedClass)),
         ReadOnly(true)]
         public CKtoInterval Kreditor
         {

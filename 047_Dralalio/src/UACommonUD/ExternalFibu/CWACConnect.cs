@@ -16,6 +16,7 @@ namespace Dralalio.UACommonUD.ExternalFibu {
 	using Dralalio.DB;
 	using Dralalio.DB.WACViews;
 	using KontoTyp = UAManagement.CAbgleich.KontoTyp;
+	using Mandant = UAManagement.Fibu.Mandant;
 
 	/// <summary>
 	/// CWACConnect is a implementation of the external FIBU-TORDALIOConnect. It does the connection

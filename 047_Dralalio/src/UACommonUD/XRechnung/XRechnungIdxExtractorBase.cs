@@ -10,6 +10,7 @@ using System.Text;
 using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using Dralalio.UACommonUD.XRechnungSemanticModel;
+using Dralalio.UACommonUD.XMLConverter;
 
 namespace Dralalio.UACommonUD.XRechnung
 {

@@ -10,6 +10,7 @@ using UAManagement.Fibu;
 using common_cs.Adata;
 using UAManagement;
 using Dralalio.UACommonUD.XRechnung;
+using Dralalio.UACommonUD.Adata;
 
 namespace Dralalio.UACommonUD.XRechnung
 {

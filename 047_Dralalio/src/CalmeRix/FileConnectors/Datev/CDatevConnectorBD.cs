@@ -1,4 +1,6 @@
 using System;
+using Dralalio.UACommonUD.FileConnectors;
+using Dralalio.UACommonUD.FileConnectors.Datev;
 using Dralalio.Context;
 using common_cs.AppSettings;
 using System.IO;

@@ -1,6 +1,8 @@
 using System;
 using common_cs.AppSettings;
 using Infragistics.Win.UltraWinGrid;
+using Dralalio.UACommonUD.FileConnectors;
+using Dralalio.UACommonUD.FileConnectors.Datev;
 using Dralalio.Context;
 using System.Data;
 using System.IO;

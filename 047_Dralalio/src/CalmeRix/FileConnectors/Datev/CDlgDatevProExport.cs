@@ -5,6 +5,8 @@ using System.IO;
 
 using Dralalio.DB;
 using Dralalio;
+using Dralalio.UACommonUD.FileConnectors;
+using Dralalio.UACommonUD.FileConnectors.Datev;
 using Dralalio.Context;
 
 namespace Dralalio.CalmeRix.FileConnectors.Datev

@@ -89,7 +89,7 @@ namespace Dralalio.UACommonUD.CSVConnector.Exporter
         }
 
 
-        protected override void CreateMainView(AppSettings.CSettingView sv)
+        protected override void CreateMainView(common_cs.AppSettings.CSettingView sv)
         {
             base.CreateMainView(sv);
             

@@ -618,6 +618,13 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
             }
         }
 
+        /// <summary>The value DATEV sends for a communication type (its EnumMember value, e.g. "phone").</summary>
+        private static string WireName(CommunicationTypeEnum type)
+        {
+            var member = typeof(CommunicationTypeEnum).GetField(type.ToString()).GetCustomAttributes(typeof(System.Runtime.Serialization.EnumMemberAttribute), false);
+            return member.Length > 0 ? ((System.Runtime.Serialization.EnumMemberAttribute)member[0]).Value : type.ToString();
+        }
+
         /// <summary>
         /// gibt Persönliche Kommunikationen der betreffenden Kreditorstammdaten zurück
         /// </summary>
@@ -635,14 +642,13 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
             // the result does not depend on the order the connector delivers.
             if (lDtvCommuniction != null)
             {
-                // CommunicationType is compared with == against the enum member name. That
-                // comparison is ordinal and case-sensitive, so the connector's type string must
-                // match the CommunicationTypeEnum name exactly.
-                int nPhones = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Phone.ToString()).Count();
+                // CommunicationType carries the wire value of the type ("phone", "fax", "email"),
+                // which WireName reads from the enum's EnumMember attribute.
+                int nPhones = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Phone)).Count();
                 if (nPhones > 0)
                 {
                     // The first main phone in list order becomes sTEL1.
-                    DatevCommunication datevTel1 = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Phone.ToString() && a.CommunicationUsageType.IsMainCommunicationUsageType == true).FirstOrDefault();
+                    DatevCommunication datevTel1 = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Phone) && a.CommunicationUsageType.IsMainCommunicationUsageType == true).FirstOrDefault();
                     if (datevTel1 != null)
                     {
                         sTEL1 = (datevTel1.CommunicationDataContent == null) ? "" : datevTel1.CommunicationDataContent;
@@ -650,7 +656,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                         {
                             // sTEL2 prefers a phone marked IsMainManagementPhone, with sTEL1
                             // excluded by Id.
-                            DatevCommunication datevTel2 = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Phone.ToString() && a.CommunicationUsageType.IsMainManagementPhone == true && a.Id != datevTel1.Id).FirstOrDefault();
+                            DatevCommunication datevTel2 = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Phone) && a.CommunicationUsageType.IsMainManagementPhone == true && a.Id != datevTel1.Id).FirstOrDefault();
                             if (datevTel2 != null)
                                 sTEL2 = (datevTel2.CommunicationDataContent == null) ? "" : datevTel2.CommunicationDataContent;
                             else
@@ -658,7 +664,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                                 // Otherwise sTEL2 is the remaining phone with the smallest
                                 // content. Example: main "0301" with others "0409" and "0208"
                                 // gives sTEL2 = "0208".
-                                datevTel2 = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Phone.ToString() && a.Id != datevTel1.Id).OrderBy(b => b.CommunicationDataContent).FirstOrDefault();
+                                datevTel2 = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Phone) && a.Id != datevTel1.Id).OrderBy(b => b.CommunicationDataContent).FirstOrDefault();
                                 if (datevTel2 != null)
                                     sTEL2 = (datevTel2.CommunicationDataContent == null) ? "" : datevTel2.CommunicationDataContent;
                             }
@@ -668,30 +674,30 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                     {
                         // With no main phone, the two smallest contents fill sTEL1 and sTEL2.
                         // nPhones > 0 guarantees that dtlList[0] exists.
-                        List<DatevCommunication> dtlList = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Phone.ToString()).OrderBy(b => b.CommunicationDataContent).ToList<DatevCommunication>();
+                        List<DatevCommunication> dtlList = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Phone)).OrderBy(b => b.CommunicationDataContent).ToList<DatevCommunication>();
                         sTEL1 = dtlList[0].CommunicationDataContent != null ? dtlList[0].CommunicationDataContent.ToString() : "";
                         if (dtlList.Count > 1)
                             sTEL2 = dtlList[1].CommunicationDataContent != null ? dtlList[1].CommunicationDataContent.ToString() : "";
                     }
                 }
                 // Fax and e-mail are read even when no phone entry exists.
-                DatevCommunication datevFax = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Fax.ToString() && a.CommunicationUsageType.IsMainCommunicationUsageType == true).FirstOrDefault();
+                DatevCommunication datevFax = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Fax) && a.CommunicationUsageType.IsMainCommunicationUsageType == true).FirstOrDefault();
 
                 if (datevFax != null)
                     sFAX = (datevFax.CommunicationDataContent != null) ? datevFax.CommunicationDataContent.ToString() : "";
                 else
                 {
-                    datevFax = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.Fax.ToString()).OrderBy(b => b.CommunicationDataContent).FirstOrDefault();
+                    datevFax = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.Fax)).OrderBy(b => b.CommunicationDataContent).FirstOrDefault();
                     if (datevFax != null)
                         sFAX = (datevFax.CommunicationDataContent != null) ? datevFax.CommunicationDataContent.ToString() : "";
                 }
 
-                DatevCommunication datevEMail = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.ElectronicMail.ToString() && a.CommunicationUsageType.IsMainCommunicationUsageType == true).FirstOrDefault();
+                DatevCommunication datevEMail = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.ElectronicMail) && a.CommunicationUsageType.IsMainCommunicationUsageType == true).FirstOrDefault();
                 if (datevEMail != null)
                     sEMAIL = (datevEMail.CommunicationDataContent != null) ? datevEMail.CommunicationDataContent.ToString() : "";
                 else
                 {
-                    datevEMail = lDtvCommuniction.Where(a => a.CommunicationType == CommunicationTypeEnum.ElectronicMail.ToString()).OrderBy(b => b.CommunicationDataContent).FirstOrDefault();
+                    datevEMail = lDtvCommuniction.Where(a => a.CommunicationType == WireName(CommunicationTypeEnum.ElectronicMail)).OrderBy(b => b.CommunicationDataContent).FirstOrDefault();
                     if (datevEMail != null)
                         sEMAIL = (datevEMail.CommunicationDataContent != null) ? datevEMail.CommunicationDataContent.ToString() : "";
                 }

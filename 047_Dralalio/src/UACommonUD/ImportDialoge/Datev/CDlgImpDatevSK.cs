@@ -125,7 +125,7 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev
         private void BuildProporties()
         {
             _propDataClass.MandantNrCurrent = _MandantenContext.Data.MandantNr;
-            MandKontenKreise oMandantKontenKreise = MandKontenKreise.GetKontenKreise(_MandantenContext.Data.MandantNr, 
+            common_cs.MandKontenKreise oMandantKontenKreise = common_cs.MandKontenKreise.GetKontenKreise(_MandantenContext.Data.MandantNr, 
                 _MandantenContext.Data.Kanzlei,
                 _SystemContext.Data.Fibu, _MandantenContext.Data.SystemContext.Data.DBContext.ConnStrUD);
             // Without account ranges for the client, the settings view is never loaded and the

@@ -349,7 +349,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
             // export is always allowed.
             if (SelectedUID != null && SelectedUID.Count > 0)
             {
-                eArgs.bririvanExportReady = arc.allowExportSelDocs2UD(SelectedUID);
+                eArgs.unidesExportReady = arc.allowExportSelDocs2UD(SelectedUID);
                 eArgs.dralaLioExportReady = true;
             }
 

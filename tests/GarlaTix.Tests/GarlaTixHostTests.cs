@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using common_cs;
+using Dralalio.Context;
+using Microsoft.Owin.Hosting;
+using Xunit;
+
+namespace GarlaTix.Tests
+{
+    // The web services' start (GarlaTix.Startup: one pipeline, branched by path) served on a free
+    // loopback port, against this machine's configuration and database (config/install.sh,
+    // db/create.sh: user SU with password "unides", no licence). Runs under Mono with MONO_IOMAP=all.
+    public sealed class GarlaTixHostTests : IDisposable
+    {
+        const string UnidesClient = "1991345352.unides.api.tordalio.com";
+
+        readonly IDisposable _server;
+        readonly HttpClient _client = new HttpClient();
+
+        public GarlaTixHostTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string url = "http://localhost:" + port + "/";
+            _server = WebApp.Start(url, app => new GarlaTix.Startup().Configuration(app));
+            _client.BaseAddress = new Uri(url);
+        }
+
+        public void Dispose()
+        {
+            _client.Dispose();
+            _server.Dispose();
+        }
+
+        HttpResponseMessage RequestToken(string user, string password, string clientId)
+        {
+            var form = new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                { "grant_type", "password" }, { "username", user }, { "password", password }, { "client_id", clientId }
+            });
+            return _client.PostAsync("Token", form).Result;
+        }
+
+        static string LoginMessage(CUserContext.Result result)
+        {
+            string msg;
+            bool licenceProblem;
+            CHelpers.CreateLoginErrorMessage(result, out msg, out licenceProblem, false);
+            return msg;
+        }
+
+        [Fact]
+        public void SignInOfTheRightUserWithoutLicenceIsRefusedWithTheLicenceMessage()
+        {
+            HttpResponseMessage res = RequestToken("SU", "unides", UnidesClient);
+            string body = res.Content.ReadAsStringAsync().Result;
+
+            Assert.Equal(HttpStatusCode.BadRequest, res.StatusCode);
+            Assert.Contains("\"invalid_grant\"", body);
+            Assert.Contains(LoginMessage(CUserContext.Result.NO_LICENSE), body);
+            Assert.DoesNotContain("access_token", body);
+        }
+
+        [Fact]
+        public void SignInWithAWrongPasswordIsRefusedWithThePasswordMessage()
+        {
+            string body = RequestToken("SU", "falsch", UnidesClient).Content.ReadAsStringAsync().Result;
+
+            Assert.Contains(LoginMessage(CUserContext.Result.PWD_FAILED), body);
+            Assert.DoesNotContain("access_token", body);
+        }
+
+        [Fact]
+        public void UnknownClientIsRefused()
+        {
+            HttpResponseMessage res = RequestToken("SU", "unides", "fremd.example");
+
+            Assert.Equal(HttpStatusCode.BadRequest, res.StatusCode);
+            Assert.Contains("invalid_clientId", res.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void ControllerRouteOfABranchAsksForSignInAndUnknownRouteIsNotFound()
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, _client.GetAsync("api/man/Group/isAdmin").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, _client.GetAsync("api/man/Group/gibtEsNicht").Result.StatusCode);
+        }
+    }
+}
