@@ -750,14 +750,14 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             if (Context.SystemContext != null)
             {
                 
-                stampTextProvider = Dralalio.UAAnnotations.StampProviderFactory.CreateStampFileProvider(Context.SystemContext.Data.GetBaseSystemContext());
+                stampTextProvider = Dralalio.UAAnnotations.StampProviderFactory.CreateStampFileProvider(Context.SystemContext.Data.GetBaseSystemContext(), null);
                 AnnoManagement = new Dralalio.UAAnnotations.UAAnnoManagement(documentControl1.Viewer, fullName, Context.SystemContext.Data.AnnoFixed, stampTextProvider);
             }
             else
             {
                 // Reached only when SystemContext is null, so the stamp provider is created from a
                 // null context and annotations are never fixed.
-                stampTextProvider = Dralalio.UAAnnotations.StampProviderFactory.CreateStampFileProvider(Context.SystemContext);
+                stampTextProvider = Dralalio.UAAnnotations.StampProviderFactory.CreateStampFileProvider(Context.SystemContext, null);
                 AnnoManagement = new Dralalio.UAAnnotations.UAAnnoManagement(documentControl1.Viewer, fullName, false, stampTextProvider);
             }
             if (Context.SystemContext != null)

@@ -529,7 +529,7 @@ namespace UAServiceLib
                 case WF_MODUL.NUTZERDOKUMENTE:
                     unarchModul = UniarchModul.NutzerDokumente;
                     break;
-                case WF_MODUL.RECHNUNGSWESEN:
+                case WF_MODUL.Rechungswesen:
                     unarchModul = UniarchModul.Rechnungswesen;
                     break;
                 default:

@@ -540,6 +540,12 @@ namespace UAServiceLib
             return 0;
         }
 
+        /// <summary>
+        /// Files: those put into the pool by UADataInPool (ID = their hash), for UADataAusPool and
+        /// UATxtDataAusPool. Jobs stays empty: the jobs live in the job store (_jobStore).
+        /// </summary>
+        private readonly UAServiceDS.JobDB m_dsJobDB = new UAServiceDS.JobDB();
+
         public string UADataInPool(byte[] DataBytes, string strFileName)
         {
             PrintInfo(new System.Diagnostics.StackTrace());
@@ -567,6 +573,8 @@ namespace UAServiceLib
                 LogServiceLog(string.Format("Fehler beim Zugriff auf die Datei : {0}", strPathToSave), U_LOG.LogEntryType.Error);
                 throw new FaultException<U_FAULT.FileOperationFault>(new U_FAULT.FileOperationFault() { Reason = ex.ToString() });
             }
+            if (m_dsJobDB.Files.FindByID(strHashvalue) == null)
+                m_dsJobDB.Files.Rows.Add(strHashvalue, strFileName, strDirPoolName, strHashvalue);
             return strHashvalue;
         }
 

@@ -144,9 +144,13 @@ namespace UAServiceLib
         /// </summary>
         private void wfr_WorkflowStarted(object sender, WorkflowEventArgs e)
         {
-            // Instance IDs are matched in the "D" format, hyphenated with no braces, so the
-            // WFInstanceID column must be stored that way to be found.
-            JobDB.JobsRow[] r1 = m_dsJobDB.Jobs.Select(string.Format("WFInstanceID='{0}'", e.WorkflowInstance.InstanceId.ToString("D"))) as JobDB.JobsRow[];
+            // The job is looked up among this server's pending jobs in the job store, whose
+            // WFInstanceID is the job ID, the instance ID in the "D" format.
+            string sInstanceID = e.WorkflowInstance.InstanceId.ToString("D");
+            JobStoreResult res;
+            JobDB.JobsRow[] r1 = _jobStore.GetUncompletedJobs(serverConfig.Data.EndPoint.ServerId, out res)
+                .Concat(_jobStore.GetJobsWithTimeLine(serverConfig.Data.EndPoint.ServerId, out res))
+                .Where(j => j.WFInstanceID == sInstanceID).ToArray();
 
             // Only the first matching job row is used for the log entry. With no matching row,
             // nothing is logged.
@@ -166,7 +170,7 @@ namespace UAServiceLib
         {
             Console.WriteLine(e.WorkflowInstance.InstanceId + " Workflow Aborted");
             string strInstanceID = e.WorkflowInstance.InstanceId.ToString("D");
-            _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Aborted);
+            _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Interupted);
             try
             {
                 lock (SemaLock)
@@ -314,7 +318,7 @@ namespace UAServiceLib
                 {
                     // A canceled job counts as Aborted. A TORDALIO job exception maps to Error,
                     // and any other exception also maps to Aborted.
-                    _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Aborted);
+                    _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Interupted);
                 }
                 else if (e.Exception is common_cs.TORDALIO_Exceptions.TORDALIOJobException)
                 {
@@ -325,7 +329,7 @@ namespace UAServiceLib
                 {
                     // Wenn die Exception  vom Task TaskOut abgefeuert wurde stehen wir bereits im Status 
                     // "Abgelegt in UniDocs"
-                    _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Aborted);
+                    _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Interupted);
                 }
             }
             catch (Exception ex)
@@ -520,7 +524,7 @@ namespace UAServiceLib
         private void wfr_WorkflowIdled(object sender, WorkflowEventArgs e)
         {
             Console.WriteLine(e.WorkflowInstance.InstanceId + " WorkFlowIdled.");
-            _jobStore.UpdateJobStatus(e.WorkflowInstance.InstanceId.ToString("D"), JobStatus.Idled);
+            _jobStore.UpdateJobStatus(e.WorkflowInstance.InstanceId.ToString("D"), JobStatus.Idle);
         }
 
         #endregion

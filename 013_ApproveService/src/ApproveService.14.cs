@@ -168,10 +168,10 @@ namespace ApproveService
                                     kuerzel = "";
                                 }
 
-                                ADRESSAT_ART artTyp = ADRESSAT_ART.USER;
+                                ADRESSAT_ART artTyp = ADRESSAT_ART.Person;
                                 if (_submiter.StartsWith("G:"))
                                 {
-                                    artTyp = ADRESSAT_ART.GROUP;
+                                    artTyp = ADRESSAT_ART.Gruppe;
                                 }
                                 SysWfDecisions.WFDecisionAction action = SysWfDecisions.WFDecisionAction.Approve;
 
@@ -254,8 +254,8 @@ namespace ApproveService
                     JSJobInfo jobInfo = new common_cs.WFJobManagment.DBJobStore(_sysContext).GetJobInfo(wfSubmit.InstanceId.ToString());
                     if (jobInfo != null)
                     {
-                        if (jobInfo.Status == (short)common_cs.JobStatus.Done_Error ||
-                            jobInfo.Status == (short)common_cs.JobStatus.Done_Cancel)
+                        if (jobInfo.Status == (short)common_cs.JobStatus.Error ||
+                            jobInfo.Status == (short)common_cs.JobStatus.Interupted)
                         {
                             result.Result = false;
                             result.Error = new CManageError(

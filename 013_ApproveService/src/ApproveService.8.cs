@@ -65,7 +65,7 @@ namespace ApproveService
             {
                 switch (a)
                 {
-                    case AblageTyp.BENUTZER:
+                    case AblageTyp.Unides:
                         {
                             daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, UserKuerzel,
                                 UserKuerzel, (int)UniarchModul.UNIFLOW, UserKuerzel, UserKuerzel, UserKuerzel, UserKuerzel,
@@ -77,7 +77,7 @@ namespace ApproveService
                         }
                         break;
 
-                    case AblageTyp.UNICAPTURE:
+                    case AblageTyp.Unicapture:
                         {
                             daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS,
                                 (int)UniarchModul.UNIFLOW, UserKuerzel, UserKuerzel, UserKuerzel, UserKuerzel, dBTimeTemp.Value, dBTimeTemp.Value, UserKuerzel, UserKuerzel, dBTimeTemp.Value, dBTimeTemp.Value);
@@ -86,7 +86,7 @@ namespace ApproveService
                             dv.RowFilter = "SERVERTYP=4";
                         }
                         break;
-                    case AblageTyp.RECHNUNGSEINGANGSBUCH:
+                    case AblageTyp.Rechnungseingangsbuch:
                         {
                             daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, UserKuerzel, UserKuerzel,
                                 (int)UniarchModul.UNIFLOW, UserKuerzel, UserKuerzel, UserKuerzel, UserKuerzel, dBTimeTemp.Value, dBTimeTemp.Value, UserKuerzel,

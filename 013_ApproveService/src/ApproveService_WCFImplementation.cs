@@ -858,7 +858,7 @@ namespace ApproveService
 				using( OdbcConnection con = new OdbcConnection( _sysContext.Data.DBContext.ConnStrUD ) )
 				{
 					con.Open();
-					if( wfInstanceinfo.ExecutionState == JobStatus.Complete ||
+					if( wfInstanceinfo.ExecutionState == JobStatus.Completed ||
 						wfInstanceinfo.ExecutionState == JobStatus.CanceledOnError )
 					{
 						DBJobStore store = new DBJobStore( _sysContext );

@@ -151,22 +151,22 @@ namespace WorkflowMonitor
 
             switch (status)
             {
-                case JobStatus.Processing:
+                case JobStatus.InProgess:
                     e.Row.Cells["UnboundStatus"].Value = "In Bearbeitung";
                     break;
-                case JobStatus.Done:
+                case JobStatus.Completed:
                     e.Row.Cells["UnboundStatus"].Value = "Fertig";
                     break;
-                case JobStatus.ReInitialized:
+                case JobStatus.ReInitialize:
                     e.Row.Cells["UnboundStatus"].Value = "Reinitialisiert";
                     break;
-                case JobStatus.Waiting:
+                case JobStatus.Idle:
                     e.Row.Cells["UnboundStatus"].Value = "Wartend";
                     break;
-                case JobStatus.Aborted:
+                case JobStatus.Interupted:
                     e.Row.Cells["UnboundStatus"].Value = "Abgebrochen";
                     break;
-                case JobStatus.Failed:
+                case JobStatus.Error:
                     e.Row.Cells["UnboundStatus"].Value = "Fehler";
                     break;
             }

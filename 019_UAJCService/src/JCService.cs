@@ -1054,13 +1054,13 @@ namespace UAJCService
                 {
                     case 1:     // Benutzer
                     case 2:     // Standardbenutzer
-                        adressat.Art = ADRESSAT_ART.USER;
+                        adressat.Art = ADRESSAT_ART.Person;
                         adressat.strName = entry.Receiver;
                         LogWriter.WriteLine(sTempJob, string.Format("\tAdressat : {0} - {1}", "Benutzer", entry.Receiver));
                         break;
 
                     case 3:     // Gruppe
-                        adressat.Art = ADRESSAT_ART.GROUP;
+                        adressat.Art = ADRESSAT_ART.Gruppe;
                         adressat.strName = entry.Receiver;
                         LogWriter.WriteLine(sTempJob, string.Format("\tAdressat : {0} - {1}", "Gruppe", entry.Receiver));
                         break;

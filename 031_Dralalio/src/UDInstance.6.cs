@@ -553,7 +553,7 @@ namespace Dralalio
             var csvExport = (Dralalio.UACommonUD.CSVConnector.Exporter.CSVExpBWSettings)Dralalio.UACommonUD.CSVConnector.CSVSettingsMan
                 .GetProfile(_SystemContext, _UserContext, _MandantenContext, ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ExternFibu.SettingsProvider).ProfileExp.ProfileBW.Ask,
                             ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ExternFibu.SettingsProvider).ProfileExp.ProfileBW.StdProfileName,
-                            Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.BUCHUNGEN_EXP,
+                            Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.BW_EXPORT,
                             typeof(Dralalio.UACommonUD.CSVConnector.Exporter.CSVExpBWSettings));
             // A null profile from GetProfile ends the export with no dialog and no message.
             if (csvExport == null)
@@ -580,7 +580,7 @@ namespace Dralalio
             var csvExport = (Dralalio.UACommonUD.CSVConnector.CSVExportSettings)Dralalio.UACommonUD.CSVConnector.CSVSettingsMan
                 .GetProfile(_SystemContext, _UserContext, _MandantenContext, ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ExternFibu.SettingsProvider).ProfileExp.ProfilePK.Ask,
                             ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ExternFibu.SettingsProvider).ProfileExp.ProfilePK.StdProfileName, 
-                            Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.PK_EXP,
+                            Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.PK_EXPORT,
                             typeof(Dralalio.UACommonUD.CSVConnector.CSVExportSettings));
             // A null profile ends the personal-account export with no dialog.
             if (csvExport == null)
@@ -603,7 +603,7 @@ namespace Dralalio
                 .GetProfile(_SystemContext, _UserContext, _MandantenContext,
                             ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ExternFibu.SettingsProvider).ProfileExp.ProfileSk.Ask,
                             ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ExternFibu.SettingsProvider).ProfileExp.ProfileSk.StdProfileName, 
-                            Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.SK_EXP,
+                            Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.SK_EXPORT,
                             typeof(Dralalio.UACommonUD.CSVConnector.CSVExportSettings));
             // A null profile ends the general-ledger account export with no dialog.
             if (csvExport == null)
@@ -714,7 +714,7 @@ namespace Dralalio
                 _ExternFibu.SettingsProvider.Debitoren = AutoDebitorenImport;
                 _ExternFibu.SettingsProvider.Kreditoren = AutoKreditorenImport;
                 _ExternFibu.SettingsProvider.Sachkonten = AutoSachkontenImport;
-                var tmpImporterKontoNr = Dralalio.UACommonUD.FibuSettingsCtrl.INT_CONVERT_OPTIONS_IMP_NR.NONE;
+                var tmpImporterKontoNr = Dralalio.UACommonUD.FibuSettingsCtrl.INT_CONVERT_OPTIONS_IMP_NR.ASK_USER;
                 // Enum.TryParse accepts any numeric string, so a stored integer outside the
                 // defined enum members still parses and is passed on unchanged. The view builder
                 // is only overwritten when parsing succeeds; otherwise it keeps its current mode.

@@ -264,10 +264,10 @@ namespace Dralalio
 		{
 
             ///Holen der Import-Einstellungen FIBU- Systembezogen
-            CSVImportSettings _ImportSettingFC = CSVSettingsMan.GetProfile(_SystemContext, _UserContext, _MandantenContext,
+            CSVImportSettings _ImportSettingFC = (CSVImportSettings)CSVSettingsMan.GetProfile(_SystemContext, _UserContext, _MandantenContext,
                                                                         this.ExternFibu.SettingsProvider.ProfileImp.ProfileSk.Ask,
                                                                         this._ExternFibu.SettingsProvider.ProfileImp.ProfileSk.StdProfileName,
-                                                                        SettingsProfile.ProfileType.ImportSK,
+                                                                        SettingsProfile.ProfileType.SK_IMPORT,
                                                                         typeof(UACommonUD.CSVConnector.CSVImportSettings)
                                                                         );
             // A null profile means the user cancelled the profile choice, and nothing is imported.
@@ -290,10 +290,10 @@ namespace Dralalio
 		public void ImportPerskontenCSV()
 		{
 			///Holen der Import-Einstellungen FIBU- Systembezogen
-            CSVImportSettings _ImportSettingFC = CSVSettingsMan.GetProfile(_SystemContext, _UserContext, _MandantenContext,
+            CSVImportSettings _ImportSettingFC = (CSVImportSettings)CSVSettingsMan.GetProfile(_SystemContext, _UserContext, _MandantenContext,
                                                                         this._ExternFibu.SettingsProvider.ProfileImp.ProfilePK.Ask,
                                                                         this._ExternFibu.SettingsProvider.ProfileImp.ProfilePK.StdProfileName,
-                                                                        SettingsProfile.ProfileType.ImportPK,
+                                                                        SettingsProfile.ProfileType.PK_IMPORT,
                                                                         typeof(CSVImportSettings)
                                                                         );
             // A null profile means the user cancelled the profile choice, and nothing is imported.

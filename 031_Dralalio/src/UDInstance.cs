@@ -691,12 +691,13 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                 taPara.Connection = conDB;
                 taPara.Fill(dtPara);
 
-                // Each assignment adds a new SYSPARA row named UD_MandantImport, storing 1 for on
-                // and 0 for off.
-                DsPgmIni.SYSPARA_Row rowPara = dtPara.NewSYSPARA_Row();
+                // Stores 1 for on and 0 for off in the SYSPARA row named UD_MandantImport; the row
+                // is added only when there is none yet.
+                DsPgmIni.SYSPARA_Row[] rowsPara = dtPara.Select("Name='UD_MandantImport'") as DsPgmIni.SYSPARA_Row[];
+                DsPgmIni.SYSPARA_Row rowPara = rowsPara.Length > 0 ? rowsPara[0] : dtPara.NewSYSPARA_Row();
                 rowPara.NAME = "UD_MandantImport";
                 rowPara.INT_WERT = _bAutoMandantImport ? 1 : 0;
-                dtPara.AddSYSPARA_Row(rowPara);
+                if (rowsPara.Length == 0) dtPara.AddSYSPARA_Row(rowPara);
 
                 taPara.Update(dtPara);
             }

@@ -244,7 +244,7 @@ namespace UAWebArchivService
                     StringResult sr = null;
                     if (job_instance != null)
                     {
-                        sr = jobManager.StartJobInstance(job_instance);
+                        sr = new StringResult { Result = jobManager.StartJobInstance(job_instance).JobInstanceId };
                     }
 
                     // Prüfung, ob der Job gestartet werden konnte

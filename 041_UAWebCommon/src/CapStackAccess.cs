@@ -1706,7 +1706,7 @@ where SYS_DMS_HEFT.ID = ?";
 
                     var jobMan = new JobManager(server);
                     var jobInstanceInfo = jobMan.GetJobInstanceInfo(sJobID);
-                    if (jobInstanceInfo.Status == common_cs.JobStatus.Complete)
+                    if (jobInstanceInfo.Status == common_cs.JobStatus.Completed)
                     {
                         var sPreOccupied = jobInstanceInfo.FolderID;
 

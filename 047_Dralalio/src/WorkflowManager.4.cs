@@ -739,10 +739,10 @@ namespace Dralalio
                                 {
                                     sysManager.UserContext.Data.SystemContext.Resources.ProgressInfo.ShowProgress = true;   // wieder für normales Archivieren auf TRUE setzen, da Singleton
                                 }
-                                // OK and WARN_ARCHIVED both count as success. Any other result
+                                // OK and OK_KEINE_DMS_AKTION_GEWUENSCHT both count as success. Any other result
                                 // shows an error box, but the fetch continues.
                                 if ((archRes != CCapUDDocument.ArchivierenInternResult.OK) &&
-                                (archRes != CCapUDDocument.ArchivierenInternResult.WARN_ARCHIVED))
+                                (archRes != CCapUDDocument.ArchivierenInternResult.OK_KEINE_DMS_AKTION_GEWUENSCHT))
                                 {
                                     // Im Moment nur eine Warnung, dass etwas schief gelaufen ist
                                     _sysContext.Resources.MessageBox.ShowError(

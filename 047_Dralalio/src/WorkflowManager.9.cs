@@ -186,9 +186,9 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
                         // a NULL or non-numeric value becomes 0.
                         CWFCompletedInfo.BetriebNr = (int)DB_Reader["BETRIEBNR"];
                         CWFCompletedInfo.EmpfaengerArt = (int)DB_Reader["EmpfaengerArt"];
-                        // Invitations are always reported as WAITING; the job's Status column is
+                        // Invitations are always reported as Idle ("Wartend"); the job's Status column is
                         // not read here.
-                        CWFCompletedInfo.ExecutionState = JobStatus.WAITING;
+                        CWFCompletedInfo.ExecutionState = JobStatus.Idle;
                         CWFCompletedInfo.FolderID = DB_Reader["FOLDERID"].ToString();
                         CWFCompletedInfo.Kanzlei = (int)DB_Reader["KANZLEI"];
                         CWFCompletedInfo.MandNr = (int)DB_Reader["MANDNR"];

@@ -870,7 +870,7 @@ namespace Dralalio
 
         public CWFArchivInstanceInfo[] GetWaitForActionArchivedWorkflowInfoFromIds(string[] sWFInstanceIds, OdbcConnection con)
         {
-            return GetArchivedWFInstanceInfosFromIdsFromState(sWFInstanceIds, JobStatus.ActionTaken, con);
+            return GetArchivedWFInstanceInfosFromIdsFromState(sWFInstanceIds, JobStatus.WaitingForAction, con);
         }
 
         public CWFArchivInstanceInfo[] GetWaitForPickUpArchivedWorkflowInfoFromIds(string[] sWFInstanceIds)
@@ -884,7 +884,7 @@ namespace Dralalio
 
         public CWFArchivInstanceInfo[] GetWaitForPickUpArchivedWorkflowInfoFromIds(string[] sWFInstanceIds, OdbcConnection con)
         {
-            return GetArchivedWFInstanceInfosFromIdsFromState(sWFInstanceIds, JobStatus.PickedUp, con);
+            return GetArchivedWFInstanceInfosFromIdsFromState(sWFInstanceIds, JobStatus.WaitingForPickUp, con);
         }
 
         public CWFArchivInstanceInfo[] GetSendedArchivedWorkflowInfoFromIds(string[] sWFInstanceIds)
@@ -898,7 +898,7 @@ namespace Dralalio
 
         public CWFArchivInstanceInfo[] GetSendedArchivedWorkflowInfoFromIds(string[] sWFInstanceIds, OdbcConnection con)
         {
-            return GetArchivedWFInstanceInfosFromIdsFromState(sWFInstanceIds, JobStatus.Sent, con);
+            return GetArchivedWFInstanceInfosFromIdsFromState(sWFInstanceIds, JobStatus.Sended, con);
         }
 
         public CWFArchivInstanceInfo[] GetArchivedWorkflowInfoFromIds(string[] sWFInstanceIds)
@@ -1044,32 +1044,32 @@ namespace Dralalio
         {
             switch (archivInfo.ExecutionState)
             {
-                case JobStatus.InProgress:
+                case JobStatus.InProgess:
                     archivInfo.ExecutionStateString = "In Bearbeitung";
                     break;
                 case JobStatus.Completed:
                 case JobStatus.Finished:
                     archivInfo.ExecutionStateString = "Fertig";
                     break;
-                case JobStatus.Aborted:
+                case JobStatus.Interupted:
                     archivInfo.ExecutionStateString = "Abgebrochen";
                     break;
-                case JobStatus.Waiting:
+                case JobStatus.Idle:
                     archivInfo.ExecutionStateString = "Wartend";
                     break;
-                case JobStatus.Reinitialized:
+                case JobStatus.ReInitialize:
                     archivInfo.ExecutionStateString = "Reinitialisiert";
                     break;
                 case JobStatus.Error:
                     archivInfo.ExecutionStateString = "Fehler";
                     break;
-                case JobStatus.Sent:
+                case JobStatus.Sended:
                     archivInfo.ExecutionStateString = "Gesendet";
                     break;
-                case JobStatus.ActionTaken:
+                case JobStatus.WaitingForAction:
                     archivInfo.ExecutionStateString = "Aktion getätigt";
                     break;
-                case JobStatus.PickedUp:
+                case JobStatus.WaitingForPickUp:
                     archivInfo.ExecutionStateString = "Abgeholt";
                     break;
             }

@@ -466,6 +466,8 @@ namespace Infragistics.Win.UltraWinGrid
         public void Add(UltraGridRow row) { if (row != null) row.Selected = true; }
         public void AddRange(UltraGridRow[] rows) { foreach (var r in rows) Add(r); }
         public void AddRange(IEnumerable<UltraGridRow> rows) { foreach (var r in rows) Add(r); }
+        /// <summary>Selects the rows; the two flags (callers pass false, false) change nothing in this stand-in.</summary>
+        public void AddRange(UltraGridRow[] rows, bool bFlag1, bool bFlag2) { AddRange(rows); }
         public void Remove(UltraGridRow row) { if (row != null) row.Selected = false; }
         public void Clear() { foreach (var r in Snapshot()) r.Selected = false; }
         public UltraGridRow[] All { get { return Snapshot().ToArray(); } }

@@ -217,6 +217,13 @@ namespace Infragistics.Win.UltraWinTree
         internal void AddInternal(UltraTreeNode n) { if (!List.Contains(n)) List.Add(n); }
         internal void ClearInternal() { List.Clear(); }
         public SelectedNodesCollection Clone() { return new SelectedNodesCollection(this.ToArray()); }
+        /// <summary>Selects the nodes in their tree; with bReplace (what the callers pass) they become the whole selection.</summary>
+        public void AddRange(IEnumerable<UltraTreeNode> nodes, bool bReplace)
+        {
+            var l = nodes.ToList();
+            var t = l.Count > 0 ? l[0].Control : null;
+            if (t != null) t.SelectNodes(l, !bReplace);
+        }
         /// <summary>Orders the nodes as they appear in the tree.</summary>
         public void SortByPosition()
         {

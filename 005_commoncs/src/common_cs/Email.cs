@@ -60,16 +60,16 @@ namespace common_cs
                 _attachments.Add(sFile);
         }
 
-        public bool Send(string sText, string sSubject)
+        public bool Send(string sSubject, string sText)
         {
-            return Send(sText, sSubject, MailFlag.NONE);
+            return Send(sSubject, sText, MailFlag.NONE);
         }
 
         /// <summary>
-        /// Creates the draft with the text, the subject and the attachments added so far.
+        /// Creates the draft with the subject, the text and the attachments added so far.
         /// AttachmentsShowFilenames lists the attached files in the text.
         /// </summary>
-        public bool Send(string sText, string sSubject, MailFlag flags)
+        public bool Send(string sSubject, string sText, MailFlag flags)
         {
             MimeMessage msg = new MimeMessage();
             msg.Subject = sSubject ?? "";

@@ -35,8 +35,8 @@ namespace common_cs
         {
             List<string> ret = new List<string>();
             foreach (FilePasswdInfo fi in GetPasswordsInfos())
-                if (fi != null && !string.IsNullOrEmpty(fi.PWD) && !ret.Contains(fi.PWD))
-                    ret.Add(fi.PWD);
+                if (fi != null && !string.IsNullOrEmpty(fi.Encrypted) && !ret.Contains(fi.Encrypted))
+                    ret.Add(fi.Encrypted);
             lock (_temporary)
                 foreach (string s in _temporary)
                     if (!ret.Contains(s))

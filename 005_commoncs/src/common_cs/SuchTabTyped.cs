@@ -136,7 +136,7 @@ namespace common_cs
             return result;
         }
 
-        private string PrepareForFulltextSearch(string strValue, DBType dbtype)
+        internal static string PrepareForFulltextSearch(string strValue, DBType dbtype)
         {
 
             Regex rex = new Regex(@"\*");

@@ -9,8 +9,7 @@ namespace common_cs
 		Person = 0,
 		Gruppe = 1,
 		Workflow = 2,
-		// Added for callers (user by short name; role): own values, not aliases of Person/Gruppe.
-		USER = 3,
+		// Added for callers (role): own value, not an alias of Gruppe.
 		ROLLE = 4
 	}
 
@@ -43,7 +42,8 @@ namespace common_cs
 		NONE = 0,
 		HIDE_DOC = 1,
 		DISABLE_FIELD = 2,
-		DISABLE_FIELD_TYPE = 3
+		DISABLE_FIELD_TYPE = 3,
+		CLOSE = 4
 	}
 
 	public enum DOCUMENT_TYPE
@@ -104,14 +104,8 @@ namespace common_cs
 		// Added for callers: own bits, not aliases (Enum.ToString under Mono picks either name of
 		// a shared value).
 		Invalid = 0x8000,
-		Aborted = 0x10000,
-		JOBSTATUS_RUNNING = 0x20000,
-		JOBSTATUS_FINISHED = 0x40000,
-		JOBSTATUS_REINIT = 0x80000,
-		JOBSTATUS_WAITING = 0x100000,
-		JOBSTATUS_ABORTED = 0x200000,
-		JOBSTATUS_ERROR = 0x400000,
-		JOBSTATUS_COMPLETED = 0x800000
+		EXPIRED = 0x10000,
+		STELLVERTRETER = 0x20000
 	}
 
 	public enum KeepOrigin
@@ -126,13 +120,7 @@ namespace common_cs
 		WCF = 1,
 		LOCAL = 2,
 		GLOBAL = 3,
-		NONE = 4,
-		// Added for callers (DlgLOArt: network/local list-of-values kind; DlgLOArt_LocalGlobal):
-		// own values, not aliases.
-		NETZ = 5,
-		LOKAL = 6,
-		Lokal = 7,
-		Global = 8
+		NONE = 4
 	}
 
 	public enum LOCK_TYPE
@@ -382,8 +370,8 @@ namespace common_cs
 	}
 
 	/// <summary>
-	/// The descriptions are read through DescriptionAttribute. None is 8, so zero matches no
-	/// module.
+	/// The descriptions are read through DescriptionAttribute. None is 8; zero is UNKNOWN (not
+	/// set).
 	/// </summary>
 	[Flags]
 	public enum WF_MODUL
@@ -401,10 +389,6 @@ namespace common_cs
 		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name
 		// of a shared value). UNKNOWN is the unset value.
 		UNKNOWN = 0,
-		RECHNUNGSWESEN = 0x20,
-		ALLGEMEIN = 0x40,
-		UD = 0x80,
-		UC = 0x100,
 		NUTZERDOKUMENTE = 0x200,
 		Archiv = 0x400,
 		DOK = 0x800,

@@ -316,11 +316,11 @@ namespace ActivityLib.Allgemein
             Dralalio.JobManager jobmanager = new Dralalio.JobManager(Dralalio.UACommonUD.UAWCF.GetServerInfo(_bsContext.ConContext.ConnStrUD, UAManagement.Server.WCFServerType.DralaLio, _bsContext.ConContext.DbType));
             if (modul == UniarchModul.Rechnungswesen)
             {
-                wfManager = jobmanager.GetWFItemManager(common_cs.WF_MODUL.RECHNUNGSWESEN);
+                wfManager = jobmanager.GetWFItemManager(common_cs.WF_MODUL.Rechungswesen);
             }
             else
             {
-                wfManager = jobmanager.GetWFItemManager(common_cs.WF_MODUL.ALLGEMEIN);
+                wfManager = jobmanager.GetWFItemManager(common_cs.WF_MODUL.Allgemein);
             }
 
             // A null manager means the job server could not be reached. The existing job list is

@@ -76,31 +76,31 @@ namespace SearchReportCtrl
                     // status not listed below leaves UnboundStatus unchanged.
                     switch ((JobStatus)Enum.Parse(typeof(JobStatus), e.Row.Cells["Status"].Text))
                     {
-                        case JobStatus.IN_BEARBEITUNG:
+                        case JobStatus.InProgess:
                             e.Row.Cells["UnboundStatus"].Value = "In Bearbeitung";
                             break;
-                        case JobStatus.FERTIG:
+                        case JobStatus.Completed:
                             e.Row.Cells["UnboundStatus"].Value = "Fertig";
                             break;
-                        case JobStatus.REINIT:
+                        case JobStatus.ReInitialize:
                             e.Row.Cells["UnboundStatus"].Value = "Reinitialisiert";
                             break;
-                        case JobStatus.WAITING:
+                        case JobStatus.Idle:
                             e.Row.Cells["UnboundStatus"].Value = "Wartend";
                             break;
-                        case JobStatus.ABGEBROCHEN:
+                        case JobStatus.Interupted:
                             e.Row.Cells["UnboundStatus"].Value = "Abgebrochen";
                             break;
-                        case JobStatus.FEHLER:
+                        case JobStatus.Error:
                             e.Row.Cells["UnboundStatus"].Value = "Fehler";
                             break;
-                        case JobStatus.ABGEHOLT:
+                        case JobStatus.Fetched:
                             e.Row.Cells["UnboundStatus"].Value = "Abgeholt";
                             break;
                         case JobStatus.ERNEUT_GESENDET:
                             e.Row.Cells["UnboundStatus"].Value = "Erneut gesendet";
                             break;
-                        case JobStatus.GELOESCHT:
+                        case JobStatus.Deleted:
                             e.Row.Cells["UnboundStatus"].Value = "Gelöscht";
                             break;
                     }

@@ -31,6 +31,7 @@ using UAManagement.Fibu;
 using UAManagement.Server;
 using UAManagement.Helpers;
 using Dralalio.ApproveService;
+using CWFCompletedInfo = Dralalio.ApproveService.CWFCompletedInfo;
 using Dralalio.Context;
 using UAServiceDS;
 using UAWebWorkflowService.JSObjects;
@@ -2312,7 +2313,7 @@ namespace UAWebWorkflowService.Controller
                                 }
                                 if (bRebVisible)
                                 {
-                                    ablageTypes.Add(AblageTyp.REB);
+                                    ablageTypes.Add(AblageTyp.Rechnungseingangsbuch);
                                 }
                             }
                             break;

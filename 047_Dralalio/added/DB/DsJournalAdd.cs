@@ -45,7 +45,7 @@ namespace Dralalio.DB
                 Col("Kost_1", typeof(string));
                 Col("Kost_2", typeof(string));
                 Col("Kostmenge", typeof(string));
-                Col("Leistungsdatum", typeof(string));
+                Col("Leistungsdatum", typeof(System.DateTime));
                 Col("SH", typeof(string));
                 Col("SL", typeof(string));
                 Col("Status", typeof(int));
@@ -97,7 +97,7 @@ namespace Dralalio.DB
             public string Kost_1 { get { return Get<string>("Kost_1"); } set { Set("Kost_1", value); } }
             public string Kost_2 { get { return Get<string>("Kost_2"); } set { Set("Kost_2", value); } }
             public string Kostmenge { get { return Get<string>("Kostmenge"); } set { Set("Kostmenge", value); } }
-            public string Leistungsdatum { get { return Get<string>("Leistungsdatum"); } set { Set("Leistungsdatum", value); } }
+            public System.DateTime Leistungsdatum { get { return Get<System.DateTime>("Leistungsdatum"); } set { Set("Leistungsdatum", value); } }
             public string SH { get { return Get<string>("SH"); } set { Set("SH", value); } }
             public string SL { get { return Get<string>("SL"); } set { Set("SL", value); } }
             public int Status { get { return Get<int>("Status"); } set { Set("Status", value); } }

@@ -1621,7 +1621,7 @@ namespace Dralalio.DB
 
     }
 
-    public partial class DsXMLExport2 : DsXMLExport
+    public partial class DsXMLExport2 : DsXMLExport3
     {
         public DsXMLExport2()
         {

@@ -16,7 +16,7 @@ using UAManagement;
 
 namespace Dralalio.UACommonUD.FileConnectors.Datev
 {
-    public class CDatevPro
+    public partial class CDatevPro
     {
         public const int KATEGORIE_PK = 16;
         public const int KATEGORIE_SK = 20;

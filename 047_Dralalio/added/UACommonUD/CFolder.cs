@@ -1047,6 +1047,54 @@ namespace Dralalio.UACommonUD
         }
 
         /// <summary>
+        /// Fetches the document nGmiDocId from the GetMyInvoices portal into a new document of this
+        /// folder (marked with its portal ID in SYS_DMS_HEFT.GMI_UID). doc is null when it failed, Error
+        /// then tells why.
+        /// </summary>
+        public (CCapUDDocument doc, string Error) GetCCapUDDocumentFromGetMyInvoice(int nGmiDocId, UA.GMI2.IGMI_API api)
+        {
+            UA.GMI2.Model.RespDocumentFile file = api.GetDocumentFile(nGmiDocId);
+            if (file == null || !file.success || file.file_content == null)
+            {
+                string sErr = file != null && file.errors != null ? string.Join(Environment.NewLine, file.errors.Select(e => e.code + ": " + e.detail)) : "";
+                return (null, string.Format("GetMyInvoices-Dokument {0} konnte nicht abgeholt werden. {1}", nGmiDocId, sErr).Trim());
+            }
+
+            string sTmpDir = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sTmpDir);
+            try
+            {
+                string sName = string.IsNullOrWhiteSpace(file.file_name) ? nGmiDocId + ".pdf"
+                    : string.Concat(Path.GetFileName(file.file_name).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
+                string sFile = Path.Combine(sTmpDir, sName);
+                File.WriteAllBytes(sFile, file.file_content);
+
+                CCapUDDocument doc = new CCapUDDocument(null, Path.GetFileNameWithoutExtension(sName), this, _modul, _collection.Count + 1);
+                if (doc.SaveToDB() != 0)
+                    return (null, string.Format("Für das GetMyInvoices-Dokument {0} konnte kein Dokument angelegt werden.", nGmiDocId));
+                List<string> lstErrors = new List<string>();
+                if (!doc.AddFile(new List<string> { sFile }, false, ref lstErrors, _SystemContext.Resources.UAPasswdDialog))
+                    return (null, string.Join(Environment.NewLine, lstErrors));
+
+                using (OdbcConnection con = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+                using (OdbcCommand cmd = new OdbcCommand("update SYS_DMS_HEFT set GMI_UID=? where ID=?", con))
+                {
+                    con.Open();
+                    cmd.Parameters.AddWithValue("", nGmiDocId);
+                    cmd.Parameters.AddWithValue("", doc.Guid);
+                    cmd.ExecuteNonQuery();
+                }
+                doc.SaveToDB();
+                Add(doc, false);
+                return (doc, "");
+            }
+            finally
+            {
+                try { Directory.Delete(sTmpDir, true); } catch (Exception) { }
+            }
+        }
+
+        /// <summary>
         /// Takes the archive document back into this folder, with its index data.
         /// </summary>
         public CCapUDDocument Retransfer(UDDocument udDoc)

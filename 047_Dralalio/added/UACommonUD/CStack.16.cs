@@ -150,7 +150,7 @@ namespace Dralalio.UACommonUD
             string jobName, string sJobInstanceID, AutoJobType jobType, int nContainerType)
         {
             WF_MODUL wfModul = modul == UniarchModul.KOST ? WF_MODUL.WF_MODUL_KOST : WF_MODUL.WF_MODUL_HV;
-            var creator = new UA_Adressat { Art = ADRESSAT_ART.USER, strName = sKuerzel };
+            var creator = new UA_Adressat { Art = ADRESSAT_ART.Person, strName = sKuerzel };
 
             var jobInstanceObj = new JobInstanceData(nMandNr, sKuerzel, creator, folder.NAME, new string[] { }, modul);
             jobInstanceObj.Data.StrFolderGuid = folder.ID;

@@ -80,8 +80,6 @@ namespace Dralalio
             data.StrBeschreibung = sBeschreibung;
             data.SystemContext = context;
             data.WFModul = (int)modul;
-            if (context != null && context.Data != null && context.Data.DBContext != null)
-                data.StrUsername = context.Data.DBContext.UID;
             return data;
         }
 
@@ -180,6 +178,55 @@ namespace Dralalio
             {
                 return new StartJobResult(FileValidationResult.None, ex.Message, "");
             }
+        }
+
+        /// <summary>
+        /// Sends one document of a multi-document import to the job server as a document container of
+        /// the job: its index (the target ARO for Dralalio, the UD index data else) and its page files.
+        /// </summary>
+        public bool AddUDDocument(int nMandNr, int nKanzlei, int nBetriebNr, UniarchModul modul, Dralalio.Common.UDDocument doc, JobData rd, out string sMessage)
+        {
+            sMessage = "";
+            string sError;
+            string sDocId = BuildDocumentContainer(rd, out sError);
+            if (string.IsNullOrEmpty(sDocId))
+            {
+                sMessage = string.IsNullOrEmpty(sError) ? "DokumentenId konnte nicht erstellt werden." : sError;
+                return false;
+            }
+
+            Dictionary<string, string> fields = doc.GetDocIndex().IndexFields ?? new Dictionary<string, string>();
+            BoolResult res = null;
+            if (modul == UniarchModul.Dralalio)
+            {
+                if (fields.ContainsKey("SYS_ARO"))
+                    res = SetDocMetaDataUC(sDocId, fields["SYS_ARO"], fields);
+            }
+            else
+            {
+                res = SetDocMetaDataUD(sDocId, nMandNr, nKanzlei, fields);
+            }
+            if (res != null && !res.Result)
+            {
+                sMessage = res.Error != null ? res.Error.ErrorMsg : "Die Indexdaten konnten nicht übertragen werden.";
+                return false;
+            }
+
+            int nPos = 1;
+            foreach (PAGE_UNION page in doc.DocPages)
+            {
+                string sFile = page.fDocFile.strPath;
+                if (string.IsNullOrEmpty(sFile) || !File.Exists(sFile))
+                    continue;
+                string sPageId = AddPage(sDocId, nPos++);
+                BoolResult fileRes = AddFileItem(sPageId, DOK_ART.Image, new FileInfo(sFile), Path.GetFileName(sFile), rd.StrAbsender);
+                if (fileRes == null || !fileRes.Result)
+                {
+                    sMessage = fileRes != null && fileRes.Error != null ? fileRes.Error.ErrorMsg : string.Format("Die Datei '{0}' konnte nicht übertragen werden.", sFile);
+                    return false;
+                }
+            }
+            return true;
         }
 
         #endregion

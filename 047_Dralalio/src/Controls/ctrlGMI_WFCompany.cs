@@ -15,6 +15,8 @@ using Infragistics.Win.UltraWinGrid;
 using Dralalio.UACommonUD.IdxFieldValidation;
 using UAManagement.Helpers;
 using Dralalio.UACommonUD;
+using UA.GMI2;
+using UA.GMI2.Model;
 
 namespace Dralalio.Controls
 {
@@ -500,7 +502,7 @@ namespace Dralalio.Controls
                     if (grpInfo.KontoNr > 0)
                     {
                         e.Row.Cells["KontoNr"].Value = grpInfo.KontoNr;
-                        PersonenKontoInfo pers = PersonenKonto.GetById(grpInfo.nMandNr, grpInfo.nKanzlei, grpInfo.nFibu, _nBetriebNr, grpInfo.KontoNr, grpInfo.SA, conn);
+                        PersonenKontoInfo pers = PersonenKonto.GetById(grpInfo.nMandNr, grpInfo.nKanzlei, grpInfo.nFibu, _nBetriebNr, grpInfo.KontoNr, grpInfo.SA, conn, false);
                         if (pers != null)
                         {
                             e.Row.Cells["KontoDescription"].Value = pers.BEZEICHNUNG;

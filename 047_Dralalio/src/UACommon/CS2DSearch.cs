@@ -279,7 +279,7 @@ namespace UACommon
         /// <param name="pFirstChrIndex">wenn >0 dann werden max. so viele Buchstaben am Anfang beim Suchen überschimmen</param>
         /// <param name="bCaseSensetive">case sensetive</param>
         /// <returns>true gefunden</returns>
-        public bool GetRect(float fBerX, float fBerY, float fBerW, float fBerH, string szSuchStr, out float fFoundX, out float fFoundY, out float fFoundW, out float fFoundH, int nFehlerAllow, int pFirstChrIndex, bool bCaseSensetive)
+        public bool GetRect(float fBerX, float fBerY, float fBerW, float fBerH, string szSuchStr, out float fFoundX, out float fFoundY, out float fFoundW, out float fFoundH, int nFehlerAllow = -1, int pFirstChrIndex = 0, bool bCaseSensetive = true)
         {
             fFoundW = fFoundY = fFoundX = fFoundH = 0;
             pFirstChrIndex = 0;

@@ -16,7 +16,7 @@ namespace Dralalio.UACommon
 		protected List<Exception> _LastExceptions;
 		
 		public SysIndexCollection(CSystemContext systemContext, string docUID)
-			: base(systemContext, docUID)
+			: base(systemContext.Data.GetBaseSystemContext(), docUID)
 		{
 			_RowCollection = new SysIndexInfoBase[0];
 			_LastExceptions = new List<Exception>();
@@ -121,6 +121,31 @@ namespace Dralalio.UACommon
 			}
 
 			return saved;
+		}
+
+		// Added for the build (abstract in IExtendedDocIndex): copies the stored rows of this
+		// document to sNewUID, like SaveAs does with the loaded values.
+		public override bool DB_CopyTo(OdbcConnection conn, string sNewUID)
+		{
+			if(conn.State != System.Data.ConnectionState.Open)
+				conn.Open();
+
+			bool copied = true;
+			_LastExceptions.Clear();
+			try
+			{
+				Dictionary<string, string> stored = new Dictionary<string, string>();
+				foreach(SysIndexInfoBase rowBase in SysIndex.GetAllByHeftID(this.DocUID, conn))
+					stored[rowBase.NAME] = rowBase.WERT;
+				SysIndex.SaveToDB(stored, sNewUID, conn);
+			}
+			catch(Exception ex)
+			{
+				copied = false;
+				_LastExceptions.Add(ex);
+			}
+
+			return copied;
 		}
 
 

@@ -155,13 +155,13 @@ where SYS_SUCHTAB.UID_THIS=? and SYS_DOKUMENTE.ART=0 order by SYS_DOKUMENTE.SEIT
 
             switch(_usercontext.Data.ExternEditAction)
             {
-                case Context.CUserContextData.EXT_EDIT_ACTION.NOTHING:
+                case Context.CUserContextData.EXT_EDIT_ACTION.NO_ACTION:
                     rbNoAction.Checked = true;
                     break;
-                case Context.CUserContextData.EXT_EDIT_ACTION.OPEN_FILE:
+                case Context.CUserContextData.EXT_EDIT_ACTION.FILE_OPEN:
                     rbFileOpen.Checked = true;
                     break;
-                case Context.CUserContextData.EXT_EDIT_ACTION.OPEN_FOLDER:
+                case Context.CUserContextData.EXT_EDIT_ACTION.FOLDER_OPEN:
                     rbFolderOpen.Checked = true;
                     break;
             }

@@ -184,7 +184,7 @@ namespace UACommonDlg
         #region Button Klicks Global
         private void btnAddGlobal_Click(object sender, EventArgs e)
         {
-            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul, LO_ART_TYP.NETZ, MODE.ADD);
+            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul, LO_ART_TYP.GLOBAL, MODE.ADD);
             dlg.FormLabel = "Dateisystem Lagerort hinzufügen";
             if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
@@ -203,13 +203,13 @@ namespace UACommonDlg
         private void btnDelGlobal_Click(object sender, EventArgs e)
         {
             // Reloads the network rows before deleting, for the same reason as in the WCF delete.
-            lo_art.Refresh(LO_ART_TYP.NETZ);
+            lo_art.Refresh(LO_ART_TYP.GLOBAL);
             if (lo_art.DeleteGlobal((string)lvGlobal.SelectedItems[0].Tag) == -1)
             {
                 MessageBox.Show("Fehler beim Löschen des Datensatzes.", "Datenbank", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             
-            lo_art.Refresh(LO_ART_TYP.NETZ); //Erzwingen der Aktualisierung des LO Parameterzustandes wg. Lagerortabfrage bei Stornooption.
+            lo_art.Refresh(LO_ART_TYP.GLOBAL); //Erzwingen der Aktualisierung des LO Parameterzustandes wg. Lagerortabfrage bei Stornooption.
             lvGlobal.Items.RemoveAt(lvGlobal.SelectedItems[0].Index);
             lvGlobal.Items.RefreshSort(true);
         }
@@ -220,7 +220,7 @@ namespace UACommonDlg
 
         private void btnAddLokal_Click(object sender, EventArgs e)
         {
-            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul,LO_ART_TYP.LOKAL, MODE.ADD);
+            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul,LO_ART_TYP.LOCAL, MODE.ADD);
             dlg.FormLabel = "Lokalen Lagerort hinzufügen";
             if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
@@ -237,13 +237,13 @@ namespace UACommonDlg
         private void btnDelLokal_Click(object sender, EventArgs e)
         {
             // Reloads the local rows before deleting, for the same reason as in the WCF delete.
-            lo_art.Refresh(LO_ART_TYP.LOKAL);
+            lo_art.Refresh(LO_ART_TYP.LOCAL);
             if (lo_art.DeleteLocal((string)lvLokal.SelectedItems[0].Tag) == -1)
             {
                 MessageBox.Show("Fehler beim Löschen des Datensatzes.", "Datenbank", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             
-            lo_art.Refresh(LO_ART_TYP.LOKAL); //Erzwingen der Aktualisierung des LO Parameterzustandes wg. Lagerortabfrage bei Stornooption.
+            lo_art.Refresh(LO_ART_TYP.LOCAL); //Erzwingen der Aktualisierung des LO Parameterzustandes wg. Lagerortabfrage bei Stornooption.
             lvLokal.Items.RemoveAt(lvLokal.SelectedItems[0].Index);
         }
 
@@ -277,7 +277,7 @@ namespace UACommonDlg
 
         private void EditGlobal()
         {
-            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul,LO_ART_TYP.NETZ, MODE.EDIT);
+            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul,LO_ART_TYP.GLOBAL, MODE.EDIT);
             dlg.Lagerortname = lvGlobal.SelectedItems[0].Text;
             dlg.LocalPath = lvGlobal.SelectedItems[0].SubItems[0].Text;
             dlg.ButtonText = "Bearbeiten";
@@ -306,7 +306,7 @@ namespace UACommonDlg
 
         private void EditLocal()
         {
-            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul,LO_ART_TYP.LOKAL, MODE.EDIT);
+            DlgLOArt_LocalGlobal dlg = new DlgLOArt_LocalGlobal(_SystemContext, _UserContext, _modul,LO_ART_TYP.LOCAL, MODE.EDIT);
             dlg.Lagerortname = lvLokal.SelectedItems[0].Text;
             dlg.LocalPath = lvLokal.SelectedItems[0].SubItems[0].Text;
             dlg.ButtonText = "Bearbeiten";

@@ -155,7 +155,7 @@ namespace UACommonDlg
 
             switch (_typ)
             {
-                case LO_ART_TYP.Lokal:
+                case LO_ART_TYP.LOCAL:
                     if (_mode == MODE.ADD)
                     {
                         nRes = lo_art.AddLocal(this.txtName.Text, this.txtPath.Text);
@@ -167,7 +167,7 @@ namespace UACommonDlg
                         nRes = lo_art.EditLocal(Sys_id, this.txtName.Text, this.txtPath.Text);
                     break;
 
-                case LO_ART_TYP.Global:
+                case LO_ART_TYP.GLOBAL:
                     if (_mode == MODE.ADD)
                     {
                         nRes = lo_art.AddGlobal(this.txtName.Text, this.txtPath.Text);

@@ -414,13 +414,13 @@ namespace Dralalio.UACommonDlg
 			_info.DMS_WITHORIGINS = (chkUseExtDMS.Checked && cbxWithOrigins.Checked) ? 1 : 0;
 			_info.DMS_XML_ONLY = chkXML_Only.Checked ? 1 : 0;
 
-			ExtDmsOutFileType eCheckedFormat = ExtDmsOutFileType.Single_TIFF;
+			ExtDmsOutFileType eCheckedFormat = ExtDmsOutFileType.DEFAULT;
 			if (rbMulti_TIFF.Checked)
-				eCheckedFormat = ExtDmsOutFileType.Multi_TIFF;
+				eCheckedFormat = ExtDmsOutFileType.MULTI_TIFF;
 			else if (rbPDF.Checked)
 				eCheckedFormat = ExtDmsOutFileType.PDF;
 			else
-				eCheckedFormat = ExtDmsOutFileType.Single_TIFF;
+				eCheckedFormat = ExtDmsOutFileType.DEFAULT;
 
 			_info.DMS_EXPORT_OUTFILEFORMAT = (int)eCheckedFormat;
 			// The same rule applies here: the flag needs both the checkbox and a path, and the
@@ -521,19 +521,19 @@ namespace Dralalio.UACommonDlg
 			this.chkAnnoBranding.Checked = _info.DMS_WITHANNOBRANDING == 1;
 			this.cbxWithOrigins.Checked = _info.DMS_WITHORIGINS == 1;
 
-			ExtDmsOutFileType eFormat = ExtDmsOutFileType.Single_TIFF;
+			ExtDmsOutFileType eFormat = ExtDmsOutFileType.DEFAULT;
 			// The format is stored as the enum's int. Enum.TryParse accepts any numeric string,
 			// even one with no named member. Such a value reaches the default branch, and
 			// rbDefault stays checked from the designer.
 			string sDbFormat = _info.DMS_EXPORT_OUTFILEFORMAT.ToString();
 			if (String.IsNullOrEmpty(sDbFormat) || !Enum.TryParse(sDbFormat, out eFormat))
-				eFormat = ExtDmsOutFileType.Single_TIFF;
+				eFormat = ExtDmsOutFileType.DEFAULT;
 
 			switch (eFormat)
 			{
-				case ExtDmsOutFileType.Single_TIFF:
+				case ExtDmsOutFileType.DEFAULT:
 					{ rbDefault.Checked = true; break; }
-				case ExtDmsOutFileType.Multi_TIFF:
+				case ExtDmsOutFileType.MULTI_TIFF:
 					{ rbMulti_TIFF.Checked = true; break; }
 				case ExtDmsOutFileType.PDF:
 					{ rbPDF.Checked = true; break; }

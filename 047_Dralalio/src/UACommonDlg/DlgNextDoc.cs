@@ -87,7 +87,7 @@ namespace UACommonDlg
 			{
 				// This is the fallback for modules other than UD and UC, and it selects the third
 				// option.
-				Dralalio.Context.SearchNextDocModi modi = Dralalio.Context.SearchNextDocModi.NormalInside;
+				Dralalio.Context.SearchNextDocModi modi = Dralalio.Context.SearchNextDocModi.NONE;
 
 				// Wenn Daten für UD
 				if (_Modul == common_cs.UniarchModul.UD)
@@ -115,12 +115,12 @@ namespace UACommonDlg
 				{
 					// Nothing to set here, because the designer already checks the first item
 					// (CheckedIndex 0).
-					case Dralalio.Context.SearchNextDocModi.NormalChangeCollection:
+					case Dralalio.Context.SearchNextDocModi.NEXTVISIBLE:
 						break;
-					case Dralalio.Context.SearchNextDocModi.NormalChangeCollectionExeptLocked:
+					case Dralalio.Context.SearchNextDocModi.NEXTVISIBLEUNLOCKED:
 						_uos.CheckedItem = _uos.Items[1];
 						break;
-					case Dralalio.Context.SearchNextDocModi.NormalInside:
+					case Dralalio.Context.SearchNextDocModi.NONE:
 						_uos.CheckedItem = _uos.Items[2];
 						break;
 				}
@@ -135,10 +135,10 @@ namespace UACommonDlg
 				{
 					switch (_UserContext.Data.DocPosition)
 					{
-						case Dralalio.Context.CUserContextData.UserDocPositionTypes.AlwaysTop:
+						case Dralalio.Context.CUserContextData.UserDocPositionTypes.AlwaysOnTop:
                             osView.CheckedItem = osView.Items[0];
 							break;
-						case Dralalio.Context.CUserContextData.UserDocPositionTypes.DoNothing:
+						case Dralalio.Context.CUserContextData.UserDocPositionTypes.Nothing:
                             osView.CheckedItem = osView.Items[2];
 							break;
 					}
@@ -150,10 +150,10 @@ namespace UACommonDlg
 				// resolves to.
 				switch (_UserContext.Data.SystemContext.Data.DocPosition)
 				{
-					case Dralalio.Context.CSystemContextData.DocPositionTypes.AlwaysTop:
+					case Dralalio.Context.CSystemContextData.DocPositionTypes.AlwaysOnTop:
 						sStandardDocPosition = "Immer oben";
 						break;
-					case Dralalio.Context.CSystemContextData.DocPositionTypes.DoNothing:
+					case Dralalio.Context.CSystemContextData.DocPositionTypes.Nothing:
 						sStandardDocPosition = "Nichts";
 						break;
 				}

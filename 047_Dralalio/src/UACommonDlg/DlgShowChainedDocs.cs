@@ -156,10 +156,10 @@ namespace Dralalio.UACommonDlg
                     // found, the new object is discarded.
                     var initName = "NO_NAME_BELEG";
                     var newChDoc = new CHAINED_DOC(
-                        id: sUID,
-                        name: initName,
-                        erstellt: DateTime.Now,
-                        ersteller: _arc.UserContext.Data.StrKuerzel);
+                        sUID,
+                        initName,
+                        DateTime.Now,
+                        _arc.UserContext.Data.StrKuerzel);
 
                     // The left join keeps documents that have no standard-document entry; STD_NAME
                     // is then null. Only the first row read is used.

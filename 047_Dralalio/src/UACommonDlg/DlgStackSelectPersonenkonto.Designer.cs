@@ -63,7 +63,7 @@ namespace Dralalio.UACommonDlg
 
     private void btnKonto_Click(object sender, System.EventArgs e)
     {
-      Dralalio.UACommonUD.DlgPersonenkonten dlgPersonenkonten = new Dralalio.UACommonUD.DlgPersonenkonten(this._capContext.SystemContext, this._capContext.MandantContext, -1L, this._externfibu, Dralalio.UACommonUD.OPTION_ROLE.KREDITOR_DEBITOR, this._capContext.Modul);
+      Dralalio.UACommonUD.DlgPersonenkonten dlgPersonenkonten = new Dralalio.UACommonUD.DlgPersonenkonten(this._capContext.SystemContext, this._capContext.MandantContext, -1, this._externfibu, Dralalio.UACommonUD.OPTION_ROLE.KREDITOR_DEBITOR, this._capContext.Modul);
       if (dlgPersonenkonten.ShowDialog() != DialogResult.OK)
         return;
       long result;

@@ -32,7 +32,7 @@ namespace Dralalio.UACommonDlg
 		private Infragistics.Win.Misc.UltraLabel ultraLabel1;
 		private Dralalio.Context.CUserContext _userContext = null;
 
-		Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes _wfRedirectAction = Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes.NO_ACTION;
+		Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes _wfRedirectAction = Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes.Nothing;
 		/// <summary>
 		/// Matches the combo item "5" (300000 ms).
 		/// </summary>
@@ -86,10 +86,10 @@ namespace Dralalio.UACommonDlg
 			{
 				switch (_userContext.Data.WorkflowRedirectAction)
 				{
-					case Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes.EMAIL:
+					case Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes.SendEmail:
 						osView.CheckedItem = osView.Items[0];
 						break;
-					case Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes.NO_ACTION:
+					case Dralalio.Context.CUserContextData.UserWorkflowRedirectTypes.Nothing:
 						osView.CheckedItem = osView.Items[2];
 						break;
 				}
@@ -98,10 +98,10 @@ namespace Dralalio.UACommonDlg
 			String sDisplayText = String.Empty;
 			switch (_userContext.Data.SystemContext.Data.WorkflowRedirect)
 			{
-				case Context.CSystemContextData.WorkflowRedirectTypes.EMAIL:
+				case Context.CSystemContextData.WorkflowRedirectTypes.SendEmail:
 					sDisplayText = "EMail senden";
 					break;
-				case Context.CSystemContextData.WorkflowRedirectTypes.NO_ACTION:
+				case Context.CSystemContextData.WorkflowRedirectTypes.Nothing:
 					sDisplayText = "Keine Aktion";
 					break;
 			}

@@ -21,6 +21,7 @@ using Dralalio.UACommonUD;
 using Dralalio.UAServiceLib;
 using Dralalio.UACommonDlg.JobOverview;
 using common_cs.GUIControls;
+using WFItemManager = common_cs.WFItemManager;
 
 namespace Dralalio.UACommonDlg
 {
@@ -842,7 +843,7 @@ namespace Dralalio.UACommonDlg
 
             JobManager manager = new JobManager(_jobSrvInfo);
 
-            WFItemManager.CWFItemManager WFItemsUD = manager.GetWFItemManager(WF_MODUL.UD, false);
+            WFItemManager.CWFItemManager WFItemsUD = manager.GetWFItemManager(WF_MODUL.Rechungswesen, false);
             List<string> sUDList = new List<string>();
             if (WFItemsUD.Workflows != null)
             {
@@ -853,7 +854,7 @@ namespace Dralalio.UACommonDlg
             }
             string[] sUDArr = sUDList.ToArray();
 
-            WFItemManager.CWFItemManager WFItemsUC = manager.GetWFItemManager(WF_MODUL.UC, false);
+            WFItemManager.CWFItemManager WFItemsUC = manager.GetWFItemManager(WF_MODUL.Allgemein, false);
             sUDList = new List<string>();
 
             if (WFItemsUC.Workflows != null)

@@ -223,8 +223,8 @@ namespace Dralalio.UACommonUD
             int ima = 0;
             // Lieferscheintext is filled from the supplier account's name only when all of these
             // hold: the target ARO is a delivery note, the mandant number is positive, Lieferant
-            // is numeric, the mandant setting is Text and Lieferscheintext is empty or missing. A
-            // failed account lookup leaves it unchanged.
+            // is numeric, the mandant setting is WITH_KONTO_DESCRIPTION and Lieferscheintext is empty
+            // or missing. A failed account lookup leaves it unchanged.
             if (int.TryParse(mandNr, out ima) && ima > 0 && common_cs.CHelpers.IsLieferschein(sZielARO))
             {
                 string kreditornr = "";
@@ -237,7 +237,7 @@ namespace Dralalio.UACommonUD
                 if (!string.IsNullOrEmpty(kreditornr) &&
                     long.TryParse(kreditornr, out lNr) &&
                     CMandantContext.GetMandanantSetting_UCTEXT_AUSWAHL(
-                            ima, 0, nFibu, con) == CMandantContext.UCTEXT_AUSWAHL_RET.Text)
+                            ima, 0, nFibu, con) == CMandantContext.UCTEXT_AUSWAHL_RET.WITH_KONTO_DESCRIPTION)
                 {
                     if (!sIdxText.ContainsKey("Lieferscheintext") ||
                         (sIdxText.ContainsKey("Lieferscheintext") && string.IsNullOrEmpty(sIdxText["Lieferscheintext"])))
@@ -802,14 +802,14 @@ where sdh.ID = ? and sdp.POS = 1 and sdd.ART = 0
                                 if (ruleSplitData.UKNR > -1)
                                     gKontoDesc = CKonten.GetSachkontoDescription(this.MandantContext.Data, ruleSplitData.GKonto, ruleSplitData.UKNR);
                                 else
-                                    gKontoDesc = CKonten.GetSachkontoDescription(this.MandantContext.Data, ruleSplitData.GKonto);
+                                    gKontoDesc = CKonten.GetSachkontoDescription(this.MandantContext.Data, ruleSplitData.GKonto, -1);
                             }
                         }
                         else
                         {
                             if (ruleSplitData.GKonto > 0)
                             {
-                                gKontoDesc = CKonten.GetSachkontoDescription(this.MandantContext.Data, ruleSplitData.GKonto);
+                                gKontoDesc = CKonten.GetSachkontoDescription(this.MandantContext.Data, ruleSplitData.GKonto, -1);
                             }
                         }
                         try

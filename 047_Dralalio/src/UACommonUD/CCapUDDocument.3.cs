@@ -457,7 +457,7 @@ namespace Dralalio.UACommonUD
 				}
                 // This runs after the nPK_NR assignment, so a positive stack account replaces the
                 // Konto given by the caller.
-                if (Parent != null && Parent.Parent != null && ((CStack)Parent.Parent).StackType == Stapel.StackTypes.AMS)
+                if (Parent != null && Parent.Parent != null && ((CStack)Parent.Parent).StackType == Stapel.StackTypes.FIXED_PK)
                 {
 
 					if (((CStack)Parent.Parent).PK_NR > 0)

@@ -146,7 +146,7 @@ namespace Dralalio.UACommonUD
 			bool bExportWithBranding = false;
 			
 
-			ExtDmsOutFileType eOFT = ExtDmsOutFileType.Tiff;
+			ExtDmsOutFileType eOFT = ExtDmsOutFileType.DEFAULT;
 			PostExecutingInfo cPEInfo = null;
 
 			// This flag only records this document's result. Whether the warning is shown is
@@ -166,11 +166,11 @@ namespace Dralalio.UACommonUD
 				if (MandantContext.Data.DmsSettings != null && MandantContext.Data.DmsSettings.AllowOverwriteGlobalSettings)
 				{
 					string strFormat = MandantContext.Data.DmsSettings.OutFileFormat.ToString();
-					// A failed Enum.TryParse writes the default value into eOFT, so Tiff is set
+					// A failed Enum.TryParse writes the default value into eOFT, so DEFAULT is set
 					// again explicitly. An empty name, or a name not defined in ExtDmsOutFileType,
-					// gives Tiff.
+					// gives DEFAULT.
 					if (string.IsNullOrEmpty(strFormat) || !Enum.TryParse(strFormat, out eOFT))
-						eOFT = ExtDmsOutFileType.Tiff;
+						eOFT = ExtDmsOutFileType.DEFAULT;
 
 					strExportPath = MandantContext.Data.DmsSettings.ExportFolder;
 					cPEInfo = MandantContext.Data.DmsSettings.DMSPostExecutingInfo;

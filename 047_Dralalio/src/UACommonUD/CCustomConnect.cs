@@ -213,7 +213,7 @@ namespace Dralalio.UACommonUD
 					UDKostenStelleInfo[] extKostenstellen = ((IStammDatenExportV2)_iCustomFib.StammdatenExport).GetKostenstellenList(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr);
 
 					// Extisierende löschen
-					CUDKostenStelle Kostenstellen = new Dralalio.Common.CUDKostenStelle(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr);
+					CUDKostenStelle Kostenstellen = new CUDKostenStelle(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr);
 					Kostenstellen.Delete(extKostenstellen);
 
 					// Neu einfügen
@@ -811,7 +811,7 @@ namespace Dralalio.UACommonUD
 				{
 					conn.Open();
 
-					MandantInfo newMandanten = Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, conn);
+					MandantInfo newMandanten = UAManagement.Fibu.Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, conn);
 					if (newMandanten != null)
 					{
 						newMandanten.BESCHR = strBescheinigung;
@@ -839,7 +839,7 @@ namespace Dralalio.UACommonUD
 						newMandanten.LKZ = Lkz;
 
 						// Update Mandanteninformationen
-						if (!Mandant.Update(ref newMandanten, conn))
+						if (!UAManagement.Fibu.Mandant.Update(ref newMandanten, conn))
 						{
 							badMandanten.Add(String.Format("Fehler beim aktualisieren der Mandanten-Informationen : {0}", newMandanten.VolleBezeichnung));
 						}
@@ -847,7 +847,7 @@ namespace Dralalio.UACommonUD
 					else
 					{
 						// Create new Mandant
-						newMandanten = Mandant.Create(
+						newMandanten = UAManagement.Fibu.Mandant.Create(
 							_MandantenContext.Data.MandantNr,
 							_MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu,
 							_SystemContext.Data.VALLERA, conn, -1);
@@ -885,7 +885,7 @@ namespace Dralalio.UACommonUD
 							newMandanten.LKZ = Lkz;
 
 							// Update Mandanteninformationen
-							if (!Mandant.Update(ref newMandanten, conn))
+							if (!UAManagement.Fibu.Mandant.Update(ref newMandanten, conn))
 							{
 								badMandanten.Add(String.Format("Fehler beim aktualisieren der Mandanten-Informationen : {0}", newMandanten.VolleBezeichnung));
 							}

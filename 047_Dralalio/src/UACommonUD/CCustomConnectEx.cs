@@ -571,7 +571,7 @@ namespace Dralalio.UACommonUD
       using (OdbcConnection source = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
       {
         source.Open();
-        MandantInfo mandadt = Mandant.GetById(this._MandantenContext.Data.MandantNr, this._MandantenContext.Data.Kanzlei,
+        MandantInfo mandadt = UAManagement.Fibu.Mandant.GetById(this._MandantenContext.Data.MandantNr, this._MandantenContext.Data.Kanzlei,
           (int)this._SystemContext.Data.Fibu, source);
         if (mandadt != null)
         {
@@ -597,7 +597,7 @@ namespace Dralalio.UACommonUD
           mandadt.EMAIL = email;
           mandadt.POSTFACH = zippch;
 
-          if (Mandant.Update(ref mandadt, source) == false)
+          if (UAManagement.Fibu.Mandant.Update(ref mandadt, source) == false)
           {
             Fehler_Mandanten.Add(string.Format("Fehler beim aktualisieren der Mandanten-Informationen : {0}", mandadt.VolleBezeichnung));
           }
@@ -606,7 +606,7 @@ namespace Dralalio.UACommonUD
         { // neuer Mandant
           // If Create returns null, no record exists, so the error names the Mandant number
           // instead of VolleBezeichnung.
-          mandadt = Mandant.Create(this._MandantenContext.Data.MandantNr,
+          mandadt = UAManagement.Fibu.Mandant.Create(this._MandantenContext.Data.MandantNr,
               this._MandantenContext.Data.Kanzlei, (int)this._SystemContext.Data.Fibu,
               this._SystemContext.Data.VALLERA, source, -1);
           if (mandadt == null)
@@ -638,7 +638,7 @@ namespace Dralalio.UACommonUD
             mandadt.EMAIL = email;
             mandadt.POSTFACH = zippch;
 
-            if (Mandant.Update(ref mandadt, source) == false)
+            if (UAManagement.Fibu.Mandant.Update(ref mandadt, source) == false)
             {
               Fehler_Mandanten.Add(string.Format("Fehler beim aktualisieren der Mandanten-Informationen : {0}", mandadt.VolleBezeichnung));
             }

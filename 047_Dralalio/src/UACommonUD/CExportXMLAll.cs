@@ -121,7 +121,7 @@ namespace Dralalio.UACommonUD
     /// <summary>
     /// Gibt an, wie und in welchem Format DMS Dokumenten-Dateien exportiert werden
     /// </summary>
-    protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.INDIVIDUAL_TIFF_FILES;
+    protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.DEFAULT;
 
     /// <summary>
     /// Systemkontext als C#-Equivalent zu GlobalVar
@@ -641,7 +641,7 @@ namespace Dralalio.UACommonUD
       // document on this exporter.
       if (_modul == UniarchModul.WinSA)
       {
-        _fileOutType = ExtDmsOutFileType.INDIVIDUAL_TIFF_FILES;
+        _fileOutType = ExtDmsOutFileType.DEFAULT;
         //Wird auch der Origin im Exportvorgang beruecksichtigt
         _bExportWithOrigins = false;
         //Wird die View als Branding-Seite mit AnnoValues im Export ausgegeben?
@@ -966,13 +966,13 @@ namespace Dralalio.UACommonUD
               if (Heftung.ItemCollection.Count > 0 && (Heftung.ItemCollection[0] as CPage).DocFile != null
                   && (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
               {
-                typeIt = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != XInvoiceType.NO_XINVOICE ?
+                typeIt = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN ?
                   true : false;
               }
 
 
               // Einzelseiten exportieren
-              if ((_fileOutType == ExtDmsOutFileType.INDIVIDUAL_TIFF_FILES) || (Heftung.ItemCollection.Count == 0) || typeIt)
+              if ((_fileOutType == ExtDmsOutFileType.DEFAULT) || (Heftung.ItemCollection.Count == 0) || typeIt)
               {
                 // alle Seiten direkt in den Export kopieren
                 foreach (CPage cp in Heftung.ItemCollection)
@@ -1231,8 +1231,8 @@ namespace Dralalio.UACommonUD
                 } // end-foreach(CPage cp in aktDoc.ItemCollection)
               }
               // Dateien als Ganzes exportieren
-              else if ((_fileOutType == ExtDmsOutFileType.MULTI_TIFF_FILE) ||
-                       (_fileOutType == ExtDmsOutFileType.PDF_DOCUMENT))
+              else if ((_fileOutType == ExtDmsOutFileType.MULTI_TIFF) ||
+                       (_fileOutType == ExtDmsOutFileType.PDF))
               {
                 // zuerst alle Einzelseiten in das Temp-Verzeichnis holen
                 List<PAGE_UNION> page_unions = new();
@@ -1328,7 +1328,7 @@ namespace Dralalio.UACommonUD
                   try
                   {
                     string strExpType = string.Empty;
-                    if (_fileOutType == ExtDmsOutFileType.PDF_DOCUMENT)
+                    if (_fileOutType == ExtDmsOutFileType.PDF)
                     {
                       {
                         // Parameter zum Erstellen einer OCR-Bearbeitbaren PDF-Datei aus einer Papierrechnung
@@ -1345,7 +1345,7 @@ namespace Dralalio.UACommonUD
                         strExpType = "PDF";
                       }
                     }
-                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF_FILE)
+                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                     {
                       // Only GdPictureStatus.OK counts as success.
                       var ret = ImageHelper.ConvertToMultiTiff(asFileNames, strTempFileName);
@@ -1427,12 +1427,12 @@ namespace Dralalio.UACommonUD
                     string captureViewFileName = null;
                     //Zuerst uns sicher sein das wir eine CONTAINER_FILE_FORMAT Version vorliegen haben
                     CONTAINER_FILE_FORMAT? ret = null;
-                    if (_fileOutType == ExtDmsOutFileType.PDF_DOCUMENT)
+                    if (_fileOutType == ExtDmsOutFileType.PDF)
                     {
                       ret = CONTAINER_FILE_FORMAT.PDF;
                       captureViewFileName = System.IO.Path.ChangeExtension(strExportCompletPath, "PDF");
                     }
-                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF_FILE)
+                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                     {
                       ret = CONTAINER_FILE_FORMAT.MULTI_TIF;
                       captureViewFileName = System.IO.Path.ChangeExtension(strExportCompletPath, "TIF");

@@ -564,7 +564,7 @@ namespace Dralalio.UACommonUD
 
                     // The annotation history is fetched even when the export is not accounting
                     // dependent. On an error, DMS_HISTORY stays unset.
-                    UAManagement.StringResult selfAnnot = Dralalio.Common.CExportDS.GetDMS_AnmerkungenByDocUid(Heftung.ArchivID, this._SystemContext, cOdbc);
+                    UAManagement.StringResult selfAnnot = CExportDS.GetDMS_AnmerkungenByDocUid(Heftung.ArchivID, this._SystemContext, cOdbc);
                     if (selfAnnot.Error == null)
                     {
                         docRow.DMS_HISTORY = selfAnnot.Result;

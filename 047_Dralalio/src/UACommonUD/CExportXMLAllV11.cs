@@ -295,7 +295,7 @@ namespace Dralalio.UACommonUD
         using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
         {
           conn.Open();
-          MandantInfo mand = Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, conn);
+          MandantInfo mand = UAManagement.Fibu.Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, conn);
           // An unknown client gets a placeholder row only when an external accounting system is
           // set. Otherwise MANDANTEN stays empty.
           if (mand == null)
@@ -1263,7 +1263,7 @@ namespace Dralalio.UACommonUD
               bool bIsXInvoice = false; // prüfen ob das 1. Dokument eine xRechnung ist
               if (Heftung.ItemCollection.Count > 0 && (Heftung.ItemCollection[0] as CPage).DocFile != null && (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
               {
-                bIsXInvoice = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != UAManagement.DMS.UDUCTools.XInvoiceType.UNDEF;
+                bIsXInvoice = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN;
               }
 
               // A document without pages also takes this branch. It adds no FILES rows and is

@@ -379,7 +379,7 @@ namespace Dralalio.UACommonUD
                 using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                 {
                     conn.Open();
-                    MandantInfo mandant = Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, conn);
+                    MandantInfo mandant = UAManagement.Fibu.Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, conn);
 
                     // For an unknown mandant with an external FIBU, a placeholder row "Gelöschter
                     // Mandant" with empty fields is written. Without an external FIBU the package
@@ -1487,7 +1487,7 @@ namespace Dralalio.UACommonUD
                             {
                                 if ((Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
                                 {
-                                    bIsXInvoiceXml = (CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != XInvoiceDocType.NONE);
+                                    bIsXInvoiceXml = (CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN);
                                 }
                             }
 

@@ -98,7 +98,7 @@ namespace Dralalio.UACommonUD
         /// <summary>
         /// Per-page files are the default. The GAST module forces this back in ExpDocument.
         /// </summary>
-        protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.PageFiles;
+        protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.DEFAULT;
 
         protected CSystemContext _SystemContext = null;
         private CMandantContext _MandantenContext = null;
@@ -145,6 +145,8 @@ namespace Dralalio.UACommonUD
 
         public bool ExpFileCountExceeds { get { return _bExpFileCountExceeds; } }
 
+        protected virtual DsXMLExport3 NewDataSet() { return new DsXMLExport3(); }
+
         /// <summary>
         /// Prepares one export: it creates the dataset, makes sure the export and temp folders
         /// exist, picks a free file name, and creates the lock and XML files. It then checks how
@@ -156,7 +158,7 @@ namespace Dralalio.UACommonUD
             // Liste der zu exportierenden Heftungen löschen
             _lExportedDocs = new List<CCapUDDocument>();
             // Dataset-Objekt erzeugen, das die Beschreibung des XML-Dokuments beinhaltet
-            _Data = new DsXMLExport3();
+            _Data = NewDataSet();
             // falscher Ordner übergeben
             if (_Data == null) return false;
             // An empty path or exactly "c:\" is refused. The comparison is exact and runs before
@@ -264,7 +266,7 @@ namespace Dralalio.UACommonUD
                 {
                     myConnectionUD.Open();
 
-                    MandantInfo mandInfo = Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, myConnectionUD);
+                    MandantInfo mandInfo = UAManagement.Fibu.Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, myConnectionUD);
 
                     // If no client is found, a placeholder row named "Gelöschter Mandant" is
                     // written only when an external accounting system is set; otherwise MANDANTEN
@@ -534,7 +536,7 @@ namespace Dralalio.UACommonUD
             // holds for all later documents of this instance too.
             if (_modul == UniarchModul.GAST)
             {
-                _fileOutType = ExtDmsOutFileType.PageFiles;
+                _fileOutType = ExtDmsOutFileType.DEFAULT;
                 _bExportWithOrigins = false;
                 _bExportWithAnnoBranding = false;
             }
@@ -824,13 +826,13 @@ namespace Dralalio.UACommonUD
                             //prüfung ob erste Seite der Heftung einem XML-Rechnung vom Type Factur-X, XSLT, UBL oder CII ist.
                             if (Heftung.ItemCollection.Count > 0 && ((CPage)Heftung.ItemCollection[0]).DocFile != null && ((CPage)Heftung.ItemCollection[0]).DocFile.Data.EXTENSION.ToUpper() == "XML")
                             {
-                                bIsXMLInvoice = CHelpers.GetXInvoiceType(((CPage)Heftung.ItemCollection[0]).DocFile.DirectAccess().FullName) != XInvoiceFormat.NONE ? true : false;
+                                bIsXMLInvoice = CHelpers.GetXInvoiceType(((CPage)Heftung.ItemCollection[0]).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN ? true : false;
                             }
 
                             // Both operands are bool, so the non-short-circuit | gives the same
                             // result as ||. A document without pages also takes this branch and
                             // simply adds no file rows.
-                            if ((_fileOutType == ExtDmsOutFileType.PageFiles || Heftung.ItemCollection.Count == 0) | bIsXMLInvoice)
+                            if ((_fileOutType == ExtDmsOutFileType.DEFAULT || Heftung.ItemCollection.Count == 0) | bIsXMLInvoice)
                             {
                                 foreach (CPage page in Heftung.ItemCollection)
                                 {
@@ -1098,7 +1100,7 @@ namespace Dralalio.UACommonUD
                                     }
                                 } // foreach Page
                             } // PDF oder Multi-Tiff
-                            else if (_fileOutType == ExtDmsOutFileType.PDFMerged || _fileOutType == ExtDmsOutFileType.TIFAMerged)
+                            else if (_fileOutType == ExtDmsOutFileType.PDF || _fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                             {
                                 // Erzeuge Dateiname
                                 List<PAGE_UNION> lPages = new List<PAGE_UNION>();
@@ -1200,7 +1202,7 @@ namespace Dralalio.UACommonUD
                                     {
                                         string piFileExt = string.Empty;
 
-                                        if (_fileOutType == ExtDmsOutFileType.PDFMerged)
+                                        if (_fileOutType == ExtDmsOutFileType.PDF)
                                         {
                                             // durchsuchbare PDF aus den Einzelseiten erzeugen
                                             string sDefaultLanguage = "deu";
@@ -1209,7 +1211,7 @@ namespace Dralalio.UACommonUD
                                             bRes2 = common_cs.PDFHelper.CreateSearchablePDFfromTiff(sTifsToMerge, tmpFile, sDefaultLanguage, pdfBoxContDataConfDir, Heftung.Name, user, Heftung.Parent.Name, "", user, _UserContext.Data.SystemContext);
                                             piFileExt = "PDF";
                                         }
-                                        else if (_fileOutType == ExtDmsOutFileType.TIFAMerged)
+                                        else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                         {
                                             GdPicture.GdPictureStatus status = ImageHelper.ConvertToMultiTiff(sTifsToMerge, tmpFile);
 
@@ -1291,12 +1293,12 @@ namespace Dralalio.UACommonUD
                                         string renderGuid = Guid.NewGuid().ToString("N").ToUpper();
                                         string renderFile = Path.Combine(sExpFilesDir, renderGuid);
 
-                                        if (_fileOutType == ExtDmsOutFileType.PDFMerged)
+                                        if (_fileOutType == ExtDmsOutFileType.PDF)
                                         {
                                             format = CONTAINER_FILE_FORMAT.PDF;
                                             renderFile = Path.ChangeExtension(renderFile, "PDF");
                                         }
-                                        else if (_fileOutType == ExtDmsOutFileType.TIFAMerged)
+                                        else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                         {
                                             format = CONTAINER_FILE_FORMAT.MULTI_TIF;
                                             renderFile = Path.ChangeExtension(renderFile, "TIF");

@@ -76,7 +76,7 @@ namespace Dralalio.UACommonUD
         /// any export state or date field.
         /// </summary>
         public bool SetDocState { get { return _bSetDocState; } set { _bSetDocState = value; } }
-        protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.ORIGIN;
+        protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.DEFAULT;
 
         protected CSystemContext _SystemContext = null;
         CMandantContext _MandantenContext = null;
@@ -460,7 +460,7 @@ namespace Dralalio.UACommonUD
             // for every later document of this exporter.
             if (_modul == UniarchModul.COMSumex)
             {
-                _fileOutType = ExtDmsOutFileType.ORIGIN;
+                _fileOutType = ExtDmsOutFileType.DEFAULT;
                 _bExportWithOrigins = false;
                 _bExportWithAnnoBranding = false;
             }
@@ -876,12 +876,12 @@ namespace Dralalio.UACommonUD
                         // and never reaches the image conversion.
                         if (Heftung.ItemCollection.Count > 0 && (Heftung.ItemCollection[0] as CPage).DocFile != null && (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
                         {
-                            bIsExportMultiPageTiff = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != XInvoiceType.None;
+                            bIsExportMultiPageTiff = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN;
                         }
 
                         // A document without pages also takes this path and produces no FILES
                         // rows, only the document, index and booking data.
-                        if (_fileOutType == ExtDmsOutFileType.ORIGIN || Heftung.ItemCollection.Count == 0 || bIsExportMultiPageTiff) // Originalexport
+                        if (_fileOutType == ExtDmsOutFileType.DEFAULT || Heftung.ItemCollection.Count == 0 || bIsExportMultiPageTiff) // Originalexport
                         {
                             foreach (CPage page in Heftung.ItemCollection)
                             {
@@ -1107,7 +1107,7 @@ namespace Dralalio.UACommonUD
 
                             } // Ende der Bearbeitung einzelner Dateien
                         }
-                        else if (_fileOutType == ExtDmsOutFileType.SEARCHABLE_PDF || _fileOutType == ExtDmsOutFileType.MULTI_TIF)
+                        else if (_fileOutType == ExtDmsOutFileType.PDF || _fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                         {
                             // Combined output: each page file is fetched into the user's temp
                             // folder. sTiffPages keeps them in page order, and that order becomes
@@ -1198,7 +1198,7 @@ namespace Dralalio.UACommonUD
                                 try
                                 {
                                     string sExportFileExtension = string.Empty;
-                                    if (_fileOutType == ExtDmsOutFileType.SEARCHABLE_PDF)
+                                    if (_fileOutType == ExtDmsOutFileType.PDF)
                                     {
                                         // OCR runs with the "deu" language and the data under
                                         // Res\Data of the program's bin folder.
@@ -1207,7 +1207,7 @@ namespace Dralalio.UACommonUD
                                             sTiffPages, spTmpFn, "deu", digByDataNeeded, Heftung.Name, sDokEigner, Heftung.Parent.Name, "", sDokEigner, _UserContext.Data.SystemContext, null );
                                         sExportFileExtension = "PDF";
                                     }
-                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIF)
+                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                     {
                                         GdPicture.GdPictureStatus status = ImageHelper.ConvertToMultiTiff(sTiffPages, spTmpFn);
                                         bPageCreated = status == GdPicture.GdPictureStatus.OK;
@@ -1284,12 +1284,12 @@ namespace Dralalio.UACommonUD
                                     string sSysID = Guid.NewGuid().ToString("N").ToUpper();
                                     string sDestFolder = System.IO.Path.Combine(sTempFolder, sSysID);
                                     string sOutFileWithExt = sDestFolder;
-                                    if (_fileOutType == ExtDmsOutFileType.SEARCHABLE_PDF)
+                                    if (_fileOutType == ExtDmsOutFileType.PDF)
                                     {
                                         containerFormat = CONTAINER_FILE_FORMAT.PDF;
                                         sOutFileWithExt = System.IO.Path.ChangeExtension(sOutFileWithExt, "PDF");
                                     }
-                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIF)
+                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                     {
                                         containerFormat = CONTAINER_FILE_FORMAT.MULTI_TIF;
                                         sOutFileWithExt = System.IO.Path.ChangeExtension(sOutFileWithExt, "TIF");

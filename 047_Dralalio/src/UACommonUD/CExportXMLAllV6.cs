@@ -89,7 +89,7 @@ namespace Dralalio.UACommonUD
 			set{_bSetDocState = value;}
 		}
 
-		protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.NO_CONTAINER;
+		protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.DEFAULT;
 
 		protected CSystemContext _SystemContext = null;
 		private CMandantContext _MandantenContext = null;
@@ -397,13 +397,13 @@ namespace Dralalio.UACommonUD
                             {
                                 // Only the FIBU bit is removed. A document that was already
                                 // DMS-exported before this run keeps that state.
-                                if (doc.ExportStatus == Dralalio.Common.ExportingState.FIBU_EXPORTED)
+                                if (doc.ExportStatus == ExportingState.FIBU_EXPORTED)
                                 {
-                                    doc.ExportStatus = Dralalio.Common.ExportingState.NOT_EXPORTED;
+                                    doc.ExportStatus = ExportingState.NOT_EXPORTED;
                                 }
-                                else if (doc.ExportStatus == Dralalio.Common.ExportingState.DMS_FIBU_EXPORTED)
+                                else if (doc.ExportStatus == ExportingState.DMS_FIBU_EXPORTED)
                                 {
-                                    doc.ExportStatus = Dralalio.Common.ExportingState.DMS_EXPORTED;
+                                    doc.ExportStatus = ExportingState.DMS_EXPORTED;
                                 }
 
                                 // The date field is removed from the stored index. The document's
@@ -425,13 +425,13 @@ namespace Dralalio.UACommonUD
                         foreach (CCapUDDocument doc in _lExportedDocs)
                         {
                             {
-                                if (doc.ExportStatus == Dralalio.Common.ExportingState.DMS_EXPORTED)
+                                if (doc.ExportStatus == ExportingState.DMS_EXPORTED)
                                 {
-                                    doc.ExportStatus = Dralalio.Common.ExportingState.NOT_EXPORTED;
+                                    doc.ExportStatus = ExportingState.NOT_EXPORTED;
                                 }
-                                else if (doc.ExportStatus == Dralalio.Common.ExportingState.DMS_FIBU_EXPORTED)
+                                else if (doc.ExportStatus == ExportingState.DMS_FIBU_EXPORTED)
                                 {
-                                    doc.ExportStatus = Dralalio.Common.ExportingState.FIBU_EXPORTED;
+                                    doc.ExportStatus = ExportingState.FIBU_EXPORTED;
                                 }
 
                                 UDDocIndex docIndex = new UDDocIndex(_SystemContext);
@@ -501,7 +501,7 @@ namespace Dralalio.UACommonUD
 			// switched off, whatever the caller set.
 			if(_modul == common_cs.UniarchModul.MODUL_WAWI)
 			{
-				_fileOutType = ExtDmsOutFileType.NO_CONTAINER;
+				_fileOutType = ExtDmsOutFileType.DEFAULT;
 				_bExportWithOrigins= false;
 				_bExportWithAnnoBranding = false;
 			}
@@ -970,13 +970,13 @@ namespace Dralalio.UACommonUD
                         // file. It is never merged into a TIFF or PDF container.
                         if(Heftung.ItemCollection.Count > 0 && (Heftung.ItemCollection[0] as CPage).DocFile != null && (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML" )
                         {
-                            bExportPDFAsIs = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != EInvoiceType.NONE;
+                            bExportPDFAsIs = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN;
                         }
 
                         // Files are exported page by page when no container is configured, when
                         // the document has no pages, or for e-invoices. With no pages, the loop
                         // adds no FILES rows.
-                        if (_fileOutType == ExtDmsOutFileType.NO_CONTAINER || Heftung.ItemCollection.Count == 0 || bExportPDFAsIs)
+                        if (_fileOutType == ExtDmsOutFileType.DEFAULT || Heftung.ItemCollection.Count == 0 || bExportPDFAsIs)
                         {
                             foreach (CPage page in Heftung.ItemCollection)
                             {
@@ -1186,7 +1186,7 @@ namespace Dralalio.UACommonUD
                                 }
                             }
                         }
-                        else if (_fileOutType == ExtDmsOutFileType.TIFF || _fileOutType == ExtDmsOutFileType.PDF)
+                        else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF || _fileOutType == ExtDmsOutFileType.PDF)
                         {
                             List<common_cs.PAGE_UNION> tiffPages = new List<common_cs.PAGE_UNION>();
                             // The array index matches the page order. The merged container
@@ -1296,7 +1296,7 @@ namespace Dralalio.UACommonUD
                                             null);
                                         sExt = "PDF";
                                     }
-                                    else if (_fileOutType == ExtDmsOutFileType.TIFF)
+                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                     {
                                         GdPicture.GdPictureStatus tiffStatus = common_cs.ImageHelper.ConvertToMultiTiff(tiffFilePages, tifFile);
                                         bRet = (tiffStatus == GdPicture.GdPictureStatus.OK);
@@ -1381,7 +1381,7 @@ namespace Dralalio.UACommonUD
                                         outFileFormat = CONTAINER_FILE_FORMAT.PDF;
                                         sTmpFile = Path.ChangeExtension(sTmpFile, "PDF");
                                     }
-                                    else if (_fileOutType == ExtDmsOutFileType.TIFF)
+                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                     {
                                         outFileFormat = CONTAINER_FILE_FORMAT.MULTI_TIF;
                                         sTmpFile = Path.ChangeExtension(sTmpFile, "TIF");

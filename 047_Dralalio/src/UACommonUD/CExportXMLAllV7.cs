@@ -361,7 +361,7 @@ namespace Dralalio.UACommonUD
                 {
                     connUD.Open();
 
-                    MandantInfo mandInfo = Mandant.GetById(
+                    MandantInfo mandInfo = UAManagement.Fibu.Mandant.GetById(
                         _MandantenContext.Data.MandantNr,
                         _MandantenContext.Data.Kanzlei,
                         (int)_SystemContext.Data.Fibu,
@@ -1368,7 +1368,7 @@ namespace Dralalio.UACommonUD
                                 (Heftung.ItemCollection[0] as CPage).DocFile != null &&
                                 (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
                             {
-                                isXCloudDoc = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != XINVOICE_TYPE.NOT_DEFINED;
+                                isXCloudDoc = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN;
                             }
 
                             if (_fileOutType == ExtDmsOutFileType.DEFAULT || Heftung.ItemCollection.Count == 0 || isXCloudDoc)

@@ -647,7 +647,7 @@ namespace Dralalio.UACommonUD
                                 using (OdbcConnection connUAUD = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                                 {
                                     connUAUD.Open();
-                                    UserInfo ui = UAManagement.FENSAREX.User.GetById(sAggregatAppKuerzel, connUAUD);
+                                    UAManagement.FENSAREX.UserInfo ui = UAManagement.FENSAREX.User.GetById(sAggregatAppKuerzel, connUAUD);
 
                                     if (ui == null)
                                     {

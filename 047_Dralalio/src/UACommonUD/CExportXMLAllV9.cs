@@ -373,7 +373,7 @@ namespace Dralalio.UACommonUD
 				{
 					objConn.Open();
 
-					MandantInfo mdInfo = Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int) _SystemContext.Data.Fibu, objConn);
+					MandantInfo mdInfo = UAManagement.Fibu.Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int) _SystemContext.Data.Fibu, objConn);
 
 					// A client that is no longer found gets a placeholder row only when an
 					// external accounting interface is set. Without one, MANDANTEN stays empty.
@@ -1469,7 +1469,7 @@ namespace Dralalio.UACommonUD
                             {
                                 if ((Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
                                 {
-                                    bCheckFileTypeByContent = common_cs.CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != XInvoiceType.NONE;
+                                    bCheckFileTypeByContent = common_cs.CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != common_cs.CHelpers.XRECHNUNG_TYPE.UNKNOWN;
                                 }
                             }
                         }
@@ -3443,7 +3443,7 @@ namespace Dralalio.UACommonUD
 	                // Each lookup fails on its own and only leaves its own account out.
 	                PersonenKontoInfo infoHol = UAManagement.Fibu.PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 2, con, false);
                     if (infoHol != null)
-						pk = infoHol.ToPersonenKontoInfo( con);
+						pk = CKonten.ToPersonenKontoInfo(infoHol, con);
                 }
                 catch
                 {
@@ -3455,7 +3455,7 @@ namespace Dralalio.UACommonUD
 					
 	                PersonenKontoInfo infoDeb = UAManagement.Fibu.PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 1, con, false);
                     if (infoDeb != null)
-					    pk1 = infoDeb.ToPersonenKontoInfo( con);
+					    pk1 = CKonten.ToPersonenKontoInfo(infoDeb, con);
                 }
                 catch
                 {
@@ -3466,7 +3466,7 @@ namespace Dralalio.UACommonUD
                 {
 	                PersonenKontoInfo infoKred = UAManagement.Fibu.PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 0, con, false);
                     if (infoKred != null)
-					    pk2 = infoKred.ToPersonenKontoInfo( con);
+					    pk2 = CKonten.ToPersonenKontoInfo(infoKred, con);
                 }
                 catch
                 {

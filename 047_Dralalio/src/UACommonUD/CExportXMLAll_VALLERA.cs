@@ -140,7 +140,7 @@ namespace Dralalio.UACommonUD
         private   bool _bOnlyXML = false;
         protected bool _bSetDocState = true;
 
-        protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.OriginalFile;
+        protected ExtDmsOutFileType _fileOutType = ExtDmsOutFileType.DEFAULT;
 
         protected Context.CSystemContext         _SystemContext = null;
         private   Context.CMandantContext _MandantenContext = null;
@@ -846,7 +846,7 @@ namespace Dralalio.UACommonUD
             // overwritten, so this also holds for every later call on this instance.
             if (_modul == UniarchModul.Rechn)
             {
-                _fileOutType = ExtDmsOutFileType.OriginalFile;
+                _fileOutType = ExtDmsOutFileType.DEFAULT;
                 _bExportWithOrigins = false;
                 _bExportWithAnnoBranding = false;
             }
@@ -1172,12 +1172,12 @@ namespace Dralalio.UACommonUD
                     // container path is bypassed.
                     if (Heftung.ItemCollection.Count > 0 && (Heftung.ItemCollection[0] as CPage).DocFile != null && (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
                     {
-                        isCrossIndustryInvoice = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != XInvoice.XMLTYPE.NONE;
+                        isCrossIndustryInvoice = CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != CHelpers.XRECHNUNG_TYPE.UNKNOWN;
                     }
 
                     // A document without pages also takes this branch. The page loop then does
                     // nothing, and the document is exported with no FILES rows.
-                    if ((_fileOutType == ExtDmsOutFileType.OriginalFile || Heftung.ItemCollection.Count == 0) || isCrossIndustryInvoice)
+                    if ((_fileOutType == ExtDmsOutFileType.DEFAULT || Heftung.ItemCollection.Count == 0) || isCrossIndustryInvoice)
                     {
 
                         #region Get Binary File from UA8-"File-Base"
@@ -1432,7 +1432,7 @@ namespace Dralalio.UACommonUD
                         }
                         #endregion Get Binary File from UA8 "File-Base"
                     }
-                    else if (_fileOutType == ExtDmsOutFileType.SearchablePdf || _fileOutType == ExtDmsOutFileType.SingleFileMultiTif)
+                    else if (_fileOutType == ExtDmsOutFileType.PDF || _fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                     {
                         #region Anmerkungen und gedrehte Single-TIFF summenmäßig in ein PDF / multiTIFF wandeln
 
@@ -1531,7 +1531,7 @@ namespace Dralalio.UACommonUD
                             try
                             {
                                 String sTmpDir = String.Empty;
-                                if (_fileOutType == ExtDmsOutFileType.SearchablePdf)
+                                if (_fileOutType == ExtDmsOutFileType.PDF)
                                 {
                                     string tmpBinDir = System.IO.Path.Combine(_SystemContext.Data.DirectoryContext.DEF_BIN, "Res", "Data");
                                     // OCR uses German ("deu") with language data from
@@ -1554,7 +1554,7 @@ namespace Dralalio.UACommonUD
                                     // directory.
                                     sTmpDir = "PDF";
                                 }
-                                else if (_fileOutType == ExtDmsOutFileType.SingleFileMultiTif)
+                                else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                 {
                                     GdPictureStatus gps = ImageHelper.ConvertToMultiTiff(lstrImgPaths, sOutFile);
                                     rendCont = (gps == GdPictureStatus.OK);
@@ -1633,12 +1633,12 @@ namespace Dralalio.UACommonUD
                                     string containerFileName = System.Guid.NewGuid().ToString("N").ToUpper();
                                     string sOutFile = System.IO.Path.Combine(sExportPathHeftung, containerFileName);
 
-                                    if (_fileOutType == ExtDmsOutFileType.SearchablePdf)
+                                    if (_fileOutType == ExtDmsOutFileType.PDF)
                                     {
                                         outFileFormat = CONTAINER_FILE_FORMAT.PDF;
                                         sOutFile = System.IO.Path.ChangeExtension(sOutFile, "PDF");
                                     }
-                                    else if (_fileOutType == ExtDmsOutFileType.SingleFileMultiTif)
+                                    else if (_fileOutType == ExtDmsOutFileType.MULTI_TIFF)
                                     {
                                         outFileFormat = CONTAINER_FILE_FORMAT.MULTI_TIF;
                                         sOutFile = System.IO.Path.ChangeExtension(sOutFile, "TIF");

@@ -352,7 +352,7 @@ namespace Dralalio.UACommonUD
 				{
 					con.Open();
 
-					MandantInfo mand = Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei,
+					MandantInfo mand = UAManagement.Fibu.Mandant.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei,
 						(int)_SystemContext.Data.Fibu, con);
 					// Without a stored client, a placeholder "Gelöschter Mandant" row is written
 					// only when an external Fibu is set. Otherwise MANDANTEN stays empty.
@@ -1551,7 +1551,7 @@ namespace Dralalio.UACommonUD
 							// configured.
 							if (Heftung.ItemCollection.Count > 0 && (Heftung.ItemCollection[0] as CPage).DocFile != null && (Heftung.ItemCollection[0] as CPage).DocFile.Data.EXTENSION.ToUpper() == "XML")
 							{
-								isTempDb = common_cs.CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != common_cs.E_Invoice.E_Invoice_Type.NONE;
+								isTempDb = common_cs.CHelpers.GetXInvoiceType((Heftung.ItemCollection[0] as CPage).DocFile.DirectAccess().FullName) != common_cs.CHelpers.XRECHNUNG_TYPE.UNKNOWN;
 							}
 							// Per-page output is used for DEFAULT, for a document without pages,
 							// or for an e-invoice. Each page's doc, thumb, full-text and
@@ -3398,7 +3398,7 @@ namespace Dralalio.UACommonUD
 				//FIB-80
 				try
 				{
-					PersonenKontoInfo debiPersKontoInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 2, konSql);
+					PersonenKontoInfo debiPersKontoInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 2, konSql, false);
 					if (debiPersKontoInfo != null)
 						cdebi = CKonten.ToPersonenKontoInfo(debiPersKontoInfo, konSql);
 				}
@@ -3409,7 +3409,7 @@ namespace Dralalio.UACommonUD
 
 				try
 				{
-					PersonenKontoInfo kredPersKontoInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 1, konSql);
+					PersonenKontoInfo kredPersKontoInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 1, konSql, false);
 					if (kredPersKontoInfo != null)
 						ckredi = CKonten.ToPersonenKontoInfo(kredPersKontoInfo, konSql);
 				}
@@ -3420,7 +3420,7 @@ namespace Dralalio.UACommonUD
 
 				try
 				{
-					UAManagement.Fibu.PersonenKontoInfo gegenPersKontoInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 0, konSql);
+					UAManagement.Fibu.PersonenKontoInfo gegenPersKontoInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nLiefKontoNr, 0, konSql, false);
 					if (gegenPersKontoInfo != null)
 						cgegenkonto = CKonten.ToPersonenKontoInfo(gegenPersKontoInfo, konSql);
 				}

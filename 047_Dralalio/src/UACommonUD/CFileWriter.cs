@@ -674,7 +674,7 @@ namespace Dralalio.UACommonUD
 			if (string.IsNullOrEmpty(sFileName))
 			{
 				OpenFileDialog dlg = new OpenFileDialog();
-				if (_SystemContext.Data.OEM != CSystemContextData.OEM_SYSTEM.NONE)
+				if (_SystemContext.Data.OEM != UAManagement.OEM_TYPE.NONE)
 					dlg.RestoreDirectory = true;
 
 				if (dlg.ShowDialog() == DialogResult.OK)

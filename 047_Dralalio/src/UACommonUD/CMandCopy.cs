@@ -126,7 +126,7 @@ namespace Dralalio.UACommonUD
 				// If the target already exists, the run becomes a merge, but only when
 				// bAllowMergeModus is set. Otherwise it stops here. A null result means a new
 				// target.
-				var mandantInfoTo = Mandant.GetById(nMandNrTo, nKanzleiNrTo, nFibuFrom, con);
+				var mandantInfoTo = UAManagement.Fibu.Mandant.GetById(nMandNrTo, nKanzleiNrTo, nFibuFrom, con);
 				if (mandantInfoTo != null && mandantInfoTo.Error == null)
 				{
 					if (!bAllowMergeModus)
@@ -144,7 +144,7 @@ namespace Dralalio.UACommonUD
 					throw new Exception(sErrMsg);
 				}
 
-				var mandantInfoFrom = Mandant.GetById(nMandNrFrom, nKanzleiNrFrom, nFibuFrom, con);
+				var mandantInfoFrom = UAManagement.Fibu.Mandant.GetById(nMandNrFrom, nKanzleiNrFrom, nFibuFrom, con);
 				if (mandantInfoFrom == null)
 				{
 					string sErrMsg = String.Format("Der Quell-Mandant (MandNr: {0}, KanzleiNr: {1}) existiert nicht.", nMandNrFrom.ToString(), nKanzleiNrFrom.ToString());
@@ -205,7 +205,7 @@ namespace Dralalio.UACommonUD
 					// Both system parameters must be 1. The KI flag is only set after the target
 					// was added to user "SU" successfully.
 					var nResultAutoAdd = UAManagement.Context.CBaseContext.LoadSysPara("AutoAddNewMandantToSU", 0, con);
-					if ((nResultAutoAdd.HasValue) && (nResultAutoAdd.Value == 1))
+					if (nResultAutoAdd == 1)
 					{
 						var mandInfo = UAManagement.Fibu.Mandant.GetById(nMandNrTo, nKanzleiNrTo, nFibuTo_, con);
 						if (mandInfo != null)
@@ -213,9 +213,9 @@ namespace Dralalio.UACommonUD
 							if (UAManagement.BoolResult.ToBool(User.AddMandant("SU", nMandNrTo, nKanzleiNrTo, nFibuTo_, con)))
 							{
 								var nKiFlag = UAManagement.Context.CBaseContext.LoadSysPara("AutoKIFlagForNewMandantBySU", 0, con);
-								if ((nKiFlag.HasValue) && (nKiFlag.Value == 1))
+								if (nKiFlag == 1)
 								{
-									Mandant.SetKIEnabledForMandantBySUUser(nMandNrTo, nKanzleiNrTo, nFibuTo_, true, con);
+									UAManagement.Fibu.Mandant.SetKIEnabledForMandantBySUUser(nMandNrTo, nKanzleiNrTo, nFibuTo_, true, con);
 								}
 							}
 						}
@@ -242,14 +242,14 @@ namespace Dralalio.UACommonUD
 				string sArcoTo = nKanzleiNrTo > 0 ? nKanzleiNrTo.ToString("00000000") : nMandNrTo.ToString("00000000");
 				string sRegNewName = String.Format("{0}:{1}", sArcKey, sArcoTo);
 
-				var archiveInfo = UAManagement.Archiv.Archiv.GetById(sArcKey, con, external: false);
+				var archiveInfo = UAManagement.Archiv.Archiv.GetById(sArcKey, con, false, false, false);
 				if (archiveInfo == null) throw new Exception(String.Format("Das {1}archiv '{0}' existiert nicht.", sArcKey, (nKanzleiNrFrom > 0 ? "Kanzlei" : "Mandanten")));
 				if (archiveInfo.Error != null)
 				{
 					throw new Exception(String.Format("Ein Fehler ist beim Aufrufen vom Archiv aufgetreten. {0}{1}", Environment.NewLine, archiveInfo.Error.ErrorMsg));
 				}
 
-				var srcRegInfo = UAManagement.Archiv.Regal.GetById(sRegOldName, con, isMandRegal: true, bLoadOrdinStructureWithOrder: true);
+				var srcRegInfo = UAManagement.Archiv.Regal.GetById(sRegOldName, con, true, true);
 				if (srcRegInfo == null) throw new Exception(String.Format(ErrMsgMandRegalNoExist, sRegOldName));
 				if (srcRegInfo.Error != null)
 				{
@@ -275,7 +275,7 @@ namespace Dralalio.UACommonUD
 				// collected and reported together.
 				if(bMergeModus)
                 {
-					var destRegInfo = UAManagement.Archiv.Regal.GetById(sRegNewName, con, isMandRegal: true, bLoadOrdinStructureWithOrder: true);
+					var destRegInfo = UAManagement.Archiv.Regal.GetById(sRegNewName, con, true, true);
 					if (destRegInfo == null)
 					{
 						srcRegInfo.Path = string.Empty;
@@ -322,7 +322,7 @@ namespace Dralalio.UACommonUD
 
 
 				//Dokumente im Archiv
-				var regTargetInfo = UAManagement.Archiv.Regal.GetById(sRegNewName, con, isMandRegal: true, bLoadOrdinStructureWithOrder: true);
+				var regTargetInfo = UAManagement.Archiv.Regal.GetById(sRegNewName, con, true, true);
 				if (regTargetInfo == null) throw new Exception(String.Format(ErrMsgMandRegalNoExist, sRegNewName));
 				if (regTargetInfo.Error != null)
 				{
@@ -443,7 +443,7 @@ select NAME, ? ,SCHREIBEN,LESEN,LOESCHEN  from GRUPPENRECHTE where ARO = ? and n
 			Regal.GetUniqueName(ai.Id, sNewName, conn, out sDescrip, out sCreatedName);
 			srcRegInfo.Name = sNewDecription;
 			Regal.SetID(srcRegInfo, ai.Id, sCreatedName);
-			var boolResult = Regal.AnalyseNewRegal(srcRegInfo, conn, type: type, bCheckForFieldTypeMismatch);
+			var boolResult = Regal.AnalyseNewRegal(srcRegInfo, conn, type, bCheckForFieldTypeMismatch);
 			if (!boolResult.Result)
 			{
 				srcRegInfo.Error = boolResult.Error;
@@ -467,7 +467,7 @@ select NAME, ? ,SCHREIBEN,LESEN,LOESCHEN  from GRUPPENRECHTE where ARO = ? and n
 			Ordner.GetUniqueName(ri.ANAME, ri.RNAME, sNewName, conn, out sDescrip, out sCreatedName);
 			srcOrdnerInfo.Name = sDescrip;
 			Ordner.SetID(srcOrdnerInfo, ri.ANAME, ri.RNAME, sCreatedName);
-			var boolResult = Ordner.AnalyseNewOrdner(srcOrdnerInfo, conn, type: type, bCheckForFieldTypeMismatch);
+			var boolResult = Ordner.AnalyseNewOrdner(srcOrdnerInfo, conn, type, bCheckForFieldTypeMismatch);
 			if (!boolResult.Result)
 			{
 				srcOrdnerInfo.Error = boolResult.Error;
@@ -532,7 +532,7 @@ SELECT {0},{1},{2},BETRIEBNR,STEUERART,STEUERKATEGORIE,MWST,SL_BU,GKONTO,KOST1,K
 				string sArcoFrom = nKanzleiNr > 0 ? nKanzleiNr.ToString("00000000") : nMandNr.ToString("00000000");
 				string sRegOldName = String.Format("{0}:{1}", sArcKey, sArcoFrom);
 
-				var srcRegInfo = UAManagement.Archiv.Regal.GetById(sRegOldName, con, isMandRegal: true, bLoadOrdinStructureWithOrder: true);
+				var srcRegInfo = UAManagement.Archiv.Regal.GetById(sRegOldName, con, true, true);
 				if (srcRegInfo == null) throw new Exception(String.Format(ErrMsgMandRegalNoExist, sRegOldName));
 				if (srcRegInfo.Error != null)
 				{
@@ -613,7 +613,7 @@ SELECT {0},{1},{2},BETRIEBNR,STEUERART,STEUERKATEGORIE,MWST,SL_BU,GKONTO,KOST1,K
 
 
 
-				var mandantInfoTo = Mandant.GetById(nMandNrTo, nKanzleiNrTo, nFibuFrom, con);
+				var mandantInfoTo = UAManagement.Fibu.Mandant.GetById(nMandNrTo, nKanzleiNrTo, nFibuFrom, con);
 				if (mandantInfoTo == null)
 				{
 					string sErrMsg = String.Format("Das Zielmandant (MandNr: {0},  KanzleiNr: {1}) existiert nicht. ", nMandNrTo.ToString(), nKanzleiNrTo.ToString());
@@ -628,7 +628,7 @@ SELECT {0},{1},{2},BETRIEBNR,STEUERART,STEUERKATEGORIE,MWST,SL_BU,GKONTO,KOST1,K
 				}
 
 
-				var mandantInfoFrom = Mandant.GetById(nMandNrFrom, nKanzleiNrFrom, nFibuFrom, con);
+				var mandantInfoFrom = UAManagement.Fibu.Mandant.GetById(nMandNrFrom, nKanzleiNrFrom, nFibuFrom, con);
 				if (mandantInfoFrom == null)
 				{
 					string sErrMsg = String.Format("Der Quell-Mandant (MandNr: {0}, KanzleiNr: {1}) existiert nicht.", nMandNrFrom.ToString(), nKanzleiNrFrom.ToString());
@@ -656,7 +656,7 @@ SELECT {0},{1},{2},BETRIEBNR,STEUERART,STEUERKATEGORIE,MWST,SL_BU,GKONTO,KOST1,K
 
 
 
-					var archiveInfo = UAManagement.Archiv.Archiv.GetById(sArcKey, con, external: false);
+					var archiveInfo = UAManagement.Archiv.Archiv.GetById(sArcKey, con, false, false, false);
 					if (archiveInfo == null)
 					{
 						string sErrMsg = String.Format("Das Mandantenarchiv '{0}' existiert nicht.", sArcKey);
@@ -668,7 +668,7 @@ SELECT {0},{1},{2},BETRIEBNR,STEUERART,STEUERKATEGORIE,MWST,SL_BU,GKONTO,KOST1,K
 						throw new Exception(String.Format("Ein Fehler ist beim Aufrufen vom Archiv aufgetreten. {0}{1}", Environment.NewLine, archiveInfo.Error.ErrorMsg));
 					}
 
-					var srcRegInfo = UAManagement.Archiv.Regal.GetById(sRegOldName, con, isMandRegal: true, bLoadOrdinStructureWithOrder: true);
+					var srcRegInfo = UAManagement.Archiv.Regal.GetById(sRegOldName, con, true, true);
 					if (srcRegInfo == null) throw new Exception(String.Format(ErrMsgMandRegalNoExist, sRegOldName));
 					if (srcRegInfo.Error != null)
 					{
@@ -681,7 +681,7 @@ SELECT {0},{1},{2},BETRIEBNR,STEUERART,STEUERKATEGORIE,MWST,SL_BU,GKONTO,KOST1,K
 						dicRegFromOrdIds.Add(srcOrdnerInfo.ONAME.ToUpper(), srcOrdnerInfo.Id);
 					}
 
-					var regTargetInfo = UAManagement.Archiv.Regal.GetById(sRegTarget, con, isMandRegal: true, bLoadOrdinStructureWithOrder: true);
+					var regTargetInfo = UAManagement.Archiv.Regal.GetById(sRegTarget, con, true, true);
 					if (regTargetInfo == null) throw new Exception(String.Format(ErrMsgMandRegalNoExist, sRegTarget));
 					if (regTargetInfo.Error != null)
 					{

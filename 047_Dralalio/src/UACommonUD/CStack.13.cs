@@ -28,6 +28,8 @@ using Newtonsoft.Json.Linq;
 using File = System.IO.File;
 using StartWorkflowResult = Dralalio.ApproveService.StartWorkflowResult;
 using UAManagement.CustomFilter;
+using UA.GMI2;
+using UA.GMI2.Model;
 using UAManagement.Capture;
 
 using Dralalio.DB.UADBHelper;
@@ -613,7 +615,7 @@ namespace Dralalio.UACommonUD
                     {
                         UAWCF tMPUAWCF = new UAWCF(srvInfo);
                         var JobInstanceInfo = tMPUAWCF.GetJobInstanceInfo(sJobId);
-                        if (JobInstanceInfo.Status == JobStatus.COMPLETED)
+                        if (JobInstanceInfo.Status == JobStatus.Completed)
                         {
                             return CancelWorkingAutoJobRes.JOB_COMPLETED;
                         }
@@ -653,7 +655,7 @@ namespace Dralalio.UACommonUD
                                 sMsg = "Der Job(Id:" + sJobId + ") wurde nicht gefunden.";
                                 return CancelWorkingAutoJobRes.JOB_NOT_FOUND;
                             }
-                            else if (jobInfo.Status == (int)JobStatus.FETCH)
+                            else if (jobInfo.Status == (int)JobStatus.Fetched)
                             {
                                 sMsg = "Der Job(Id:" + sJobId + ") wurde abgeholt. (Statusmessage: " + jobInfo.StatusMessage + ")" + Environment.NewLine
                                 + nName + " wird gelöscht.";

@@ -60,7 +60,7 @@ namespace Dralalio.UACommonUD
 
                 UA_Adressat userAdr = new UA_Adressat
                 {
-                    Art = ADRESSAT_ART.USER,
+                    Art = ADRESSAT_ART.Person,
                     strName = sUserKuerzel
                 };
 
@@ -201,7 +201,7 @@ namespace Dralalio.UACommonUD
 
                 UA_Adressat userAdr = new UA_Adressat
                 {
-                    Art = ADRESSAT_ART.USER,
+                    Art = ADRESSAT_ART.Person,
                     strName = sUserKuerzel
                 };
                 using (OdbcConnection odbcCon = new OdbcConnection(baseSystemContext.ConContext.ConnStrUD))
@@ -331,7 +331,7 @@ namespace Dralalio.UACommonUD
 
                 UA_Adressat userAdr = new UA_Adressat
                 {
-                    Art = ADRESSAT_ART.USER,
+                    Art = ADRESSAT_ART.Person,
                     strName = sUserKuerzel
                 };
                 using (OdbcConnection odbcCon = new OdbcConnection(baseSystemContext.ConContext.ConnStrUD))

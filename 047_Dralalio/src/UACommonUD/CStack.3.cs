@@ -85,7 +85,7 @@ namespace Dralalio.UACommonUD
                             continue;
                         }
                         // Jobs still running get no result entry and are not changed here.
-                        if (jobInstanceInfo.Status == JobStatus.Completed || jobInstanceInfo.Status == JobStatus.Aborted || jobInstanceInfo.Status == JobStatus.Error)
+                        if (jobInstanceInfo.Status == JobStatus.Completed || jobInstanceInfo.Status == JobStatus.Interupted || jobInstanceInfo.Status == JobStatus.Error)
                         {
                             switch (autoJobInfo.NODE_TYPE)
                             {
@@ -152,7 +152,7 @@ namespace Dralalio.UACommonUD
                                                 {
                                                     theDriveHeftDocData.ERROR_FLAG = 1;
                                                 }
-                                                else if (jobInstanceInfo.Status == JobStatus.Aborted)
+                                                else if (jobInstanceInfo.Status == JobStatus.Interupted)
                                                 {
                                                     theDriveHeftDocData.ERROR_FLAG = 1;
                                                 }
@@ -382,7 +382,7 @@ namespace Dralalio.UACommonUD
                                             if (!string.IsNullOrEmpty(jobInstanceInfo.Info))
                                                 workingFolderInfo.INFO = jobInstanceInfo.Info;
                                         }
-                                        else if (jobInstanceInfo.Status == JobStatus.Aborted)
+                                        else if (jobInstanceInfo.Status == JobStatus.Interupted)
                                         {
                                             workingFolderInfo.ERROR_FLAG = 1;
                                             workingFolderInfo.INFO = "Job-Vorgang wurde abgebrochen.";

@@ -35,7 +35,7 @@ namespace Dralalio.UACommonUD
 
             #region get correct DMS Connectivity
             string oPath = "";
-            ExtDmsOutFileType ft = ExtDmsOutFileType.XMLPDFAImage;
+            ExtDmsOutFileType ft = ExtDmsOutFileType.DEFAULT;
             bool bWithBranding = false;
             bool bWithOrigins = false;
             bool bXMLOnly = false;
@@ -53,7 +53,7 @@ namespace Dralalio.UACommonUD
                 {
                     string s = MandantContext.Data.DmsSettings.OutFileFormat.ToString();
                     if (string.IsNullOrEmpty(s) || !Enum.TryParse(s, out ft))
-                        ft = ExtDmsOutFileType.XMLPDFAImage;
+                        ft = ExtDmsOutFileType.DEFAULT;
                     oPath = MandantContext.Data.DmsSettings.ExportFolder;
                     postExeInfo = MandantContext.Data.DmsSettings.DMSPostExecutingInfo;
                     bXMLOnly = MandantContext.Data.DmsSettings.XmlOnly;
@@ -63,7 +63,7 @@ namespace Dralalio.UACommonUD
             }
             else if (Modul == UniarchModul.Uniconomy)
             {
-                ft = ExtDmsOutFileType.XMLPDFAImage;
+                ft = ExtDmsOutFileType.DEFAULT;
                 oPath = _SystemContext.Data.DirectoryContext.ExtDMSPathUC;
                 bXMLOnly = _SystemContext.Data.ExtDmsExportXmlOnlyUC;
                 postExeInfo = _SystemContext.Data.DmsExportPostExecutingUC;

@@ -155,7 +155,7 @@ namespace Dralalio.UACommonUD
                                         }
                                         else
                                         {
-                                            myCType = _MandantContext.Data.ImportColorType;
+                                            myCType = _MandantContext.Data.GetImportColorType();
                                         }
                                     }
                                     else

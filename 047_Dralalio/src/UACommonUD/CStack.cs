@@ -448,7 +448,7 @@ namespace Dralalio.UACommonUD
 
                 var pCreator = new UA_Adressat()
                 {
-                    Art = ADRESSAT_ART.USER,
+                    Art = ADRESSAT_ART.Person,
                     strName = sKuerzel
                 };
 

@@ -184,7 +184,7 @@ namespace Dralalio.UACommonUD
 			this.appSettingsCtrl1.Name = "appSettingsCtrl1";
 			propertiesViewBuilder1.CompoundName = null;
 			propertiesViewBuilder1.SaveAsSingle = false;
-			propertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.Exe;
+			propertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.NO_STORAGE;
 			propertiesViewBuilder1.SuspendChangeEvent = true;
 			this.appSettingsCtrl1.PropertyViewBuilder = propertiesViewBuilder1;
 			this.appSettingsCtrl1.Size = new System.Drawing.Size(363, 368);

@@ -944,7 +944,7 @@ namespace Dralalio.UACommonUD
 										"DATEVconnect", MessageBoxButtons.OK, MessageBoxIcon.Error);
 								}
 
-								var sErrors = DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Kostenstellenplan, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, odbcCon);
+								var sErrors = DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KST, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, odbcCon);
 								if (!String.IsNullOrWhiteSpace(sErrors))
 									common_cs.GUIControls.DetailMessageBox.ShowSizable("Beim Importieren der Kostenstellen traten Fehler auf.\nEinige Kostenstellen konnten nicht importiert werden.", "DATEVconnect Import Kostenstellen", MessageBoxButtons.OK, MessageBoxIcon.Information, true, sErrors, false, null, true, true);
 							}

@@ -1064,7 +1064,7 @@ namespace Dralalio.UACommonUD
                                         common_cs.BusyIndicator.ShowDlgFuzzyWait(() => { try { bImportResult_Kredi = _ExternFibu.ImportPK(_ExternFibu.BUPeriode, KontoTyp.Kreditor); }
                                             catch (Exception exInner) { MessageBox.Show("Beim Importieren der Personenkonten trat ein unerwarteter Fehler auf:\n\n" + exInner.ToString(), "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error); } }, "Kreditoren importieren...");
 
-                                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Kreditor, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, conn);
+                                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KREDI, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, conn);
                                         if (!string.IsNullOrWhiteSpace(errMsg))
                                             DetailMessageBox.ShowSizable("Beim Importieren der Personenkonten traten Fehler auf.\nEinige Personenkonten konnten nicht importiert werden.",
                                                 "DATEVconnect Import Personenkonten", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, true, errMsg, false, null, true, true);
@@ -1102,7 +1102,7 @@ namespace Dralalio.UACommonUD
                                         BusyIndicator.ShowDlgFuzzyWait(() => { try { bImportResult_Debi= _ExternFibu.ImportPK(_ExternFibu.BUPeriode, KontoTyp.Debitor); }
                                             catch (Exception exInner) { MessageBox.Show("Beim Importieren der Personenkonten trat ein unerwarteter Fehler auf:\n\n" + exInner.ToString(), "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error); } }, "Debitoren importieren...");
 
-                                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Debitor, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, conn);
+                                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_DEBI, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, conn);
                                         if(!string.IsNullOrWhiteSpace(errMsg))
                                             DetailMessageBox.ShowSizable("Beim Importieren der Personenkonten traten Fehler auf.\nEinige Personenkonten konnten nicht importiert werden.",
                                                 "DATEVconnect Import Personenkonten", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, true, errMsg, false, null, true, true);
@@ -1145,7 +1145,7 @@ namespace Dralalio.UACommonUD
                                         BusyIndicator.ShowDlgFuzzyWait(() => { try { bImportResult_Debi = _ExternFibu.ImportPK(_ExternFibu.BUPeriode, KontoTyp.Debitor); }
                                             catch (Exception exInner) { MessageBox.Show("Beim Importieren der Personenkonten trat ein unerwarteter Fehler auf:\n\n" + exInner.ToString(), "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error); } }, "Debitoren importieren...");
 
-                                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntriesForMulti(new[] { DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Kreditor, DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Debitor },
+                                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntriesForMulti(new[] { DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KREDI, DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_DEBI },
                                             (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, conn);
                                         if (!string.IsNullOrWhiteSpace(errMsg))
                                             DetailMessageBox.ShowSizable("Beim Importieren der Personenkonten traten Fehler auf.\nEinige Personenkonten konnten nicht importiert werden.",

@@ -786,7 +786,7 @@ namespace Dralalio.UACommonUD
                 }), "Sachkonten importieren...");
 
                 // Fehlerausgabe
-                string strErrorSummary = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Accounts, (int)_SysContext.Data.Fibu, _nMandantNr, _nKanzleiNr, srcConn);
+                string strErrorSummary = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_SK, (int)_SysContext.Data.Fibu, _nMandantNr, _nKanzleiNr, srcConn);
                 if(!string.IsNullOrWhiteSpace(strErrorSummary))
                   common_cs.GUIControls.DetailMessageBox.ShowSizable("Beim Importieren der Sachkonten traten Fehler auf.\nEinige Sachkonten konnten nicht importiert werden.", "DATEVconnect Import Sachkonten", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, true, strErrorSummary);
               }

@@ -1511,11 +1511,11 @@ where (MANDNR <> ? and FIBU=? and VORSCHLAG_UID=?)", con );
 
                         CUserContext userCtx = new CUserContext();
                         // The user's stored password and InstallationSessionId go into Build. If
-                        // Build does not return SUCCESS, this user's stacks are left and no error
+                        // Build does not return SUCCESSFUL, this user's stacks are left and no error
                         // is reported.
                         CUserContext.Result userRes = userCtx.Build( sysContext, InstallationSessionId, info.USER_ID, user.PASSWORT, lc );
 
-                        if( userRes == CUserContext.Result.SUCCESS )
+                        if( userRes == CUserContext.Result.SUCCESSFUL )
                         {
                             CMandantContext mndCtx = new CMandantContext();
                             mndCtx.BuildDataContext( sysContext, userCtx, nMandNr, nKanzlei, 0 );

@@ -163,7 +163,7 @@ namespace Dralalio.UACommonUD
 
 		private string[] GetMandantAros(int nMandNr, int nKanzlei)
 		{
-			return Mandant.GetMandantenRechnungsARO(nMandNr, nKanzlei, _Context.SystemContext.Data.Fibu);
+			return UAManagement.Fibu.Mandant.GetMandantenRechnungsARO(nMandNr, nKanzlei, _Context.SystemContext.Data.Fibu);
 		}
 		
 		private void SetMandant(int nMandNr, int nKanzlei, int nBetriebNr = 0)
@@ -180,7 +180,7 @@ namespace Dralalio.UACommonUD
 			{
 				connUD.Open();
 
-				MandantInfo mi = Mandant.GetById(_nMandNr, _nKanzlei, (int)_Context.SystemContext.Data.Fibu, connUD);
+				MandantInfo mi = UAManagement.Fibu.Mandant.GetById(_nMandNr, _nKanzlei, (int)_Context.SystemContext.Data.Fibu, connUD);
 				// If the lookup fails, the name from the previously selected client is kept.
 				if((mi != null) && (mi.Error == null))
 				{

@@ -197,11 +197,7 @@ namespace Dralalio.Context
             /// <summary>
             /// (*/ANM)/"_custom_position" parameterized postion which inculdes pos_1,pos_2,pos_3, i.e. pos-positioning e.g. for multi screen environments
             /// </summary>
-            Nothing = 1,
-            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-            // shared value).
-            AlwaysTop = 2,
-            DoNothing = 3
+            Nothing = 1
         }
 
         /// <summary>
@@ -216,11 +212,7 @@ namespace Dralalio.Context
             /// <summary>
             /// Nothing will be done, default
             /// </summary>
-            Nothing = 2,
-            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-            // shared value).
-            EMAIL = 3,
-            NO_ACTION = 4
+            Nothing = 2
         }
 
         /// <summary>

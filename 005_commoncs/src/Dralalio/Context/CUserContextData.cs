@@ -96,11 +96,7 @@ namespace Dralalio.Context
             /// </summary>
             AlwaysOnTop = 0,
             Nothing = 1,
-            Standard = 2,
-            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-            // shared value).
-            AlwaysTop = 3,
-            DoNothing = 4
+            Standard = 2
         }
 
         /// <summary>
@@ -114,11 +110,7 @@ namespace Dralalio.Context
             /// </summary>
             SendEmail = 1,
             Nothing = 2,
-            Standard = 3,
-            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-            // shared value).
-            EMAIL = 4,
-            NO_ACTION = 5
+            Standard = 3
         }
 
         /// <summary>
@@ -156,12 +148,7 @@ namespace Dralalio.Context
             [Description("Datei öffnen")]
             FILE_OPEN = 1,
             [Description("Ordner öffnen")]
-            FOLDER_OPEN = 2,
-            // Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-            // shared value).
-            NOTHING = 3,
-            OPEN_FILE = 4,
-            OPEN_FOLDER = 5
+            FOLDER_OPEN = 2
         }
         /// <summary>
         /// contains workflow storage options for uniDrive

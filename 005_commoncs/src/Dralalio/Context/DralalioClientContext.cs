@@ -30,13 +30,7 @@ namespace Dralalio.Context
 	{
         DEFAULT = 0,
 		MULTI_TIFF = 1,
-		PDF = 2,
-		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-		// shared value).
-		XMLPDFAImage = 3,
-		Tiff = 4,
-		Single_TIFF = 5,
-		Multi_TIFF = 6
+		PDF = 2
 	}
 
 	/// <summary>
@@ -64,11 +58,6 @@ namespace Dralalio.Context
 	{
 		NEXTVISIBLE,
 		NEXTVISIBLEUNLOCKED,
-		NONE,
-		// Added for callers: own values, not aliases (Enum.ToString under Mono picks either name of a
-		// shared value).
-		NormalChangeCollection,
-		NormalChangeCollectionExeptLocked,
-		NormalInside
+		NONE
 	}
 }

@@ -73,6 +73,9 @@ namespace common_cs.AppSettings
             set { _grid.SelectedObject = value; }
         }
 
+        /// <summary>Builds and shows the view of the builder already set in PropertyViewBuilder.</summary>
+        public void LoadPropertyViewBuilder() { LoadPropertyViewBuilder(PropertyViewBuilder); }
+
         /// <summary>Builds the view of the builder's class properties and shows it.</summary>
         public void LoadPropertyViewBuilder(CPropertiesViewBuilder builder)
         {

@@ -17,5 +17,7 @@ namespace DatevConnectApiClient.Management.Logging
         EXPORT_KREDI = 6,
         EXPORT_KST = 7,
         IMPORT_MAND = 8,
+        /// <summary>Writing a single debitor or creditor account to DATEV (both kinds under one tag).</summary>
+        GetPersonenKonten = 9,
     }
 }

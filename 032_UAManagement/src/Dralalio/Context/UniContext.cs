@@ -228,6 +228,7 @@ namespace Dralalio.Context
         UniFLOW = 306,
         DfX_FiBu = 307,
         mIP = 308,
+        AD_WIN = 309,
         Datev = DATEV,
         Dorrinex = DORRINEX,
         Adata = ADATA,

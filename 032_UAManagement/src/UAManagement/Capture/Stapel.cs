@@ -74,10 +74,7 @@ namespace UAManagement.Capture
             STT_SEPA = SEPA,
             STT_FIXED_PERSON = FIXED_PK,
             STT_FIXED_TARGET = FIXED_ARO,
-            STT_UD_SCAN_CLIENT = UDSC,
-            // Added for CCapUDDocument (stack whose documents take the stack's account PK_NR): own
-            // value, not an alias of FIXED_PK.
-            AMS = 1073741830
+            STT_UD_SCAN_CLIENT = UDSC
         }
 
         /// <summary>

@@ -158,6 +158,8 @@ namespace Dralalio.ApproveService
             [EnumMember] GROUP_BASED_GROUP_NOT_SET,
             [EnumMember] GROUP_BASED_DIFFERENT_MULTISELECT,
             [EnumMember] CLIENT_SERVER_VERSION_MISMATCH,
+            // Compared against by CStack (start of a workflow); nothing here or in the service sets it.
+            [EnumMember] ADDIN_ERROR,
         }
     }
 

@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace Dralalio.UACommonDlg.Properties
 {
-    public class Resources
+    public partial class Resources
     {
         internal Resources()
         {

@@ -174,10 +174,10 @@ namespace Dralalio.UACommon.ArchivServiceActions
 		{
 			int jobCount = 0;
 			OdbcCommand cmd = new OdbcCommand("", con);
-			// Counts jobs whose Info contains the error text, except those with status Abholung.
+			// Counts jobs whose Info contains the error text, except those waiting for pickup (Abholung).
 			// The text is put into LIKE directly and must not contain quotes or wildcards.
 			cmd.CommandText = "select Count(*) as ANZAHL from SYS_DMS_JOBS where SERVERTYP=1 and Info like '%" + JobArchiveErrorNotifierAction.g_sErrorInfo + "%' and Status <> ?";
-			cmd.Parameters.AddWithValue("", (int)CJobs.CJobStatus.Abholung);
+			cmd.Parameters.AddWithValue("", (int)common_cs.JobStatus.WaitingForPickUp);
 			using (OdbcDataReader dr = cmd.ExecuteReader())
 			{
 				if (dr.Read())

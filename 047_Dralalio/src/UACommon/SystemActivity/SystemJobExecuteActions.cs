@@ -290,9 +290,9 @@ namespace Dralalio.UACommon.SystemActivity
             }
             else
             {
-                // On failure the job stays in the store with status Failure.
+                // On failure the job stays in the store with status Error.
                 var store = new DBJobStore(sysContext);
-                store.UpdateJobStatus(jobData.InstanceID, JobStatus.Failure);
+                store.UpdateJobStatus(jobData.InstanceID, JobStatus.Error);
 
                 // The arguments are written back with ErrorMsg set, so the stored job metadata
                 // carries the error text. If the arguments could not even be read there is nothing

@@ -523,7 +523,7 @@ namespace Dralalio.UACommonUD.CSVConnector
 		{
 			string strTmp = null;
 
-            List<PropertyInfo> list = GetProperties(objType, StorageType.CSV_DATA, false);
+            List<PropertyInfo> list = GetProperties(objType, StorageType.PROFILE, false);
 
             DsCSVProfile.SYS_CSV_PROFILESDataTable dtCSV = new DsCSVProfile.SYS_CSV_PROFILESDataTable();
             DsCSVProfileTableAdapters.SYS_CSV_PROFILESTableAdapter daCSV = new DsCSVProfileTableAdapters.SYS_CSV_PROFILESTableAdapter();

@@ -15,25 +15,25 @@ namespace  Dralalio.UACommonUD.Converter
             string result = string.Empty;
             switch(jobState)
             {
-                case JobStatus.JOBSTATUS_RUNNING :
+                case JobStatus.InProgess:
                     result = "Wird Ausgeführt";
                     break;
-                case JobStatus.JOBSTATUS_FINISHED :
+                case JobStatus.Finished:
                     result = "Fertiggestellt";
                     break;
-                case JobStatus.JOBSTATUS_REINIT :
+                case JobStatus.ReInitialize:
                     result = "Reinitialisiert";
                     break;
-                case JobStatus.JOBSTATUS_WAITING :
+                case JobStatus.Idle:
                     result = "Wartend";
                     break;
-                case JobStatus.JOBSTATUS_ABORTED :
+                case JobStatus.Interupted:
                     result = "Abgebrochen";
                     break;
-                case JobStatus.JOBSTATUS_ERROR :
+                case JobStatus.Error:
                     result = "Fehler";
                     break;
-                case JobStatus.JOBSTATUS_COMPLETED:
+                case JobStatus.Completed:
                     result = "Abgeschlossen";
                     break;
             }

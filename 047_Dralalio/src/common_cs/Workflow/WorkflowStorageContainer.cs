@@ -18,11 +18,11 @@ namespace common_cs.Workflow
         {
             string container = "";
 
-            // Branch order matters. A WorkflowError always ends in the interrupted container. An
+            // Branch order matters. An Interupted job always ends in the interrupted container. An
             // approved job with Error falls through to the error container. A rejected job with
             // Error still goes to the rejected container.
             if (sWFCOMPLETEDSTATUS == "Genehmigt" &&
-                status != JobStatus.WorkflowError &&
+                status != JobStatus.Interupted &&
                 status != JobStatus.Error
                 )
             {
@@ -31,14 +31,14 @@ namespace common_cs.Workflow
                 else
                     container = wfStorageOption.ApprovedContainerName;
             }
-            else if (sWFCOMPLETEDSTATUS == "Abgelehnt" && status != JobStatus.WorkflowError)
+            else if (sWFCOMPLETEDSTATUS == "Abgelehnt" && status != JobStatus.Interupted)
             {
                 if (bContainsXRechnung && bXRechnungInSeperateStack)
                     container = wfStorageOption.XRRejectedContainerName;
                 else
                     container = wfStorageOption.RejectedContainerName;
             }
-            else if (status == JobStatus.WorkflowError)
+            else if (status == JobStatus.Interupted)
             {
                 if (bContainsXRechnung && bXRechnungInSeperateStack)
                     container = wfStorageOption.XRInteruptedContainerName;

@@ -100,7 +100,7 @@ namespace Dralalio.CalmeRix.FileConnectors.Datev
       this.propDatev.Name = "propDatev";
       cPropertiesViewBuilder1.CompoundName = null;
       cPropertiesViewBuilder1.SaveAsSingle = false;
-      cPropertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.registry;
+      cPropertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.NO_STORAGE;
       cPropertiesViewBuilder1.SuspendChangeEvent = false;
       this.propDatev.PropertyViewBuilder = cPropertiesViewBuilder1;
       this.propDatev.Size = new System.Drawing.Size(245, 461);

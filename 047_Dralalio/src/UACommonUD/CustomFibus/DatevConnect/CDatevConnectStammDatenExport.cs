@@ -29,7 +29,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
         /// </summary>
         private int _nLFR_NR_EQ_KTO_NR = -1;
         /// <summary>
-        /// These caches are handed by ref to GetKontosAsIntern, which may fill or replace them.
+        /// These caches are handed as out to GetKontosAsIntern, which replaces them.
         /// Every lookup reads whatever the last List call left here.
         /// </summary>
         List<Debitor> _listDatevDebitors = new List<Debitor>();
@@ -271,7 +271,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                 var listUAKontos = new Dictionary<long, string>();
                 // Fills listUAKontos with archive number and description. It also refreshes the
                 // debitor cache that GetDebitorInfo searches.
-                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(ref listUAKontos, ref _listDatevDebitors);
+                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(out listUAKontos, out _listDatevDebitors);
                 // A connector error yields an empty array instead of an exception. Only exceptions
                 // thrown by the calls are rethrown.
                 if (ret.Error is null)
@@ -316,10 +316,10 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                 #region KOST 1
                 Dictionary<string, string> list1 = new Dictionary<string, string>();
                 Dictionary<string, string> list2 = new Dictionary<string, string>();
-                StringArrayResult returnKST1 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.CostCenter1, ref list1);
+                StringArrayResult returnKST1 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.KOST1, out list1);
                 // Both requests run before either result is checked. A failed KOST1 request still
                 // leaves the KOST2 entries in the result, and the reverse.
-                StringArrayResult returnKST2 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.CostCenter2, ref list2);
+                StringArrayResult returnKST2 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.KOST2, out list2);
                 if (returnKST1.Error is null)
                 {
                     if (list1.Count > 0)
@@ -717,7 +717,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                 var listUAKontos = new Dictionary<long, string>();
                 // Refreshes the creditor cache that GetKreditorInfo searches. On a connector error
                 // the result is an empty array.
-                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(ref listUAKontos, ref _listDatevCreditors);
+                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(out listUAKontos, out _listDatevCreditors);
                 if (ret.Error is null)
                 {
                     foreach (KeyValuePair<long, string> kto in listUAKontos)
@@ -826,7 +826,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
 
                 var listUAKontos = new Dictionary<long, string>();
                 // Refreshes the general-ledger cache read by GetSachkontoInfo and GetSachkontoExt.
-                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(ref listUAKontos, ref _listDatevSachkontos);
+                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(out listUAKontos, out _listDatevSachkontos);
                 if (ret.Error is null)
                 {
                     foreach (KeyValuePair<long, string> kto in listUAKontos)
@@ -861,7 +861,7 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                 var listUAKontos = new Dictionary<long, string>();
                 // Refreshes the same general-ledger cache as GetSachkontoList, so either call
                 // enables the Sachkonto lookups.
-                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(ref listUAKontos, ref _listDatevSachkontos);
+                StringArrayResult ret = _DatevApiController.StammDatenOperator.GetKontosAsIntern(out listUAKontos, out _listDatevSachkontos);
                 if (ret.Error is null)
                 {
                     foreach (KeyValuePair<long, string> kto in listUAKontos)

@@ -1302,7 +1302,7 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev
             this._appSettingsCtrl.Name = "_appSettingsCtrl";
             cpropertiesViewBuilder1.CompoundName = null;
             cpropertiesViewBuilder1.SaveAsSingle = false;
-            cpropertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.ApplicationSetting;
+            cpropertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.NO_STORAGE;
             cpropertiesViewBuilder1.SuspendChangeEvent = true;
             this._appSettingsCtrl.PropertyViewBuilder = cpropertiesViewBuilder1;
             this._appSettingsCtrl.Size = new System.Drawing.Size(288, 420);

@@ -950,7 +950,7 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev
             this._appSettingsCtrl.Name = "_appSettingsCtrl";
             cPropertiesViewBuilder1.CompoundName = null;
             cPropertiesViewBuilder1.SaveAsSingle = false;
-            cPropertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.Default;
+            cPropertiesViewBuilder1.StorageType = common_cs.AppSettings.StorageType.NO_STORAGE;
             cPropertiesViewBuilder1.SuspendChangeEvent = true;
             this._appSettingsCtrl.PropertyViewBuilder = cPropertiesViewBuilder1;
             this._appSettingsCtrl.Size = new System.Drawing.Size(274, 444);
