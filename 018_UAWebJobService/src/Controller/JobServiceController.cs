@@ -557,7 +557,7 @@ namespace UAWebJobService.Controller
             {
                 // All IDs go into a single call, unlike the per-ID loops above; nExportType is
                 // cast to DownloadableContentType without a range check.
-                BoolResult startJobRes = Dralalio.UACommonUD.CStack.StartAutoJobAsDownloadableContentMultipleObjects(sStackID, this.User.Identity.Name, nMandNr, (common_cs.UniarchModul)nModul, arrIDs, (NodeType)nNodeType,(DownloadableContentType)nExportType,baseContext,out StartReses);
+                BoolResult startJobRes = Dralalio.UACommonUD.CStack.StartAutoJobAsDownloadableContentMultipleObjects(sStackID, this.User.Identity.Name, nMandNr, (common_cs.UniarchModul)nModul, arrIDs, (NodeType)nNodeType,(DownloadableContentType)nExportType,baseContext,out StartReses, (object)null);
 
                 // The result counts as an error only when it is false and an error is set. A false
                 // result with no error still returns StartReses, which may be null.
@@ -642,7 +642,7 @@ namespace UAWebJobService.Controller
                 }
 
                 // The fourth argument is always 0 here.
-                CStartAutoJobResult StartRes = Dralalio.UACommonUD.CStack.StartAddFileAutoJob(sDestStackID, this.User.Identity.Name, nMandNr, 0, sDestContainerID, paths.ToArray(), (UAManagement.Capture.NodeType)nDestNodeType, baseContext);
+                CStartAutoJobResult StartRes = Dralalio.UACommonUD.CStack.StartAddFileAutoJob(sDestStackID, this.User.Identity.Name, nMandNr, 0, sDestContainerID, paths.ToArray(), (UAManagement.Capture.NodeType)nDestNodeType, null, baseContext);
 
                 if (StartRes.Error != null)
                 {

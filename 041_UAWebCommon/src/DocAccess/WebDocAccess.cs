@@ -939,7 +939,7 @@ namespace UAWebCommon.DocAccess
             return response;
         }
 
-        private HttpResponseMessage StreamFile(string sFilePath, Action afterComplete)
+        private HttpResponseMessage StreamFile(string sFilePath, System.Action afterComplete)
         {
             HttpResponseMessage result = new HttpResponseMessage(System.Net.HttpStatusCode.OK);
             byte[] FileContent = File.ReadAllBytes(sFilePath);

@@ -46,7 +46,7 @@ namespace UAWebCommon.IndexAccess
             if (enable) 
             {
                 // Ergänzen um die Eingangstabelle 
-                string sConstraint = FieldIndexRule.GetConstraint(sKuerzel, common_cs.Action.ANZEIGEN, settings.BaseSystemContext.ConContext.ConnStrUD);
+                string sConstraint = FieldIndexRule.GetConstraint(sKuerzel, common_cs.Action.HIDE_DOC, settings.BaseSystemContext.ConContext.ConnStrUD);
                 // Kompletttes SQlStatment Aufbauen 
                 if (!string.IsNullOrEmpty(sConstraint)) 
                 {

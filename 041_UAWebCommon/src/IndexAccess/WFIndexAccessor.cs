@@ -24,7 +24,7 @@ namespace UAWebCommon.IndexAccess
             try
             {
                 var approveService = Dralalio.WorkflowManager.GetApproveService(Dralalio.UACommonUD.UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFServerType_Management, _BaseSystemContext.ConContext.DbType), out sErrorString);
-                bAuthorized = approveService.GetDocAccessFromDocId(sKuerzel, sDocId, false);
+                bAuthorized = approveService.GetDocAccessFromDocId(sKuerzel, sDocId, false, false);
                 Dralalio.WorkflowManager.Disconnect(approveService);
             }catch(Exception)
             {

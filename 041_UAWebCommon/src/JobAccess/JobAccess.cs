@@ -399,7 +399,7 @@ namespace UAWebCommon.JobAccess
                 switch ((UniarchModul)nModul)
                 {
                     case UniarchModul.UARCHIV:
-                        ablageTypen.Add(AblageTyp.DOCUMENTMANAGEMENT);
+                        ablageTypen.Add(AblageTyp.Unides);
                         bool bRebVisible = false;
                         if (this._baseContext.ConContext.Fibu == FIBU.STANDARD)
                         {
@@ -419,12 +419,12 @@ namespace UAWebCommon.JobAccess
                             }
                             if (bRebVisible)
                             {
-                                ablageTypen.Add(AblageTyp.REVISION);
+                                ablageTypen.Add(AblageTyp.Rechnungseingangsbuch);
                             }
                         }
                         break;
                     case UniarchModul.REBUDIWA:
-                        ablageTypen.Add(AblageTyp.REBUDIWA);
+                        ablageTypen.Add(AblageTyp.Unicapture);
                         break;
                 }
             }
@@ -581,7 +581,7 @@ namespace UAWebCommon.JobAccess
                     return result2;
                 }
 
-                lstWF = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType)).GetWFItemManagerByModul(((WF_MODUL)nJobModul)).Workflows;
+                lstWF = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType), out _).GetWFItemManagerByModul(((WF_MODUL)nJobModul)).Workflows;
                 if (lstWF != null)
                 {
                     if (lstWF.Count > 0)
@@ -756,7 +756,7 @@ namespace UAWebCommon.JobAccess
                     odbcConnection.Open();
 
                     ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
-                    Dralalio.UAServiceLib.IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase);
+                    Dralalio.UAServiceLib.IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase, out _);
                     if (SShuaServiceClient != null)
                     {
                         DsJobs dsShuaJobs = new DsJobs();
@@ -880,7 +880,7 @@ namespace UAWebCommon.JobAccess
                     odbcConnection.Open();
 
                     ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
-                    Dralalio.UAServiceLib.IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase);
+                    Dralalio.UAServiceLib.IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase, out _);
                     if (SShuaServiceClient != null)
                     {
 
@@ -956,7 +956,7 @@ namespace UAWebCommon.JobAccess
 
             try
             {
-                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType));
+                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType), out _);
                 if (SShuaServiceClient != null)
                 {
 
@@ -989,12 +989,12 @@ namespace UAWebCommon.JobAccess
                                     switch (job.EmpfaengerArt)
                                     {
                                         case 0:
-                                            uaAdressat.Art = ADRESSAT_ART.PERSON;
+                                            uaAdressat.Art = ADRESSAT_ART.Person;
                                             uaAdressat.strName = job.An;
                                             uaAdressat.Name = uaAdressat.strName;
                                             break;
                                         case 1:
-                                            uaAdressat.Art = ADRESSAT_ART.GRUPPE;
+                                            uaAdressat.Art = ADRESSAT_ART.Gruppe;
                                             uaAdressat.strName = job.An;
                                             uaAdressat.Name = uaAdressat.strName;
                                             break;
@@ -1006,7 +1006,7 @@ namespace UAWebCommon.JobAccess
                                     if (!string.IsNullOrEmpty(SShuaServiceClient.DoJob(jobData)))
                                     {
                                         SShuaServiceClient.DeleteJob(job.ID, _sKuerzel, (UniarchModul)nModul);
-                                        JobArchiv.SetSysJobStatusAndMessage(job.ID, (int)JobArchiveStates.AGAIN_STARTED, string.Format("Erneut gestartet von {0} am {1}", sFullUserName, System.DateTime.Now.ToString()), odbcConnection);
+                                        JobArchiv.SetSysJobStatusAndMessage(job.ID, (int)common_cs.JobStatus.Restarted, string.Format("Erneut gestartet von {0} am {1}", sFullUserName, System.DateTime.Now.ToString()), odbcConnection);
                                     }
                                 }
                             }
@@ -1037,7 +1037,7 @@ namespace UAWebCommon.JobAccess
 
             try
             {
-                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType));
+                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType), out _);
                 if (SShuaServiceClient != null)
                 {
                     BoolResult result2 = this.CheckJobServerConnection();
@@ -1053,7 +1053,7 @@ namespace UAWebCommon.JobAccess
 
                         UserInfo currentUser = null;
 
-                        MandatBasisInfo currentMandant = Mandant.GetById(nMandNr, nKanzlei, nFibu, dbConnection);
+                        MandantInfo currentMandant = UAManagement.Fibu.Mandant.GetById(nMandNr, nKanzlei, nFibu, dbConnection);
                         if (currentMandant != null)
                         {
                             UserInfos usersInGroup = User.GetByMandant(currentMandant, dbConnection);
@@ -1116,7 +1116,7 @@ namespace UAWebCommon.JobAccess
                                     {
                                         if (!jobInfo.Info.Contains(AutoJobTypHelper.CAP_JOB_INFO_MARKER))
                                         {
-                                            if (jobInfo.Status == (int)JobArchiveStates.FINISHED || jobInfo.Status == (int)JobArchiveStates.INTERRUPTED)
+                                            if (jobInfo.Status == (int)common_cs.JobStatus.Finished || jobInfo.Status == (int)common_cs.JobStatus.Interupted)
                                             {
                                                 FolderInfo folderInfo = Folder.GetById(jobInfo.FolderID, dbConnection);
                                                 if (folderInfo.Error == null)
@@ -1167,7 +1167,7 @@ namespace UAWebCommon.JobAccess
                                                             sCompleteUserName = _sKuerzel;
                                                         }
 
-                                                        JobArchiv.SetSysJobStatusAndMessage(jobInfo.ID, (int)JobArchiveStates.FETCHED, string.Format("Abgeholt von {0} am {1}", sCompleteUserName, System.DateTime.Now.ToString()), dbConnection);
+                                                        JobArchiv.SetSysJobStatusAndMessage(jobInfo.ID, (int)common_cs.JobStatus.Fetched, string.Format("Abgeholt von {0} am {1}", sCompleteUserName, System.DateTime.Now.ToString()), dbConnection);
                                                     }
                                                     else
                                                     {
@@ -1333,7 +1333,7 @@ namespace UAWebCommon.JobAccess
             {
 
                 ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
-                if (Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase) != null)
+                if (Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase, out _) != null)
                 {
                     BoolResult result2 = this.CheckJobServerConnection();
                     if (!result2.Result)

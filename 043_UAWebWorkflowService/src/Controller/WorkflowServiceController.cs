@@ -597,7 +597,7 @@ namespace UAWebWorkflowService.Controller
                     }
                     else
                     {
-                        List<UAMember> members = new List<UAMember>();
+                        List<Dralalio.ApproveService.UAMember> members = new List<Dralalio.ApproveService.UAMember>();
                         members.AddRange(info.Groups);
                         members.AddRange(info.Users);
                         IntResult buildResult = approveService.BuildWFExt(members.ToArray(), info.Name, info.Receiver, info.UnReceiver, info.Modul, info.Type, info.Split);
@@ -1559,7 +1559,7 @@ namespace UAWebWorkflowService.Controller
                     try
                     {
                         UAWebCommon.Models.Result chunk = new UAWebCommon.Models.Result();
-                        Dralalio.ApproveService.CJobInfo_ANG2[] jobs = approveService.GetInvitedJobsWithFilterFromTo(User.Identity.Name, request.modul, request.filter, request.from, request.to);
+                        Dralalio.ApproveService.CJobInfo_ANG2[] jobs = approveService.GetInvitedJobsWithFilterFromTo(User.Identity.Name, request.modul, request.filter, request.from, request.to, null);
                         chunk.Count = approveService.GetInvitedJobsCountFromFilter(User.Identity.Name, request.modul, "");
                         chunk.CheckSum = approveService.GetInvitedJobsCountCheckSum(User.Identity.Name, request.modul, "");
                         chunk.Res = jobs;
@@ -1840,7 +1840,7 @@ namespace UAWebWorkflowService.Controller
                 {
                     con.Open();
                     IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
-                    lockedResult = approveService.SetLockedState(info.WF_INSTANCEID, info.Kuerzel, info.Header, User.Identity.Name.ToUpper(), !info.IsLocked);
+                    lockedResult = approveService.SetLockedState(info.WF_INSTANCEID, info.Kuerzel, info.Header, User.Identity.Name.ToUpper(), !info.IsLocked, false, false);
                     WorkflowManager.Disconnect(approveService);
                 }
                 info.IsLocked = !info.IsLocked;
@@ -1873,7 +1873,7 @@ namespace UAWebWorkflowService.Controller
             {
                 con.Open();
                 IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
-                UAMember member = null;
+                Dralalio.ApproveService.UAMember member = null;
                 if (isGroup)
                 {
                     member = new ArchivGroup();
@@ -1943,7 +1943,7 @@ namespace UAWebWorkflowService.Controller
         [Route("getsendableworkflows")]
         public IHttpActionResult GetSendableWorkflows(int nMandNr, int nKanzlei, int nBetriebNr, int nModul, int nOEMType)
         {
-            ObservableResult<CWFInfo> result = new ObservableResult<CWFInfo>(false);
+            ObservableResult<Dralalio.ApproveService.CWFInfo> result = new ObservableResult<Dralalio.ApproveService.CWFInfo>(false);
             string sError = "";
             using (OdbcConnection con = new OdbcConnection(MachineSettings.GetGlobalSettings().BaseSystemContext.ConContext.ConnStrUD))
             {
@@ -1951,7 +1951,7 @@ namespace UAWebWorkflowService.Controller
                 {
                     con.Open();
                     IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
-                    CWFInfo[] allWorkflows = new CWFInfo[0];
+                    Dralalio.ApproveService.CWFInfo[] allWorkflows = new Dralalio.ApproveService.CWFInfo[0];
                     if (!string.IsNullOrWhiteSpace(sError))
                     {
                         result.Error = new CManageError(sError);
@@ -1979,8 +1979,8 @@ namespace UAWebWorkflowService.Controller
                     }
                     UniarchModul module = (UniarchModul)nModul;
                     OEM_TYPE oemType = (OEM_TYPE)nOEMType;
-                    CWFInfo[] filtered;
-                    List<CWFInfo> sendable = new List<CWFInfo>();
+                    Dralalio.ApproveService.CWFInfo[] filtered;
+                    List<Dralalio.ApproveService.CWFInfo> sendable = new List<Dralalio.ApproveService.CWFInfo>();
                     if (module == UniarchModul.Unicapture)
                     {
                         filtered = allWorkflows.Where(w => w.ContainsUnicapture || w.ContainsUndefined || (!w.ContainsREB && !w.ContainsUnicapture && !w.ContainsUnides && !w.Inactiv)).ToArray();
@@ -2066,7 +2066,7 @@ namespace UAWebWorkflowService.Controller
                                 sAnmerkung = sendKtoWfRequest.ANMERKUNG;
                             }
                             CDocumentData document = Document.GetById(ktoWfResult.DOCID, con);
-                            if (approveService.StartWorkflowFromId(nMandNr, nKanzlei, nBetriebNr, nModul, sKuerzel, "", ktoWfResult.DOCID, ktoWfResult.WF_ID, sAnmerkung).Error == StartWorkflowResult.WorkflowError.Success)
+                            if (approveService.StartWorkflowFromId(nMandNr, nKanzlei, nBetriebNr, nModul, sKuerzel, "", ktoWfResult.DOCID, ktoWfResult.WF_ID, sAnmerkung, "", "").Error == StartWorkflowResult.WorkflowError.NONE)
                             {
                                 OdbcCommand updateCmd = new OdbcCommand("UPDATE SYS_DMS_HEFT SET POS=POS-1 WHERE MAPPEN_ID=? AND POS > ?", con);
                                 updateCmd.Parameters.AddWithValue("", document.MAPPEN_ID);
@@ -2115,8 +2115,8 @@ namespace UAWebWorkflowService.Controller
                         StartWorkflowWebResult webResult = new StartWorkflowWebResult();
                         if (document != null)
                         {
-                            StartWorkflowResult startResult = approveService.StartWorkflowFromId(nMandNr, nKanzlei, nBetriebNr, nModul, sKuerzel, sAbsenderMail, sDocId, sWorkflowID, sAnmerkung);
-                            if (startResult.Error == StartWorkflowResult.WorkflowError.Success)
+                            StartWorkflowResult startResult = approveService.StartWorkflowFromId(nMandNr, nKanzlei, nBetriebNr, nModul, sKuerzel, sAbsenderMail, sDocId, sWorkflowID, sAnmerkung, "", "");
+                            if (startResult.Error == StartWorkflowResult.WorkflowError.NONE)
                             {
                                 webResult.DOCID = startResult.DocId;
                                 webResult.Error = null;

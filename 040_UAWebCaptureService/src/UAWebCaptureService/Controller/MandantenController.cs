@@ -178,7 +178,7 @@ namespace UAWebCaptureService.Controller
                 {
                     conMand.Open();
 
-                    MandantInfo mandInfo = Mandant.GetMandById2User(nMandNr, nKanzlei, (int)actulSettings.BaseSystemContext.ConContext.Fibu, User.Identity.Name, conMand);
+                    MandantInfo mandInfo = UAManagement.Fibu.Mandant.GetMandById2User(nMandNr, nKanzlei, (int)actulSettings.BaseSystemContext.ConContext.Fibu, User.Identity.Name, conMand);
                     
                     if (mandInfo != null)
                     {
@@ -221,7 +221,7 @@ namespace UAWebCaptureService.Controller
                 {
                     conMand.Open();
 
-                    if (Mandant.Update(ref mandInfoToSave, conMand))
+                    if (UAManagement.Fibu.Mandant.Update(ref mandInfoToSave, conMand))
                     {
                         results.Error = null;
                         results.ResultObject = true;
