@@ -70,16 +70,37 @@ namespace Dralalio.UACommonUD.ExportDialoge.Datev
         /// </summary>
         public bool WriteExp(DsLieferanten.LIEFERANTENDataTable ExpTable)
         {
-            if (string.IsNullOrEmpty(DatevExportDir))
+            string sFullExpPath = ExportPath(DatevExportDir, MandantNrCurrent, MandantNrDatev, _MandantenContext, "PK");
+            if (sFullExpPath == null)
                 return false;
-            string sSubDir = common_cs.CHelpers.IsThisDebugMode() && MandantNrCurrent != MandantNrDatev
-                ? string.Format("{0}_Debug", MandantNrDatev.ToString("00000000"))
-                : string.Format("{0}_{1}", _MandantenContext.MandantNr.ToString("00000000"), _MandantenContext.BESCHR);
-            string sFullExpPath = Path.Combine(DatevExportDir, sSubDir, "PK");
+            _Dat.TblPK = ExpTable;
+            try
+            {
+                return _Dat.Write(sFullExpPath, Berater.ToString(), MandantNrDatev, Year2DigitMax, SachKontoLenDatev, BenKurz, "Personenkonten") != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The folder <export dir>\<mandant>_<name>\<kind>: created when missing, emptied when it
+        /// holds files and the user agrees. Null when no export dir is set or the folder cannot be
+        /// created or emptied.
+        /// </summary>
+        internal static string ExportPath(string sExportDir, int nMandantNrCurrent, int nMandantNrDatev, CMandantContextData mandant, string sKind)
+        {
+            if (string.IsNullOrEmpty(sExportDir))
+                return null;
+            string sSubDir = common_cs.CHelpers.IsThisDebugMode() && nMandantNrCurrent != nMandantNrDatev
+                ? string.Format("{0}_Debug", nMandantNrDatev.ToString("00000000"))
+                : string.Format("{0}_{1}", mandant.MandantNr.ToString("00000000"), mandant.BESCHR);
+            string sFullExpPath = Path.Combine(sExportDir, sSubDir, sKind);
             if (!Directory.Exists(sFullExpPath))
             {
                 try { Directory.CreateDirectory(sFullExpPath); }
-                catch (Exception) { return false; }
+                catch (Exception) { return null; }
             }
             else if (Directory.GetFiles(sFullExpPath).Length > 0 || Directory.GetDirectories(sFullExpPath).Length > 0)
             {
@@ -90,19 +111,11 @@ namespace Dralalio.UACommonUD.ExportDialoge.Datev
                     catch (Exception)
                     {
                         MessageBox.Show(string.Format("Das Verzeichnis \n\"{0}\" \nkonnte nicht geleert werden.", sFullExpPath), "Fehler");
-                        return false;
+                        return null;
                     }
                 }
             }
-            _Dat.TblPK = ExpTable;
-            try
-            {
-                return _Dat.Write(sFullExpPath, Berater.ToString(), MandantNrDatev, Year2DigitMax, SachKontoLenDatev, BenKurz, "Personenkonten") != null;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return sFullExpPath;
         }
     }
 }

@@ -5,8 +5,6 @@
 // <export dir>\<mandant>_<name>\SK\.
 using System;
 using System.ComponentModel;
-using System.IO;
-using System.Windows.Forms;
 using common_cs.AppSettings;
 using Dralalio.Context;
 using Dralalio.DB;
@@ -61,30 +59,9 @@ namespace Dralalio.UACommonUD.ExportDialoge.Datev
         /// </summary>
         public bool WriteExp(DsKonten.KONTENDataTable ExpTable)
         {
-            if (string.IsNullOrEmpty(DatevExportDir))
+            string sFullExpPath = CExpDatevProPK.ExportPath(DatevExportDir, MandantNrCurrent, MandantNrDatev, _MandantenContext, "SK");
+            if (sFullExpPath == null)
                 return false;
-            string sSubDir = common_cs.CHelpers.IsThisDebugMode() && MandantNrCurrent != MandantNrDatev
-                ? string.Format("{0}_Debug", MandantNrDatev.ToString("00000000"))
-                : string.Format("{0}_{1}", _MandantenContext.MandantNr.ToString("00000000"), _MandantenContext.BESCHR);
-            string sFullExpPath = Path.Combine(DatevExportDir, sSubDir, "SK");
-            if (!Directory.Exists(sFullExpPath))
-            {
-                try { Directory.CreateDirectory(sFullExpPath); }
-                catch (Exception) { return false; }
-            }
-            else if (Directory.GetFiles(sFullExpPath).Length > 0 || Directory.GetDirectories(sFullExpPath).Length > 0)
-            {
-                if (MessageBox.Show(string.Format("Achtung! Das Exportverzeichnis \n\"{0}\" ist nicht leer.\nSollten die Dateien gelöscht werden?", sFullExpPath),
-                                    "Exportverzeichnis ist nicht leer", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                {
-                    try { Directory.Delete(sFullExpPath, true); Directory.CreateDirectory(sFullExpPath); }
-                    catch (Exception)
-                    {
-                        MessageBox.Show(string.Format("Das Verzeichnis \n\"{0}\" \nkonnte nicht geleert werden.", sFullExpPath), "Fehler");
-                        return false;
-                    }
-                }
-            }
             _Dat.TblSK = ExpTable;
             try
             {
