@@ -340,8 +340,8 @@ namespace Dralalio.Controls
 
         private void btnAssignKreditor_Click(object sender, EventArgs e)
         {
-            // The last argument turns the client's LFR_NR_EQ_KTO_NR flag into a bool.
-            DlgPersonenkonten dlgPers = new DlgPersonenkonten(_currentMandInfo.MANDANTENNR, _currentMandInfo.KANZLEI, 0, _fibu, (int)UAWVBaseFibn.KontoTyp.Kreditor, _sysContext.Data.DBContext.ConnStrUD, "", _currentMandInfo.LFR_NR_EQ_KTO_NR == 1);
+            // The eighth argument turns the client's LFR_NR_EQ_KTO_NR flag into a bool.
+            DlgPersonenkonten dlgPers = new DlgPersonenkonten(_currentMandInfo.MANDANTENNR, _currentMandInfo.KANZLEI, 0, _fibu, (int)UAManagement.CAbgleich.KontoTyp.Kreditor, _sysContext.Data.DBContext.ConnStrUD, "", _currentMandInfo.LFR_NR_EQ_KTO_NR == 1, common_cs.UniarchModul.Indexierung);
             if (dlgPers.ShowDialog() == DialogResult.OK)
             {
                 var row = gridGetMyInvoiceCompanies.Selected.Rows[0];
