@@ -62,7 +62,7 @@ namespace ErfassungControlUltra
         /// Cost centre is the default kind; the constructor always overwrites it with the Art it is
         /// passed.
         /// </summary>
-        private DlgKostenStellen.KostenstellenArt _Art = DlgKostenStellen.KostenstellenArt.Kostenstelle;
+        private DlgKostenStellen.KostenstellenArt _Art = DlgKostenStellen.KostenstellenArt.KOST1;
         //-----------------------------------------------------------------
         protected override void OnLeave(EventArgs e)
         {

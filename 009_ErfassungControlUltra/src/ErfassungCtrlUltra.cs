@@ -433,7 +433,7 @@ namespace ErfassungControlUltra
                     }
                     // Description list entries are loaded for any art. On error or a null result
                     // the field keeps its previous items.
-                    if (feld.ExtArt == (int)Feldbeschreibung.eExtArtLocal.DESCRIPTION_LIST)
+                    if (feld.ExtArt == (int)UAManagement.Helpers.enumMaskenElemente.DESCRIPTION_COMBO_FELD)
                     {
                         CManageError oErrRet;
                         DescriptionListItem[] items = Feld.GetDescriptionListFieldEntries(conn, feld.szName, out oErrRet);
@@ -1004,11 +1004,11 @@ namespace ErfassungControlUltra
                     break;
                 case (int)Feldbeschreibung.eArt.KOSTSTELE1:
                     buildKostenstellenFeld(panel, bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra,
-                        iElementYaExtra, feldBeschr, iElementWithDelta, iRightSpace, KostenstellenArt.Kostenstelle1);
+                        iElementYaExtra, feldBeschr, iElementWithDelta, iRightSpace, KostenstellenArt.KOST1);
                     break;
                 case (int)Feldbeschreibung.eArt.KOSTSTELE2:
                     buildKostenstellenFeld(panel, bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra,
-                        iElementYaExtra, feldBeschr, iElementWithDelta, iRightSpace, KostenstellenArt.Kostenstelle2);
+                        iElementYaExtra, feldBeschr, iElementWithDelta, iRightSpace, KostenstellenArt.KOST2);
                     break;
                 default:
                     break;
@@ -1333,7 +1333,7 @@ namespace ErfassungControlUltra
             int iElementWithDelta, int iRightSpace)
         {
             int iCorectSpace = 2;
-            UAManagement.Archiv.FelderbeschrBase oFieldDescriptor = feld;
+            UAManagement.Archiv.Feldbeschreibung oFieldDescriptor = feld;
 
             Infragistics.Win.Misc.UltraLabel lLabel = new Infragistics.Win.Misc.UltraLabel();
             // Mandatory fields are marked with a leading "*" only in the Erfassung module.
@@ -1438,7 +1438,7 @@ namespace ErfassungControlUltra
             int iElementWithDelta, int iRightSpace, int nSA)
         {
             int iCorectSpace = 2;
-            FelderbeschrBase oFieldDescriptor = feld;
+            Feldbeschreibung oFieldDescriptor = feld;
 
             Infragistics.Win.Misc.UltraLabel lLabel = new Infragistics.Win.Misc.UltraLabel();
             if (Modul == UniarchModul.Erfassung && oFieldDescriptor.bPflichtFeld)
@@ -1578,7 +1578,7 @@ namespace ErfassungControlUltra
             Feldbeschreibung feld, int iElementWithDelta, int iRightSpace, KostenstellenArt Art)
         {
             int iCorectSpace = 2;
-            FelderbeschrBase oFieldDescriptor = feld;
+            Feldbeschreibung oFieldDescriptor = feld;
 
             Infragistics.Win.Misc.UltraLabel lLabel = new Infragistics.Win.Misc.UltraLabel();
             if (Modul == UniarchModul.Erfassung && oFieldDescriptor.bPflichtFeld)

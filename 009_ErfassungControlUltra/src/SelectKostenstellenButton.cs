@@ -30,7 +30,7 @@ namespace ErfassungControlUltra
         }
         int _nMandantNr = -1;
         string _sUnidesIniPath = "";
-        private Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt _Art = Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt.Kostenstelle;
+        private Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt _Art = Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt.KOST1;
         //-------------------------------------------------------
         public SelectKostenstellenButton(CErfUltraKostenstellenCtrl parentTextBox, int nMandantNr, int nKanzleiNr, int nBetriebNr, FIBU enmFibu, Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt Art, string sConnectionString, string sUnidesIniPath, Infragistics.Win.Misc.UltraLabel ulKonto)
         {

@@ -401,7 +401,7 @@ namespace ApproveService
                         nameToOut = u.CombinedUserString;
                     }
 
-                    CWFDataHelper.WriteDmsHistoryEntry(jobInfo.WF_INSTANCEID, string.Format("Workflow wurde von {0} an {1} weitergeleitet.", nameToOut, selectedMember.Fullname), sKuerzel, WFHistoryEntryType.MESSAGE, uadbConn);
+                    CWFDataHelper.WriteDmsHistoryEntry(jobInfo.WF_INSTANCEID, string.Format("Workflow wurde von {0} an {1} weitergeleitet.", nameToOut, selectedMember.Fullname), sKuerzel, WFHistoryEntryType.WorkflowInfo, uadbConn);
 
                     #region SYS_WF_DECISTION Eintrag erstellen
 

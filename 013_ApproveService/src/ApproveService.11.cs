@@ -193,10 +193,9 @@ namespace ApproveService
                         if (string.IsNullOrEmpty(index.FolderNameIntern))
                         {
                             // Im journal hat dieser Archiv-Verzeichnis nicht existiert!
-                            string zielAro = CMandantContextData.GetZielAroSting(
+                            string zielAro = CMandantContextData.GetZielAroString(
                                                                     nMandNr,
                                                                     nKanzlei,
-                                                                    nBetriebNr,
                                                                     _sysContext.Data.Fibu);
 
                             // SYS_ARO is only written and saved when a target archive string was
@@ -241,7 +240,7 @@ namespace ApproveService
                         var mainInfo = SysBuMain.GetByHeftID(sDocId, odbcConnection);
                         if (mainInfo != null)
                         {
-                            if (WFMain.SaveToDB(WFMain.ConvertFrom(mainInfo), sDocId, odbcConnection).Error != null)
+                            if (WFMain_OLD.SaveToDB(WFMain_OLD.ConvertFrom(mainInfo), sDocId, odbcConnection).Error != null)
                             {
                                 oRes.Error = StartWorkflowResult.WorkflowError.INSERT_SPLITS;
                                 return oRes;
@@ -731,7 +730,7 @@ values(?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?
                                 if (docIdIndex.IndexFields.ContainsKey(field.Key))
                                 {
                                     var modifiedDate =
-                                        CExportKVK.InternDate2ExternDateTTMMJJJJ(
+                                        UAManagement.Helpers.CHelpFunctions.InternDate2ExternDateTTMMJJJJ(
                                             docIdIndex.IndexFields[field.Key]);
 
                                     if (!string.IsNullOrWhiteSpace(modifiedDate))
@@ -790,7 +789,7 @@ values(?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?
                         odbcCommand.Parameters.AddWithValue("", "");
                         odbcCommand.Parameters.AddWithValue("", "");
                         odbcCommand.Parameters.AddWithValue("", "");
-                        odbcCommand.Parameters.AddWithValue("", (int)TASKSERVER_TYPE.WORKFLOW);
+                        odbcCommand.Parameters.AddWithValue("", (int)UAManagement.Server.WCFServerType.WCFApproveServer);
                         odbcCommand.Parameters.AddWithValue("", sWorkflowID);
                         odbcCommand.Parameters.AddWithValue("", nSourceModul);
                         // VOLLTEXT is bound as a Text parameter so large full texts are not
@@ -840,7 +839,7 @@ values(?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?
                             // running.
                             try
                             {
-                                CWFDataHelper.WriteDmsHistoryEntry(sDmsGuidVal, sEntryText, sAbsender, WFHistoryEntryType.WORKFLOW_START, odbcConnection);
+                                CWFDataHelper.WriteDmsHistoryEntry(sDmsGuidVal, sEntryText, sAbsender, WFHistoryEntryType.WorkflowInfo, odbcConnection);
                             }
                             catch (Exception exHist)
                             {

@@ -124,7 +124,7 @@ namespace ApproveService
             dict.Add("POSTBACK_TIGGERKEY", DBNull.Value);
             dict.Add("POSTBACK_TRIGGERTYPE", (int)triggerTyp);
 
-            if (store.UpdateJob(sWFInstanceID, dict) != common_cs.WFJobManagment.JobStoreResult.Updated)
+            if (store.UpdateJob(sWFInstanceID, dict) != common_cs.WFJobManagment.JobStoreResult.OK)
             {
                 return new StringResult(string.Empty, "Fehler beim Aktualisieren der Zurückstellungsdaten.");
             }
@@ -138,11 +138,11 @@ namespace ApproveService
                 if(info.Error == null)
                     userName = info.CombinedUserString;
 
-                Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, String.Format("Die Zurückstellung wurde von {0} aufgehoben.", userName), sKuerzel, WFHistoryEntryType.Message, con);
+                Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, String.Format("Die Zurückstellung wurde von {0} aufgehoben.", userName), sKuerzel, WFHistoryEntryType.WorkflowInfo, con);
             }
             else
             {
-                Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, String.Format("Die Zurückstellung ist abgelaufen."), "SU", WFHistoryEntryType.Message, con);
+                Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, String.Format("Die Zurückstellung ist abgelaufen."), "SU", WFHistoryEntryType.WorkflowInfo, con);
             }
 
 
@@ -461,7 +461,7 @@ where WFINVITEDUSER.WF_INSTANCEID=?";
 
                 if (mandnr != -1)
                 {
-                    currentInfo.Info1 = workflowmanager.GetJobInfo1(currentInfo.WF_INSTANCEID,con);
+                    currentInfo.Info1 = workflowmanager.GetJobInfo1(currentInfo, con);
                 }
                 else
                 {

@@ -217,7 +217,7 @@ or
                 // Only membership in the group "Administratoren" counts here; with the admin view
                 // flag set, such users get the unrestricted queries below.
                 IEnumerable<string> groups = GetGroupsFromKuerzel(sKuerzel, con).Where(c => c.Equals("Administratoren"));
-                if (type == FullTextSearch.SearchTypes.Running) {
+                if (type == FullTextSearch.SearchTypes.Runnings) {
                     // Admins see every running job of SERVERTYP 4 with its stored Status. The
                     // per-view queries below are skipped.
                     if (_sysContext.Data.WorkflowMonitor_AdminView && groups.Count() > 0) {
@@ -255,7 +255,7 @@ or
                         // appears once per view, since the list is not deduplicated.
                         if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbholerView)) {
 
-                            FulltextSearchResult[] runningWorkflowStellvertreter = GetRunningWorkflowsWithStellvertreterByFulltextSearch(sKuerzel, new AblageTyp[] { AblageTyp.RM_Vorgaenge, AblageTyp.Vorgaenge, AblageTyp.Posteingaenge }, _sysContext.Data.Fibu,
+                            FulltextSearchResult[] runningWorkflowStellvertreter = GetRunningWorkflowsWithStellvertreterByFulltextSearch(sKuerzel, new AblageTyp[] { AblageTyp.Rechnungseingangsbuch, AblageTyp.Unides, AblageTyp.Unicapture }, _sysContext.Data.Fibu,
                                 sSearchString,
                                 textValidFrom,
                                 textValidTo,
@@ -441,7 +441,7 @@ right join
             using (OdbcConnection con = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD)) {
                 con.Open();
 
-                if (type == FullTextSearch.SearchTypes.Running) {
+                if (type == FullTextSearch.SearchTypes.Runnings) {
                     OdbcCommand runningWorkflowsCmd = new OdbcCommand("", con);
                     runningWorkflowsCmd.CommandText = "SELECT ID FROM SYS_DMS_JOBS WHERE CONTAINS(VOLLTEXT,?)";
                     runningWorkflowsCmd.Parameters.AddWithValue("", sSearchString);
@@ -646,9 +646,9 @@ right join
                     // Status abfragen, ob der Workflow ASKABORT ist. Andernfalls würde bei einem Fehler ChangeInstanceStatus erzeugt, was den Fehler wieder überschreibt.
                     jobInfo = new common_cs.WFJobManagment.DBJobStore(_sysContext).GetJobInfo(wfSubmit.InstanceId.ToString());
 
-                    // A job that ended in ASKABORT or FAILED overrides a successful resume, so
+                    // A job that ended Interupted or in Error overrides a successful resume, so
                     // Result becomes false even after a successful ResumeBookmark.
-                    if (jobInfo != null && (jobInfo.Status == (int)WorklistJobStates.ASKABORT || jobInfo.Status == (int)WorklistJobStates.FAILED)) {
+                    if (jobInfo != null && (jobInfo.Status == (int)common_cs.JobStatus.Interupted || jobInfo.Status == (int)common_cs.JobStatus.Error)) {
                         retVal.Result = false;
                         retVal.Error = new CManageError(string.Format("Fehler bei der Ausführung des Workflows (SubmitApproval).\nDer Workflow wurde abgebrochen.\nInstanzId : {0}\nBenutzer \"{1}\" konnte nicht eingeladen werden.", wfSubmit.InstanceId.ToString(), wfSubmit.VendorId));
                         LogPool.Get(ProductName.ApproveService).WriteLogEntry(LogEntryType.Error, retVal.Error.ErrorMsg);

@@ -110,7 +110,7 @@ namespace ApproveService
                             }
 
                             //Alias auflösen
-                            sUserID = WorkflowManagment.CWFInvitedAlias.GetSelectedAlias(sUserID, wfSubmit.InstanceId.ToString(), conn);
+                            sUserID = CWFInvitedAlias.GetSelectedAlias(sUserID, wfSubmit.InstanceId.ToString(), conn);
 
                             bool AliasChanged = false;
 
@@ -140,7 +140,7 @@ namespace ApproveService
                                 //Alias löschen
                                 if (!string.IsNullOrEmpty(sUserID))
                                 {
-                                    WorkflowManagment.CWFInvitedAlias.DeleteAlias(sUserID, _submiter.Replace("G:", ""), wfSubmit.InstanceId.ToString(), conn);
+                                    CWFInvitedAlias.DeleteAlias(sUserID, _submiter.Replace("G:", ""), wfSubmit.InstanceId.ToString(), conn);
                                 }
 
                                 // LÖSCHEN Eingeladen User
@@ -194,7 +194,7 @@ namespace ApproveService
                                     }
                                 }
 
-                                CManageError err = WorkflowManagment.SysWfDecisions.Create(kuerzel, wfSubmit.InstanceId.ToString(), 
+                                CManageError err = SysWfDecisions.Create(kuerzel, wfSubmit.InstanceId.ToString(), 
                                         action, 
                                         _submiter.Replace("G:", ""), (int)artTyp, conn);
 
@@ -432,7 +432,7 @@ namespace ApproveService
                     {
                         capDoc = folder.ItemCollection[0] as Dralalio.UACommonUD.CCapUDDocument;
 
-                        Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult result = Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.UnknownError;
+                        Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult result = Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.UNKNOWN_ERROR;
 
                         sysStackMngr.SystemContext.Resources.ProgressInfo.ShowProgress = false;
                         try
@@ -450,7 +450,7 @@ namespace ApproveService
                             sysStackMngr.SystemContext.Resources.ProgressInfo.ShowProgress = true;
                         }
 
-                        if (result != Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.Success && result != Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.NoDocuments)
+                        if (result != Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.OK && result != Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.OK_KEINE_DMS_AKTION_GEWUENSCHT)
                         {
                             LogPool.Get(ProductName.UAManagementError).WriteLogEntry(
                             LogEntryType.Error,
@@ -533,7 +533,7 @@ namespace ApproveService
                 {
                     conn.Open();
 
-                    if (instInfo.ExecutionState == common_cs.JobStatus.Get_Active)
+                    if (instInfo.ExecutionState == common_cs.JobStatus.InProgess)
                     {
                         common_cs.WFJobManagment.DBJobStore jobServer = new common_cs.WFJobManagment.DBJobStore(_sysContext);
                         Dictionary<string, object> values = new Dictionary<string, object>();
@@ -563,7 +563,7 @@ namespace ApproveService
                         if (string.IsNullOrEmpty(endFolderID))
                         {
                             CWFDataHelper.WriteDmsHistoryEntry(e.InstanceId.ToString(), "Es wurde keine gültige Ablage definiert",
-                                WFHistoryEntryType.Fehler, conn);
+                                WFHistoryEntryType.System, conn);
                         }
 
                         jobServer.UpdateJob(e.InstanceId.ToString(), values, conn);
@@ -571,7 +571,7 @@ namespace ApproveService
                     else
                     {                           
                         //Alias löschen
-                        WorkflowManagment.CWFInvitedAlias.CleanAliases(e.InstanceId.ToString(), conn);
+                        CWFInvitedAlias.CleanAliases(e.InstanceId.ToString(), conn);
                     }
                    
                 }
@@ -712,7 +712,7 @@ namespace ApproveService
                 {
                     string msg = string.Format("Fehler bei der Ausführung : {0}", sExceptionMessage);
                     CWFDataHelper.WriteDmsHistoryEntry(sInstanceId, msg, "SU",
-                         WFHistoryEntryType.Fehler, conn);
+                         WFHistoryEntryType.System, conn);
                 }
                 
 
@@ -835,7 +835,7 @@ namespace ApproveService
                                 }
 
                                 //Alias auflösen
-                                string sAlias = WorkflowManagment.CWFInvitedAlias.GetSelectedAlias(bookmark, wfSubmit.InstanceId.ToString(), conn);
+                                string sAlias = CWFInvitedAlias.GetSelectedAlias(bookmark, wfSubmit.InstanceId.ToString(), conn);
 
                                 if (!string.IsNullOrEmpty(sAlias))
                                 {

@@ -33,6 +33,7 @@ using Dralalio.DB;
 using LogPool = UAManagement.Logging.LogPool;
 using CJobInfo = Dralalio.CJobInfo;
 using UAMember = Dralalio.UAMember;
+using WFPoolItemInfoExt = Dralalio.WFPoolItemInfoExt;
 
 namespace ApproveService
 {
@@ -200,7 +201,7 @@ namespace ApproveService
 
 
         // Einlesen des Bezugs auf Dokument aus der Tabelle T_JOBTRACKING
-        private static readonly XName wfHostTypeName =
+        private static XName wfHostTypeName =
             XName.Get("Dralalio_Worklow_", typeof(DynamicActivity).FullName);
 
         private static ConcurrentDictionary<string, InstanceData> _dicInstanceStores =

@@ -39,7 +39,7 @@ namespace ApproveService
 
             var field = new CWFDataField(sName, type, sArcField, fieldtype, sLabel, sTemplateId, connection);
             var eReturn = dataFieldCollection.UpdateField(sGuid, field, connection);
-            if (eReturn == CWFDataFieldCollection.Result.IS_OK)
+            if (eReturn == CWFDataFieldCollection.Result.OK)
             {
                 Console.WriteLine("{0, 5}", "OK");
             }

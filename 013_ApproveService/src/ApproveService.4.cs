@@ -437,14 +437,14 @@ namespace ApproveService
                         // aktualisieren der Template
                         Console.Write("{0, -30}", string.Format("Insert DataField2Template : {0}", dFields.Name));
 
-                        Types.CWFDataTemplate.Result insertResult = CWFDataTemplate.Result.Success;
+                        Types.CWFDataTemplate.Result insertResult = CWFDataTemplate.Result.OK;
                         if (dataTemplate != null)
                         {
                             Console.Write(string.Format("{0, -30}", string.Format("Insert FeldName : {0}", exportField.Name)));
 
                             insertResult = dataTemplate.InsertField(dataField, connection);
 
-                            if (CWFDataTemplate.Result.Success == insertResult)
+                            if (CWFDataTemplate.Result.OK == insertResult)
                             {
                                 Console.WriteLine("{0, 5}", string.Format("OK"));
                             }
@@ -457,10 +457,10 @@ namespace ApproveService
 
                         switch (insertResult)
                         {
-                            case CWFDataTemplate.Result.Failed:
-                            case CWFDataTemplate.Result.FailedInsertDataField:
-                            case CWFDataTemplate.Result.FailedInsertWhitCommit:
-                            case CWFDataTemplate.Result.FailedIO:
+                            case CWFDataTemplate.Result.FIELD_ALREADY_EXISTS:
+                            case CWFDataTemplate.Result.ARCFIELD_ALREADY_EXISTS:
+                            case CWFDataTemplate.Result.CONNECTION_ERROR:
+                            case CWFDataTemplate.Result.INSERT_FIELD_ERROR:
                                 {
                                     Console.WriteLine("{0, 5}", "Failed {0}", insertResult.ToString());
                                     action.Result = ActionResult.Fehlgeschlagen;
@@ -471,7 +471,7 @@ namespace ApproveService
                                     result.ProcessedActions = processedActions.ToArray();
                                     return result;
                                 }
-                            case CWFDataTemplate.Result.Success:
+                            case CWFDataTemplate.Result.OK:
                                 Console.WriteLine("{0, 5}", "OK");
                                 action.Result = ActionResult.OK;
                                 break;
@@ -812,7 +812,7 @@ namespace ApproveService
                             // Pflichtfeld nicht vorhanden, es wird hinzugefügt.
 
                             // Datenfeld holen um die guid zu holen
-                            CWFDataField dataFieldTmp = currentFieldCollection.DataFields.Where(c => c.FieldArt == Helpers.enumMaskenElemente.Splitfeld_Schluesselws).FirstOrDefault();
+                            CWFDataField dataFieldTmp = currentFieldCollection.DataFields.Where(c => c.FieldArt == UAManagement.Helpers.enumMaskenElemente.Splitfeld_Schluesselws).FirstOrDefault();
 
                             action.Action = string.Format("\tErstelle Pflichtfeld {0}", pflichtfeld.FeldName);
 

@@ -211,13 +211,13 @@ namespace ApproveService
             string error = string.Empty;
             switch (insertResult)
             {
-                case CWFDataFieldCollection.Result.DatenfeldExistiert:
+                case CWFDataFieldCollection.Result.FIELD_ALREADY_EXISTS:
                     error = "Datenfeld existiert.";
                     break;
-                case CWFDataFieldCollection.Result.ArchFieldExistiert:
+                case CWFDataFieldCollection.Result.ARCFIELD_ALREADY_EXISTS:
                     error = "Archivfeld existiert.";
                     break;
-                case CWFDataFieldCollection.Result.Fehler:
+                case CWFDataFieldCollection.Result.CONNECTION_ERROR:
                     error = "Fehler bei der Verbindung zur Datenbank.";
                     break;
                 case CWFDataFieldCollection.Result.OK:
@@ -309,7 +309,7 @@ namespace ApproveService
             templatePackageInfo.FileName = string.Empty;
             templatePackageInfo.Error = new PacketInfo();
             templatePackageInfo.FileByteStream = new MemoryStream();
-            templatePackageInfo.WorkflowInfo = new Types.CWorkflowInfo[] { };
+            templatePackageInfo.WorkflowInfo = new CWorkflowInfo[] { };
 
             templatePackageInfo.Error.PackageInfoError = ExportPackageInfoError.NONE;
 
@@ -739,7 +739,7 @@ where TEMPLATE_ID =  ?");
             Console.Write("{0, -30}", "Create FetchBackEscalation");
             // This variant always includes the post-back workflows (true). The Ex variant lets the
             // caller choose.
-            FetchBackEscalationAction action = FetchBackEscalationAction.Create(sBeschreibung, true, data, con);
+            FetchBackEscalationAction action = FetchBackEscalationAction.Create(sBeschreibung, true, false, data, con);
             if (action != null) { Console.WriteLine("{0, 5}", "OK");     }
             else                { Console.WriteLine("{0, 5}", "Failed"); }
             con.Close();
@@ -760,7 +760,7 @@ where TEMPLATE_ID =  ?");
             con.Open();                      
 
             Console.Write("{0, -30}", "Create FetchBackEscalation");
-            FetchBackEscalationAction action = FetchBackEscalationAction.Create(sBeschreibung, bIncludePostBackWF, data, con);
+            FetchBackEscalationAction action = FetchBackEscalationAction.Create(sBeschreibung, bIncludePostBackWF, false, data, con);
             if (action != null) { Console.WriteLine("{0, 5}", "OK");     }
             else                { Console.WriteLine("{0, 5}", "Failed"); }
             con.Close();

@@ -45,7 +45,7 @@ namespace ApproveService
 
             Console.Write("{0, -30}", "Create NotifyEscalationAction");
 
-            NewNotifyAction = NotifyEscalationAction.Create(sBeschreibung, true, data, conn);
+            NewNotifyAction = NotifyEscalationAction.Create(sBeschreibung, true, false, false, data, conn);
 
             if (NewNotifyAction != null)
             {
@@ -81,7 +81,7 @@ namespace ApproveService
 
             Console.Write("{0, -30}", "Create NotifyEscalationAction");
 
-            NewNotifyAction = NotifyEscalationAction.Create(sBeschreibung, bIncludePostBackWF, data, conn);
+            NewNotifyAction = NotifyEscalationAction.Create(sBeschreibung, bIncludePostBackWF, false, false, data, conn);
 
             if (NewNotifyAction != null)
             {
@@ -659,7 +659,7 @@ namespace ApproveService
                             foreach (CCapUDDocument file in folder.ItemCollection)
                             {
                                 file.ReadOnly = false;
-                                file.GesperrtStatus = EditingState.g_DocNoError;
+                                file.GesperrtStatus = EditingState.UNLOCKED;
                                 file.SetDocFix(false);
                             }
 
@@ -801,7 +801,7 @@ namespace ApproveService
                     jobInfo.BetriebNr = betriebnr;
                     if (mandnr != -1)
                     {
-                        jobInfo.Info1 = wfmanager.GetJobInfo1(jobInfo.WF_INSTANCEID, conn);
+                        jobInfo.Info1 = wfmanager.GetJobInfo1(jobInfo, conn);
                     }
                     else
                     {
@@ -833,7 +833,7 @@ namespace ApproveService
             string sFileName = string.Empty;
 
             // Löschen der Seite
-            CPage p = CPage.GetFromId(_sysContext, sPageID);
+            CPage p = CPage.GetFromId(_sysContext.Data.GetBaseSystemContext(), sPageID);
 
             if (p != null)
             {
@@ -861,7 +861,7 @@ namespace ApproveService
                     }
 
                     string sText = $"{sFileName} wurde von {sUserCombined} gelöscht";
-                    CWFDataHelper.WriteDmsHistoryEntry(sWorkflowId, sText, WFHistoryEntryType.Informativ, conn);
+                    CWFDataHelper.WriteDmsHistoryEntry(sWorkflowId, sText, WFHistoryEntryType.System, conn);
                 }
             }
             catch (Exception)

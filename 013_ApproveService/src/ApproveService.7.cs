@@ -55,11 +55,11 @@ namespace ApproveService
             // A license result that has no case here passes the check without any message.
             switch (auth_result)
             {
-                case common_cs.LicMan.AUTHORIZE_RESULT.eNone:
+                case common_cs.LicMan.AUTHORIZE_RESULT.NO_LIZENZ:
                     throw new Exception("Keine Lizenz vorhanden.");
-                case common_cs.LicMan.AUTHORIZE_RESULT.eError:
+                case common_cs.LicMan.AUTHORIZE_RESULT.ERROR:
                     throw new Exception("Es ein Fehler bei der Lizenzprüfung aufgetreten.");
-                case common_cs.LicMan.AUTHORIZE_RESULT.eSuccess:
+                case common_cs.LicMan.AUTHORIZE_RESULT.OK:
                     Console.WriteLine("Lizenzprüfung :  OK");
                     break;
             }
@@ -212,7 +212,7 @@ namespace ApproveService
                     {
                         // History entries are written only after the update has gone through; if
                         // it throws, no entry is written and the result reports the error.
-                        CWFDataHelper.WriteDmsHistoryEntry(profilWfId, string.Format("Die Zurückstellung wurde vom Wareneingang aufgehoben."), "SU", Dralalio.WFHistoryEntryType.eProcessLog, conUnides);
+                        CWFDataHelper.WriteDmsHistoryEntry(profilWfId, string.Format("Die Zurückstellung wurde vom Wareneingang aufgehoben."), "SU", WFHistoryEntryType.WorkflowInfo, conUnides);
                     }
                 }
             }
@@ -268,7 +268,7 @@ namespace ApproveService
                     //DMS_HISTORY-Eintrag schreiben
                     foreach (var profilWfId in profilWfIdList)
                     {                        
-                        CWFDataHelper.WriteDmsHistoryEntry(profilWfId, string.Format("Die Zurückstellung wurde vom Wareneingang aufgehoben."), "SU", Dralalio.WFHistoryEntryType.eProcessLog, conUnides);
+                        CWFDataHelper.WriteDmsHistoryEntry(profilWfId, string.Format("Die Zurückstellung wurde vom Wareneingang aufgehoben."), "SU", WFHistoryEntryType.WorkflowInfo, conUnides);
                     }
                 }
             }
@@ -351,7 +351,7 @@ namespace ApproveService
 
                     //DMS_HISTORY-Eintrag schreiben
                     var msg = String.Format("{0} wurde von {1} hinzugefügt", fileInfo.FileName, kuerzel);
-                    CWFDataHelper.WriteDmsHistoryEntry(fileInfo.WorkflowId, msg, Dralalio.WFHistoryEntryType.eProcessLog, conUnides);
+                    CWFDataHelper.WriteDmsHistoryEntry(fileInfo.WorkflowId, msg, WFHistoryEntryType.System, conUnides);
                 }
 
                 // The page id is looked up by matching the new file's system id against the
@@ -475,7 +475,7 @@ namespace ApproveService
 
             // Workflow updaten
             Dictionary<string, object> parameter = new Dictionary<string, object>();
-            parameter.Add("Status", (int)Dralalio.WF_JOB_STATE.eError);
+            parameter.Add("Status", (int)common_cs.JobStatus.Error);
             parameter.Add("An", sAbsender);
             parameter.Add("WfModul", nModul);
             parameter.Add("Info", sInfo);
@@ -484,7 +484,7 @@ namespace ApproveService
 
             // DMS_HISTORY-Eintrag schreiben
             
-            CWFDataHelper.WriteDmsHistoryEntry(sWorkflowId, sInfo, Dralalio.WFHistoryEntryType.eProcessLog, con);
+            CWFDataHelper.WriteDmsHistoryEntry(sWorkflowId, sInfo, WFHistoryEntryType.System, con);
         }
 
         bool TransferFile(string sPageId, Dralalio.UACommonUD.CFileItem fileItem, UAManagement.DOK_ART docArt, string sAbsender, Dralalio.JobManager jobMan)

@@ -155,7 +155,7 @@ namespace ApproveService
         {
             PrintInfo(new StackTrace(), "JobId : " + sJobID);
             JobStoreResult res = new DBJobStore(_sysContext).DeleteJob(sJobID);
-            if (res == JobStoreResult.SUCCESS)
+            if (res == JobStoreResult.OK)
                 return true;
             else
                 return false;
@@ -552,9 +552,9 @@ namespace ApproveService
                 con.Open();
                 switch (dbjobstore.UpdateJob(sWorkflowId, dic, con))
                 {
-                    case JobStoreResult.ERROR: nRes = -1; break;
-                    case JobStoreResult.NODATAFOUND: nRes = -2; break;
-                    case JobStoreResult.SUCCESS: nRes = 0; break;
+                    case JobStoreResult.QUERY_ERROR: nRes = -1; break;
+                    case JobStoreResult.CONNECTION_ERROR: nRes = -2; break;
+                    case JobStoreResult.OK: nRes = 0; break;
                 }
             }
 
@@ -677,11 +677,11 @@ namespace ApproveService
                         udDocIndex.IndexFields["SYS_ARO"] = "SYSTEM:WORKFLOWS:KILLED";
 
                         docTmp.ZielARO = "SYSTEM:WORKFLOWS:KILLED";
-                        if (docTmp.ArchivStatus == ArchivingState.UNARCHIVED)
+                        if (docTmp.ArchivStatus == ArchivingState.NONE)
                             docTmp.ArchivStatus = ArchivingState.NOT_ARCHIVED;
                         Archive arc = new Archive(ss.UserContext);
 
-                        UADocument doctmp2 = docTmp.GetAsUADocument();
+                        UADocument doctmp2 = docTmp.GetAsUADocumentExt(true);
                         if (!string.IsNullOrWhiteSpace(docTmp.ArchivID))
                             sSicherung_Doc_ID = doctmp2.GetDocIndex().DocUID;
                         else
@@ -690,36 +690,8 @@ namespace ApproveService
                         Archive.ArchiveNewDocumentResult archiveResult = arc.ArchiveNewDocument(doctmp2);
                         switch (archiveResult)
                         {
-                            case Archive.ArchiveNewDocumentResult.Success:
+                            case Archive.ArchiveNewDocumentResult.OK:
                                 sSiDocID = doctmp2.GetDocIndex().DocUID;
-                                break;
-                            case Archive.ArchiveNewDocumentResult.ArchivingFailed:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.DocumentTypeNotSet:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.FailedLockingArchiveDir:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.FailedOnCreatingChildDirectories:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.FailedOnCreatingMainDirectory:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.FailedOnPreparingReindexing:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.IndexingFailed:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.InvalidArc0File:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.InvalidIndexFields:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.MissingContent:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.NoIntegerValueAssigned:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.NoRevisioning:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.RenamingProcedureFailed:
-                                break;
-                            case Archive.ArchiveNewDocumentResult.UnSuccessful:
                                 break;
                         }
 

@@ -670,7 +670,7 @@ namespace ApproveService
                         }
                         string message = "Abgebrochen";
                         message += ": " + String.Format("Workflow durch Benutzer  {0} abgebrochen.", user);
-                        Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, message, sKuerzel, WFHistoryEntryType.Log, connection);
+                        Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, message, sKuerzel, WFHistoryEntryType.WorkflowInfo, connection);
                     }
 
                     if (connection != null && connection.State == ConnectionState.Open)
@@ -866,7 +866,7 @@ namespace ApproveService
                         }
                         string message = "Abgebrochen";
                         message += ": " + String.Format("Workflow durch Benutzer  {0} abgebrochen.", user);
-                        Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, message, sKuerzelSender, WFHistoryEntryType.Log, connection);
+                        Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceID, message, sKuerzelSender, WFHistoryEntryType.WorkflowInfo, connection);
                     }
 
                     if (connection != null && connection.State == ConnectionState.Open)

@@ -243,12 +243,12 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc", FulltextWhere, CDbFunctions.GetDBTimeFun
                     // logged but does not stop the history entry or change the result.
                     LockedResult lr = SetLockedState(retjob.WF_INSTANCEID, retjob.Kuerzel, retjob.Header, sKuerzel, false);
                     if (lr.LockState != LockedResult.LockStates.OK)
-                        Logging.LogPool.Get(Logging.ProductName.Approve).WriteLogEntry(Logging.LogEntryType.ExceptionCatch, string.Format("InstanzId : {0}\n\nFehler beim Entsperren der Workflowinstanz. \n\nDetails : {1} - {2}", sWFInstanceId, lr.LockState.ToString(), (lr.Error == null ? "Fehler undefiniert" : lr.Error.ErrorMsg)));
+                        UAManagement.Logging.LogPool.Get(UAManagement.Logging.ProductName.Approve).WriteLogEntry(UAManagement.Logging.LogEntryType.ExceptionCatch, string.Format("InstanzId : {0}\n\nFehler beim Entsperren der Workflowinstanz. \n\nDetails : {1} - {2}", sWFInstanceId, lr.LockState.ToString(), (lr.Error == null ? "Fehler undefiniert" : lr.Error.ErrorMsg)));
                 }
 
                 // Written whether or not the unlock succeeded, and whether or not an invited job
                 // was found.
-                Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceId, string.Format("Der Workflow wurde von {0} zurückgestellt.\nAnmerkung: {1}", bn, sReason), sKuerzel, Dralalio.WFHistoryEntryType.DirektZurueckstellung, odbccon);
+                Types.CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceId, string.Format("Der Workflow wurde von {0} zurückgestellt.\nAnmerkung: {1}", bn, sReason), sKuerzel, WFHistoryEntryType.WorkflowInfo, odbccon);
             }
 
             return retval;
@@ -551,7 +551,7 @@ where ID = ? and MANDANTEN.FIBU = ?");
                     // Info1 is loaded only if a row was found. Otherwise the entry ends as MandNr
                     // -1, Kanzlei 0, BetriebNr 0, which replaces the -1 values.
                     if (nmnr != -1)
-                        cji.Info1 = wfmgr.GetJobInfo1(cji.WF_INSTANCEID, conn);
+                        cji.Info1 = wfmgr.GetJobInfo1(cji, conn);
                     else
                     {
                         cji.MandNr = -1;

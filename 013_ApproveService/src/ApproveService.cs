@@ -83,7 +83,7 @@ namespace ApproveService
             this.PrintInfo(new StackTrace(), "\n\tTemplateName : " + sTemplateName, "\n\tDescription : " + sTemplateDescription);
 
             // create template directory
-            string templatePath = ((WCFServerDBData)_serverConfig).WorkflowDir + @"\Templates\";
+            string templatePath = ((DBWCFJobServerData)_serverConfig).WorkflowDir + @"\Templates\";
 
             // The Templates folder is created before the record is added, so a layout file for the
             // new template can be written there.
@@ -391,7 +391,7 @@ namespace ApproveService
                 deleteResult = template.Delete(ucon);
 
                 // delete xml file
-                string sTemplateFilePath = Path.Combine(((WCFServerDBData)_serverConfig).WorkflowDir, "Templates", template.XAML);
+                string sTemplateFilePath = Path.Combine(((DBWCFJobServerData)_serverConfig).WorkflowDir, "Templates", template.XAML);
 
                 if (File.Exists(sTemplateFilePath))
                 {
@@ -495,7 +495,7 @@ namespace ApproveService
                 CTemplateBuilder builder = new CTemplateBuilder();
                 // The layout file lives under WorkflowDir\Templates, named by the template's XAML
                 // value, and the same path is used again for the save.
-                builder.LoadXAML(Path.Combine(((WCFServerDBData)_serverConfig).WorkflowDir, "Templates", template.XAML));
+                builder.LoadXAML(Path.Combine(((DBWCFJobServerData)_serverConfig).WorkflowDir, "Templates", template.XAML));
 
                 // Names are gathered first and removal runs in a second loop, so
                 // template.DataFields is not changed while it is being enumerated.
@@ -537,7 +537,7 @@ namespace ApproveService
                 }
 
                 Console.Write("{0, -30}", string.Format("Save XAML-Template", template.XAML));
-                if (builder.SaveXAML(Path.Combine(((WCFServerDBData)_serverConfig).WorkflowDir, "Templates", template.XAML)))
+                if (builder.SaveXAML(Path.Combine(((DBWCFJobServerData)_serverConfig).WorkflowDir, "Templates", template.XAML)))
                 {
                     Console.WriteLine("{0, 5}", "OK");
                 }
@@ -649,9 +649,9 @@ namespace ApproveService
                 }
                 else
                 {
-                    // An unknown field id gives ParameterError, while an unknown template id still
+                    // An unknown field id gives KEY_NOT_EXISTS, while an unknown template id still
                     // returns OK with nothing inserted.
-                    result = CWFDataTemplate.Result.ParameterError;
+                    result = CWFDataTemplate.Result.KEY_NOT_EXISTS;
                 }
 
                 if (result == CWFDataTemplate.Result.OK)

@@ -118,13 +118,13 @@ namespace ApproveService
                         UA_Adressat UA_ADRESSAT_SERVER = new UA_Adressat();
 
                         UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger;
-                        // Kinds 1 and 2 both map to Kanzlei and 3 to User; any other value leaves
+                        // Kinds 1 and 2 are a user (Person) and 3 a group, as the job designer shows them; any other value leaves
                         // Art at its default while the name is still set from sEmpfaenger.
                         switch (oData.nArt)
                         {
-                            case 1: UA_ADRESSAT_SERVER.Art = ADRESSAT_ART.Kanzlei; UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger; ; break;
-                            case 2: UA_ADRESSAT_SERVER.Art = ADRESSAT_ART.Kanzlei; UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger; ; break;
-                            case 3: UA_ADRESSAT_SERVER.Art = ADRESSAT_ART.User; UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger; break;
+                            case 1: UA_ADRESSAT_SERVER.Art = ADRESSAT_ART.Person; UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger; ; break;
+                            case 2: UA_ADRESSAT_SERVER.Art = ADRESSAT_ART.Person; UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger; ; break;
+                            case 3: UA_ADRESSAT_SERVER.Art = ADRESSAT_ART.Gruppe; UA_ADRESSAT_SERVER.Name = oData.sEmpfaenger; break;
                         }
 
                         // An empty or whitespace description is replaced by "Job <workflow name>
@@ -257,7 +257,7 @@ namespace ApproveService
                                     //Bei VALLERA Heftungscontainer mit den Indexdaten
 
                                     Dralalio.UAServiceLib.UDIndexData_VALLERA_Ext valleraIndexData =
-                                        Dralalio.Common.UDDocIndex.GetUDIndexDataVALLERA(sDocContID, index);
+                                        UDDocIndexVallera.GetUDIndexDataVALLERA(sDocContID, index, connection);
 
 
                                     // Module 0 converts the index into the VALLERA extended format
@@ -370,7 +370,7 @@ namespace ApproveService
                                                 System.IO.Path.GetFileName(oData.sWorkflow), jobInfo.WF_ID, sUserString);
 
                             // The history entry is written whether or not DoJob reported an error.
-                            CWFDataHelper.WriteDmsHistoryEntry(e.WF_InstanceId, logEntry, Dralalio.WFHistoryEntryType.Interal, connection);
+                            CWFDataHelper.WriteDmsHistoryEntry(e.WF_InstanceId, logEntry, WFHistoryEntryType.System, connection);
 
                             jobManager.Disconnect();
 
@@ -679,7 +679,7 @@ namespace ApproveService
 
                 // Types without an assembly in the XAML resolve against the assembly of
                 // ActivityLib; any load error yields null.
-                Assembly o = Assembly.GetAssembly(typeof(ActivityLib.SendMail));
+                Assembly o = Assembly.GetAssembly(typeof(ActivityLib.ArchivAblage));
                 XamlXmlReaderSettings settings = new XamlXmlReaderSettings { LocalAssembly = o };
 
                 oActivity = ActivityXamlServices.Load(new XamlXmlReader(sWorkflow, settings));
@@ -695,14 +695,14 @@ namespace ApproveService
         #endregion InstanceStore Operations
 
         /// <summary>
-        /// Returns false only for manual approval, finished-with-error or canceled jobs; an unknown
+        /// Returns false only for jobs waiting for a manual action, in Error or Interupted; an unknown
         /// instance counts as running.
         /// </summary>
         private bool IsRunningInstance(string sInstanceID)
         {
             DBJobStore store = new DBJobStore(this._sysContext);
             JSJobInfo info = store.GetJobInfo(sInstanceID);
-            if (info != null && (info.Status == (int)JS_JOB_STATUS.WF_MANUAL_APPROVAL || info.Status == (int)JS_JOB_STATUS.WF_FINISHED_WITH_ERROR || info.Status == (int)JS_JOB_STATUS.WF_CANCELED))
+            if (info != null && (info.Status == (int)JobStatus.WaitingForAction || info.Status == (int)JobStatus.Error || info.Status == (int)JobStatus.Interupted))
             {
                 return false;
             }

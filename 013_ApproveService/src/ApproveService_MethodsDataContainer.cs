@@ -195,7 +195,7 @@ namespace ApproveService
                     jobInfo.BetriebNr = nBetriebNr;
                     if (nMandNr != -1)
                     {
-                        jobInfo.Info1 = wfManager.GetJobInfo1(jobInfo.WF_INSTANCEID, con);
+                        jobInfo.Info1 = wfManager.GetJobInfo1(jobInfo, con);
                     }
                     else
                     {
@@ -480,7 +480,7 @@ namespace ApproveService
                     jobInfo.BetriebNr = nBetriebNr;
                     if (nMandNr != -1)
                     {
-                        jobInfo.Info1 = wfManager.GetJobInfo1(jobInfo.WF_INSTANCEID, con);
+                        jobInfo.Info1 = wfManager.GetJobInfo1(jobInfo, con);
                     }
                     else
                     {

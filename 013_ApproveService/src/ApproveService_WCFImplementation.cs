@@ -859,11 +859,11 @@ namespace ApproveService
 				{
 					con.Open();
 					if( wfInstanceinfo.ExecutionState == JobStatus.Completed ||
-						wfInstanceinfo.ExecutionState == JobStatus.CanceledOnError )
+						wfInstanceinfo.ExecutionState == JobStatus.Error )
 					{
 						DBJobStore store = new DBJobStore( _sysContext );
 						Dictionary<string,object> fieldsAndValues = new Dictionary<string,object>();
-						if( wfInstanceinfo.ExecutionState != JobStatus.CanceledOnError )
+						if( wfInstanceinfo.ExecutionState != JobStatus.Error )
 						{
 							fieldsAndValues.Add( "Status",4 );
 							fieldsAndValues.Add( "An",wfInstanceinfo.Ersteller );
@@ -879,7 +879,7 @@ namespace ApproveService
 						}
 						if( string.IsNullOrEmpty( sErrorInfo ) )
 						{
-							CWFDataHelper.WriteDmsHistoryEntry( e.InstanceId.ToString(),"Es wurde keine gültige Ablage definiert",WFHistoryEntryType.Error,con );
+							CWFDataHelper.WriteDmsHistoryEntry( e.InstanceId.ToString(),"Es wurde keine gültige Ablage definiert",WFHistoryEntryType.System,con );
 						}
 						// write data
 						store.UpdateJob( e.InstanceId.ToString(),fieldsAndValues,con );

@@ -17,10 +17,10 @@ namespace ApproveService
         private string _templateGuid;
         private string _typ;
         /// <summary>
-        /// New fields start as Text typed; Typ is a separate string and is not kept in step with
+        /// New fields start as Versteckt, like CWFDataField; Typ is a separate string and is not kept in step with
         /// this enum by the shown code.
         /// </summary>
-        private Types.CWFDataField.FieldTypes _FieldTypesEnum = Types.CWFDataField.FieldTypes.Text;
+        private Types.CWFDataField.FieldTypes _FieldTypesEnum = Types.CWFDataField.FieldTypes.Versteckt;
         private string _sFieldLabel = string.Empty;
         /// <summary>
         /// A new field defaults to the F control kind unless the caller sets FieldArt.

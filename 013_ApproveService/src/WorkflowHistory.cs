@@ -149,7 +149,7 @@ namespace ApproveService
 					cmd.Parameters.AddWithValue("", sKuerzel);
 					cmd.Parameters.AddWithValue("", Time);
 					cmd.Parameters.AddWithValue("", sText);
-					cmd.Parameters.AddWithValue("", (int)EntryType.DMSHistory);
+					cmd.Parameters.AddWithValue("", (int)WFHistoryEntryType.User);
 					cmd.Parameters.AddWithValue("", sUserInfo);
 
 					if(cmd.ExecuteNonQuery() == 0) {
@@ -191,7 +191,7 @@ namespace ApproveService
 							wfcmd.Parameters.AddWithValue("", sKuerzel);
 							wfcmd.Parameters.AddWithValue("", Time);
 							wfcmd.Parameters.AddWithValue("", sText);
-							wfcmd.Parameters.AddWithValue("", (int)EntryType.DMSHistory);
+							wfcmd.Parameters.AddWithValue("", (int)WFHistoryEntryType.User);
 							wfcmd.Parameters.AddWithValue("", sUserInfo);
 
 							if(wfcmd.ExecuteNonQuery() == 0) {

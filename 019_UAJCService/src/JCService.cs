@@ -34,7 +34,7 @@ namespace UAJCService
     /// email flag dictionaries are shared by all callers and by the queue and watcher threads.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    public class JCService : WELTADOR.Services.IJCService, WELTADOR.ServiceBase.IUniarchServiceBase
+    public partial class JCService : WELTADOR.Services.IJCService, WELTADOR.ServiceBase.IUniarchServiceBase
     {
         private WELTADOR.Services.JCData _jcdata;
         private CSystemContext _SystemContext;
@@ -1086,13 +1086,14 @@ namespace UAJCService
                         if (entry.Modul == UniarchModul.UniDocs)
                         {
                             LogWriter.Write(sTempJob, string.Format("PDF Datei wird verarbeitet : {0}", Path.GetFileName(p.File)));
+                            FileConverterReturnCodes convertCode = FileConverterReturnCodes.OK;
                             if (_SystemContext.Data.FileConvertMethod == CSystemContextData.FileConvertMethodType.UathConv2)
                             {
-                                lsFiles = ImageHelper.ConvertPDF(sTempOutputDirectory, p.File, _SystemContext.Data.DirectoryContext.Exe.UAFILECONVERTER, _SystemContext.Data.PDF_MULTITIF2TIF_V2_Timeout, AdjustColorType.Invert);
+                                lsFiles = ImageHelper.ConvertPDF(sTempOutputDirectory, p.File, _SystemContext.Data.DirectoryContext.Exe.UAFILECONVERTER, _SystemContext.Data.PDF_MULTITIF2TIF_V2_Timeout, ref convertCode, AdjustColorType.Invert);
                             }
                             else
                             {
-                                lsFiles = ImageHelper.ConvertPDF(sTempOutputDirectory, p.File, (string)null, false, AdjustColorType.Invert);
+                                lsFiles = ImageHelper.ConvertPDF(sTempOutputDirectory, p.File, (string)null, ref convertCode, false, AdjustColorType.Invert);
                             }
 
                             LogWriter.WriteLine(sTempJob, string.Format("\t\tOK\n\r\tExtrahierte Dateien : {0} - Passwort geschützt: " + PdfPasswd.IsEncrypted(p.File), lsFiles.Count));
@@ -2215,7 +2216,7 @@ where MANDANTENRECHTE.MANDANT = ? and MANDANTENRECHTE.KANZLEI = ? and MANDANTENR
             using (OdbcConnection con = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
             {
                 con.Open();
-                MandantInfo mandInfo = Mandant.GetById(nMandNr, entry.Kanzlei, (int)_SystemContext.Data.Fibu, con);
+                MandantInfo mandInfo = UAManagement.Fibu.Mandant.GetById(nMandNr, entry.Kanzlei, (int)_SystemContext.Data.Fibu, con);
                 if (mandInfo == null || mandInfo.Error != null)
                 {
                     // Directory ist nicht als Mandant erkennbar

@@ -304,7 +304,7 @@ namespace EscalationService
                 System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand("", conn);
                 cmd.CommandText = "select ID, MANDNR, KANZLEI, BETRIEBNR, STATUS, WF_ID, ERSTELLT,ISPOSTBACKWF  from SYS_DMS_JOBS where SERVERTYP=?";
                 // ODBC uses positional ? markers, so the parameter name stays empty.
-                cmd.Parameters.AddWithValue("", (int)UAManagement.WFEngine.WorkflowServerType.EskalationsDienst);
+                cmd.Parameters.AddWithValue("", (int)UAManagement.Server.WCFServerType.WCFApproveServer);
 
 
                 System.Data.Odbc.OdbcDataReader datarecord = null;
@@ -409,7 +409,7 @@ namespace EscalationService
                                             var msg = string.Format("Eskalation {0} ist eingetreten wurde wegen der Rückstellung unterdrückt.",
                                                 escalation.Description);
                                             level.SetAsExecuted(escalation, wf.ID, wf.WFID, false, conn);
-                                            Types.CWFDataHelper.WriteDmsHistoryEntry(wf.ID, msg, Dralalio.WFHistoryEntryType.HINWEIS, conn);
+                                            Types.CWFDataHelper.WriteDmsHistoryEntry(wf.ID, msg, Dralalio.ApproveService.WFHistoryEntryType.System, conn);
                                             continue;
                                         }
 
@@ -551,19 +551,19 @@ namespace EscalationService
 
             switch (jobStatus)
             {
-                case common_cs.JobStatus.executing:
+                case common_cs.JobStatus.InProgess:
                     retValue = "Wird Ausgeführt";
                     break;
-                case common_cs.JobStatus.finished:
+                case common_cs.JobStatus.Finished:
                     retValue = "Fertiggestellt";
                     break;
-                case common_cs.JobStatus.initialized:
+                case common_cs.JobStatus.ReInitialize:
                     retValue = "Reinitialisiert";
                     break;
-                case common_cs.JobStatus.waiting:
+                case common_cs.JobStatus.Idle:
                     retValue = "Wartend";
                     break;
-                case common_cs.JobStatus.Failure:
+                case common_cs.JobStatus.Interupted:
                     retValue = "Abgebrochen";
                     break;
                 case common_cs.JobStatus.Error:

@@ -172,12 +172,12 @@ namespace ImageViewerControl {
         //Press search button
         private void btnSearch_Click(object sender, EventArgs e) {
             if (ExternSearchMode) {
-                // First search after a text change is New. A repeated downward search is
-                // SearchForward. A repeated upward search is reported as Continue.
-                SearchTextInDocPressedEventArgs.Action search = SearchTextInDocPressedEventArgs.Action.Continue;
-                if (FirstSearch) { search = SearchTextInDocPressedEventArgs.Action.New; }
+                // First search after a text change is FIRST. A repeated downward search is
+                // NEXT. A repeated upward search is reported as PREVIOUS.
+                SearchTextInDocPressedEventArgs.Action search = SearchTextInDocPressedEventArgs.Action.PREVIOUS;
+                if (FirstSearch) { search = SearchTextInDocPressedEventArgs.Action.FIRST; }
                 else if(SearchForward) {
-                    search = SearchTextInDocPressedEventArgs.Action.SearchForward;
+                    search = SearchTextInDocPressedEventArgs.Action.NEXT;
                 }
                 SearchTextInDocPressedEventArgs msg = new SearchTextInDocPressedEventArgs(SelectedValue, search);
                 if (SearchButtonClicked != null) {

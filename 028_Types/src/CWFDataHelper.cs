@@ -23,7 +23,7 @@ using Types;
 using System.Collections.ObjectModel;
 
 namespace Types {
-    public class CWFDataHelper {
+    public partial class CWFDataHelper {
 
         #region Static Methods
 
@@ -277,7 +277,7 @@ namespace Types {
             UDDocIndex idx = new UDDocIndex(wfContext);
             idx.LoadFromDB(wfContext, systemVar.DocumentGuid);
 
-            ExtendedDocIndex.CapIndexCollection oTopDocIdx = idx.GetCapCollection();
+            CapIndexCollection oTopDocIdx = idx.GetCapCollection();
 
             foreach (System.Collections.Generic.KeyValuePair<string, CWFDataField> dataField in systemVar.DataFields) {
                 CWFDataField dataFieldEntry = dataField.Value;
@@ -730,7 +730,7 @@ namespace Types {
         /// Returns history entries filtered by process type and user, newest first, across all
         /// workflows. con must already be open. A TIME_STEMP that cannot be parsed becomes
         /// DateTime.MinValue, because TryParse overwrites the 1900 default. A null ENTRYTYPE counts
-        /// as Approved and a null WF_PROCESSTYPE counts as MainMask.
+        /// as System (1) and a null WF_PROCESSTYPE as None (0), the columns' defaults.
         /// </summary>
         public static CWFHistoryEntry[] GetWorkflowHistoryEntry(string WFInstanceID, string sKuerzel, WorkflowProcessType processType, OdbcConnection con) {
             OdbcCommand cmd = new OdbcCommand("", con);
@@ -748,8 +748,8 @@ namespace Types {
                     DateTime.TryParse(dr["TIME_STEMP"].ToString(), out dtTime);
                     entry.TIME_STAMP = dtTime;
                     entry.TEXT = (dr["ANMERKUNG"] == DBNull.Value ? "" : dr["ANMERKUNG"].ToString());
-                    entry.EntryType = (WFHistoryEntryType)(dr["ENTRYTYPE"] == DBNull.Value ? (int)WFHistoryEntryType.Approved : (int)dr["ENTRYTYPE"]);
-                    entry.WF_ProcessType = (WorkflowProcessType)(dr["WF_PROCESSTYPE"] == DBNull.Value ? (int)WorkflowProcessType.MainMask : (int)dr["WF_PROCESSTYPE"]);
+                    entry.EntryType = (WFHistoryEntryType)(dr["ENTRYTYPE"] == DBNull.Value ? (int)WFHistoryEntryType.System : (int)dr["ENTRYTYPE"]);
+                    entry.WF_ProcessType = (WorkflowProcessType)(dr["WF_PROCESSTYPE"] == DBNull.Value ? (int)WorkflowProcessType.None : (int)dr["WF_PROCESSTYPE"]);
                     entry.UserInfo = (dr["USERINFO"] == DBNull.Value ? "" : dr["USERINFO"].ToString());
                     entries.Add(entry);
                 }

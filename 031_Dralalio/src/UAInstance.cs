@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using WELTADOR;
 using Dralalio.UAServiceLib;
 using COMMON_UD = Dralalio.UACommonUD;
+using FENSAREX = UAManagement.FENSAREX;
 
 using common_cs;
 
@@ -301,7 +302,7 @@ namespace Dralalio
                     if (!bHaveAuftrgsFields_ExistingData)
                         bCreateAuftrgsField = false;
                     else
-                        return CUserContext.Result.ZUSATZFELD_AUFTRAG_EXISTING_WITH_DIFFERENT_ART;
+                        return CUserContext.Result.FIELD_AUFTR_NR_TYP_ERROR;
 
                 }
                 else
@@ -337,7 +338,7 @@ namespace Dralalio
                     if (!bHavePosteingFields_ExistingData)
                         bCreatePosteingField = false;
                     else
-                        return CUserContext.Result.ZUSATZFELD_POSTEINGANG_EXISTING_WITH_DIFFERENT_ART;
+                        return CUserContext.Result.FIELD_POSTEINGANG_TYP_ERROR;
                 }
                 else
                     bCreatePosteingField = true;
@@ -356,12 +357,12 @@ namespace Dralalio
                     BoolResult resEx = eAdm.AddNewZusatzfeld(lstZuFelder.ToArray(), true, true);
                     if (!resEx.Result)
                     {
-                        return CUserContext.Result.ZUSATZFELD_CREATION_ERROR;
+                        return CUserContext.Result.FIELD_POST_AUFTR_CREATION_FAILED;
                     }
                 }
             }
 
-            return CUserContext.Result.SUCCESS; // OK
+            return CUserContext.Result.SUCCESSFUL; // OK
         }
 
         public CUserContext.Result LoginAsExtUser(string herstellerID, string extUserName, string extPasswdMd5,
@@ -373,7 +374,7 @@ namespace Dralalio
             {
                 if (SuccessfullRegistered)
                 {
-                    return CUserContext.Result.ALREADY_REGISTERED;
+                    return CUserContext.Result.ALLREADY_STARTED;
                 }
 
                 //Sonderzeichen nicht erlaubt, werden hier prophylaktisch ersetzt
@@ -386,10 +387,10 @@ namespace Dralalio
                 }
 
                 if (CheckFactoryID(herstellerID) < 0)
-                    return CUserContext.Result.FACTORY_ID_ERROR;
+                    return CUserContext.Result.INVALID_FACTORY_ID;
 
                 if (extPasswdMd5.Length != 32)
-                    return CUserContext.Result.PASSWD_MD5_LEN_ERROR;
+                    return CUserContext.Result.UNVALID_MD5_FORMAT;
 
 
                 OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD);
@@ -439,7 +440,7 @@ namespace Dralalio
                     {
                         if (!syncUser)
                         {
-                            return CUserContext.Result.EXT_USER_HAS_ONLY_WRONG_PASSWD;
+                            return CUserContext.Result.PWD_FAILED;
                         }
                         // Passwort in Us-PW ändern
                         oCmd.CommandText = "UPDATE BENUTZER SET WIN_KTO_PASSWD = ? WHERE WIN_KTO_NAME = ?";
@@ -453,7 +454,7 @@ namespace Dralalio
                 {
                     if (!syncUser)
                     {
-                        return CUserContext.Result.EXT_USER_NOT_INSTALLED;
+                        return CUserContext.Result.USER_NOT_EXIST;
                     }
                     if (CreateExternUser(herstellerID, extUserName, extPasswdMd5, ref strInternKuerzel, conn) != 0)
                     {
@@ -500,7 +501,7 @@ namespace Dralalio
                     {
                         if (mBF > 0 && mBF != mandantNr)
                         {
-                            return CUserContext.Result.USER_MANDANT_NOT_EQUAL_TO_USER_IN_UABBS;
+                            return CUserContext.Result.USER_IS_MANDANT_NUMBER_MISMATCH;
                         }
                     }
 
@@ -514,7 +515,7 @@ namespace Dralalio
                     CUserContext.Result setRes;
                     if (_SystemContext.Data.Fibu == FIBU.FWER)
                     {
-                        if ((setRes = IsAuftrgsPosteingOk(_SystemContext.Data.DBContext.ConnStrUD)) != CUserContext.Result.SUCCESS)
+                        if ((setRes = IsAuftrgsPosteingOk(_SystemContext.Data.DBContext.ConnStrUD)) != CUserContext.Result.SUCCESSFUL)
                         {
                             return setRes;
                         }
@@ -523,12 +524,12 @@ namespace Dralalio
                     if (_SystemContext.Data.Fibu == FIBU.FDV && bUsrIsMandant == true && kanzleiNr > 0)
                     {
                         // Eine Kanzlei eines Multimandant darf nicht als Benutzer(Mandant) angelegt werden
-                        return CUserContext.Result.USERMANDANT_IS_KANZLEI;
+                        return CUserContext.Result.USER_IS_MANDANT_AS_KANZLEI_NOT_SUPPORTED;
                     }
 
                     setRes = SetNewMandant(strInternKuerzel, strUserName, mandantNr, kanzleiNr, 0, mandantBeschr,
                         conn, maxKontoLenght, syncMandant, autoUserRights, bUsrIsMandant);
-                    if (setRes != CUserContext.Result.SUCCESS)
+                    if (setRes != CUserContext.Result.SUCCESSFUL)
                     {
                         return setRes;
                     }
@@ -541,7 +542,7 @@ namespace Dralalio
                     FENSAREX.UserInfo userInfo = FENSAREX.User.GetById(strInternKuerzel, conn);
                     if (userInfo.MBF > 0 && userInfo.MBF != mandantNr)
                     {
-                        return CUserContext.Result.USER_MANDANT_NOT_EQUAL_TO_USER_IN_UABBS;
+                        return CUserContext.Result.USER_IS_MANDANT_NUMBER_MISMATCH;
                     }
                     autoUserRights = userInfo.RECHTE;
                 }
@@ -709,7 +710,7 @@ namespace Dralalio
         private UAManagement.Fibu.Mandant.BuildMandantFolderResult BuildMandantFolder
             (string strInternKuerzel, string strUserName, int mandantNr, int kanzleiNr, OdbcConnection conn, FENSAREX.GlobaleRechteInfo autoUserRights = null)
         {
-            bool bOEM = _SystemContext.Data.OEM != CSystemContext.OemMode.NONE;
+            bool bOEM = _SystemContext.Data.OEM != OEM_TYPE.NONE;
             return UAManagement.Fibu.Mandant.BuildMandantFolder(_InternHerstellerID, strInternKuerzel, strUserName, mandantNr,
                 kanzleiNr, _SystemContext.Data.Fibu, bOEM, _SystemContext.Data.DBContext.DbType, conn, autoUserRights);
         }
@@ -717,7 +718,7 @@ namespace Dralalio
         private FENSAREX.GruppenInfo CreateAutoUserGroup(string herstellerID, string strInternKuerzel,
             string strUserName, OdbcConnection conn, FENSAREX.GlobaleRechteInfo autoUserRights)
         {
-            bool bOEM = (_SystemContext.Data.OEM != CSystemContext.OemMode.NONE);
+            bool bOEM = (_SystemContext.Data.OEM != OEM_TYPE.NONE);
 
             return FENSAREX.Gruppe.CreateAutoUserGroup(herstellerID, strInternKuerzel, strUserName, bOEM, conn, autoUserRights);
         }
@@ -743,20 +744,20 @@ namespace Dralalio
         private CUserContext.Result Login(string herstellerID, string strKuerzel, string strPasswd, OdbcConnection con)
         {
             if (CHelpers.CheckFactoryID(herstellerID) < 0)
-                return CUserContext.Result.FACTORY_ID_ERROR;
+                return CUserContext.Result.INVALID_FACTORY_ID;
 
             var result = _UserContext.Build(_SystemContext, herstellerID, strKuerzel, strPasswd, LicModel);
-            if (result == CUserContext.Result.SUCCESS)   
+            if (result == CUserContext.Result.SUCCESSFUL)   
             {
                 var lockType = CSessionMng.GetStdUserModulLockType(Modul);
                 // Lock fuer UniView/UniCapture setzen
-                SESSION_RES lockRes =
-                    _SystemContext.Data.SessionMng.AddUserModulLock(_UserContext.Data.SessionUID, Modul, DralalioModulClient.ClientMode, lockType);
-                if (lockRes.Result == SESSION_RES.RESULT.ALREADY_EXIST)
+                var lockRes =
+                    _SystemContext.Data.SessionMng.AddUserModulLock(_UserContext.Data.SessionUID, Modul, DralalioModulClient.STAND_ALONE, lockType);
+                if (lockRes.Result == SESSION_RES.LOCKED)
                 {
                     _SystemContext.Data.SessionMng.ShowModalBlockedModulMsg(_UserContext.Data.SessionUID, Modul, lockType, _SystemContext?.Resources?.MessageBox);
 
-                    _SystemContext.Data.SessionMng.UpdateSessionState(_UserContext.Data.SessionUID, SESSION_STATE.BLOCKED);
+                    _SystemContext.Data.SessionMng.UpdateSessionState(_UserContext.Data.SessionUID, SESSION_STATE.DEACTIVATED);
                 }
 
                 if (LicModel == LicenseModel.LM_NURVIEW)
@@ -764,10 +765,10 @@ namespace Dralalio
                     _ViewUserContext = new CUserContext();
                     result = _ViewUserContext.Build(_SystemContext, herstellerID, strKuerzel, strPasswd, LicenseModel.LM_NURVIEW);
                     lockType = CSessionMng.GetStdUserModulLockType(UniarchModul.NurView);
-                    SESSION_RES viewLockRes = _SystemContext.Data.SessionMng.
-                        AddUserModulLock(_ViewUserContext.Data.SessionUID, Modul, DralalioModulClient.ClientMode, lockType);
+                    var viewLockRes = _SystemContext.Data.SessionMng.
+                        AddUserModulLock(_ViewUserContext.Data.SessionUID, Modul, DralalioModulClient.STAND_ALONE, lockType);
                 }
-                if (result == CUserContext.Result.SUCCESS)
+                if (result == CUserContext.Result.SUCCESSFUL)
                 {
                     _bSuccessfullRegistered = true;
                     OnStart();
@@ -837,7 +838,7 @@ namespace Dralalio
             if (nMandantNr == -1 && nKanzleiNr == 0 && iBetriebsNr == 0)
             {
                 MandantenContext.BuildDataContext(_SystemContext, _UserContext, -1, 0, 0);
-                return CUserContext.Result.KEIN_MANDANT_EINGETRAGEN;
+                return CUserContext.Result.MANDANT_NOT_EXIST;
             }
             if (conn.State != System.Data.ConnectionState.Open)
                 conn.Open();
@@ -851,7 +852,7 @@ namespace Dralalio
                 if ((o != null) && (int.TryParse(o.ToString(), out currMBF)))
                 {
                     if ((currMBF > 0) && (currMBF != nMandantNr))
-                        return CUserContext.Result.USER_MANDANT_NOT_EQUAL_TO_USER_IN_UABBS;
+                        return CUserContext.Result.USER_IS_MANDANT_NUMBER_MISMATCH;
                 }
             }
 
@@ -875,35 +876,35 @@ namespace Dralalio
             {
                 if (!syncMandant)
                 {
-                    return CUserContext.Result.USER_NOT_SET_TO_MANDANT;
+                    return CUserContext.Result.MANDANT_ACCESS_ERROR;
                 }
                 if (_SystemContext.Data.VALLERA)
                 {
                     if (maxKontoLenght > 19)
                     {
-                        return CUserContext.Result.WRONG_KONTOLENGTH;
+                        return CUserContext.Result.EXCEED_MAX_KTO_LEN;
                     }
                 }
                 else
                 {
                     if (maxKontoLenght > 9)
                     {
-                        return CUserContext.Result.WRONG_KONTOLENGTH;
+                        return CUserContext.Result.EXCEED_MAX_KTO_LEN;
                     }
                 }
                 iRes = AddMandantToUser(sKuerzel, nMandantNr, nKanzleiNr, sBezeichnung, conn, maxKontoLenght);
                 if (iRes == -3)
-                    return CUserContext.Result.USER_ALREADY_IN_MANDANT;
+                    return CUserContext.Result.ADD_MANDANT_TO_USER_ERROR;
 
                 if (iRes != 0 && iRes != 1)
-                    return CUserContext.Result.MANDANT_ADD_ERROR;
+                    return CUserContext.Result.ADD_MANDANT_TO_USER_ERROR;
 
                 if (_SystemContext.Data.AutoAddNewMandantToSU_Enabled)
                 {
                     if (AddMandantToUser("SU", nMandantNr, nKanzleiNr, sBezeichnung, conn, maxKontoLenght) == -3)
-                        return CUserContext.Result.USER_ALREADY_IN_MANDANT;
+                        return CUserContext.Result.ADD_MANDANT_TO_SU_USER_ERROR;
                     if (iRes != 0 && iRes != 1)
-                        return CUserContext.Result.MANDANT_ADD_TO_SU_ERROR;
+                        return CUserContext.Result.ADD_MANDANT_TO_SU_USER_ERROR;
 
                     if (_SystemContext.Data.AutoAddNewMandantToSU_Enabled
                         && _SystemContext.Data.AutoKIFlagForNewMandantBySU_Enabled
@@ -911,7 +912,7 @@ namespace Dralalio
                         )
 
                     {
-                        return CUserContext.Result.USER_COULD_NOT_SET_KI_TO_NEW_MANDANT_OF_SU;
+                        return CUserContext.Result.ADD_KIENABLED_4MANDANT_BY_SU_ERROR;
                     }
 
                 }
@@ -973,7 +974,7 @@ namespace Dralalio
                 {
                     if (FENSAREX.User.DoSetUserAsMandant(sKuerzel, sUserName, nMandantNr, (int)_SystemContext.Data.Fibu, _SystemContext.Data.OEM, conn) != null)
                     {
-                        return CUserContext.Result.USER_MANDANT_VERSCHIEBEN_ERROR;
+                        return CUserContext.Result.SET_USER_IS_MANDANT_ERROR;
                     }
                 }
             }
@@ -1016,7 +1017,7 @@ namespace Dralalio
                 });
             }
 
-            return CUserContext.Result.SUCCESS;
+            return CUserContext.Result.SUCCESSFUL;
         }
 
         public bool Logout()

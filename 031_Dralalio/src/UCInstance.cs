@@ -190,7 +190,7 @@ namespace Dralalio
     /// Annotierbarer DocView.
     /// </summary>
     /// <value></value>
-    public UAAnnoDocViewerCtrl.UAAnnDocViewer UAAnnDocViewer
+    public UAAnnDocViewer UAAnnDocViewer
     {
       get
       {

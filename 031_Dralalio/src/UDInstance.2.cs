@@ -13,6 +13,7 @@ using Dralalio.Context;
 using Dralalio.UACommon;
 using Dralalio.UACommon.ExtendedDocIndex;
 using Dralalio.UACommonDlg.Wawi;
+using Dralalio.UACommonDlg.Wawi.BuWkMng;
 using Dralalio.UACommonUD;
 using Dralalio.Bririvan.UDDataUICtrl;
 using Dralalio.Bririvan.UDInputMaskCtrl.Classes;
@@ -20,7 +21,6 @@ using Dralalio.UnidesExt.ExtUDWorkbench;
 using Dralalio.UnidesExt.Views;
 using Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl;
 using Dralalio.Viewer.Controls.UADocManagers;
-using XRechnungFormat = Dralalio.UACommon.ExtendedDocIndex.XRechnungFormat;
 
 
 namespace Dralalio

@@ -160,7 +160,7 @@ namespace Dralalio
 
             // XRechnung stacks accept XML only. OCR and analysis are forced on the stack itself,
             // so this setting outlives the dialog even when the user cancels.
-            if (StapelManager.GetCurrentStack().StackType == UniarchStapelType.XRechnung)
+            if (StapelManager.GetCurrentStack().StackType == UAManagement.Capture.Stapel.StackTypes.XR)
             {
                 fileExtensions = new string[] { "xml" };
                 dlg.Filter = $"E-Rechnung|*.xml";

@@ -808,12 +808,12 @@ namespace Dralalio
             }
         }
 
-        public Kostenstellenaufteilung.KostenstellenaufteilungInfo[] GetKostenstellenaufteilung(string docUID)
+        public KostenstellenaufteilungInfo[] GetKostenstellenaufteilung(string docUID)
         {
             using (var conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
             {
                 conn.Open();
-                List<Kostenstellenaufteilung.KostenstellenaufteilungInfo> kstAufteilung = Kostenstellenaufteilung.Kostenstellenaufteilung.GetByDocUID(docUID, conn);
+                List<KostenstellenaufteilungInfo> kstAufteilung = Kostenstellenaufteilung.GetByDocUID(docUID, conn);
                
                 // An empty list gives null, never an empty array, so callers only need a null
                 // check.

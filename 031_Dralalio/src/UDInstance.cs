@@ -26,7 +26,7 @@ using UAManagement.Vorgang;
 using Dralalio.UACommonUD.Statistics;
 using Dralalio.UACommon;
 using UAManagement.Fibu;
-using UAManagement.Capture.Stapel;
+using static UAManagement.Capture.Stapel;
 using System.Text.RegularExpressions;
 using Dralalio.ApproveService;
 using Dralalio.UAServiceLib;
@@ -34,7 +34,6 @@ using DocViewerBase;
 using Dralalio.UACommonUD;
 using Dralalio.Context;
 
-using DST = Dralalio.Common.CStrDefs.DocumentState;
 
 namespace Dralalio
 {
@@ -936,7 +935,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                 {
                     // erzeuge den ViewUserContext
                     _ViewUserContext = new CUserContext();
-                    if (_ViewUserContext.Build(_SystemContext, _InternHerstellerID, _UserContext.Data.StrKuerzel, _UserContext.Data.StrPasswd, LicenseModel.LM_DocsOfWork) != CUserContext.Result.Normal)
+                    if (_ViewUserContext.Build(_SystemContext, _InternHerstellerID, _UserContext.Data.StrKuerzel, _UserContext.Data.StrPasswd, LicenseModel.LM_DocsOfWork) != CUserContext.Result.SUCCESSFUL)
                         return;
                 }
 

@@ -77,7 +77,7 @@ namespace UAMaskSearch
             using (OdbcConnection cnA = new OdbcConnection (_strConnectionString))
             {
                 cnA.Open();
-                MandantInfo mandInfo = Mandant.GetById (nMandNr, nKzlNr, _nFibu, cnA);
+                MandantInfo mandInfo = UAManagement.Fibu.Mandant.GetById (nMandNr, nKzlNr, _nFibu, cnA);
                 // If no client record is found, the flag stays false; only a stored value of 1
                 // sets it.
                 if (mandInfo != null && mandInfo.LFR_NR_EQ_KTO_NR == 1)

@@ -7,7 +7,7 @@ namespace UAMaskSearch
     public partial class CSearchMaskKostenstellenSelectionCtrl : UserControl, IMandantDependent
     {
         private int _nFibu;
-        private Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt _kstArt = Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt.KST;
+        private Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt _kstArt = Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt.KOST1;
         private common_cs.UniarchModul _modul=common_cs.UniarchModul.ACCOUNTING;
         private Dralalio.Context.FIBU _fIBU;
         string _strConnectionString = "";

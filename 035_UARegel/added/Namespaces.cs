@@ -5,5 +5,4 @@ namespace Dralalio.Annotationen { }
 // imported by RuleFieldInfo.cs, RuleDesigner.cs and UmsatzSplitView.cs
 namespace UAManagement.DBUtilities { }
 namespace UAManagement.MyResources { }
-namespace Dralalio.UACommonUD.Rules.SearchPattern { }
 namespace Dralalio.UACommonUD.Konten { }

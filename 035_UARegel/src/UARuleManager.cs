@@ -224,9 +224,9 @@ namespace UARegel
             // Icons are replaced only when the scale factor differs from 1.
             if (scaleFactor != 1)
             {
-                CDPI_AwareHelper.SetIcon(scaleFactor, _rbtnOptionNeu, CDPI_AwareHelper.IconKey.Accept16x16);
-                CDPI_AwareHelper.SetIcon(scaleFactor, _rbtnOptionDelete, CDPI_AwareHelper.IconKey.CancelRed16x16);
-                CDPI_AwareHelper.SetIcon(scaleFactor, ubtn_Save, CDPI_AwareHelper.IconKey.Save16x16);
+                CDPI_AwareHelper.SetIcon(scaleFactor, _rbtnOptionNeu, CDPI_AwareHelper.IconKey.Add);
+                CDPI_AwareHelper.SetIcon(scaleFactor, _rbtnOptionDelete, CDPI_AwareHelper.IconKey.Delete);
+                CDPI_AwareHelper.SetIcon(scaleFactor, ubtn_Save, CDPI_AwareHelper.IconKey.Save);
             }
         }
 
@@ -648,7 +648,7 @@ namespace UARegel
                 // dirty when the WaehrungFieldType rule was added, removed or edited.
                 if (!bDirty && _CurFieldType == BetragFieldType)
                 {
-                    RuleData rule = _RuleMask.GetRule(WaehrungFieldType);
+                    RuleData rule = _RuleMask.GetRule(WaehrungFieldType, 0);
                     if (rule != _oldWKZ)
                     {
                         bDirty = true;
@@ -696,7 +696,7 @@ namespace UARegel
                 }
                 else
                 {
-                    _RuleMask.SetRule(_oldWKZ.Clone());
+                    _RuleMask.SetRules(new List<RuleData> { _oldWKZ.Clone() });
                 }
             }
         }
@@ -721,7 +721,7 @@ namespace UARegel
             if (RuleData.IsBetragRule(selectedType))
             {
                 _oldWKZ = null;
-                RuleData rule = _RuleMask.GetRule(WaehrungFieldType);
+                RuleData rule = _RuleMask.GetRule(WaehrungFieldType, 0);
                 if (rule != null)
                 {
                     _oldWKZ = rule.Clone();
@@ -899,7 +899,7 @@ namespace UARegel
             {
                 if (RuleData.IsBetragRule(_CurFieldType))
                 {
-                    RuleData rd = _RuleMask.GetRule(WaehrungFieldType);
+                    RuleData rd = _RuleMask.GetRule(WaehrungFieldType, 0);
                     if(rd != null)
                     {
                         // The currency rule is edited together with Betrag rules. Its pattern text
@@ -910,7 +910,7 @@ namespace UARegel
                             rp.TextMuster = _CurRuleItemView.WKZ;
                         }
                         rd.Muster = rp;
-                        _RuleMask.SetRule(rd);
+                        _RuleMask.SetRule(rd, 0);
                     }
                 }
                 _RuleMask.SetRule(data, _CurAlternativeIndex);

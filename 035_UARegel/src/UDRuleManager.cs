@@ -37,9 +37,9 @@ namespace UARegel
 			// The icons are replaced only when scaling is not 100%. At factor 1 the designer
 			// images are kept.
 			if (factor != 1.0f) {
-				CDPI_AwareHelper.SetIcon(factor, ubtnLoadRuleTmpl, CDPI_AwareHelper.IconKey.CB_UD_TEMPL_OPEN);
-				CDPI_AwareHelper.SetIcon(factor, ubtnSaveRuleTmpl, CDPI_AwareHelper.IconKey.CB_SAVE);
-				CDPI_AwareHelper.SetIcon(factor, ubtn_Delete, CDPI_AwareHelper.IconKey.CB_DELETE);
+				CDPI_AwareHelper.SetIcon(factor, ubtnLoadRuleTmpl, CDPI_AwareHelper.IconKey.FolderUp);
+				CDPI_AwareHelper.SetIcon(factor, ubtnSaveRuleTmpl, CDPI_AwareHelper.IconKey.Save);
+				CDPI_AwareHelper.SetIcon(factor, ubtn_Delete, CDPI_AwareHelper.IconKey.Delete);
 			}
 		}
 

@@ -266,7 +266,7 @@ namespace Dralalio.Thmb
             float scale = CDPI_AwareHelper.GetDPIFactor(this);
             if(scale != 1)
             {
-                CDPI_AwareHelper.SetIcon(scale, ultraButton1, CDPI_AwareHelper.IconKey.KEY_COPYCLIPBOARD, null);
+                CDPI_AwareHelper.SetIcon(scale, ultraButton1, CDPI_AwareHelper.IconKey.Copy, null);
             }
         }
 

@@ -273,7 +273,7 @@ namespace Dralalio.Thmb
             float scaling = CDPI_AwareHelper.GetDPIFactor(this);
             if (scaling != 1)
             {
-               CDPI_AwareHelper.SetIcon(scaling, this.ultraButton1, CDPI_AwareHelper.IconKey.Copyto, null);
+               CDPI_AwareHelper.SetIcon(scaling, this.ultraButton1, CDPI_AwareHelper.IconKey.Copy, null);
             }
         }
 

@@ -92,7 +92,7 @@ namespace Dralalio.Thmb
 			float iDpiFactor = CDPI_AwareHelper.GetDPIFactor(this);
 			if (iDpiFactor != 1)
 			{
-				CDPI_AwareHelper.SetIcon(iDpiFactor, this.ultraButton1, CDPI_AwareHelper.IconKey.COPY, null);
+				CDPI_AwareHelper.SetIcon(iDpiFactor, this.ultraButton1, CDPI_AwareHelper.IconKey.Copy, null);
 			}
 		}
 

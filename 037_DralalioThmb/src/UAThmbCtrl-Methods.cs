@@ -43,7 +43,7 @@ namespace Dralalio.Thmb
                 List<string> DocUIDs = new List<string>();
                 switch (nodeType)
                 {
-                    case UAContainerType.Unknown:
+                    case UAContainerType.NONE:
                         {
                             bReturn = false;
                             // An unknown container type never proceeds, whether or not anything is
@@ -109,7 +109,7 @@ namespace Dralalio.Thmb
                             break;
                         }
                 }
-                CBeforeDocProcessingEventArgs.CancelReasonEn reasonEn = CBeforeDocProcessingEventArgs.CancelReasonEn.None;
+                CBeforeDocProcessingEventArgs.CancelReasonEn reasonEn = CBeforeDocProcessingEventArgs.CancelReasonEn.NONE;
                 bool bCanceled = false;
                 // Each document gets its own event args. The first cancel stops the loop, so later
                 // documents are never asked and only that first reason counts.
@@ -131,11 +131,11 @@ namespace Dralalio.Thmb
                         // None and Abort keep bReturn true even though a subscriber cancelled.
                         // Only Dirty and Memo show a dialog, and only a No answer there returns
                         // false.
-                        case CBeforeDocProcessingEventArgs.CancelReasonEn.None:
+                        case CBeforeDocProcessingEventArgs.CancelReasonEn.NONE:
                             break;
-                        case CBeforeDocProcessingEventArgs.CancelReasonEn.Abort:
+                        case CBeforeDocProcessingEventArgs.CancelReasonEn.ERROR:
                             break;
-                        case CBeforeDocProcessingEventArgs.CancelReasonEn.Dirty:
+                        case CBeforeDocProcessingEventArgs.CancelReasonEn.AKTIV_DOCIDX_NOT_SAVED:
                             // The dialog defaults to No (Button2), so pressing Enter does not
                             // confirm processing over unsaved capture data.
                             bReturn = (MessageBox.Show("Es befinden sich nicht gespeicherte Daten in der " +
@@ -143,7 +143,7 @@ namespace Dralalio.Thmb
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) ==
                                 System.Windows.Forms.DialogResult.Yes);
                             break;
-                        case CBeforeDocProcessingEventArgs.CancelReasonEn.Memo:
+                        case CBeforeDocProcessingEventArgs.CancelReasonEn.ANNOTATION_NOT_SAVED:
                             bReturn = (MessageBox.Show("Es befinden sich nicht gespeicherte Anmerkungen auf dem " +
                                 "Dokument.\n\nSoll der Vorgang fortgesetzt werden?", Application.ProductName,
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) ==
@@ -204,11 +204,10 @@ namespace Dralalio.Thmb
                         // other mode leaves showCount at 0, so the page branch is never taken.
                         switch (m_ThumbModus)
                         {
-                            case UAThumbModus.Small:
+                            case UAThumbModus.SMALLTHUMB:
                                 showCount = 20;
                                 break;
-                            case UAThumbModus.Medium:
-                            case UAThumbModus.Large:
+                            case UAThumbModus.BIGTHUMB:
                                 showCount = 4;
                                 break;
                         }
@@ -465,7 +464,7 @@ namespace Dralalio.Thmb
                 _ = UnstapleDoc(itm.Value as DocumentNode);
             }
             _stapel.EndUpdate();
-            _ = buildTree();
+            buildTree();
             if (!string.IsNullOrEmpty(_StackManager.ActivePageUid) &&
                     !string.IsNullOrEmpty(strLastActivePageUId))
                 _StackManager.ActivePageUid = strLastActivePageUId;
@@ -518,7 +517,7 @@ namespace Dralalio.Thmb
                 case UAContainerType.Page:
                     pagesToStapleExtra = m_dicSelectedPagesExtraUnlocked;
                     break;
-                case UAContainerType.Unknown:
+                case UAContainerType.NONE:
                     break;
                 case UAContainerType.Stack:
                     break;
@@ -586,7 +585,7 @@ namespace Dralalio.Thmb
                 string strLastActivePageUId = _StackManager.ActivePageUid;
                 switch (nodeType)
                 {
-                    case UAContainerType.Unknown:
+                    case UAContainerType.NONE:
                         break;
                     case UAContainerType.Stack:
                         if (bWithJob)
@@ -730,7 +729,7 @@ namespace Dralalio.Thmb
         /// </summary>
         public void TreeModifiUpdate(StackChangedEventArgs args)
         {
-            _ = buildTree();
+            buildTree();
         }
         /// <summary>
         /// TreeDocStateUpdate aktualisiert Zustand und Sichtbarkeit der Dokument-Node.

@@ -33,10 +33,10 @@ namespace Dralalio.Thmb
                 _stapel.BeginUpdate();
                 switch (nodeType)
                 {
-                    case UAContainerType.isStack:
+                    case UAContainerType.Stack:
                         _stapel.DeleteOCRText();
                         break;
-                    case UAContainerType.isFolder:
+                    case UAContainerType.Folder:
                         using (var conn = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
                         {
                             conn.Open();
@@ -48,7 +48,7 @@ namespace Dralalio.Thmb
                             }
                         }
                         break;
-                    case UAContainerType.isDocument:
+                    case UAContainerType.Document:
                         using (var conn = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
                         {
                             conn.Open();
@@ -61,7 +61,7 @@ namespace Dralalio.Thmb
                             }
                         }
                         break;
-                    case UAContainerType.isPage:
+                    case UAContainerType.Page:
                         using (var conn = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
                         {
                             conn.Open();
@@ -86,67 +86,67 @@ namespace Dralalio.Thmb
         }
         private void tsmiDelOcr_Stack_Click(object sender, EventArgs e)
         {
-            DeleteOcr(UAContainerType.isStack);
+            DeleteOcr(UAContainerType.Stack);
         }
 
         private void tsmiDelOcr_Folder_Click(object sender, EventArgs e)
         {
-            DeleteOcr(UAContainerType.isFolder);
+            DeleteOcr(UAContainerType.Folder);
         }
 
         private void tsmiDelOcr_Doc_Click(object sender, EventArgs e)
         {
-            DeleteOcr(UAContainerType.isDocument);
+            DeleteOcr(UAContainerType.Document);
         }
 
         private void tsmiDelOcr_Page_Click(object sender, EventArgs e)
         {
-            DeleteOcr(UAContainerType.isPage);
+            DeleteOcr(UAContainerType.Page);
         }
 
         private void tsmiToAnalyze_Stack_Click(object sender, EventArgs e)
         {
-            Analyse(UAContainerType.isStack, false);
+            Analyse(UAContainerType.Stack, false);
         }
 
         private void tsmiToAnalyze_Folder_Click(object sender, EventArgs e)
         {
-            Analyse(UAContainerType.isFolder, false);
+            Analyse(UAContainerType.Folder, false);
         }
 
         private void tsmiToAnalyze_Doc_Click(object sender, EventArgs e)
         {
-            DoDataExtraction(UAContainerType.isDocument);
+            DoDataExtraction(UAContainerType.Document);
         }
 
         private void tsmiDmsVorgangErstellen_Doc_Click(object sender, EventArgs e)
         {
-            SendDms(UAContainerType.isDocument);
+            SendDms(UAContainerType.Document);
         }
 
         private void tsmiDmsVorgangErstellen_Folder_Click(object sender, EventArgs e)
         {
-            SendDms(UAContainerType.isFolder);
+            SendDms(UAContainerType.Folder);
         }
 
         private void tsmiDmsVorgangErstellen_Folder_Mult_Click(object sender, EventArgs e)
         {
-            SendDms(UAContainerType.isFolder);
+            SendDms(UAContainerType.Folder);
         }
 
         private void tsmiDoArchive_Stack_Click(object sender, EventArgs e)
         {
-            Archivieren(UAContainerType.isStack);
+            Archivieren(UAContainerType.Stack);
         }
 
         private void tsmiDoArchive_Folder_Click(object sender, EventArgs e)
         {
-            Archivieren(UAContainerType.isFolder);
+            Archivieren(UAContainerType.Folder);
         }
 
         private void tsmiDoArchive_Doc_Click(object sender, EventArgs e)
         {
-            Archivieren(UAContainerType.isDocument);
+            Archivieren(UAContainerType.Document);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace Dralalio.Thmb
                 List<UltraTreeNode> ulDocs = new List<UltraTreeNode>();
                 Dictionary<string, Dictionary<string, UltraTreeNode>> dicPages = null;
                 bool bAnno = false;
-                if (nodeType == UAContainerType.isPage)
+                if (nodeType == UAContainerType.Page)
                 {
                     // Pages are grouped by parent document so each document is rotated and saved
                     // in one call. Pages whose parent document is not known to the stack manager
@@ -195,13 +195,13 @@ namespace Dralalio.Thmb
                 {
                     switch (nodeType)
                     {
-                        case UAContainerType.isStack:
+                        case UAContainerType.Stack:
                             ulDocs.AddRange(GetDictVisibleULDocsFromStack().Values);
                             break;
-                        case UAContainerType.isFolder:
+                        case UAContainerType.Folder:
                             ulDocs.AddRange(GetDictVisibleULDocsFromFolderSelection().Values);
                             break;
-                        case UAContainerType.isDocument:
+                        case UAContainerType.Document:
                             ulDocs.AddRange(m_dicSelectedDocsExtraUnlocked.Values);
                             break;
                     }
@@ -236,7 +236,7 @@ namespace Dralalio.Thmb
                 // not keep pointing at nodes being rebuilt.
                 ThmbTree.SelectedNodes.Clear();
                 _stapel.BeginUpdate();
-                if (nodeType == UAContainerType.isPage)
+                if (nodeType == UAContainerType.Page)
                 {
                     foreach (KeyValuePair<string, Dictionary<string, UltraTreeNode>> wrkDoc in dicPages)
                     {
@@ -309,42 +309,42 @@ namespace Dralalio.Thmb
 
         private void tsmiRotateAndSaveRight_Stack_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isStack, RotateDirection.Right);
+            RotateAndSaveByDirection(UAContainerType.Stack, RotateDirection.Right);
         }
 
         private void tsmiRotateAndSaveRight_Folder_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isFolder, RotateDirection.Right);
+            RotateAndSaveByDirection(UAContainerType.Folder, RotateDirection.Right);
         }
 
         private void tsmiRotateAndSaveRight_Doc_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isDocument, RotateDirection.Right);
+            RotateAndSaveByDirection(UAContainerType.Document, RotateDirection.Right);
         }
 
         private void tsmiRotateAndSaveRight_Page_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isPage, RotateDirection.Right);
+            RotateAndSaveByDirection(UAContainerType.Page, RotateDirection.Right);
         }
 
         private void tsmiRotateAndSaveLeft_Stack_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isStack, RotateDirection.Left);
+            RotateAndSaveByDirection(UAContainerType.Stack, RotateDirection.Left);
         }
 
         private void tsmiRotateAndSaveLeft_Folder_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isFolder, RotateDirection.Left);
+            RotateAndSaveByDirection(UAContainerType.Folder, RotateDirection.Left);
         }
 
         private void tsmiRotateAndSaveLeft_Doc_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isDocument, RotateDirection.Left);
+            RotateAndSaveByDirection(UAContainerType.Document, RotateDirection.Left);
         }
 
         private void tsmiRotateAndSaveLeft_Page_Click(object sender, EventArgs e)
         {
-            RotateAndSaveByDirection(UAContainerType.isPage, RotateDirection.Left);
+            RotateAndSaveByDirection(UAContainerType.Page, RotateDirection.Left);
         }
 
         private void tsmiSetLockDoc_Mult_Click(object sender, EventArgs e)
@@ -357,7 +357,7 @@ namespace Dralalio.Thmb
             {
                 CCapUDDocument doc = _StackManager.GetDocumentFromID(wrkDoc.Key);
                 if (doc != null)
-                    doc.GesperrtStatus = EditingState.Gesperrt;
+                    doc.GesperrtStatus = EditingState.LOCKED;
             }
             // The status change alters which documents count as unlocked, so the cached selection
             // dictionaries and context menus are rebuilt from the current selection.
@@ -373,7 +373,7 @@ namespace Dralalio.Thmb
             {
                 CCapUDDocument doc = _StackManager.GetDocumentFromID(wrkDoc.Key);
                 if (doc != null)
-                    doc.GesperrtStatus = EditingState.Offen;
+                    doc.GesperrtStatus = EditingState.UNLOCKED;
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
             Cursor = Cursors.Default;
@@ -387,7 +387,7 @@ namespace Dralalio.Thmb
             {
                 CCapUDDocument doc = _StackManager.GetDocumentFromID(wrkDoc.Key);
                 if (doc != null)
-                    doc.ArchivStatus = ArchivingState.Archiviert;
+                    doc.ArchivStatus = ArchivingState.ARCHIVED;
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
             Cursor = Cursors.Default;
@@ -401,7 +401,7 @@ namespace Dralalio.Thmb
             {
                 CCapUDDocument doc = _StackManager.GetDocumentFromID(wrkDoc.Key);
                 if (doc != null)
-                    doc.ArchivStatus = ArchivingState.NichtArchiviert;
+                    doc.ArchivStatus = ArchivingState.NOT_ARCHIVED;
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
             Cursor = Cursors.Default;
@@ -418,12 +418,12 @@ namespace Dralalio.Thmb
                 // Exportiert_FIBU_DMS. Documents already carrying the FIBU flag are skipped. The
                 // two weltador cannot both fire, because the value set by the first never matches the
                 // second.
-                if (doc != null && doc.ExportStatus != ExportingState.Exportiert_FIBU && doc.ExportStatus != ExportingState.Exportiert_FIBU_DMS)
+                if (doc != null && doc.ExportStatus != ExportingState.FIBU_EXPORTED && doc.ExportStatus != ExportingState.DMS_FIBU_EXPORTED)
                 {
-                    if (doc.ExportStatus == ExportingState.NA || doc.ExportStatus == ExportingState.Nicht_Exportiert)
-                        doc.ExportStatus = ExportingState.Exportiert_FIBU;
-                    if (doc.ExportStatus == ExportingState.Exportiert_DMS)
-                        doc.ExportStatus = ExportingState.Exportiert_FIBU_DMS;
+                    if (doc.ExportStatus == ExportingState.NONE || doc.ExportStatus == ExportingState.NOT_EXPORTED)
+                        doc.ExportStatus = ExportingState.FIBU_EXPORTED;
+                    if (doc.ExportStatus == ExportingState.DMS_EXPORTED)
+                        doc.ExportStatus = ExportingState.DMS_FIBU_EXPORTED;
                 }
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
@@ -439,12 +439,12 @@ namespace Dralalio.Thmb
                 // This reverses the FIBU mark only. Exportiert_FIBU becomes Nicht_Exportiert and
                 // Exportiert_FIBU_DMS becomes Exportiert_DMS, so any DMS flag survives. States
                 // without the FIBU flag are left unchanged.
-                if (doc != null && doc.ExportStatus != ExportingState.NA && doc.ExportStatus != ExportingState.Exportiert_DMS && doc.ExportStatus != ExportingState.Nicht_Exportiert)
+                if (doc != null && doc.ExportStatus != ExportingState.NONE && doc.ExportStatus != ExportingState.DMS_EXPORTED && doc.ExportStatus != ExportingState.NOT_EXPORTED)
                 {
-                    if (doc.ExportStatus == ExportingState.Exportiert_FIBU)
-                        doc.ExportStatus = ExportingState.Nicht_Exportiert;
-                    if (doc.ExportStatus == ExportingState.Exportiert_FIBU_DMS)
-                        doc.ExportStatus = ExportingState.Exportiert_DMS;
+                    if (doc.ExportStatus == ExportingState.FIBU_EXPORTED)
+                        doc.ExportStatus = ExportingState.NOT_EXPORTED;
+                    if (doc.ExportStatus == ExportingState.DMS_FIBU_EXPORTED)
+                        doc.ExportStatus = ExportingState.DMS_EXPORTED;
                 }
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
@@ -460,12 +460,12 @@ namespace Dralalio.Thmb
                 // This is the mirror of the FIBU action for DMS. NA or Nicht_Exportiert becomes
                 // Exportiert_DMS and Exportiert_FIBU becomes Exportiert_FIBU_DMS. Documents
                 // already carrying the DMS flag are skipped.
-                if (doc != null && doc.ExportStatus != ExportingState.Exportiert_DMS && doc.ExportStatus != ExportingState.Exportiert_FIBU_DMS)
+                if (doc != null && doc.ExportStatus != ExportingState.DMS_EXPORTED && doc.ExportStatus != ExportingState.DMS_FIBU_EXPORTED)
                 {
-                    if (doc.ExportStatus == ExportingState.NA || doc.ExportStatus == ExportingState.Nicht_Exportiert)
-                        doc.ExportStatus = ExportingState.Exportiert_DMS;
-                    if (doc.ExportStatus == ExportingState.Exportiert_FIBU)
-                        doc.ExportStatus = ExportingState.Exportiert_FIBU_DMS;
+                    if (doc.ExportStatus == ExportingState.NONE || doc.ExportStatus == ExportingState.NOT_EXPORTED)
+                        doc.ExportStatus = ExportingState.DMS_EXPORTED;
+                    if (doc.ExportStatus == ExportingState.FIBU_EXPORTED)
+                        doc.ExportStatus = ExportingState.DMS_FIBU_EXPORTED;
                 }
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
@@ -480,12 +480,12 @@ namespace Dralalio.Thmb
                 CCapUDDocument doc = _StackManager.GetDocumentFromID(wrkDoc.Key);
                 // This removes only the DMS flag. Exportiert_DMS becomes Nicht_Exportiert and
                 // Exportiert_FIBU_DMS becomes Exportiert_FIBU, keeping any FIBU mark.
-                if (doc != null && doc.ExportStatus != ExportingState.NA && doc.ExportStatus != ExportingState.Nicht_Exportiert && doc.ExportStatus != ExportingState.Exportiert_FIBU)
+                if (doc != null && doc.ExportStatus != ExportingState.NONE && doc.ExportStatus != ExportingState.NOT_EXPORTED && doc.ExportStatus != ExportingState.FIBU_EXPORTED)
                 {
-                    if (doc.ExportStatus == ExportingState.Exportiert_DMS)
-                        doc.ExportStatus = ExportingState.Nicht_Exportiert;
-                    if (doc.ExportStatus == ExportingState.Exportiert_FIBU_DMS)
-                        doc.ExportStatus = ExportingState.Exportiert_FIBU;
+                    if (doc.ExportStatus == ExportingState.DMS_EXPORTED)
+                        doc.ExportStatus = ExportingState.NOT_EXPORTED;
+                    if (doc.ExportStatus == ExportingState.DMS_FIBU_EXPORTED)
+                        doc.ExportStatus = ExportingState.FIBU_EXPORTED;
                 }
             }
             UpdateExtraDictsAndCMSs(ThmbTree.SelectedNodes);
@@ -495,22 +495,22 @@ namespace Dralalio.Thmb
 
         private void tsmiInserInToNewDocument_Page_Mult_Click(object sender, EventArgs e)
         {
-            StapleDocs(UAContainerType.isPage);
+            StapleDocs(UAContainerType.Page);
         }
 
         private void tsmiInserInToNewDocument_Doc_Click(object sender, EventArgs e)
         {
-            StapleDocs(UAContainerType.isDocument);
+            StapleDocs(UAContainerType.Document);
         }
 
         private void tsmiInserInToNewDocument_Doc_Mult_Click(object sender, EventArgs e)
         {
-            StapleDocs(UAContainerType.isDocument);
+            StapleDocs(UAContainerType.Document);
         }
 
         private void tsmiInserInToNewDocument_Page_Click(object sender, EventArgs e)
         {
-            StapleDocs(UAContainerType.isPage);
+            StapleDocs(UAContainerType.Page);
         }
 
         /// <summary>
@@ -529,19 +529,19 @@ namespace Dralalio.Thmb
                 List<UltraTreeNode> ulDocs = new List<UltraTreeNode>();
                 switch (nodeType)
                 {
-                    case UAContainerType.isStack:
+                    case UAContainerType.Stack:
                         foreach (UltraTreeNode wrkDoc in GetDictVisibleULDocsFromStack().Values)
                         {
                             ulDocs.Add(wrkDoc);
                         }
                         break;
-                    case UAContainerType.isFolder:
+                    case UAContainerType.Folder:
                         foreach (UltraTreeNode wrkDoc in GetDictVisibleULDocsFromFolderSelection().Values)
                         {
                             ulDocs.Add(wrkDoc);
                         }
                         break;
-                    case UAContainerType.isDocument:
+                    case UAContainerType.Document:
                         foreach (UltraTreeNode wrkDoc in m_dicSelectedDocsExtraUnlocked.Values)
                         {
                             ulDocs.Add(wrkDoc);
@@ -615,17 +615,17 @@ namespace Dralalio.Thmb
 
         private void tsmiDelEmptyPage_Stack_Click(object sender, EventArgs e)
         {
-            DelEmptyPages(UAContainerType.isStack);
+            DelEmptyPages(UAContainerType.Stack);
         }
 
         private void tsmiDelEptyPages_Folder_Click(object sender, EventArgs e)
         {
-            DelEmptyPages(UAContainerType.isFolder);
+            DelEmptyPages(UAContainerType.Folder);
         }
 
         private void tsmiDelEptyPages_Doc_Click(object sender, EventArgs e)
         {
-            DelEmptyPages(UAContainerType.isDocument);
+            DelEmptyPages(UAContainerType.Document);
         }
     }
 }

@@ -696,7 +696,7 @@ namespace Dralalio.Thmb
 		}
 		private void tsmiDelOcr_Page_Mult_Click(object sender, EventArgs e)
 		{
-			DeleteOcr(UAContainerType.GlobalStack);
+			DeleteOcr(UAContainerType.Stack);
 		}
 		/// <summary>
 		/// Keys are deduplicated, and the first node seen for a key is kept.

@@ -163,7 +163,7 @@ namespace Dralalio.Thmb
 
         private void tsmiSEPATransfer_Stack_Click(object sender, EventArgs e)
         {
-            this.SEPATransfer(UAContainerType.Stapel);
+            this.SEPATransfer(UAContainerType.Stack);
         }
 
         private void tsmiSEPATransfer_Doc_Mult_Click(object sender, EventArgs e)
@@ -188,7 +188,7 @@ namespace Dralalio.Thmb
                 List<CCapUDDocument> l_sepaDoc = new List<CCapUDDocument>();
                 switch (nodeType)
                 {
-                    case UAContainerType.Stapel:
+                    case UAContainerType.Stack:
                         foreach (object obj in _stapel.ItemCollection)
                             foreach (CCapUDDocument doc in ((CFolder)obj).ItemCollection)
                                 l_sepaDoc.Add(doc);
@@ -252,7 +252,7 @@ namespace Dralalio.Thmb
                                 {
                                     // Mandatory fields are checked only for documents that have no
                                     // SEPA status yet.
-                                    if (doc.SepaStatus == SEPA_State.Keinen)
+                                    if (doc.SepaStatus == SEPA_State.UNDEFINED)
                                     {
                                         doc.PruefePflichtfelderUD();
                                     }
@@ -270,7 +270,7 @@ namespace Dralalio.Thmb
                 foreach (CCapUDDocument doc in removedSepaDocs)
                 {
                     l_sepaDoc.Remove(doc);
-                    doc.SepaStatus = SEPA_State.Keinen;
+                    doc.SepaStatus = SEPA_State.UNDEFINED;
 
                 }
 
@@ -307,7 +307,7 @@ namespace Dralalio.Thmb
             if (m_dicSelectedDocumentsExtra.Values.Count == 1)
             {
                 var checkResult = this._stapel.GetDocumentFromID(m_dicSelectedDocumentsExtra.First().Key).Check4Dublette();
-                if (checkResult == DoublettenChecker.CheckDoubletteResult.Nein)
+                if (checkResult == DoublettenChecker.CheckDoubletteResult.NOTHING_FOUND)
                 {
                     MessageBox.Show("Es wurden keine Dubletten gefunden", "Suche Dubletten",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -328,7 +328,7 @@ namespace Dralalio.Thmb
 
         private void tsmiExportAsCSV_Stack_Click(object sender, EventArgs e)
         {
-            this.CSVExport(UAContainerType.Stapel);
+            this.CSVExport(UAContainerType.Stack);
         }
 
         private void tsmiExportAsCSV_Folder_Click(object sender, EventArgs e)
@@ -351,7 +351,7 @@ namespace Dralalio.Thmb
             var bwSettings = (CSVExpBWSettings)CSVSettingsMan.GetProfile(this.Context.SystemContext, this.Context.UserContext, this.Context.MandantContext,
                                                                  _StackManager.ExternFibu.SettingsProvider.ProfileExp.ProfileBW.Ask,
                                                                  _StackManager.ExternFibu.SettingsProvider.ProfileExp.ProfileBW.StdProfileName,
-                                                                 SettingsProfile.ProfileType.Exp, typeof(CSVExpBWSettings));
+                                                                 SettingsProfile.ProfileType.BW_EXPORT, typeof(CSVExpBWSettings));
             if (bwSettings == null)
             {
                 return;
@@ -364,7 +364,7 @@ namespace Dralalio.Thmb
                 List<CCapUDDocument> selIStackItem = new List<CCapUDDocument>();
                 switch (nodeType)
                 {
-                    case UAContainerType.Stapel:
+                    case UAContainerType.Stack:
                         foreach (object folder in _stapel.ItemCollection)
                         {
                             foreach (CCapUDDocument doc in ((CFolder)folder).ItemCollection)
@@ -417,7 +417,7 @@ namespace Dralalio.Thmb
         private void tsmiExportAsDatevXml_Stack_Click(object sender, EventArgs e)
         {
             // Export Datev
-            this.ExportAsXMLDatev(UAContainerType.Stapel);
+            this.ExportAsXMLDatev(UAContainerType.Stack);
         }
 
         private void tsmiExportAsDatevXml_Doc_Click(object sender, EventArgs e)
@@ -512,7 +512,7 @@ namespace Dralalio.Thmb
                 // matching nodeType; the other two are null. An empty month or year from the
                 // booking period is passed as 0.
                 var infosTuple = CdatevXMLExportSettings.GetDatevExportWarnTxt(this._StackManager.SystemContext.Data.GetBaseSystemContext(), string.IsNullOrEmpty(month) ? 0 : int.Parse(month), string.IsNullOrEmpty(year) ? 0 : int.Parse(year),
-                        nodeType == UAContainerType.Stapel ? this._stapel : null, nodeType == UAContainerType.Folder ? FolderArr : null, nodeType == UAContainerType.Document ? capDocArr : null);
+                        nodeType == UAContainerType.Stack ? this._stapel : null, nodeType == UAContainerType.Folder ? FolderArr : null, nodeType == UAContainerType.Document ? capDocArr : null);
                 warningHtmlTable = infosTuple.Item1;
                 warningDocArr = infosTuple.Item2;
                 // The warning dialog appears only when the warning table is not empty; with no
@@ -532,7 +532,7 @@ namespace Dralalio.Thmb
                 this.Cursor = Cursors.WaitCursor;
                 switch (nodeType)
                 {
-                    case UAContainerType.Stapel:
+                    case UAContainerType.Stack:
                         String message = CDatevXMLonline_Helper.GetWarningMsg4Stack(_stapel.Guid, base.Context.SystemContext.Data.DBContext.ConnStrUD, base.Context.SystemContext.Data.DATEV_UO_Version);
                         if (!String.IsNullOrEmpty(message))
                         {
@@ -657,7 +657,7 @@ namespace Dralalio.Thmb
             int i = 0;
             switch (nodeType)
             {
-                case UAContainerType.Stapel:
+                case UAContainerType.Stack:
                     _sapExporter.ExpStapel(_stapel);
                     break;
 
@@ -713,7 +713,7 @@ namespace Dralalio.Thmb
 
         private void tsmiExportAsSapCSV_Stack_Click(object sender, EventArgs e)
         {
-            this.ExportAsCsvSap(UAContainerType.Stapel);
+            this.ExportAsCsvSap(UAContainerType.Stack);
         }
 
 

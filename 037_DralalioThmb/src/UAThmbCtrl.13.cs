@@ -30,27 +30,27 @@ namespace Dralalio.Thmb
         /// </summary>
         private void tsmiExportAsSapCSV_Doc_Mult_Click_1(object sender, EventArgs e)
         {
-            ExportAsCsvSap(Common.UAContainerType.doc);
+            ExportAsCsvSap(Common.UAContainerType.Document);
         }
 
         private void tsmiExportAsSapCSV_Folder_Click_1(object sender, EventArgs e)
         {
-            ExportAsCsvSap(Common.UAContainerType.folder);
+            ExportAsCsvSap(Common.UAContainerType.Folder);
         }
 
         private void tsmiExportAsSapCSV_Doc_Click_1(object sender, EventArgs e)
         {
-            ExportAsCsvSap(Common.UAContainerType.doc);
+            ExportAsCsvSap(Common.UAContainerType.Document);
         }
 
         private void tsmiExporAsSapCSV_Stack_Click(object sender, EventArgs e)
         {
-            ExportAsCsvSap(Common.UAContainerType.stack);
+            ExportAsCsvSap(Common.UAContainerType.Stack);
         }
 
         private void tsmiExportAsSapCSV_Folder_Mult_Click_1(object sender, EventArgs e)
         {
-            ExportAsCsvSap(Common.UAContainerType.folder);
+            ExportAsCsvSap(Common.UAContainerType.Folder);
         }
 
         private void tsmi_LoadFromDir_Click(object sender, EventArgs e)
@@ -89,10 +89,10 @@ namespace Dralalio.Thmb
 
             switch (NodeType)
             {
-                case Common.UAContainerType.stack:
+                case Common.UAContainerType.Stack:
                     expKathago.ExpStapel(_stapel);
                     break;
-                case Common.UAContainerType.folder:
+                case Common.UAContainerType.Folder:
                     // The array is sized from the selection dictionary and filled in the order the
                     // dictionary yields its values; counter is the shared write index.
                     UACommonUD.CFolder[] folders = new UACommonUD.CFolder[m_dicSelectedFolderExtra.Count];
@@ -105,7 +105,7 @@ namespace Dralalio.Thmb
                     }
                     expKathago.ExpFolders(folders);
                     break;
-                case Common.UAContainerType.doc:
+                case Common.UAContainerType.Document:
                     UACommonUD.CCapUDDocument[] docs = new UACommonUD.CCapUDDocument[m_dicSelectedDocumentsExtra.Count];
 
                     foreach (UltraTreeNode oNode in m_dicSelectedDocumentsExtra.Values)
@@ -118,9 +118,9 @@ namespace Dralalio.Thmb
                     break;
                 // Page and unknown selections export nothing, and the result message below is
                 // still shown.
-                case Common.UAContainerType.page:
+                case Common.UAContainerType.Page:
                     break;
-                case Common.UAContainerType.unknown:
+                case Common.UAContainerType.NONE:
                     break;
             }
 
@@ -152,27 +152,27 @@ namespace Dralalio.Thmb
 
         private void tsmiExportAsKathagoCSV_Stack_Click(object sender, EventArgs e)
         {
-            ExportAsKathagoCsv(Common.UAContainerType.stack);
+            ExportAsKathagoCsv(Common.UAContainerType.Stack);
         }
 
         private void tsmiExportAsKathagoCSV_Doc_Click(object sender, EventArgs e)
         {
-            ExportAsKathagoCsv(Common.UAContainerType.doc);
+            ExportAsKathagoCsv(Common.UAContainerType.Document);
         }
 
         private void tsmiExportAsKathagoCSV_Folder_Click(object sender, EventArgs e)
         {
-            ExportAsKathagoCsv(Common.UAContainerType.folder);
+            ExportAsKathagoCsv(Common.UAContainerType.Folder);
         }
 
         private void tsmiExportAsKathagoCSV_Doc_Mult_Click(object sender, EventArgs e)
         {
-            ExportAsKathagoCsv(Common.UAContainerType.doc);
+            ExportAsKathagoCsv(Common.UAContainerType.Document);
         }
 
         private void tsmiExportAsKathagoCSV_Folder_Mult_Click(object sender, EventArgs e)
         {
-            ExportAsKathagoCsv(Common.UAContainerType.folder);
+            ExportAsKathagoCsv(Common.UAContainerType.Folder);
         }
 
         #endregion
@@ -196,10 +196,10 @@ namespace Dralalio.Thmb
 			bool bExportOK = true;
             switch (nodeType)
             {
-                case Common.UAContainerType.stack:
+                case Common.UAContainerType.Stack:
                     csvWareneingang.ExpStapel(_stapel);
                     break;
-                case Common.UAContainerType.folder:
+                case Common.UAContainerType.Folder:
                     UACommonUD.CFolder[] folders = new UACommonUD.CFolder[m_dicSelectedFolderExtra.Count];
 
                     foreach (UltraTreeNode oNode in m_dicSelectedFolderExtra.Values)
@@ -211,7 +211,7 @@ namespace Dralalio.Thmb
                     bExportOK = csvWareneingang.ExpFolders(folders);
 
                     break;
-                case Common.UAContainerType.doc:
+                case Common.UAContainerType.Document:
                     UACommonUD.CCapUDDocument[] docs = new UACommonUD.CCapUDDocument[m_dicSelectedDocumentsExtra.Count];
 
                     foreach (UltraTreeNode oNode in m_dicSelectedDocumentsExtra.Values)
@@ -222,9 +222,9 @@ namespace Dralalio.Thmb
 
                     bExportOK = csvWareneingang.ExpDocuments(docs);
                     break;
-                case Common.UAContainerType.page:
+                case Common.UAContainerType.Page:
                     break;
-                case Common.UAContainerType.unknown:
+                case Common.UAContainerType.NONE:
                     break;
             }
 
@@ -248,27 +248,27 @@ namespace Dralalio.Thmb
 
         private void tsmiWareneingangCSV_Stack_Click(object sender, EventArgs e)
         {
-            ExportAsWareneingangCSV(Common.UAContainerType.stack);
+            ExportAsWareneingangCSV(Common.UAContainerType.Stack);
         }
 
         private void tsmiWareneingangCSV_Doc_Click(object sender, EventArgs e)
         {
-            ExportAsWareneingangCSV(Common.UAContainerType.doc);
+            ExportAsWareneingangCSV(Common.UAContainerType.Document);
         }
 
         private void tsmiWareneingangCSV_Folder_Click(object sender, EventArgs e)
         {
-            ExportAsWareneingangCSV(Common.UAContainerType.folder);
+            ExportAsWareneingangCSV(Common.UAContainerType.Folder);
         }
 
         private void tsmiWareneingangCSV_Doc_Mult_Click(object sender, EventArgs e)
         {
-            ExportAsWareneingangCSV(Common.UAContainerType.doc);
+            ExportAsWareneingangCSV(Common.UAContainerType.Document);
         }
 
         private void tsmiWareneingangCSV_Folder_Mult_Click(object sender, EventArgs e)
         {
-            ExportAsWareneingangCSV(Common.UAContainerType.folder);
+            ExportAsWareneingangCSV(Common.UAContainerType.Folder);
         }
         #endregion
 
@@ -310,7 +310,7 @@ namespace Dralalio.Thmb
         {
             switch (nodeType)
             {
-                case Common.UAContainerType.stack:
+                case Common.UAContainerType.Stack:
                     if (!String.IsNullOrEmpty(_StackManager.ActiveStackUid))
                     {
                         UltraTreeNode activeStackNode = ThmbTree.GetNodeByKey(_StackManager.ActiveStackUid);
@@ -355,7 +355,7 @@ namespace Dralalio.Thmb
                         }
                     }
                     break;
-                case Common.UAContainerType.folder:
+                case Common.UAContainerType.Folder:
                     if (!String.IsNullOrEmpty(_StackManager.ActiveFolderUid))
                     {
                         UltraTreeNode activeFolder = ThmbTree.GetNodeByKey(_StackManager.ActiveFolderUid);
@@ -379,7 +379,7 @@ namespace Dralalio.Thmb
                         }
                     }
                     break;
-                case Common.UAContainerType.doc:
+                case Common.UAContainerType.Document:
                     if (!String.IsNullOrEmpty(_StackManager.ActiveDocumentUid))
                     {
                         UltraTreeNode activeDocument = ThmbTree.GetNodeByKey(_StackManager.ActiveDocumentUid);
@@ -404,7 +404,7 @@ namespace Dralalio.Thmb
         {
             switch (nodeType)
             {
-                case Common.UAContainerType.stack:
+                case Common.UAContainerType.Stack:
                     if (!String.IsNullOrEmpty(_StackManager.ActiveStackUid))
                     {
                         UltraTreeNode activeStackNode = ThmbTree.GetNodeByKey(_StackManager.ActiveStackUid);
@@ -436,7 +436,7 @@ namespace Dralalio.Thmb
                         }
                     }
                     break;
-                case Common.UAContainerType.folder:
+                case Common.UAContainerType.Folder:
                     if (!String.IsNullOrEmpty(_StackManager.ActiveFolderUid))
                     {
                         UltraTreeNode activeFolder = ThmbTree.GetNodeByKey(_StackManager.ActiveFolderUid);
@@ -460,7 +460,7 @@ namespace Dralalio.Thmb
                         }
                     }
                     break;
-                case Common.UAContainerType.doc:
+                case Common.UAContainerType.Document:
                     if (!String.IsNullOrEmpty(_StackManager.ActiveDocumentUid))
                     {
                         UltraTreeNode activeDocument = ThmbTree.GetNodeByKey(_StackManager.ActiveDocumentUid);
@@ -480,32 +480,32 @@ namespace Dralalio.Thmb
 
         private void tsmiLastPageStack_Click(object sender, EventArgs e)
         {
-            Jump2LastPageIn(Common.UAContainerType.stack);
+            Jump2LastPageIn(Common.UAContainerType.Stack);
         }
 
         private void tsmiLastPageFolder_Click(object sender, EventArgs e)
         {
-            Jump2LastPageIn(Common.UAContainerType.folder);
+            Jump2LastPageIn(Common.UAContainerType.Folder);
         }
 
         private void tsmiLastPageDoc_Click(object sender, EventArgs e)
         {
-            Jump2LastPageIn(Common.UAContainerType.doc);
+            Jump2LastPageIn(Common.UAContainerType.Document);
         }
 
         private void tcmiFirstPageSack_Click(object sender, EventArgs e)
         {
-            Jump2FirstPageIn(Common.UAContainerType.stack);
+            Jump2FirstPageIn(Common.UAContainerType.Stack);
         }
 
         private void tsmiFirstPegeFolder_Click(object sender, EventArgs e)
         {
-            Jump2FirstPageIn(Common.UAContainerType.folder);
+            Jump2FirstPageIn(Common.UAContainerType.Folder);
         }
 
         private void tsmiFirstPageDokument_Click(object sender, EventArgs e)
         {
-            Jump2FirstPageIn(Common.UAContainerType.doc);
+            Jump2FirstPageIn(Common.UAContainerType.Document);
         }
 
         #endregion
@@ -521,32 +521,32 @@ namespace Dralalio.Thmb
             // not passed on to the focused child control.
             if (keyData == (Keys.S | Keys.Control)) // strg + s (small s)
             {
-                Jump2FirstPageIn(Common.UAContainerType.stack);
+                Jump2FirstPageIn(Common.UAContainerType.Stack);
                 return true;
             }
             else if (keyData == (Keys.S | Keys.Shift | Keys.Control)) // strg + Shift + s
             {
-                Jump2LastPageIn(Common.UAContainerType.stack);
+                Jump2LastPageIn(Common.UAContainerType.Stack);
                 return true;
             }
             else if (keyData == (Keys.M | Keys.Control)) // strg + M (small M)
             {
-                Jump2FirstPageIn(Common.UAContainerType.folder);
+                Jump2FirstPageIn(Common.UAContainerType.Folder);
                 return true;
             }
             else if (keyData == (Keys.M | Keys.Shift | Keys.Control)) // strg + Shift + m
             {
-                Jump2LastPageIn(Common.UAContainerType.folder);
+                Jump2LastPageIn(Common.UAContainerType.Folder);
                 return true;
             }
             else if (keyData == (Keys.H | Keys.Control)) // strg + h
             {
-                Jump2FirstPageIn(Common.UAContainerType.doc);
+                Jump2FirstPageIn(Common.UAContainerType.Document);
                 return true;
             }
             else if (keyData == (Keys.H | Keys.Shift | Keys.Control)) // strg + Shift + h
             {
-                Jump2LastPageIn(Common.UAContainerType.doc);
+                Jump2LastPageIn(Common.UAContainerType.Document);
                 return true;
             }
 
@@ -572,10 +572,10 @@ namespace Dralalio.Thmb
 
             switch (nodeType)
             {
-                case Common.UAContainerType.stack:
+                case Common.UAContainerType.Stack:
                     bSuccessed = expDatevBw.ExpStapel(_stapel);
                     break;
-                case Common.UAContainerType.folder:
+                case Common.UAContainerType.Folder:
                     UACommonUD.CFolder[] folders = new UACommonUD.CFolder[m_dicSelectedFolderExtra.Count];
 
                     foreach (UltraTreeNode oNode in m_dicSelectedFolderExtra.Values)
@@ -585,7 +585,7 @@ namespace Dralalio.Thmb
                     }
                     bSuccessed = expDatevBw.ExpFolders(folders);
                     break;
-                case Common.UAContainerType.doc:
+                case Common.UAContainerType.Document:
                     UACommonUD.CCapUDDocument[] docs = new UACommonUD.CCapUDDocument[m_dicSelectedDocumentsExtra.Count];
 
                     foreach (UltraTreeNode oNode in m_dicSelectedDocumentsExtra.Values)
@@ -595,9 +595,9 @@ namespace Dralalio.Thmb
                     }
                     bSuccessed = expDatevBw.ExpDocuments(docs);
                     break;
-                case Common.UAContainerType.page:
+                case Common.UAContainerType.Page:
                     break;
-                case Common.UAContainerType.unknown:
+                case Common.UAContainerType.NONE:
                     break;
             }
 
@@ -629,27 +629,27 @@ namespace Dralalio.Thmb
 
         private void tsmiDatevRechnungswesenPro_Folder_Mult_Click(object sender, EventArgs e)
         {
-            ExportAsDatevRrWePro(Common.UAContainerType.folder);
+            ExportAsDatevRrWePro(Common.UAContainerType.Folder);
         }
 
         private void tsmiDatevRechnungswesenPro_Folder_Click(object sender, EventArgs e)
         {
-            ExportAsDatevRrWePro(Common.UAContainerType.folder);
+            ExportAsDatevRrWePro(Common.UAContainerType.Folder);
         }
 
         private void tsmiDatevRechnungswesenPro_Doc_Mult_Click(object sender, EventArgs e)
         {
-            ExportAsDatevRrWePro(Common.UAContainerType.doc);
+            ExportAsDatevRrWePro(Common.UAContainerType.Document);
         }
 
         private void tsmiDatevRechnungswesenPro_Doc_Click(object sender, EventArgs e)
         {
-            ExportAsDatevRrWePro(Common.UAContainerType.doc);
+            ExportAsDatevRrWePro(Common.UAContainerType.Document);
         }
 
         private void tsmiDatevRechnungswesenPro_Stack_Click(object sender, EventArgs e)
         {
-            ExportAsDatevRrWePro(Common.UAContainerType.stack);
+            ExportAsDatevRrWePro(Common.UAContainerType.Stack);
         }
 
         #endregion

@@ -28,7 +28,7 @@
         }
         CExportDatevConnect cExportDatevConnect = new CExportDatevConnect(this._StackManager.ExternFibu, ((CapContext)this._StackManager).MandantContext, true, null);
         List<Dralalio.UACommonUD.CFolder> list = new List<Dralalio.UACommonUD.CFolder>();
-        if (NodeType == Dralalio.Common.UAContainerType.FOLDER)
+        if (NodeType == Dralalio.Common.UAContainerType.Folder)
         {
           foreach (UltraTreeNode value in this.m_dicSelectedFolderExtra.Values)
           {
@@ -36,7 +36,7 @@
           }
         }
         List<Dralalio.UACommonUD.CCapUDDocument> list2 = new List<Dralalio.UACommonUD.CCapUDDocument>();
-        if (NodeType == Dralalio.Common.UAContainerType.DOK)
+        if (NodeType == Dralalio.Common.UAContainerType.Document)
         {
           foreach (UltraTreeNode value2 in this.m_dicSelectedDocumentsExtra.Values)
           {
@@ -50,7 +50,7 @@
         string item2 = valueTuple.Item2;
         // Only the list that matches NodeType is passed; the others are null, so the warning check
         // sees only the selected scope.
-        var valueTuple2 = CdatevXMLExportSettings.GetDatevExportWarnTxt(((BaseModulContext)this._StackManager).SystemContext.Data.GetBaseSystemContext(), (string.IsNullOrEmpty(item) ? 0 : int.Parse(item)), (string.IsNullOrEmpty(item2) ? 0 : int.Parse(item2)), (NodeType == Dralalio.Common.UAContainerType.STACK) ? this._stapel : null, (NodeType == Dralalio.Common.UAContainerType.FOLDER) ? list : null, (NodeType == Dralalio.Common.UAContainerType.DOK) ? list2 : null);
+        var valueTuple2 = CdatevXMLExportSettings.GetDatevExportWarnTxt(((BaseModulContext)this._StackManager).SystemContext.Data.GetBaseSystemContext(), (string.IsNullOrEmpty(item) ? 0 : int.Parse(item)), (string.IsNullOrEmpty(item2) ? 0 : int.Parse(item2)), (NodeType == Dralalio.Common.UAContainerType.Stack) ? this._stapel : null, (NodeType == Dralalio.Common.UAContainerType.Folder) ? list : null, (NodeType == Dralalio.Common.UAContainerType.Document) ? list2 : null);
         string item3 = valueTuple2.Item1;
         List<Dralalio.UACommonUD.CCapUDDocument> item4 = valueTuple2.Item2;
         // If no warning text comes back, everything selected is exported. If there is a warning,
@@ -72,7 +72,7 @@
         {
           switch (NodeType)
           {
-            case Dralalio.Common.UAContainerType.STACK:
+            case Dralalio.Common.UAContainerType.Stack:
               if (flag)
               {
                 cExportDatevConnect.ExpStapel(this._stapel);
@@ -82,7 +82,7 @@
                 cExportDatevConnect.ExpDocuments(item4.ToArray());
               }
               break;
-            case Dralalio.Common.UAContainerType.FOLDER:
+            case Dralalio.Common.UAContainerType.Folder:
               if (flag)
               {
                 cExportDatevConnect.ExpFolders(list.ToArray());
@@ -92,7 +92,7 @@
                 cExportDatevConnect.ExpDocuments(item4.ToArray());
               }
               break;
-            case Dralalio.Common.UAContainerType.DOK:
+            case Dralalio.Common.UAContainerType.Document:
               if (flag)
               {
                 cExportDatevConnect.ExpDocuments(list2.ToArray());
@@ -130,7 +130,7 @@
         }
         else
         {
-          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.FOLDER);
+          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.Folder);
         }
       }
       private void tsmiExportAsDatevConnect_Doc_Mult_Click(object sender, EventArgs e)
@@ -141,7 +141,7 @@
         }
         else
         {
-          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.DOK);
+          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.Document);
         }
       }
       private void tsmiExportAsDatevConnect_Stack_Click(object sender, EventArgs e)
@@ -152,7 +152,7 @@
         }
         else
         {
-          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.STACK);
+          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.Stack);
         }
       }
       private void tsmiExportAsDatevConnect_Folder_Click(object sender, EventArgs e)
@@ -163,7 +163,7 @@
         }
         else
         {
-          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.FOLDER);
+          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.Folder);
         }
       }
       private void tsmiExportAsDatevConnect_Doc_Click(object sender, EventArgs e)
@@ -174,7 +174,7 @@
         }
         else
         {
-          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.DOK);
+          this.ExportAsDatevConnect(Dralalio.Common.UAContainerType.Document);
         }
       }
       private void tsmiDelEmptyFoulder_Click(object sender, EventArgs e)
@@ -302,11 +302,11 @@
       }
       private void tsmiToAnalyseJobSrv_Folder_Click(object sender, EventArgs e)
       {
-        this.AnalyseWithJobs(Dralalio.Common.UAContainerType.FOLDER);
+        this.AnalyseWithJobs(Dralalio.Common.UAContainerType.Folder);
       }
       private void tsmiDoOcrJobSrv_Folder_Click(object sender, EventArgs e)
       {
-        this.DoOcrWithJobs(Dralalio.Common.UAContainerType.FOLDER);
+        this.DoOcrWithJobs(Dralalio.Common.UAContainerType.Folder);
       }
       private void DoOcrWithJobs(Dralalio.Common.UAContainerType nodeType)
       {
@@ -322,11 +322,11 @@
         }
         // Only FOLDER and STACK lead to jobs; any other type does nothing. STACK sends every
         // folder of the stack, not just the selected ones.
-        if (nodeType != Dralalio.Common.UAContainerType.FOLDER)
+        if (nodeType != Dralalio.Common.UAContainerType.Folder)
         {
           switch (nodeType)
           {
-            case Dralalio.Common.UAContainerType.STACK:
+            case Dralalio.Common.UAContainerType.Stack:
               this.DoOCRFolderThroughJobSrv((from f in this._stapel.ItemCollection
                                              select (f as Dralalio.UACommonUD.CFolder).Guid).ToArray<string>());
               break;
@@ -387,7 +387,7 @@
       }
       private void tsmiDoArchiveJobSrv_Doc_Click(object sender, EventArgs e)
       {
-        this.DoArchiveWithJobs(Dralalio.Common.UAContainerType.DOK);
+        this.DoArchiveWithJobs(Dralalio.Common.UAContainerType.Document);
       }
       /// <summary>
       /// The STACK and FOLDER cases collect only documents in SENDING state that have no running
@@ -408,14 +408,14 @@
         List<Dralalio.UACommonUD.CCapUDDocument> list = new List<Dralalio.UACommonUD.CCapUDDocument>();
         switch (nodeType)
         {
-          case Dralalio.Common.UAContainerType.STACK:
+          case Dralalio.Common.UAContainerType.Stack:
             foreach (Dralalio.UACommonUD.CFolder folder in this._stapel.ItemCollection)
             {
               if (folder != null)
               {
                 foreach (Dralalio.UACommonUD.CCapUDDocument cCapUDDocument in folder.ItemCollection)
                 {
-                  if (cCapUDDocument.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.SENDING && string.IsNullOrEmpty(cCapUDDocument.WORKING_JOB_ID) && !this.DocIsFiltered(cCapUDDocument))
+                  if (cCapUDDocument.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.GREEN && string.IsNullOrEmpty(cCapUDDocument.WORKING_JOB_ID) && !this.DocIsFiltered(cCapUDDocument))
                   {
                     list.Add(cCapUDDocument);
                   }
@@ -423,7 +423,7 @@
               }
             }
             break;
-          case Dralalio.Common.UAContainerType.FOLDER:
+          case Dralalio.Common.UAContainerType.Folder:
             foreach (KeyValuePair<string, UltraTreeNode> keyValuePair in this.m_dicSelectedFolderExtra)
             {
               Dralalio.UACommonUD.CFolder folderFromID = this._StackManager.GetFolderFromID(keyValuePair.Key);
@@ -431,7 +431,7 @@
               {
                 foreach (Dralalio.UACommonUD.CCapUDDocument cCapUDDocument2 in folderFromID.ItemCollection)
                 {
-                  if (cCapUDDocument2.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.SENDING && string.IsNullOrEmpty(cCapUDDocument2.WORKING_JOB_ID) && !this.DocIsFiltered(cCapUDDocument2))
+                  if (cCapUDDocument2.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.GREEN && string.IsNullOrEmpty(cCapUDDocument2.WORKING_JOB_ID) && !this.DocIsFiltered(cCapUDDocument2))
                   {
                     list.Add(cCapUDDocument2);
                   }
@@ -439,11 +439,11 @@
               }
             }
             break;
-          case Dralalio.Common.UAContainerType.DOK:
+          case Dralalio.Common.UAContainerType.Document:
             foreach (KeyValuePair<string, UltraTreeNode> keyValuePair in this.m_dicSelectedDocumentsExtra)
             {
               Dralalio.UACommonUD.CCapUDDocument documentFromID = this._StackManager.GetDocumentFromID(keyValuePair.Key);
-              if (documentFromID != null && documentFromID.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.SENDING)
+              if (documentFromID != null && documentFromID.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.GREEN)
               {
                 list.Add(documentFromID);
               }
@@ -540,7 +540,7 @@
       }
       private void tsmiDatenextraktionJobSrv_Doc_Click(object sender, EventArgs e)
       {
-        this.DoDataextractionWithJobs(Dralalio.Common.UAContainerType.DOK);
+        this.DoDataextractionWithJobs(Dralalio.Common.UAContainerType.Document);
       }
       /// <summary>
       /// Documents qualify only if they are being edited or free. Unlike archiving, no ADMIN
@@ -551,14 +551,14 @@
         List<Dralalio.UACommonUD.CCapUDDocument> list = new List<Dralalio.UACommonUD.CCapUDDocument>();
         switch (nodeType)
         {
-          case Dralalio.Common.UAContainerType.STACK:
+          case Dralalio.Common.UAContainerType.Stack:
             foreach (Dralalio.UACommonUD.CFolder folder in this._stapel.ItemCollection)
             {
               if (folder != null)
               {
                 foreach (Dralalio.UACommonUD.CCapUDDocument cCapUDDocument in folder.ItemCollection)
                 {
-                  if (cCapUDDocument.GesperrtStatus == Dralalio.UACommonUD.EditingState.EDITING || cCapUDDocument.GesperrtStatus == Dralalio.UACommonUD.EditingState.FREE)
+                  if (cCapUDDocument.GesperrtStatus == Dralalio.UACommonUD.EditingState.NONE || cCapUDDocument.GesperrtStatus == Dralalio.UACommonUD.EditingState.UNLOCKED)
                   {
                     if (string.IsNullOrEmpty(cCapUDDocument.WORKING_JOB_ID) && !this.DocIsFiltered(cCapUDDocument))
                     {
@@ -569,7 +569,7 @@
               }
             }
             break;
-          case Dralalio.Common.UAContainerType.FOLDER:
+          case Dralalio.Common.UAContainerType.Folder:
             foreach (KeyValuePair<string, UltraTreeNode> keyValuePair in this.m_dicSelectedFolderExtra)
             {
               Dralalio.UACommonUD.CFolder folderFromID = this._StackManager.GetFolderFromID(keyValuePair.Key);
@@ -577,7 +577,7 @@
               {
                 foreach (Dralalio.UACommonUD.CCapUDDocument cCapUDDocument2 in folderFromID.ItemCollection)
                 {
-                  if (cCapUDDocument2.GesperrtStatus == Dralalio.UACommonUD.EditingState.EDITING || cCapUDDocument2.GesperrtStatus == Dralalio.UACommonUD.EditingState.FREE)
+                  if (cCapUDDocument2.GesperrtStatus == Dralalio.UACommonUD.EditingState.NONE || cCapUDDocument2.GesperrtStatus == Dralalio.UACommonUD.EditingState.UNLOCKED)
                   {
                     if (string.IsNullOrEmpty(cCapUDDocument2.WORKING_JOB_ID) && !this.DocIsFiltered(cCapUDDocument2))
                     {
@@ -588,11 +588,11 @@
               }
             }
             break;
-          case Dralalio.Common.UAContainerType.DOK:
+          case Dralalio.Common.UAContainerType.Document:
             foreach (KeyValuePair<string, UltraTreeNode> keyValuePair in this.m_dicSelectedDocumentsExtra)
             {
               Dralalio.UACommonUD.CCapUDDocument documentFromID = this._StackManager.GetDocumentFromID(keyValuePair.Key);
-              if (documentFromID != null && (documentFromID.GesperrtStatus == Dralalio.UACommonUD.EditingState.EDITING || documentFromID.GesperrtStatus == Dralalio.UACommonUD.EditingState.FREE))
+              if (documentFromID != null && (documentFromID.GesperrtStatus == Dralalio.UACommonUD.EditingState.NONE || documentFromID.GesperrtStatus == Dralalio.UACommonUD.EditingState.UNLOCKED))
               {
                 list.Add(documentFromID);
               }

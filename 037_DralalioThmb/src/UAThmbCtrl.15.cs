@@ -58,7 +58,7 @@ namespace Dralalio.Thmb
 
                 if (node is FolderNode || node is DocumentNode)
                 {
-                    CStack.CancelWorkingAutoJobRes cancelRetode = CStack.CancelWorkingAutoJobRes.Unknown;
+                    CStack.CancelWorkingAutoJobRes cancelRetode = CStack.CancelWorkingAutoJobRes.UNDEFINED;
                     string showErrorMsg = "Keine Aktion konnte auf diesen Knoten abgebrochen werden.";
 
                     if(node is FolderNode)
@@ -101,14 +101,14 @@ namespace Dralalio.Thmb
                     // other result, including Unknown, shows nothing.
                     switch (cancelRetode)
                     {
-                        case CStack.CancelWorkingAutoJobRes.Fail:
-                        case CStack.CancelWorkingAutoJobRes.CanceledByUser:
+                        case CStack.CancelWorkingAutoJobRes.UNKNOWN_ERROR:
+                        case CStack.CancelWorkingAutoJobRes.NO_JOB_SERVER_CONNECTION:
                             {                                
                                 MessageBox.Show(strErrorMsg, "Job abbrechen", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 break;
                             }
 
-                        case CStack.CancelWorkingAutoJobRes.AlreadyFinished:
+                        case CStack.CancelWorkingAutoJobRes.JOB_COMPLETED:
                             {
                                 MessageBox.Show("Der Job ist bereits fertiggestellt.", "Job abbrechen", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 break;
@@ -117,8 +117,8 @@ namespace Dralalio.Thmb
                         // The job is gone or its state is unclear, so the container is deleted
                         // only when the user answers Yes. On No it stays in the tree with its job
                         // id still set.
-                        case CStack.CancelWorkingAutoJobRes.UnknownCanceled:
-                        case CStack.CancelWorkingAutoJobRes.JobDeleted:
+                        case CStack.CancelWorkingAutoJobRes.JOB_NOT_FOUND:
+                        case CStack.CancelWorkingAutoJobRes.JOB_IS_FETCHED:
                             {
 
                                 if (MessageBox.Show(strErrorMsg + " " + Environment.NewLine + "Wollen Sie den Container löschen?", "Job abbrechen", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -139,7 +139,7 @@ namespace Dralalio.Thmb
                         // After a successful cancel the folder or document is removed from the
                         // stack without asking, because the cancelled job will not produce it any
                         // more.
-                        case CStack.CancelWorkingAutoJobRes.Success:
+                        case CStack.CancelWorkingAutoJobRes.OK:
                             {
                                 MessageBox.Show(strErrorMsg,"Job abbrechen", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
@@ -186,27 +186,27 @@ namespace Dralalio.Thmb
 
         private void TsmiExportAsGetMyInvoices_Stack_Click(object sender, EventArgs e)
         {            
-            this.ExportToGetMyInvoice(UAContainerType.CapturedStack);
+            this.ExportToGetMyInvoice(UAContainerType.Stack);
         }
         
         private void TsmiExportAsGetMyInvoices_Folder_Click(object sender, EventArgs e)
         {
-            this.ExportToGetMyInvoice(UAContainerType.CapturedFolder);
+            this.ExportToGetMyInvoice(UAContainerType.Folder);
         }
 
         private void tsmiExportAsGetMyInvoice_Folder_Mult_Click(object sender, EventArgs e)
         {
-            this.ExportToGetMyInvoice(UAContainerType.CapturedFolder);
+            this.ExportToGetMyInvoice(UAContainerType.Folder);
         }
         
         private void TsmiExportAsGetMyInvoices_Doc_Mult_Click(object sender, EventArgs e)
         {
-            this.ExportToGetMyInvoice(UAContainerType.CapturedDoc);
+            this.ExportToGetMyInvoice(UAContainerType.Document);
         }
 
         private void TsmiExportAsGetMyInvoices_Doc_Click(object sender, EventArgs e)
         {
-            this.ExportToGetMyInvoice(UAContainerType.CapturedDoc);
+            this.ExportToGetMyInvoice(UAContainerType.Document);
         }
 
         /// <summary>
@@ -236,13 +236,13 @@ namespace Dralalio.Thmb
             int i = 0;            
             switch (NodeType)
             {
-                case UAContainerType.CapturedStack:
+                case UAContainerType.Stack:
 
                     bRes = exp.ExpStapel(this._stapel);
 
                     break;
 
-                case UAContainerType.CapturedFolder:
+                case UAContainerType.Folder:
                     {
                         CFolder[] Folder = new CFolder[m_dicSelectedFolderExtra.Count];
 
@@ -257,7 +257,7 @@ namespace Dralalio.Thmb
                     break;
 
 
-                case UAContainerType.CapturedDoc:
+                case UAContainerType.Document:
                     {
                         CCapUDDocument[] Docs = new CCapUDDocument[m_dicSelectedDocumentsExtra.Count];
 
@@ -269,10 +269,6 @@ namespace Dralalio.Thmb
 
                         bRes = exp.ExpDocuments(Docs);
                     }
-                    break;
-                case UAContainerType.ArchiveFolder:
-                    break;
-                case UAContainerType.ArchiveDoc:
                     break;
             }
             this.Cursor = Cursors.Default;
@@ -576,7 +572,7 @@ namespace Dralalio.Thmb
                             this.BuildUDHeftungPDFFromDocIds(tempPath, useOriginalColor, ids, false);
                         }
 
-                        string strPfPath = Path.Combine(strPath, this.GetPDFPortfolioName());
+                        string strPfPath = Path.Combine(strPath, this.GetPDFPortfolioName(null));
 
                         // The portfolio is built by the external PFCtr program from every file in
                         // tempPath. The result code is then shown to the user.
@@ -693,7 +689,7 @@ namespace Dralalio.Thmb
 
                         this.BuildUDHeftungPDFFromDocIds(tempPath, useOriginalColor, docIds, true);
 
-                        string strPfPath = Path.Combine(strPath, this.GetPDFPortfolioName());
+                        string strPfPath = Path.Combine(strPath, this.GetPDFPortfolioName(null));
 
                         UAManagement.CreatePDFPortfolioRetCodes ret = common_cs.CHelpers.StartPFCreateExe(strPfPath, tempPath, strPath, this.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.DontChange);
                         this.Context.SystemContext.Resources.ProgressInfo.Step(-1, strPfPath, true);

@@ -586,22 +586,22 @@ namespace Dralalio.Thmb
             {
                 case "Löschen":
                     {
-                        DeleteElementsFromSelected(UAContainerType.PAGE);
+                        DeleteElementsFromSelected(UAContainerType.Page);
                         break;
                     }
                 case "Rechts drehen":
                     {
-                        RotateAndSaveByDirection(UAContainerType.PAGE, RotateDirection.Right);
+                        RotateAndSaveByDirection(UAContainerType.Page, RotateDirection.Right);
                         break;
                     }
                 case "Links drehen":
                     {
-                        RotateAndSaveByDirection(UAContainerType.PAGE, RotateDirection.Left);
+                        RotateAndSaveByDirection(UAContainerType.Page, RotateDirection.Left);
                         break;
                     }
                 case "Als Heftung":
                     {
-                        StapleDocs(UAContainerType.PAGE);
+                        StapleDocs(UAContainerType.Page);
                         break;
                     }
                 case "An vorherige Heftung":
@@ -618,22 +618,22 @@ namespace Dralalio.Thmb
             {
                 case "Löschen":
                     {
-                        DeleteElementsFromSelected(UAContainerType.DOCUMENT);
+                        DeleteElementsFromSelected(UAContainerType.Document);
                         break;
                     }
                 case "Rechts drehen":
                     {
-                        RotateAndSaveByDirection(UAContainerType.DOCUMENT, RotateDirection.Right);
+                        RotateAndSaveByDirection(UAContainerType.Document, RotateDirection.Right);
                         break;
                     }
                 case "Links drehen":
                     {
-                        RotateAndSaveByDirection(UAContainerType.DOCUMENT, RotateDirection.Left);
+                        RotateAndSaveByDirection(UAContainerType.Document, RotateDirection.Left);
                         break;
                     }
                 case "Leerseiten entfernen":
                     {
-                        DelEmptyPages(UAContainerType.DOCUMENT);
+                        DelEmptyPages(UAContainerType.Document);
                         break;
                     }
                 case "Heftung aufheben":
@@ -643,7 +643,7 @@ namespace Dralalio.Thmb
                     }
                 case "Aufrichten und speichern":
                     {
-                        SeitenAufrichtenUndSpeichern(UAContainerType.DOCUMENT);
+                        SeitenAufrichtenUndSpeichern(UAContainerType.Document);
                         break;
                     }
                 case "Umbenennen":

@@ -241,7 +241,7 @@ namespace Dralalio.Thmb
 
 
                 // For None, every entry keeps the state it had the last time the menu opened.
-                case UAContainerType.None:
+                case UAContainerType.NONE:
                     break;
             }
 

@@ -39,10 +39,10 @@ namespace Dralalio.Thmb
                         {
                             switch ((uTN as IEventNode).EventNodeType)
                             {
-                                case UAContainerType.StackNode:
+                                case UAContainerType.Stack:
                                     _stapel.AddFile(lstFiles);
                                     break;
-                                case UAContainerType.FolderNode:
+                                case UAContainerType.Folder:
                                     {
                                         CFolder cFolder = (_stapel.Parent as CStackManager).GetFolderFromID(uTN.Key);
                                         List<string> lstexception = new List<string>();
@@ -50,7 +50,7 @@ namespace Dralalio.Thmb
 
                                         break;
                                     }
-                                case UAContainerType.DocumentNode:
+                                case UAContainerType.Document:
                                     {
                                         CCapUDDocument cDocument = (_stapel.Parent as CStackManager).GetDocumentFromID(uTN.Key);
                                         // Files are not added to read-only or fixed documents, but
@@ -98,7 +98,7 @@ namespace Dralalio.Thmb
 
         private void tsmi_JobSenden_Click(object sender, EventArgs e)
         {
-            this.JobSenden(UAContainerType.RootNode);
+            this.JobSenden(UAContainerType.Stack);
         }
 
 
@@ -145,7 +145,7 @@ namespace Dralalio.Thmb
 						if (!(utn as DocumentNode).ReadOnly)
 						{					 
 							utn.Selected = true;
-							this.JobSenden(UAContainerType.DocumentNode);
+							this.JobSenden(UAContainerType.Document);
 						}
 						else
 						{
@@ -182,7 +182,7 @@ namespace Dralalio.Thmb
 
 				if (bCanBeSend)
 				{
-					this.JobSenden(UAContainerType.DocumentNode);
+					this.JobSenden(UAContainerType.Document);
 
 					//Wenn wir mehr als einen leeren Ordner löschen müssen,
 					//dann muss man das SmartStack auch aktualisieren.
@@ -221,11 +221,11 @@ namespace Dralalio.Thmb
 			string strCheckAlert = string.Empty;
             switch (nodeType)
 			{
-				case UAContainerType.FolderNode:
+				case UAContainerType.Folder:
 					if (m_dicSelectedFolderExtra.Count == 0)
 						strCheckAlert = "Der Auswahl enthält keine Mappe(n).";
 					break;
-				case UAContainerType.DocumentNode:
+				case UAContainerType.Document:
 					if (m_dicSelectedDocumentsExtra.Count == 0)
 						strCheckAlert = "Der Auswahl enthält kein(e) Dokument(e).";
 					break;
@@ -331,7 +331,7 @@ namespace Dralalio.Thmb
 			{
 				switch (nodeType)
 				{
-					case UAContainerType.FolderNode:
+					case UAContainerType.Folder:
 						foreach (UltraTreeNode utn in m_dicSelectedFolderExtra.Values)
 						{
 							CFolder folder = _StackManager.GetFolderFromID(utn.Key);
@@ -350,7 +350,7 @@ namespace Dralalio.Thmb
 							}
 						}
 						break;
-					case UAContainerType.DocumentNode:
+					case UAContainerType.Document:
 						foreach (UltraTreeNode utn in m_dicSelectedDocumentsExtra.Values)
 						{
 							CCapUDDocument capUDDocument = _StackManager.GetDocumentFromID(utn.Key);
@@ -377,12 +377,12 @@ namespace Dralalio.Thmb
 			{
 				switch (nodeType)
 				{
-					case UAContainerType.FolderNode:
+					case UAContainerType.Folder:
 						{
 							SendFoldesrAsJobs(frmDlg);
 							break;
 						}
-					case UAContainerType.DocumentNode:
+					case UAContainerType.Document:
 						{
 							SendDocumentsAsJobs(frmDlg);
 							break;
@@ -452,15 +452,15 @@ namespace Dralalio.Thmb
 					switch (jobStartDlg.NAdressatArt)
 					{
 						case 1:
-							adressat.Art = ADRESSAT_ART.FENSAREX__USERS;
+							adressat.Art = ADRESSAT_ART.Person;
 							adressat.strName = jobStartDlg.Adressat.Name;
 							break;
 						case 2:
-							adressat.Art = ADRESSAT_ART.FENSAREX__USERS;
+							adressat.Art = ADRESSAT_ART.Person;
 							adressat.strName = jobStartDlg.StrAdressatName;
 							break;
 						case 3:
-							adressat.Art = ADRESSAT_ART.FENSAREX_EMAIL;
+							adressat.Art = ADRESSAT_ART.Gruppe;
 							adressat.strName = jobStartDlg.StrAdressatName;
 							break;
 					}
@@ -497,7 +497,7 @@ namespace Dralalio.Thmb
 					// when the user is missing or carries an error.
 					switch (jobStartDlg.Adressat.Art)
 					{
-						case ADRESSAT_ART.FENSAREX__USERS:
+						case ADRESSAT_ART.Person:
 							using (OdbcConnection conn = new OdbcConnection(this._StackManager.SystemContext.Data.DBContext.ConnStrUD))
 							{
 								conn.Open();
@@ -508,7 +508,7 @@ namespace Dralalio.Thmb
 								}
 							}
 							break;
-						case ADRESSAT_ART.FENSAREX_EMAIL:
+						case ADRESSAT_ART.Gruppe:
 							job.StrEmfaenger = jobStartDlg.StrAdressatName;
 							break;
 						default:

@@ -248,7 +248,7 @@ namespace Dralalio.Thmb
                 ThmbTree.Override.NodeSpacingBefore = 3;
                 ThmbTree.Override.SelectedNodeAppearance.BackColor = System.Drawing.Color.Transparent;
                 ThmbTree.ShowLines = false;
-                m_ThumbModus = UAThumbModus.Scanse;
+                m_ThumbModus = UAThumbModus.BIGTHUMB;
                 ThmbTree.Leave += new EventHandler(ThmbTree_Leave);
                 this.ThmbTree.GestureStarting += new Infragistics.Win.Touch.GestureStartingHandler(this.ThmbTree_GestureStarting);
                 this.ThmbTree.GestureQueryStatus += new Infragistics.Win.Touch.GestureQueryStatusHandler(this.ThmbTree_GestureQueryStatus);
@@ -405,16 +405,16 @@ namespace Dralalio.Thmb
                 // designer images stay.
                 if (_magFactor > 1)
                 {
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.toolStripButtonClearCustomFilter, CDPI_AwareHelper.IconKey.ClearFilter24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsb_Scannen, CDPI_AwareHelper.IconKey.ScanNS24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsb_Hinzuladen, CDPI_AwareHelper.IconKey.HinzuLaden24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbCollapseAll, CDPI_AwareHelper.IconKey.CollapseAll24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbExpandAll, CDPI_AwareHelper.IconKey.ExpandeAll24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsddb_ThumbSelect, CDPI_AwareHelper.IconKey.Selection24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbFilter, CDPI_AwareHelper.IconKey.Filter24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbdJumpto, CDPI_AwareHelper.IconKey.Jumpto24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbWatcher, CDPI_AwareHelper.IconKey.Watcher24);
-                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbAppendSelectedToPreviousDoc, CDPI_AwareHelper.IconKey.Dokadd24);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.toolStripButtonClearCustomFilter, CDPI_AwareHelper.IconKey.FilterDel);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsb_Scannen, CDPI_AwareHelper.IconKey.Scanner);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsb_Hinzuladen, CDPI_AwareHelper.IconKey.Add);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbCollapseAll, CDPI_AwareHelper.IconKey.ArrowRight);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbExpandAll, CDPI_AwareHelper.IconKey.ArrowLinks);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsddb_ThumbSelect, CDPI_AwareHelper.IconKey.ToolTip);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbFilter, CDPI_AwareHelper.IconKey.FilterBlue);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbdJumpto, CDPI_AwareHelper.IconKey.JumpTo);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbWatcher, CDPI_AwareHelper.IconKey.FolderSearch);
+                    CDPI_AwareHelper.SetIconByToolButton(_magFactor, this.tsbAppendSelectedToPreviousDoc, CDPI_AwareHelper.IconKey.PageAppend);
                 }
             }
 

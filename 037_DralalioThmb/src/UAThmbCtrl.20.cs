@@ -188,16 +188,16 @@ namespace Dralalio.Thmb
 			switch (dlgJobStart.NAdressatArt)
 			{
 				case (int)Dralalio.Common.Dlg.JobStartDlg.ADRESSAT_GRP.ADRESSAT_GROUP:
-					adr.Art = common_cs.ADRESSAT_ART.ART_USER;
+					adr.Art = common_cs.ADRESSAT_ART.Person;
 					adr.strName = dlgJobStart.Adressat.Name;
 					break;
 				case (int)Dralalio.Common.Dlg.JobStartDlg.ADRESSAT_GRP.ADRESSAT_BBSUSER:
-					adr.Art = common_cs.ADRESSAT_ART.ART_USER;
+					adr.Art = common_cs.ADRESSAT_ART.Person;
 					adr.strName = dlgJobStart.StrAdressatName;
 					break;
 
 				case (int)Dralalio.Common.Dlg.JobStartDlg.ADRESSAT_GRP.ADRESSAT_FIREMA:
-					adr.Art = common_cs.ADRESSAT_ART.ART_GROUP;
+					adr.Art = common_cs.ADRESSAT_ART.Gruppe;
 					adr.strName = dlgJobStart.StrAdressatName;
 					break;
 			}
@@ -236,7 +236,7 @@ namespace Dralalio.Thmb
 			switch (dlgJobStart.Adressat.Art)
 			{
 				// "Neue Nachricht"
-				case common_cs.ADRESSAT_ART.ART_USER:
+				case common_cs.ADRESSAT_ART.Person:
 					// Empfänger eintragen, wenn eine benutzerinterne Nachricht ist.
 					using (OdbcConnection cn =
 						new OdbcConnection(_StackManager.SystemContext.Data.DBContext.ConnStrUD))
@@ -250,7 +250,7 @@ namespace Dralalio.Thmb
 						}
 					}
 					break;
-				case common_cs.ADRESSAT_ART.ART_GROUP:
+				case common_cs.ADRESSAT_ART.Gruppe:
 					uji.StrEmfaenger = dlgJobStart.StrAdressatName;
 					break;
 				default:
@@ -378,9 +378,9 @@ namespace Dralalio.Thmb
 					UAContainerType nEventNodeType = (m_cmsTreeOpenningNode as IEventNode).EventNodeType;
 					switch (nEventNodeType)
 					{
-						case UAContainerType.Undefined:
+						case UAContainerType.NONE:
 							break;
-						case UAContainerType.Stapel:
+						case UAContainerType.Stack:
 							{
 								//Eigenschaften anzeigen -> StapelNode
 								DlgPropertiesStapel oDlg = new DlgPropertiesStapel();
@@ -455,19 +455,19 @@ namespace Dralalio.Thmb
 								switch (doc.ExportStatus)
 								{
 									case UACommonUD.ExportingState.NONE:
-									case UACommonUD.ExportingState.OUTSTAGED:
+									case UACommonUD.ExportingState.NOT_EXPORTED:
 										oDlg.PropExportFibuStat = 0;
 										oDlg.PropExportDMSStat = 0;
 										break;
-									case UACommonUD.ExportingState.EXPORTFIBU:
+									case UACommonUD.ExportingState.FIBU_EXPORTED:
 										oDlg.PropExportFibuStat = 1;
 										oDlg.PropExportDMSStat = 0;
 										break;
-									case UACommonUD.ExportingState.EXPORTDMS:
+									case UACommonUD.ExportingState.DMS_EXPORTED:
 										oDlg.PropExportFibuStat = 0;
 										oDlg.PropExportDMSStat = 1;
 										break;
-									case UACommonUD.ExportingState.EXPORTBOTH:
+									case UACommonUD.ExportingState.DMS_FIBU_EXPORTED:
 										oDlg.PropExportFibuStat = 1;
 										oDlg.PropExportDMSStat = 1;
 										break;

@@ -496,7 +496,7 @@ namespace Dralalio.Thmb
                 // must implement IEventNode.
                 switch (selectedEventNode.EventNodeType)
                 {
-                    case UAContainerType.UaFile:
+                    case UAContainerType.Stack:
 
                         {
                             List<string> errorFilenamesListT = new List<string>();
@@ -514,7 +514,7 @@ namespace Dralalio.Thmb
                             _stapel.EndUpdate();
                             break;
                         }
-                    case UAContainerType.UaFolder:
+                    case UAContainerType.Folder:
                         {
                             CFolder openedFolder = _stapel.GetFolderFromID(selectedEventNode.DBUId);
                             List<string> errorFilenamesListF = new List<string>();
@@ -528,7 +528,7 @@ namespace Dralalio.Thmb
                             }
                             break;
                         }
-                    case UAContainerType.UaDocument:
+                    case UAContainerType.Document:
                         {
                             CCapUDDocument capVDoc = _stapel.GetDocumentFromID(selectedEventNode.DBUId);
                             // Position and folder are read before loading, because with automatic
@@ -585,7 +585,7 @@ namespace Dralalio.Thmb
                         }
                     // Adding files under a page is not supported, so nothing is loaded, but the
                     // deletion prompt below can still appear.
-                    case UAContainerType.UaPage:
+                    case UAContainerType.Page:
                     default:
                         break;
                 }
@@ -641,13 +641,13 @@ namespace Dralalio.Thmb
 
                 switch (eventNode.EventNodeType)
                 {
-                    case UAContainerType.UaDocument:
+                    case UAContainerType.Document:
                         stackManager.ActiveDocumentUid = node.Key;
                         break;
-                    case UAContainerType.UaFolder:
+                    case UAContainerType.Folder:
                         stackManager.ActiveFolderUid = node.Key;
                         break;
-                    case UAContainerType.UaPage:
+                    case UAContainerType.Page:
                         stackManager.ActivePageUid = node.Key;
                         break;
                     default:
@@ -666,9 +666,9 @@ namespace Dralalio.Thmb
 
             // The tree is only rebuilt if the thumbnail mode actually changes; switching between
             // the two "without thumbnail" entries just toggles the page tooltip setting.
-            if (m_ThumbModus != UAThumbModus.Without)
+            if (m_ThumbModus != UAThumbModus.NOTHUMB)
             {
-                m_ThumbModus = UAThumbModus.Without;
+                m_ThumbModus = UAThumbModus.NOTHUMB;
                 UpdateThumbModus();
             }
 
@@ -695,7 +695,7 @@ namespace Dralalio.Thmb
             this.tsmi_Without_Thmb_Without_Tooltip.Checked = false;
 
             // The chosen mode is saved in the user settings so it is restored next time.
-            this.m_ThumbModus = UAThumbModus.Small;
+            this.m_ThumbModus = UAThumbModus.SMALLTHUMB;
             Context.UserContext.Data.THMB_ViewFilter = this.m_ThumbModus.ToString();
 
             this.ThmbTree.BeginUpdate();
@@ -714,7 +714,7 @@ namespace Dralalio.Thmb
             this.tsmi_Without_Thmb.Checked = false;
             this.tsmi_Without_Thmb_Without_Tooltip.Checked = false;
 
-            this.m_ThumbModus = UAThumbModus.Big;
+            this.m_ThumbModus = UAThumbModus.BIGTHUMB;
             Context.UserContext.Data.THMB_ViewFilter = this.m_ThumbModus.ToString();
 
             // Unlike the other modes, the big-thumbnail rebuild does not call
@@ -733,9 +733,9 @@ namespace Dralalio.Thmb
             tsmi_Without_Thmb.Checked = false;
            
 
-            if (m_ThumbModus != UAThumbModus.Without)
+            if (m_ThumbModus != UAThumbModus.NOTHUMB)
             {
-                m_ThumbModus = UAThumbModus.Without;
+                m_ThumbModus = UAThumbModus.NOTHUMB;
                 UpdateThumbModus();
             }
           

@@ -36,7 +36,7 @@ namespace Dralalio.Thmb
                 var node = ThmbTree.SelectedNodes[0];
                 var element = node as Common.IEventNode;
                 // The stack node itself cannot be renamed from here.
-                if (element.EventNodeType != Common.UAContainerType.Stapel)
+                if (element.EventNodeType != Common.UAContainerType.Stack)
                 {
                     DlgRename f = new DlgRename();
                     string fileEx = "";
@@ -108,7 +108,7 @@ namespace Dralalio.Thmb
 
             switch (((Common.IEventNode)item).EventNodeType)
             {
-                case Common.UAContainerType.Stapel:
+                case Common.UAContainerType.Stack:
                     _stapel.Rename(strNewName);
                     break;
                 case Common.UAContainerType.Folder:
@@ -149,7 +149,7 @@ namespace Dralalio.Thmb
                     {
                         // Scanning from a page adds to the stack as a whole, the same as scanning
                         // from the stack node.
-                        case Common.UAContainerType.Stapel:
+                        case Common.UAContainerType.Stack:
                         case Common.UAContainerType.Page:
                             // Each scan goes into its own temporary folder under DEF_TMP\ARCVIEW.
                             // The folder name is a GUID without dashes, in uppercase (32 hex
@@ -200,8 +200,8 @@ namespace Dralalio.Thmb
                 {
                     // If nothing or only the stack is selected, all visible pages of the stack are
                     // recognised.
-                    case Common.UAContainerType.None:
-                    case Common.UAContainerType.Stapel:
+                    case Common.UAContainerType.NONE:
+                    case Common.UAContainerType.Stack:
                         //Wenn einfach nur der Stapel oder nichts selektiert ist wird aus dem Stapel genutzt
                         dicSelection = GetDictVisibleULPagesFromStack();
                         break;
@@ -426,7 +426,7 @@ namespace Dralalio.Thmb
 
             if (e.KeyData == Keys.Delete)
             {
-                DeleteElementsFromSelected(Common.UAContainerType.None);
+                DeleteElementsFromSelected(Common.UAContainerType.NONE);
             }
 
             // Enter makes the focused node the active folder, document or page in the stack
@@ -465,7 +465,7 @@ namespace Dralalio.Thmb
                     var nodeType = ((Common.IEventNode)curNode).EventNodeType;
                     switch (nodeType)
                     {
-                        case Common.UAContainerType.Stapel:
+                        case Common.UAContainerType.Stack:
                         case Common.UAContainerType.Folder:
                             m_tipInfo.Enabled = DefaultableBoolean.False;
                             break;
@@ -498,10 +498,10 @@ namespace Dralalio.Thmb
                                 , pg.SizeKB);
                             switch (m_ThumbModus)
                             {
-                                case Common.UAThumbModus.Logbuch: //Eigentlich nicht sichtbar...
-                                case Common.UAThumbModus.Neutral:
+                                case Common.UAThumbModus.SMALLTHUMB: //Eigentlich nicht sichtbar...
+                                case Common.UAThumbModus.BIGTHUMB:
                                     break;
-                                case Common.UAThumbModus.Thumbnail:
+                                case Common.UAThumbModus.NOTHUMB:
                                     m_tipInfo.Enabled = DefaultableBoolean.True;
                                     m_tipInfo.ToolTipImage = ToolTipImage.Info;
                                     m_tipInfo.Enabled = DefaultableBoolean.True;
@@ -565,7 +565,7 @@ namespace Dralalio.Thmb
             {
                 switch (nodeType)
                 {
-                    case Common.UAContainerType.Stapel:
+                    case Common.UAContainerType.Stack:
                         _stapel.Archivieren();
                         break;
                     case Common.UAContainerType.Folder:
@@ -644,14 +644,14 @@ namespace Dralalio.Thmb
                                     // Documents that are already archived successfully are left
                                     // out. They add nothing to the success count or the message
                                     // text.
-                                    if (!m_dicSelectedDocumentsExtra.ContainsKey(curDocument.Parent.Guid) && curDocument.ArchivStatus != ArchivingState.ArchiveSuccessfully)
+                                    if (!m_dicSelectedDocumentsExtra.ContainsKey(curDocument.Parent.Guid) && curDocument.ArchivStatus != ArchivingState.ARCHIVED)
                                     {
-                                        if (curDocument.ArchivStatus != ArchivingState.ArchiveSuccessfully)
+                                        if (curDocument.ArchivStatus != ArchivingState.ARCHIVED)
                                         {
                                             curDocument.Archivieren();
                                             // A document counts as a success only if its status is
                                             // ArchiveSuccessfully after the call.
-                                            nArchivedSuccessfull += curDocument.ArchivStatus == ArchivingState.ArchiveSuccessfully ? 1 : 0;
+                                            nArchivedSuccessfull += curDocument.ArchivStatus == ArchivingState.ARCHIVED ? 1 : 0;
                                             sb.Append(curDocument.GetMessage4LastArcResult());
                                         }
                                         else
@@ -674,7 +674,7 @@ namespace Dralalio.Thmb
                             Context.SystemContext.Resources.MessageBox.ShowArcDocResult(m_dicSelectedDocumentsExtra.Values.Count, nArchivedSuccessfull, null, sb.ToString());
                         }
                         break;
-                    case Common.UAContainerType.None:
+                    case Common.UAContainerType.NONE:
                         break;
                     case Common.UAContainerType.Page:
                         break;

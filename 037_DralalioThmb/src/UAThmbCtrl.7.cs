@@ -96,7 +96,7 @@ namespace Dralalio.Thmb
 							}
 							break;
 						}
-					case UAContainerType.Event:
+					case UAContainerType.NONE:
 						break; //no Special in Event
 					default:
 						break;
@@ -157,30 +157,30 @@ namespace Dralalio.Thmb
 			tsmi_ShowCustomFilter.Checked = docfilter.ShowCustomFilter;
 			switch (docfilter.ArchivingState)
 			{
-				case UACommonUD.ArchivingState.NoFilter:
-				case UACommonUD.ArchivingState.NotArchived:
+				case UACommonUD.ArchivingState.NONE:
+				case UACommonUD.ArchivingState.NOT_ARCHIVED:
 					tsmi_FilterArchived.Checked = false;
 					break;
-				case UACommonUD.ArchivingState.Archived:
+				case UACommonUD.ArchivingState.ARCHIVED:
 					tsmi_FilterArchived.Checked = true;
 					break;
 			}
 			switch (docfilter.ExportingState)
 			{
-				case UACommonUD.ExportingState.NoFilter:
-				case UACommonUD.ExportingState.NoExport:
+				case UACommonUD.ExportingState.NONE:
+				case UACommonUD.ExportingState.NOT_EXPORTED:
 					tsmi_FilterExportedFibu.Checked = false;
 					tsmi_FilterExportedDMS.Checked = false;
 					break;
-				case UACommonUD.ExportingState.Export:
+				case UACommonUD.ExportingState.FIBU_EXPORTED:
 					tsmi_FilterExportedFibu.Checked = true;
 					tsmi_FilterExportedDMS.Checked = false;
 					break;
-				case UACommonUD.ExportingState.ExportDMS:
+				case UACommonUD.ExportingState.DMS_EXPORTED:
 					tsmi_FilterExportedFibu.Checked = false;
 					tsmi_FilterExportedDMS.Checked = true;
 					break;
-				case UACommonUD.ExportingState.ExportFibuDMS:
+				case UACommonUD.ExportingState.DMS_FIBU_EXPORTED:
 					tsmi_FilterExportedFibu.Checked = true;
 					tsmi_FilterExportedDMS.Checked = true;
 					break;
@@ -320,16 +320,16 @@ namespace Dralalio.Thmb
 			UACommonUD.StackFilter newDocFilter = new UACommonUD.StackFilter(Modul, Context.UserContext);
 			newDocFilter.ShowCustomFilter = tsmi_ShowCustomFilter.Checked;
 			//ArchivingState:
-			if (tsmi_FilterArchived.Checked) newDocFilter.ArchivingState = UACommonUD.ArchivingState.Archived;
+			if (tsmi_FilterArchived.Checked) newDocFilter.ArchivingState = UACommonUD.ArchivingState.ARCHIVED;
 			//ExportingState:
-			if (tsmi_FilterExportedDMS.Checked) newDocFilter.ExportingState = UACommonUD.ExportingState.ExportDMS;
+			if (tsmi_FilterExportedDMS.Checked) newDocFilter.ExportingState = UACommonUD.ExportingState.DMS_EXPORTED;
 			// These export checks depend on order, because each later line overwrites the earlier
 			// one. DMS alone gives ExportDMS, Fibu alone gives Export, and both together end as
 			// ExportFibuDMS from the next line.
-			if (tsmi_FilterExportedFibu.Checked) newDocFilter.ExportingState = UACommonUD.ExportingState.Export;
+			if (tsmi_FilterExportedFibu.Checked) newDocFilter.ExportingState = UACommonUD.ExportingState.FIBU_EXPORTED;
 			// This must stay after the two single checks so that the combined state wins when both
 			// items are checked.
-			if (tsmi_FilterExportedDMS.Checked && tsmi_FilterExportedFibu.Checked) newDocFilter.ExportingState = UACommonUD.ExportingState.ExportFibuDMS;
+			if (tsmi_FilterExportedDMS.Checked && tsmi_FilterExportedFibu.Checked) newDocFilter.ExportingState = UACommonUD.ExportingState.DMS_FIBU_EXPORTED;
 			//EditingState:
 			if (tsmi_FilterLocked.Checked) newDocFilter.EditingState = StackFilterEditingState.Locked;
 			// The editing-state lines also depend on order: each later, more specific combination
@@ -390,7 +390,7 @@ namespace Dralalio.Thmb
 				}
 				else
 				{
-					CDPI_AwareHelper.SetIconByToolButton(dpifactor, this.tsbFilter, CDPI_AwareHelper.IconKey.IconTRichter);
+					CDPI_AwareHelper.SetIconByToolButton(dpifactor, this.tsbFilter, CDPI_AwareHelper.IconKey.FilterBlue);
 				}
 			}
 			else
@@ -403,7 +403,7 @@ namespace Dralalio.Thmb
 				}
 				else
 				{
-					CDPI_AwareHelper.SetIconByToolButton(dpifactor, this.tsbFilter, CDPI_AwareHelper.IconKey.IconTRichterRad);
+					CDPI_AwareHelper.SetIconByToolButton(dpifactor, this.tsbFilter, CDPI_AwareHelper.IconKey.FilterRed);
 				}
 			}
 			// The result is true only when every filter item is unchecked.
@@ -461,48 +461,48 @@ namespace Dralalio.Thmb
 				{
 					switch (document.ArchivStatus)
 					{
-						case UACommonUD.ArchivingState.NoFilter:
-						case UACommonUD.ArchivingState.NotArchived:
+						case UACommonUD.ArchivingState.NONE:
+						case UACommonUD.ArchivingState.NOT_ARCHIVED:
 							dlgStatus.CheckStateArchived = CheckState.Unchecked;
 							break;
-						case UACommonUD.ArchivingState.Archived:
+						case UACommonUD.ArchivingState.ARCHIVED:
 							dlgStatus.CheckStateArchived = CheckState.Checked;
 							break;
 					}
 					switch (document.ExportStatus)
 					{
-						case UACommonUD.ExportingState.NoFilter:
-						case UACommonUD.ExportingState.NoExport:
+						case UACommonUD.ExportingState.NONE:
+						case UACommonUD.ExportingState.NOT_EXPORTED:
 							dlgStatus.CheckStateExportedDMS = CheckState.Unchecked;
 							dlgStatus.CheckStateExportedFibu = CheckState.Unchecked;
 							break;
-						case UACommonUD.ExportingState.Export:
+						case UACommonUD.ExportingState.FIBU_EXPORTED:
 							dlgStatus.CheckStateExportedDMS = CheckState.Unchecked;
 							dlgStatus.CheckStateExportedFibu = CheckState.Checked;
 							break;
-						case UACommonUD.ExportingState.ExportDMS:
+						case UACommonUD.ExportingState.DMS_EXPORTED:
 							dlgStatus.CheckStateExportedDMS = CheckState.Checked;
 							dlgStatus.CheckStateExportedFibu = CheckState.Unchecked;
 							break;
-						case UACommonUD.ExportingState.ExportFibuDMS:
+						case UACommonUD.ExportingState.DMS_FIBU_EXPORTED:
 							dlgStatus.CheckStateExportedDMS = CheckState.Checked;
 							dlgStatus.CheckStateExportedFibu = CheckState.Checked;
 							break;
 					}
 					switch (document.GesperrtStatus)
 					{
-						case UACommonUD.EditingState.NoFilter:
+						case UACommonUD.EditingState.NONE:
 							// An unfiltered lock state is shown as indeterminate. ReadOnly leaves
 							// the dialog's own default for the lock box.
 							dlgStatus.CheckStateLocked = CheckState.Indeterminate;
 							break;
-						case UACommonUD.EditingState.NotLocked:
+						case UACommonUD.EditingState.UNLOCKED:
 							dlgStatus.CheckStateLocked = CheckState.Unchecked;
 							break;
-						case UACommonUD.EditingState.Locked:
+						case UACommonUD.EditingState.LOCKED:
 							dlgStatus.CheckStateLocked = CheckState.Checked;
 							break;
-						case UACommonUD.EditingState.ReadOnly:
+						case UACommonUD.EditingState.READONLY:
 							//Nothing to do
 							break;
 					}
@@ -529,36 +529,36 @@ namespace Dralalio.Thmb
 						switch (dlgStatus.CheckStateArchived)
 						{
 							case CheckState.Unchecked:
-								new_docstate.ArchivingState = UACommonUD.ArchivingState.NotArchived;
+								new_docstate.ArchivingState = UACommonUD.ArchivingState.NOT_ARCHIVED;
 								break;
 							case CheckState.Checked:
-								new_docstate.ArchivingState = UACommonUD.ArchivingState.Archived;
+								new_docstate.ArchivingState = UACommonUD.ArchivingState.ARCHIVED;
 								break;
 							case CheckState.Indeterminate:
-								new_docstate.ArchivingState = UACommonUD.ArchivingState.NoFilter;
+								new_docstate.ArchivingState = UACommonUD.ArchivingState.NONE;
 								break;
 						}
 						// Only matching DMS/Fibu pairs map to a state. A mix of indeterminate with
 						// checked or unchecked leaves the cloned export state as it was.
 						if (dlgStatus.CheckStateExportedDMS == CheckState.Indeterminate && dlgStatus.CheckStateExportedFibu == CheckState.Indeterminate)
 						{
-							new_docstate.ExportingState = UACommonUD.ExportingState.NoFilter;
+							new_docstate.ExportingState = UACommonUD.ExportingState.NONE;
 						}
 						if (dlgStatus.CheckStateExportedDMS == CheckState.Unchecked && dlgStatus.CheckStateExportedFibu == CheckState.Unchecked)
 						{
-							new_docstate.ExportingState = UACommonUD.ExportingState.NoExport;
+							new_docstate.ExportingState = UACommonUD.ExportingState.NOT_EXPORTED;
 						}
 						if (dlgStatus.CheckStateExportedDMS == CheckState.Unchecked && dlgStatus.CheckStateExportedFibu == CheckState.Checked)
 						{
-							new_docstate.ExportingState = UACommonUD.ExportingState.Export;
+							new_docstate.ExportingState = UACommonUD.ExportingState.FIBU_EXPORTED;
 						}
 						if (dlgStatus.CheckStateExportedDMS == CheckState.Checked && dlgStatus.CheckStateExportedFibu == CheckState.Unchecked)
 						{
-							new_docstate.ExportingState = UACommonUD.ExportingState.ExportDMS;
+							new_docstate.ExportingState = UACommonUD.ExportingState.DMS_EXPORTED;
 						}
 						if (dlgStatus.CheckStateExportedDMS == CheckState.Checked && dlgStatus.CheckStateExportedFibu == CheckState.Checked)
 						{
-							new_docstate.ExportingState = UACommonUD.ExportingState.ExportFibuDMS;
+							new_docstate.ExportingState = UACommonUD.ExportingState.DMS_FIBU_EXPORTED;
 						}
 						// For read-only documents the lock choice is ignored and the cloned
 						// editing state is kept.
@@ -567,13 +567,13 @@ namespace Dralalio.Thmb
 							switch (dlgStatus.CheckStateLocked)
 							{
 								case CheckState.Unchecked:
-									new_docstate.EditingState = UACommonUD.EditingState.NotLocked;
+									new_docstate.EditingState = UACommonUD.EditingState.UNLOCKED;
 									break;
 								case CheckState.Checked:
-									new_docstate.EditingState = UACommonUD.EditingState.Locked;
+									new_docstate.EditingState = UACommonUD.EditingState.LOCKED;
 									break;
 								case CheckState.Indeterminate:
-									new_docstate.EditingState = UACommonUD.EditingState.NoFilter;
+									new_docstate.EditingState = UACommonUD.EditingState.NONE;
 									break;
 							}
 						}
@@ -655,7 +655,7 @@ namespace Dralalio.Thmb
 				// another in this order.
 				Print(UAContainerType.Folder);
 				Print(UAContainerType.Document);
-				Print(UAContainerType.Event);
+				Print(UAContainerType.NONE);
 			}
 		}
 	}

@@ -34,15 +34,15 @@ namespace Dralalio.Thmb
             {
                 switch (nodeTyp)
                 {
-                    case UAContainerType._undefined:
+                    case UAContainerType.NONE:
                         break;
-                    case UAContainerType._stapel:
+                    case UAContainerType.Stack:
                         // A stack prints the node on which the context menu was opened, not the
                         // tree selection.
                         CStack s = StapelManager.GetStackFromID(this.m_cmsTreeOpenningNode.Key);
                         s.PrintStapling(this.Handle);
                         break;
-                    case UAContainerType._folder:
+                    case UAContainerType.Folder:
                         {
                             // Folder printing sends every document of every selected folder as one
                             // batch, in the order of the selection dictionary.
@@ -64,7 +64,7 @@ namespace Dralalio.Thmb
                             exp.ExpDocuments(cuds.ToArray());
                         }
                         break;
-                    case UAContainerType._document:
+                    case UAContainerType.Document:
                         {
                             PrintingModus pm = DlgPrintOptionss.GetUserPrintFilterSettings(this.Context.UserContext, this.Modul, false, false);
                             List<CCapUDDocument> cuds = new List<CCapUDDocument>();
@@ -77,7 +77,7 @@ namespace Dralalio.Thmb
                             exp.ExpDocuments(cuds.ToArray());
                         }
                         break;
-                    case UAContainerType._page:
+                    case UAContainerType.Page:
                         {
                             // The page branch passes true as the third argument to the print
                             // options dialog. The folder and document branches pass false.
@@ -149,7 +149,7 @@ namespace Dralalio.Thmb
                     {
                         // The event carries only the page uid and the page kind. The handler
                         // decides what is saved.
-                        ContextMenuAction(sender, new CContextMenuEventArgs(seitenuid, UAContainerType._page));
+                        ContextMenuAction(sender, new CContextMenuEventArgs(seitenuid, UAContainerType.Page));
                     }
                 }
             }
@@ -366,7 +366,7 @@ namespace Dralalio.Thmb
             {
                 switch (((IEventNode)node).EventNodeType)
                 {
-                    case UAContainerType._folder:
+                    case UAContainerType.Folder:
                         {
                             // Folders of type ft_korb_AbandonedStuff are recorded as read-only,
                             // and they are still added to the general folder dictionary as well.
@@ -383,7 +383,7 @@ namespace Dralalio.Thmb
                             }
                         }
                         break;
-                    case UAContainerType._document:
+                    case UAContainerType.Document:
                         {
                             // A document counts as unlocked only when IsDocLockedIntern is false,
                             // that is, when its LockedStat is neither 1 nor 2.
@@ -413,7 +413,7 @@ namespace Dralalio.Thmb
                             }                            
                         }
                         break;
-                    case UAContainerType._page:
+                    case UAContainerType.Page:
                         {
                             // For a page, the lock, read-only and fixed states come from its
                             // parent document node. The parent must therefore be a DocumentNode.
@@ -436,9 +436,9 @@ namespace Dralalio.Thmb
                             }
                         }
                         break;
-                    case UAContainerType._none:
+                    case UAContainerType.NONE:
                         break;
-                    case UAContainerType._stapel:
+                    case UAContainerType.Stack:
                         break;
                 }
 
@@ -594,7 +594,7 @@ namespace Dralalio.Thmb
         private bool IsDocLockedExtern(string strDocUId)
         {
             CCapUDDocument doc = _stapel.GetDocumentFromID(strDocUId);
-            return (doc.GesperrtStatus == EditingState.UNLOCKED_INACTIVE || doc.GesperrtStatus == EditingState.UNLOCKED_ACTIVE);
+            return (doc.GesperrtStatus == EditingState.LOCKED || doc.GesperrtStatus == EditingState.READONLY);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Dralalio.Thmb
             Dictionary<string, UltraTreeNode> dicCurrent = null;
             switch (nodeType)
             {
-                case UAContainerType.Empty:
+                case UAContainerType.NONE:
                     // Counts how many of the folder, document and unlocked-page selections are
                     // non-empty. A mixed selection gives more than one and an empty one gives
                     // zero, and both cases return without deleting.
@@ -279,7 +279,7 @@ namespace Dralalio.Thmb
                         {
                             switch (nodeType)
                             {
-                                case UAContainerType.Empty:
+                                case UAContainerType.NONE:
                                     break;
                                 case UAContainerType.Folder:
                                     List<string> lstAllFolderDocs = new List<string>();
@@ -370,7 +370,7 @@ namespace Dralalio.Thmb
             {
                 switch ((utn as IEventNode).EventNodeType)
                 {
-                    case UAContainerType.Empty:
+                    case UAContainerType.NONE:
                     case UAContainerType.Stack:
                         if (this.ThmbTree.Nodes.Count > 0)
                         {
@@ -435,7 +435,7 @@ namespace Dralalio.Thmb
             UAContainerType type = (utn as IEventNode).EventNodeType;
             switch (type)
             {
-                case UAContainerType.Empty:
+                case UAContainerType.NONE:
                     break;
                 case UAContainerType.Stack:
 
@@ -694,8 +694,8 @@ namespace Dralalio.Thmb
                         // A document whose light state is Red or Green can itself be selected once
                         // its pages are gone. Other states make the search go on to earlier
                         // documents.
-                        if (dn.LightState == ThumbSLightState.Red
-                            || dn.LightState == ThumbSLightState.Green)
+                        if (dn.LightState == ThumbSLightState.RED
+                            || dn.LightState == ThumbSLightState.GREEN)
                         {
                             utnVisible = utn.Parent;
                             break;
@@ -712,8 +712,8 @@ namespace Dralalio.Thmb
                             dn = documentSibling as DocumentNode;
                             if (!documentSibling.HasNodes)
                             {
-                                if (dn.LightState == ThumbSLightState.Red
-                                    || dn.LightState == ThumbSLightState.Green)
+                                if (dn.LightState == ThumbSLightState.RED
+                                    || dn.LightState == ThumbSLightState.GREEN)
                                 {
                                     utnVisible = documentSibling;
                                     break;

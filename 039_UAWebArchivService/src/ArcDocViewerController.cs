@@ -178,9 +178,9 @@ namespace UAWebArchivService
                 UAManagement.FENSAREX.User.LoadUserSetting(base.User.Identity.Name, "UV_EXTERN_STD_VIEW_MODE", out stdValue, out dbText, con);
                 // Enum.TryParse also accepts any numeric string, so a stored number outside the
                 // defined members is returned as that raw value; only unparsable or absent text
-                // falls back to DEFAULT.
+                // falls back to FIT_WIDTH.
                 if (!Enum.TryParse(stdValue, out STD_ZOOM_MODE zoom))
-                    zoom = STD_ZOOM_MODE.DEFAULT;
+                    zoom = STD_ZOOM_MODE.FIT_WIDTH;
 
                 return zoom;
             }

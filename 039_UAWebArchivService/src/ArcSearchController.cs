@@ -160,7 +160,7 @@ namespace UAWebArchivService
         {
             try
             {
-                SystemJobInfo systemJobInfo = new SystemJobInfo(Dralalio.UACommon.SystemActivity.SystemJobTypes.CsvArchivExport);
+                SystemJobInfo systemJobInfo = new SystemJobInfo(Dralalio.UACommon.SystemActivity.SystemJobTypes.SYS_JOB_CSV_ARCHIV_EXPORT);
 
                 IEnumerable<KeyValuePair<string, string>> nameValCollection = base.Request.GetQueryNameValuePairs();
                 StringParamters props = new StringParamters();
@@ -214,7 +214,7 @@ namespace UAWebArchivService
 
                 common_cs.UA_Adressat ad = new common_cs.UA_Adressat();
 
-                ad.Art = common_cs.ADRESSAT_ART.AA_USER;
+                ad.Art = common_cs.ADRESSAT_ART.Person;
                 ad.strName = base.User.Identity.Name;
 
                 var sysStackGuid = CSystemStackManager.GetSystemStackGuid(MachineSettings.GetGlobalSettings().BaseSystemContext, common_cs.UniarchModul.Archiv);

@@ -16,5 +16,3 @@ namespace UAServiceClient { }
 namespace UAServiceDS.UAUserManagement.Utilities.UAAddresses { }
 namespace UAWebCommon.ObjectModel { }
 namespace common_cs.Exceptions { }
-// held by this assembly's files that are not yet in the build (DocAccess/*); named by files that are
-namespace UAWebCommon.DocAccess { }

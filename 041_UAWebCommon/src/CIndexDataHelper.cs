@@ -112,14 +112,14 @@ ORDER BY TIME_STEMP
                                     sys_DMS_History_entry.TEXT = metadatareader["ANMERKUNG"].ToString();
                                     int iEntryType = 0;
                                     // A non-numeric or empty ENTRYTYPE falls back to
-                                    // AnmerkungsNachkomme instead of failing the whole list.
+                                    // User (a user remark) instead of failing the whole list.
                                     if (int.TryParse(metadatareader["ENTRYTYPE"].ToString(), out iEntryType))
                                     {
-                                        sys_DMS_History_entry.EntryType = (Dralalio.WFHistoryEntryType)iEntryType;
+                                        sys_DMS_History_entry.EntryType = (Dralalio.ApproveService.WFHistoryEntryType)iEntryType;
                                     }
                                     else
                                     {
-                                        sys_DMS_History_entry.EntryType = Dralalio.WFHistoryEntryType.AnmerkungsNachkomme;
+                                        sys_DMS_History_entry.EntryType = Dralalio.ApproveService.WFHistoryEntryType.User;
                                     }
 
                                     sys_DMS_History_entry.GUID = metadatareader["GUID"].ToString();

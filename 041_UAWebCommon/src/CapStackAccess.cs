@@ -506,7 +506,7 @@ namespace UAWebCommon
 
             sVorlageDir = Path.Combine(Path.GetDirectoryName(sVorlagePath), (Path.GetFileNameWithoutExtension(sVorlagePath)), Path.GetFileName(sVorlageDir));
 
-            CPage tmpPage = CPage.AddNew(_BaseSystemContext, sDocID);
+            CPage tmpPage = CPage.AddNew(_BaseSystemContext, sDocID, -1);
             if (tmpPage != null)
             {
                 FileInfo info = new FileInfo(Path.Combine(Path.GetDirectoryName(sVorlageDir), Path.GetFileNameWithoutExtension(sVorlageDir) + ".txt"));
@@ -528,8 +528,8 @@ namespace UAWebCommon
                     try
                     {
                         var annoXMLFormat = Dralalio.UAAnnotations.UAAnnoManagement.GetAnnoXMLFormat(sAnnoFile);
-                        if (annoXMLFormat == Dralalio.UAAnnotations.ANNO_XMLFORMAT.CLIENT
-                                        || annoXMLFormat == Dralalio.UAAnnotations.ANNO_XMLFORMAT.SERVICE)
+                        if (annoXMLFormat == Dralalio.UAAnnotations.ANNO_XMLFORMAT.LEADTOOLS_NATIVE
+                                        || annoXMLFormat == Dralalio.UAAnnotations.ANNO_XMLFORMAT.LEADTOOLS)
                         {
 
 
@@ -540,7 +540,7 @@ namespace UAWebCommon
                                 hWnd = currentProcess.MainWindowHandle;
                             }
                             Dralalio.UAAnnotations.UAAnnoManagement annoManagement =
-                                new Dralalio.UAAnnotations.UAAnnoManagement("", false, common_cs.CHelpers.CreateStampFileProvider(_BaseSystemContext));
+                                new Dralalio.UAAnnotations.UAAnnoManagement("", false, Dralalio.UAAnnotations.StampProviderFactory.CreateStampFileProvider(_BaseSystemContext, null));
 
                             if (annoManagement.Load(sAnnoFile, hWnd))
                             {
@@ -1076,7 +1076,7 @@ namespace UAWebCommon
                         {
                             foreach (var singleParam in lstConvertedParams)
                             {
-                                var tmpPageTreeNode = CPage.AddNew(_BaseSystemContext, sDestID);
+                                var tmpPageTreeNode = CPage.AddNew(_BaseSystemContext, sDestID, -1);
                                 tmpPageTreeNode.AddFileItem(singleParam, DOK_ART.THUMBS_Normal, _sKuerzel);
                                 if (tmpPageTreeNode != null)
                                 {
@@ -1865,14 +1865,14 @@ where SYS_DMS_HEFT.ID = ?";
                         {
                             var tmpArchiveResult = (Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult)capudDocument.Archivieren();
 
-                            if (tmpArchiveResult == Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.ARCHIVIERT)
+                            if (tmpArchiveResult == Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.OK)
                             {
                                 finishedEventargs.bResult = true;
                                 finishedEventargs.sError = null;
                                 finishedEventargs.sNodeUID = capudDocument.Guid;
                                 finishedEventargs.nodeType = NodeType.Document;
                             }
-                            else if (tmpArchiveResult == Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.BEREITS_ARCHIVIERT)
+                            else if (tmpArchiveResult == Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.ALLREADY_ARCHIVED)
                             {
                                 finishedEventargs.bResult = true;
                                 finishedEventargs.sError = null;
@@ -2314,14 +2314,14 @@ where SYS_DMS_HEFT.ID = ?";
             List<string> lstStringsToCondNr = new List<string>();
             List<RuleData> rulMaskRuleData = null;
 
-            Mask resultMask = Mask.LoadOrCreateMandGlbMask(baseSystemContext.ConContext.ConnStrUD, sKuerzel, nMandNr, nKanzlei, false);
+            Mask resultMask = Mask.LoadOrCreateMandGlbMask(baseSystemContext.ConContext.ConnStrUD, sKuerzel, nMandNr, nKanzlei, stapelInfo.BETRIEBNR, baseSystemContext.ConContext.Fibu, false);
             if (resultMask != null)
             {
                 resultMask.LoadRulesFromDB(baseSystemContext.ConContext.ConnStrUD);
                 rulMaskRuleData = resultMask.GetRules(22);
                 if (rulMaskRuleData == null || rulMaskRuleData.Count == 0)
                 {
-                    resultMask = Mask.LoadOrCreateGlbMask(baseSystemContext.ConContext.ConnStrUD, sKuerzel, false);
+                    resultMask = Mask.LoadOrCreateGlbMask(baseSystemContext.ConContext.ConnStrUD, sKuerzel, baseSystemContext.ConContext.Fibu, false);
                     if (resultMask != null)
                     {
                         resultMask.LoadRulesFromDB(baseSystemContext.ConContext.ConnStrUD);
@@ -2369,7 +2369,7 @@ where SYS_DMS_HEFT.ID = ?";
                         if (rulMaskRuleData != null && rulMaskRuleData.Count > 0)
                         {
                             string sTmpCond = string.Empty;
-                            Barcode tmpCond = tmpCPage.GetBarcode(rulMaskRuleData.ToArray());
+                            NDCode tmpCond = tmpCPage.GetBarcode(rulMaskRuleData.ToArray());
                             if (tmpCond != null)
                             {
                                 if (!string.IsNullOrEmpty(tmpCond.sValue))
@@ -2506,17 +2506,17 @@ where SYS_DMS_HEFT.ID = ?";
                 var sFormat = sECCaseFormat.Substring(16, 1);
                 int.TryParse(sFormat, out nFormat);
 
-                var tmpOperationResult = Mask.LoadMaskOutgoingInvoiceRechnungen(_BaseSystemContext.ConContext.ConnStrUD, nMandNr, nKanzlei, _sKuerzel, nFormat, false, out resultMask);
-                if (tmpOperationResult != Mask.OperationResult.MASK_LOADED)
+                var tmpOperationResult = Mask.LoadMaskOutgoingInvoiceRechnungen(_BaseSystemContext.ConContext.ConnStrUD, nMandNr, nKanzlei, nBetriebNr, _BaseSystemContext.ConContext.Fibu, _sKuerzel, nFormat, false, out resultMask);
+                if (tmpOperationResult != Mask.OperationResult.Ok)
                 {
                     return false;
                 }
             }
             else
             {
-                if (Mask.LoadKreditorMaskRechnungen(_BaseSystemContext.ConContext.ConnStrUD, _sKuerzel, nMandNr, nKanzlei, nKrediNr, false
+                if (Mask.LoadKreditorMaskRechnungen(_BaseSystemContext.ConContext.ConnStrUD, _sKuerzel, nMandNr, nKanzlei, nKrediNr, nBetriebNr, _BaseSystemContext.ConContext.Fibu, false
                     , out resultMask)
-                             != Mask.OperationResult.MASK_LOADED)
+                             != Mask.OperationResult.Ok)
                 {
                     return false;
                 }
@@ -2644,7 +2644,7 @@ where SYS_DMS_HEFT.ID = ?";
                                     dMWSTBetrag = dBruttoBetrag - dNettoBetrag;
                                 }
                                 break;
-                            case BetragTyp.MWST:
+                            case BetragTyp.STEUER:
 
 
                                 if (double.TryParse(sMatchResText, out dMWSTBetrag))
@@ -2960,7 +2960,7 @@ where SYS_DMS_HEFT.ID = ?";
                         CStartAutoJobResult tmpResultOCR = null;
                         CStartAutoJobResult tmpResultDMS = null;
 
-                        if (!string.IsNullOrWhiteSpace(docDest.ARCHIVID) || docDest.STAT_EXP_DMS == (int)STATUS.GESPERRT)
+                        if (!string.IsNullOrWhiteSpace(docDest.ARCHIVID) || docDest.STAT_EXP_DMS == (int)EditingState.LOCKED)
                         {
                             tmpResultOCR = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docDest.ID, NodeType.Document,
                                 AutoJobType.OCR_AND_PAGE_RULES, _BaseSystemContext, null, null);
@@ -2968,7 +2968,7 @@ where SYS_DMS_HEFT.ID = ?";
 
                         if (!bIsOldDocDeleted)
                         {
-                            if (!string.IsNullOrWhiteSpace(docSrcData.ARCHIVID) || docSrcData.STAT_EXP_DMS == (int)STATUS.GESPERRT)
+                            if (!string.IsNullOrWhiteSpace(docSrcData.ARCHIVID) || docSrcData.STAT_EXP_DMS == (int)EditingState.LOCKED)
                             {
                                 //Löschen nicht erfolgt, OCR erzwingen!
                                 tmpResultDMS = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docSrcData.ID, NodeType.Document,

@@ -495,11 +495,11 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
                SetValueKontoField(bReadOnly, this.m_lFieldDescriptions[ii]);
                break;
             case (int)enumMaskenElemente.KOSTENSTELLENFELD:
-               this.buildKostenstellenFeld(bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra, iElementYaExtra, this.m_lFieldDescriptions[ii], iElementWithDelta, iTabIndex, KostenstellenArt.Kostenstelle);
+               this.buildKostenstellenFeld(bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra, iElementYaExtra, this.m_lFieldDescriptions[ii], iElementWithDelta, iTabIndex, KostenstellenArt.KOST1);
                SetValueKostenstellenFeld(bReadOnly, this.m_lFieldDescriptions[ii]);
                break;
             case (int)enumMaskenElemente.KOSTENTRAGERFELD:
-               this.buildKostenstellenFeld(bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra, iElementYaExtra, this.m_lFieldDescriptions[ii], iElementWithDelta, iTabIndex, KostenstellenArt.Kostentraeger);
+               this.buildKostenstellenFeld(bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra, iElementYaExtra, this.m_lFieldDescriptions[ii], iElementWithDelta, iTabIndex, KostenstellenArt.KOST2);
                SetValueKostenstellenFeld(bReadOnly, this.m_lFieldDescriptions[ii]);
                break;
             case (int)enumMaskenElemente.DESCRIPTION_COMBO_FELD:

@@ -2383,7 +2383,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
                                     // regardless of case. A changed description goes straight into
                                     // the "<name> Bez." key of the index.
                                     DescriptionListItem fieldDescription = fieldDescr.DescriptionListItems.SingleOrDefault(f => f.ListValue.ToUpper() == currentValue.ToUpper());
-                                    string sNewDescription = fieldDescription == null || fieldDescription.LIValueDescription == null ? "" : fieldDescription.LIValueDescription;
+                                    string sNewDescription = fieldDescription.LIValueDescription == null ? "" : fieldDescription.LIValueDescription;
 
                                     if (fieldDescr.szBeschreibung != sNewDescription)
                                     {

@@ -17,7 +17,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl {
 	/// Entry panel for goods-receipt lines of one document. Lines are collected in a bound list and
 	/// written back in one step.
 	/// </summary>
-	public class UCWareneingangCtrl : Unides.UDDataUICtrl.UAOcrTransmitterCtrl {
+	public class UCWareneingangCtrl : Dralalio.Bririvan.UDDataUICtrl.UAOcrTransmitterCtrl {
 		private bool _bDirtyFlag;
 		internal event EventHandler<WE_RowCountChangedArgs> RowCountChanged;
 		private IContainer components;

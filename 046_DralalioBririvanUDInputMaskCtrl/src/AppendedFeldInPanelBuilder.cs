@@ -440,12 +440,12 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                     break;
                 case INPUTART.InputArtFiBuKostenStelle:
                     buildKostenstellenFeld(bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra, iElementYaExtra,
-                        m_lFieldDescriptions[i], iElementWithDelta, iElementWithDelta2, DlgKostenStellen.KostenstellenArt.Kost1);
+                        m_lFieldDescriptions[i], iElementWithDelta, iElementWithDelta2, DlgKostenStellen.KostenstellenArt.KOST1);
                     SetValueKostenstellenFeld(bReadOnly, m_lFieldDescriptions[i]);
                     break;
                 case INPUTART.InputArtFiBuKostenStelle2:
                     buildKostenstellenFeld(bReadOnly, iTopSpace, iLabelLengthExtra, iLabelXaExtra, iLabelYaExtra, iElementXaExtra, iElementYaExtra,
-                        m_lFieldDescriptions[i], iElementWithDelta, iElementWithDelta2, DlgKostenStellen.KostenstellenArt.Kost2);
+                        m_lFieldDescriptions[i], iElementWithDelta, iElementWithDelta2, DlgKostenStellen.KostenstellenArt.KOST2);
                     SetValueKostenstellenFeld(bReadOnly, m_lFieldDescriptions[i]);
                     break;
                 case INPUTART.InputArtDescriptionComboBox:

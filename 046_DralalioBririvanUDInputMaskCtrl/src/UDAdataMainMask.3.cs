@@ -515,7 +515,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
           DateTime n;
           var belegDate = (DateTime) calBelegdatum.Value;
           var ergebnis = UACommonUD.Adata.CAdataFuncEx.OnChanged_Belegdatum(belegDate,iSkTage, iNTage, out sk,out n);
-          if (ergebnis == UACommonUD.Adata.CAdataFuncEx.RESULT.Successful)
+          if (ergebnis == UACommonUD.Adata.CAdataFuncEx.RESULT.IS_OK)
           {
             // A day count of zero, or one that does not parse, leaves that date as the user
             // entered it. Dates are also kept if the calculation does not report success.

@@ -41,9 +41,9 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         protected UltraLabel ultraLabel8;
         protected UACommonUD.Felder.Controls.CCalcEditor edUmsatz;
         protected UltraLabel ultraLabel2;
-        protected UltraCalendarCombo calBelegdatum;
+        protected Infragistics.Win.UltraWinSchedule.UltraCalendarCombo calBelegdatum;
         protected UltraLabel ulBelegdatum;
-        protected UltraCalendarCombo calDatum;
+        protected Infragistics.Win.UltraWinSchedule.UltraCalendarCombo calDatum;
         protected UltraLabel ultraLabel7;
         protected UltraTextEditor edBeleg1;
         protected UltraLabel ulBelegfeld1;
@@ -787,10 +787,10 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 long.TryParse(edGKonto.Text, out nGKonto);
 
                 string strKtr, strKst;
-                Dralalio.UACommonUD.Adata.CAdataFuncEx.RESULT eReturnedOK = CAdataFuncEx.OnChanged_GKonto((CAdataConnect)ExternFibu, nGKonto, out strKst, out strKtr);
+                Dralalio.UACommonUD.Adata.CAdataFuncEx.RESULT eReturnedOK = CAdataFuncEx.OnChanged_GKonto((Dralalio.UACommonUD.ExternalFibu.CAdataConnect)ExternFibu, nGKonto, out strKst, out strKtr);
                 // Only a successful lookup overwrites KST and KTR. Otherwise they keep their
                 // previous values.
-                if (eReturnedOK == CAdataFuncEx.RESULT.A_RES_OK)
+                if (eReturnedOK == CAdataFuncEx.RESULT.IS_OK)
                 {
                     cmblKST.Text = strKst.Trim();
                     cmblKTR.Text = strKtr.Trim();

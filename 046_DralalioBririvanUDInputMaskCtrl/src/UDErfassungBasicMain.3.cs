@@ -591,7 +591,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                                         // value, ignoring case. An empty description is stored
                                         // when there is no match.
                                         DescriptionListItem currenDescLiItem = field.DescriptionListItems.SingleOrDefault(f => f.ListValue.ToUpper() == currentValue.ToUpper());
-                                        string desc = (currenDescLiItem == null || currenDescLiItem.LIValueDescription == null) ? "" : currenDescLiItem.LIValueDescription;
+                                        string desc = (currenDescLiItem.LIValueDescription == null) ? "" : currenDescLiItem.LIValueDescription;
                                         if (field.szBeschreibung != desc)
                                         {
                                             string newFieldName = Feld.GetDescriptionFieldName(field);// "Konto Bez.";

@@ -750,7 +750,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             }
             else
             {
-                DlgKostenStellen dlg = new DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, DlgKostenStellen.KostenstellenArt.Kostenstellen);
+                DlgKostenStellen dlg = new DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, DlgKostenStellen.KostenstellenArt.KOST1);
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
                     edKost1.Text = dlg.KostenStelle;

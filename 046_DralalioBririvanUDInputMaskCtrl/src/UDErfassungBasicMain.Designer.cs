@@ -26,7 +26,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             }
             else
             {
-                Dralalio.UACommonUD.DlgKostenStellen dlgKost = new Dralalio.UACommonUD.DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt.zweit);
+                Dralalio.UACommonUD.DlgKostenStellen dlgKost = new Dralalio.UACommonUD.DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, Dralalio.UACommonUD.DlgKostenStellen.KostenstellenArt.KOST2);
                 if (dlgKost.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                 {
                     this.edKost2.Text = dlgKost.KostenStelle;

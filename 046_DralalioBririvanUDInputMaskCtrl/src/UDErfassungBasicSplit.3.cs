@@ -363,7 +363,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
         private void ubtnKost1_Click(object sender, EventArgs e)
         {
-            DlgKostenStellen dKostenstellen = new DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, DlgKostenStellen.KostenstellenArt.Kostenstelle1);
+            DlgKostenStellen dKostenstellen = new DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, DlgKostenStellen.KostenstellenArt.KOST1);
             if (dKostenstellen.ShowDialog(this) == DialogResult.OK)
             {
                 edKost1.Text = dKostenstellen.KostenStelle;
@@ -373,7 +373,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
         private void ubtnKost2_Click(object sender, EventArgs e)
         {
-            DlgKostenStellen dKostenstellen = new DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, DlgKostenStellen.KostenstellenArt.Kostenstelle2);
+            DlgKostenStellen dKostenstellen = new DlgKostenStellen(_ExternFibu, Context.MandantContext, Context.SystemContext, DlgKostenStellen.KostenstellenArt.KOST2);
             if (dKostenstellen.ShowDialog(this) == DialogResult.OK)
             {
                 edKost2.Text = dKostenstellen.KostenStelle;

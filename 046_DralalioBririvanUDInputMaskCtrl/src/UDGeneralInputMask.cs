@@ -24,7 +24,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
     /// lost.
     /// </summary>
     public class UDGeneralInputMask : UAOcrTransmitterCtrl,
-        IUDInputMaskTab, IExternFibuProperty, IUDInputMaskExt, IUDInputMask, IUpdatable, ICancebleInputMask, IOcrTransmitterExt, IOcrTransmitter,IEInvoicePositionsExtractionSupport,IUDInputMaskRP_Jump, IBDVErfassung,IIndexChanged ,ISearchNextVisible , IUDDynamicInputMask, IPersonenKontenNrSelected, IGeneralInputMaskSelected, IKI_Trigger
+        IUDInputMaskTab, IExternFibuProperty, IUDInputMaskExt, IUDInputMask, Dralalio.Bririvan.UDDataUICtrl.IUpdatable, ICancebleInputMask, IOcrTransmitterExt, IOcrTransmitter,IEInvoicePositionsExtractionSupport,IUDInputMaskRP_Jump, IBDVErfassung,IIndexChanged ,ISearchNextVisible , IUDDynamicInputMask, IPersonenKontenNrSelected, IGeneralInputMaskSelected, IKI_Trigger
     {
 
         #region CancelableControl

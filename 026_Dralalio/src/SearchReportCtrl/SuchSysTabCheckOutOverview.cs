@@ -24,7 +24,7 @@ namespace SearchReportCtrl
                 sCustumDataFilter = sCustumDataFilter.Replace("ARO =", "SYS_SUCHTAB.ARO =");
             }
 
-            string sDataFrwd = FieldDescription;
+            var sDataFrwd = FieldDescription;
 
             // SYS_STATUS precedence: a history entry gives 1 regardless of the rest; otherwise
             // both a dossier row and a workflow entry give 4, only a dossier row gives 2, only a
@@ -60,7 +60,7 @@ as SYS_STATUS";
             String sFieldRightFilter = "";
             if (_SSTSettings.FieldRightEnabled)
             {
-                sFieldRightFilter = FieldIndexRule.BuildSQLWhereConditionFromUAConstraint(FieldIndexRule.GetConstraint(_SSTSettings.StrKuerzel, Action.Read, _SSTSettings.ConnStrUD));
+                sFieldRightFilter = FieldIndexRule.BuildSQLWhereConditionFromUAConstraint(FieldIndexRule.GetConstraint(_SSTSettings.StrKuerzel, Action.HIDE_DOC, _SSTSettings.ConnStrUD));
             }
 
             String sConditions = "";

@@ -49,7 +49,7 @@ namespace SearchReportCtrl
             var fieldRestrinctionsStr = "";
             if (_SSTSettings.FieldRightEnabled)
             {
-                string strFieldRightRule = FieldIndexRule.GetConstraint(_SSTSettings.StrKuerzel, common_cs.Action.DocumentView,
+                string strFieldRightRule = FieldIndexRule.GetConstraint(_SSTSettings.StrKuerzel, common_cs.Action.HIDE_DOC,
                     _SSTSettings.ConnStrUD);
                 if (!string.IsNullOrEmpty(strFieldRightRule))
                 {

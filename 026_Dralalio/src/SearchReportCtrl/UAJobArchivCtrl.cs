@@ -45,8 +45,8 @@ namespace SearchReportCtrl
         {
             float dpiFactor = CDPI_AwareHelper.GetDPIFactor(this);
 
-            CDPI_AwareHelper.SetIcon(dpiFactor, btnSearch, CDPI_AwareHelper.IconKey.SMALL, ContentAlignment.MiddleLeft); 
-            CDPI_AwareHelper.SetIcon(dpiFactor, btnResetFilterFulltext, CDPI_AwareHelper.IconKey.RESET, ContentAlignment.MiddleLeft);
+            CDPI_AwareHelper.SetIcon(dpiFactor, btnSearch, CDPI_AwareHelper.IconKey.Search, ContentAlignment.MiddleLeft); 
+            CDPI_AwareHelper.SetIcon(dpiFactor, btnResetFilterFulltext, CDPI_AwareHelper.IconKey.FilterDel, ContentAlignment.MiddleLeft);
         }
 
         #endregion
@@ -97,7 +97,7 @@ namespace SearchReportCtrl
                         case JobStatus.Fetched:
                             e.Row.Cells["UnboundStatus"].Value = "Abgeholt";
                             break;
-                        case JobStatus.ERNEUT_GESENDET:
+                        case JobStatus.Restarted:
                             e.Row.Cells["UnboundStatus"].Value = "Erneut gesendet";
                             break;
                         case JobStatus.Deleted:

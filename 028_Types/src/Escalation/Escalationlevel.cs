@@ -253,15 +253,15 @@ namespace Types.Escalation
         }
 
         /// <summary>
-        /// A workflow counts as finished unless its job status is RUNNING. This includes the case
-        /// where no job row exists, because the status then stays NONE.
+        /// A workflow counts as finished unless its job status is InProgess. This includes the case
+        /// where no job row exists, because the status then stays 0 (no state).
         /// </summary>
         private bool WorkflowFinished(string sInstanceId, OdbcConnection con)
         {
             OdbcCommand cmd = new OdbcCommand("", con);
             cmd.CommandText = "select * from SYS_DMS_JOBS where ID=?";
             cmd.Parameters.AddWithValue("", sInstanceId);
-            common_cs.JobStatus initialStatus = common_cs.JobStatus.NONE;
+            common_cs.JobStatus initialStatus = (common_cs.JobStatus)0;
             using (OdbcDataReader dr = cmd.ExecuteReader())
             {
                 if (dr.Read())
@@ -269,7 +269,7 @@ namespace Types.Escalation
                     initialStatus = (common_cs.JobStatus)(int)dr["Status"];
                 }
             }
-            if (initialStatus == common_cs.JobStatus.RUNNING)
+            if (initialStatus == common_cs.JobStatus.InProgess)
             {
                 return false;
             }

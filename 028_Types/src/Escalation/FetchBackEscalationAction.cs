@@ -118,7 +118,7 @@ namespace Types.Escalation
                      */
                     string sOwner = string.Empty,
                         sWFVorgangsOrdnerId = string.Empty;
-                    common_cs.JobStatus eWFVorgangsStatus = common_cs.JobStatus.NONE;
+                    common_cs.JobStatus eWFVorgangsStatus = (common_cs.JobStatus)0;
                     int iSendenModulId = -1;
 
                     if (dr.Read())

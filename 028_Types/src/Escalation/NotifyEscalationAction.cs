@@ -295,7 +295,7 @@ namespace Types.Escalation
 
                                     string msg = "Eskalationsstufe ";
                                     msg += ": " + String.Format("Eskalation : {0} für den Workflow ausgeführt. Der Benutzer {1} hat keine E-Mail Adresse hinterlegt", Description, userFullname);
-                                    CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceId, msg, WFHistoryEntryType.Information, WorkflowProcessType.WF_NORMAL, con);
+                                    CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceId, msg, WFHistoryEntryType.System, WorkflowProcessType.None, con);
                                 }
                             }
                         }
@@ -677,7 +677,7 @@ namespace Types.Escalation
                                 msg += " Nachricht wird als Sammel-EMail versendet.";
                             }
 
-                            CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceId, msg, WFHistoryEntryType.Information, WorkflowProcessType.WF_NORMAL, con);
+                            CWFDataHelper.WriteDmsHistoryEntry(sWFInstanceId, msg, WFHistoryEntryType.System, WorkflowProcessType.None, con);
                         }
                     }
                 }

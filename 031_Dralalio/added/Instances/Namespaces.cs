@@ -17,7 +17,7 @@ namespace Dralalio.Common.Events { }
 namespace Dralalio.Common.Extensions { }
 namespace Dralalio.ContextExt { }
 namespace Dralalio.Device { }
-namespace Dralalio.DocViewer.Extensions { }
+namespace Dralalio.Helpers { }
 namespace Dralalio.DocumentServices { }
 namespace Dralalio.DocumentServices.XML { }
 namespace Dralalio.DralalioXmlFiles.XML { }
@@ -29,7 +29,6 @@ namespace Dralalio.UACommonUD.CapSearchMaskIdx { }
 namespace Dralalio.UACommonUD.Doc { }
 namespace Dralalio.UACommonUD.Extensions { }
 namespace Dralalio.UACommonUD.Statistics { }
-namespace Dralalio.UAManagement { }
 namespace Dralalio.UARegel { }
 namespace Dralalio.UnidesExt.ExtUDWorkbench { }
 namespace Dralalio.UnidesExt.Views { }
@@ -97,3 +96,15 @@ namespace UCCommonGuiModule.UserSettingsManager.ViewSet { }
 namespace UniconvertContracts { }
 namespace UnidesAE.Settings { }
 namespace common_cs.Devices { }
+// Named in using directives of UDManager.Base.cs / UDInstance.4.cs; inside namespace Dralalio the
+// same names still mean the classes Dralalio.CapInstance, Dralalio.UDInstance and
+// Dralalio.UAInstanceServer.
+namespace CapInstance { }
+namespace UDInstance { }
+namespace UAInstanceServer.ManagementDocManager { }
+// Named only in "using static" directives of UDManager.Base.cs, with no member of them in use.
+namespace UAUMInfoProvider { internal static class UserManager { } }
+namespace UAManagement.Jobs { internal static class IFBStapel { } }
+// Named in "using DocViewerBase;" (UDInstance.cs, UDInstance.2.cs); the class of that name is
+// Dralalio.Viewer.Controls.DocViewerCtrl.DocViewerBase, which this global namespace does not touch.
+namespace DocViewerBase { }

@@ -59,7 +59,7 @@ namespace UARegel.RuleItemViews
             _Validator.RegisterStdControl(utbText, utbText.MaxLength, false, false, false, false, false, false, true);
         }
 
-        private BetragTyp _BetragTyp = BetragTyp.BT_Netto;
+        private BetragTyp _BetragTyp = BetragTyp.NETTO;
         private CultureInfo _ci;
 
 
@@ -86,9 +86,9 @@ namespace UARegel.RuleItemViews
             // scaled icon.
             if (factor != 1)
             {
-                CDPI_AwareHelper.SetIcon(factor, btnSearchGegenkonto, CDPI_AwareHelper.IconKey.editor_24);
-                CDPI_AwareHelper.SetIcon(factor, butKost1, CDPI_AwareHelper.IconKey.editor_24);
-                CDPI_AwareHelper.SetIcon(factor, butKost2, CDPI_AwareHelper.IconKey.editor_24);
+                CDPI_AwareHelper.SetIcon(factor, btnSearchGegenkonto, CDPI_AwareHelper.IconKey.Edit);
+                CDPI_AwareHelper.SetIcon(factor, butKost1, CDPI_AwareHelper.IconKey.Edit);
+                CDPI_AwareHelper.SetIcon(factor, butKost2, CDPI_AwareHelper.IconKey.Edit);
             }
         }
 
@@ -690,19 +690,19 @@ namespace UARegel.RuleItemViews
                 _BetragTyp = value;
                 // Checking rbBrutto or rbNetto fires its CheckedChanged handler, which sets this
                 // property again with the same value. The button is already checked by then, so no
-                // further event follows. BT_undefined leaves both buttons as they are. Any other
+                // further event follows. NONE leaves both buttons as they are. Any other
                 // value clears both.
                 switch (value)
                 {
-                    case BetragTyp.BT_Brutto:
+                    case BetragTyp.BRUTTO:
                         rbBrutto.Checked = true;
                         break;
-                    case BetragTyp.BT_Netto:
+                    case BetragTyp.NETTO:
                         rbNetto.Checked = true;
                         break;
-                    case BetragTyp.BT_undefined:
+                    case BetragTyp.NONE:
                         break;
-                    default: // z.B. BetragTyp.BT_KeinPflichtfeld
+                    default: // z.B. BetragTyp.STEUER
                         rbBrutto.Checked = false;
                         rbNetto.Checked = false;
                         break;
@@ -793,7 +793,7 @@ namespace UARegel.RuleItemViews
             // is ignored.
             if (rbBrutto.Checked)
             {
-                BetragTyp = BetragTyp.BT_Brutto;
+                BetragTyp = BetragTyp.BRUTTO;
                 cmbMWST.Enabled = true;
             }
         }
@@ -802,7 +802,7 @@ namespace UARegel.RuleItemViews
         {
             if (rbNetto.Checked)
             {
-                BetragTyp = BetragTyp.BT_Netto;
+                BetragTyp = BetragTyp.NETTO;
                 cmbMWST.Enabled = true;
             }
         }
@@ -881,7 +881,7 @@ namespace UARegel.RuleItemViews
         private void butKost1_Click(object sender, EventArgs e)
         {
             // Unlike the Gegenkonto lookup, this opens the dialog without checking ExternFibu.
-            DlgKostenStellen _DlgKostSt = new DlgKostenStellen(_ExternFibu, _MandContext, _MandContext.Data.SystemContext, DlgKostenStellen.KostenstellenArt.Kostenstelle1);
+            DlgKostenStellen _DlgKostSt = new DlgKostenStellen(_ExternFibu, _MandContext, _MandContext.Data.SystemContext, DlgKostenStellen.KostenstellenArt.KOST1);
 
             if (_DlgKostSt.ShowDialog(this) == DialogResult.OK)
             {
@@ -897,7 +897,7 @@ namespace UARegel.RuleItemViews
         /// <param name="e"></param>
         private void butKost2_Click(object sender, EventArgs e)
         {
-            DlgKostenStellen _DlgKostSt = new DlgKostenStellen(_ExternFibu, _MandContext, _MandContext.Data.SystemContext, DlgKostenStellen.KostenstellenArt.Kostenstelle2);
+            DlgKostenStellen _DlgKostSt = new DlgKostenStellen(_ExternFibu, _MandContext, _MandContext.Data.SystemContext, DlgKostenStellen.KostenstellenArt.KOST2);
 
             if (_DlgKostSt.ShowDialog(this) == DialogResult.OK)
             {

@@ -626,7 +626,7 @@ namespace UAWebCommon.DocAccess
             userCOntext.Build(systemContext, "0000000000000000", _Kuerzel, "", LicenseModel.ModulWebClient);
 
             
-            PrintingModus printerModus = PrintingModus.PDFSeite;
+            PrintingModus printerModus = PrintingModus.NONE;
             MachineSettings machineSettings = MachineSettings.GetGlobalSettings();
             using (OdbcConnection Con = new OdbcConnection(machineSettings.BaseSystemContext.ConContext.ConnStrUD))
             {
@@ -640,19 +640,19 @@ string sMod;
 // Option: Mit Anmerkungen
 UAManagement.FENSAREX.User.LoadUserSetting(_Kuerzel, "UV_WEB_PDF_OPTION_ANNO", out FistString, out sMod, Con);
                if(FistString == "1"){
-                printerModus |= PrintingModus.PDFPrintWithCommentsEnabled;
+                printerModus |= PrintingModus.ANNOTATIONS;
                }
 
 // Option: Mit Indexdaten
 UAManagement.FENSAREX.User.LoadUserSetting(_Kuerzel, "UV_WEB_PDF_OPTION_INDEX", out FistString, out sMod, Con);
                if(FistString == "1"){
-                printerModus |= PrintingModus.PDFPrintWithIndexEnabled;
+                printerModus |= PrintingModus.INDEX;
                }
 
 // Option: Mit DMS
 UAManagement.FENSAREX.User.LoadUserSetting(_Kuerzel, "UV_WEB_PDF_OPTION_DMS", out FistString, out sMod, Con);
                if(FistString == "1"){
-                printerModus |= PrintingModus.PDFPrintWithDMSEnabled;
+                printerModus |= PrintingModus.DMS;
                }
             } 
             return new CPdfPrinter(sPdfFileName, userCOntext, printerModus, UniarchModul.ModulWeb);

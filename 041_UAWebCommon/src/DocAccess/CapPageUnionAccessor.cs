@@ -13,7 +13,6 @@ using UAManagement.FENSAREX;
 using UAManagement.Context;
 using UAManagement.Helpers;
 using UAWebCommon.Helpers;
-using static Dralalio.UACommonUD.BaseFunctions;
 
 namespace UAWebCommon.DocAccess
 {
@@ -199,7 +198,7 @@ namespace UAWebCommon.DocAccess
             // service license model.
             usrContext.Build(sysContext, "5973916284575656", _sKuerzel, "", common_cs.LicenseModel.WEB_SERVICE);
             // Each user setting equal to "1" adds one flag. For example, ANNO and DMS set to "1"
-            // give FLUSHIMG | STORE_DMSPROPS; any other value, including a missing one, adds
+            // give ANNOTATIONS | DMS; any other value, including a missing one, adds
             // nothing.
             PrintingModus nModus = 0;
             // The settings are read through the global machine connection, not this accessor's
@@ -211,13 +210,13 @@ namespace UAWebCommon.DocAccess
                 string sValType;
                 User.LoadUserSetting(_sKuerzel, "CAP_WEB_PDF_OPTION_ANNO", out sVal, out sValType, conn);
                 if (sVal == "1")
-                    nModus |= PrintingModus.FLUSHIMG;
+                    nModus |= PrintingModus.ANNOTATIONS;
                 User.LoadUserSetting(_sKuerzel, "CAP_WEB_PDF_OPTION_INDEX", out sVal, out sValType, conn);
                 if (sVal == "1")
-                    nModus |= PrintingModus.STORE_INDEX;
+                    nModus |= PrintingModus.INDEX;
                 User.LoadUserSetting(_sKuerzel, "CAP_WEB_PDF_OPTION_DMS", out sVal, out sValType, conn);
                 if (sVal == "1")
-                    nModus |= PrintingModus.STORE_DMSPROPS;
+                    nModus |= PrintingModus.DMS;
             }
             return new CPdfPrinter(sPdfFileName, usrContext, nModus, common_cs.UniarchModul.CAP_WEB);
         }

@@ -21,7 +21,7 @@ namespace UAWebCommon.DocAccess
             try
             {                                
                 MachineSettings machineSettings = MachineSettings.GetGlobalSettings();
-                StampFileProvider stampFileProdvider = CHelpers.CreateStampFileProvider(machineSettings.BaseSystemContext);
+                UAManagement.Interfaces.IStampFileProvider stampFileProdvider = Dralalio.UAAnnotations.StampProviderFactory.CreateStampFileProvider(machineSettings.BaseSystemContext, null);
                 UAManagement.StringArrayResult    ret = stampFileProdvider.GetUserStamps();
                 List<CustomStampInfo> stamps = new List<CustomStampInfo>();
                 foreach (var file in ret.Result)

@@ -138,28 +138,28 @@ namespace UAWebCommon.DocAccess
     {
         /// <summary>
         /// Classifies a page by its document file extension, case-insensitively. JPG is grouped
-        /// with TIF, and an empty or unknown extension yields NON_PRINTABLE.
+        /// with TIF, and an empty or unknown extension yields BINARY_BASED.
         /// </summary>
         public static PAGE_TYPE GetPageType(PAGE_UNION pu)
         {
-            PAGE_TYPE ePageType = PAGE_TYPE.NON_PRINTABLE;
+            PAGE_TYPE ePageType = PAGE_TYPE.BINARY_BASED;
             string sExt = Path.GetExtension(pu.fDocFile.strPath);
             if (string.IsNullOrEmpty(sExt))
-                return PAGE_TYPE.NON_PRINTABLE;
+                return PAGE_TYPE.BINARY_BASED;
             switch (sExt.ToUpper())
             {
                 case ".JPG":
                 case ".TIF":
-                    ePageType = PAGE_TYPE.TIF_WITH_ANNO;
+                    ePageType = PAGE_TYPE.TIF_BASED;
                     break;
                 case ".PDF":
-                    ePageType = PAGE_TYPE.PDF;
+                    ePageType = PAGE_TYPE.PDF_BASED;
                     break;
                 case ".PNG":
-                    ePageType = PAGE_TYPE.PNG_WITH_ANNO;
+                    ePageType = PAGE_TYPE.PNG_BASED;
                     break;
                 default:
-                    ePageType = PAGE_TYPE.NON_PRINTABLE;
+                    ePageType = PAGE_TYPE.BINARY_BASED;
                     break;
             }
             return ePageType;
@@ -174,17 +174,17 @@ namespace UAWebCommon.DocAccess
             List<PAGE_UNION_EXT> newPageList = null;
             switch ((PAGE_TYPE)pu.TYPE)
             {
-                case PAGE_TYPE.TIF_WITH_ANNO:
+                case PAGE_TYPE.TIF_BASED:
                     newPageList = DocPageConverter.ConvertTIFBasedToPnGBased(pu, bAutoCheckAndRepairPageUnion);
                     break;
-                case PAGE_TYPE.PNG_WITH_ANNO:
+                case PAGE_TYPE.PNG_BASED:
                     pu = ConvertThumbBMP2PNG(pu);
                     newPageList = new List<PAGE_UNION_EXT>(new PAGE_UNION_EXT[] { pu });
                     break;
-                case PAGE_TYPE.PDF:
+                case PAGE_TYPE.PDF_BASED:
                     newPageList = DocPageConverter.ConvertPdfBasedToPnGBased(pu, sUAFILECONVERTERExePath, iTIF2PDF_V2_Timeout);
                     break;
-                case PAGE_TYPE.NON_PRINTABLE:
+                case PAGE_TYPE.BINARY_BASED:
                     newPageList = DocPageConverter.ConvertUnknownBasedToPnGBased(pu);
                     break;
             }
@@ -206,7 +206,7 @@ namespace UAWebCommon.DocAccess
                 if (!string.IsNullOrEmpty(pu.page.fAnnoFile.strPath) && !string.IsNullOrEmpty(pu.page.fDocFile.strPath))
                 {
                     // The stapel GUID passed here is always empty.
-                    UAAnnoManagement annoMgr = new UAAnnoManagement(sCurrentStapelGUID, false, CHelpers.CreateStampFileProvider(sysContext));
+                    UAAnnoManagement annoMgr = new UAAnnoManagement(sCurrentStapelGUID, false, StampProviderFactory.CreateStampFileProvider(sysContext, null));
                     if (!annoMgr.Load(pu.page.fAnnoFile.strPath, IntPtr.Zero))
                         return null;
                     if (annoMgr != null)
@@ -326,7 +326,8 @@ namespace UAWebCommon.DocAccess
         /// </summary>
         public static List<PAGE_UNION_EXT> ConvertPdfBasedToPnGBased(PAGE_UNION_EXT puExt, string sUAFILECONVERTERExePath, int iTIF2PDF_V2_Timeout, bool bAutoCheckAndRepairPageUnion = true, int iPageFromIdx = 1, int iPageToIdx = int.MaxValue)
         {
-            List<string> resultList = ImageHelper.ConvertPDF(Path.GetDirectoryName(puExt.page.fDocFile.strPath), puExt.page.fDocFile.strPath, ImageHelper.TARGET_IMAGE_FORMAT.PNG, null, sUAFILECONVERTERExePath, iTIF2PDF_V2_Timeout, iPageFromIdx: iPageFromIdx, iPageToIdx: iPageToIdx);
+            FileConverterReturnCodes convertResult = FileConverterReturnCodes.SuccessTIFF;
+            List<string> resultList = ImageHelper.ConvertPDF(Path.GetDirectoryName(puExt.page.fDocFile.strPath), puExt.page.fDocFile.strPath, ImageHelper.TARGET_IMAGE_FORMAT.PNG, null, sUAFILECONVERTERExePath, ref convertResult, iTIF2PDF_V2_Timeout, iPageFromIdx: iPageFromIdx, iPageToIdx: iPageToIdx);
 
             List<PAGE_UNION_EXT> newPageList = new List<PAGE_UNION_EXT>();
             foreach (string img in resultList)
@@ -427,7 +428,7 @@ namespace UAWebCommon.DocAccess
 
             try
             {
-                hasAccess = proxy.GetDocAccessFromDocId(sKuerzel, docUID, true);
+                hasAccess = proxy.GetDocAccessFromDocId(sKuerzel, docUID, true, false);
             }
             catch (Exception)
             {

@@ -963,8 +963,6 @@ namespace UAWebCommon.DocAccess
             {
                 PAGE_UNION_EXT item = docPages[i];
                 item.TYPE = (int)DocPageConverter.GetPageType(item.page);
-                if (item.TYPE == 2)
-                    item.TYPE = 3;
                 var convertedItems = DocPageConverter.ConvertDocToPNGBasedPageItems(item, MachineSettings.GetValue<string>("UAFILECONVERTERExePath"), PDF2TIF_V2_Timeout, bAutoCheckAndRepairPageUnion);
                 if (convertedItems != null)
                 {
@@ -1372,7 +1370,7 @@ namespace UAWebCommon.DocAccess
                         throw new Exception("Benutzerkürzel '" + _Kuerzel + "' nicht vorhanden!");
                 }
 
-                UAAnnoManagement AnnoManager = new UAAnnoManagement(((UserBasicInfo)currentUser).CombinedUserString, false, CHelpers.CreateStampFileProvider(cBase));
+                UAAnnoManagement AnnoManager = new UAAnnoManagement(((UserBasicInfo)currentUser).CombinedUserString, false, StampProviderFactory.CreateStampFileProvider(cBase, null));
 
                 CPage Page = pageUnionAccessor.GetPage();
                 FileInfo annoFileInfo = null;
@@ -1500,7 +1498,7 @@ namespace UAWebCommon.DocAccess
                 using (OdbcConnection UDConn = new OdbcConnection(cBase.ConContext.ConnStrUD))
                 {
                     UDConn.Open();
-                    UAAnnoManagement oMsgManager = new UAAnnoManagement(_Kuerzel, false, CHelpers.CreateStampFileProvider(cBase));
+                    UAAnnoManagement oMsgManager = new UAAnnoManagement(_Kuerzel, false, StampProviderFactory.CreateStampFileProvider(cBase, null));
                     UAWebCommon.Helpers.UAAnnoJSONConverter.MergeClientAnnotations(UAWebCommon.Helpers.UAAnnoJSONConverter.ConvertToClientLayers(jsonAnnotation), oMsgManager);
                     var resultRendering = UAWebCommon.Helpers.UAAnnoJSONConverter.ConvertToClientLayers(oMsgManager.Manager.Notes.ToArray());
                     if (resultRendering.Length == 1)
@@ -1542,7 +1540,7 @@ namespace UAWebCommon.DocAccess
                 CPage Page = pageUnionAccessor.GetPage();
                 if (Page == null)
                     return false;
-                UAAnnoManagement oMsgManager = new UAAnnoManagement(((UserBasicInfo)currentUser).CombinedUserString, false, CHelpers.CreateStampFileProvider(cBase));
+                UAAnnoManagement oMsgManager = new UAAnnoManagement(((UserBasicInfo)currentUser).CombinedUserString, false, StampProviderFactory.CreateStampFileProvider(cBase, null));
 
                 //Load file from old location:
                 if (!string.IsNullOrEmpty(Page?.AnnoFile?.Data?.SYS_ID))
@@ -1698,13 +1696,13 @@ namespace UAWebCommon.DocAccess
                                     }
 
                                     List<Dralalio.ApproveService.WorkflowProcessType> WFHistoryEntryFilter = new List<Dralalio.ApproveService.WorkflowProcessType>();
-                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.APPROVE);
-                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.RESUBMISSION);
-                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.NEW_PROCESS);
-                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.DONT_KNOW);
+                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.Approved);
+                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.Postback);
+                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.WFStarted);
+                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.None);
 
                                     // external doc insert needed!
-                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.ACCEPT_EXTERNAL_DOC);
+                                    WFHistoryEntryFilter.Add(Dralalio.ApproveService.WorkflowProcessType.AddFile);
 
                                     Dralalio.ApproveService.CWFHistoryEntry inboxEntry = approveService.GetLastWFHistoryEntryFromDocId(_DocUID, WFHistoryEntryFilter.ToArray());
                                     if (inboxEntry.GUID == "EMPTY_HISTORY_ENTRIES")

@@ -78,7 +78,7 @@ namespace UAWebCommon.Helpers
 
                 //Edit-Rights
                 bool bIsReadOnlyAnnotation = false;
-                if (annoEditRights != null && annoEditRights.Mode != AccessMode.NO_EDIT)
+                if (annoEditRights != null && annoEditRights.Mode != AccessMode.UNRESTRICTED)
                 {
                     if (annoEditRights.Mode == AccessMode.READONLY)
                     {

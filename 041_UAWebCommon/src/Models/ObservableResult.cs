@@ -42,9 +42,13 @@ public class ObservableResult<T>
     }
 
     /// <summary>
-    /// There is no parameterless constructor. The collection and the single object both start as
-    /// null in either mode, so callers must assign them.
+    /// A result made without arguments is a single result. The collection and the single object
+    /// both start as null in either mode, so callers must assign them.
     /// </summary>
+    public ObservableResult() : this(true)
+    {
+    }
+
     public ObservableResult(bool bIsSingle)
     {
         this._bIsSingle = bIsSingle;

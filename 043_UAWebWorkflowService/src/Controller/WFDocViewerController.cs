@@ -261,7 +261,7 @@ namespace UAWebWorkflowService.Controller
                 try
                 {
                     // The lock state is returned as its integer value.
-                    DocEditLockedType result = UAManagement.Capture.Document.CheckDocEditLockedState(sDocID, User.Identity.Name, baseSystemContext ) ;
+                    DocEditLockedState result = UAManagement.Capture.Document.CheckDocEditLockedState(sDocID, User.Identity.Name, baseSystemContext ) ;
 
                     return Ok((int)result);
                 }
@@ -422,10 +422,10 @@ namespace UAWebWorkflowService.Controller
                 UAManagement.FENSAREX.User.LoadUserSetting(User.Identity.Name, "WF_EXTERN_STD_VIEW_MODE", out sUserSetting, out sUserSettingDesc, dbConnectionUD);
                 STD_ZOOM_MODE zoomMode ;
                 // Enum.TryParse also accepts numbers outside the defined members, so only text
-                // that does not parse falls back to CONTENT.
+                // that does not parse falls back to FIT_WIDTH.
                 if (!Enum.TryParse(sUserSetting, out zoomMode))
                 {
-                    zoomMode = STD_ZOOM_MODE.CONTENT;
+                    zoomMode = STD_ZOOM_MODE.FIT_WIDTH;
                 }
                 return zoomMode;
             }

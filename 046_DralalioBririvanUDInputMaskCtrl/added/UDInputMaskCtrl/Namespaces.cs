@@ -1,10 +1,14 @@
 // Added for the build: namespaces that files of this assembly (or of the assemblies above it, for
 // the ones named after this assembly) name only in a using directive, with no type of them in use.
 // No file in the tree declares them. Declaring them lets those directives compile; they hold nothing.
-namespace DralaLio.CrossArchiv { }
+namespace common_cs.Controls { }
 namespace Dralalio.ArchivDLL.ERFASSUNG.RECHNUNGSEINGANG { }
 namespace Dralalio.Bririvan.DBUtils { }
 namespace Dralalio.Bririvan.Touch { }
+namespace Dralalio.Bririvan.UDDataUICtrl.DBAuswertung { }
+namespace Dralalio.Bririvan.UDDataUICtrl.DBSuche { }
+namespace Dralalio.Bririvan.UDDataUICtrl.Dialogs { }
+namespace Dralalio.Bririvan.UDDataUICtrl.FibuExtension { }
 namespace Dralalio.Bririvan.UDErfassungCtrl { }
 namespace Dralalio.Bririvan.UDFibu.UDErfassungCtrl.DBErfassung { }
 namespace Dralalio.Bririvan.UDFibu.UDErfassungCtrl.DBErfassung.DBErfassungVorlageExporter { }
@@ -23,8 +27,10 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl.Dialoge { }
 namespace Dralalio.Bririvan.UDInputMaskCtrl.KI { }
 namespace Dralalio.Bririvan.UDXBRL { }
 namespace Dralalio.Common.Felder { }
+namespace Dralalio.Common.Fibukonto { }
 namespace Dralalio.Common.FibuKontoResolver { }
 namespace Dralalio.Common.UnidesDLL { }
+namespace DralaLio.CrossArchiv { }
 namespace Dralalio.Ctrl { }
 namespace Dralalio.DBUtils { }
 namespace Dralalio.DocInfoHelper { }
@@ -46,6 +52,7 @@ namespace Dralalio.Session.Context { }
 namespace Dralalio.Spezial { }
 namespace Dralalio.Structures { }
 namespace Dralalio.Tools { }
+namespace Dralalio.UACommonDlg.Flat { }
 namespace Dralalio.UACommonUD.Datenklassen { }
 namespace Dralalio.UACommonUD.ExternalDestWord { }
 namespace Dralalio.UACommonUD.ExternalFibu.FIBU { }
@@ -70,4 +77,3 @@ namespace UDErfassungOCR { }
 namespace UDErfassungUltra { }
 namespace UniBilling { }
 namespace UniBilling.Utils { }
-namespace common_cs.Controls { }

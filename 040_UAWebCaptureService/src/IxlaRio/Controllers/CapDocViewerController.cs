@@ -201,7 +201,7 @@ namespace IxlaRio.Controllers
                 return new DOC_PAGE_BASE64();
             }
 
-            return docAccess.GetDocumentPageItems(pageUid, docItemEnabled: true, thumbEnabled: true, thumbOnly: false, orgIgnored: true);
+            return docAccess.GetDocumentPageItems(pageUid, true, false, true, true);
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace IxlaRio.Controllers
 
                 if (!Enum.TryParse(settingWert, out STD_ZOOM_MODE std_zoom_mode))
                 {
-                    std_zoom_mode = UAWebCommon.Models.STD_ZOOM_MODE.zoomIt;
+                    std_zoom_mode = UAWebCommon.Models.STD_ZOOM_MODE.FIT_WIDTH;
                 }
 
                 return std_zoom_mode;

@@ -1062,7 +1062,7 @@ namespace UAWebCaptureService.Controller
                     ZUGPFeRDIndexInfo = capIndex.ZUGFeRD.GetInfoData();
                 }
 
-                List<CWFHistoryEntry> workflowHist = new List<CWFHistoryEntry>();
+                List<Dralalio.ApproveService.CWFHistoryEntry> workflowHist = new List<Dralalio.ApproveService.CWFHistoryEntry>();
 
                 var workflowManager = new WorkflowManagerBase(settings.BaseSystemContext);
                 workflowHist.AddRange(workflowManager.GetWFHistoryEntrysFromDocId(sHeftId));
@@ -1273,7 +1273,7 @@ namespace UAWebCaptureService.Controller
                         ZUGPFeRDIndexInfo = CapIndex.ZUGFeRD.GetInfoData();
                     }
 
-                    List<CWFHistoryEntry> workflowHist = new List<CWFHistoryEntry>();
+                    List<Dralalio.ApproveService.CWFHistoryEntry> workflowHist = new List<Dralalio.ApproveService.CWFHistoryEntry>();
 
                     var x = new WorkflowManagerBase(settings.BaseSystemContext);
                     using (OdbcConnection con = new OdbcConnection(settings.BaseSystemContext.ConContext.ConnStrUD))

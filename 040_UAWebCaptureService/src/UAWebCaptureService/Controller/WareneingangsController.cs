@@ -33,7 +33,7 @@ namespace UAWebCaptureService.Controller
                 using (var con = new OdbcConnection(baseSystemContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    Dralalio.UACommonDlg.WaWiOrders.BuWkModel[] allBu = Dralalio.UACommonDlg.WaWiOrders.BuWkModel.GetAll(con, requestInfo.KANZLEI, requestInfo.MANDNR, requestInfo.BETRIEBNR, (int)baseSystemContext.ConContext.Fibu, (BuWkMng.WK_TYPE)requestInfo.WK_TYPE, requestInfo.FROM, requestInfo.TO, requestInfo.KREDITOR, requestInfo.FILL_SPLIT_MARK_INFO);
+                    Dralalio.UACommonDlg.WaWiOrders.BuWkModel[] allBu = Dralalio.UACommonDlg.WaWiOrders.BuWkModel.GetAll(con, requestInfo.KANZLEI, requestInfo.MANDNR, requestInfo.BETRIEBNR, (int)baseSystemContext.ConContext.Fibu, (Dralalio.UACommonDlg.Wawi.BuWkMng.WK_TYPE)requestInfo.WK_TYPE, requestInfo.FROM, requestInfo.TO, requestInfo.KREDITOR, requestInfo.FILL_SPLIT_MARK_INFO);
 
                     if (allBu != null)
                     {

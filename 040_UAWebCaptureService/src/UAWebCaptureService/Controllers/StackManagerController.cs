@@ -37,7 +37,7 @@ namespace UAWebCaptureService.Controllers
                 return Unauthorized(new AuthenticationHeaderValue[] { Request.Headers.Authorization });
             }
 
-            ObservableResult<RealTreeNode> resObs = new ObservableResult<RealTreeNode>(isResultObject: false);
+            ObservableResult<RealTreeNode> resObs = new ObservableResult<RealTreeNode>(false);
 
             try
             {
@@ -73,7 +73,7 @@ namespace UAWebCaptureService.Controllers
                 return Unauthorized(new AuthenticationHeaderValue[] { Request.Headers.Authorization });
             }
 
-            ObservableResult<string> resObs = new ObservableResult<string>(isResultObject: false);
+            ObservableResult<string> resObs = new ObservableResult<string>(false);
 
             try
             {
@@ -107,7 +107,7 @@ namespace UAWebCaptureService.Controllers
                 return Unauthorized(new AuthenticationHeaderValue[] { Request.Headers.Authorization });
             }
 
-            ObservableResult<string> resObs = new ObservableResult<string>(isResultObject: false);
+            ObservableResult<string> resObs = new ObservableResult<string>(false);
 
             try
             {
@@ -1045,7 +1045,7 @@ namespace UAWebCaptureService.Controllers
                 return Unauthorized(new AuthenticationHeaderValue[] { Request.Headers.Authorization });
             }
 
-            ObservableResult<string> resObs = new ObservableResult<string>(isResultObject: false);
+            ObservableResult<string> resObs = new ObservableResult<string>(false);
 
             try
             {
@@ -1124,7 +1124,7 @@ namespace UAWebCaptureService.Controllers
 
                 foreach (var docId in sArrDocID)
                 {
-                    StringResult resSplitDoc = c.SplitDocument(docId, nMandNr, nKanzlei);
+                    StringResult resSplitDoc = c.SplitDocument(docId, nMandNr, nKanzlei, common_cs.UniarchModul.CAP_WEB);
 
                     if (resSplitDoc.Error != null)
                     {
@@ -1231,7 +1231,7 @@ namespace UAWebCaptureService.Controllers
 
             try
             {
-                resObs = c.AppendPagesToPreviousDoc(sArrDocID, nMandNr);
+                resObs = c.AppendPagesToPreviousDoc(sArrDocID, nMandNr, common_cs.UniarchModul.CAP_WEB);
 
             }
             catch (Exception ex)
@@ -1266,7 +1266,7 @@ namespace UAWebCaptureService.Controllers
             try
             {
 
-                BoolResult resMerge = c.MergeDocument(arrPageUIDs);
+                BoolResult resMerge = c.MergeDocument(arrPageUIDs, common_cs.UniarchModul.CAP_WEB);
 
                 if (resMerge.Error != null)
                 {
@@ -1519,7 +1519,7 @@ namespace UAWebCaptureService.Controllers
             UAManagement.Context.CBaseSystemContext sysContext = MachineSettings.GetGlobalSettings().BaseSystemContext;
             try
             {
-                StackFilter stackFilter = new StackFilter(ArchivingState.All, ExportingState.All, StackFilterEditingState.All, StackFilterLightState.LightOff, User.Identity.Name, 0, sysContext);
+                StackFilter stackFilter = new StackFilter(ArchivingState.NONE, ExportingState.NONE, StackFilterEditingState.All, StackFilterLightState.LightOff, User.Identity.Name, 0, sysContext);
 
                 // Load Stackfilter Settings
                 BoolResult boolResult = stackFilter.LoadFromDB();

@@ -1,11 +1,10 @@
 // Missing own type (survey D): Dralalio.UACommonUD.ExternalFibu.IExternalFibuHelper.GetExternFibu,
 // with which the archive (Archive.11) and the system job actions get the connector of the Fibu the
 // installation is set up for. The choice is the one of SystemJobExecuteActions.CreateExternFibu:
-// SELF uses DATEV, DATEV Pro (FibuExtension "DATEVPRO") or Integra (FibuExtension "INTEGRA"), WACHS the
-// WAC connector; FAV7, FAVW, KANZLEI_RECHTSWESEN and all other Fibus have none. backendMode is handed
-// to the DATEV connectors (no dialogs in service jobs). bCreated tells whether a connector was made.
-// ADDON and ADATA have their own connectors (CAddConnect, CAdataConnect), which are not in the
-// sources yet; until they are, those Fibus get none here either.
+// SELF uses DATEV, DATEV Pro (FibuExtension "DATEVPRO") or Integra (FibuExtension "INTEGRA"), ADDON
+// and ADATA their own connectors (CAddConnect, CAdataConnect), WACHS the WAC connector; FAV7, FAVW,
+// KANZLEI_RECHTSWESEN and all other Fibus have none. backendMode is handed to the DATEV connectors
+// (no dialogs in service jobs). bCreated tells whether a connector was made.
 using common_cs;
 using Dralalio.Context;
 using Dralalio.UACommonUD.FibuSettingsCtrl;
@@ -33,6 +32,12 @@ namespace Dralalio.UACommonUD.ExternalFibu
                     }
                     else
                         ef = new CDatevConnect(sysContext, usrContext, mandContext, backendMode);
+                    break;
+                case FIBU.ADDON:
+                    ef = new CAddConnect(sysContext, usrContext, mandContext);
+                    break;
+                case FIBU.ADATA:
+                    ef = new CAdataConnect(sysContext, usrContext, mandContext);
                     break;
                 case FIBU.WACHS:
                     ef = new CWACConnect(sysContext, usrContext, mandContext);

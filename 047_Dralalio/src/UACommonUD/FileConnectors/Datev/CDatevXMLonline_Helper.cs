@@ -106,10 +106,10 @@ namespace Dralalio.UACommonUD.FileConnectors.Datev
                     string sIdIn = "";
                     string sSql = "";
 
-                    // Mapping filters by a single stack and binds only ids[0]. Folder and Heading
+                    // Stack filters by a single stack and binds only ids[0]. Folder and Document
                     // build an IN list with one placeholder per id, in the same order as the
                     // binding loop below.
-                    if (nodeType == NodeType.Mapping)
+                    if (nodeType == NodeType.Stack)
                     {
                         sIdIn = @"inner join SYS_MAPPEN sm on sdh.MAPPEN_ID = sm.ID
 inner join SYS_STAPEL ss on sm.STAPEL_ID = ss.ID";
@@ -121,9 +121,9 @@ inner join SYS_STAPEL ss on sm.STAPEL_ID = ss.ID";
                         sSql = "sm.ID IN (";
                     }
 
-                    if (nodeType == NodeType.Folder || nodeType == NodeType.Heading)
+                    if (nodeType == NodeType.Folder || nodeType == NodeType.Document)
                     {
-                        if (nodeType == NodeType.Heading)
+                        if (nodeType == NodeType.Document)
                         {
                             sSql = "sdh.ID IN (";
                         }
@@ -153,9 +153,9 @@ inner join (select si.HEFT_ID
 
                     using (OdbcCommand cmd = new OdbcCommand(sql, con))
                     {
-                        if (nodeType == NodeType.Mapping)
+                        if (nodeType == NodeType.Stack)
                             cmd.Parameters.AddWithValue("", ids[0]);
-                        if (nodeType == NodeType.Folder || nodeType == NodeType.Heading)
+                        if (nodeType == NodeType.Folder || nodeType == NodeType.Document)
                         {
                             foreach (string sId in ids)
                                 cmd.Parameters.AddWithValue("", sId);

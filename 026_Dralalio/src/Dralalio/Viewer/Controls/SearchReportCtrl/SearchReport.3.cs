@@ -775,7 +775,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                     case Archive.ArchiveNewDocumentResult.OK:
                         MessageBox.Show("Archivierung erfolgreich", "Datei hinzufügen", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
-                    case Archive.ArchiveNewDocumentResult.ERROR_ATTACH:
+                    case Archive.ArchiveNewDocumentResult.PAGE_CREATION_ERROR:
                         MessageBox.Show("Die Datei konnte nicht hinzugefügt werden.", "Datei hinzufügen", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
                     default:
@@ -847,7 +847,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
             List<DlgWiedervorlageCap.UID_ARO> sammeln = SammelUidAros();
 
-            var dlg = new global::UACommonDlg.DlgWiedervorlageCap(Context.UserContext, sammeln.ToArray());
+            var dlg = new global::UACommonDlg.DlgWiedervorlageCap(Context.UserContext, sammeln.ToArray(), DlgWiedervorlageCap.WVZIEL.Vorgang);
             dlg.ShowDialog();
         }
 
@@ -879,7 +879,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
             // Same collection as for a follow-up, but the dialog is opened with e-mail as its
             // target.
-            var dlg = new global::UACommonDlg.DlgWiedervorlageCap(Context.UserContext, sammeln.ToArray(), DlgWiedervorlageCap.WVZIEL.EMAIL);
+            var dlg = new global::UACommonDlg.DlgWiedervorlageCap(Context.UserContext, sammeln.ToArray(), DlgWiedervorlageCap.WVZIEL.Mail);
             dlg.ShowDialog();
         }
 

@@ -51,8 +51,8 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
 			// Only these two results block sending. Every other compatibility result continues.
 			WorkflowManager.AROResult result = wfManager.GetAROCompatibility(selectedUIDs.ToArray());
-			if (result == WorkflowManager.AROResult.ONE_ARO_WITH_NON_ARO ||
-			    result == WorkflowManager.AROResult.ONE_ARO_FROM_MULTIPLE_ARO_ASSIGNMENT)
+			if (result == WorkflowManager.AROResult.IS_RECHNUNG_AND_NO_RECHNUNG_MIXED ||
+			    result == WorkflowManager.AROResult.IS_RECHNUNG_ARO_NOT_EQUALS)
 			{
 				DetailMessageBox.Show($"Die ausgewählten Einträge können nicht verschickt werden!\n\nDies kann folgende Gründe haben:\n" +
 				                      $"\t1. Sie haben Allgemeine Dokumente und Rechnungsdokumente in Ihrer Auswahl.\n" +
@@ -131,7 +131,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 				foreach (StartWorkflowResult se in wfManager.StartWorkflowFromArc(
 					         selectedUIDs.ToArray(), Context.UserContext, isMasse))
 				{
-					if (se.Error == StartWorkflowResult.WorkflowError.None &&
+					if (se.Error == StartWorkflowResult.WorkflowError.NONE &&
 					    se.WFID != Guid.Empty)
 					{
 						string docInfo = wfManager.GetInfoStringFromUID_THIS(se.DocId);
@@ -140,7 +140,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 							sendenOk.Add(docInfo);
 						}
 					}
-					else if (se.Error != StartWorkflowResult.WorkflowError.None &&
+					else if (se.Error != StartWorkflowResult.WorkflowError.NONE &&
 					         se.WFID == Guid.Empty)
 					{
 						string docInfo = wfManager.GetInfoStringFromUID_THIS(se.DocId);

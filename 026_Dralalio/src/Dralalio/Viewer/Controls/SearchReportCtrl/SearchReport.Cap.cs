@@ -25,7 +25,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                 return;
             List<DlgWiedervorlageCap.UID_ARO> idArr2Save = this.SammelUidAros();
 
-            DlgWiedervorlageCap dlgWV = new DlgWiedervorlageCap(this.Context.UserContext, idArr2Save.ToArray(), DlgWiedervorlageCap.WVZIEL.TF);
+            DlgWiedervorlageCap dlgWV = new DlgWiedervorlageCap(this.Context.UserContext, idArr2Save.ToArray(), DlgWiedervorlageCap.WVZIEL.DeepLink);
             dlgWV.ShowDialog();
             return;
         }
@@ -234,7 +234,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
                                 if (cCapDoc != null)
                                 {
-                                    searchResFolder.AddDocument(cCapDoc);
+                                    searchResFolder.AddDocument(cCapDoc, -1);
                                 }
                                 else
                                 {
@@ -268,20 +268,20 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
                             // XLS and any unknown type throw, which the outer catch reports as
                             // UNKNOWN_ERROR after cleanup.
-                            var expType = EXPORT_TYPE.ORIGINAL;
+                            var expType = EXPORT_TYPE.ORG;
                             switch (dlgExpAs.ExpType)
                             {
-                                case DlgExportAs.DLGPicExpTypes.ORIG:
-                                    expType = EXPORT_TYPE.ORIGINAL;
+                                case DlgExportAs.DLGPicExpTypes.FILE:
+                                    expType = EXPORT_TYPE.ORG;
                                     break;
                                 case DlgExportAs.DLGPicExpTypes.PDF:
                                     expType = EXPORT_TYPE.PDF;
                                     break;
-                                case DlgExportAs.DLGPicExpTypes.TIFF:
-                                    expType = EXPORT_TYPE.TIFF;
+                                case DlgExportAs.DLGPicExpTypes.RTF:
+                                    expType = EXPORT_TYPE.RTF;
                                     break;
-                                case DlgExportAs.DLGPicExpTypes.JPG:
-                                    expType = EXPORT_TYPE.JPG;
+                                case DlgExportAs.DLGPicExpTypes.HTML:
+                                    expType = EXPORT_TYPE.HTML;
                                     break;
                                 case DlgExportAs.DLGPicExpTypes.XLS:
                                     throw new Exception("XLS Format wird nicht unterstützt.");
@@ -595,7 +595,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
                                 if (cCapDoc != null)
                                 {
-                                    searchResFolder.AddDocument(cCapDoc);
+                                    searchResFolder.AddDocument(cCapDoc, -1);
                                 }
                                 else
                                 {
@@ -623,17 +623,17 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                             bool bTxt = false;
                             bool bPdf = false;
 
-                            var expType = EXPORT_TYPE.ORIGINAL;
+                            var expType = EXPORT_TYPE.ORG;
                             switch (dlgExpAs.ExpType)
                             {
-                                case DlgExportAs.DLGPicExpTypes.ORIG:
-                                    expType = EXPORT_TYPE.ORIGINAL;
+                                case DlgExportAs.DLGPicExpTypes.FILE:
+                                    expType = EXPORT_TYPE.ORG;
                                     break;
                                 case DlgExportAs.DLGPicExpTypes.PDF:
                                     expType = EXPORT_TYPE.PDF;
                                     break;
-                                case DlgExportAs.DLGPicExpTypes.TIFF:
-                                case DlgExportAs.DLGPicExpTypes.JPG:
+                                case DlgExportAs.DLGPicExpTypes.RTF:
+                                case DlgExportAs.DLGPicExpTypes.HTML:
                                 case DlgExportAs.DLGPicExpTypes.XLS:
                                     throw new Exception($"{dlgExpAs.ExpType} Format wird nicht unterstützt.");
                                 default:

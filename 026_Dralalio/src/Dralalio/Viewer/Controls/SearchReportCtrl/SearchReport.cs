@@ -127,7 +127,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 				{
 					grid.DisplayLayout.Bands[0].Columns[i].Hidden = true;
 				}
-				else if(_SearchMode != enumSearchMode.e_Datasource_Mode && visibleFields != null && visibleFields.Length > 0)
+				else if(_SearchMode != SEARCH_MODE.CLASSIC && visibleFields != null && visibleFields.Length > 0)
 				{
 					if(!Array.Exists(visibleFields, delegate(FelderbeschrBase f) { return f._externName == colName; }))
 						grid.DisplayLayout.Bands[0].Columns[i].Hidden = true;
@@ -143,7 +143,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 			{
 				// The system fields exist only in datasource mode. In other modes this does
 				// nothing.
-				if(_SearchMode != enumSearchMode.e_Datasource_Mode)
+				if(_SearchMode != SEARCH_MODE.CLASSIC)
 					return;
 
 				if(grid.DisplayLayout.Bands[0].Columns.Count > 6)
@@ -248,15 +248,15 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                     // get no appearance or tooltip.
                     switch ((ArcDocLock.LOCK_TYPE)lockmode)
                     {
-                        case ArcDocLock.LOCK_TYPE.ALLOW_ONE_VERSION_LOCAL:
-                        case ArcDocLock.LOCK_TYPE.ALLOW_ONE_VERSION_MULIT:
+                        case ArcDocLock.LOCK_TYPE.MULTI:
+                        case ArcDocLock.LOCK_TYPE.MULTI_ALL_VERSIONS:
                             
                             SetApperance(lockModeColumn, this.TrefferListe.DisplayLayout.Appearances["MULTI_ALL_VERSIONS_LOCK_MODE" + Kontext_Revision]);
                             lockModeColumn.ToolTipText = "Die Heftung wird bearbeitet (Bearbeitung durch mehrere Benutzer möglich)";                   
                             break;
 
-                        case ArcDocLock.LOCK_TYPE.FORCE:
-                        case ArcDocLock.LOCK_TYPE.DENY_ONE_VERSION_LOCAL:
+                        case ArcDocLock.LOCK_TYPE.EXCLUSIVE:
+                        case ArcDocLock.LOCK_TYPE.EXCLUSIVE_ALL_VERSIONS:
                             
                             SetApperance(lockModeColumn, this.TrefferListe.DisplayLayout.Appearances["EXCLUSIVE_ALL_VERSIONS_LOCK_MODE" + Kontext_Revision]);
                             lockModeColumn.ToolTipText = "Die Heftung wird exklusiv bearbeitet (Bearbeitung nur durch aktuellen Benutzer möglich)";
@@ -521,7 +521,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
 			// In datasource mode the captions are sorted before hashing, so the same columns in a
 			// different query order map to the same stored profile.
-			if(_SearchMode == enumSearchMode.e_Datasource_Mode)
+			if(_SearchMode == SEARCH_MODE.CLASSIC)
 				captions.Sort();
 			
 			string strCaptions = "";
@@ -736,7 +736,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 			WorkflowManager wm = new WorkflowManager(Context.SystemContext);
 			var isOkay = wm.GetAROCompatibility(UIDList.ToArray());
 
-			if(isOkay == WorkflowManager.AROResult.Partial || isOkay == WorkflowManager.AROResult.No)
+			if(isOkay == WorkflowManager.AROResult.IS_RECHNUNG_AND_NO_RECHNUNG_MIXED || isOkay == WorkflowManager.AROResult.IS_RECHNUNG_ARO_NOT_EQUALS)
 			{
 				tsmi_SendAsWorkflow.Visible = false;
 				System.Console.WriteLine("tsmi_SendWorkflow.Visible = false");
@@ -751,7 +751,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 			{
 				con.Open();
 
-				ArcServer[] servers = Server.GetAllByType(WCFServerType.WorkflowServer, con);
+				ServerInfo[] servers = Server.GetAllByType(WCFServerType.WorkflowServer, con);
 
 				// With no workflow server registered, the item is hidden whatever the ARO check
 				// decided.

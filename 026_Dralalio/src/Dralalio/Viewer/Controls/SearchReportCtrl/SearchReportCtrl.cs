@@ -151,7 +151,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
         private bool m_bWasInProjectMode = false;
         protected bool m_bSearchLastRevisionDocs = true;
 
-        private SEARCH_MODE _SearchMode = SEARCH_MODE.DEFAULT;
+        private SEARCH_MODE _SearchMode = SEARCH_MODE.CLASSIC;
 
         protected List<FelderbeschrBase> FelderBeschr = new List<FelderbeschrBase>();
 
