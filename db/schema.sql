@@ -889,3 +889,25 @@ CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_XMLS_ARC (
   DATA                         LONGTEXT NULL,
   PRIMARY KEY (HEFT_ID)
 );
+
+CREATE TABLE IF NOT EXISTS SYS_MODUL_VERSIONS (
+  MODUL                        INT NOT NULL,
+  VERSION                      VARCHAR(50) NULL,
+  GEAENDERT                    DATETIME NULL,
+  PRIMARY KEY (MODUL)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_COLSETTINGS (
+  KUERZEL                      VARCHAR(64) NOT NULL,
+  MODUL                        INT NOT NULL,
+  COLHASH                      VARCHAR(64) NOT NULL,
+  SETTINGS                     LONGTEXT NULL,
+  PRIMARY KEY (KUERZEL, MODUL, COLHASH)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_INDEX (
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  NAME                         VARCHAR(255) NOT NULL,
+  WERT                         VARCHAR(2000) NULL,
+  KEY (HEFT_ID)
+);

@@ -268,7 +268,7 @@ namespace UAServiceLib
                     this.Credentials.ServiceCertificate.SetCertificate(StoreLocation.LocalMachine, StoreName.My, X509FindType.FindBySubjectDistinguishedName, result.Result);
                     this.Credentials.UserNameAuthentication.UserNamePasswordValidationMode = System.ServiceModel.Security.UserNamePasswordValidationMode.Custom;
                     this.Authorization.PrincipalPermissionMode = PrincipalPermissionMode.None;
-                    this.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator = new UserAuthenticator(servInfo.ID);
+                    this.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator = new common_cs.UserAuthenticator(servInfo.ID);
                     EndpointAddress adr = new EndpointAddress(adress, EndpointIdentity.CreateDnsIdentity(servInfo.HOST), new System.ServiceModel.Channels.AddressHeader[0]);
 
                     this.AddServiceEndpoint(typeof(IServiceUA), oWsBind, adress).Address = adr;
@@ -283,7 +283,7 @@ namespace UAServiceLib
             {
                 Uri adress = new Uri(GetHttpAddress());
                 this.Authorization.PrincipalPermissionMode = PrincipalPermissionMode.None;
-                this.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator = new UserAuthenticator(servInfo.ID);
+                this.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator = new common_cs.UserAuthenticator(servInfo.ID);
                 this.AddServiceEndpoint(typeof(IServiceUA), oWsBind, adress);
             }
         }

@@ -679,7 +679,7 @@ namespace ApproveService
 
                 // Types without an assembly in the XAML resolve against the assembly of
                 // ActivityLib; any load error yields null.
-                Assembly o = Assembly.GetAssembly(typeof(ActivityLib.ArchivAblage));
+                Assembly o = Assembly.GetAssembly(typeof(ActivityLib.SendMail));
                 XamlXmlReaderSettings settings = new XamlXmlReaderSettings { LocalAssembly = o };
 
                 oActivity = ActivityXamlServices.Load(new XamlXmlReader(sWorkflow, settings));

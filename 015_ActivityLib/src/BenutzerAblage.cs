@@ -71,7 +71,7 @@ namespace ActivityLib
                     sKuerzel = CW.Absender;
 
                 OdbcConnection Con = new OdbcConnection();
-                Con.ConnectionString = CW.BririvanConnStr;
+                Con.ConnectionString = CW.UnidesConnStr;
                 // An open failure is swallowed, so the first ExecuteNonQuery below is where a
                 // connection problem surfaces.
                 try
@@ -88,15 +88,15 @@ namespace ActivityLib
                     sKuerzel = CW.Absender;
 
                 OdbcCommand CMD = new OdbcCommand("UPDATE SYS_DMS_JOBS SET WFMODUL = ?, STATUS = ?, AN = ?, EmpfaengerArt = ?, WFCOMPLETEDSTATUS = ? WHERE ID = ?", Con);
-                // A MandNr of -1 forces the module to WFUser whatever Modul says.
+                // A MandNr of -1 forces the module to Unides whatever Modul says.
                 if (CW.MandNr == -1)
-                    if (enmModul != AblageTyp.WFUser)
-                        enmModul = AblageTyp.WFUser;
+                    if (enmModul != AblageTyp.Unides)
+                        enmModul = AblageTyp.Unides;
 
                 // ODBC binds "?" markers by position, so parameters must be added in the order of
                 // the SET and WHERE columns.
                 CMD.Parameters.AddWithValue("", (int)enmModul);
-                CMD.Parameters.AddWithValue("", (int)WFStatus.WFUnread); //Status = WFUnread 
+                CMD.Parameters.AddWithValue("", (int)JobStatus.Completed); //Status = Completed (4), as in GruppenAblage
                 CMD.Parameters.AddWithValue("", sKuerzel);
 
                 //wird auf AN gesetzt

@@ -70,7 +70,7 @@ namespace ActivityLib
                     sKuerzel = CW.Absender;
 
                 OdbcConnection Con = new OdbcConnection();
-                Con.ConnectionString = CW.BririvanConnStr;
+                Con.ConnectionString = CW.UnidesConnStr;
                 // An open failure is swallowed; the first ExecuteNonQuery below then throws
                 // instead.
                 try
@@ -87,15 +87,15 @@ namespace ActivityLib
                     sKuerzel = CW.Absender;
 
                 OdbcCommand CMD = new OdbcCommand("UPDATE SYS_DMS_JOBS SET WFMODUL = ?, STATUS = ?, AN = ?, EmpfaengerArt = ?, WFCOMPLETEDSTATUS = ? WHERE ID = ?", Con);
-                // A MandNr of -1 forces the module to WFUser regardless of Modul.
+                // A MandNr of -1 forces the module to Unides regardless of Modul.
                 if (CW.MandNr == -1)
-                    if (enmModul != AblageTyp.WFUser)
-                        enmModul = AblageTyp.WFUser;
+                    if (enmModul != AblageTyp.Unides)
+                        enmModul = AblageTyp.Unides;
 
                 // Parameters bind to "?" markers by position; keep them in the order of the SQL
                 // columns.
                 CMD.Parameters.AddWithValue("", (int)enmModul);
-                CMD.Parameters.AddWithValue("", (int)WFStatus.WFUnread); //Status = WFUnread 
+                CMD.Parameters.AddWithValue("", (int)JobStatus.Completed); //Status = Completed (4), as in GruppenAblage
                 CMD.Parameters.AddWithValue("", sKuerzel);
 
                 //wird auf AN gesetzt

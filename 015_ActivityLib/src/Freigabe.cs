@@ -90,7 +90,7 @@ namespace ActivityLib
                 sKuerzel = wfData.Absender;
             }
 
-            if (!CWFDataHelper.InviteUser(context, sKuerzel, sTemp, "Genehmigung", CONTAINERTYPE.USER, uniicon))
+            if (!CWFDataHelper.InviteUser(context, sKuerzel, sTemp, "Genehmigung", string.Empty, string.Empty, CONTAINERTYPE.USER, uniicon))
             {
                 throw new Exception(String.Format("Benutzer \"{0}\" konnte nicht eingeladen werden.", sKuerzel));
             }

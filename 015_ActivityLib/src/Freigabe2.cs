@@ -82,7 +82,7 @@ namespace ActivityLib
             }
             // The invitation must succeed before the bookmark is created; otherwise nothing would
             // ever resume the workflow.
-            if(!CWFDataHelper.InviteUser(context, sKuerzel, username, "Genehmigung", CONTAINERTYPE.Standard, unidesConn))
+            if(!CWFDataHelper.InviteUser(context, sKuerzel, username, "Genehmigung", string.Empty, string.Empty, CONTAINERTYPE.USER, unidesConn))
             {
                 throw new Exception(string.Format("Benutzer \"{0}\" konnte nicht eingeladen werden.", sKuerzel));
             }

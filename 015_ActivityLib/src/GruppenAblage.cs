@@ -78,9 +78,9 @@ namespace ActivityLib
                     WFStatusCode = String.Empty;
                 }
 
-                if (data.MandNr == -1 && modul != AblageTyp.ATStandard)
+                if (data.MandNr == -1 && modul != AblageTyp.Unides)
                 {
-                    modul = AblageTyp.ATStandard;
+                    modul = AblageTyp.Unides;
                 }
 
                 command.Parameters.AddWithValue("", (int)modul);

@@ -89,7 +89,7 @@ namespace ActivityLib
             // The invitation must succeed, and the instance store must be reachable, before a
             // bookmark is created. This way the workflow never idles on a bookmark that cannot be
             // persisted.
-            if (!Types.CWFDataHelper.InviteUser(context, username, strThisStepGuid, "Genehmigung", CONTAINERTYPE.GROUP, dblocalDataProvider))
+            if (!Types.CWFDataHelper.InviteUser(context, username, strThisStepGuid, "Genehmigung", string.Empty, string.Empty, CONTAINERTYPE.GROUP, dblocalDataProvider))
             {
                 throw new Exception(string.Format("Gruppe \"{0}\" konnte nicht eingeladen werden.", username));
             }

@@ -70,7 +70,7 @@ namespace ActivityLib
 
             // The group must be invited before the bookmark is created. If the invitation fails,
             // the activity faults and nothing is left waiting.
-            if (CWFDataHelper.InviteUser(context, user, instId, "Kenntnisnahme", CONTAINERTYPE.WF, conn) == false)
+            if (CWFDataHelper.InviteUser(context, user, instId, "Kenntnisnahme", string.Empty, string.Empty, CONTAINERTYPE.GROUP, conn) == false)
             {
                 throw new Exception(string.Format("Gruppe \"{0}\" konnte nicht eingeladen werden.", user));
             }

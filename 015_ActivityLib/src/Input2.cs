@@ -65,7 +65,7 @@ namespace ActivityLib
 			CWFData sysData = CWFDataHelper.GetSystemVar(context);
 			if (sysData != null)
 			{
-				OdbcConnection conn = new OdbcConnection(sysData.BririvanConnStr);
+				OdbcConnection conn = new OdbcConnection(sysData.UnidesConnStr);
 				try
 				{
 					// An open failure is swallowed; SetWorkflowStep then receives a closed

@@ -56,7 +56,7 @@ namespace ActivityLib
 			CWFData sysData = CWFDataHelper.GetSystemVar(context);
 			if (sysData != null)
 			{
-                OdbcConnection conn = new OdbcConnection(sysData.BririvanConnStr);
+                OdbcConnection conn = new OdbcConnection(sysData.UnidesConnStr);
                 try
 				{
 					// Failure to open is ignored; the step is still written with a closed

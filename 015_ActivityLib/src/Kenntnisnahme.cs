@@ -77,7 +77,7 @@ namespace ActivityLib
                 Console.WriteLine("Freigabe Exception : " + exe.ToString());
             }
 
-            if (!CWFDataHelper.InviteUser(context, sKuerzel, sFreigabeInstanzId, "Kenntnisnahme", CONTAINERTYPE.CTKenntnisnahme, conn))
+            if (!CWFDataHelper.InviteUser(context, sKuerzel, sFreigabeInstanzId, "Kenntnisnahme", string.Empty, string.Empty, CONTAINERTYPE.USER, conn))
             {
                 throw new Exception(string.Format("Benutzer \"{0}\" konnte nicht eingeladen werden.", sKuerzel));
             }

@@ -62,7 +62,7 @@ namespace ActivityLib
 			if (sUser.ToUpper().Equals("SYSTEMVAR.ABSENDER"))
 				sUser = sysData.Absender;
 
-            OdbcConnection conn = new OdbcConnection(sysData.BririvanConnStr);
+            OdbcConnection conn = new OdbcConnection(sysData.UnidesConnStr);
 			// An open failure is logged only; InviteUser then gets the unopened connection.
 			try
 			{
@@ -76,8 +76,8 @@ namespace ActivityLib
 
             // A failed invitation faults the activity before any bookmark exists.
             if (!CWFDataHelper.InviteUser(context, sUser, sGuid,
-                                          "Kenntnisnahme",
-                                          CONTAINERTYPE.WORKFLOW,
+                                          "Kenntnisnahme", string.Empty, string.Empty,
+                                          CONTAINERTYPE.USER,
                                           conn))
             {
                 throw new Exception(string.Format("Benutzer \"{0}\" konnte nicht eingeladen werden.",sUser));

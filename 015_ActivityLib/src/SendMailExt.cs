@@ -377,7 +377,7 @@ namespace ActivityLib
                                         if (!string.IsNullOrWhiteSpace(usrInfo.EMAIL))
                                             lstCC.Add(usrInfo.EMAIL);
                                         else
-                                            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt. (CC)", usrInfo.CombinedUserString), WFHistoryEntryType.Warning, conUnides);
+                                            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt. (CC)", usrInfo.CombinedUserString), WFHistoryEntryType.System, conUnides);
                                     }
                                 }
                             }
@@ -393,9 +393,9 @@ namespace ActivityLib
                                 {
                                     var usrInfo = User.GetById(sKuerzel, conUnides);
                                     if (usrInfo.Error == null)
-                                        CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt.", usrInfo.CombinedUserString), WFHistoryEntryType.Warning, conUnides);
+                                        CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt.", usrInfo.CombinedUserString), WFHistoryEntryType.System, conUnides);
                                     else
-                                        CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt.", sKuerzel), WFHistoryEntryType.Warning, conUnides);
+                                        CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt.", sKuerzel), WFHistoryEntryType.System, conUnides);
                                 }
                                 else
                                     lstCC.Add(sEmail);
@@ -445,7 +445,7 @@ namespace ActivityLib
                                 if (!string.IsNullOrWhiteSpace(info.EMAIL))
                                     sSenderEmail = info.EMAIL;
                                 else
-                                    CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt. ", info.CombinedUserString), WFHistoryEntryType.Warning, conUnides);
+                                    CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), string.Format("Der Benutzer {0} hat keine E-Mail hinterlegt. ", info.CombinedUserString), WFHistoryEntryType.System, conUnides);
                             }
                         }
                     }
@@ -519,7 +519,7 @@ namespace ActivityLib
                     else
                         CHelpFunctions.LogIfNotRunAsService(string.Format("Subject : {0}\nAdressingType : {1}\nTO Email : {2}", varSubject + emaf.SubjectExtension, emaf.AdressingType.ToString(), emaf.Email), ConsoleColor.Gray);
                     CHelpFunctions.LogIfNotRunAsService(string.Format("WF_ID : {0}\nAN : {1}\nSUBJECT : {2}\nBODY+INFO : {3}\nADRESSTYPE : {4}", context.WorkflowInstanceId.ToString(), emaf.Email, varSubject + emaf.SubjectExtension, sBody, (int)emaf.AdressingType), ConsoleColor.Gray);
-                    CSammelEMail.CreateSammelEmailEintrag(context.WorkflowInstanceId.ToString(), wfdata.Workflowname, emaf.Email, varSubject + emaf.SubjectExtension, sBody, (int)(emaf.AdressingType), DateTime.Now, wfdata.AbsenderFullname, conUnides);
+                    CSammelEMail.CreateSammelEmailEintrag(context.WorkflowInstanceId.ToString(), wfdata.Workflowname, emaf.Email, varSubject + emaf.SubjectExtension, sBody, (int)(emaf.AdressingType), DateTime.Now, wfdata.AbsenderFullname, false, false, conUnides);
                 }
                 // The CC entries take the subject extension of the first To entry, or the plain
                 // subject when there are none, because CC is not tied to a single recipient.
@@ -530,7 +530,7 @@ namespace ActivityLib
                 {
                     CHelpFunctions.LogIfNotRunAsService(string.Format("CC Email : {0}", s), ConsoleColor.Gray);
                     CHelpFunctions.LogIfNotRunAsService(string.Format("CC WF_ID : {0}\nAN : {1}\nSUBJECT : {2}\nBODY+INFO : {3}\nADRESSTYPE : {4}", context.WorkflowInstanceId.ToString(), s, sActSubject, sBody, (int)EmailAdressingFormat.AdressingTypes.Normal), ConsoleColor.Gray);
-                    CSammelEMail.CreateSammelEmailEintrag(context.WorkflowInstanceId.ToString(), wfdata.Workflowname, s, sActSubject, sBody, (int)EmailAdressingFormat.AdressingTypes.Normal, DateTime.Now, wfdata.AbsenderFullname, conUnides);
+                    CSammelEMail.CreateSammelEmailEintrag(context.WorkflowInstanceId.ToString(), wfdata.Workflowname, s, sActSubject, sBody, (int)EmailAdressingFormat.AdressingTypes.Normal, DateTime.Now, wfdata.AbsenderFullname, false, false, conUnides);
                 }
                 if (conUnides.State == ConnectionState.Open)
                     conUnides.Close();
@@ -652,7 +652,7 @@ namespace ActivityLib
                             string sMsg = string.Format("Fehler beim Senden der Email an {0} von {1}{2}", emaf.Email, sSubmitter, InnerExceptionMessage);
                             try
                             {
-                                CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sMsg, varSData.Absender, WFHistoryEntryType.Warning, conUnides);
+                                CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sMsg, varSData.Absender, WFHistoryEntryType.System, conUnides);
                             }
                             catch (Exception exx)
                             {
@@ -688,7 +688,7 @@ namespace ActivityLib
                 {
                     string sMessageText = "Email-Activity ";
                     sMessageText += ": " + string.Format("Der Benutzer {0} hat keine E-Mail Adresse hinterlegt", usrInfo.CombinedUserString);
-                    CWFDataHelper.WriteDmsHistoryEntry(sWfInstanceId, sMessageText, WFHistoryEntryType.Warning, con);
+                    CWFDataHelper.WriteDmsHistoryEntry(sWfInstanceId, sMessageText, WFHistoryEntryType.System, con);
                 }
                 else
                     EmailFormats.Add(email);
@@ -710,7 +710,7 @@ namespace ActivityLib
                     Console.WriteLine("AdressingType  {0}: \n\tEmpfänger : {1} hat keine E-Mail Adresse hinterlegt", redirectedCopy.AdressingType.ToString(), sDestinationfullname);
                     string sMessageText = "Email-Activity ";
                     sMessageText += ": " + string.Format("Der Benutzer {0} hat keine E-Mail Adresse hinterlegt", sDestinationfullname);
-                    CWFDataHelper.WriteDmsHistoryEntry(sWfInstanceId, sMessageText, WFHistoryEntryType.Warning, con);
+                    CWFDataHelper.WriteDmsHistoryEntry(sWfInstanceId, sMessageText, WFHistoryEntryType.System, con);
                 }
             }
             return EmailFormats.ToArray();

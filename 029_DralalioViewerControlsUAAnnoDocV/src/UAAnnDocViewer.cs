@@ -1985,10 +1985,10 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                 dlg.SearchButtonClicked += dlg_SearchButtonClicked;
 
 				//clear the search result highlights
-        		dlg_SearchButtonClicked(this,new SearchTextInDocPressedEventArgs("",SearchTextInDocPressedEventArgs.Action.FOUND_RTF_TEXT));
+        		dlg_SearchButtonClicked(this,new SearchTextInDocPressedEventArgs("",SearchTextInDocPressedEventArgs.Action.BEGIN));
 
 				dlg.ShowDialog();
-				dlg_SearchButtonClicked(this, new SearchTextInDocPressedEventArgs("", SearchTextInDocPressedEventArgs.Action.SEARCH_DIALOG_CLOSED));
+				dlg_SearchButtonClicked(this, new SearchTextInDocPressedEventArgs("", SearchTextInDocPressedEventArgs.Action.CANCEL));
             }
         }
 

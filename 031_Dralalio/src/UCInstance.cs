@@ -23,6 +23,7 @@ using common_cs.WFJobManagment;
 using Dralalio;
 using Dralalio.Common;
 using Dralalio.Common.Dlg;
+using UACommonDlg;
 using Dralalio.UACommon;
 using Dralalio.UACommonUD;
 using Dralalio.UACommonUD.Konten;

@@ -8,6 +8,7 @@ using UAManagement.Common;
 using UAManagement.Exceptions;
 using UAManagement.Helpers;
 using UACommonDlg;
+using Dralalio.UACommonDlg;
 using common_cs;
 using Dralalio.Common;
 using Dralalio.Common.Applications;

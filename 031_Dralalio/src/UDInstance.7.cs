@@ -401,9 +401,9 @@ namespace Dralalio
                             }
                         }, "Debitoren importieren...");
 
-                        // Reads the error entries for both creditor and debitor account creation
+                        // Reads the error entries of both the creditor and the debitor import
                         // in one message, on the same open connection that was used to clear them.
-                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntriesForMulti(new DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes[] { DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.POST_CreditorCreatePersonalAccount, DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.POST_DebitorCreatePersonalAccount },
+                        string errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntriesForMulti(new DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes[] { DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_KREDI, DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_DEBI },
                                                                                                            (int)_SystemContext.Data.Fibu, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, odbcCon);
                         // An empty or whitespace message means no logged errors. Exceptions caught
                         // inside the busy dialogs were already shown and are not part of this
@@ -451,9 +451,9 @@ namespace Dralalio
                         }, "Sachkonten importieren...");
 
 
-                        // Only entries of the single-account create request type are reported, so
+                        // Only entries of the Sachkonten import request type are reported, so
                         // errors logged under other request types do not appear.
-                        string errMsgSkip = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.POST_AccountCreateSingleAccount,
+                        string errMsgSkip = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.IMPORT_SK,
                                                                                                                        (int)_SystemContext.Data.Fibu, c.DatevApiController.MandContext.Data.MandantNr, c.DatevApiController.MandContext.Data.Kanzlei, odbcCon);
                         if (!string.IsNullOrWhiteSpace(errMsgSkip))
                             DetailMessageBox.ShowSizable("Beim Importieren der Sachkonten sind Fehler aufgetreten.\nEinige Sachkonten konnten nicht importiert werden.",

@@ -10,6 +10,7 @@ using System.Data.Odbc;
 using Dralalio.DB;
 using common_cs;
 using UACommonDlg;
+using Dralalio.UACommonDlg;
 using System.Data.SqlClient;
 using Dralalio.Common;
 using Dralalio.Bririvan.UDDataUICtrl;

@@ -93,14 +93,14 @@ namespace Dralalio.Thmb
 						if (IsMappenNode(this.ThmbTree.SelectedNodes[0]))
 						{
 							// Incoming folders get no context menu at all.
-							if ((this.ThmbTree.SelectedNodes[0] as FolderNode).FolderType == FolderTypes.Eingangsmappe)
+							if ((this.ThmbTree.SelectedNodes[0] as FolderNode).FolderType == UAManagement.FolderTypes.Eingangsmappe)
 							{
 								this.ThmbTree.ContextMenuStrip = null;
 								this.m_cmsTreeOpenningNode = null;
 								return;
 							}
 							// Assistant folders get the read-only variant of the folder menu.
-							if ((this.ThmbTree.SelectedNodes[0] as FolderNode).FolderType == FolderTypes.RedepotAssistant)
+							if ((this.ThmbTree.SelectedNodes[0] as FolderNode).FolderType == UAManagement.FolderTypes.RedepotAssistant)
 							{
 								this.ThmbTree.ContextMenuStrip = this.cmsFolderAloneReadOnly;
 								return;
@@ -275,7 +275,7 @@ namespace Dralalio.Thmb
 			// For a single fixed document outside a job server export collection, the ID comes
 			// from the fixed selection. In every other case it comes from the first selected tree
 			// node, so at least one node must be selected.
-			if (_stapel.StackType != StackType.JobServerExportSammlung && m_dicSelectedDocsExtraFixed.Count == 1)
+			if (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Exports && m_dicSelectedDocsExtraFixed.Count == 1)
 			{
 				strDocID = this.m_dicSelectedDocsExtraFixed.First().Key;
 			}
@@ -317,7 +317,7 @@ namespace Dralalio.Thmb
 				var doc = this._StackManager.GetDocumentFromID(docNode.Key);
 				if (doc != null)
 				{
-					if (doc.RG_Art == DocContainerArt.InA1_xml || doc.RG_Art == DocContainerArt.InA23_xml)
+					if (doc.RG_Art == UAManagement.Capture.DocContainerArt.InA1_xml || doc.RG_Art == UAManagement.Capture.DocContainerArt.InA23_xml)
 					{
 						isZUFeRd = true;
 					}
@@ -370,7 +370,7 @@ namespace Dralalio.Thmb
 				// Standard workflow needs a standard workflow configured for the current stack
 				// module (UD or UC). It also needs a reachable workflow server, with the
 				// send-workflow option shown or always shown.
-				if ((base.Context.Modul == UniarchModul.UVStapelVerw_UD && base.Context.SystemContext.Data.StdWorkflowUD == null) || (base.Context.Modul == UniarchModul.UVStapelVerw_UC && base.Context.SystemContext.Data.StdWorkflowUC == null) || !(canWFSrv && buildwf))
+				if ((base.Context.Modul == common_cs.UniarchModul.UVStapelVerw_UD && base.Context.SystemContext.Data.StdWorkflowUD == null) || (base.Context.Modul == common_cs.UniarchModul.UVStapelVerw_UC && base.Context.SystemContext.Data.StdWorkflowUC == null) || !(canWFSrv && buildwf))
 				{
 					this.tsmi_StandardWorkflow_Doc.Enabled = false;
 					this.tsmi_StandardWorkflow_Doc.Visible = false;		

@@ -39,15 +39,15 @@ namespace Dralalio.Thmb
             Dralalio.UACommonUD.CExportKVK exportKVK;
             switch (_StackManager.GetCurrentStack().StackType)
             {
-                case UAManagement.Capture.Stapel.StackTypes.Year:
+                case UAManagement.Capture.Stapel.StackTypes.KVK08:
                     exportKVK = new CExportKVK08(base.Context.SystemContext);
                     break;
 
-                case UAManagement.Capture.Stapel.StackTypes.Month:
+                case UAManagement.Capture.Stapel.StackTypes.KVK14:
                     exportKVK = new CExportKVK14(base.Context.SystemContext);
                     break;
 
-                // Only year and month stacks have a KVK format; any other stack type returns
+                // Only the KVK stacks (cards of 2008 and 2014) have a KVK format; any other stack type returns
                 // without exporting. The wait cursor set above stays on in that case.
                 default:
                     return;
@@ -77,11 +77,11 @@ namespace Dralalio.Thmb
             Dralalio.UACommonUD.CExportKVK exportKVK;
             switch (_StackManager.GetCurrentStack().StackType)
             {
-                case UAManagement.Capture.Stapel.StackTypes.Year:
+                case UAManagement.Capture.Stapel.StackTypes.KVK08:
                     exportKVK = new CExportKVK08(base.Context.SystemContext);
                     break;
 
-                case UAManagement.Capture.Stapel.StackTypes.Month:
+                case UAManagement.Capture.Stapel.StackTypes.KVK14:
                     exportKVK = new CExportKVK14(base.Context.SystemContext);
                     break;
 
@@ -117,11 +117,11 @@ namespace Dralalio.Thmb
             Dralalio.UACommonUD.CStack stack_ = _StackManager.GetCurrentStack();
             switch (stack_.StackType)
             {
-                case UAManagement.Capture.Stapel.StackTypes.Year:
+                case UAManagement.Capture.Stapel.StackTypes.KVK08:
                     exportKVK = new CExportKVK08(base.Context.SystemContext);
                     break;
 
-                case UAManagement.Capture.Stapel.StackTypes.Month:
+                case UAManagement.Capture.Stapel.StackTypes.KVK14:
                     exportKVK = new CExportKVK14(base.Context.SystemContext);
                     break;
 
@@ -349,8 +349,8 @@ namespace Dralalio.Thmb
         {
             //Try to load sepcialised profile from datbase
             var bwSettings = (CSVExpBWSettings)CSVSettingsMan.GetProfile(this.Context.SystemContext, this.Context.UserContext, this.Context.MandantContext,
-                                                                 _StackManager.ExternFibu.SettingsProvider.ProfileExp.ProfileBW.Ask,
-                                                                 _StackManager.ExternFibu.SettingsProvider.ProfileExp.ProfileBW.StdProfileName,
+                                                                 ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_StackManager.ExternFibu.SettingsProvider).ProfileExp.ProfileBW.Ask,
+                                                                 ((Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_StackManager.ExternFibu.SettingsProvider).ProfileExp.ProfileBW.StdProfileName,
                                                                  SettingsProfile.ProfileType.BW_EXPORT, typeof(CSVExpBWSettings));
             if (bwSettings == null)
             {
@@ -463,7 +463,7 @@ namespace Dralalio.Thmb
                 string xmlfilepattern = string.Format("{0}-{1}", year, month);
                 CdatevXMLExportSettings xmlExpSettings = new CdatevXMLExportSettings()
                 {
-                    DocOutput = CdatevXMLExportSettings.DocFileOutput.SingleFoldersXml,
+                    DocOutput = CdatevXMLExportSettings.DocFileOutput.STANDARD,
                     WithAnnoBranding = this.Context.UserContext.Data.DTVXML_EXP_ANNO_BRANDING
                 };
 

@@ -275,7 +275,7 @@ namespace Dralalio.Thmb
         private void tsmiSetPersonenkonto_Click(object sender, EventArgs e)
         {
                 // The dialog opens with the current account number of the batch.
-                UACommonDlg.DlgStackSelectPersonenkonto pkDlg = new UACommonDlg.DlgStackSelectPersonenkonto(_stapel.PK_NR, base.Context, _StackManager.ExternFibu);
+                UACommonDlg.DlgStackSelectPersonenkonto pkDlg = new UACommonDlg.DlgStackSelectPersonenkonto(_stapel.PK_NR, GetCapContext(), _StackManager.ExternFibu);
                 if (pkDlg.ShowDialog() == DialogResult.OK)
                 {
                     // store to DB

@@ -26,7 +26,7 @@
         {
           return;
         }
-        CExportDatevConnect cExportDatevConnect = new CExportDatevConnect(this._StackManager.ExternFibu, ((CapContext)this._StackManager).MandantContext, true, null);
+        CExportDatevConnect cExportDatevConnect = new CExportDatevConnect(this._StackManager.ExternFibu, this._StackManager.MandantContext, true, null);
         List<Dralalio.UACommonUD.CFolder> list = new List<Dralalio.UACommonUD.CFolder>();
         if (NodeType == Dralalio.Common.UAContainerType.Folder)
         {
@@ -45,12 +45,12 @@
         }
         // The booking period string is split into two parts. An empty part becomes 0, and a part
         // that is not numeric makes int.Parse throw.
-        var valueTuple = CdatevXMLExportSettings.GetMonthYearFromStrBuPeriod(this._StackManager.AktBUPeriode);
+        var valueTuple = Dralalio.UACommonUD.FileConnectors.Datev.XML.CdatevXMLExportSettings.GetMonthYearFromStrBuPeriod(this._StackManager.AktBUPeriode);
         string item = valueTuple.Item1;
         string item2 = valueTuple.Item2;
         // Only the list that matches NodeType is passed; the others are null, so the warning check
         // sees only the selected scope.
-        var valueTuple2 = CdatevXMLExportSettings.GetDatevExportWarnTxt(((BaseModulContext)this._StackManager).SystemContext.Data.GetBaseSystemContext(), (string.IsNullOrEmpty(item) ? 0 : int.Parse(item)), (string.IsNullOrEmpty(item2) ? 0 : int.Parse(item2)), (NodeType == Dralalio.Common.UAContainerType.Stack) ? this._stapel : null, (NodeType == Dralalio.Common.UAContainerType.Folder) ? list : null, (NodeType == Dralalio.Common.UAContainerType.Document) ? list2 : null);
+        var valueTuple2 = Dralalio.UACommonUD.FileConnectors.Datev.XML.CdatevXMLExportSettings.GetDatevExportWarnTxt(this._StackManager.SystemContext.Data.GetBaseSystemContext(), (string.IsNullOrEmpty(item) ? 0 : int.Parse(item)), (string.IsNullOrEmpty(item2) ? 0 : int.Parse(item2)), (NodeType == Dralalio.Common.UAContainerType.Stack) ? this._stapel : null, (NodeType == Dralalio.Common.UAContainerType.Folder) ? list : null, (NodeType == Dralalio.Common.UAContainerType.Document) ? list2 : null);
         string item3 = valueTuple2.Item1;
         List<Dralalio.UACommonUD.CCapUDDocument> item4 = valueTuple2.Item2;
         // If no warning text comes back, everything selected is exported. If there is a warning,
@@ -58,7 +58,7 @@
         bool flag = true;
         if (!string.IsNullOrEmpty(item3))
         {
-          Dralalio.UACommonDlg.DlgExportDatevXmlWarn dlgExportDatevXmlWarn = new Dralalio.UACommonDlg.DlgExportDatevXmlWarn(((BaseModulContext)this._StackManager).SystemContext.Data.GetBaseSystemContext(), item3, item4);
+          Dralalio.UACommonDlg.DlgExportDatevXmlWarn dlgExportDatevXmlWarn = new Dralalio.UACommonDlg.DlgExportDatevXmlWarn(this._StackManager.SystemContext.Data.GetBaseSystemContext(), item3, item4);
           if (dlgExportDatevXmlWarn.ShowDialog() == DialogResult.Cancel)
           {
             return;
@@ -124,7 +124,7 @@
       {
         // Each menu handler checks that the DATEVconnect export is configured for the client
         // before any selection is read.
-        if (!((CapContext)this._StackManager).MandantContext.Data.DTVBD_EXP_CONNECT)
+        if (!this._StackManager.MandantContext.Data.DTVBD_EXP_CONNECT)
         {
           MessageBox.Show(string.Format("Der DATEVconnect-Export wurde nicht konfiguriert!\nBitte unter 'Einstellungen'->'DATEV Export' nachholen!", Array.Empty<object>()), "DATEVconnect-Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -135,7 +135,7 @@
       }
       private void tsmiExportAsDatevConnect_Doc_Mult_Click(object sender, EventArgs e)
       {
-        if (!((CapContext)this._StackManager).MandantContext.Data.DTVBD_EXP_CONNECT)
+        if (!this._StackManager.MandantContext.Data.DTVBD_EXP_CONNECT)
         {
           MessageBox.Show(string.Format("Der DATEVconnect-Export wurde nicht konfiguriert!\nBitte unter 'Einstellungen'->'DATEV Export' nachholen!", Array.Empty<object>()), "DATEVconnect-Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -146,7 +146,7 @@
       }
       private void tsmiExportAsDatevConnect_Stack_Click(object sender, EventArgs e)
       {
-        if (!((CapContext)this._StackManager).MandantContext.Data.DTVBD_EXP_CONNECT)
+        if (!this._StackManager.MandantContext.Data.DTVBD_EXP_CONNECT)
         {
           MessageBox.Show(string.Format("Der DATEVconnect-Export wurde nicht konfiguriert!\nBitte unter 'Einstellungen'->'DATEV Export' nachholen!", Array.Empty<object>()), "DATEVconnect-Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -157,7 +157,7 @@
       }
       private void tsmiExportAsDatevConnect_Folder_Click(object sender, EventArgs e)
       {
-        if (!((CapContext)this._StackManager).MandantContext.Data.DTVBD_EXP_CONNECT)
+        if (!this._StackManager.MandantContext.Data.DTVBD_EXP_CONNECT)
         {
           MessageBox.Show(string.Format("Der DATEVconnect-Export wurde nicht konfiguriert!\nBitte unter 'Einstellungen'->'DATEV Export' nachholen!", Array.Empty<object>()), "DATEVconnect-Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -168,7 +168,7 @@
       }
       private void tsmiExportAsDatevConnect_Doc_Click(object sender, EventArgs e)
       {
-        if (!((CapContext)this._StackManager).MandantContext.Data.DTVBD_EXP_CONNECT)
+        if (!this._StackManager.MandantContext.Data.DTVBD_EXP_CONNECT)
         {
           MessageBox.Show(string.Format("Der DATEVconnect-Export wurde nicht konfiguriert!\nBitte unter 'Einstellungen'->'DATEV Export' nachholen!", Array.Empty<object>()), "DATEVconnect-Export", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
@@ -237,10 +237,9 @@
             text = string.Format("Es werden {0} Seiten verschoben. ", this.m_dicSelectedPagesExtra.Count);
           }
           string text2 = "";
-          // If either document is still being archived, having a booking batch created, or waiting
-          // for export and archiving, the user is told both will be archived and/or exported
-          // again.
-          if (((CDocument)cCapUDDocument).DocumentState.ArchivingState == Dralalio.UACommonUD.ArchivingState.ARCH_IN_PROGRESS || ((CDocument)cCapUDDocument).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.BUCHUNGSSTAPEL_CREATING || ((CDocument)cCapUDDocument).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.WAITING_EXPARCH || ((CDocument)cCapUDDocument2).DocumentState.ArchivingState == Dralalio.UACommonUD.ArchivingState.ARCH_IN_PROGRESS || ((CDocument)cCapUDDocument2).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.BUCHUNGSSTAPEL_CREATING || ((CDocument)cCapUDDocument2).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.WAITING_EXPARCH)
+          // If either document is already archived or exported (accounting or DMS), the user is told
+          // both will be archived and/or exported again.
+          if (((CDocument)cCapUDDocument).DocumentState.ArchivingState == Dralalio.UACommonUD.ArchivingState.ARCHIVED || ((CDocument)cCapUDDocument).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.FIBU_EXPORTED || ((CDocument)cCapUDDocument).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.DMS_EXPORTED || ((CDocument)cCapUDDocument2).DocumentState.ArchivingState == Dralalio.UACommonUD.ArchivingState.ARCHIVED || ((CDocument)cCapUDDocument2).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.FIBU_EXPORTED || ((CDocument)cCapUDDocument2).DocumentState.ExportingState == Dralalio.UACommonUD.ExportingState.DMS_EXPORTED)
           {
             // With both flags false this gives "erneut ." Each part appears only when its flag is
             // set, and " und " only when both are.
@@ -253,9 +252,9 @@
           {
             text3 = "Die Quellheftung wird gelöscht. ";
             // When the source document is deleted, the re-archive or re-export warning is kept
-            // only if the target document is itself busy. A warning caused only by the source is
+            // only if the target document is itself archived or exported. A warning caused only by the source is
             // dropped.
-            if (((CDocument)cCapUDDocument).DocumentState.ArchivingState != Dralalio.UACommonUD.ArchivingState.ARCH_IN_PROGRESS && ((CDocument)cCapUDDocument).DocumentState.ExportingState != Dralalio.UACommonUD.ExportingState.BUCHUNGSSTAPEL_CREATING && ((CDocument)cCapUDDocument).DocumentState.ExportingState != Dralalio.UACommonUD.ExportingState.WAITING_EXPARCH)
+            if (((CDocument)cCapUDDocument).DocumentState.ArchivingState != Dralalio.UACommonUD.ArchivingState.ARCHIVED && ((CDocument)cCapUDDocument).DocumentState.ExportingState != Dralalio.UACommonUD.ExportingState.FIBU_EXPORTED && ((CDocument)cCapUDDocument).DocumentState.ExportingState != Dralalio.UACommonUD.ExportingState.DMS_EXPORTED)
             {
               text2 = "";
             }

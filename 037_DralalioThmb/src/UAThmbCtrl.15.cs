@@ -328,7 +328,7 @@ namespace Dralalio.Thmb
 
             // Stacks of type eRechnung use different wording in the message shown when nothing is
             // selected. The lookup itself is the same for both stack types.
-            if (this._stapel.StackType == CStackType.eRechnung)
+            if (this._stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung)
             {
                 showMsg = "E-Rechnung - Heftung";
                 txtUserFriend = "Extern anzeigen";
@@ -514,7 +514,7 @@ namespace Dralalio.Thmb
 
             // In the DocArchiv module the action is cancelled as a whole if any selected folder
             // contains an e-invoice, before the save dialog is shown.
-            if (this.Context.Modul == UniarchModul.DocArchiv)
+            if (this.Context.Modul == common_cs.UniarchModul.DocArchiv)
             {
                 foreach (UltraTreeNode utn in m_dicSelectedFolderExtra.Values)
                 {
@@ -531,7 +531,7 @@ namespace Dralalio.Thmb
 
             if (SpawnSaveAsPDFPortfolioDlg(ref strPath, ref useOriginalColor))
             {
-                if (this.Context.Modul == UniarchModul.DocArchiv)
+                if (this.Context.Modul == common_cs.UniarchModul.DocArchiv)
                 {
                     try
                     {
@@ -651,7 +651,7 @@ namespace Dralalio.Thmb
             List<CCapUDDocument> eRechnungenToDel = new List<CCapUDDocument>();
 
             // Same e-invoice check as for folders, but it tests each selected document directly.
-            if (this.Context.Modul == UniarchModul.DocArchiv)
+            if (this.Context.Modul == common_cs.UniarchModul.DocArchiv)
             {
                 foreach (UltraTreeNode utn in m_dicSelectedDocumentsExtra.Values)
                 {
@@ -674,7 +674,7 @@ namespace Dralalio.Thmb
                 // The node keys are used as document ids for the combined portfolio.
                 string[] docIds = m_dicSelectedDocumentsExtra.Values.Select(c => c.Key).ToArray();
 
-                if (this.Context.Modul == UniarchModul.DocArchiv)
+                if (this.Context.Modul == common_cs.UniarchModul.DocArchiv)
                 {
                     try
                     {

@@ -109,7 +109,7 @@ namespace Dralalio.Thmb
                     tsmi_StandardWorkflow_Doc.Visible = false;
                     tsmi_KreditorWorkflow_Doc.Enabled = false;
                     tsmi_KreditorWorkflow_Doc.Visible = false;
-                    if( _stapel.StackType == XyStackTypes.InputKreditorRechnung )
+                    if( _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.FIXED_PK )
                     {
                         tsmiSetPersonenkonto.Enabled	= true;
                         tsmiSetPersonenkonto.Visible	= true;
@@ -408,7 +408,7 @@ namespace Dralalio.Thmb
             // For an Xml stack, the dropped files are checked before any geometry is looked at.
             // AutoOCR and AutoAnalyse are switched on while hovering, so they are already set once
             // the pointer has passed over the stack, even if the drop never happens.
-            if( IsStapelNode( tnDD ) && _stapel.StackType == XyStackTypes.Xml )
+            if( IsStapelNode( tnDD ) && _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR )
             {
                 if( !CanAddDragDropItemsToXRStack( e ) )
                 {
@@ -446,7 +446,7 @@ namespace Dralalio.Thmb
             {
                 // A page inside a document that is locked, read only or ThumbDocFix takes no drop,
                 // whatever is being dragged.
-                if( ( (DocumentNode)tnDD.Parent ).LockedStat == (int)DocumentNode.DocStat.Locked || ( (DocumentNode)tnDD.Parent ).ReadOnly || ( (DocumentNode)tnDD.Parent ).ThumbDocFix )
+                if( ( (DocumentNode)tnDD.Parent ).LockedStat == (int)EditingState.LOCKED || ( (DocumentNode)tnDD.Parent ).ReadOnly || ( (DocumentNode)tnDD.Parent ).ThumbDocFix )
                 {
                     e.Effect = DragDropEffects.None;
                     UltraTree_DropHightLight_DrawFilter.ClearDropHighlight();
@@ -527,21 +527,21 @@ namespace Dralalio.Thmb
             }
 
             // kein Drag & Drop "über" einem Document bzw. ein Document auf ein anderes hinab ablegen
-            if( IsDokumentNode( tnDD ) && _stapel.StackType == XyStackTypes.Xml )
+            if( IsDokumentNode( tnDD ) && _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR )
             {
                 e.Effect = DragDropEffects.None;
                 return;
             }
             // This test only applies when the target is both locked and read only. A document that
             // is locked but writable still lets dragged documents past this point.
-            if( IsDokumentNode( tnDD ) && tnDD is DocumentNode && IsDocumentNodeSelected( oDDNodeSelection ) && ( (DocumentNode)tnDD ).LockedStat == (int)DocumentNode.DocStat.Locked && ( (DocumentNode)tnDD ).ReadOnly )
+            if( IsDokumentNode( tnDD ) && tnDD is DocumentNode && IsDocumentNodeSelected( oDDNodeSelection ) && ( (DocumentNode)tnDD ).LockedStat == (int)EditingState.LOCKED && ( (DocumentNode)tnDD ).ReadOnly )
             {
                 e.Effect = DragDropEffects.None;
                 UltraTree_DropHightLight_DrawFilter.ClearDropHighlight();
                 return;
             }
 
-            if( IsDokumentNode( tnDD ) && tnDD is DocumentNode && !IsDocumentNodeSelected( oDDNodeSelection ) && ( (DocumentNode)tnDD ).LockedStat == (int)DocumentNode.DocStat.Locked )
+            if( IsDokumentNode( tnDD ) && tnDD is DocumentNode && !IsDocumentNodeSelected( oDDNodeSelection ) && ( (DocumentNode)tnDD ).LockedStat == (int)EditingState.LOCKED )
             {
                 e.Effect = DragDropEffects.None;
                 UltraTree_DropHightLight_DrawFilter.ClearDropHighlight();
@@ -625,7 +625,7 @@ namespace Dralalio.Thmb
 
             // kein Drag & Drop "über" einer Mappe und
             // keine Mappe/Dokument auf eine andere Mappe hinabzulegen.
-            if( IsMappenNode( tnDD ) && _stapel.StackType == XyStackTypes.Xml )
+            if( IsMappenNode( tnDD ) && _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR )
             {
                 e.Effect = DragDropEffects.None;
                 return;
@@ -719,7 +719,7 @@ namespace Dralalio.Thmb
             string[] arr        = (string[])e.Data.GetData( DataFormats.FileDrop );
             string regexPattern = "";
 
-            if( _stapel.StackType == XyStackTypes.Xml )
+            if( _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR )
             {
                 // The pattern is anchored only at the start, so ".xml" and ".xmlx" both match,
                 // ignoring case.
@@ -912,7 +912,7 @@ namespace Dralalio.Thmb
                     // Beim DragUndDropRansaktion dürfen Nur Bild Datein Zugelasseden werden.
                     string regexPattern = @"^\.(tif)|(tiff)|(pdf)|(dwtiff)";
                     // XML könnnen ausserhalb des Sortierplatzes nicht per D&D hinzugefügt werden.
-                    if( _stapel.StackType == XyStackTypes.Xml || !( (BaseModulContext)base.Context ).UserContext.Data.XRechnungInSeperateStack )
+                    if( _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR || !( (BaseModulContext)base.Context ).UserContext.Data.XRechnungInSeperateStack )
                     {
                         regexPattern += @"|(xml)";
                     }

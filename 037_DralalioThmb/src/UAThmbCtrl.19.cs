@@ -56,7 +56,7 @@ namespace Dralalio.Thmb
                                         // Files are not added to read-only or fixed documents, but
                                         // blank-page filtering below still runs when enabled.
                                         if (!cDocument.ReadOnly && !cDocument.DOCFIX)
-                                            cDocument.AddFile(lstFiles, true);
+                                            { List<string> lstErrors = null; cDocument.AddFile(lstFiles, true, ref lstErrors, base.Context.SystemContext.Resources.UAPasswdDialog); }
 
                                         bool bFilterImportedFiles = false;
                                         // The filter setting comes from the tenant settings in UD
@@ -242,7 +242,7 @@ namespace Dralalio.Thmb
 
             List<string> strlDocIDsToUse = new List<string>();
             UltraTreeNode utnOneOfEmpty = null;
-            int utnOneOfEmptyVisiblePosition = 999;
+            int? utnOneOfEmptyVisiblePosition = 999;
 			// The selection is scanned once; an empty document found there stops the send with a
 			// warning pointing at its visible position.
 			var retVal = this.GetSelect4SendAsWithWarningCheck(nodeType);	
@@ -518,9 +518,9 @@ namespace Dralalio.Thmb
 
 					job.StrFolderGuid = strNode;
 
-					job.ContainsXRechnung = (_stapel.StackType == CStackTypes.XRechnung);
+					job.ContainsXRechnung = (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR);
 					// PK_NR is passed only for Exchange stacks.
-					if(_stapel.StackType == CStackTypes.Exchange)
+					if(_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.FIXED_PK)
 						job.PK_NR = _stapel.PK_NR;
 
 					// A fresh connection is made for each folder and closed after DoJob. If DoJob

@@ -216,20 +216,19 @@ namespace Dralalio.Thmb
 
 			switch (dlgJobStart.ActiveJobTab)
 			{
-				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.JOBTAB_FIBUFL:
-					uji.WFModul = (int)UAManagement.WFModul.WF_FIBUStammDatUmdrehen;
+				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.UA:
+					uji.WFModul = 1;
 					break;
 
-				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.JOBTAB_WFLIST:
-					uji.WFModul = (int)UAManagement.WFModul.WF_WFManuellerWorkflow;
+				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.REST:
+					uji.WFModul = 2;
 					break;
 
-				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.JOBTAB_FIBUFBS:
+				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.CASA:
 					break;
 
-				case Dralalio.Common.Dlg.JobStartDlg.JOBTABS.JOBTAB_MAIL:
 				default:
-					uji.WFModul = (int)UAManagement.WFModul.WF_SendAsFIBUStack;
+					uji.WFModul = 8;
 					break;
 			}
 

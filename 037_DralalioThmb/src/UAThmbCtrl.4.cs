@@ -87,7 +87,7 @@ namespace Dralalio.Thmb
                 bArchiveIntern = context.SystemContext.Data.ArchiveInternUC;
                 RemooveToolStripItem(cmsDocumentAlone, tsmi_KreditorWorkflow_Doc);
                 RemooveToolStripItem(cmsDocumentAlone, zusatzprüfungToolStripMenuItem);
-                if (_stapel.StackType == Stapel.StackTypes.Wareneingang)
+                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Wareneingang)
                 {
                     RemooveToolStripItem(cmsDocumentAlone, tsmiToAnalyze_Doc);
                 }
@@ -122,7 +122,7 @@ namespace Dralalio.Thmb
             // The entry stays only for UC stacks of type Rechnung or Beleg. && binds tighter than
             // ||, so the condition reads as not UC, or neither of those two stack types.
             if (uaModul != UniarchModul.UC
-                || _stapel.StackType != Stapel.StackTypes.Rechnung && _stapel.StackType != Stapel.StackTypes.Beleg)
+                || _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Rechnung && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Beleg)
             {
                 RemooveToolStripItem(cmsDocumentAlone, tsmikVK_Doc);
             }
@@ -205,13 +205,13 @@ namespace Dralalio.Thmb
                 RemooveToolStripItem(cmsDocumentAlone, tsmiJobServerFunctions_Doc);
                 RemooveToolStripItem(cmsDocumentAlone, tsSeparatorAfterJobServer_Doc);
             }
-            if (_stapel.StackType != Stapel.StackTypes.SEPA)
+            if (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.SEPA)
             {
                 RemooveToolStripItem(cmsDocumentAlone, tsmiSEPATransfer_Doc);
             }
             // E-invoice documents lose page editing, splitting, attachments and OCR entries. This
             // check must stay last because of the return inside it.
-            if (_stapel.StackType == Stapel.StackTypes.ERechnung || bErechnung)
+            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung || bErechnung)
             {
                 RemooveToolStripItem(cmsDocumentAlone, tsmiAddNewDoc_Doc);
                 RemooveToolStripItem(cmsDocumentAlone, tsmiEditPages_Doc);
@@ -251,12 +251,12 @@ namespace Dralalio.Thmb
             }
             if (uaModul == UniarchModul.UC)
             {
-                if (_stapel.StackType == Stapel.StackTypes.Wareneingang)
+                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Wareneingang)
                 {
                     RemooveToolStripItem(cmsPageAlone, tsmiToAnalyzeActiveDoc_Page);
                 }
             }
-            if (_stapel.StackType == Stapel.StackTypes.ERechnung)
+            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung)
             {
                 RemooveToolStripItem(cmsPageAlone, tsmiEditPages_Page);
                 RemooveToolStripItem(cmsPageAlone, tss01_Page);
@@ -319,7 +319,7 @@ namespace Dralalio.Thmb
                 RemooveToolStripItem(cmsMultiSelect, tsmiExporAsUDD2_Doc_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmi_KreditorWorkflow_Folder_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmi_Kreditorworkflow_Doc_Mult);
-                if (_stapel.StackType == Stapel.StackTypes.Wareneingang)
+                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Wareneingang)
                 {
                     RemooveToolStripItem(cmsMultiSelect, tsmiToAnalyze_Doc_Mult);
                 }
@@ -363,7 +363,7 @@ namespace Dralalio.Thmb
                 RemooveToolStripItem(cmsMultiSelect, tsmiUCOrdnerWF_Folder_Mult);
             }
             if (uaModul != UniarchModul.UC
-                || _stapel.StackType != Stapel.StackTypes.Rechnung && _stapel.StackType != Stapel.StackTypes.Beleg)
+                || _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Rechnung && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Beleg)
             {
                 RemooveToolStripItem(cmsMultiSelect, tsmiKVK_MULTI_Folder);
                 RemooveToolStripItem(cmsMultiSelect, tsmikVK_Multi);
@@ -451,12 +451,12 @@ namespace Dralalio.Thmb
             {
                 RemooveToolStripItem(cmsMultiSelect, tsmiSendAsJob_Doc_Mult);
             }
-            if (_stapel.StackType != Stapel.StackTypes.SEPA)
+            if (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.SEPA)
             {
                 RemooveToolStripItem(cmsMultiSelect, tsmiSEPATransfer_Folder_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmiSEPATransfer_Doc_Mult);
             }
-            if (_stapel.StackType == Stapel.StackTypes.ERechnung)
+            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung)
             {
                 RemooveToolStripItem(cmsMultiSelect, tsmiEditPages_Folder_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmiDoOCR_Folder_Mult);

@@ -388,7 +388,7 @@ namespace Dralalio.Thmb
             }
             else
             {
-                if ((int)_stapel.StackType == (int)StapelType.KREDITORENBUCHHALTUNG)
+                if ((int)_stapel.StackType == (int)UAManagement.Capture.Stapel.StackTypes.XR)
                 {
                     // Loading into an accounts-payable stack turns on automatic OCR and analysis
                     // for the whole stack before any file is picked, even if the dialog is then

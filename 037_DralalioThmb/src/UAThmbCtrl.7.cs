@@ -452,7 +452,7 @@ namespace Dralalio.Thmb
 		{
 			// The dialog is told whether this is a Sephastk stack, together with the SBAFix
 			// setting.
-			Boolean isSephaStack = (_stapel.StackType == Dralalio.Common.UAStackType.Sephastk);
+			Boolean isSephaStack = (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.SEPA);
 			DlgStatus dlgStatus = new DlgStatus(Modul, Context.SystemContext.Data.SBAFix, isSephaStack);
 			if (m_cmsTreeOpenningNode is DocumentNode)
 			{

@@ -40,7 +40,7 @@ namespace Dralalio.Thmb
                         // A stack prints the node on which the context menu was opened, not the
                         // tree selection.
                         CStack s = StapelManager.GetStackFromID(this.m_cmsTreeOpenningNode.Key);
-                        s.PrintStapling(this.Handle);
+                        s.PrintStapling(this.Handle, new System.Drawing.Printing.PrinterSettings());
                         break;
                     case UAContainerType.Folder:
                         {

@@ -252,7 +252,7 @@ namespace Dralalio.Thmb
                             //eine oder mehrere Mappen koennen nicht geloescht werden
                             foreach (UltraTreeNode utnLocked in lstLockedNodes)
                             {
-                                Debug.WriteLineIf(Context.SystemContext.Data.doShowDebugClick, (utnLocked as FolderNode).MultiFolderUId);
+                                Debug.WriteLineIf(Context.SystemContext.Data.doShowDebugClick, (utnLocked as FolderNode).DBUId);
                             }
                         }
                     }

@@ -112,7 +112,7 @@ namespace WorkflowMonitorCtrl
         {
             // Opening the running-workflows view clears every column filter on the running grid so
             // all rows become visible.
-            if (e.ActionType == WorkflowStatusType.OpenedWorkflows)
+            if (e.ActionType == HandleActionEventArgs.ActionTypes.Reload)
             {
                 this.gridWorkflows.DisplayLayout.Bands[0].ColumnFilters.ClearAllFilters();
             }
@@ -133,7 +133,7 @@ namespace WorkflowMonitorCtrl
                 var list = new List<CWFCompletedInfo>();
 
                 var waitForActionIds =
-                    results.Where(c => c.Status == (int)JobStatus.Waitforaction)
+                    results.Where(c => c.Status == (int)JobStatus.WaitingForAction)
                            .Select(c => c.InstanceId)
                            .ToArray();
                 // An empty ID array is still passed to the lookup. The result is only added when
@@ -143,7 +143,7 @@ namespace WorkflowMonitorCtrl
                 // forcing state to waitforaction cause wrong number of job state
                 for (int i = 0; i < waitForAction.Length; i++)
                 {
-                    waitForAction[i].ExecutionState = JobStatus.Waitforaction;
+                    waitForAction[i].ExecutionState = JobStatus.WaitingForAction;
                 }
 
                 if (waitForAction.Length > 0)
@@ -169,7 +169,7 @@ namespace WorkflowMonitorCtrl
                 }
 
                 var waitingForPickUpIds =
-                    results.Where(c => c.Status == (int)JobStatus.Waitingforpickup)
+                    results.Where(c => c.Status == (int)JobStatus.WaitingForPickUp)
                            .Select(c => c.InstanceId)
                            .ToArray();
                 var waitingForPickUp = this._wm.GetWaitForPickUpWorkflowInfoFromIds(waitingForPickUpIds);
@@ -177,7 +177,7 @@ namespace WorkflowMonitorCtrl
                 // forcing state to Waitingforpickup cause wrong number of job state
                 for (int i = 0; i < waitingForPickUp.Length; i++)
                 {
-                    waitingForPickUp[i].ExecutionState = JobStatus.Waitingforpickup;
+                    waitingForPickUp[i].ExecutionState = JobStatus.WaitingForPickUp;
                 }
 
                 if (waitingForPickUp.Length > 0)
@@ -191,8 +191,8 @@ namespace WorkflowMonitorCtrl
                     results.Where(
                         c =>
                         c.Status != (int)JobStatus.Sended
-                        && c.Status != (int)JobStatus.Waitforaction
-                        && c.Status != (int)JobStatus.Waitingforpickup)
+                        && c.Status != (int)JobStatus.WaitingForAction
+                        && c.Status != (int)JobStatus.WaitingForPickUp)
                            .Select(c => c.InstanceId)
                            .ToArray();
                 var notFinished = this._wm.GetCompletedWorkflowInfoFromIds(other);
@@ -220,7 +220,7 @@ namespace WorkflowMonitorCtrl
                 var list = new List<CWFArchivInstanceInfo>();
 
                 var waitForActionIds =
-                    results.Where(c => c.Status == (int)JobStatus.Waitforaction)
+                    results.Where(c => c.Status == (int)JobStatus.WaitingForAction)
                            .Select(c => c.InstanceId)
                            .ToArray();
                 var waitForAction = this._wm.GetWaitForActionArchivedWorkflowInfoFromIds(waitForActionIds);
@@ -228,7 +228,7 @@ namespace WorkflowMonitorCtrl
                 // forcing state to waitforaction cause wrong number of job state
                 for (int i = 0; i < waitForAction.Length; i++)
                 {
-                    waitForAction[i].ExecutionState = JobStatus.Waitforaction;
+                    waitForAction[i].ExecutionState = JobStatus.WaitingForAction;
                 }
 
                 if (waitForAction.Length > 0)
@@ -254,7 +254,7 @@ namespace WorkflowMonitorCtrl
                 }
 
                 var waitingForPickUpIds =
-                    results.Where(c => c.Status == (int)JobStatus.Waitingforpickup)
+                    results.Where(c => c.Status == (int)JobStatus.WaitingForPickUp)
                            .Select(c => c.InstanceId)
                            .ToArray();
                 var waitingForPickUp = this._wm.GetWaitForPickUpArchivedWorkflowInfoFromIds(waitingForPickUpIds);
@@ -262,7 +262,7 @@ namespace WorkflowMonitorCtrl
                 // forcing state to Waitingforpickup cause wrong number of job state
                 for (int i = 0; i < waitingForPickUp.Length; i++)
                 {
-                    waitingForPickUp[i].ExecutionState = JobStatus.Waitingforpickup;
+                    waitingForPickUp[i].ExecutionState = JobStatus.WaitingForPickUp;
                 }
 
                 if (waitingForPickUp.Length > 0)
@@ -274,8 +274,8 @@ namespace WorkflowMonitorCtrl
                     results.Where(
                         c =>
                         c.Status != (int)JobStatus.Sended
-                        && c.Status != (int)JobStatus.Waitforaction
-                        && c.Status != (int)JobStatus.Waitingforpickup)
+                        && c.Status != (int)JobStatus.WaitingForAction
+                        && c.Status != (int)JobStatus.WaitingForPickUp)
                            .Select(c => c.InstanceId)
                            .ToArray();
                 var notFinished = this._wm.GetArchivedWorkflowInfoFromIds(other);
@@ -598,44 +598,44 @@ namespace WorkflowMonitorCtrl
             }
 
             // change ExecutionStatus form number to string (bisschen unnötig...)
-            var status = JobStatus.Waiting;
+            var status = JobStatus.Idle;
             // On a parse failure, Enum.TryParse sets the out value to default(JobStatus),
-            // replacing the Waiting initializer. A status with no case below leaves the cell
+            // replacing the Idle initializer. A status with no case below leaves the cell
             // unset.
             Enum.TryParse(row.Cells["ExecutionState"].Text, out status);
             switch (status)
             {
-                case JobStatus.Running:
+                case JobStatus.InProgess:
                     row.Cells["Unbound_ExecutionState"].Value = "In Bearbeitung";
                     break;
-                case JobStatus.Done:
+                case JobStatus.Completed:
                     row.Cells["Unbound_ExecutionState"].Value = "Fertig";
                     break;
-                case JobStatus.Reinitialized:
+                case JobStatus.ReInitialize:
                     row.Cells["Unbound_ExecutionState"].Value = "Reinitialisiert";
                     break;
-                case JobStatus.Waiting:
+                case JobStatus.Idle:
                     row.Cells["Unbound_ExecutionState"].Value = "Wartend";
                     break;
-                case JobStatus.Cancel:
+                case JobStatus.Interupted:
                     row.Cells["Unbound_ExecutionState"].Value = "Abgebrochen";
                     break;
                 case JobStatus.Error:
                     row.Cells["Unbound_ExecutionState"].Value = "Fehler";
                     break;
-                case JobStatus.Fin:
+                case JobStatus.Finished:
                     row.Cells["Unbound_ExecutionState"].Value = "Fertig";
                     break;
                 case JobStatus.Sended:
                     row.Cells["Unbound_ExecutionState"].Value = "Gesendet";
                     break;
-                case JobStatus.Waitforaction:
+                case JobStatus.WaitingForAction:
                     // The archived grid uses different wording for these two states than the
                     // running grid ("Aktion getätigt" and "Abgeholt"). Keep the two switches apart
                     // when editing.
                     row.Cells["Unbound_ExecutionState"].Value = "Aktion getätigt";
                     break;
-                case JobStatus.Waitingforpickup:
+                case JobStatus.WaitingForPickUp:
                     row.Cells["Unbound_ExecutionState"].Value = "Abgeholt";
                     break;
             }
@@ -766,38 +766,38 @@ namespace WorkflowMonitorCtrl
             }
 
             // change ExecutionStatus form number to string (bisschen unnötig...)
-            var status = JobStatus.Waiting;
+            var status = JobStatus.Idle;
             Enum.TryParse(row.Cells["ExecutionState"].Text, out status);
             switch (status)
             {
-                case JobStatus.Running:
+                case JobStatus.InProgess:
                     row.Cells["Unbound_ExecutionState"].Value = "In Bearbeitung";
                     break;
-                case JobStatus.Done:
+                case JobStatus.Completed:
                     row.Cells["Unbound_ExecutionState"].Value = "Fertig";
                     break;
-                case JobStatus.Reinitialized:
+                case JobStatus.ReInitialize:
                     row.Cells["Unbound_ExecutionState"].Value = "Reinitialisiert";
                     break;
-                case JobStatus.Waiting:
+                case JobStatus.Idle:
                     row.Cells["Unbound_ExecutionState"].Value = "Wartend";
                     break;
-                case JobStatus.Cancel:
+                case JobStatus.Interupted:
                     row.Cells["Unbound_ExecutionState"].Value = "Abgebrochen";
                     break;
                 case JobStatus.Error:
                     row.Cells["Unbound_ExecutionState"].Value = "Fehler";
                     break;
-                case JobStatus.Fin:
+                case JobStatus.Finished:
                     row.Cells["Unbound_ExecutionState"].Value = "Fertig";
                     break;
                 case JobStatus.Sended:
                     row.Cells["Unbound_ExecutionState"].Value = "Gesendet";
                     break;
-                case JobStatus.Waitforaction:
+                case JobStatus.WaitingForAction:
                     row.Cells["Unbound_ExecutionState"].Value = "Auf Aktion wartend";
                     break;
-                case JobStatus.Waitingforpickup:
+                case JobStatus.WaitingForPickUp:
                     row.Cells["Unbound_ExecutionState"].Value = "Auf Abholung wartend";
                     break;
             }

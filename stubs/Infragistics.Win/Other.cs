@@ -56,6 +56,8 @@ namespace Infragistics.Win.UltraWinToolTip
         }
         static string Text(UltraToolTipInfo i) { return i.ToolTipText ?? (i.ToolTipTextFormatted == null ? null : Regex.Replace(i.ToolTipTextFormatted, "<[^>]+>", "")); }
         public void ShowToolTip(Control control) { ShowToolTip(control, Cursor.Position); }
+        /// <summary>The callers (037 UAThmbCtrl.6) pass false only; the flag is not evaluated and the tip shows at the cursor.</summary>
+        public void ShowToolTip(Control control, bool flag) { ShowToolTip(control, Cursor.Position); }
         public void ShowToolTip(Control control, Point screenLocation)
         {
             UltraToolTipInfo i; if (control == null || !infos.TryGetValue(control, out i)) return;
@@ -326,6 +328,8 @@ namespace Infragistics.Win.UltraWinRadialMenu
         public AppearanceBase DrillDownButtonHotTrackAppearance { get; set; }
         public AppearanceBase InnerToolAreaHotTrackAppearance { get; set; }
         public AppearanceBase ToolTipAppearance { get; set; }
+        /// <summary>False hides the tools' tool tips (set on the menu's ToolSettings).</summary>
+        public DefaultableBoolean ShowToolTips { get; set; }
     }
     public class RadialMenuSettings
     {
@@ -363,9 +367,11 @@ namespace Infragistics.Win.UltraWinRadialMenu
     public class CenterButtonClickEventArgs : EventArgs { public CenterButtonClickEventArgs(CenterButtonClickAction action) { Action = action; } public CenterButtonClickAction Action { get; private set; } }
 
     /// <summary>Stand-in: the radial menu is shown as a context menu (sub tools as sub menus) at the requested point.</summary>
-    public class UltraRadialMenu : Component
+    public class UltraRadialMenu : Component, ISupportInitialize
     {
         ContextMenuStrip menu;
+        public void BeginInit() { }
+        public void EndInit() { }
         public UltraRadialMenu() { }
         public UltraRadialMenu(IContainer container) { if (container != null) container.Add(this); }
         public RadialMenuTool CenterTool { get; set; } = new RadialMenuTool("Center");
@@ -401,7 +407,7 @@ namespace Infragistics.Win.UltraWinRadialMenu
         public void Show(Control control, Point location)
         {
             Hide();
-            menu = new ContextMenuStrip();
+            menu = new ContextMenuStrip { ShowItemToolTips = ToolSettings.ShowToolTips != DefaultableBoolean.False };
             Fill(menu.Items, CenterTool);
             menu.Closed += (s, e) => { Expanded = false; var h = Closed; if (h != null) h(this, EventArgs.Empty); };
             Expanded = true;
@@ -437,8 +443,10 @@ namespace Infragistics.Win.FormattedLinkLabel
 namespace Infragistics.Win.Printing
 {
     /// <summary>Print preview over PrintPreviewControl.</summary>
-    public class UltraPrintPreviewControl : PrintPreviewControl
+    public class UltraPrintPreviewControl : PrintPreviewControl, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
         public AppearanceBase Appearance { get; set; }
     }

@@ -80,7 +80,7 @@ namespace ActivityLib.Allgemein
         using(OdbcConnection con = new OdbcConnection(systemContext.Data.DBContext.ConnStrUD))
         {
           con.Open();
-          Dictionary<String, Object> parameter = wM.GetWFInstanceInfo(context.WorkflowInstanceId.ToString(), con);
+          CWFInstanceInfo parameter = wM.GetWFInstanceInfo(context.WorkflowInstanceId.ToString(), con);
           parameter.Archivieren("SU", con);
           throw new TORDALIOWorkflow2ExternJobException();
         }
@@ -128,13 +128,13 @@ namespace ActivityLib.Allgemein
       {
         case 1:
           {
-            _empfaenger.Art = ADRESSAT_ART.Benutzer;
+            _empfaenger.Art = ADRESSAT_ART.Person;
             _empfaenger.Name = data.sEmpfaenger;
             break;
           }
         case 2:
           {
-            _empfaenger.Art = ADRESSAT_ART.Benutzer;
+            _empfaenger.Art = ADRESSAT_ART.Person;
             _empfaenger.Name = data.sEmpfaenger;
             break;
           }
@@ -172,12 +172,12 @@ namespace ActivityLib.Allgemein
           UAManagement.Logging.LogPool.Get(UAManagement.Logging.ProductName.AntragTORDALIO).WriteLogEntry(UAManagement.Logging.LogEntryType.ERROR,sError);
 
           Dictionary<String, Object> parameter = new Dictionary<String, Object>();
-          parameter.Add("Status", WFState.Abgebrochen);
+          parameter.Add("Status", (Int32)JobStatus.Completed);
           parameter.Add("An", data.Absender);
           parameter.Add("WfModul", (Int32)data.Modul);
           parameter.Add("Info", sError);
           wm.UpdateJob(context.WorkflowInstanceId.ToString(), parameter);
-          CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sError, WFHistoryEntryType.Fehler, con);
+          CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sError, WFHistoryEntryType.System, con);
     }
   }
 }

@@ -73,13 +73,13 @@ namespace ActivityLib.Allgemein
           {
             case 1:
               {
-                adressat.Art = ADRESSAT_ART.Benutzer;
+                adressat.Art = ADRESSAT_ART.Person;
                 adressat.Name = wfData.Absender;
                 break;
               }
             case 2:
               {
-                adressat.Art = ADRESSAT_ART.Benutzer;
+                adressat.Art = ADRESSAT_ART.Person;
                 adressat.Name = this.Empfaenger;
                 break;
               }
@@ -105,7 +105,7 @@ namespace ActivityLib.Allgemein
 
             sJobReturn = jm.DoJob(jobdata);
             String sCommentMessage = String.Format("Der Job {0} wurde aus dem Workflow {1} von {2} gestartet",this.Job,wfData.Workflowname,wfData.AbsenderFullname);
-            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sCommentMessage, WFHistoryEntryType.Fehler, con);
+            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sCommentMessage, WFHistoryEntryType.System, con);
             wM.GetWFInstanceInfo(context.WorkflowInstanceId.ToString(), con).Archivieren("SU", con);
           }
           catch (Exception)
@@ -132,12 +132,12 @@ namespace ActivityLib.Allgemein
 
             bRetvalue = false;
             Dictionary<String, Object> parameter = new Dictionary<String, Object>();
-            parameter.Add("Status", WFState.Abgebrochen);
+            parameter.Add("Status", (Int32)JobStatus.Completed);
             parameter.Add("An", wfData.Absender);
             parameter.Add("WfModul", (Int32)wfData.Modul);
             parameter.Add("Info", sError);
             wM.UpdateJob(context.WorkflowInstanceId.ToString(), parameter);
-            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sError, WFHistoryEntryType.Fehler, con);
+            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sError, WFHistoryEntryType.System, con);
           }
         }
       }

@@ -336,7 +336,7 @@ namespace ActivityLib.Allgemein
 
             if (wfManager.Workflows != null)
             {
-                foreach (WFItemManager.WFItem wfitem in wfManager.Workflows)
+                foreach (common_cs.WFItemManager.WFItem wfitem in wfManager.Workflows)
                 {
                     ComboBoxItem cbi = new ComboBoxItem();
                     cbi.Content = wfitem.WFDisplayName;

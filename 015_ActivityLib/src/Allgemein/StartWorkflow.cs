@@ -124,11 +124,11 @@ order by WFPOOL.NAME";
                     Types.CWFDataHelper.UpdateIndex(context, data, conn);
 
                     //Start Workflow
-                    swr = wfManager.StartWorkflowFromId(data.MandNr, data.Kanzlei, data.BetriebNr, (int)data.Modul, data.Absender, data.AbsenderEmail, data.DocumentGuid, jobId, sHistoryText);
+                    swr = wfManager.StartWorkflowFromId(data.MandNr, data.Kanzlei, data.BetriebNr, (int)data.Modul, data.Absender, data.AbsenderEmail, data.DocumentGuid, jobId, sHistoryText, string.Empty);
                     new common_cs.WFJobManagment.DBJobStore(sysContext);
                     // Both conditions are required: a start with Error OK but an empty WFID also
                     // counts as a failure.
-                    if (swr.Error == StartWorkflowResult.WorkflowError.OK && swr.WFID != Guid.Empty)
+                    if (swr.Error == StartWorkflowResult.WorkflowError.NONE && swr.WFID != Guid.Empty)
                     {
 
                         #region #Commit#
@@ -172,7 +172,7 @@ order by WFPOOL.NAME";
                         dicUpdate.Add("WfModul", (int)data.Modul);
                         dicUpdate.Add("Info", strMessage + WorkflowManager.GetWorkflowErrorString(swr.Error));
                         wfManager.UpdateJob(context.WorkflowInstanceId.ToString(), dicUpdate);
-                        Types.CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), strMessage, WFHistoryEntryType.Fehler, conn);
+                        Types.CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), strMessage, WFHistoryEntryType.System, conn);
                         #endregion
                     }
                 }
@@ -256,15 +256,15 @@ order by WFPOOL.NAME";
         {
 
             IEnumerable<CWFInfo> workflows = null;
-            if (modul == common_cs.AblageTyp.UnidesWeb)
+            if (modul == common_cs.AblageTyp.Unides)
             {
                 workflows = this._wflist.Where(c => c.ContainsUnides && c.ContainsExternUser == false);
             }
-            else if (modul == common_cs.AblageTyp.Rueckumwandlung)
+            else if (modul == common_cs.AblageTyp.Unicapture)
             {
                 workflows = this._wflist.Where(c => c.ContainsUnicapture && c.ContainsExternUser == false);
             }
-            else if (modul == common_cs.AblageTyp.REB)
+            else if (modul == common_cs.AblageTyp.Rechnungseingangsbuch)
             {
                 workflows = this._wflist.Where(c => c.ContainsREB && c.ContainsExternUser == false);
             }

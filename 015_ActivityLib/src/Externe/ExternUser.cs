@@ -110,7 +110,7 @@ where SYS_MAPPEN.ID=?";
                 DeepLinkMng.SavePublishDeepLinkToDB(oDeep, con);
                 WorkflowExternUser.LinkDeepLink2WorkflowExternUser(wfData.ExternUserID, wfData.ExternUser, wfData.ExternUserEMail, context.WorkflowInstanceId.ToString(), oDeep.PublishUID, con);
                 
-                if (!CWFDataHelper.InviteUser(context, wfData.ExternUserID, sTemp, "Genehmigung", CONTAINERTYPE.EXTERNUSER, con))
+                if (!CWFDataHelper.InviteUser(context, wfData.ExternUserID, sTemp, "Genehmigung", string.Empty, string.Empty, CONTAINERTYPE.EXTERNUSER, con))
                 {
                     throw new Exception(String.Format("Externer Benutzer \"{0}\" konnte nicht eingeladen werden.", wfData.ExternUser));
                 }
@@ -214,7 +214,7 @@ where SYS_MAPPEN.ID=?";
                     {
                         string szNote = "Zeitraum abgelaufen";
                         szNote = szNote + ": " + String.Format("Externer Benutzer {0} hat in der angegebenen Zeitspanne nicht geantwortet.", wfData.ExternUser);
-                        CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), szNote, wfData.ExternUserEMail, WFHistoryEntryType.Commit, conn);
+                        CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), szNote, wfData.ExternUserEMail, WFHistoryEntryType.WorkflowInfo, conn);
                     }
                     catch (Exception)
                     {

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Dralalio;
 using Dralalio.ApproveService;
+using WFPoolItemInfoExt = Dralalio.ApproveService.WFPoolItemInfoExt;
 using UAManagement.Server;
 using Dralalio.Context;
 using Dralalio.Workflow.Designer.Properties;

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Dralalio;
 using Dralalio.ApproveService;
+using WFPoolItemInfoExt = Dralalio.ApproveService.WFPoolItemInfoExt;
 using UAManagement.Server;
 using Dralalio.Workflow.Designer.Properties;
 using System.IO;

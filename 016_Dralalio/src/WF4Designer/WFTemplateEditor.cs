@@ -437,7 +437,7 @@ namespace WF4Designer
                 {
                     // Deletion runs without a confirmation prompt and uses the proxy stored at
                     // load time.
-                    if (_uas.WFD_DataTemplate_Delete(template.Guid) == ApproveResult.OK)
+                    if (_uas.WFD_DataTemplate_Delete(template.Guid) == Dralalio.ApproveService.CWFDataTemplate.Result.OK)
                     {
                         _templates = _uas.WFD_GetDataTemplates().ToList();
                         // The deleted template is removed from the reloaded list in case the
@@ -557,7 +557,7 @@ namespace WF4Designer
                     {
                         // A result other than OK leaves _templates unchanged. The list is still
                         // rebound and filtered below.
-                        if (_uas.WFD_DataTemplate_Delete(template.Guid) == ApproveResult.OK)
+                        if (_uas.WFD_DataTemplate_Delete(template.Guid) == Dralalio.ApproveService.CWFDataTemplate.Result.OK)
                         {
                             _templates = _uas.WFD_GetDataTemplates().ToList();
                             WorkflowDataTemplate dlTemplate = _templates.Find(delegate(WorkflowDataTemplate p) { return template.Guid.Equals(p.Guid); });
@@ -633,7 +633,7 @@ namespace WF4Designer
                         // OrderBy on a bool puts false before true, so non-warning entries are
                         // listed first and warnings last. The order within each group is kept,
                         // because OrderBy is stable.
-                        var workflowInfos = packageInfo.WorkflowInfo.OrderBy(c => c.EntryTyp == EntryType.ET_WARNING);
+                        var workflowInfos = packageInfo.WorkflowInfo.OrderBy(c => c.EntryTyp == EntryType.Info);
                         // The details dialog appears only when the server reported per-workflow
                         // entries. Closing it with anything but true ends the export without
                         // saving.
@@ -661,7 +661,7 @@ namespace WF4Designer
                             {
                                 switch (packageInfo.Error.PackageInfoError.Value)
                                 {
-                                    case ExportPackageInfoError.OK:
+                                    case ExportPackageInfoError.NONE:
                                         SaveFileDialog dlgSave = new SaveFileDialog();
                                         dlgSave.DefaultExt = ".uddwf";
                                         dlgSave.Filter = "Workflow Austauschformat (.uddwf)|*.uddwf";
@@ -698,31 +698,31 @@ namespace WF4Designer
                                             MessageBox.Show(string.Format("Template/Workflowpaket \"{0}\" wurde erfolgreich gespeichert.", dlgSave.FileName), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Information);
                                         }
                                         break;
-                                    case ExportPackageInfoError.ExportTemplateFailed:
+                                    case ExportPackageInfoError.COPY_TEMPLATE:
                                         MessageBox.Show(string.Format("Fehler beim kopieren der Template.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.ExportWorkflowFailed:
+                                    case ExportPackageInfoError.COPY_WORKFLOW:
                                         MessageBox.Show(string.Format("Fehler beim kopieren des Workflows.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.CreateExportTempDirFailed:
+                                    case ExportPackageInfoError.CREATE_TMDIR:
                                         MessageBox.Show(string.Format("Fehler beim erstellen des Aufbereitungsordners.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.NoGroupFileAvailable:
+                                    case ExportPackageInfoError.NO_GROUPS:
                                         MessageBox.Show(string.Format("Keine GruppenAblagen vorhanden.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.NotSupported:
+                                    case ExportPackageInfoError.NOT_SUPPORTED:
                                         MessageBox.Show(string.Format("Dies wird zur Zeit nicht unterstützt.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.TemplateContainsNoFields:
+                                    case ExportPackageInfoError.NO_FIELDS:
                                         MessageBox.Show(string.Format("Die Template enthält keine Felder."), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.GenerateExportXMLFailed:
+                                    case ExportPackageInfoError.CREATE_EXPORT_XML:
                                         MessageBox.Show(string.Format("Fehler beim erstellen der Export-XML.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.GeneratePackageFailed:
+                                    case ExportPackageInfoError.PACKAGE_CREATION:
                                         MessageBox.Show(string.Format("Fehler beim erstellen des Export-Pakets.\n\nDetails :\n{0}.", packageInfo.Error.ErrorMessage), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
-                                    case ExportPackageInfoError.GetTemplateDataFailed:
+                                    case ExportPackageInfoError.TEMPLATE_DATA:
                                         MessageBox.Show(string.Format("Fehler beim ermitteln der Templatedaten."), "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Error);
                                         break;
                                 }

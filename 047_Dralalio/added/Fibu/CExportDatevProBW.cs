@@ -16,7 +16,7 @@ using Dralalio.UACommonUD.CSVConnector.Exporter;
 
 namespace Dralalio.UACommonUD.FileConnectors.Datev
 {
-    public class CExportDatevProBW : CExport
+    public partial class CExportDatevProBW : CExport
     {
         private readonly CSystemContext _SystemContext;
         private readonly CUserContext _UserContext;

@@ -19,7 +19,7 @@ namespace Dralalio.UACommonUD
     /// A folder of a stack. Document changes are reported through FolderModified (collected while
     /// updating), document state changes are passed on through DocStateChanged.
     /// </summary>
-    public class CFolder : IStackItem
+    public partial class CFolder : IStackItem
     {
         protected CSystemContext _SystemContext;
         protected CUserContext _UserContext;

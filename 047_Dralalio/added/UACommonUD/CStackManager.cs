@@ -18,7 +18,7 @@ namespace Dralalio.UACommonUD
     /// Holds the stacks of one user, client and module, keeps track of the active stack, folder,
     /// document and page, and passes the events of its stacks on to the user interface.
     /// </summary>
-    public class CStackManager : IStackItem
+    public partial class CStackManager : IStackItem
     {
         protected CSystemContext _SystemContext;
         protected CUserContext _UserContext;

@@ -3,11 +3,17 @@ namespace Dralalio.UACommonUD
 {
     /// <summary>
     /// Rule field kinds (FELD_ART of the mask rules) the standard field extraction looks for.
-    /// The number is the field kind of the mask (see Rules/MaskView: "Valutadatum" is 25).
+    /// The number is the field kind of the mask (see Rules/MaskView and Mask.cs: "Valutadatum" is 25).
     /// </summary>
     public enum FieldType
     {
-        Valutadatum = 25
+        MODUL_BEL1 = 6,
+        MODUL_BEL2 = 7,
+        DEBITOR = 13,
+        UMSATZ_SPLIT = 24,
+        Valutadatum = 25,
+        KTO_BELEGNR = 27,
+        KOSTEN_SPLIT = 33
     }
 }
 

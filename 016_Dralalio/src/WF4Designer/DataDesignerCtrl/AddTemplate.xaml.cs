@@ -145,7 +145,7 @@ namespace WF4Designer.DataDesignerCtrl
                         {
                             // Only the ErrorDataTemplateExists result keeps the dialog open; every
                             // other result is treated as success.
-                            if (uas.WFD_UpdateDataTemplate(_template.Guid, _sTemplateName, _sTemplateDescription) == Dralalio.ApproveService.CWFDataTemplateCollectionResult.ErrorDataTemplateExists)
+                            if (uas.WFD_UpdateDataTemplate(_template.Guid, _sTemplateName, _sTemplateDescription) == Dralalio.ApproveService.CWFDataTemplateCollectionResult.TEMPLATE_ALREADY_EXISTS)
                             {
                                 MessageBox.Show("Es existiert bereits eine Template mit diesem namen, Bitte wählen Sie einen anderen Template-Namen.", "Template anlegen", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 return;

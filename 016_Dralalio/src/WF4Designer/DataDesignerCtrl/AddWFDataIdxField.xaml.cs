@@ -117,7 +117,7 @@ namespace WF4Designer.DataDesignerCtrl
             int iFieldOptionsIndex = cbxFieldOption.Items.IndexOf(field.FieldTypesEnum);
             cbxFieldOption.SelectedIndex = iFieldOptionsIndex;
 
-            if (field.FieldTypesEnum == Dralalio.ApproveService.CWFDataField.FieldTypes.GlobalField)
+            if (field.FieldTypesEnum == Dralalio.ApproveService.CWFDataField.FieldTypes.Versteckt)
             {
                 lblFieldDescription.Visibility = Visibility.Hidden;
                 txtFieldDescription.Visibility = Visibility.Hidden;
@@ -251,9 +251,9 @@ namespace WF4Designer.DataDesignerCtrl
                     cbxArcField.Text = "";
                     txtName.Text = "SplitErfassung";
                     txtName.IsEnabled = false;
-                    // Split fields are forced to UserInteraction, which also makes the field
+                    // Split fields are forced to Bearbeiten, which also makes the field
                     // heading visible.
-                    int i = cbxFieldOption.Items.IndexOf(Dralalio.ApproveService.CWFDataField.FieldTypes.UserInteraction);
+                    int i = cbxFieldOption.Items.IndexOf(Dralalio.ApproveService.CWFDataField.FieldTypes.Bearbeiten);
                     cbxFieldOption.SelectedIndex = i;
                     break;
                 case "Types.CustomSplitField":
@@ -262,7 +262,7 @@ namespace WF4Designer.DataDesignerCtrl
                     cbxArcField.Text = "";
                     txtName.Text = "CustomSplitErfassung";
                     txtName.IsEnabled = false;
-                    int j = cbxFieldOption.Items.IndexOf(Dralalio.ApproveService.CWFDataField.FieldTypes.UserInteraction);
+                    int j = cbxFieldOption.Items.IndexOf(Dralalio.ApproveService.CWFDataField.FieldTypes.Bearbeiten);
                     cbxFieldOption.SelectedIndex = j;
                     break;
             }
@@ -343,7 +343,7 @@ namespace WF4Designer.DataDesignerCtrl
             }
 
             // A heading is required only when it is visible, that is, when the option is not
-            // GlobalField.
+            // Versteckt.
             if (txtFieldDescription.Visibility == Visibility.Visible && string.IsNullOrEmpty(txtFieldDescription.Text))
             {
                 MessageBox.Show("Bitte wählen Sie eine Feld-Überschrift für das Feld.", "Feld-Überschrift", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -359,7 +359,7 @@ namespace WF4Designer.DataDesignerCtrl
 
             // This cast relies on SelectedItem holding a boxed FieldTypes value; a null selection
             // throws here.
-            Types.CWFDataField.FieldTypes enumOption = (Types.CWFDataField.FieldTypes)cbxFieldOption.SelectedItem;
+            Dralalio.ApproveService.CWFDataField.FieldTypes enumOption = (Dralalio.ApproveService.CWFDataField.FieldTypes)cbxFieldOption.SelectedItem;
 
             _dataIdxField = new Dralalio.ApproveService.WorkflowDataField
             {
@@ -392,7 +392,7 @@ namespace WF4Designer.DataDesignerCtrl
                         try
                         {
                             if (_uas.WFD_GlobalDataField_Update(_fieldToUpdate.Guid, _dataIdxField.Name, cbxType.SelectedItem.ToString(),
-                                                            sArcField, enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataField.GD_RESULT.OK)
+                                                            sArcField, enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataFieldCollection.Result.OK)
                             {
                                 // After this error the method does not return, so the dialog still
                                 // closes with DataIdxField set.
@@ -432,7 +432,7 @@ namespace WF4Designer.DataDesignerCtrl
                             try
                             {
                                 if (_uas.WFD_GlobalDataField_Insert(_dataIdxField.Name, cbxType.SelectedItem.ToString(), sArcField,
-                                                                    enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataField.GD_RESULT.OK)
+                                                                    enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataFieldCollection.Result.OK)
                                 {
                                     MessageBox.Show("Fehler beim hinzufügen des Feldes.", "Feld hinzufügen", MessageBoxButton.OK, MessageBoxImage.Error);
                                 }
@@ -456,16 +456,16 @@ namespace WF4Designer.DataDesignerCtrl
         {
             // The switch has no default case, so any other enum value leaves the visibility
             // unchanged.
-            switch ((Types.CWFDataField.FieldTypes)cbxFieldOption.SelectedItem)
+            switch ((Dralalio.ApproveService.CWFDataField.FieldTypes)cbxFieldOption.SelectedItem)
             {
-                case Types.CWFDataField.FieldTypes.GlobalField:
+                case Dralalio.ApproveService.CWFDataField.FieldTypes.Versteckt:
                     lblFieldDescription.Visibility = Visibility.Hidden;
                     txtFieldDescription.Visibility = Visibility.Hidden;
                     // The text is cleared so a hidden heading is never saved into FieldLabel.
                     txtFieldDescription.Text = "";
                     break;
-                case Types.CWFDataField.FieldTypes.UserInteraction:
-                case Types.CWFDataField.FieldTypes.ToDocumentField:
+                case Dralalio.ApproveService.CWFDataField.FieldTypes.Bearbeiten:
+                case Dralalio.ApproveService.CWFDataField.FieldTypes.Information:
                     lblFieldDescription.Visibility = Visibility.Visible;
                     txtFieldDescription.Visibility = Visibility.Visible;
                     break;

@@ -63,10 +63,10 @@ namespace WF4Designer.DataDesignerCtrl {
 				try {
 					_templateDataFields = _uas.WFD_DataTemplate_GetDataFields( _template.Guid );
 				} catch ( Exception ) {
-					MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+					MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 				}
 			} else {
-				throw new Exception( Resources.S_WF_NOT_AVAILABLE );
+				throw new Exception( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE );
 			}
 
 			InitializeComponent();
@@ -156,11 +156,11 @@ namespace WF4Designer.DataDesignerCtrl {
 					try {
 						_uas.WFD_DataTemplate_SwapField( _template.Guid, selectedField.Guid, swapToField.Guid );
 					} catch ( Exception ) {
-						MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+						MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 						return;
 					}
 				} else {
-					MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+					MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 					return;
 				}
 
@@ -203,11 +203,11 @@ namespace WF4Designer.DataDesignerCtrl {
 					try {
 						_uas.WFD_DataTemplate_SwapField( _template.Guid, selectedField.Guid, swapToField.Guid );
 					} catch ( Exception ) {
-						MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+						MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 						return;
 					}
 				} else {
-					MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+					MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 					return;
 				}
 				
@@ -229,7 +229,7 @@ namespace WF4Designer.DataDesignerCtrl {
 			try {
 				dfTemplDlg = new DataFieldToTemplate( _sysContext, _template, _serverInfo );
 			} catch ( Exception ) {
-				MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+				MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 				return;
 			}
 			dfTemplDlg.Owner = this;
@@ -244,14 +244,14 @@ namespace WF4Designer.DataDesignerCtrl {
 
 					_templateDataFields = this._uas.WFD_DataTemplate_GetDataFields( _template.Guid );
 				} catch ( Exception ) {
-					MessageBox.Show( Resources.S_WF_NOT_AVAILABLE,
+					MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE,
 									 "TORDALIO WorkflowServer",
 									 MessageBoxButton.OK,
 									 MessageBoxImage.Exclamation );
 					return;
 				}
 			} else {
-				MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowService", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+				MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowService", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 				return;
 			}
 
@@ -283,11 +283,11 @@ namespace WF4Designer.DataDesignerCtrl {
 					}
 					_templateDataFields = _uas.WFD_DataTemplate_GetDataFields( _template.Guid );
 				} catch ( Exception ) {
-					MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+					MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 					return;
 				}
 			} else {
-				MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+				MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 			}
 			lvFields.ItemsSource = _templateDataFields;
 
@@ -354,16 +354,16 @@ namespace WF4Designer.DataDesignerCtrl {
 					try {
 						CWFD = _uas.WFD_UpdateDataTemplate( _template.Guid, txtTemplateName.Text, txtDescription.Text );
 					} catch ( Exception ) {
-						MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+						MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 						return;
 					}
 					switch ( CWFD ) {
-						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.ERROR_NAMEEXISTS:
+						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.TEMPLATE_ALREADY_EXISTS:
 							MessageBox.Show( "Eine Template mit diesem Namen ist schon vorhanden.\nBitte wählen Sie einen anderen Namen.", "Template speichern", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 							return;
-						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.ERROR_MISSINGNAME:
+						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.DB_CONNECTION_ERROR:
 							break;
-						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.FAILED:
+						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.DB_UPDATE_ERROR:
 							break;
 						case Dralalio.ApproveService.CWFDataTemplateCollectionResult.OK:
 							break;
@@ -373,7 +373,7 @@ namespace WF4Designer.DataDesignerCtrl {
 
 					// Only an accepted update is copied into the local template object; on other
 					// results it keeps the old name and description.
-					if ( CWFD != Dralalio.ApproveService.CWFDataTemplateCollectionResult.ERROR_NAMEEXISTS ) {
+					if ( CWFD != Dralalio.ApproveService.CWFDataTemplateCollectionResult.TEMPLATE_ALREADY_EXISTS ) {
 						if ( CWFD == Dralalio.ApproveService.CWFDataTemplateCollectionResult.OK ) {
 							_template.Name = txtTemplateName.Text;
 							_template.Description = txtDescription.Text;
@@ -384,7 +384,7 @@ namespace WF4Designer.DataDesignerCtrl {
 				// the local list.
 				_uas.WFD_UpdateDataTemplatePflichtFelder( _template.Guid, _lstPflicht.ToArray() );
 			} else {
-				MessageBox.Show( Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowService", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+				MessageBox.Show( Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowService", MessageBoxButton.OK, MessageBoxImage.Exclamation );
 				return;
 			}
 

@@ -37,8 +37,6 @@ namespace UAManagement.Capture
             EINGANGSRECHNUNG = 1048576,
             GUTSCHRIFT = 2097152,
             RECHNUNG = 4194304,
-            Year = 8388608,
-            Month = 16777216,
             Structured = 33554432,
             Templates = 67108864,
             Exports = 134217728,

@@ -135,10 +135,10 @@ namespace Dralalio.Bririvan.UDDataUICtrl
                 CCapUDDocument cCapUDDocument = _stapelManager.GetDocumentFromID(sHeftId);
                 if (cCapUDDocument != null)
                 {
-                    // Only a document whose signal light is VOLLTEXT is locked. If the document is
-                    // not found in the stack, it is not locked, but the panel still moves on.
-                    if (cCapUDDocument.SignalLightState == ThumbSLightState.VOLLTEXT)
-                        cCapUDDocument.GesperrtStatus = EditingState.GESPERRT;
+                    // Only a document whose signal light is GREEN (fully indexed) is locked. If the
+                    // document is not found in the stack, it is not locked, but the panel still moves on.
+                    if (cCapUDDocument.SignalLightState == ThumbSLightState.GREEN)
+                        cCapUDDocument.GesperrtStatus = EditingState.LOCKED;
                 }
                 // The event carries the UID of the document just saved. Raise it after saving, so
                 // the findings are written for this document and not for the next one.

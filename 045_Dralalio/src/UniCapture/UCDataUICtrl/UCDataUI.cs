@@ -173,9 +173,9 @@ namespace Dralalio.UniCapture.UCDataUICtrl
             foreach (UltraTabPageControl _page in ultraTabControl1.Controls)
             {
             foreach (var c in _page.Controls)
-                if (c is IUpdatable)
+                if (c is Dralalio.Bririvan.UDDataUICtrl.IUpdatable)
                 {
-                    (c as IUpdatable).OnDocumentSelected(this, args);
+                    (c as Dralalio.Bririvan.UDDataUICtrl.IUpdatable).OnDocumentSelected(this, args);
                 }
             }
             // Stored after forwarding, so while the children handle the event, DocUID still

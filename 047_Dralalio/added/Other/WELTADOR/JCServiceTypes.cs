@@ -31,10 +31,11 @@ namespace WELTADOR.Services
         [DataMember] public int SupportedModule { get; set; }
     }
 
-    /// <summary>Result of GetJobCountFromPath. No caller reads a member yet.</summary>
+    /// <summary>Result of GetJobCountFromPath: the number of jobs found in the path.</summary>
     [DataContract]
     public class MonitoringDirInfo
     {
+        [DataMember] public int JobCount { get; set; }
     }
 
     /// <summary>A metadata importer: reads index data that comes with a monitored file.</summary>

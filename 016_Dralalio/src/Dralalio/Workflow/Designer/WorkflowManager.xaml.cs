@@ -37,6 +37,8 @@ using Dralalio.UACommonUD;
 
 namespace Dralalio.Workflow.Designer
 {
+    using WFPoolItemInfo = Dralalio.ApproveService.WFPoolItemInfo;
+    using WFPoolItemInfoExt = Dralalio.ApproveService.WFPoolItemInfoExt;
     /// <summary>
     /// Workflow Designer 
     /// </summary>
@@ -81,7 +83,7 @@ namespace Dralalio.Workflow.Designer
             // Every argument was upper-cased above, so the mode value is compared against "SYSTEM"
             // in upper case. This mode is the only thing that sets bIgnoreErrorsOnExport, which is
             // handed on to the template editor and the workflow list dialog.
-            var args = new CmdLineArgs.CmdArguments(values.ToArray());
+            var args = new common_cs.CmdLineArgs.CmdArguments(values.ToArray());
 
             if (!String.IsNullOrWhiteSpace(args["mode"]))
             {
@@ -95,7 +97,7 @@ namespace Dralalio.Workflow.Designer
             // If the workflow server does not answer, the user is told and the application is
             // asked to shut down. Shutdown does not end this constructor, so the lines after it
             // never run here, and the window is still constructed.
-            if (!Dralalio.WorkflowManager.CheckWorkflowService(_servInfo, ref Message))
+            if (!Dralalio.WorkflowManager.CheckWorkflowService(_servInfo, out Message))
             {
                 DetailMessageBox.Show(string.Format("{0}\nBitte starten Sie den TORDALIO WorkflowServer und versuchen es erneut.", Properties.Resources.S_WF_NOT_AVAILABLE),
                     "TORDALIO WorkflowServer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning ,true, Message);

@@ -119,7 +119,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
             float dpi = CDPI_AwareHelper.GetDPIFactor(this);
             if (dpi != 1)
             {                
-                CDPI_AwareHelper.SetIcon(dpi, this.ubtn_Save, CDPI_AwareHelper.IconKey.ICON_SAVE16);
+                CDPI_AwareHelper.SetIcon(dpi, this.ubtn_Save, CDPI_AwareHelper.IconKey.Save);
             }            
         }
 
@@ -433,18 +433,18 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
                                             else
                                             {
                                                 string errMsg = "";
-                                                // The request type follows the role, matching the
-                                                // KontoTyp used to fetch pk.
+                                                // The DATEV connector logs a failed single account of
+                                                // either role as GetPersonenKonten.
                                                 switch (_ManagementDataObj.ManagementRoleModel)
                                                 {
                                                     case ManagementRoleModels.DEBITOR_ROLE: //Debitor
                                                         {
-                                                            errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Debitor, (int)Context.SystemContext.Data.Fibu, dk.DatevApiController.MandContext.Data.MandantNr, dk.DatevApiController.MandContext.Data.Kanzlei, oConn);
+                                                            errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.GetPersonenKonten, (int)Context.SystemContext.Data.Fibu, dk.DatevApiController.MandContext.Data.MandantNr, dk.DatevApiController.MandContext.Data.Kanzlei, oConn);
                                                             break;
                                                         }
                                                     case ManagementRoleModels.KREDITOR_ROLE: //Kreditor
                                                         {
-                                                            errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.Kreditor, (int)Context.SystemContext.Data.Fibu, dk.DatevApiController.MandContext.Data.MandantNr, dk.DatevApiController.MandContext.Data.Kanzlei, oConn);
+                                                            errMsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.GetPersonenKonten, (int)Context.SystemContext.Data.Fibu, dk.DatevApiController.MandContext.Data.MandantNr, dk.DatevApiController.MandContext.Data.Kanzlei, oConn);
                                                             break;
                                                         }
                                                 }

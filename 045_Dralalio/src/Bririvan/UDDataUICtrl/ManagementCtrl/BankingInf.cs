@@ -293,16 +293,16 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
                                             else
                                             {
                                                 string errmsg = "";
-                                                // The log is searched by request type. Debtors are
-                                                // posted as PostPersonalAccount, creditors as
-                                                // PostVendorAccount.
+                                                // The log is searched by request type; the DATEV
+                                                // connector logs a failed single account of either
+                                                // kind as GetPersonenKonten.
                                                 switch (_ManagementDataObj.ManagementRoleModel)
                                                 {
                                                     case ManagementRoleModels.DEBITOR_ROLE:
-                                                        errmsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PostPersonalAccount, (int)this._Context.SystemContext.Data.Fibu, datevConnect.DatevApiController.MandContext.Data.MandantNr, datevConnect.DatevApiController.MandContext.Data.Kanzlei, conn);
+                                                        errmsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.GetPersonenKonten, (int)this._Context.SystemContext.Data.Fibu, datevConnect.DatevApiController.MandContext.Data.MandantNr, datevConnect.DatevApiController.MandContext.Data.Kanzlei, conn);
                                                         break;
                                                     case ManagementRoleModels.KREDITOR_ROLE:
-                                                        errmsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.PostVendorAccount, (int)this._Context.SystemContext.Data.Fibu, datevConnect.DatevApiController.MandContext.Data.MandantNr, datevConnect.DatevApiController.MandContext.Data.Kanzlei, conn);
+                                                        errmsg = DatevConnectApiClient.Management.Logging.DatevConnectLoggingHelper.BuildErrorMsgByErrEntries(DatevConnectApiClient.Management.Logging.DtvConnectRequestTypes.GetPersonenKonten, (int)this._Context.SystemContext.Data.Fibu, datevConnect.DatevApiController.MandContext.Data.MandantNr, datevConnect.DatevApiController.MandContext.Data.Kanzlei, conn);
                                                         break;
                                                 }
                                                 // If the log holds no matching entries, a failed
@@ -386,13 +386,13 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
             float fDpiFactor = CDPI_AwareHelper.GetDPIFactor(this);
             if (fDpiFactor != 1f)
             {
-                CDPI_AwareHelper.SetIcon(fDpiFactor, butBLZSearch1, Dralalio.CDPI_AwareHelper.IconKey.SEARCH16);
-                CDPI_AwareHelper.SetIcon(fDpiFactor, butIbanSearch1, Dralalio.CDPI_AwareHelper.IconKey.CALCULATOR16);
-                CDPI_AwareHelper.SetIcon(fDpiFactor, butBicSearch1, Dralalio.CDPI_AwareHelper.IconKey.CALCULATOR16);
-                CDPI_AwareHelper.SetIcon(fDpiFactor, butBLZSearch2, Dralalio.CDPI_AwareHelper.IconKey.SEARCH16);
-                CDPI_AwareHelper.SetIcon(fDpiFactor, butIbanSearch2, Dralalio.CDPI_AwareHelper.IconKey.CALCULATOR16);
-                CDPI_AwareHelper.SetIcon(fDpiFactor, butBicSearch2, Dralalio.CDPI_AwareHelper.IconKey.CALCULATOR16);
-                CDPI_AwareHelper.SetIcon(fDpiFactor, ubtn_Save, Dralalio.CDPI_AwareHelper.IconKey.SAVE16);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, butBLZSearch1, Dralalio.CDPI_AwareHelper.IconKey.Search);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, butIbanSearch1, Dralalio.CDPI_AwareHelper.IconKey.Calc);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, butBicSearch1, Dralalio.CDPI_AwareHelper.IconKey.Calc);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, butBLZSearch2, Dralalio.CDPI_AwareHelper.IconKey.Search);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, butIbanSearch2, Dralalio.CDPI_AwareHelper.IconKey.Calc);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, butBicSearch2, Dralalio.CDPI_AwareHelper.IconKey.Calc);
+                CDPI_AwareHelper.SetIcon(fDpiFactor, ubtn_Save, Dralalio.CDPI_AwareHelper.IconKey.Save);
             }
         }
 
@@ -469,7 +469,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
         {
             // BIC fields are shown for every role except OUT_INVOICE_ROLE.
             SetVisiblityBic12(!(_ManagementRoleModel == ManagementRoleModels.OUT_INVOICE_ROLE));
-            if (SuccessfullRegistered && this.Context.SystemContext.Data.OEM != Dralalio.Context.OEM.NONE)
+            if (SuccessfullRegistered && this.Context.SystemContext.Data.OEM != UAManagement.OEM_TYPE.NONE)
             {
                 cbSEPA.Visible = false;
             }

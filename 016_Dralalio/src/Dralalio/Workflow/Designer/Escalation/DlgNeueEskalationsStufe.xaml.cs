@@ -417,12 +417,12 @@ namespace Dralalio.Workflow.Designer.Escalation
                 // designer edits the action object in place, and the change is saved on OK.
                 switch (ea.EscalationType)
                 {
-                    case EscalationTypes.Mail:
+                    case EscalationTypes.NOTIFY:
                         DlgEmailDesigner Dlg1 = new DlgEmailDesigner(ea as NotifyEscalationAction, m_con, true, _serverInfo);
                         Dlg1.Owner = this;
                         Dlg1.ShowDialog();
                         break;
-                    case EscalationTypes.FetchBack:
+                    case EscalationTypes.FETCHBACK:
                         DlgFetchBackDesigner Dlg2 = new DlgFetchBackDesigner(ea as FetchBackEscalationAction, m_con, true, _serverInfo);
                         Dlg2.Owner = this;
                         Dlg2.ShowDialog();

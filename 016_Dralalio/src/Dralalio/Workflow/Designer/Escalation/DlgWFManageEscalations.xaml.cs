@@ -169,12 +169,12 @@ namespace Dralalio.Workflow.Designer.Escalation
 				EscalationAction action = (EscalationAction)lvAllEscalations.SelectedItem;
 				switch (action.EscalationType)
 				{
-					case Dralalio.ApproveService.EscalationTypes.Notify:
+					case Dralalio.ApproveService.EscalationTypes.NOTIFY:
 						DlgEmailDesigner emailDlg = new DlgEmailDesigner(action as NotifyEscalationAction, _con, true, _serverInfo);
 						emailDlg.Owner = this;
 						emailDlg.ShowDialog();
 						break;
-					case Dralalio.ApproveService.EscalationTypes.Fetchback:
+					case Dralalio.ApproveService.EscalationTypes.FETCHBACK:
 
 						DlgFetchBackDesigner emailDlg2 = new DlgFetchBackDesigner(action as FetchBackEscalationAction, _con, true, _serverInfo);
 						emailDlg2.Owner = this;

@@ -153,14 +153,14 @@ namespace Dralalio.Workflow.Designer.Escalation
                 EscalationAction action = (EscalationAction)lvEscalations.SelectedItem;
                 switch (action.EscalationType)
                 {
-                    case Dralalio.ApproveService.EscalationTypes.Notify:
+                    case Dralalio.ApproveService.EscalationTypes.NOTIFY:
                         // false opens the designer editable; the list is reloaded afterwards
                         // whether or not anything was saved.
                         DlgEmailDesigner emailDlg = new DlgEmailDesigner(action as NotifyEscalationAction, _con, false, _serverInfo );
                         emailDlg.Owner = this;
                         emailDlg.ShowDialog();
                         break;
-                    case Dralalio.ApproveService.EscalationTypes.Fetchback:
+                    case Dralalio.ApproveService.EscalationTypes.FETCHBACK:
                         DlgFetchBackDesigner emailDlg2 = new DlgFetchBackDesigner(action as FetchBackEscalationAction, _con, false, _serverInfo );
                         emailDlg2.Owner = this;
                         emailDlg2.ShowDialog();
@@ -285,14 +285,14 @@ namespace Dralalio.Workflow.Designer.Escalation
                 EscalationAction action = (EscalationAction)lvEscalations.SelectedItem;
                 switch (action.EscalationType)
                 {
-                    case Dralalio.ApproveService.EscalationTypes.Notify:
+                    case Dralalio.ApproveService.EscalationTypes.NOTIFY:
                         // true opens the designer read-only; Details, double-click and Return all
                         // come here.
                         DlgEmailDesigner emailDlg = new DlgEmailDesigner(action as NotifyEscalationAction, _con, true, _serverInfo );
                         emailDlg.Owner = this;
                         emailDlg.ShowDialog();
                         break;
-                    case Dralalio.ApproveService.EscalationTypes.Fetchback:
+                    case Dralalio.ApproveService.EscalationTypes.FETCHBACK:
                         DlgFetchBackDesigner emailDlg2 = new DlgFetchBackDesigner(action as FetchBackEscalationAction, _con, true, _serverInfo);
                         emailDlg2.Owner = this;
                         emailDlg2.ShowDialog();

@@ -29,51 +29,51 @@ namespace Dralalio.Workflow.Designer.ImportExport
             this.rtbText.Visibility = System.Windows.Visibility.Hidden;
             this.scrollViewer1.Visibility = Visibility.Visible;
 
-            this.stpImportDetails.Children.Add(AddActionInfo("Ausgeführte Aktionen", ActionResult.FolderDescription, System.Windows.FontWeights.Bold));
-            // FolderDescription rows with empty text act as blank spacer lines.
-            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Bold));
+            this.stpImportDetails.Children.Add(AddActionInfo("Ausgeführte Aktionen", ActionResult.Information, System.Windows.FontWeights.Bold));
+            // Information rows with empty text act as blank spacer lines.
+            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Bold));
 
             foreach (ProcessedAction item in importWorkflowResult.ProcessedActions)
             {
                 this.stpImportDetails.Children.Add(AddActionInfo(item.Action, item.Result, System.Windows.FontWeights.Normal, Brushes.Black));
             }
 
-            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Normal, null));
-            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Normal, null));
-            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Normal, null));
+            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Normal, null));
+            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Normal, null));
+            this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Normal, null));
 
-            // Success needs both no failed action and NoError; a Skipped action alone does not
+            // Success needs both no failed action and NONE; a Fehlend action alone does not
             // count as failure.
-            var res = importWorkflowResult.ProcessedActions.Where(c => c.Result == ActionResult.Failed).ToArray();
+            var res = importWorkflowResult.ProcessedActions.Where(c => c.Result == ActionResult.Fehlgeschlagen).ToArray();
 
-            if (res != null && res.Length == 0 && importWorkflowResult.ErrorFlag == ImportWorkflowPackageError.NoError)
-                this.stpImportDetails.Children.Add(AddActionInfo("Das Workflowpaket wurde erfolgreich in das System importiert.", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, Brushes.Green));
+            if (res != null && res.Length == 0 && importWorkflowResult.ErrorFlag == ImportWorkflowPackageError.NONE)
+                this.stpImportDetails.Children.Add(AddActionInfo("Das Workflowpaket wurde erfolgreich in das System importiert.", ActionResult.Information, System.Windows.FontWeights.Bold, Brushes.Green));
             else
                 this.stpImportDetails.Children.Add(AddActionInfo(string.Format("Es sind Fehler beim Importieren des Workflowpakets aufgetreten.\n\n{0}", importWorkflowResult.ErrorMessage),
-                    ActionResult.FolderDescription, System.Windows.FontWeights.Normal, Brushes.Red));
+                    ActionResult.Information, System.Windows.FontWeights.Normal, Brushes.Red));
 
 
             // Infos is dereferenced before the null check further down, so a null Infos throws
             // here.
             if (importWorkflowResult.Infos.Length > 0)
             {
-                this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, null));
-                this.stpImportDetails.Children.Add(AddActionInfo("Hinweise", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, null));
+                this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Bold, null));
+                this.stpImportDetails.Children.Add(AddActionInfo("Hinweise", ActionResult.Information, System.Windows.FontWeights.Bold, null));
 
                 foreach (CWorkflowInfo item in importWorkflowResult.Infos)
                 {
-                    this.stpImportDetails.Children.Add(AddActionInfo(string.Format("Workflow {0}", item.WorkflowName), ActionResult.FolderDescription, System.Windows.FontWeights.Normal));
+                    this.stpImportDetails.Children.Add(AddActionInfo(string.Format("Workflow {0}", item.WorkflowName), ActionResult.Information, System.Windows.FontWeights.Normal));
 
                     foreach (string line in item.Message)
-                        this.stpImportDetails.Children.Add(AddActionInfo(line, ActionResult.FolderDescription, System.Windows.FontWeights.Normal, Brushes.DarkOrange));
+                        this.stpImportDetails.Children.Add(AddActionInfo(line, ActionResult.Information, System.Windows.FontWeights.Normal, Brushes.DarkOrange));
                 }
 
-                this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, null));
+                this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Bold, null));
                 if (importWorkflowResult.Infos != null && importWorkflowResult.Infos.Length > 0)
-                    this.stpImportDetails.Children.Add(AddActionInfo("Bitte beachten Sie die Hinweise zu dem jeweiligem Workflow und beheben\nSie die Probleme.", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, null));
+                    this.stpImportDetails.Children.Add(AddActionInfo("Bitte beachten Sie die Hinweise zu dem jeweiligem Workflow und beheben\nSie die Probleme.", ActionResult.Information, System.Windows.FontWeights.Bold, null));
 
-                this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, null));
-                this.stpImportDetails.Children.Add(AddActionInfo("Die Workflows können nach dem Aktivieren in der Workflow-Verwaltung\nsofort verwendet werden.", ActionResult.FolderDescription, System.Windows.FontWeights.Bold, null));
+                this.stpImportDetails.Children.Add(AddActionInfo("", ActionResult.Information, System.Windows.FontWeights.Bold, null));
+                this.stpImportDetails.Children.Add(AddActionInfo("Die Workflows können nach dem Aktivieren in der Workflow-Verwaltung\nsofort verwendet werden.", ActionResult.Information, System.Windows.FontWeights.Bold, null));
             }
         }
 
@@ -88,13 +88,13 @@ namespace Dralalio.Workflow.Designer.ImportExport
             this.scrollViewer1.Visibility = Visibility.Hidden;
             this.rtbText.Document.Blocks.Clear();
             
-            var infoErrors = infos.Where(c => c.EntryTyp == EntryType.Failed).ToArray();
+            var infoErrors = infos.Where(c => c.EntryTyp == EntryType.Error).ToArray();
             int nInfoErrors = 0;
             if (infoErrors != null)
                 nInfoErrors = infoErrors.Length;
             
             var infoSuccess = infos.Where(c => c.EntryTyp == EntryType.Success).ToArray();
-            var infoWarning = infos.Where(c => c.EntryTyp == EntryType.Warning).ToArray();
+            var infoWarning = infos.Where(c => c.EntryTyp == EntryType.Info).ToArray();
 
             int nInfoWarnings = 0;
             if (infoWarning != null)
@@ -142,9 +142,9 @@ namespace Dralalio.Workflow.Designer.ImportExport
             rn.FontWeight = actionFontWeight;
 
             TextBlock left = new TextBlock();
-            // FolderDescription rows are always bold and underlined, overriding the weight passed
+            // Information rows are always bold and underlined, overriding the weight passed
             // in.
-            if (actionResult == ActionResult.FolderDescription)
+            if (actionResult == ActionResult.Information)
             {
                 left.TextDecorations = TextDecorations.Underline;
                 rn.FontWeight = FontWeights.Bold;
@@ -163,18 +163,17 @@ namespace Dralalio.Workflow.Designer.ImportExport
 
             switch (actionResult)
             {
-                case ActionResult.Created:
-                case ActionResult.Set:
-                case ActionResult.Success:
+                case ActionResult.Existiert:
+                case ActionResult.OK:
                     right.Foreground = System.Windows.Media.Brushes.Green;
                     right.Text = actionResult.ToString();
                     break;
-                case ActionResult.Failed:
-                case ActionResult.Skipped:
+                case ActionResult.Fehlgeschlagen:
+                case ActionResult.Fehlend:
                     right.Foreground = System.Windows.Media.Brushes.Red;
                     right.Text = actionResult.ToString();
                     break;
-                case ActionResult.FolderDescription:
+                case ActionResult.Information:
                     right.Text = "";
                     break;
 

@@ -8,6 +8,7 @@ using Dralalio.ApproveService;
 
 namespace Dralalio.Workflow.Designer.ImportExport
 {
+    using WFPoolItemInfo = Dralalio.ApproveService.WFPoolItemInfo;
     /// <summary>
     /// Interaktionslogik für ImportSelection.xaml
     /// </summary>
@@ -48,7 +49,7 @@ namespace Dralalio.Workflow.Designer.ImportExport
             else
             {
                 tbExists.Visibility = Visibility.Collapsed;
-                _ImportTemplateOption = ImportWorkflowTemplateOption.CreateNewTemplateWithGivenImportName;
+                _ImportTemplateOption = ImportWorkflowTemplateOption.BUILD_NEW;
                 // Hidden still reserves the button's space in the layout, while Collapsed does
                 // not.
                 rbAppend.Visibility = Visibility.Hidden;
@@ -107,7 +108,7 @@ namespace Dralalio.Workflow.Designer.ImportExport
         /// Defaults to UseExistingTemplate unless the constructor or OK sets it.
         /// </summary>
         public ImportWorkflowTemplateOption ImportTemplateOption { get { return _ImportTemplateOption; } }
-        private ImportWorkflowTemplateOption _ImportTemplateOption = ImportWorkflowTemplateOption.UseExistingTemplate;
+        private ImportWorkflowTemplateOption _ImportTemplateOption = ImportWorkflowTemplateOption.NONE;
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
@@ -127,9 +128,9 @@ namespace Dralalio.Workflow.Designer.ImportExport
             if (stpOptions.Visibility == Visibility.Visible)
             {
                 if (rbNewTemplate.IsChecked.Value)
-                    _ImportTemplateOption = ImportWorkflowTemplateOption.CreateNewTemplateWithGivenImportName;
+                    _ImportTemplateOption = ImportWorkflowTemplateOption.BUILD_NEW;
                 else
-                    _ImportTemplateOption = ImportWorkflowTemplateOption.AppendToTemplateWithGivenImportName;
+                    _ImportTemplateOption = ImportWorkflowTemplateOption.APPEND;
             }
             this.DialogResult = true;
         }

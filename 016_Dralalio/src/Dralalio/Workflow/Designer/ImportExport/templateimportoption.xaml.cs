@@ -10,7 +10,7 @@ namespace Dralalio.Workflow.Designer.ImportExport
     public partial class TemplateImportOption : Window
     {
         public ImportWorkflowTemplateOption ImportOption { get { return _ImportOption; } }
-        private ImportWorkflowTemplateOption _ImportOption = ImportWorkflowTemplateOption.UseExistingTemplate;
+        private ImportWorkflowTemplateOption _ImportOption = ImportWorkflowTemplateOption.NONE;
 
         /// <summary>
         /// The option still has its initial value here, not CreateNewTemplateWithGivenImportName.
@@ -19,7 +19,7 @@ namespace Dralalio.Workflow.Designer.ImportExport
         public TemplateImportOption()
         {
             InitializeComponent();
-            if ( _ImportOption != ImportWorkflowTemplateOption.CreateNewTemplateWithGivenImportName)
+            if ( _ImportOption != ImportWorkflowTemplateOption.BUILD_NEW)
             {
                 runExists.Text = "";
             }
@@ -35,9 +35,9 @@ namespace Dralalio.Workflow.Designer.ImportExport
             // The radio group starts with New checked, so IsChecked has a value. Any state other
             // than New maps to Append.
             if (rbNewTemplate.IsChecked.Value)
-                _ImportOption = ImportWorkflowTemplateOption.CreateNewTemplateWithGivenImportName;
+                _ImportOption = ImportWorkflowTemplateOption.BUILD_NEW;
             else
-                _ImportOption = ImportWorkflowTemplateOption.AppendToTemplateWithGivenImportName;
+                _ImportOption = ImportWorkflowTemplateOption.APPEND;
             this.DialogResult = true;
         }
     }

@@ -9,6 +9,8 @@ using System.ServiceModel;
 
 namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 {
+    using WFPoolItemInfo = Dralalio.ApproveService.WFPoolItemInfo;
+    using WFPoolItemInfoExt = Dralalio.ApproveService.WFPoolItemInfoExt;
     /// <summary>
     /// Wrapper-Klasse für die WF-Verwaltung (WCF-Client WorkflowService)
     /// Inherit from ObservableCollection<WFPoolItemInfoExt> for 

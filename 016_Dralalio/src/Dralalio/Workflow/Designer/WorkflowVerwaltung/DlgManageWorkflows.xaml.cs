@@ -17,6 +17,8 @@ using Dralalio.Workflow.Designer;
 
 namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 {
+    using WFPoolItemInfo = Dralalio.ApproveService.WFPoolItemInfo;
+    using WFPoolItemInfoExt = Dralalio.ApproveService.WFPoolItemInfoExt;
 	/// <summary>
 	/// Interaktionslogik für DlgManageWorkflows.xaml
 	/// </summary>
@@ -681,7 +683,7 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 					var packageInfo = _uas.GetWorkflowExportPackage(request);
 				// Any entry not reported as SaveOk counts as an error. With _bIgnoreErrorsOnExport
 				// set, such entries do not stop the export.
-				var workflowsWithErrors = packageInfo.WorkflowInfo.Where((c) => { return c.EntryTyp != EntryType.SaveOk; }).ToArray();
+				var workflowsWithErrors = packageInfo.WorkflowInfo.Where((c) => { return c.EntryTyp != EntryType.Success; }).ToArray();
 					if (workflowsWithErrors != null && workflowsWithErrors.Length > 0 && !_bIgnoreErrorsOnExport)
 					{
 						List<string> s = new List<string>();
@@ -701,7 +703,7 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 
 					switch (iError.Value)
 					{
-						case ExportPackageInfoError.Ok:
+						case ExportPackageInfoError.NONE:
 							var dlgSave = new Microsoft.Win32.SaveFileDialog();
 							dlgSave.DefaultExt = ".uddwf";
 							dlgSave.Filter = "Workflow Austauschformat (.uddwf)|*.uddwf";
@@ -732,11 +734,11 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 
 							}
 							break;
-						case ExportPackageInfoError.ErrorCopyTemplate:
-						case ExportPackageInfoError.ErrorCopyWorkflow:
-						case ExportPackageInfoError.ErrorCreateTempDir:
-						case ExportPackageInfoError.ErrorCreateUploadDir:
-						case ExportPackageInfoError.ErrorWorkflowNotSupportedToExport:
+						case ExportPackageInfoError.COPY_TEMPLATE:
+						case ExportPackageInfoError.COPY_WORKFLOW:
+						case ExportPackageInfoError.CREATE_TMDIR:
+						case ExportPackageInfoError.NO_GROUPS:
+						case ExportPackageInfoError.NOT_SUPPORTED:
 							iError = packageInfo.Error.PackageInfoError;
 							var sError = GetErrorString(iError.Value);
 							MessageBox.Show($"Fehler beim erstellen des Workflowpakets.\n\nFehler : {sError}\n\n{packageInfo.Error.ErrorMessage}", "Workflow-Export", MessageBoxButton.OK, MessageBoxImage.Stop);
@@ -762,31 +764,31 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 
 			switch (exportPackageInfoError)
 			{
-				case ExportPackageInfoError.ErrorCopyTemplate:
+				case ExportPackageInfoError.COPY_TEMPLATE:
 					sError = "Fehler beim Kopieren der Template.";
 					break;
-				case ExportPackageInfoError.ErrorCopyWorkflow:
+				case ExportPackageInfoError.COPY_WORKFLOW:
 					sError = "Fehler beim Kopieren des Workflows.";
 					break;
-				case ExportPackageInfoError.ErrorCreateTempDir:
+				case ExportPackageInfoError.CREATE_TMDIR:
 					sError = "Fehler beim Erstellen vom Aufbereitungsordners.";
 					break;
-				case ExportPackageInfoError.ErrorCreateUploadDir:
+				case ExportPackageInfoError.NO_GROUPS:
 					sError = "Der zu exportierende Workflow enthält keine Gruppenablagen.";
 					break;
-				case ExportPackageInfoError.ErrorWorkflowNotSupportedToExport:
+				case ExportPackageInfoError.NOT_SUPPORTED:
 					sError = "Exportieren von diesem Workflow wird nicht unterstützt.";
 					break;
-				case ExportPackageInfoError.ExportXmlError:
+				case ExportPackageInfoError.CREATE_EXPORT_XML:
 					sError = "Fehler beim Erstellen der Austausch-XML.";
 					break;
-				case ExportPackageInfoError.PackageError:
+				case ExportPackageInfoError.PACKAGE_CREATION:
 					sError = "Fehler beim Erstellen des Pakets.";
 					break;
-				case ExportPackageInfoError.TemplateError:
+				case ExportPackageInfoError.TEMPLATE_DATA:
 					sError = "Fehler beim Ermitteln der Templatedaten.";
 					break;
-				case ExportPackageInfoError.Ok:
+				case ExportPackageInfoError.NONE:
 					break;
 				default:
 					sError = "Unbekannter Fehler.";
@@ -813,7 +815,7 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 			{
 				_uas = WorkflowManager.GetApproveService(_serverInfo);
 				ImportWorkflowPackageInfo iwpi = new ImportWorkflowPackageInfo();
-				iwpi.ImportTemplateOption = ImportWorkflowTemplateOption.Undefined;
+				iwpi.ImportTemplateOption = ImportWorkflowTemplateOption.NONE;
 				FileInfo fileInfo = new FileInfo(dlgSave.FileName);
 				// 1024 * 1024 * 100 = 104,857,600 bytes. The size is checked before the zip is
 				// opened, so oversized files are never read.
@@ -925,7 +927,7 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 							bEqual = _uas.CompareTemplates(containerTmp.DataTemplate, tmpTemplate);
 							if (!bEqual.Result)
 							{
-								iwpi.ImportTemplateOption = ImportWorkflowTemplateOption.NewTemplate;
+								iwpi.ImportTemplateOption = ImportWorkflowTemplateOption.BUILD_NEW;
 							}
 						}
 					}

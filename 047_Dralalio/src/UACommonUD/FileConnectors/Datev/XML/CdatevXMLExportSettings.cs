@@ -1,6 +1,6 @@
 namespace Dralalio.UACommonUD.FileConnectors.Datev.XML
 {
-    public class CdatevXMLExportSettings
+    public partial class CdatevXMLExportSettings
     {
 
         /// <summary>
