@@ -426,7 +426,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
         }
 #region members window startparam
         private Dralalio.Common.StandardView m_StandardViewStyle = StandardView.FITHEIGHT;
-        private Dralalio.Common.StandardView m_ViewStyle = StandardView.FITNORMAL;
+        private Dralalio.Common.StandardView m_ViewStyle = StandardView.NORMAL;
         private Dralalio.Common.Bitonal m_BitonalFilter = Bitonal.GRAYSCALE;
         protected Tool m_activeTool = Tool.ZOOM;
         private Dralalio.Common.PrintingModus m_PrintFilter;
@@ -458,7 +458,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 m_StandardViewStyle = value;
                 switch (value)
                 {
-                    case StandardView.FITNORMAL:
+                    case StandardView.NORMAL:
                         FitNormal();
                         break;
                     case StandardView.FITWIDTH:
@@ -470,7 +470,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                     case StandardView.FITIFLARGER:
                         FitIfLarger();
                         break;
-                    case StandardView.FITSTRETCH:
+                    case StandardView.STRETCH:
                         FitStretch();
                         break;
                 }
@@ -491,7 +491,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 {
                     switch (m_ViewStyle)
                     {
-                        case StandardView.FITNORMAL:
+                        case StandardView.NORMAL:
                             FitNormal();
                             break;
                         case StandardView.FITWIDTH:
@@ -503,7 +503,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                         case StandardView.FITIFLARGER:
                             FitIfLarger();
                             break;
-                        case StandardView.FITSTRETCH:
+                        case StandardView.STRETCH:
                             FitStretch();
                             break;
                     }
@@ -532,7 +532,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                     case Bitonal.NORMAL:
                         PrefBitnormal();
                         break;
-                    case Bitonal.FAVOR1BIT:
+                    case Bitonal.BLACK:
                         PrefBitfavor();
                         break;
                     case Bitonal.GRAYSCALE:
@@ -788,7 +788,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             if (null != Context.UserContext)
                 PrintFilter = (Dralalio.Common.PrintingModus)Context.UserContext.Data.GetPrintModus(Modul);
             else
-                PrintFilter = Dralalio.Common.PrintingModus.PRINTALL;
+                PrintFilter = Dralalio.Common.PrintingModus.ANNOTATIONS;
 
             ApplyStartParamOnWindows();
         }
@@ -1274,11 +1274,11 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
         public virtual void PrintStapling(bool bWithAnnotations, bool bWithIndex, bool bWithDMS)
         {
             if (bWithAnnotations)
-                PrintFilter = PrintingModus.PRINTALL;
+                PrintFilter = PrintingModus.ANNOTATIONS;
             if (bWithIndex)
-                PrintFilter |= PrintingModus.PRINTINDEX;
+                PrintFilter |= PrintingModus.INDEX;
             if (bWithDMS)
-                PrintFilter |= PrintingModus.PRINTDMS;
+                PrintFilter |= PrintingModus.DMS;
             
             PrintStapling2();
         }
@@ -2516,7 +2516,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 case Dralalio.Common.Bitonal.NORMAL:
                     PrefBitnormal();
                     break;
-                case Dralalio.Common.Bitonal.FAVOR1BIT:
+                case Dralalio.Common.Bitonal.BLACK:
                     PrefBitfavor();
                     break;
                 case Dralalio.Common.Bitonal.GRAYSCALE:
@@ -2948,7 +2948,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
         {
             switch (StandardViewFilter)
             {
-                case StandardView.FITNORMAL:
+                case StandardView.NORMAL:
                     FitNormal();
                     break;
                 case StandardView.FITWIDTH:
@@ -2960,7 +2960,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 case StandardView.FITIFLARGER:
                     FitIfLarger();
                     break;
-                case StandardView.FITSTRETCH:
+                case StandardView.STRETCH:
                     FitStretch();
                     break;
                 default:
@@ -4011,14 +4011,14 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
         
         private PrintingModus GetPrintFilterFromUserIni()
         {
-            PrintingModus modus = PrintingModus.PRINTNORMAL;
-            modus = PrintingModus.PRINTNORMAL;
+            PrintingModus modus = PrintingModus.NONE;
+            modus = PrintingModus.NONE;
             if (this.Context.UserContext.Data.UVDruckOptionenBemerkungen == true)
-                modus |= PrintingModus.PRINTALL;
+                modus |= PrintingModus.ANNOTATIONS;
             if (this.Context.UserContext.Data.UVDruckOptionenIndexdaten == true)
-                modus |= PrintingModus.PRINTINDEX;
+                modus |= PrintingModus.INDEX;
             if (this.Context.UserContext.Data.UVDruckOptionenDMSDaten == true)
-                modus |= PrintingModus.PRINTDMS;
+                modus |= PrintingModus.DMS;
             return modus;
         }
 
@@ -4068,7 +4068,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 if (result != (int)ResultValue.UAResultOk)
                     break;
 
-                documentControl1.HighlightArea(left, top, right, bottom, Color.Yellow, true);
+                documentControl1.HighlightArea(left, top, right - left, bottom - top, Color.Yellow, true);
                 fromRel = toRel;
             }
         }

@@ -48,7 +48,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 		public delegate void ArchiveSelectedEventHandler(string ARO);
 		private delegate void UpdateDelegate();
 		private string _strAName;
-		private ErfassungsControlUltraContainer erfassungCtrlUltra1;
+		private ErfassungControlUltra.ErfassungsControlUltraContainer erfassungCtrlUltra1;
 		private IContainer components;
 		public enum ArchiveNewDocumentResult
 		{
@@ -249,7 +249,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 				fileName = GetCurrentImageFileName();
 				tempPath = this.m_strTxtPath;
 			}
-			m_AreaOCR = new ImageTextRipper((GdPicture.GdViewer)documentControl1.Viewer, true, fileName, false);
+			m_AreaOCR = new ImageTextRipper(documentControl1.Viewer, true, fileName, false);
 			m_AreaOCR.AreaSelected += new ImageTextRipper.TextReceivedEventHandler(this.AreaOCR_AreaSelected);
 			m_AreaOCR.TempPath = tempPath;
 			m_AreaOCR.SelectArea();
@@ -788,11 +788,11 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 		public override void PrintStapling(bool bWithAnnotations, bool bWithIndex, bool bWithDMS)
 		{
 			if (bWithAnnotations)
-				this.PrintFilter = PrintingModus.WITH_ANNOTATIONS;
+				this.PrintFilter = PrintingModus.ANNOTATIONS;
 			if (bWithIndex)
-				this.PrintFilter = this.PrintFilter | PrintingModus.WITH_INDEXDATA;
+				this.PrintFilter = this.PrintFilter | PrintingModus.INDEX;
 			if (bWithDMS)
-				this.PrintFilter = this.PrintFilter | PrintingModus.WITH_EXTERNDMS;
+				this.PrintFilter = this.PrintFilter | PrintingModus.DMS;
 			this.PrintStapling2();
 		}
 		public override void PrintStapling2()
@@ -871,8 +871,8 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 			PrintingModus lastPrintModus = DlgPrintOptionss.GetUserPrintFilterSettings(Context.UserContext, Modul, true, false);
 
 			PrintingModus currentPrintModus = PrintingModus.NONE;
-			if (lastPrintModus.IsFlagIncluded(PrintingModus.WITH_ANNOTATIONS))
-				currentPrintModus |= PrintingModus.WITH_ANNOTATIONS;
+			if (lastPrintModus.IsFlagIncluded(PrintingModus.ANNOTATIONS))
+				currentPrintModus |= PrintingModus.ANNOTATIONS;
 
 
 			CPrinter printer = new
@@ -886,11 +886,11 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 		{
 			if (bWithAnnotations)
 			{
-				this.PrintFilter = this.PrintFilter | PrintingModus.WITH_ANNOTATIONS;
+				this.PrintFilter = this.PrintFilter | PrintingModus.ANNOTATIONS;
 			}
 			else
 			{
-				this.PrintFilter = this.PrintFilter & ~PrintingModus.WITH_ANNOTATIONS;
+				this.PrintFilter = this.PrintFilter & ~PrintingModus.ANNOTATIONS;
 
 			}
 			this.PrintDocument();
@@ -1730,7 +1730,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 
 			string docUID2 = "Ext_" + doc.GetDocIndex().DocUID;
 			this.LoadStapling(docUID2, this.Context.UserContext.Data.StrKuerzel);
-			argsSStapling = new StaplingStateEventArgs(StateStapling.StaplingOk);
+			argsSStapling = new StaplingStateEventArgs(StateStapling.ReadyToArchiv);
 			this.OnStaplingState(argsSStapling);
 
 			return result;
@@ -2086,11 +2086,11 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 
 			printFilter = PrintingModus.NONE;
 			if (Context.UserContext.Data.UVDruckOptionenBemerkungen)
-				printFilter += (int)PrintingModus.WITH_ANNOTATIONS;
+				printFilter += (int)PrintingModus.ANNOTATIONS;
 			if (Context.UserContext.Data.UVDruckOptionenIndexdaten)
-				printFilter += (int)PrintingModus.WITH_INDEXDATA;
+				printFilter += (int)PrintingModus.INDEX;
 			if (Context.UserContext.Data.UVDruckOptionenDMSDaten)
-				printFilter += (int)PrintingModus.WITH_EXTERNDMS;
+				printFilter += (int)PrintingModus.DMS;
 
 			return printFilter;
 		}

@@ -20,7 +20,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
     public class ChromiumTextHighlighter : IDocTextHighlighter, IDisposable
     {
         private WebChrome _OnScreenBrowser;
-        private CBaseSystemContext _baseSystemCtx = new(sysLogPath: null);
+        private CBaseSystemContext _baseSystemCtx = new();
         private string _LoadedDocUID = "";
         private object _LockBrowserAccess = new object();
 
@@ -329,9 +329,9 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
             {
                 if (CHelpers.GetIndexFieldRectFromDocExt(text, type, _fullTextFile, out pagenr, out y, out w, out x, ref ipos, ref iendpos) != 1)
                     break;
-                // The out values are passed in the order this call expects, not the order their
-                // names suggest.
-                _documentControl.HighlightArea(pagenr, y, w, x, Color.Yellow, true);
+                // The out values are left, top, right, bottom (whatever their names say);
+                // HighlightArea takes left, top, width, height.
+                _documentControl.HighlightArea(pagenr, y, w - pagenr, x - y, Color.Yellow, true);
                 ipos = iendpos;
             }
         }
@@ -386,7 +386,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 
         public UaAnnoTextHighlighter(DocumentControl documentControl)
         {
-            _baseContext = new CBaseSystemContext(sysLogPath: null);
+            _baseContext = new CBaseSystemContext();
             _rasterImageTextHighlighter = new RasterImageTextHighlighter(documentControl);
             _chromiumTextHighlighter = new ChromiumTextHighlighter(documentControl.ChromiumWebBrowser);
         }

@@ -39,7 +39,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 		private bool m_bShowAnnotationWindow = true;
 		private AnnoWindow annoWindow;
 		private string _strHeftId = string.Empty;
-		private Dralalio.Common.Tool m_activeTool = Dralalio.Common.Tool.Zoom;
+		private Dralalio.Common.Tool m_activeTool = Dralalio.Common.Tool.ZOOM;
 		private Dralalio.Common.Tool _OldTool;
 		private Dralalio.UACommonUD.ImageTextRipper _TextRipper;
 		private Dralalio.UACommonUD.CStackManager _StackManager;
@@ -62,7 +62,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 
 		protected void StandardViewFilterChanged_(object sender, ImageViewerControl.StandardViewFilterChangedEventArgs e)
 		{
-			this.ViewerFilter.ViewFilter = e.View;
+			this.ViewerFilter.StandardViewFilter = e.View;
 		}
 
 		protected void FirePageChanged(object sender, Dralalio.UACommonUD.PageChangedEventArgs e)
@@ -232,7 +232,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 				// the pointer item. None hands input back to the annotation toolbar.
 				if (annoWindow != null && this.AnnotationWindowVisible)
 				{
-					if (value != Dralalio.Common.Tool.None)
+					if (value != Dralalio.Common.Tool.NONE)
 					{
 						annoWindow.AnnoToolBar.CheckItem(UAManagement.Interfaces.ANNENUM.POS);
 						annoWindow.AnnoToolBar.DesignMode = false;
@@ -247,24 +247,24 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 
 				switch (value)
 				{
-					case Dralalio.Common.Tool.None:
+					case Dralalio.Common.Tool.NONE:
 						this.Viewer.ToolNone();
 						break;
-					case Dralalio.Common.Tool.Zoom:
+					case Dralalio.Common.Tool.ZOOM:
 						this.documentControl1.bZoom = true;
 						this.Viewer.ToolZoom();
 				
 						break;
-					case Dralalio.Common.Tool.ZoomSel:
+					case Dralalio.Common.Tool.ZOOMTO:
 						this.Viewer.ToolZoomTo();
 						break;
-					case Dralalio.Common.Tool.Move:
+					case Dralalio.Common.Tool.IMAGESLIDE:
 						this.Viewer.ToolImageSlide();
 						break;
-					case Dralalio.Common.Tool.MagnifyGlass:
+					case Dralalio.Common.Tool.MAGNIFYGLASS:
 						this.Viewer.ToolMagnifyGlass();
 						break;
-					case Dralalio.Common.Tool.Released:
+					case Dralalio.Common.Tool.SCALE:
 						this.Viewer.ToolScale();
 						break;
 				}
@@ -292,7 +292,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 				{
 					return this.documentControl1.ViewFilter.BitonalFilter;
 				}
-				return Dralalio.Common.Bitonal.BITSCALEGRAY;
+				return Dralalio.Common.Bitonal.GRAYSCALE;
 			}
 			set
 			{
@@ -303,13 +303,13 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 					this.documentControl1.ViewFilter.BitonalFilter = value;
 					switch (this.documentControl1.ViewFilter.BitonalFilter)
 					{
-						case Dralalio.Common.Bitonal.BITONAL:
+						case Dralalio.Common.Bitonal.NORMAL:
 							this.Viewer.PrefBitnormal();
 							break;
-						case Dralalio.Common.Bitonal.BITFAVOR:
+						case Dralalio.Common.Bitonal.BLACK:
 							this.Viewer.PrefBitfavor();
 							break;
-						case Dralalio.Common.Bitonal.BITSCALEGRAY:
+						case Dralalio.Common.Bitonal.GRAYSCALE:
 							this.Viewer.PrefBitScaleGray();
 							break;
 					}
@@ -368,7 +368,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 		private bool _bSaveWindowSettings = true;
 		private bool _bShowWareneingang = true;
 
-		Dralalio.Common.AnnotationBarStyles _annoStyle = Dralalio.Common.AnnotationBarStyles.LargeText;
+		Dralalio.Common.AnnotationBarStyles _annoStyle = Dralalio.Common.AnnotationBarStyles.ONE_COLUMN;
 		public Dralalio.Common.AnnotationBarStyles AnnotationBarStyle
 		{
 			get { return _annoStyle; }
@@ -751,7 +751,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 		/// </summary>
 		private void AnnoToolBar_ToolActivated(object sender, System.EventArgs e)
 		{
-			this.ActiveTool = Dralalio.Common.Tool.None;
+			this.ActiveTool = Dralalio.Common.Tool.NONE;
 		}
 
 		/// <summary>
@@ -906,7 +906,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                                     MessageBox.Show(this, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     return;
                                 }
-                                pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.SYS_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.UPDATED, PAGE_ACTION.FILE_UPDATED, _cpage.Data.SYS_ID, _cpage.DocFile.Data.SYS_ID));
+                                pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.SYS_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, PAGE_ACTION.IMAGE_CHANGED, _cpage.Data.SYS_ID, _cpage.DocFile.Data.SYS_ID));
                             }
                         }
                         // When notes exist, they go to a uniquely named temp .ann file. It is
@@ -943,7 +943,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                                 // SYS_ID for a file change but the HEFT_ID for note changes.
                                 if (pageModifiedArgs == null && _cpage.AnnoFile != null)
                                 {
-                                    pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.HEFT_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.UPDATED, PAGE_ACTION.ANNO_UPDATED, _cpage.Data.HEFT_ID, _cpage.AnnoFile.Data.SYS_ID));
+                                    pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.HEFT_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, PAGE_ACTION.ANNOTATION_CHANGED, _cpage.Data.HEFT_ID, _cpage.AnnoFile.Data.SYS_ID));
                                 }
                                 annoFile.Delete();
                             }
@@ -963,7 +963,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                                 }
                                 if (pageModifiedArgs == null)
                                 {
-                                    pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.HEFT_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.UPDATED, PAGE_ACTION.ANNO_DELETED, _cpage.Data.HEFT_ID, annoFileUID));
+                                    pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.HEFT_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, PAGE_ACTION.ANNOTATION_DELETED, _cpage.Data.HEFT_ID, annoFileUID));
                                 }
                             }
                             catch (Exception)
@@ -984,7 +984,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                                 }
                             }
                         }
-                        document.EndUpdate(CONTAINER_ACTION.UPDATED);
+                        document.EndUpdate();
                         if (this.PageModified != null && _cpage != null && pageModifiedArgs != null)
                         {
                             this.PageModified(this, pageModifiedArgs);
@@ -1241,13 +1241,13 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
             {
                 switch (this.StandardViewFilter)
                 {
-                    case Dralalio.Common.StandardView.fit2Width:
+                    case Dralalio.Common.StandardView.FITWIDTH:
                         this.documentControl1.FitWidth();
                         break;
-                    case Dralalio.Common.StandardView.fit2Height:
+                    case Dralalio.Common.StandardView.FITHEIGHT:
                         this.documentControl1.FitHeight();
                         break;
-                    case Dralalio.Common.StandardView.stretch:
+                    case Dralalio.Common.StandardView.STRETCH:
                         this.documentControl1.Stretch();
                         break;
                 }
@@ -1498,7 +1498,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
             this.documentControl1.PanWindowVisible = false;
             this.documentControl1.Progressbar = null;
             this.documentControl1.Size = new System.Drawing.Size(699, 436);
-            this.documentControl1.StandardViewFilter = Dralalio.Common.StandardView.fit2Page;
+            this.documentControl1.StandardViewFilter = Dralalio.Common.StandardView.STRETCH;
             this.documentControl1.TabIndex = 5;
             this.documentControl1.Tag = "UNIDES.NET;DOKUMENTENSEITE";
             this.documentControl1.ViewerVisible = true;
@@ -1928,7 +1928,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                 return;
             var currentStack = _StackManager.GetCurrentStack();
          
-            bool editableByWord = !base.Context.SystemContext.Data.GetBaseSystemContext().KVK_CLIP_SCAN && (currentStack.StackType == StackTypes.PROZESS_VERARBEITUNG || currentStack.StackType == StackTypes.EWA);
+            bool editableByWord = !base.Context.SystemContext.Data.GetBaseSystemContext().KVK_CLIP_SCAN && (currentStack.StackType == StackTypes.KVK08 || currentStack.StackType == StackTypes.KVK14);
             _TextRipper = new ImageTextRipper(this.documentControl1.Viewer, true, _fullTextFile, editableByWord); 
 
             _TextRipper.AreaSelected += new ImageTextRipper.TextReceivedEventHandler(this.AreaOCR_AreaSelected);
@@ -2037,7 +2037,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                     return;
                 }
                 _OldTool = this.ActiveTool;
-                this.ActiveTool = Dralalio.Common.Tool.None;
+                this.ActiveTool = Dralalio.Common.Tool.NONE;
                 StartAreaOCR(e);
             }
          

@@ -272,10 +272,10 @@ namespace Dralalio.Thmb
 
 			string strDocID = "";
 
-			// For a single fixed document outside a job server export collection, the ID comes
+			// For a single fixed document outside the SYSTEM (export) stack, the ID comes
 			// from the fixed selection. In every other case it comes from the first selected tree
 			// node, so at least one node must be selected.
-			if (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Exports && m_dicSelectedDocsExtraFixed.Count == 1)
+			if (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.SYSTEM && m_dicSelectedDocsExtraFixed.Count == 1)
 			{
 				strDocID = this.m_dicSelectedDocsExtraFixed.First().Key;
 			}
@@ -317,7 +317,7 @@ namespace Dralalio.Thmb
 				var doc = this._StackManager.GetDocumentFromID(docNode.Key);
 				if (doc != null)
 				{
-					if (doc.RG_Art == UAManagement.Capture.DocContainerArt.InA1_xml || doc.RG_Art == UAManagement.Capture.DocContainerArt.InA23_xml)
+					if (doc.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFERD || doc.RG_Art == UAManagement.Capture.DocContainerArt.XRECHNUNG)
 					{
 						isZUFeRd = true;
 					}

@@ -357,7 +357,7 @@
           str = strFolderIDsArr[i];
           try
           {
-            KeyValuePair<string, string> keyValuePair = ((CStack)this._stapel).StartAutoJobFunktion(str, NodeType.FOLDER, AutoJobType.AUTOMATIC_JOBSRV_OCR);
+            KeyValuePair<string, string> keyValuePair = ((CStack)this._stapel).StartAutoJobFunktion(str, NodeType.MAPPE, AutoJobType.AUTOMATIC_JOBSRV_OCR);
             // "FEHLER" as the key marks a failed start. It is turned into an exception so that
             // failures and thrown errors are collected the same way.
             if (keyValuePair.Key != "FEHLER")
@@ -487,7 +487,7 @@
             // The ID is assigned inside the try, so if StartAutoJobFunktion throws, the error line
             // still names the right document.
             text = strDocIDsArr[i];
-            KeyValuePair<string, string> keyValuePair = this._stapel.StartAutoJobFunktion(text, NodeType.DOCUMENT, jobType);
+            KeyValuePair<string, string> keyValuePair = this._stapel.StartAutoJobFunktion(text, NodeType.HEFTUNG, jobType);
             if (keyValuePair.Key != "FEHLER")
             {
               list.Add(text);

@@ -76,7 +76,7 @@ namespace Dralalio.Thmb
                         // The user's short name is passed so the cancel is recorded for this user.
                         // NodeType tells the cancel function which kind of container the job id
                         // belongs to.
-                        cancelRetode = CStack.CancelWorkingAutoJobFunction(folder.WORKING_JOB_ID, this.Context.UserContext.Data.StrKuerzel, this.Context.SystemContext.Data.GetBaseSystemContext(), NodeType.Folder, out strErrorMsg);
+                        cancelRetode = CStack.CancelWorkingAutoJobFunction(folder.WORKING_JOB_ID, this.Context.UserContext.Data.StrKuerzel, this.Context.SystemContext.Data.GetBaseSystemContext(), NodeType.MAPPE, out strErrorMsg);
                     }
                     else
                     {
@@ -89,7 +89,7 @@ namespace Dralalio.Thmb
                         }
 
 
-                        cancelRetode = CStack.CancelWorkingAutoJobFunction(doc.WORKING_JOB_ID, this.Context.UserContext.Data.StrKuerzel, this.Context.SystemContext.Data.GetBaseSystemContext(), NodeType.Document, out strErrorMsg);
+                        cancelRetode = CStack.CancelWorkingAutoJobFunction(doc.WORKING_JOB_ID, this.Context.UserContext.Data.StrKuerzel, this.Context.SystemContext.Data.GetBaseSystemContext(), NodeType.HEFTUNG, out strErrorMsg);
 
                     }
 
@@ -328,7 +328,7 @@ namespace Dralalio.Thmb
 
             // Stacks of type eRechnung use different wording in the message shown when nothing is
             // selected. The lookup itself is the same for both stack types.
-            if (this._stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung)
+            if (this._stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
             {
                 showMsg = "E-Rechnung - Heftung";
                 txtUserFriend = "Extern anzeigen";
@@ -518,7 +518,7 @@ namespace Dralalio.Thmb
             {
                 foreach (UltraTreeNode utn in m_dicSelectedFolderExtra.Values)
                 {
-                    CCapUDDocument[] docs = this._StackManager.GetFolderFromID(utn.Key).ItemCollection.Cast<CCapUDDocument>().Where(c => c.RG_Art == DocContainerArt.EnumRechnung_TG).ToArray();
+                    CCapUDDocument[] docs = this._StackManager.GetFolderFromID(utn.Key).ItemCollection.Cast<CCapUDDocument>().Where(c => c.RG_Art == DocContainerArt.XRECHNUNG).ToArray();
                     eRechnungenToDel.AddRange(docs);
                 }
 
@@ -656,7 +656,7 @@ namespace Dralalio.Thmb
                 foreach (UltraTreeNode utn in m_dicSelectedDocumentsExtra.Values)
                 {
                     CCapUDDocument doc = this._StackManager.GetDocumentFromID(utn.Key);
-                    if (doc.RG_Art == DocContainerArt.EnumRechnung_TG)
+                    if (doc.RG_Art == DocContainerArt.XRECHNUNG)
                     {
                         eRechnungenToDel.Add(doc);
                     }

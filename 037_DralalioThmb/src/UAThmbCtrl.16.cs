@@ -45,7 +45,7 @@ namespace Dralalio.Thmb
                 {
                     // Cast<CCapUDDocument> throws if a folder holds anything else, so folders are
                     // expected to contain only documents.
-                    CCapUDDocument[] aThisERDoc = (from c in ((CFolder)item).ItemCollection.Cast<CCapUDDocument>() where c.RG_Art == DocContainerArt.Nachweis select c).ToArray();
+                    CCapUDDocument[] aThisERDoc = (from c in ((CFolder)item).ItemCollection.Cast<CCapUDDocument>() where c.RG_Art == DocContainerArt.XRECHNUNG select c).ToArray();
                     if (aThisERDoc != null && aThisERDoc.Length > 0)
                     {
                         aERDocs.AddRange(aThisERDoc);
@@ -176,7 +176,7 @@ namespace Dralalio.Thmb
             if (this.Context.Modul == UniarchModul.UD)
             {
                 // Same e-invoice block as the stack export, limited to the selected folder.
-                CCapUDDocument[] aERDocs = (from c in _folderSelected.ItemCollection.Cast<CCapUDDocument>() where c.RG_Art == DocContainerArt.Nachweis select c).ToArray();
+                CCapUDDocument[] aERDocs = (from c in _folderSelected.ItemCollection.Cast<CCapUDDocument>() where c.RG_Art == DocContainerArt.XRECHNUNG select c).ToArray();
                 if (aERDocs != null && aERDocs.Length > 0)
                 {
                     MessageBox.Show(string.Format("Es befinden sich in der Auswahl {0} E-Rechnungen.\n\r\n\rDer Vorgang wird abgebrochen!.", aERDocs.Count()), "PDF-Portfolio", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -284,7 +284,7 @@ namespace Dralalio.Thmb
 
             // The e-invoice check and the portfolio name use only the first selected document.
             CCapUDDocument _doc = _StackManager.GetDocumentFromID(m_dicSelectedDocumentsExtra.Values.First().Key);
-            if (this.Context.Modul == UniarchModul.UD && _doc.RG_Art == DocContainerArt.Nachweis)
+            if (this.Context.Modul == UniarchModul.UD && _doc.RG_Art == DocContainerArt.XRECHNUNG)
             { 
                 MessageBox.Show("E-Rechnungen können nicht in ein PDF-Portfolio konvertiert werden.\n\r\n\rDer Vorgang wird abgebrochen!.", "PDF-Portfolio", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -378,8 +378,8 @@ namespace Dralalio.Thmb
                 &&
                 !ImageHelper.IsMultiTIFF(item.DocFile.DirectAccess().FullName)))
                 {
-                    Dralalio.UACommonUD.SINGLE_FILE_FORMAT _singleFileFormat = Dralalio.UACommonUD.SINGLE_FILE_FORMAT.unknown;
-                    // TIF keeps SINGLE_FILE_FORMAT.unknown. Only PNG, GIF and JPG set an explicit
+                    Dralalio.UACommonUD.SINGLE_FILE_FORMAT _singleFileFormat = Dralalio.UACommonUD.SINGLE_FILE_FORMAT.TIF;
+                    // TIF keeps SINGLE_FILE_FORMAT.TIF. Only PNG, GIF and JPG set an explicit
                     // format.
                     if (item.DocFile.Data.EXTENSION.ToUpper() == "TIF")
                     {

@@ -85,9 +85,9 @@ namespace Dralalio.Thmb
 
 				var bArchiveInternUC = Context.SystemContext.Data.ArchiveInternUC;
 
-				// In UC, EINGANGSRECHNUNG stacks lose data extraction and keep the Wareneingang
+				// In UC, LIEFERSCHEIN (delivery note) stacks lose data extraction and keep the Wareneingang
 				// CSV. All other stack types lose the Wareneingang CSV instead.
-				if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.EINGANGSRECHNUNG)
+				if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.LIEFERSCHEIN)
 				{
 					RemooveToolStripItem(cmsStack, tsmiDataExtraction_Stack);
 				}
@@ -132,9 +132,9 @@ namespace Dralalio.Thmb
 			{
 				RemooveToolStripItem(cmsStack, tsmiUCOrdnerWF_Stack);
 			}
-			// The kVK entry survives only in UC for GUTSCHRIFT or RECHNUNG stacks. Every other
+			// The kVK entry survives only in UC for KVK08 or KVK14 stacks. Every other
 			// module or stack type removes it.
-			if (uaModul != UniarchModul.UC || (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.GUTSCHRIFT && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.RECHNUNG))
+			if (uaModul != UniarchModul.UC || (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK08 && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK14))
 			{
 				RemooveToolStripItem(cmsStack, tsmikVK_Stack);
 			}
@@ -377,9 +377,9 @@ namespace Dralalio.Thmb
 				var bArchiveInternUC = Context.SystemContext.Data.ArchiveInternUC;
 				RemooveToolStripItem(cmsFolderAlone, tsmi_KreditorWorkflow_Folder);
 
-				// This follows the same EINGANGSRECHNUNG rule as the stack menu: data extraction
+				// This follows the same LIEFERSCHEIN rule as the stack menu: data extraction
 				// goes for that type, and the Wareneingang CSV goes for all others.
-				if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.EINGANGSRECHNUNG)
+				if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.LIEFERSCHEIN)
 				{
 					RemooveToolStripItem(cmsFolderAlone, tsmiDataExtraction_Folder);
 				}
@@ -419,7 +419,7 @@ namespace Dralalio.Thmb
 			{
 				RemooveToolStripItem(cmsFolderAlone, tsmiUCOrdnerWF_Folder);
 			}
-			if (uaModul != UniarchModul.UC || (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.GUTSCHRIFT && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.RECHNUNG))
+			if (uaModul != UniarchModul.UC || (_stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK08 && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK14))
 			{
 				RemooveToolStripItem(cmsFolderAlone, tsmikVK_Folder);
 			}

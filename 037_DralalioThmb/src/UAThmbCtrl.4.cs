@@ -87,7 +87,7 @@ namespace Dralalio.Thmb
                 bArchiveIntern = context.SystemContext.Data.ArchiveInternUC;
                 RemooveToolStripItem(cmsDocumentAlone, tsmi_KreditorWorkflow_Doc);
                 RemooveToolStripItem(cmsDocumentAlone, zusatzprüfungToolStripMenuItem);
-                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Wareneingang)
+                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.LIEFERSCHEIN)
                 {
                     RemooveToolStripItem(cmsDocumentAlone, tsmiToAnalyze_Doc);
                 }
@@ -119,10 +119,10 @@ namespace Dralalio.Thmb
             {
                 RemooveToolStripItem(cmsDocumentAlone, tsmiUCOrdnerWF_Doc);
             }
-            // The entry stays only for UC stacks of type Rechnung or Beleg. && binds tighter than
+            // The entry stays only for UC stacks of type KVK08 or KVK14. && binds tighter than
             // ||, so the condition reads as not UC, or neither of those two stack types.
             if (uaModul != UniarchModul.UC
-                || _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Rechnung && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Beleg)
+                || _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK08 && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK14)
             {
                 RemooveToolStripItem(cmsDocumentAlone, tsmikVK_Doc);
             }
@@ -211,7 +211,7 @@ namespace Dralalio.Thmb
             }
             // E-invoice documents lose page editing, splitting, attachments and OCR entries. This
             // check must stay last because of the return inside it.
-            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung || bErechnung)
+            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR || bErechnung)
             {
                 RemooveToolStripItem(cmsDocumentAlone, tsmiAddNewDoc_Doc);
                 RemooveToolStripItem(cmsDocumentAlone, tsmiEditPages_Doc);
@@ -251,12 +251,12 @@ namespace Dralalio.Thmb
             }
             if (uaModul == UniarchModul.UC)
             {
-                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Wareneingang)
+                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.LIEFERSCHEIN)
                 {
                     RemooveToolStripItem(cmsPageAlone, tsmiToAnalyzeActiveDoc_Page);
                 }
             }
-            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung)
+            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
             {
                 RemooveToolStripItem(cmsPageAlone, tsmiEditPages_Page);
                 RemooveToolStripItem(cmsPageAlone, tss01_Page);
@@ -319,7 +319,7 @@ namespace Dralalio.Thmb
                 RemooveToolStripItem(cmsMultiSelect, tsmiExporAsUDD2_Doc_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmi_KreditorWorkflow_Folder_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmi_Kreditorworkflow_Doc_Mult);
-                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Wareneingang)
+                if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.LIEFERSCHEIN)
                 {
                     RemooveToolStripItem(cmsMultiSelect, tsmiToAnalyze_Doc_Mult);
                 }
@@ -363,7 +363,7 @@ namespace Dralalio.Thmb
                 RemooveToolStripItem(cmsMultiSelect, tsmiUCOrdnerWF_Folder_Mult);
             }
             if (uaModul != UniarchModul.UC
-                || _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Rechnung && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.Beleg)
+                || _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK08 && _stapel.StackType != UAManagement.Capture.Stapel.StackTypes.KVK14)
             {
                 RemooveToolStripItem(cmsMultiSelect, tsmiKVK_MULTI_Folder);
                 RemooveToolStripItem(cmsMultiSelect, tsmikVK_Multi);
@@ -456,7 +456,7 @@ namespace Dralalio.Thmb
                 RemooveToolStripItem(cmsMultiSelect, tsmiSEPATransfer_Folder_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmiSEPATransfer_Doc_Mult);
             }
-            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.ERechnung)
+            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
             {
                 RemooveToolStripItem(cmsMultiSelect, tsmiEditPages_Folder_Mult);
                 RemooveToolStripItem(cmsMultiSelect, tsmiDoOCR_Folder_Mult);

@@ -245,10 +245,10 @@ namespace Dralalio.Thmb
                         CPage pg = _StackManager.GetPageFromID(node.Key);
                         if (pg != null)
                         {
-                            // Structured and template stacks are always recognised one page at a
+                            // KVK stacks (2008 and 2014) are always recognised one page at a
                             // time and pass the stack's HLS_Value. Other stack types pass 0 and
                             // may go to the parallel path.
-                            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Structured | _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.Templates)
+                            if (_stapel.StackType == UAManagement.Capture.Stapel.StackTypes.KVK08 | _stapel.StackType == UAManagement.Capture.Stapel.StackTypes.KVK14)
                             {
                                 //Gewähltes Objekt wird Frontend gemäß verarbeitet
                                 try

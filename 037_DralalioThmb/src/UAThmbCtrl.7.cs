@@ -189,7 +189,7 @@ namespace Dralalio.Thmb
 			}
 			switch (docfilter.EditingState)
 			{
-				case StackFilterEditingState.NoFilter:
+				case StackFilterEditingState.NONE:
 				case StackFilterEditingState.NotLocked:
 					tsmi_FilterLocked.Checked = false;
 					tsmi_FilterReadOnly.Checked = false;

@@ -1072,7 +1072,7 @@ namespace UAWebCommon
             {
                 switch (addFileDestination)
                 {
-                    case NodeType.Document:
+                    case NodeType.HEFTUNG:
                         {
                             foreach (var singleParam in lstConvertedParams)
                             {
@@ -1104,7 +1104,7 @@ namespace UAWebCommon
                             }
                         }
                         break;
-                    case NodeType.Folder:
+                    case NodeType.MAPPE:
                         {
                             foreach (var singleParam in lstConvertedParams)
                             {
@@ -1167,7 +1167,7 @@ namespace UAWebCommon
                             }
                         }
                         break;
-                    case NodeType.Stack:
+                    case NodeType.STAPEL:
                         {
                             var cFolderInfo = CreateFolder(_OdbcCon, _sStackUID, _sKuerzel, FolderTypes.Standardmappe, string.Empty);
                             if (cFolderInfo != null)
@@ -1870,21 +1870,21 @@ where SYS_DMS_HEFT.ID = ?";
                                 finishedEventargs.bResult = true;
                                 finishedEventargs.sError = null;
                                 finishedEventargs.sNodeUID = capudDocument.Guid;
-                                finishedEventargs.nodeType = NodeType.Document;
+                                finishedEventargs.nodeType = NodeType.HEFTUNG;
                             }
                             else if (tmpArchiveResult == Dralalio.UACommonUD.CCapUDDocument.ArchivierenInternResult.ALLREADY_ARCHIVED)
                             {
                                 finishedEventargs.bResult = true;
                                 finishedEventargs.sError = null;
                                 finishedEventargs.sNodeUID = capudDocument.Guid;
-                                finishedEventargs.nodeType = NodeType.Document;
+                                finishedEventargs.nodeType = NodeType.HEFTUNG;
                             }
                             else
                             {
                                 finishedEventargs.bResult = false;
                                 finishedEventargs.sError = "Beim Archivieren der Heftung '" + capudDocument.Guid + "' trat ein Fehler auf! Fehlercode: " + tmpArchiveResult.ToString();
                                 finishedEventargs.sNodeUID = capudDocument.Guid;
-                                finishedEventargs.nodeType = NodeType.Folder;
+                                finishedEventargs.nodeType = NodeType.MAPPE;
                             }
                         }
                         else
@@ -1892,7 +1892,7 @@ where SYS_DMS_HEFT.ID = ?";
                             finishedEventargs.bResult = false;
                             finishedEventargs.sError = "Zur übergebenen ID '" + singleNodeID + "' konnte keine Mappe gefunden werden!";
                             finishedEventargs.sNodeUID = singleNodeID;
-                            finishedEventargs.nodeType = NodeType.Folder;
+                            finishedEventargs.nodeType = NodeType.MAPPE;
                         }
                     }
 
@@ -1902,7 +1902,7 @@ where SYS_DMS_HEFT.ID = ?";
                     finishedEventargs.bResult = false;
                     finishedEventargs.sError = "Bei dem Archivieren der Mappe '" + singleNodeID + "' trat ein unerwarteter Fehler auf: " + asdasd.ToString();
                     finishedEventargs.sNodeUID = singleNodeID;
-                    finishedEventargs.nodeType = NodeType.Folder;
+                    finishedEventargs.nodeType = NodeType.MAPPE;
                 }
 
                 transportMessageData.customData = finishedEventargs;
@@ -2032,8 +2032,8 @@ where SYS_DMS_HEFT.ID = ?";
 
                     switch ((NodeType)nNodeType)
                     {
-                        case NodeType.Page:
-                        case NodeType.Document:
+                        case NodeType.SEITE:
+                        case NodeType.HEFTUNG:
                             try
                             {
 
@@ -2045,14 +2045,14 @@ where SYS_DMS_HEFT.ID = ?";
                                     finishedEventargs.bResult = true;
                                     finishedEventargs.sError = null;
                                     finishedEventargs.sNodeUID = capudDocument.Guid;
-                                    finishedEventargs.nodeType = NodeType.Document;
+                                    finishedEventargs.nodeType = NodeType.HEFTUNG;
                                 }
                                 else
                                 {
                                     finishedEventargs.bResult = false;
                                     finishedEventargs.sError = "Zur übergebenen ID '" + singleNodeID + "' konnte kein Dokument gefunden werden!";
                                     finishedEventargs.sNodeUID = singleNodeID;
-                                    finishedEventargs.nodeType = NodeType.Document;
+                                    finishedEventargs.nodeType = NodeType.HEFTUNG;
                                 }
 
                             }
@@ -2061,12 +2061,12 @@ where SYS_DMS_HEFT.ID = ?";
                                 finishedEventargs.bResult = false;
                                 finishedEventargs.sError = "Bei der Datenextraktion der Heftung '" + singleNodeID + "' trat ein unerwarteter Fehler auf: " + asdasd.ToString();
                                 finishedEventargs.sNodeUID = singleNodeID;
-                                finishedEventargs.nodeType = NodeType.Document;
+                                finishedEventargs.nodeType = NodeType.HEFTUNG;
                             }
 
 
                             break;
-                        case NodeType.Folder:
+                        case NodeType.MAPPE:
                             try
                             {
 
@@ -2078,14 +2078,14 @@ where SYS_DMS_HEFT.ID = ?";
                                     finishedEventargs.bResult = true;
                                     finishedEventargs.sError = null;
                                     finishedEventargs.sNodeUID = capudFolder.Guid;
-                                    finishedEventargs.nodeType = NodeType.Folder;
+                                    finishedEventargs.nodeType = NodeType.MAPPE;
                                 }
                                 else
                                 {
                                     finishedEventargs.bResult = false;
                                     finishedEventargs.sError = "Zur übergebenen ID '" + singleNodeID + "' konnte keine Mappe gefunden werden!";
                                     finishedEventargs.sNodeUID = singleNodeID;
-                                    finishedEventargs.nodeType = NodeType.Folder;
+                                    finishedEventargs.nodeType = NodeType.MAPPE;
                                 }
 
 
@@ -2095,17 +2095,17 @@ where SYS_DMS_HEFT.ID = ?";
                                 finishedEventargs.bResult = false;
                                 finishedEventargs.sError = "Bei der Datenextraktion der Mappe '" + singleNodeID + "' trat ein unerwarteter Fehler auf: " + asdasd.ToString();
                                 finishedEventargs.sNodeUID = singleNodeID;
-                                finishedEventargs.nodeType = NodeType.Folder;
+                                finishedEventargs.nodeType = NodeType.MAPPE;
                             }
                             break;
-                        case NodeType.Stack:
+                        case NodeType.STAPEL:
                             try
                             {
                                 stack.DataExtraction();
                                 finishedEventargs.bResult = true;
                                 finishedEventargs.sError = null;
                                 finishedEventargs.sNodeUID = stack.Guid;
-                                finishedEventargs.nodeType = NodeType.Stack;
+                                finishedEventargs.nodeType = NodeType.STAPEL;
 
                             }
                             catch (Exception asdasd)
@@ -2113,7 +2113,7 @@ where SYS_DMS_HEFT.ID = ?";
                                 finishedEventargs.bResult = false;
                                 finishedEventargs.sError = "Bei der Datenextraktion des Stapels '" + singleNodeID + "' trat ein unerwarteter Fehler auf: " + asdasd.ToString();
                                 finishedEventargs.sNodeUID = singleNodeID;
-                                finishedEventargs.nodeType = NodeType.Stack;
+                                finishedEventargs.nodeType = NodeType.STAPEL;
                             }
                             break;
                         default:
@@ -2254,14 +2254,14 @@ where SYS_DMS_HEFT.ID = ?";
                             finishedEventargs.bResult = true;
                             finishedEventargs.sError = null;
                             finishedEventargs.sNodeUID = singleFolderID;
-                            finishedEventargs.nodeType = NodeType.Folder;
+                            finishedEventargs.nodeType = NodeType.MAPPE;
                         }
                         else
                         {
                             finishedEventargs.bResult = false;
                             finishedEventargs.sError = "Zur übergebenen ID '" + singleFolderID + "' konnte keine Mappe gefunden werden!";
                             finishedEventargs.sNodeUID = singleFolderID;
-                            finishedEventargs.nodeType = NodeType.Folder;
+                            finishedEventargs.nodeType = NodeType.MAPPE;
                         }
                     }
 
@@ -2271,7 +2271,7 @@ where SYS_DMS_HEFT.ID = ?";
                     finishedEventargs.bResult = false;
                     finishedEventargs.sError = "Bei der Analyse der Mappe '" + singleFolderID + "' trat ein unerwarteter Fehler auf: " + asdasd.ToString();
                     finishedEventargs.sNodeUID = singleFolderID;
-                    finishedEventargs.nodeType = NodeType.Folder;
+                    finishedEventargs.nodeType = NodeType.MAPPE;
                 }
 
                 transportMessageData.customData = finishedEventargs;
@@ -2962,7 +2962,7 @@ where SYS_DMS_HEFT.ID = ?";
 
                         if (!string.IsNullOrWhiteSpace(docDest.ARCHIVID) || docDest.STAT_EXP_DMS == (int)EditingState.LOCKED)
                         {
-                            tmpResultOCR = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docDest.ID, NodeType.Document,
+                            tmpResultOCR = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docDest.ID, NodeType.HEFTUNG,
                                 AutoJobType.OCR_AND_PAGE_RULES, _BaseSystemContext, null, null);
                         }
 
@@ -2971,7 +2971,7 @@ where SYS_DMS_HEFT.ID = ?";
                             if (!string.IsNullOrWhiteSpace(docSrcData.ARCHIVID) || docSrcData.STAT_EXP_DMS == (int)EditingState.LOCKED)
                             {
                                 //Löschen nicht erfolgt, OCR erzwingen!
-                                tmpResultDMS = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docSrcData.ID, NodeType.Document,
+                                tmpResultDMS = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docSrcData.ID, NodeType.HEFTUNG,
                             AutoJobType.OCR_AND_PAGE_RULES, _BaseSystemContext, null, null);
                             }
                         }
@@ -2982,7 +2982,7 @@ where SYS_DMS_HEFT.ID = ?";
                                 JOB_ID = null,
                                 Error = null,
                                 NEW_ID = null,
-                                NODE_TYPE = (int)NodeType.Document,
+                                NODE_TYPE = (int)NodeType.HEFTUNG,
                                 OLD_ID = docSrcData.ID
                             };
                         }
@@ -3000,7 +3000,7 @@ where SYS_DMS_HEFT.ID = ?";
                                 JOB_ID = null,
                                 Error = null,
                                 NEW_ID = docDest.ID,
-                                NODE_TYPE = (int)NodeType.Document,
+                                NODE_TYPE = (int)NodeType.HEFTUNG,
                                 OLD_ID = docDest.ID
                             });
                         }
@@ -3016,7 +3016,7 @@ where SYS_DMS_HEFT.ID = ?";
                                 JOB_ID = null,
                                 Error = null,
                                 NEW_ID = docSrcData.ID,
-                                NODE_TYPE = (int)NodeType.Document,
+                                NODE_TYPE = (int)NodeType.HEFTUNG,
                                 OLD_ID = docSrcData.ID
                             });
                         }
@@ -3166,17 +3166,17 @@ where SYS_DMS_HEFT.ID = ?";
 
                 switch (nodeType)
                 {
-                    case NodeType.Document:
+                    case NodeType.HEFTUNG:
                         sTable = "SYS_DMS_HEFT";
                         sParentColumn = "MAPPEN_ID";
                         sNodeIdColumn = "ID";
                         break;
-                    case NodeType.Page:
+                    case NodeType.SEITE:
                         sTable = "SYS_DMS_PAGES";
                         sParentColumn = "HEFT_ID";
                         sNodeIdColumn = "SYS_ID";
                         break;
-                    case NodeType.Folder:
+                    case NodeType.MAPPE:
                         sTable = "SYS_MAPPEN";
                         sParentColumn = "STAPEL_ID";
                         sNodeIdColumn = "ID";

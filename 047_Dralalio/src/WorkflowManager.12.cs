@@ -128,7 +128,7 @@ namespace Dralalio
                         // The period is month then year with no separator. March 2024 gives
                         // "32024" and November 2024 gives "112024". guidStat is used as both name
                         // and id.
-                        stackInfo = UAManagement.Capture.Stapel.Create(guidStat, usrContext.Data.StrKuerzel, guidStat, "SendWfFromArc", (int)wfModul, 200000, nMandNr, UAManagement.Capture.Stapel.StackTypes.SystemType, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", nKanzlei, nBetrieb, this._sysContext.Data.DBContext.ConnStrUD);
+                        stackInfo = UAManagement.Capture.Stapel.Create(guidStat, usrContext.Data.StrKuerzel, guidStat, "SendWfFromArc", (int)wfModul, 200000, nMandNr, UAManagement.Capture.Stapel.StackTypes.SYSTEM, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", nKanzlei, nBetrieb, this._sysContext.Data.DBContext.ConnStrUD);
 
                         var sMgr = new CSystemStackManager(_sysContext, "5973916284575656", wfModul);
 

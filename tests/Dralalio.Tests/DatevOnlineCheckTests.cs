@@ -164,8 +164,8 @@ namespace Dralalio.Tests
         {
             PeriodRows();
 
-            var within = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("s") }, NodeType.Stack, 32024, false, Conn);
-            var beyond = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("s") }, NodeType.Stack, 32024, true, Conn);
+            var within = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("s") }, NodeType.STAPEL, 32024, false, Conn);
+            var beyond = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("s") }, NodeType.STAPEL, 32024, true, Conn);
 
             Assert.Equal(Id("h1") + "|2024-03-15|RE100", Entries(within));
             Assert.Equal(Id("h2") + "|2024-04-02|RE200", Entries(beyond));
@@ -176,8 +176,8 @@ namespace Dralalio.Tests
         {
             PeriodRows();
 
-            var folders = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("f2"), Id("f3") }, NodeType.Folder, 32024, false, Conn);
-            var docs = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("h1"), Id("h2"), Id("h3") }, NodeType.Document, 122024, true, Conn);
+            var folders = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("f2"), Id("f3") }, NodeType.MAPPE, 32024, false, Conn);
+            var docs = CDatevXMLonline_Helper.GetListDatevExports(new List<string> { Id("h1"), Id("h2"), Id("h3") }, NodeType.HEFTUNG, 122024, true, Conn);
 
             Assert.Equal(Id("h4") + "|2024-03-20|RE400", Entries(folders));
             Assert.Equal(Id("h1") + "|2024-03-15|RE100;" + Id("h2") + "|2024-04-02|RE200", Entries(docs));

@@ -761,7 +761,7 @@ namespace UARegel.RuleItemViews
                 // or the combo.
                 switch (value)
                 {
-                    case BuchungsArt.AUTOMATIK: // Automatik
+                    case BuchungsArt.AUTO: // Automatik
                         ucSH.Enabled = false;
                         rbAutoSH.Checked = true;
                         break;
@@ -1005,7 +1005,7 @@ namespace UARegel.RuleItemViews
             if (rbStaticSH.Checked)
                 BuchungsArt = this.ucSH.SelectedIndex == 0 ? BuchungsArt.SOLL : BuchungsArt.HABEN;
             else
-                BuchungsArt = BuchungsArt.AUTOMATIK;
+                BuchungsArt = BuchungsArt.AUTO;
         }
 
         private void UcSH_SelectionChanged(object sender, EventArgs e)

@@ -201,7 +201,7 @@ namespace Dralalio.Thmb
             {
                 try
                 {
-                    KeyValuePair<string, string> kvp = _stapel.StartAutoJobFunktion(sFolderId, NodeType.FOLDER, AutoJobType.AUTO_ANALYSE);
+                    KeyValuePair<string, string> kvp = _stapel.StartAutoJobFunktion(sFolderId, NodeType.MAPPE, AutoJobType.AUTO_ANALYSE);
                     if (kvp.Key == "FEHLER")
                         throw new Exception(kvp.Value);
                 }

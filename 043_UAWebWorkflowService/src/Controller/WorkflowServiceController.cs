@@ -2520,11 +2520,11 @@ namespace UAWebWorkflowService.Controller
                                 rejectedStack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, storageOption.RejectedContainerName, null, null, con).Result[0];
                                 if (string.IsNullOrWhiteSpace(approvedStack.NAME))
                                 {
-                                    approvedStack = Stapel.Create(Guid.NewGuid().ToString("N"), User.Identity.Name, storageOption.ApprovedContainerName, "", 0, stack.LO_ID, nMandNr, Stapel.StackTypes.Standard, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", stack.KANZLEI, stack.BETRIEBNR, con.ConnectionString);
+                                    approvedStack = Stapel.Create(Guid.NewGuid().ToString("N"), User.Identity.Name, storageOption.ApprovedContainerName, "", 0, stack.LO_ID, nMandNr, Stapel.StackTypes.STANDARD, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", stack.KANZLEI, stack.BETRIEBNR, con.ConnectionString);
                                 }
                                 if (string.IsNullOrWhiteSpace(rejectedStack.NAME))
                                 {
-                                    rejectedStack = Stapel.Create(Guid.NewGuid().ToString("N"), User.Identity.Name, storageOption.RejectedContainerName, "", 0, stack.LO_ID, nMandNr, Stapel.StackTypes.Standard, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", stack.KANZLEI, stack.BETRIEBNR, con.ConnectionString);
+                                    rejectedStack = Stapel.Create(Guid.NewGuid().ToString("N"), User.Identity.Name, storageOption.RejectedContainerName, "", 0, stack.LO_ID, nMandNr, Stapel.StackTypes.STANDARD, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", stack.KANZLEI, stack.BETRIEBNR, con.ConnectionString);
                                 }
                                 foreach (JSJobInfo job in jobInfos)
                                 {

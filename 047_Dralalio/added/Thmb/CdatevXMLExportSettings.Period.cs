@@ -45,19 +45,19 @@ namespace Dralalio.UACommonUD.FileConnectors.Datev.XML
             IEnumerable<CCapUDDocument> selected;
             if (stack != null)
             {
-                nodeType = NodeType.Stack;
+                nodeType = NodeType.STAPEL;
                 ids = new List<string> { stack.Guid };
                 selected = stack.ItemCollection.OfType<CFolder>().SelectMany(f => f.ItemCollection.OfType<CCapUDDocument>());
             }
             else if (folders != null && folders.Count > 0)
             {
-                nodeType = NodeType.Folder;
+                nodeType = NodeType.MAPPE;
                 ids = folders.Where(f => f != null).Select(f => f.Guid).ToList();
                 selected = folders.Where(f => f != null).SelectMany(f => f.ItemCollection.OfType<CCapUDDocument>());
             }
             else if (docs != null && docs.Count > 0)
             {
-                nodeType = NodeType.Document;
+                nodeType = NodeType.HEFTUNG;
                 ids = docs.Where(d => d != null).Select(d => d.Guid).ToList();
                 selected = docs.Where(d => d != null);
             }

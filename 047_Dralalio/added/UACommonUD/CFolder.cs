@@ -1014,7 +1014,7 @@ namespace Dralalio.UACommonUD
                 }
             }
 
-            DocContainerArt art = bXml ? DocContainerArt.ModulXRechnung : DocContainerArt.ModulZUGFERD;
+            DocContainerArt art = bXml ? DocContainerArt.XRECHNUNG : DocContainerArt.ZUGFERD;
             CCapUDDocument doc = new CCapUDDocument(null, Path.GetFileNameWithoutExtension(sFile), this, _modul, _collection.Count + 1, art);
             doc.AutoOCR = AutoOCR;
             doc.AutoAnalyse = AutoAnalyse;

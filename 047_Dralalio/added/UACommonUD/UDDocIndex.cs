@@ -22,7 +22,7 @@ namespace Dralalio.Common
         private CapIndexCollection _cap;
         private readonly dSBewegungsDaten.SYS_BU_MAINDataTable _mainTable = new dSBewegungsDaten.SYS_BU_MAINDataTable();
         private dSBewegungsDaten.SYS_BU_MAINRow _mainRow;
-        private readonly dSBewegungsDaten.SYS_BU_SPLITDataTable _splitTable = new dSBewegungsDaten.SYS_BU_SPLITDataTable();
+        private dSBewegungsDaten.SYS_BU_SPLITDataTable _splitTable = new dSBewegungsDaten.SYS_BU_SPLITDataTable();
 
         public UDDocIndex(CSystemContext systemContext)
         {
@@ -41,6 +41,8 @@ namespace Dralalio.Common
         public dSBewegungsDaten.SYS_BU_SPLITDataTable Sys_bu_SplitDataTable
         {
             get { return _splitTable; }
+            // The entry masks replace the splits as a whole with the rows of their grid.
+            set { _splitTable = value; }
         }
 
         public bool HasSplit

@@ -64,15 +64,14 @@ namespace Dralalio.UACommonUD
 
     /// <summary>
     /// Output format of a single exported page image. TIF is the default (default(SINGLE_FILE_FORMAT)
-    /// is passed for TIF output); the thumbnail export passes unknown for TIF pages, so unknown writes TIF too.
+    /// is passed for TIF output).
     /// </summary>
     public enum SINGLE_FILE_FORMAT
     {
         TIF = 0,
         PNG = 1,
         GIF = 2,
-        JPG = 3,
-        unknown = TIF
+        JPG = 3
     }
 
     /// <summary>
@@ -94,13 +93,11 @@ namespace Dralalio.UACommonUD
     /// <summary>
     /// Lock filter of a stack view. The value is compared with Heftung.STAT_GESP, whose values are
     /// those of EditingState (0 unlocked, 1 locked, 2 read-only); the combined values add the bits,
-    /// 4 standing for "festgestellt". NONE (also NoFilter, All) means no filter.
+    /// 4 standing for "festgestellt". NONE means no filter.
     /// </summary>
     public enum StackFilterEditingState
     {
         NONE = -1,
-        NoFilter = NONE,
-        All = NONE,
         NotLocked = 0,
         Locked = 1,
         ReadOnly = 2,
@@ -123,12 +120,11 @@ namespace Dralalio.UACommonUD
 
     /// <summary>
     /// Debit/credit side of a booking proposal (column BUCHUNGS_ART of SYS_KONTEN_VORSCHLAG).
-    /// AUTO (also AUTOMATIK) lets the amount's sign decide.
+    /// AUTO lets the amount's sign decide.
     /// </summary>
     public enum BuchungsArt
     {
         AUTO = 0,
-        AUTOMATIK = AUTO,
         SOLL = 1,
         HABEN = 2
     }

@@ -13,7 +13,18 @@ namespace Dralalio.UACommonUD
         UMSATZ_SPLIT = 24,
         Valutadatum = 25,
         KTO_BELEGNR = 27,
-        KOSTEN_SPLIT = 33
+        KOSTEN_SPLIT = 33,
+        // Kinds the OCR tagging of the input-mask fields tells apart (TransmitterCtrl.OCRType):
+        // those with a rule field kind take its number (MaskView: Umsatz 3, Datum 12,
+        // Fälligkeit 21, Leistungsdatum 34); the others have none and get numbers of their own.
+        Umsatz = 3,
+        Datum = 12,
+        DatumFaellig = 21,
+        LeistungsDatum = 34,
+        Konto = 101,
+        RechnungsDatum = 102,
+        ZahlungsDatum = 103,
+        DatumFreigabe = 104
     }
 }
 
@@ -25,7 +36,7 @@ namespace Dralalio.UACommonUD.XRechnung
     /// </summary>
     public interface IXRechnungIdxExtractorBase
     {
-        UAManagement.BoolResult ExtracktData(string docUID, string sXRechnungXml, UAManagement.Capture.DocContainerArt RgArt = UAManagement.Capture.DocContainerArt.Invoice);
+        UAManagement.BoolResult ExtracktData(string docUID, string sXRechnungXml, UAManagement.Capture.DocContainerArt RgArt = UAManagement.Capture.DocContainerArt.XRECHNUNG);
         UAManagement.BoolResult SaveIndex4PositionsView(string sXML_FileName, string sDocGuid);
     }
 }

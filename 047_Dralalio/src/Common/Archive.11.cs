@@ -568,7 +568,7 @@ namespace Dralalio.Common
             if (docUID.Contains("'"))
                 return new StringResult(null, "Ungültige Übergabeparameter!");
 
-            DocContainerArt rAtype = DocContainerArt.NotSet;
+            DocContainerArt rAtype = DocContainerArt.STANDARD;
             string zugFerdFileName = "";
             string zugferdContent = "";
             string heftUID = "";
@@ -610,8 +610,8 @@ left join SYS_DOKUMENTE on SYS_SUCHTAB.UID_HEFT=SYS_DOKUMENTE.HEFT_ID and ART=0 
 					{
                         if(reader.Read())
 						{
-                            // A missing RG_ART falls back to NotSet.
-                            rAtype = (DocContainerArt)CDbFunctions.ConvertDBValueSafe(reader["RG_ART"], (int)DocContainerArt.NotSet, false);
+                            // A missing RG_ART falls back to STANDARD.
+                            rAtype = (DocContainerArt)CDbFunctions.ConvertDBValueSafe(reader["RG_ART"], (int)DocContainerArt.STANDARD, false);
                             zugFerdFileName = reader["XMLFILENAME"]?.ToString();
                             zugferdContent = reader["DATA"]?.ToString();
                             heftUID = reader["UID_HEFT"]?.ToString();
@@ -637,7 +637,7 @@ left join SYS_DOKUMENTE on SYS_SUCHTAB.UID_HEFT=SYS_DOKUMENTE.HEFT_ID and ART=0 
                 if (rAtype == DocContainerArt.PDFPortfolio)
                 {
                     isPDFPortfolio = true;
-                } else if (rAtype == DocContainerArt.XMLRechnung)
+                } else if (rAtype == DocContainerArt.XRECHNUNG)
 				{
                     skipZugLergDataConver = true;
                 } 

@@ -72,7 +72,7 @@ namespace Dralalio.UACommonUD
             {
                 xr_data_result = this.ExtractData4XRechnung();
             }
-            else if (RG_Art == DocContainerArt.ModulZUGFERD)
+            else if (RG_Art == DocContainerArt.ZUGFERD)
             {
                 using (OdbcConnection conn = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
                 {
@@ -186,7 +186,7 @@ namespace Dralalio.UACommonUD
                         // CreateFromZUGFeRD_XML.
                         if (znr == 5 || znr == 4)
                         {
-                            returnResult = zugferdIndexCreater.ExtracktData(Guid, XMLInfoPath, DocContainerArt.ModulZUGFERD);
+                            returnResult = zugferdIndexCreater.ExtracktData(Guid, XMLInfoPath, DocContainerArt.ZUGFERD);
                             if (BoolResult.ToBool(returnResult))
                             {
                                 idxColl = new CapIndexCollection(this._SystemContext.Data.GetBaseSystemContext(), this.Guid, true, false, false, false, false, false, false, false, false, false, false, false, false, false);
@@ -655,7 +655,7 @@ namespace Dralalio.UACommonUD
                     !_MandantContext.Data.UserContext.Data.ZUGFERD_NUR_HAUPTBUCHUNG);
             }
 
-            result = helper.ExtracktData(this.Guid, fullFile, DocContainerArt.ModulXRechnung);
+            result = helper.ExtracktData(this.Guid, fullFile, DocContainerArt.XRECHNUNG);
 
 
             if (BoolResult.ToBool(result))
@@ -669,7 +669,7 @@ namespace Dralalio.UACommonUD
 
             // OCR runs only for XRechnung containers without full text, and an OCR error does not
             // change the result.
-            if (RG_Art == DocContainerArt.ModulXRechnung)
+            if (RG_Art == DocContainerArt.XRECHNUNG)
             {
                 if (cCapUDPage.FullTextFile == null)
                 {

@@ -157,7 +157,7 @@ namespace Dralalio.UACommonUD
         }
 
         public CCapUDDocument(string guid, string name, IStackItem parent, UniarchModul modul, int pos, string sZielAro)
-            : this(guid,name, parent, modul, pos, sZielAro, DocContainerArt.NONE)
+            : this(guid,name, parent, modul, pos, sZielAro, DocContainerArt.STANDARD)
         {
         }
 
@@ -231,9 +231,9 @@ namespace Dralalio.UACommonUD
                 // through to AnalyseCap.
                 switch (((CStack)Parent.Parent).StackType)
                 {
-                    case StackTypes.BU_KVK14:
+                    case StackTypes.KVK14:
                         return AnalyseKVK14();
-                    case StackTypes.BU_KVK08:
+                    case StackTypes.KVK08:
                         return AnalyseKVK08();
                 }
                 return AnalyseCap();

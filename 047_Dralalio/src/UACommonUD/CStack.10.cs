@@ -100,8 +100,8 @@ namespace Dralalio.UACommonUD
             // is used for all folders. If the dialog is cancelled, no folder is analysed.
             switch (StackType)
             {
-                case StackTypes.KvkStackBestand:
-                case StackTypes.KvkStackTreuhand:
+                case StackTypes.KVK14:
+                case StackTypes.KVK08:
                     {
                         if ((pKvkVorlageDaten == null))
                         {
@@ -122,8 +122,8 @@ namespace Dralalio.UACommonUD
                 _SystemContext.Resources.ProgressInfo.Step(iProgessBar, -1, item.Name, true);
                 switch (StackType)
                 {
-                    case StackTypes.KvkStackBestand:
-                    case StackTypes.KvkStackTreuhand:
+                    case StackTypes.KVK14:
+                    case StackTypes.KVK08:
                         {
                             item.AnalyseKVK(pKvkVorlageDaten);
                         } break;

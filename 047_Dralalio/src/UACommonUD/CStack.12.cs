@@ -476,7 +476,7 @@ namespace Dralalio.UACommonUD
                             bool isXRechnung = Dralalio.UACommon.XRHelper.ContainsXRechnung(sWF_ID, jobinfo.FolderID, conn, _SystemContext.Data.DBContext.DbType);
                             // E-invoices go to a stack named after the container for the job
                             // status, looked up by name among the manager's stacks and created as
-                            // XRECHNUNG_STAPEL if none matches.
+                            // XR if none matches.
                             if (isXRechnung && _UserContext.Data.XRechnungInSeperateStack)
                             {
                                 string sSplitETextCtn = Workflow.WorkflowStorageContainer.GetWorkflowContainer((common_cs.JobStatus)jobinfo.Status, jobinfo.WFCOMPLETEDSTATUS, wfso, isXRechnung, _UserContext.Data.XRechnungInSeperateStack);
@@ -492,7 +492,7 @@ namespace Dralalio.UACommonUD
 
                                 if (oCStackImport == null)
                                 {
-                                    CStack tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XRECHNUNG_STAPEL);
+                                    CStack tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XR);
 
                                     if (null == tmpStack)
                                     {
@@ -509,7 +509,7 @@ namespace Dralalio.UACommonUD
                             {
                                 // A normal document must not land in an e-invoice stack. From such
                                 // a stack it goes to the current mandant's standard stack instead.
-                                if (this.StackType == StackTypes.XRECHNUNG_STAPEL)
+                                if (this.StackType == StackTypes.XR)
                                     oCStackImport = this.StackManager.GetStandardStackFromCurrentMandant();
                                 else
                                     oCStackImport = this;
@@ -561,7 +561,7 @@ namespace Dralalio.UACommonUD
 
                                 if (oCStackImport == null)
                                 {
-                                    CStack tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XRECHNUNG_STAPEL);
+                                    CStack tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XR);
                                     if (null == tmpStack)
                                     {
                                         MessageBox.Show(String.Format("Fehler beim automatischem Erstellen des Stapels : {0}", wfso.InteruptedContainerName), "Stapel erstellen", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -620,7 +620,7 @@ namespace Dralalio.UACommonUD
                         }
                         break;
                     // A stack named after the container is always used. It is created as
-                    // XRECHNUNG_STAPEL for a separated e-invoice, otherwise as STANDARD_STAPEL.
+                    // XR for a separated e-invoice, otherwise as STANDARD.
                     case WorkflowStorageOption.WorkflowStorageTypes.StandardContainer:
                         {
                             sFolderId = jobinfo.FolderID;
@@ -640,9 +640,9 @@ namespace Dralalio.UACommonUD
                             {
                                 CStack tmpStack = null;
                                 if (isXRechnung && _UserContext.Data.XRechnungInSeperateStack)
-                                    tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XRECHNUNG_STAPEL);
+                                    tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XR);
                                 else
-                                    tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.STANDARD_STAPEL);
+                                    tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.STANDARD);
                                 if (null == tmpStack)
                                 {
                                     MessageBox.Show(String.Format("Fehler beim automatischem Erstellen des Stapels : {0}", wfso.InteruptedContainerName), "Stapel erstellen", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -781,7 +781,7 @@ namespace Dralalio.UACommonUD
                 }
                 if (oCStackImport == null)
                 {
-                    CStack tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XRECHNUNG_STAPEL);
+                    CStack tmpStack = Workflow.WorkflowStorageContainer.CreateStackWorkflowStorageOption(wfso, sSplitETextCtn, _UserContext.Data.StrKuerzel, (int)this.StackManager.Modul, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, this.StackManager, conn, StackTypes.XR);
                     if (null == tmpStack)
                     {
                         throw new Exception(String.Format(" WFToStack : Fehler beim automatischem Erstellen des Stapels : {0}", wfso.InteruptedContainerName));
@@ -792,7 +792,7 @@ namespace Dralalio.UACommonUD
             else
             {
                 oCStackImport = this;
-                if (oCStackImport.StackType == StackTypes.XRECHNUNG_STAPEL)
+                if (oCStackImport.StackType == StackTypes.XR)
                 {
                     oCStackImport = this.StackManager.GetStandardStackFromCurrentMandant();
                 }

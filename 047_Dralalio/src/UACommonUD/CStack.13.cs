@@ -504,9 +504,9 @@ namespace Dralalio.UACommonUD
         public void LoadFromDir(string startDirectory, bool bRecrusive, List<string> lstErrors)
         {
             string[] extensions = null;
-            // ERGAENZUNGSBELEGE stacks take only XML files. With XRechnungInSeperateStack in
+            // XR (e-invoice) stacks take only XML files. With XRechnungInSeperateStack in
             // CAPTURE, XML is left out of the image and PDF set.
-            if (StackType == UAManagement.Capture.Stapel.StackTypes.ERGAENZUNGSBELEGE)
+            if (StackType == UAManagement.Capture.Stapel.StackTypes.XR)
             {
                 extensions = new string[] { ".xml" };
             }
@@ -637,10 +637,10 @@ namespace Dralalio.UACommonUD
 
                             switch (nodeType)
                             {
-                                case NodeType.Heftung:
+                                case NodeType.HEFTUNG:
                                     nName = "Die Heftung";
                                     break;
-                                case NodeType.Mappe:
+                                case NodeType.MAPPE:
                                     nName = "Die Mappe";
                                     break;
                             }

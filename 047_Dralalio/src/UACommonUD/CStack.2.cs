@@ -402,7 +402,7 @@ namespace Dralalio.UACommonUD
                 {
                     autoJobInfoList.Add(new AutoJobInfo
                                     {
-                                        NODE_TYPE = NodeType.Document,
+                                        NODE_TYPE = NodeType.HEFTUNG,
                                         WORKING_JOB_ID = docData.WORKING_JOB_ID
                                     });
                 }
@@ -415,7 +415,7 @@ namespace Dralalio.UACommonUD
                 {
                     autoJobInfoList.Add(new AutoJobInfo
                                     {
-                                        NODE_TYPE = NodeType.Folder,
+                                        NODE_TYPE = NodeType.MAPPE,
                                         WORKING_JOB_ID = folderData.WORKING_JOB_ID
                                     });
                 }

@@ -89,7 +89,7 @@ namespace Dralalio.UACommonUD
                         {
                             switch (autoJobInfo.NODE_TYPE)
                             {
-                                case NodeType.NODE_DOCUMENT:
+                                case NodeType.HEFTUNG:
                                     #region ISNODETYPE==Document
                                     UAManagement.Capture.CDocumentData[] workingDocDatas = UAManagement.Capture.Document.GetByWorkingJobId(autoJobInfo.WORKING_JOB_ID, connection);
                                     if (workingDocDatas != null)
@@ -323,7 +323,7 @@ namespace Dralalio.UACommonUD
                                     }
                                     #endregion
                                     break;
-                                case NodeType.NODE_FOLDER:
+                                case NodeType.MAPPE:
                                     #region ISNODETYPE==Folder
                                     // A folder job is returned to the stack folder that carries
                                     // this job id.
@@ -559,7 +559,7 @@ namespace Dralalio.UACommonUD
         public KeyValuePair<string, string> StartAutoJobFunktion(string sAffectedID, NodeType nodeType, AutoJobType jobType)
         {
             // Archiving a whole folder is rejected before any lookup.
-            if (nodeType == NodeType.NODE_FOLDER && jobType == AutoJobType.ARCHIVIEREN)
+            if (nodeType == NodeType.MAPPE && jobType == AutoJobType.ARCHIVIEREN)
                 return new KeyValuePair<string, string>("FEHLER", $"Nicht unterstützte NodeType:{nodeType.ToString()} zu übergebenen JobType : 'AutoJobType.ARCHIVIEREN' ");
 
             #region GetObject
@@ -571,9 +571,9 @@ namespace Dralalio.UACommonUD
             {
                 // Page nodes are never looked up, so they always end in the not-found message
                 // below.
-                case NodeType.NODE_PAGE:
+                case NodeType.SEITE:
                     break;
-                case NodeType.NODE_DOCUMENT:
+                case NodeType.HEFTUNG:
                     // The break below only leaves the inner loop; the remaining folders are still
                     // walked.
                     foreach (CFolder tmpSingleFolderInfo in ItemCollection)
@@ -598,7 +598,7 @@ namespace Dralalio.UACommonUD
                         }
                     }
                     break;
-                case NodeType.NODE_FOLDER:
+                case NodeType.MAPPE:
                     foreach (CFolder singleFolderInfo in ItemCollection)
                     {
                         if (singleFolderInfo.Guid == sAffectedID)
@@ -617,7 +617,7 @@ namespace Dralalio.UACommonUD
                         }
                     }
                     break;
-                case NodeType.NODE_PAGES:
+                case NodeType.STAPEL:
                     break;
             }
             #endregion
@@ -654,7 +654,7 @@ namespace Dralalio.UACommonUD
                     KeyValuePair<string, string> tmpRes;
                     switch (nodeType)
                     {
-                        case NodeType.NODE_DOCUMENT:
+                        case NodeType.HEFTUNG:
                             //Das Dok im Temp-Folder mit DOC-Info ersetzen
 
 
@@ -678,17 +678,17 @@ namespace Dralalio.UACommonUD
                             }
                             break;
                         // The folder case raises no stack event here.
-                        case NodeType.NODE_FOLDER:
+                        case NodeType.MAPPE:
                             //Die Folder mit JOB-Info ersetzen
                             subCapFolder.ChengeToJobWorkingType(startAutoJobResult.JOB_ID);
 
                             // Meldung rufe ich dort nicht auf 
                             tmpRes = new KeyValuePair<string, string>(startAutoJobResult.NEW_ID, startAutoJobResult.JOB_ID);
                             break;
-                        // PAGE and PAGES never reach this switch, because bObjectFound stays false
+                        // SEITE and STAPEL never reach this switch, because bObjectFound stays false
                         // for them.
-                        case NodeType.NODE_PAGE:
-                        case NodeType.NODE_PAGES:
+                        case NodeType.SEITE:
+                        case NodeType.STAPEL:
                         default:
                             tmpRes = new KeyValuePair<string, string>("FEHLER", string.Format("Nicht unterstützte NodeType:{0}", nodeType.ToString()));
                             break;
@@ -703,20 +703,20 @@ namespace Dralalio.UACommonUD
             }
             else
             {
-                // "Das Object" remains the name for NODE_PAGES and any other type.
+                // "Das Object" remains the name for STAPEL and any other type.
                 string sNodeName = @"Das Object";
                 switch (nodeType)
                 {
-                    case NodeType.NODE_PAGE:
+                    case NodeType.SEITE:
                         sNodeName = @"Die Seite";
                         break;
-                    case NodeType.NODE_DOCUMENT:
+                    case NodeType.HEFTUNG:
                         sNodeName = @"Das Dokument";
                         break;
-                    case NodeType.NODE_FOLDER:
+                    case NodeType.MAPPE:
                         sNodeName = @"Die Mappe";
                         break;
-                    case NodeType.NODE_PAGES:
+                    case NodeType.STAPEL:
                         break;
                 }
                 return new KeyValuePair<string, string>("FEHLER", string.Format("{0} mit GUID:{1} existiert nicht in Stappel '{2}({3})'. ", sNodeName, sAffectedID, this.Name, this.Guid));

@@ -16,7 +16,7 @@ namespace Dralalio.UACommonUD
     {
         private string _sARO = string.Empty;
         private string _sMaskId = string.Empty;
-        private StackTypes _enStackType = StackTypes.PLAINSTACK;
+        private StackTypes _enStackType = StackTypes.CUSTOM;
         private byte _HLS_Value = 210;
         private string _stackTypeDescription = "";
 
@@ -71,7 +71,7 @@ namespace Dralalio.UACommonUD
 
         public CStack(string guid, string Name, string beschreibung, UniarchModul modul, int lo_id, IStackItem parent)
         {
-            Initialize(guid, Name, beschreibung, modul, lo_id, parent, StackTypes.PLAINSTACK, -1, DateTime.Now, string.Empty, string.Empty, string.Empty, -1, 0);
+            Initialize(guid, Name, beschreibung, modul, lo_id, parent, StackTypes.CUSTOM, -1, DateTime.Now, string.Empty, string.Empty, string.Empty, -1, 0);
         }
 
         /// <summary>

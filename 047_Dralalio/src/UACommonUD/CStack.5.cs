@@ -239,10 +239,10 @@ namespace Dralalio.UACommonUD
                                 _SystemContext.Resources.ProgressInfo.Start(0, mappe.ItemCollection.Count, "Texterkennung", true);
                                 _SystemContext.Resources.ProgressInfo.Step(-1, newPage.DocFile.Data.DATEINAME, true);
 
-                                // Only LETTER and FAX stacks pass HLS_Value; the others pass 0.
+                                // Only the KVK stacks (KVK08, KVK14) pass HLS_Value; the others pass 0.
                                 // Recognition errors are swallowed so one page cannot stop the
                                 // scan.
-                                if (StackType == StackTypes.LETTER || StackType == StackTypes.FAX)
+                                if (StackType == StackTypes.KVK08 || StackType == StackTypes.KVK14)
                                 {
                                     try
                                     {

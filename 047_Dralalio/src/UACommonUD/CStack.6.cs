@@ -228,7 +228,7 @@ GROUP BY SYS_MAPPEN.STAPEL_ID";
                         folder.ERROR_FLAG = (int)rdr["MAPPEN_ERROR_FLAG"];
                         if (folder.FolderType == FolderTypes.UNKNOWN_FOLDER)
                         {
-                            _ListWorkingAutoJobsFunc.Add(new AutoJobInfo() { NODE_TYPE = NodeType.FOLDER, WORKING_JOB_ID = folder.WORKING_JOB_ID });
+                            _ListWorkingAutoJobsFunc.Add(new AutoJobInfo() { NODE_TYPE = NodeType.MAPPE, WORKING_JOB_ID = folder.WORKING_JOB_ID });
                         }
 
                         this.Add(folder, true);
@@ -329,15 +329,15 @@ GROUP BY SYS_MAPPEN.STAPEL_ID";
                         // give false.
                         heftdata.WF_HAS_USERNOTE = (rdr["HEFT_WF_HAS_USERNOTE"] == System.DBNull.Value ? 0 : (int)rdr["HEFT_WF_HAS_USERNOTE"] == 1 ? 1 : 0) ==1;
 
-                        // A null RG_ART defaults to DocContainerArt.Document.
-                        heftdata.ART = rdr["HEFT_ART"] == System.DBNull.Value ? DocContainerArt.Document : (DocContainerArt)rdr["HEFT_ART"];
+                        // A null RG_ART defaults to DocContainerArt.STANDARD.
+                        heftdata.ART = rdr["HEFT_ART"] == System.DBNull.Value ? DocContainerArt.STANDARD : (DocContainerArt)rdr["HEFT_ART"];
                         if (rdr["KERR"] != System.DBNull.Value)
                             heftdata.KositCountErr = (int)rdr["KERR"];
                         if (rdr["KWARN"] != System.DBNull.Value)
                             heftdata.KositCountWarn = (int)rdr["KWARN"];
 
                         if (!String.IsNullOrEmpty(heftdata.WORKING_JOB_ID))
-                            _ListWorkingAutoJobsFunc.Add(new AutoJobInfo() { NODE_TYPE = NodeType.DOCCONTAINER, WORKING_JOB_ID = heftdata.WORKING_JOB_ID });
+                            _ListWorkingAutoJobsFunc.Add(new AutoJobInfo() { NODE_TYPE = NodeType.HEFTUNG, WORKING_JOB_ID = heftdata.WORKING_JOB_ID });
 
                         heft = new CCapUDDocument(heftdata, folder, this.Modul, AutoOCR, AutoAnalyse);
                         // A new document always starts page detection afresh, even if its first

@@ -238,12 +238,12 @@ namespace Dralalio.UACommonUD
                             }
                         }
 
-                        DocContainerArt artEin = DocContainerArt.NONE;
+                        DocContainerArt artEin = DocContainerArt.STANDARD;
                         // Only in UA must XML files be XRechnung. Other modules import XML files
-                        // as ordinary documents with artEin NONE.
+                        // as ordinary documents with artEin STANDARD.
                         if (Modul == UniarchModul.UA && Path.GetExtension(filename).Replace(".", "").ToUpper() == "XML" && CHelpers.bIsXRechnung(filename))
                         {
-                            artEin = DocContainerArt.RG_XML;
+                            artEin = DocContainerArt.XRECHNUNG;
                             // Checks the core booking data before any document is created. A check
                             // error skips the file with its message.
                             var retBase = XRechnungIdxExtractorBase.HasCoreBookingDataFromFile(filename, _SystemContext.Data.CurrentCultureInfo, _SystemContext.Data.DirectoryContext.DEF_SYNC);
@@ -380,7 +380,7 @@ namespace Dralalio.UACommonUD
                         {
                             // For XML e-invoices, the invoice data is extracted and the mandatory
                             // fields are checked before the document is saved.
-                            if (doc.RG_Art == DocContainerArt.RG_XML)
+                            if (doc.RG_Art == DocContainerArt.XRECHNUNG)
                             {
                                 var ret = doc.ExtractData4XRechnung();
                                 doc.PruefePflichtfelderUD();
@@ -426,15 +426,15 @@ namespace Dralalio.UACommonUD
                         {
                             doc.SaveToDB();
 
-                            // Documents that are not invoices (RG or RG_XML) start with a red
+                            // Documents that are not invoices (ZUGFERD or XRECHNUNG) start with a red
                             // signal light.
-                            if (doc.RG_Art != DocContainerArt.RG_XML
-                                && doc.RG_Art != DocContainerArt.RG)
+                            if (doc.RG_Art != DocContainerArt.XRECHNUNG
+                                && doc.RG_Art != DocContainerArt.ZUGFERD)
                                 doc.SignalLightState = ThumbSLightState.RED;
 
                             mappe.Add(doc, false);
                             // Queued for KoSIT validation after the loop.
-                            if (doc.RG_Art == DocContainerArt.RG_XML)
+                            if (doc.RG_Art == DocContainerArt.XRECHNUNG)
                             {
                                 lERechungen.Add(doc);
                             }
@@ -549,8 +549,8 @@ namespace Dralalio.UACommonUD
                         {
                             _SystemContext.Resources.ProgressInfo.Step(-1, l.Name + " (" + l.Guid + ")", true);
                         }
-                        // Documents with RG_Art NONE are skipped without a message.
-                        if (l.RG_Art == DocContainerArt.NONE) continue;
+                        // Documents with RG_Art STANDARD are skipped without a message.
+                        if (l.RG_Art == DocContainerArt.STANDARD) continue;
                         else
                         {
                             var idx = new ZUGPFeRDIndex(_SystemContext.Data.GetBaseSystemContext(), l.Guid);

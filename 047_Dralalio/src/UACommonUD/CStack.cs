@@ -86,7 +86,7 @@ namespace Dralalio.UACommonUD
 
         /// <summary>
         /// Matches exact values only, so a value that fits no case, such as two types OR-ed
-        /// together, yields an empty string. STT_USER and STT_BENUTZERDEFINIERT share one text.
+        /// together, yields an empty string. APPROVE_REJECT and CUSTOM share one text.
         /// Each read also overwrites _stackTypeDescription.
         /// </summary>
         public String StackTypeDescription
@@ -95,40 +95,40 @@ namespace Dralalio.UACommonUD
             {
                 switch (_enStackType)
                 {
-                    case StackTypes.STT_UD_SCAN_CLIENT:
+                    case StackTypes.UDSC:
                         _stackTypeDescription = "UDScanClient";
                         break;
-                    case StackTypes.STT_BENUTZERDEFINIERT:
+                    case StackTypes.CUSTOM:
                         _stackTypeDescription = "Benutzerdefiniert";
                         break;
-                    case StackTypes.STT_STANDARD:
+                    case StackTypes.STANDARD:
                         _stackTypeDescription = "Standard";
                         break;
-                    case StackTypes.STT_SYSTEM:
+                    case StackTypes.SYSTEM:
                         _stackTypeDescription = "System";
                         break;
-                    case StackTypes.STT_USER:
+                    case StackTypes.APPROVE_REJECT:
                         _stackTypeDescription = "Benutzerdefiniert";
                         break;
-                    case StackTypes.STT_LIEFERSCHEIN:
+                    case StackTypes.LIEFERSCHEIN:
                         _stackTypeDescription = "Lieferschein";
                         break;
-                    case StackTypes.STT_KVK:
+                    case StackTypes.KVK08:
                         _stackTypeDescription = "KVK 2008";
                         break;
-                    case StackTypes.STT_KVK_2014:
+                    case StackTypes.KVK14:
                         _stackTypeDescription = "KVK 2014";
                         break;
-                    case StackTypes.STT_FIXED_TARGET:
+                    case StackTypes.FIXED_ARO:
                         _stackTypeDescription = "Festgelegter Zielordner";
                         break;
-                    case StackTypes.STT_SEPA:
+                    case StackTypes.SEPA:
                         _stackTypeDescription = "SEPA";
                         break;
-                    case StackTypes.STT_FIXED_PERSON:
+                    case StackTypes.FIXED_PK:
                         _stackTypeDescription = "Festgelegtes Personenkonto";
                         break;
-                    case StackTypes.STT_E_INVOICE:
+                    case StackTypes.XR:
                         _stackTypeDescription = "E-Rechnung";
                         break;
                     default:
@@ -405,7 +405,7 @@ namespace Dralalio.UACommonUD
         /// Die Ergebnisse werden als Array in <paramref name="startAutoJobResults"/> zurückgegeben.
         /// </summary>
         /// <typeparam name="T">Job-spezifische Argumente</typeparam>
-        /// <param name="nodeType">PFLICHT: NODE_OBJECT / NODE_DOKUMENT</param>
+        /// <param name="nodeType">PFLICHT: MAPPE / HEFTUNG</param>
         public static BoolResult StartAutoJobForMultipleObjects<T>(string sStackID, string sKuerzel, Int32 nMandNr, UniarchModul modul, String[] sAffectedID, NodeType nodeType, AutoJobType jobType, CBaseSystemContext baseSystemContext, out CStartAutoJobResult[] startAutoJobResults, ServerInfo serverInfo, string sJobInstanceID, T argsObj) where T : class
         {
             startAutoJobResults = null;
@@ -494,7 +494,7 @@ namespace Dralalio.UACommonUD
                         // Collects the duplicates so the rollback and the result list can reach
                         // them after the loop.
                         var duplicatedDocs = new List<CDocumentData>();
-                        if (nodeType == NodeType.NODE_OBJECT)
+                        if (nodeType == NodeType.MAPPE)
                         {
                             var jobInstanceObj = new JobInstanceData(nMandNr, sKuerzel, pCreator, newFolderResult.NAME, new string[] { }, modul);
                             jobInstanceObj.Data.StrFolderGuid = newFolderResult.ID;
@@ -550,7 +550,7 @@ namespace Dralalio.UACommonUD
                             return boolResult;
 
                         }
-                        else if (nodeType == NodeType.NODE_DOKUMENT)
+                        else if (nodeType == NodeType.HEFTUNG)
                         {
                             foreach (var oldDoc in sAffectedID)
                             {
@@ -685,7 +685,7 @@ namespace Dralalio.UACommonUD
                 boolResult.Result = false;
                 return boolResult;
             }
-            // Reached only when nodeType is neither NODE_OBJECT nor NODE_DOKUMENT. The call then
+            // Reached only when nodeType is neither MAPPE nor HEFTUNG. The call then
             // reports success and startAutoJobResults stays null.
             boolResult.Error = null;
             boolResult.Result = true;
@@ -707,7 +707,7 @@ namespace Dralalio.UACommonUD
         /// <param name="sStackID">Alter Definition: Wird nicht mehr benötigt. Wird trotzdem mitgesendet.</param>
         /// <param name="sKuerzel">Kürzel des aufrufenden Benutzers</param>
         /// <param name="sAffectedID">Ziel-ID, auf das der Auftrag verweissen soll</param>
-        /// <param name="nodeType">NODE_DOKUMENT oder NODE_VORGANG</param>
+        /// <param name="nodeType">HEFTUNG oder MAPPE</param>
         /// <param name="jobType">Der konkrete Autojob</param>
         /// <param name="outFolderChangedEvents">return parameter</param>
         /// <param name="serverInfo">optionaler Parameter. Wenn serverInfo = null  wird eine Abfrage an die OIS-DB gestellt um die Server-Infos zu holen.</param>
@@ -748,11 +748,11 @@ namespace Dralalio.UACommonUD
                 if (!String.IsNullOrWhiteSpace(jobName))
                 {
                     var keyValueKeyJobId = new KeyValuePair<string, string>();
-                    if (nodeType == NodeType.NODE_DOKUMENT)
+                    if (nodeType == NodeType.HEFTUNG)
                     {
                         keyValueKeyJobId = StartJobItegratedDocFunktion(sStackID, sKuerzel, nMandNr, sAffectedID, jobName, baseSystemContext, out outFolderChangedEvents, (Int32)modul, serverInfo, sJobInstanceID, jobType);
                     }
-                    else if (nodeType == NodeType.NODE_VORGANG)
+                    else if (nodeType == NodeType.MAPPE)
                     {
                         keyValueKeyJobId = StartJobItegratedFolderFunktion(sStackID, sKuerzel, nMandNr, sAffectedID, jobName, baseSystemContext, out outFolderChangedEvents, (Int32)modul, serverInfo, sJobInstanceID, jobType);
                     }
@@ -851,16 +851,16 @@ namespace Dralalio.UACommonUD
 
                     switch (nodeType)
                     {
-                        case NodeType.NODE_DOKUMENT:
+                        case NodeType.HEFTUNG:
                             keyValueKeyJobId = StartAddFileAutoForDocument(stapelInfo, sAffectedID, nMandNr, sKuerzel, nModul, sArrFiles, jobName, removeBlankPagesSmallerThan, baseSystemContext);
                             break;
 
-                        case NodeType.NODE_VORGANG:
+                        case NodeType.MAPPE:
                             keyValueKeyJobId = StartAddFileAutoForFolder(stapelInfo, sAffectedID, nMandNr, sKuerzel, nModul, sArrFiles, jobName, removeBlankPagesSmallerThan, baseSystemContext);
                             break;
 
                         // For a stack target, sAffectedID is not passed on.
-                        case NodeType.NODE_STAPEL:
+                        case NodeType.STAPEL:
                             keyValueKeyJobId = StartAddFileAutoForStack(stapelInfo, nMandNr, sKuerzel, nModul, sArrFiles, jobName, removeBlankPagesSmallerThan, baseSystemContext);
                             break;
                     }

@@ -71,7 +71,7 @@ namespace Dralalio.UACommonUD
                         i_oCmd.Parameters.AddWithValue("", (int)this.Modul);
                         i_oCmd.Parameters.AddWithValue("", (int)200000);
                         i_oCmd.Parameters.AddWithValue("", -1);
-                        i_oCmd.Parameters.AddWithValue("", (int)StackTypes.SYSTEMSTACK);
+                        i_oCmd.Parameters.AddWithValue("", (int)StackTypes.SYSTEM);
                         i_oCmd.Parameters.AddWithValue("", (int)0);
                         i_oCmd.Parameters.AddWithValue("", "");
                         i_oCmd.Parameters.AddWithValue("", "");
@@ -135,7 +135,7 @@ namespace Dralalio.UACommonUD
                 oCmd.Parameters.AddWithValue("", (int)Modul);
                 oCmd.Parameters.AddWithValue("", (int)200000);
                 oCmd.Parameters.AddWithValue("", -1);
-                oCmd.Parameters.AddWithValue("", (int)StackTypes.SYSTEMSTACK);
+                oCmd.Parameters.AddWithValue("", (int)StackTypes.SYSTEM);
                 oCmd.Parameters.AddWithValue("", (int)0);
                 oCmd.Parameters.AddWithValue("", "");
                 oCmd.Parameters.AddWithValue("", "");
@@ -165,7 +165,7 @@ namespace Dralalio.UACommonUD
 
         /// <summary>
         /// Looks up the batch by ART=2 and module, and inserts one if missing. The insert writes
-        /// ART from StackTypes.SYSTEMSTACK, so both must stay the same number, or each call adds
+        /// ART from StackTypes.SYSTEM, so both must stay the same number, or each call adds
         /// another row.
         /// </summary>
         public static string GetSystemStackGuid(string ConnStrUD, common_cs.UniarchModul Modul)
@@ -200,7 +200,7 @@ namespace Dralalio.UACommonUD
                 oCmd.Parameters.AddWithValue("", (int)Modul);
                 oCmd.Parameters.AddWithValue("", (int)200000);
                 oCmd.Parameters.AddWithValue("", -1);
-                oCmd.Parameters.AddWithValue("", (int)StackTypes.SYSTEMSTACK);
+                oCmd.Parameters.AddWithValue("", (int)StackTypes.SYSTEM);
                 oCmd.Parameters.AddWithValue("", (int)0);
                 oCmd.Parameters.AddWithValue("", "");
                 oCmd.Parameters.AddWithValue("", "");
@@ -230,7 +230,7 @@ namespace Dralalio.UACommonUD
             try
             {
                 retVal = new CStack(GetSystemStackGuid(SystemContext, Modul), "SYSTEM", "", Modul, 200000, this);
-                retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEMSTACK;
+                retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEM;
                 retVal.Reload();
                     
             }
@@ -267,7 +267,7 @@ namespace Dralalio.UACommonUD
                     // The same 200000 that the inserts write to LO_ID is passed to every CStack
                     // built here.
                     retVal = new CStack(sGuid, oReader["NAME"].ToString(), oReader["BESCHREIBUNG"].ToString(), modul, 200000, this);
-                    retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEMSTACK;
+                    retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEM;
                     retVal.UserContext = usrContext;
                     retVal.MandantContext = mandContext;
                 }
@@ -304,7 +304,7 @@ namespace Dralalio.UACommonUD
                 if (oReader.Read())
                 {
                     retVal = new CStack(sGuid, oReader["NAME"].ToString(), oReader["BESCHREIBUNG"].ToString(), common_cs.UniarchModul.PoolAbleleger, 200000, this);
-                    retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEMSTACK;
+                    retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEM;
                 }
 
                 oReader.Close();
@@ -336,7 +336,7 @@ namespace Dralalio.UACommonUD
                 if (oReader.Read())
                 {
                     retVal = new CStack(sGuid, oReader["NAME"].ToString(), oReader["BESCHREIBUNG"].ToString(), modul, 200000,this);
-                    retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEMSTACK;
+                    retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEM;
                 }
 
                 oReader.Close();
@@ -364,7 +364,7 @@ namespace Dralalio.UACommonUD
                 // Failures in the lookup or reload, or a null from ReloadStack, all end in a null
                 // return.
                 retVal = ReloadStack(GetSystemStackGuid());
-                retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEMSTACK;
+                retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEM;
             }
             catch (Exception)
             {
@@ -382,7 +382,7 @@ namespace Dralalio.UACommonUD
                 // With bLoad false the stack holds only these constructor values and no database
                 // content.
                 retVal = new CStack(GetSystemStackGuid(), "SYSTEM", "SU", this.Modul, 200000, this);
-                retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEMSTACK;
+                retVal.StackType = (UAManagement.Capture.Stapel.StackTypes)StackTypes.SYSTEM;
                 if(bLoad) retVal.Reload();
             }
             catch (Exception)

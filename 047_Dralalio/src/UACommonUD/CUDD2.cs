@@ -436,7 +436,7 @@ namespace Dralalio.UACommonUD
                                                            "SYSTEM",
                                                            "", _eModul, 200000, sysStackManager);
                     sysStackForExport.SetBUPeriode( $"{DateTime.Now.Month.ToString( "00" )}{DateTime.Now.Year.ToString()}", true );
-                    sysStackForExport.StackType = StackTypes.ARCHIVE;
+                    sysStackForExport.StackType = StackTypes.SYSTEM;
                     sysStackManager.Add( sysStackForExport, true );
                     sysStackManager.ActiveStackUid = sysStackForExport.Guid;
 

@@ -132,7 +132,7 @@ namespace common_cs.Adata
         public static DSAdataErfassung.WKZDataTable GetWKZTable() { return new DSAdataErfassung().WKZ; }
         public static DSAdataErfassung.MWDataTable GetMWKrediTable() { return new DSAdataErfassung().MW; }
         public static DSAdataErfassung.MWDataTable GetMWDebiTable() { return new DSAdataErfassung().MW; }
-        public static DSAdataErfassung.KSTDataTable GetAdataKstTable(string sDSN, int nBetriebNr, int nMandNr) { return new DSAdataErfassung().KST; }
-        public static DSAdataErfassung.KTRDataTable GetAdataKTRTable(string sDSN, int nBetriebNr, int nMandNr) { return new DSAdataErfassung().KTR; }
+        public static DSAdataErfassung.KSTDataTable GetAdataKstTable(string sDSN, int nBetriebNr, int? nMandNr) { return new DSAdataErfassung().KST; }
+        public static DSAdataErfassung.KTRDataTable GetAdataKTRTable(string sDSN, int nBetriebNr, int? nMandNr) { return new DSAdataErfassung().KTR; }
     }
 }

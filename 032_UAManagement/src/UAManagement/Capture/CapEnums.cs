@@ -17,31 +17,6 @@ namespace UAManagement.Capture
 
         NONE,
 
-        // Added for callers that use these names.
-        NODE_PAGES = 5,
-        DOCCONTAINER = 6,
-        NODE_OBJECT = 7,
-        NODE_VORGANG = 8,
-        Folder = MAPPE,
-        NODE_FOLDER = MAPPE,
-        FOLDER = MAPPE,
-        TYPE_MAPPE = MAPPE,
-        Document = HEFTUNG,
-        NODE_DOCUMENT = HEFTUNG,
-        NODE_DOKUMENT = HEFTUNG,
-        TYPE_DOC = HEFTUNG,
-        DOCUMENT = HEFTUNG,
-        Dokument = HEFTUNG,
-        Page = SEITE,
-        NODE_PAGE = SEITE,
-        PAGE = SEITE,
-        TYPE_SEITE = SEITE,
-        Leaf = SEITE,
-        Stack = STAPEL,
-        NODE_STAPEL = STAPEL,
-        Seite = SEITE,
-        Heftung = HEFTUNG,
-        Mappe = MAPPE
     }
    
     /// <summary>
@@ -55,28 +30,12 @@ namespace UAManagement.Capture
         ZUGFERD,
 
         XRECHNUNG,
-        // Added for callers that use these names.
-        NONE = -1,
-        Nachweis = 3,
-        InA1_xml = 4,
-        InA23_xml = 5,
-        Printout = 6,
-        EnumRechnung_TG = 7,
-        RG_XML = 8,
-        RG = 9,
-        ARCHIV = 10,
-        RG_EINGANG = 11,
-        Invoice = 12,
-        Eingang = 13,
-        PDFPortfolio = 14,
-        HTML = 15,
-        ZUGFeRD = ZUGFERD,
-        ModulZUGFERD = ZUGFERD,
-        xRechnung = XRECHNUNG,
-        ModulXRechnung = XRECHNUNG,
-        XMLRechnung = XRECHNUNG,
-        ERechnung = XRECHNUNG,
-        Document = STANDARD,
-        NotSet = NONE
+
+        // Kinds some callers test for that no code in the tree sets; what they stand for is not
+        // settled, so they stay apart from the three above.
+        Printout = 6,       // 037 UAThmbCtrl.18 (no pages dropped onto such a document)
+        ARCHIV = 10,        // 047 CCapUDDocument.6 (#170: never red after the field check)
+        RG_EINGANG = 11,    // 047 CCapUDDocument.6 (#170)
+        PDFPortfolio = 14   // 047 Archive.11
     }
 }

@@ -25,54 +25,15 @@ namespace UAManagement.Capture
             FIXED_PK = 512,      // Stapel mit fixem Personenkonto
             XR = 1024,
             UDSC = 2048,
-            // Added for callers that use these names.
-            BANKING = 4096,
-            INTERNAL = 8192,
-            CASH_BOOK = 16384,
-            PROZESS_VERARBEITUNG = 32768,
-            EWA = 65536,
-            Wareneingang = 131072,
-            Rechnung = 262144,
-            Beleg = 524288,
-            EINGANGSRECHNUNG = 1048576,
-            GUTSCHRIFT = 2097152,
-            RECHNUNG = 4194304,
-            Structured = 33554432,
-            Templates = 67108864,
-            Exports = 134217728,
-            KvkStackTreuhand = 268435456,
-            PLAINSTACK = 536870912,
-            ARCHIVE = 1073741824,
-            ERGAENZUNGSBELEGE = 1073741825,
-            LETTER = 1073741826,
-            FAX = 1073741827,
-            SessionBased = 1073741828,
-            SYSTEMSTACK = SYSTEM,
-            SystemStack = SYSTEM,
-            STT_SYSTEM = SYSTEM,
-            SystemType = SYSTEM,
-            XRECHNUNG_STAPEL = XR,
-            UC_Archiv_XInvoice = XR,
-            ERechnung = XR,
-            STT_E_INVOICE = XR,
-            DELIVERY_NOTE = LIEFERSCHEIN,
-            STT_LIEFERSCHEIN = LIEFERSCHEIN,
-            Standard = STANDARD,
-            STT_STANDARD = STANDARD,
-            DEFAULT = STANDARD,
-            Default = STANDARD,
-            STANDARD_STAPEL = STANDARD,
-            STT_BENUTZERDEFINIERT = CUSTOM,
-            STT_USER = 1073741829,
-            BU_KVK14 = KVK14,
-            KvkStackBestand = KVK14,
-            STT_KVK_2014 = KVK14,
-            BU_KVK08 = KVK08,
-            STT_KVK = KVK08,
-            STT_SEPA = SEPA,
-            STT_FIXED_PERSON = FIXED_PK,
-            STT_FIXED_TARGET = FIXED_ARO,
-            STT_UD_SCAN_CLIENT = UDSC
+            // Names only code of other owners still uses; drop each once its callers use the member
+            // named in the comment (see the enum review of 2026-12-13).
+            BANKING = 4096,                 // 031 UCInstance: meaning not settled
+            INTERNAL = 8192,                // 031 UCInstance: meaning not settled
+            CASH_BOOK = 16384,              // 031 UCInstance, 047 added CDatevXMLExportBase: meaning not settled
+            SystemStack = SYSTEM,           // 031 UDInstance: -> SYSTEM
+            UC_Archiv_XInvoice = XR,        // 031 UDManager.Base: -> XR
+            DELIVERY_NOTE = LIEFERSCHEIN,   // 031 UCInstance: -> LIEFERSCHEIN
+            DEFAULT = STANDARD              // 031 UCInstance: -> STANDARD
         }
 
         /// <summary>

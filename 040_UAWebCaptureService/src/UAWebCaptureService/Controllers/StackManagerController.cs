@@ -1357,7 +1357,7 @@ namespace UAWebCaptureService.Controllers
                 resObs.ResultObject = c.MoveNode(movingSingleRequest.MovingParameters, movingSingleRequest.NodeType);
                 resObs.Error = null;
 
-                if (movingSingleRequest.NodeType == NodeType.PAGE)
+                if (movingSingleRequest.NodeType == NodeType.SEITE)
                 {
                     // DB Verbindung holen
                     using (OdbcConnection conn = new OdbcConnection(MachineSettings.GetGlobalSettings().BaseSystemContext.ConContext.ConnStrUD))
@@ -1455,7 +1455,7 @@ namespace UAWebCaptureService.Controllers
                     c.MoveNode(mp, movingMultiRequest.NodeType);
                 }
 
-                if (movingMultiRequest.NodeType == NodeType.PAGE)
+                if (movingMultiRequest.NodeType == NodeType.SEITE)
                 {
                     // SourceParent ParentID holen der Dokumente
                     List<string> SourceParentIDs = new List<string>();
@@ -1519,7 +1519,7 @@ namespace UAWebCaptureService.Controllers
             UAManagement.Context.CBaseSystemContext sysContext = MachineSettings.GetGlobalSettings().BaseSystemContext;
             try
             {
-                StackFilter stackFilter = new StackFilter(ArchivingState.NONE, ExportingState.NONE, StackFilterEditingState.All, StackFilterLightState.LightOff, User.Identity.Name, 0, sysContext);
+                StackFilter stackFilter = new StackFilter(ArchivingState.NONE, ExportingState.NONE, StackFilterEditingState.NONE, StackFilterLightState.LightOff, User.Identity.Name, 0, sysContext);
 
                 // Load Stackfilter Settings
                 BoolResult boolResult = stackFilter.LoadFromDB();

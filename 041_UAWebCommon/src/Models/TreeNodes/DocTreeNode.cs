@@ -53,6 +53,6 @@ public class DocTreeNode : ITreeNode
     /// </summary>
     public DocTreeNode()
     {
-        NODE_TYPE = NodeType.TYPE_DOC;
+        NODE_TYPE = NodeType.HEFTUNG;
     }
 }

@@ -41,6 +41,6 @@ public class FolderTreeNode : ITreeNode
     /// </summary>
     public FolderTreeNode()
     {
-        NODE_TYPE = NodeType.TYPE_MAPPE;
+        NODE_TYPE = NodeType.MAPPE;
     }
 }

@@ -45,6 +45,6 @@ public class PageTreeNode : ITreeNode
     /// </summary>
     public PageTreeNode()
     {
-        NODE_TYPE = NodeType.TYPE_SEITE;
+        NODE_TYPE = NodeType.SEITE;
     }
 }

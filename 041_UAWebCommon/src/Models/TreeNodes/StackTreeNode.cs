@@ -3,8 +3,8 @@ using UAManagement.Capture;
 namespace UAWebCommon.Models.TreeNodes
 {
     /// <summary>
-    /// Tree node for a capture stack; it starts as a leaf, so callers set NODE_TYPE when the node
-    /// gets children.
+    /// Tree node for a capture stack; its NODE_TYPE is STAPEL, as the other tree nodes carry
+    /// their own kind (MAPPE, HEFTUNG, SEITE).
     /// </summary>
     public class StackTreeNode : ITreeNode
     {
@@ -29,9 +29,7 @@ namespace UAWebCommon.Models.TreeNodes
 
         public StackTreeNode()
         {
-            // Default leaf type applies until a caller assigns another NodeType after
-            // construction.
-            NODE_TYPE = NodeType.Leaf;
+            NODE_TYPE = NodeType.STAPEL;
         }
     }
 }

@@ -470,7 +470,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl
             {
                 odbcConn.Open();
                 DocContainerArt containerArt = UAManagement.Capture.Document.GetArtByGuid(odbcConn, selectedDocUID);
-                return containerArt == DocContainerArt.ERechnung || containerArt == DocContainerArt.HTML;
+                return containerArt == DocContainerArt.XRECHNUNG || containerArt == DocContainerArt.ZUGFERD;
             }
         }
 

@@ -2136,7 +2136,7 @@ namespace Dralalio.UACommon.SystemActivity
                 string systemStackGuid = stackManager.GetSystemStackGuid();
 
                 CStack zw_stack = new CStack(systemStackGuid, "SYSTEM", "", UniarchModul.modUD, 200000, stackManager);
-                zw_stack.StackType = Stapel.StackTypes.Exports;
+                zw_stack.StackType = Stapel.StackTypes.SYSTEM;
                 //from Export Method
                 mainFolder = new CFolder(null, $"UA_EMail_Senden_{DateTime.Now.ToString("yyyyMMddhhmm")}",
                     zw_stack.Guid, 1, zw_stack, UniarchModul.modUD);
@@ -2430,14 +2430,14 @@ namespace Dralalio.UACommon.SystemActivity
             var br = new BoolResult();
             switch (param.NodeType)
             {
-                case NodeType.Seite:
+                case NodeType.SEITE:
                     br = GetFilesForPages(sysContext.Data.GetBaseSystemContext(), downloadPath, param);
                     // For pages, the job and its SYSTEM folder are removed right after the files
                     // are written, before the entry is updated.
                     DeleteJob(jobData.SystemContext, jobData.InstanceID, jobData.StrFolderGuid);
                     break;
                 
-                case NodeType.Dokument:
+                case NodeType.HEFTUNG:
 
                     var xptr = new CExportWebFile(downloadPath, true, false, false, false, param.ExportType,
                      param.WithHoldStructure, param.WithAnnoBranding,

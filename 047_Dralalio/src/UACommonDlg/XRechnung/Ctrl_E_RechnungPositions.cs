@@ -389,20 +389,20 @@ namespace Dralalio.UACommonDlg.XRechnung
                         // shows "no report".
                         int? nStatusKosItTest4Doc = null;
 
-                        if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFeRD || rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.xRechnung)
+                        if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFERD || rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.XRECHNUNG)
                         {
                             if (rgStatus.KositCountWarn != null || rgStatus.KositCountErr != null)
                             {
                                if (rgStatus.KositCountErr != null && rgStatus.KositCountErr > 0)
                                {
-                                    if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFeRD)
+                                    if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFERD)
                                         nStatusKosItTest4Doc = 2; 
                                     else
                                         nStatusKosItTest4Doc = 1; 
                                }
                                else if (rgStatus.KositCountWarn != null && rgStatus.KositCountWarn > 0)
                                {
-                                   if ( bKoSITWarningsAsError && rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.xRechnung )
+                                   if ( bKoSITWarningsAsError && rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.XRECHNUNG )
                                        nStatusKosItTest4Doc = 1;
                                    else
                                        nStatusKosItTest4Doc = 2; 
@@ -412,7 +412,7 @@ namespace Dralalio.UACommonDlg.XRechnung
                             }
                         }
 
-                        if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFeRD)
+                        if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.ZUGFERD)
                         {
                             if (nStatusKosItTest4Doc == null)
                             {
@@ -440,7 +440,7 @@ namespace Dralalio.UACommonDlg.XRechnung
                             }
                         }
 
-                        if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.xRechnung)
+                        if (rgStatus.RG_Art == UAManagement.Capture.DocContainerArt.XRECHNUNG)
                         {
                             if (nStatusKosItTest4Doc == null)
                             {

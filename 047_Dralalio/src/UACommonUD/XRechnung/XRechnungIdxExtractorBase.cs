@@ -51,7 +51,7 @@ namespace Dralalio.UACommonUD.XRechnung
         /// Exceptions during extraction end as Result false with the exception text, and then
         /// nothing is saved.
         /// </summary>
-        public virtual UAManagement.BoolResult ExtracktData(string docUID, string sXRechnungXml, UAManagement.Capture.DocContainerArt RgArt = UAManagement.Capture.DocContainerArt.Invoice)
+        public virtual UAManagement.BoolResult ExtracktData(string docUID, string sXRechnungXml, UAManagement.Capture.DocContainerArt RgArt = UAManagement.Capture.DocContainerArt.XRECHNUNG)
         {
             UAManagement.BoolResult boolResult = new UAManagement.BoolResult() { Result = true, Error = null };
 

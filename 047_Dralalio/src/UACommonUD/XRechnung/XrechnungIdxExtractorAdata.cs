@@ -29,7 +29,7 @@ namespace Dralalio.UACommonUD.XRechnung
             _dic_XR_CODELIST1001_TO_BKZ = dic_XR_CODELIST1001_TO_BKZ;
         }
 
-        public override BoolResult ExtracktData(string docUID, string sXRechnungXml, DocContainerArt RgArt = DocContainerArt.Eingang)
+        public override BoolResult ExtracktData(string docUID, string sXRechnungXml, DocContainerArt RgArt = DocContainerArt.XRECHNUNG)
         {
             return base.ExtracktData(docUID, sXRechnungXml, RgArt);
         }

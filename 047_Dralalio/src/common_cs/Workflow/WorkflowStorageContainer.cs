@@ -71,7 +71,7 @@ namespace common_cs.Workflow
             int nBetriebNr,
             CStackManager stackManager,
             OdbcConnection con,
-            Stapel.StackTypes stackType = Stapel.StackTypes.Default)
+            Stapel.StackTypes stackType = Stapel.StackTypes.STANDARD)
         {
             // Each call creates a new stack with a 32-character uppercase GUID as ID. The period
             // is the unpadded month followed by the year, so month 3 gives "3" plus the year and

@@ -109,21 +109,21 @@ namespace Dralalio.UACommonUD.FileConnectors.Datev
                     // Stack filters by a single stack and binds only ids[0]. Folder and Document
                     // build an IN list with one placeholder per id, in the same order as the
                     // binding loop below.
-                    if (nodeType == NodeType.Stack)
+                    if (nodeType == NodeType.STAPEL)
                     {
                         sIdIn = @"inner join SYS_MAPPEN sm on sdh.MAPPEN_ID = sm.ID
 inner join SYS_STAPEL ss on sm.STAPEL_ID = ss.ID";
                         sSql = "ss.ID = ?";
                     }
-                    if (nodeType == NodeType.Folder)
+                    if (nodeType == NodeType.MAPPE)
                     {
                         sIdIn = @"inner join SYS_MAPPEN sm on sdh.MAPPEN_ID = sm.ID";
                         sSql = "sm.ID IN (";
                     }
 
-                    if (nodeType == NodeType.Folder || nodeType == NodeType.Document)
+                    if (nodeType == NodeType.MAPPE || nodeType == NodeType.HEFTUNG)
                     {
-                        if (nodeType == NodeType.Document)
+                        if (nodeType == NodeType.HEFTUNG)
                         {
                             sSql = "sdh.ID IN (";
                         }
@@ -153,9 +153,9 @@ inner join (select si.HEFT_ID
 
                     using (OdbcCommand cmd = new OdbcCommand(sql, con))
                     {
-                        if (nodeType == NodeType.Stack)
+                        if (nodeType == NodeType.STAPEL)
                             cmd.Parameters.AddWithValue("", ids[0]);
-                        if (nodeType == NodeType.Folder || nodeType == NodeType.Document)
+                        if (nodeType == NodeType.MAPPE || nodeType == NodeType.HEFTUNG)
                         {
                             foreach (string sId in ids)
                                 cmd.Parameters.AddWithValue("", sId);

@@ -197,7 +197,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                             // The stack is reloaded before the folder is added so the folder is
                             // attached to the stack's current state.
                             CStack sysStack = new CStack(guid, "SYSTEM", "", UniarchModul.VIEWER, 200000, systemStackManager);
-                            sysStack.StackType = UAManagement.Capture.Stapel.StackTypes.SessionBased;
+                            sysStack.StackType = UAManagement.Capture.Stapel.StackTypes.SYSTEM;
                             sysStack.Reload();
 
                             // Mappe in Stack anlegen
@@ -564,7 +564,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                             this.Cursor = Cursors.WaitCursor;
 
                             CStack sysStack = new CStack(guid, "SYSTEM", "", UniarchModul.VIEWER, 200000, systemStackManager);
-                            sysStack.StackType = UAManagement.Capture.Stapel.StackTypes.SessionBased;
+                            sysStack.StackType = UAManagement.Capture.Stapel.StackTypes.SYSTEM;
 
                             // Mappe in Stack anlegen
                             searchResFolder = new CFolder(null, string.Format(@"UA_EMail_Senden_{0}", System.DateTime.Now.ToString("yyyyMMddhhmm")), sysStack.Guid, 1, sysStack, UniarchModul.VIEWER);

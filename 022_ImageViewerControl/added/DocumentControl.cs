@@ -1,0 +1,138 @@
+// Own class that the first commit lacks (namespace DocumentViewer): the document view of the
+// document viewers (DocViewerBase/DocViewer, UAAnnDocViewer), an ImageViewer with what the
+// document viewers add: the view filter (standard view per user and module), the layer manager of
+// the page (positions of clicks on the page), the e-invoice view beside the page and the OCR
+// transmitter of the view. Written from its callers.
+// Not done for real here: the web view of e-invoices needs Chromium (CefSharp is a stub), so the
+// invoice XML is shown as text in its own tab; GetDocumentFromID (fetching a stapling's pages
+// from the archive by ID) fetches nothing (see there).
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using Dralalio.Common;
+using Dralalio.Context;
+using Dralalio.UAAnnotations;
+using Dralalio.UACommonDlg.XRechnung;
+using Dralalio.UACommonUD;
+using ImageViewerControl;
+using Infragistics.Win.UltraWinTabControl;
+
+namespace DocumentViewer
+{
+    public class DocumentControl : ImageViewer
+    {
+        const string EInvoiceTabKey = "ERECHNUNG";
+
+        readonly UltraTab _eInvoiceTab;
+        readonly TextBox _txtEInvoice = new TextBox();
+        WebChrome _webChrome;
+        LayerManager _layerManager;
+        StandardView _standardView = StandardView.FITWIDTH;
+        readonly OcrTransmitter _ocrTransmitter = new OcrTransmitter();
+
+        /// <summary>Entries of the stapling menu; the viewers hide them.</summary>
+        public ToolStripMenuItem mnuPDFSignieren = new ToolStripMenuItem("PDF signieren");
+        public ToolStripMenuItem mnuPrintHeftung = new ToolStripMenuItem("Heftung drucken");
+        public ToolStripMenuItem mnuToggleStamp = new ToolStripMenuItem("Stempel ein/aus");
+
+        /// <summary>Raised by the e-invoice positions view, which is not shown here (no web view).</summary>
+        public event EventHandler<AnnoIndexChangedArgs> PosCtrlAnnoIndexChanged;
+        /// <summary>Raised by the e-invoice positions view, which is not shown here (no web view).</summary>
+        public event EventHandler<EInvoicePositionsExtractedArgs> EInvoicePositionsExtracted;
+
+        public DocumentControl()
+        {
+            _txtEInvoice.Multiline = true;
+            _txtEInvoice.ReadOnly = true;
+            _txtEInvoice.ScrollBars = ScrollBars.Both;
+            _txtEInvoice.WordWrap = false;
+            _txtEInvoice.Dock = DockStyle.Fill;
+            _eInvoiceTab = tabControl.Tabs.Add(EInvoiceTabKey, "E-Rechnung");
+            _eInvoiceTab.TabPage.Controls.Add(_txtEInvoice);
+            _eInvoiceTab.Visible = false;
+        }
+
+        /// <summary>The view settings; setting one applies its standard view.</summary>
+        [Browsable(false)]
+        public ViewerFilter ViewFilter { get; set; }
+
+        /// <summary>The standard view (of the view filter once there is one).</summary>
+        public StandardView StandardViewFilter
+        {
+            get { return ViewFilter != null ? ViewFilter.StandardViewFilter : _standardView; }
+            set
+            {
+                if (ViewFilter != null)
+                    ViewFilter.StandardViewFilter = value;
+                else
+                    ShowStandardView(value);
+            }
+        }
+
+        internal void ShowStandardView(StandardView view)
+        {
+            _standardView = view;
+            ApplyStandardView(view);
+        }
+
+        /// <summary>Layers of the page view; converts view points to page positions.</summary>
+        [Browsable(false)]
+        public LayerManager LManager => _layerManager ?? (_layerManager = new LayerManager(Viewer));
+
+        /// <summary>The web view of e-invoices. CefSharp is a stub here, so it shows nothing and is not put on screen.</summary>
+        [Browsable(false)]
+        public WebChrome ChromiumWebBrowser => _webChrome ?? (_webChrome = new WebChrome());
+
+        /// <summary>Shows the file; with invoice settings the e-invoice XML is shown beside it (read at once, the caller deletes it afterwards).</summary>
+        public void LoadFile(string fileName, XRechnungViewSetting xRechnungSetting)
+        {
+            LoadFile(fileName);
+            _txtEInvoice.Text = "";
+            bool show = xRechnungSetting != null && File.Exists(xRechnungSetting.XmlFile);
+            if (show)
+                _txtEInvoice.Text = File.ReadAllText(xRechnungSetting.XmlFile);
+            _eInvoiceTab.Visible = show;
+        }
+
+        /// <summary>
+        /// Fetches page nPage (0: only full text, thumbnails, annotations and index data) of the
+        /// stapling heftID from the archive into the given folders. Not done here: the archive hands
+        /// out pages only to a logged-in user (Dralalio.Common.Archive.GetDocument), and this call
+        /// gets the system context only. Returns false; the callers then find no page file.
+        /// </summary>
+        public bool GetDocumentFromID(CSystemContext systemContext, string heftID, int nPage, string dokPath, string txtPath,
+            string thmbPath, string annPath, string idxPath)
+        {
+            return false;
+        }
+
+        /// <summary>The OCR transmitter of the e-invoice view; without a web view it is never activated.</summary>
+        public IOcrTransmitter GetOCRTransmitter() => _ocrTransmitter;
+
+        /// <summary>The state of the document shown changed (the e-invoice positions view follows it; it is not shown here).</summary>
+        public void OnDocStateChanged(object sender, DocStateChangedEventArgs args)
+        {
+        }
+
+        /// <summary>Shows or hides the e-invoice positions view (not shown here: it needs the web view).</summary>
+        public void SetCtrlE_RechPositionsVisibility(bool visible, bool isArchive)
+        {
+        }
+
+        /// <summary>Compact view of the scan client: page only, no full-text tab, tabs fixed.</summary>
+        public void PrepareUDSC()
+        {
+            FullTextTabVisible = false;
+            DisableTabMoving();
+        }
+
+        class OcrTransmitter : IOcrTransmitter
+        {
+            public void OnOcrTextReceived(object sender, OcrTextReceivedEventArgs args) { }
+            public void OnTextBitmapReceived(object sender, OcrTextReceivedEventArgs args) { }
+            public event EventHandler<ActivationStateChangedEventArgs> ActivationStateChanged { add { } remove { } }
+            public event EventHandler<OcrTextSelectedEventArgs> OcrTextSelected { add { } remove { } }
+        }
+    }
+}
