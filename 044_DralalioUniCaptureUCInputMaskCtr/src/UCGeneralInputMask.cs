@@ -366,11 +366,11 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
             // With the same id in HeftId and HeftIdOld, ShowIndex does not reload; it only
             // reapplies enabling from the last read-only state. So DOC_UPDATED refreshes enabling
             // only.
-            if (args.UID == HeftId && (args).Action == CONTAINER_ACTION.DOC_UPDATED)
+            if (args.UID == HeftId && (args).Action == CONTAINER_ACTION.CONTENT_CHANGED)
             {
                 this.LoadMaskData(args.UID);
             }
-            else if (args.UID == HeftId && args.Action == CONTAINER_ACTION.DOC_INDEX_CHANGED)
+            else if (args.UID == HeftId && args.Action == CONTAINER_ACTION.INDEX_CHANGED)
             {
                 // Clearing HeftId first makes LoadMaskData store an empty HeftIdOld. ShowIndex
                 // then takes the "new document" branch and reloads the index from the database.
@@ -393,9 +393,9 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
         /// </summary>
         public static bool GetEnabligStateFromDocState(EditingState editState, bool bDocReadOnly)
         {
-            // Editable only when the document is not read-only and its state is ES_INPUT or
-            // ES_NONE; every other state locks the mask.
-            return (!bDocReadOnly && (editState == EditingState.ES_INPUT || editState == EditingState.ES_NONE));
+            // Editable only when the document is not read-only and its state is UNLOCKED or
+            // NONE; every other state locks the mask.
+            return (!bDocReadOnly && (editState == EditingState.UNLOCKED || editState == EditingState.NONE));
         }
 
         public void OnDocStateChanged(object sender, DocStateChangedEventArgs args)

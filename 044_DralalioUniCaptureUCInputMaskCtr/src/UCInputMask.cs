@@ -52,7 +52,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
     /// selected archive m_strAktAro. getCapchedIndex copies the control texts into _DocIndex, which
     /// Save writes to the database.
     /// </summary>
-    public class UCInputMask :
+    public partial class UCInputMask :
         UAOcrTransmitterCtrl, IUDInputMaskTab, IExternFibuProperty, IUDInputMaskExt
 
     {
@@ -619,11 +619,11 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
         {
             // Here LoadMaskData is called with the UID that is already current, so HeftIdOld ends
             // up equal to HeftId. ShowIndex then only re-applies the enabling.
-            if (args.UID == HeftId && args.Action == CONTAINER_ACTION.DFM_DOC_MODIFIED)
+            if (args.UID == HeftId && args.Action == CONTAINER_ACTION.CONTENT_CHANGED)
             {
                 LoadMaskData(args.UID);
             }
-            else if (args.UID == HeftId && args.Action == CONTAINER_ACTION.DFM_DOC_RELEASED_STACK)
+            else if (args.UID == HeftId && args.Action == CONTAINER_ACTION.RETRANSFER)
             {
                 // HeftId is cleared first so that HeftIdOld becomes empty. ShowIndex then reloads
                 // the index even though the UID is unchanged.

@@ -1470,7 +1470,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                                 var dicFieldData = GetTempFieldDictionary();
                                 Control[] foundControl = _parentCtrl.Controls.Find(fieldDescr.szName, false);
                                 if (foundControl.Length > 0)
-                                    foundControl[0].Text = CAROFieldHelpers.GetDateFieldValue(fieldDescr, dicFieldData);
+                                    foundControl[0].Text = CAROFieldHelpers.GetDateFieldValue(fieldDescr, dicFieldData, null);
                             }
                         }
                     }

@@ -738,9 +738,9 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 // number "1". With no row selected, or with any other value, creditor accounts are
                 // searched.
                 if (activeRow != null && activeRow.Band.Columns.Exists("Nr") && activeRow.Cells["Nr"].Value.ToString() == "1")
-                    dlg = new DlgPersonenkonten(base.Context.SystemContext, this.Context.MandantContext, 1, this._ExternFibu, OPTION_ROLE.DEBITOR_OPTION_CONTRA, base.Modul);
+                    dlg = new DlgPersonenkonten(base.Context.SystemContext, this.Context.MandantContext, 1, this._ExternFibu, OPTION_ROLE.DEBITOR, base.Modul);
                 else
-                    dlg = new DlgPersonenkonten(base.Context.SystemContext, this.Context.MandantContext, 2, this._ExternFibu, OPTION_ROLE.CREDITOR, base.Modul);
+                    dlg = new DlgPersonenkonten(base.Context.SystemContext, this.Context.MandantContext, 2, this._ExternFibu, OPTION_ROLE.KREDITOR, base.Modul);
 
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {

@@ -1076,7 +1076,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         {
             // The dialog lists the KST table loaded for the current mandant. Cancelling leaves the
             // combo unchanged.
-            DlgKSTKTR dlgKstKtr = new DlgKSTKTR(dsAdataErfassung1.KST, MODUS.KST);
+            UACommonDlg.DlgKSTKTR dlgKstKtr = new UACommonDlg.DlgKSTKTR(dsAdataErfassung1.KST, UACommonDlg.MODUS.KST);
             if (dlgKstKtr.ShowDialog() == DialogResult.OK)
             {
                 Console.WriteLine("{0} : {1}", dlgKstKtr.SelectedValue, dlgKstKtr.SelectedDescription);
@@ -1086,7 +1086,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
         private void btnKTR_Click(object sender, EventArgs e)
         {
-            DlgKSTKTR dlgKstKtr = new DlgKSTKTR(dsAdataErfassung1.KTR, MODUS.KTR);
+            UACommonDlg.DlgKSTKTR dlgKstKtr = new UACommonDlg.DlgKSTKTR(dsAdataErfassung1.KTR, UACommonDlg.MODUS.KTR);
             if (dlgKstKtr.ShowDialog() == DialogResult.OK)
             {
                 Console.WriteLine("{0} : {1}", dlgKstKtr.SelectedValue, dlgKstKtr.SelectedDescription);

@@ -486,7 +486,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 }
                 else
                 {
-                    DlgPersonenkonten dlg = new DlgPersonenkonten(SystemContext, base.Context.MandantContext, -1, _ExternFibu, OPTION_ROLE.KLIENT, base.Modul);
+                    DlgPersonenkonten dlg = new DlgPersonenkonten(SystemContext, base.Context.MandantContext, -1, _ExternFibu, OPTION_ROLE.KREDITOR_DEBITOR, base.Modul);
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         this.edKonto.Text = dlg.Nr.ToString();
@@ -672,9 +672,9 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
         private ThumbSLightState GetLightState()
         {
-            ThumbSLightState lightstate = ThumbSLightState.Red;
-            if (CannSetGreen()) lightstate = ThumbSLightState.Green;
-            else lightstate = ThumbSLightState.Amber;
+            ThumbSLightState lightstate = ThumbSLightState.RED;
+            if (CannSetGreen()) lightstate = ThumbSLightState.GREEN;
+            else lightstate = ThumbSLightState.YELLOW;
             return lightstate;
         }
 

@@ -320,7 +320,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 // accounting system is Navision.
                 if (band.Columns.Exists("UKNR") &&
                     !Context.SystemContext.Data.UKNR_InUse &&
-                    Context.SystemContext.Data.Fibu != FIBU.Navision)
+                    Context.SystemContext.Data.Fibu != Dralalio.Context.FIBU.Navision)
                 {
                     band.Columns["UKNR"].Hidden = true;
                 }
@@ -403,7 +403,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 using (OdbcConnection conn = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
                 {
                     conn.Open();
-                    StringResult str = CKostenStelle.GetDescription(base.Context.MandantContext.Data.MandantNr, base.Context.MandantContext.Data.Kanzlei, (int)Context.SystemContext.Data.Fibu, base.Context.MandantContext.Data.GlbBetriebNr, sKostenStelleID, nArt, conn);
+                    UAManagement.StringResult str = CKostenStelle.GetDescription(base.Context.MandantContext.Data.MandantNr, base.Context.MandantContext.Data.Kanzlei, (int)Context.SystemContext.Data.Fibu, base.Context.MandantContext.Data.GlbBetriebNr, sKostenStelleID, nArt, conn);
                     if (str == null || str.Error != null) strReturn = "";
                     else strReturn = str.Result;
                 }
@@ -540,7 +540,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             // tax key is in the 13b list and the stored triple is empty, does not have three
             // parts, or belongs to a different tax key. Unlike the Down-key path, no preset is
             // passed here.
-            if (Context.SystemContext.Data.Fibu == FIBU.AddCounting && _ExternFibu != null && _ExternFibu is CAddConnect)
+            if (Context.SystemContext.Data.Fibu == Dralalio.Context.FIBU.AddCounting && _ExternFibu != null && _ExternFibu is CAddConnect)
             {
                 // Fallart13b Dlg
                 string sItem = Context.SystemContext.Data.STSL13b_LIST.Where(c => c == edBU.Text).FirstOrDefault();

@@ -375,9 +375,9 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                                 if (string.Equals(strValue, "-1"))
                                 {
                                     cntr.Text = "";
-                                    base.SetUltraLableTextEndToolTip(this.ulKonto, "");
+                                    this.SetUltraLableTextEndToolTip(this.ulKonto, "");
                                 }
-                                base.SetUltraLableTextEndToolTip(this.ulKonto, GetKontoDescription(strValue));
+                                this.SetUltraLableTextEndToolTip(this.ulKonto, GetKontoDescription(strValue));
                             }
 
                             if (string.Equals(cntr.Tag.ToString(), "Gegenkonto"))

@@ -22,7 +22,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
     /// Validates input-mask fields against the external bookkeeping system; until ExternFibu is
     /// set, no validator manager exists.
     /// </summary>
-    public class UDFibuValidatableCtrl : UAOcrTransmitterCtrl
+    public partial class UDFibuValidatableCtrl : UAOcrTransmitterCtrl
     {
         public CFibuValidatorManager ValidatorManager
         {

@@ -145,21 +145,21 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 bool noReload = false;
                 // A modification that only changed existing pages does not reload the masks, so
                 // input in progress is kept. A reload happens when a page was created or inserted,
-                // when the action is not CA_MODIFIED, or when no page list came with the event.
-                if (args.Action == CONTAINER_ACTION.CA_MODIFIED && args.ChangedPages != null && args.ChangedPages.Length > 0)
+                // when the action is not CONTENT_CHANGED, or when no page list came with the event.
+                if (args.Action == CONTAINER_ACTION.CONTENT_CHANGED && args.ChangedPages != null && args.ChangedPages.Length > 0)
                 {
                     bool arc = false;
                     foreach (PageChangedEventArgs pageArg in args.ChangedPages)
                     {
                         //BUG 22234 Maske wird doppelt geladen (zusätzliche Seite wurde eingfügt)
                         //INSERTED ALS EINZIGER WERT WIRKT NUR BEI EINFÜGEN OHNE DATEI AUS UDV
-                        if (pageArg.Doc_Action == PAGE_ACTION.PA_INSERTED || pageArg.Doc_Action == PAGE_ACTION.PA_CREATED)
+                        if (pageArg.Doc_Action == PAGE_ACTION.PAGE_ADDED || pageArg.Doc_Action == PAGE_ACTION.PAGE_ADDED)
                         {
                             // An inserted page whose own action is CA_CREATED does not count as a
                             // structural change, so the loop moves on to the next page. Example: a
-                            // page list holding only one PA_INSERTED/CA_CREATED entry leaves arc
+                            // page list holding only one PAGE_ADDED/CREATED entry leaves arc
                             // false, and nothing is reloaded.
-                            if (pageArg.Doc_Action == PAGE_ACTION.PA_INSERTED  && pageArg.Action == CONTAINER_ACTION.CA_CREATED) continue;
+                            if (pageArg.Doc_Action == PAGE_ACTION.PAGE_ADDED  && pageArg.Action == CONTAINER_ACTION.CREATED) continue;
 
                             arc = true;
                             break;
@@ -874,9 +874,9 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         {
             RetIsIdxSaveNeeded ret = RetIsIdxSaveNeeded.NO;
             // The prompt is raised only for documents that nobody is editing and only if any of
-            // the three masks is dirty. For EditingState Yes or LockedByOther the masks are
+            // the three masks is dirty. For EditingState LOCKED or READONLY the masks are
             // locked, and this returns NO.
-            if ((_docState.EditingState == UACommonUD.EditingState.Unknown || _docState.EditingState == UACommonUD.EditingState.None) && (_udMainMask.DirtyFlag || _udSplitMask.DirtyFlag || _udAppendFieldsCtrl1.DirtyFlag))
+            if ((_docState.EditingState == UACommonUD.EditingState.NONE || _docState.EditingState == UACommonUD.EditingState.UNLOCKED) && (_udMainMask.DirtyFlag || _udSplitMask.DirtyFlag || _udAppendFieldsCtrl1.DirtyFlag))
             {
                 // Autosave setting: 0 asks the user, 1 always saves and 2 always discards. Any
                 // other value leaves the result at NO.
@@ -954,21 +954,21 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                         }
                         _sDocDataZIELARO = docData.ZIELARO;
 
-                        ExportingState expState = ExportingState.None;
-                        // Export flags map as follows: FIBU=1 and DMS=1 give FibuAndDms, only
-                        // FIBU=1 gives Fibu, only DMS=1 gives Dms, and anything else gives None.
+                        ExportingState expState = ExportingState.NOT_EXPORTED;
+                        // Export flags map as follows: FIBU=1 and DMS=1 give DMS_FIBU_EXPORTED, only
+                        // FIBU=1 gives FIBU_EXPORTED, only DMS=1 gives DMS_EXPORTED, and anything else gives NOT_EXPORTED.
                         if (docData.STAT_EXP_FIBU == 1 && docData.STAT_EXP_DMS == 1)
-                            expState = ExportingState.FibuAndDms;
+                            expState = ExportingState.DMS_FIBU_EXPORTED;
                         else if (docData.STAT_EXP_FIBU == 1)
-                            expState = ExportingState.Fibu;
+                            expState = ExportingState.FIBU_EXPORTED;
                         else if (docData.STAT_EXP_DMS == 1)
-                            expState = ExportingState.Dms;
+                            expState = ExportingState.DMS_EXPORTED;
 
                         docState = new DocState((ArchivingState)docData.STAT_ARC, expState, (EditingState)docData.STAT_GESP, (ThumbSLightState)docData.SIGNAL_STATE,(SEPA_State) docData.SEPA_STATE);
                         //ersete värte in den maske wenn noch niemsls angefasst worden ist und ein heftindex geladen wird
 	
 
-                        if (docState.EditingState == EditingState.Unknown || docState.EditingState == EditingState.None)
+                        if (docState.EditingState == EditingState.NONE || docState.EditingState == EditingState.UNLOCKED)
                         {
                             // Defaults are filled only into a document that nobody has edited yet.
                             // They are written back only when the completion reports that it
@@ -1032,7 +1032,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             if (docState != null)
             {
                 SetMaskEnabligFromDocState(docState);
-                if (docState.EditingState == EditingState.Unknown || docState.EditingState == EditingState.None)
+                if (docState.EditingState == EditingState.NONE || docState.EditingState == EditingState.UNLOCKED)
                 {
                     if (_udMainMask is UDErfassungBasicMain)
                     {
@@ -1065,7 +1065,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                     // setFocus is evaluated before the tab switch. Focus therefore moves into the
                     // main mask only if that tab was already selected and the document is
                     // editable.
-                    bool setFocus = utc_MASKS?.SelectedTab?.Key == "MainMask" && docState != null && (docState.EditingState == EditingState.Unknown || docState.EditingState == EditingState.None);
+                    bool setFocus = utc_MASKS?.SelectedTab?.Key == "MainMask" && docState != null && (docState.EditingState == EditingState.NONE || docState.EditingState == EditingState.UNLOCKED);
                     //Fokus darf nicht bei jedem Indexwechsel gesetzt werden, da z.B die Vergütung hierdurch die Focussierung der 
                     //Suchergebnistabelle erfolglos durchführen mußte. Die Fokussierung muss an andere Stelle verlegt werden                         
                     utc_MASKS.SelectedTab = utc_MASKS.Tabs["MainMask"];
@@ -1075,7 +1075,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         }
 
         /// <summary>
-        /// Unknown and None unlock all masks, while Yes and LockedByOther lock them. Any other
+        /// NONE and UNLOCKED unlock all masks, while LOCKED and READONLY lock them. Any other
         /// state keeps the current lock, but it is still stored in _docState.
         /// </summary>
         private void SetMaskEnabligFromDocState(DocState docState)
@@ -1083,8 +1083,8 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             _docState = docState;
             switch (docState.EditingState)
             {
-                case EditingState.Unknown:
-                case EditingState.None:
+                case EditingState.NONE:
+                case EditingState.UNLOCKED:
                     if (_customMainMask != null)
                         _customMainMask.SetLockedState(false);
                     _staticMainMask.SetLockedState(false);
@@ -1094,8 +1094,8 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                         _udAppendFieldsCtrl1.SetLockedState(false);
                     }
                     break;
-                case EditingState.Yes:
-                case EditingState.LockedByOther:
+                case EditingState.LOCKED:
+                case EditingState.READONLY:
                     if (_customMainMask != null)
                         _customMainMask.SetLockedState(true);
                     _staticMainMask.SetLockedState(true);
@@ -1121,13 +1121,13 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 if (args.DocUID == HeftId)
                 {
                     // This has to be read before SetMaskEnabligFromDocState overwrites _docState.
-                    bool wasEditing = _docState.EditingState == EditingState.Yes;
+                    bool wasEditing = _docState.EditingState == EditingState.LOCKED;
                     SetMaskEnabligFromDocState(args.DocState);
                     if (_aktiveIndex != null)
                     {
                         // When editing of this document has just ended, the defaults are filled in
                         // again and all masks reload. Nothing is written to the database here.
-                        if (wasEditing && (args.DocState.EditingState == EditingState.Unknown || args.DocState.EditingState == EditingState.None))
+                        if (wasEditing && (args.DocState.EditingState == EditingState.NONE || args.DocState.EditingState == EditingState.UNLOCKED))
                         {
                             CCapUDDocument.CompleteIndexWithDefaultValues(_sDocDataZIELARO, _dtFirstPageFileCreation, _aktiveIndex, Context.UserContext, UniarchModul.CAPTURE_MODUL);
                             _udMainMask.LoadData();
@@ -1317,7 +1317,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                     _udMainMask.SetIndexValues();
 
                     _udSplitMask.CompleteMaskFromMain();
-                    if (_docState != null && (_docState.EditingState == EditingState.Unknown || _docState.EditingState == EditingState.None))
+                    if (_docState != null && (_docState.EditingState == EditingState.NONE || _docState.EditingState == EditingState.UNLOCKED))
                     {
                         if (_udSplitMask is UDErfassungBasicSplit)
                         {
@@ -1374,7 +1374,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         private void utc_MASKS_SelectedTabChanged(object sender, Infragistics.Win.UltraWinTabControl.SelectedTabChangedEventArgs e)
         {
             // No focus is moved into a locked mask or when no state is known.
-            if (_docState == null || _docState.EditingState == EditingState.Yes || _docState.EditingState == EditingState.LockedByOther)
+            if (_docState == null || _docState.EditingState == EditingState.LOCKED || _docState.EditingState == EditingState.READONLY)
                 return;
 
 
@@ -1395,7 +1395,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         {
             if (_docState != null)
             {
-                if (_docState.EditingState == EditingState.Unknown || _docState.EditingState == EditingState.None)
+                if (_docState.EditingState == EditingState.NONE || _docState.EditingState == EditingState.UNLOCKED)
                 {
                     if (_udMainMask != null && _udMainMask is UDErfassungBasicMain)
                     {

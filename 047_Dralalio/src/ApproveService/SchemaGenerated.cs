@@ -324,6 +324,8 @@ namespace Dralalio.Common {
     public enum StateStapling : int {
         ReadyToArchiv = 0,
         
+        StaplingWithModifedContent = 1,
+        
         NotReady = 2,
     }
     
