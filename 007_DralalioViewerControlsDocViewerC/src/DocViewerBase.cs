@@ -1752,7 +1752,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                         Image paintimg = Properties.Resources.anno.ToBitmap();
                         if(img != null)
                         { 
-                            imgHelper.PaintOverlayImage(img, paintimg, PaintProps.ANNO);
+                            imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TopLeft);
                             HeftungsBar.Groups[0].Items[i].Settings.AppearancesSmall.Appearance.Image = new Bitmap(img, new Size(40, 56));
                             using (Pen p = new Pen(Color.Black, 0))
                             {
@@ -1812,7 +1812,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image paintimg = imgOyahaye;
                             if (img != null)
                             {
-                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TEXT);
+                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TopRight);
                                 using (Pen p = new Pen(Color.Black, 0))
                                 {
                                     imgHelper.PaintThumbFrame(img, p);
@@ -1830,7 +1830,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image paintimg = Properties.Resources.origin2.ToBitmap();
                             if (img != null)
                             {
-                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.ORIGIN);
+                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.BottomLeft);
                                 using (Pen p = new Pen(Color.Black, 0))
                                 {
                                     imgHelper.PaintThumbFrame(img, p);
@@ -1850,7 +1850,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image paintimg = Properties.Resources.text.ToBitmap();
                             if (img != null)
                             { 
-                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TEXT);
+                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TopRight);
                                 using (Pen p = new Pen(Color.Black, 0))
                                 {
                                     imgHelper.PaintThumbFrame(img, p);
@@ -1868,7 +1868,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image paintimg = Properties.Resources.origin2.ToBitmap();
                             if (img != null)
                             { 
-                            imgHelper.PaintOverlayImage(img, paintimg, PaintProps.ORIGIN);
+                            imgHelper.PaintOverlayImage(img, paintimg, PaintProps.BottomLeft);
                             using (Pen p = new Pen(Color.Black, 0))
                             {
                                 imgHelper.PaintThumbFrame(img, p);
@@ -1905,7 +1905,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image paintimg = Properties.Resources.text.ToBitmap();
                             if (img != null)
                             {
-                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TEXT);
+                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.TopRight);
                                 using (Pen p = new Pen(Color.Black, 0))
                                 {
                                     imgHelper.PaintThumbFrame(img, p);
@@ -1922,7 +1922,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image paintimg = Properties.Resources.origin2.ToBitmap();
                             if (img != null)
                             { 
-                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.ORIGIN);
+                                imgHelper.PaintOverlayImage(img, paintimg, PaintProps.BottomLeft);
                                 using (Pen p = new Pen(Color.Black, 0))
                                 {
                                     imgHelper.PaintThumbFrame(img, p);
@@ -1969,7 +1969,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                             Image imgSrc = Properties.Resources.anno.ToBitmap();
                             if (img != null)
                             {
-                                imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.ANNO);
+                                imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TopLeft);
                                 HeftungsBar.Groups[0].Items[i].Settings.AppearancesSmall.Appearance.Image = new Bitmap(img);
                                 using (Pen p = new Pen(Color.Black, 0))
                                 {
@@ -2025,7 +2025,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                                 Image imgSrc = Properties.Resources.text.ToBitmap();
                                 if (img != null)
                                 { 
-                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TEXT);
+                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TopRight);
                                     using (Pen p = new Pen(Color.Black, 0))
                                     {
                                         imgHelper.PaintThumbFrame(img, p);
@@ -2042,7 +2042,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                                 Image imgSrc = Properties.Resources.origin2.ToBitmap();
                                 if (img != null)
                                 {
-                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.ORIGIN);
+                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.BottomLeft);
                                     using (Pen p = new Pen(Color.Black, 0))
                                     {
                                         imgHelper.PaintThumbFrame(img, p);
@@ -2062,7 +2062,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                                 Image imgSrc = Properties.Resources.text.ToBitmap();
                                 if (img != null)
                                 {
-                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TEXT);
+                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TopRight);
                                     using (Pen p = new Pen(Color.Black, 0))
                                     {
                                         imgHelper.PaintThumbFrame(img, p);
@@ -2079,7 +2079,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                                 Image imgSrc = Properties.Resources.origin2.ToBitmap();
                                 if (img != null)
                                 {
-                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.ORIGIN);
+                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.BottomLeft);
                                     using (Pen p = new Pen(Color.Black, 0))
                                     {
                                         imgHelper.PaintThumbFrame(img, p);
@@ -2116,7 +2116,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                                 Image imgSrc = Properties.Resources.text.ToBitmap();
                                 if (img != null)
                                 { 
-                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TEXT);
+                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.TopRight);
                                     using (Pen p = new Pen(Color.Black, 0))
                                     {
                                         imgHelper.PaintThumbFrame(img, p);
@@ -2133,7 +2133,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                                 Image imgSrc = Properties.Resources.origin2.ToBitmap();
                                 if (img != null)
                                 { 
-                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.ORIGIN);
+                                    imgHelper.PaintOverlayImage(img, imgSrc, PaintProps.BottomLeft);
                                     using (Pen p = new Pen(Color.Black, 0))
                                     {
                                         imgHelper.PaintThumbFrame(img, p);
@@ -3737,7 +3737,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 var listToCheck = GetDocListDisplay();
                 var listFromArchive = GetDocListFromArchive();
                 if (listToCheck.Count < listFromArchive.Count)
-                    return StateStapling.NO_STAPLING;
+                    return StateStapling.StaplingWithModifedContent;
 
                 foreach (var inViewItem in listToCheck)
                 {
@@ -3751,13 +3751,13 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                         if (tmpFile.strHash != inViewItem.strHash)
                         {
                             returnList.Add(inViewItem);
-                            return StateStapling.NO_STAPLING;
+                            return StateStapling.StaplingWithModifedContent;
                         }
                     }
                     else
                     {
                         returnList.Add(inViewItem);
-                        return StateStapling.NO_STAPLING;
+                        return StateStapling.StaplingWithModifedContent;
 
                     }
                 }
@@ -3768,7 +3768,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                     strFiles += "\n";
                 }
             }
-            return StateStapling.NO_STAPLING;
+            return StateStapling.StaplingWithModifedContent;
         }
 
         /// <summary>
@@ -4065,7 +4065,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             {
                 int result = CHelpers.GetIndexFieldRectFromDocExt(idxFieldValue,
                     -1, fullTextFile, out left, out top, out right, out bottom, ref fromRel, ref toRel);
-                if (result != (int)ResultValue.UAResultOk)
+                if (result != 1)
                     break;
 
                 documentControl1.HighlightArea(left, top, right - left, bottom - top, Color.Yellow, true);

@@ -273,7 +273,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 
 			if (e.KeyCode == Keys.ShiftKey)
 			{
-				if (m_activeTool == Tool.Selection)
+				if (m_activeTool == Tool.NONE)
 				{
 					if (ErfassungCtrlUltra1.hasFocusMaskElement())
 					{
@@ -311,7 +311,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 
 
 			//extern !!!!!!!!!!!!!!!!!!!!!!!!!!!!
-			if (Context.UserContext.Data.BLDEXTERN)
+			if (UserSettingBLDEXTERN)
 			{
 				this.documentControl1.mnuPDFSignieren.Visible = false;
 				this.documentControl1.mnuPrintHeftung.Visible = false;
@@ -760,7 +760,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 			{
 				if (e.TotalBytesToTransfer == e.BytesTransferred && e.BytesTransferred != 0)
 				{
-					Context.SystemContext.Resources.ProgressInfo.Step2(title: System.IO.Path.GetFileName(e.CurrentEntry.FileName));
+					Context.SystemContext.Resources.ProgressInfo.Step2(-1, System.IO.Path.GetFileName(e.CurrentEntry.FileName));
 				}
 			}
 		}
@@ -1036,7 +1036,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 			SuchTabTypedExt suchtab = null;
 			try
 			{
-				Tuple<FelderbeschrBase, string> feldbes = new Tuple<FelderbeschrBase, string>(new FelderbeschrBase("UID_THIS", (int)DatenTypen.STRING), strDocID);
+				Tuple<FelderbeschrBase, string> feldbes = new Tuple<FelderbeschrBase, string>(new FelderbeschrBase("UID_THIS", (int)enumMaskenElemente.ARC_FELD_STRING), strDocID);
 				bool bSuccess = false;
 
 				STT_GLB_SETTINGS glbsettings = STT_GLB_SETTINGS.FromUserContext(Context.UserContext);
@@ -1055,11 +1055,11 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 				}
 				if (bSuccess)
 				{
-					suchtab = new SuchSysTabWfRecherche(new FelderbeschrBase[] { feldbes.Item1, new FelderbeschrBase("A_NAME", (int)DatenTypen.STRING), new FelderbeschrBase("UID_HEFT", (int)DatenTypen.STRING) }, new Tuple<FelderbeschrBase, string>[] { feldbes }, 1, true, Context.UserContext, false);
+					suchtab = new SuchSysTabWfRecherche(new FelderbeschrBase[] { feldbes.Item1, new FelderbeschrBase("A_NAME", (int)enumMaskenElemente.ARC_FELD_STRING), new FelderbeschrBase("UID_HEFT", (int)enumMaskenElemente.ARC_FELD_STRING) }, new Tuple<FelderbeschrBase, string>[] { feldbes }, 1, true, Context.UserContext, false);
 				}
 				else
 				{
-					suchtab = new SuchTabTypedExt(new FelderbeschrBase[] { feldbes.Item1, new FelderbeschrBase("A_NAME", (int)DatenTypen.STRING), new FelderbeschrBase("UID_HEFT", (int)DatenTypen.STRING) }, new Tuple<FelderbeschrBase, string>[] { feldbes }, 1, true, glbsettings, false);
+					suchtab = new SuchTabTypedExt(new FelderbeschrBase[] { feldbes.Item1, new FelderbeschrBase("A_NAME", (int)enumMaskenElemente.ARC_FELD_STRING), new FelderbeschrBase("UID_HEFT", (int)enumMaskenElemente.ARC_FELD_STRING) }, new Tuple<FelderbeschrBase, string>[] { feldbes }, 1, true, glbsettings, false);
 				}
 
 				if (suchtab.Rows.Count != 1)
@@ -1754,7 +1754,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 				string title = "Export Externes DMS";
 				BoolResult result = new BoolResult();
 
-				DoWorkEventHandler fakeDoWork = (sender, e) => result = arc.DocViewer_ArcDocToExtDms(docUID);
+				DoWorkEventHandler fakeDoWork = (sender, e) => result = arc.ArcDocToExtDms(docUID);
 
 				using (BusyIndicator.ShowCursorWait(this))
 				{

@@ -71,8 +71,8 @@ namespace UAServiceLib
                         if (servInfo == null || servInfo.Error != null)
                         {
                             System.Console.WriteLine(string.Format("Create Default SYS_SERVER Entry : {0}", sName));
-                            servInfo = UAManagement.Server.Server.Create(id: config.Data.EndPoint.ServerId, NAME: sName, TYPE: "JobServer",
-                                    HOST: this.GetHostDefault(), PORT: 8001, ART: 1, DESCRIPTION: "", SECURITY: false, conn: _conn);
+                            servInfo = UAManagement.Server.Server.Create(config.Data.EndPoint.ServerId, sName, "",
+                                    this.GetHostDefault(), 8001, 1, "", false, _conn);
                             servInfo.USRNAME = "dralalio";
                             Blowfish blowfish = new Blowfish("<blowfish-key>");
                             servInfo.PASSWD = blowfish.Encrypt("<default-password>");

@@ -3,6 +3,7 @@ using Dralalio;
 using common_cs;
 using UAManagement;
 using UAManagement.Messaging;
+using UDIndexData = Dralalio.UAServiceLib.UDIndexData;
 using UAManagement.Fibu;
 using System.Collections.Generic;
 using common_cs.WFItemManager;

@@ -12,7 +12,7 @@ using System.Text;
 using System.Workflow.Activities;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
-using Dralalio.Common.Archive;
+using static Dralalio.Common.Archive;
 using Dralalio.Context;
 using Dralalio.DB;
 using Dralalio.UACommonUD;
@@ -37,7 +37,7 @@ namespace UAServiceLib
                 lock (_jobCreatorLock)
                 {
                     //H0244
-                    CPage capPage = CPage.GetFromId(_SystemContext, sPageId);
+                    CPage capPage = CPage.GetFromId(_SystemContext.Data.GetBaseSystemContext(), sPageId);
                     if (capPage == null)
                     {
                         _Result.Result = false;
@@ -136,7 +136,7 @@ namespace UAServiceLib
                 {
                     if (!string.IsNullOrEmpty(strPage))
                     {
-                        CPage page = CPage.AddNew(_SystemContext, sFolderId, nCount, con);
+                        CPage page = CPage.AddNew(_SystemContext.Data.GetBaseSystemContext(), sFolderId, nCount, con);
                         string[] sPngAndXml = strPage.Split(':');
                         FileInfo orgininPath = new FileInfo(sPath + "\\_ocrin\\" + sPngAndXml[0]);
                         page.AddFileItem(orgininPath, DOK_ART.ORIGINAL, jobby.StrAbsender, con);

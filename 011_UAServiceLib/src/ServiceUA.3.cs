@@ -136,7 +136,7 @@ namespace UAServiceLib
 
                 switch (jobby.Adressat.Art)
                 {
-                    case ADRESSAT_ART.ADRESSAT_BENUTZER:
+                    case ADRESSAT_ART.Person:
                         string strKuerzel = string.Empty;
                         if (jobby.Adressat.Name.StartsWith("["))
                         {
@@ -172,7 +172,7 @@ namespace UAServiceLib
                         }
                         catch (Exception dbEx)
                         {
-                            throw new FaultException<U_FAULT.DatabaseFault>(new U_FAULT.DatabaseFault("Überprüfung des Empfängers.", dbEx.ToString()));
+                            throw new FaultException<U_FAULT.DatabaseFault>(new U_FAULT.DatabaseFault("Überprüfung des Empfängers.", dbEx.Message, dbEx.ToString()));
                         }
                         bool bReceiverOK = false;
                         string strMail = "";
@@ -197,7 +197,7 @@ namespace UAServiceLib
                                 LogServiceLog("Der angegebene Benutzer ist Inaktiv, Job wird an Gruppe \"Administratoren\" weitergeleitet.", U_LOG.LogEntryType.Warning);
 
                                 jobby.Adressat.Name = "Administratoren";
-                                jobby.Adressat.Art = ADRESSAT_ART.ADRESSAT_GRUPPE;
+                                jobby.Adressat.Art = ADRESSAT_ART.Gruppe;
                                 Console.ForegroundColor = ConsoleColor.Yellow;
                                 Console.WriteLine("Adressat ist Inaktiv Job wird auf die Administratoren weitergeleitet");
                                 Console.ForegroundColor = ConsoleColor.Gray;
@@ -233,7 +233,7 @@ namespace UAServiceLib
                         else
                         {
                             //SS500 Benutzer bekommen eine Mail
-                            jobby.Adressat.EMail = GetCombinedUserEmailsFromGroup("SS500");
+                            jobby.Adressat.EMail = M.CHelpers.GetCombinedUserEmailsFromGroup("SS500", dbCon);
 
                             Console.ForegroundColor = ConsoleColor.Yellow;
                             Console.WriteLine("Email der Benutzer der Gruppe : " + jobby.Adressat.EMail);
@@ -241,7 +241,7 @@ namespace UAServiceLib
                             bReceiverOK = false;
                         }
                         break;
-                    case ADRESSAT_ART.ADRESSAT_GRUPPE:
+                    case ADRESSAT_ART.Gruppe:
                         Console.ForegroundColor = ConsoleColor.Yellow;
                         Console.WriteLine(string.Format("Gruppe : {0}", jobby.Adressat.Name));
                         Console.ForegroundColor = ConsoleColor.Gray;
@@ -256,7 +256,7 @@ namespace UAServiceLib
                         }
                         catch (Exception dbEx)
                         {
-                            throw new FaultException<U_FAULT.DatabaseFault>(new U_FAULT.DatabaseFault("Überprüfung der Gruppe.", dbEx.ToString()));
+                            throw new FaultException<U_FAULT.DatabaseFault>(new U_FAULT.DatabaseFault("Überprüfung der Gruppe.", dbEx.Message, dbEx.ToString()));
                         }
 
                         bool bGroupOk = false;
@@ -291,7 +291,7 @@ namespace UAServiceLib
                         recByGroupname.Close();
                         if (bGroupOk)
                         {
-                            jobby.Adressat.EMail = GetCombinedUserEmailsFromGroup(jobby.Adressat.Name);
+                            jobby.Adressat.EMail = M.CHelpers.GetCombinedUserEmailsFromGroup(jobby.Adressat.Name, dbCon);
 
                             Console.ForegroundColor = ConsoleColor.Yellow;
                             Console.WriteLine("Email der Benutzer der Gruppe : " + jobby.Adressat.EMail);
@@ -302,7 +302,7 @@ namespace UAServiceLib
                         {
                             //SS500 Benutzer bekommen eine Mail
 
-                            jobby.Adressat.EMail = GetCombinedUserEmailsFromGroup("SS500");
+                            jobby.Adressat.EMail = M.CHelpers.GetCombinedUserEmailsFromGroup("SS500", dbCon);
 
                             Console.ForegroundColor = ConsoleColor.Yellow;
                             Console.WriteLine("Email der Benutzer der Gruppe : " + jobby.Adressat.EMail);
@@ -311,8 +311,6 @@ namespace UAServiceLib
                         }
                         break;
 
-                    case ADRESSAT_ART.ADRESSAT_PARTNER:
-                        break;
                 } // end case
 
                 dbCon.Close();
@@ -341,7 +339,7 @@ namespace UAServiceLib
                 }
                 try
                 {
-                    _jobStore.AddJob(info, UAManagement.Server.WCFServerType.ServerJobManagment);
+                    _jobStore.AddJob(info, UAManagement.Server.WCFServerType.WCFJobServer);
                 }
                 catch (Exception ex)
                 {
@@ -673,7 +671,7 @@ namespace UAServiceLib
             catch (Exception ex)
             {
                 LogServiceLog(string.Format("Fehler beim speichern des DataSets.\n{0}", ex.ToString()), U_LOG.LogEntryType.Error);
-                throw new FaultException<U_FAULT.XMLFault>(new U_FAULT.XMLFault("Speichern des DataSet's.", ex.ToString()));
+                throw new FaultException<U_FAULT.XMLFault>(new U_FAULT.XMLFault("Speichern des DataSet's.", ex.Message, ex.ToString()));
             }
         }
 

@@ -446,7 +446,7 @@ namespace UAServiceLib
 
                     // The job entry is removed only after the folder; its failure is logged but
                     // does not change the result, which still reports the folder delete.
-                    if (  jobStore.DeleteJob( jobInfos.ID, openCon ) != JobStoreResult.JobDeleted )
+                    if (  jobStore.DeleteJob( jobInfos.ID, openCon ) != JobStoreResult.OK )
                     {
                         // For UNIARCH_CNN the message adds MandNr, BetriebNr and Kanzlei; other
                         // modules get the shorter text.
@@ -468,9 +468,9 @@ namespace UAServiceLib
                             sInfoString = String.Format("Der Job Eintrag mit der \nID :{0} von {1} \nJob : {2}\nMappenname : {3}  wurde erfolgreich gelöscht",
                             jobInfos.ID, sAktUser, jobInfos.NEXTWORKFLOW, sFolderName );
 
-                        // Only on a successful job delete is the job status set to SYSDONE with
+                        // Only on a successful job delete is the job status set to Deleted with
                         // the deleting user and the local time.
-                        UAManagement.Jobs.JobArchiv.SetSysJobStatusAndMessage( sJobID, UAManagement.UA_CommonDB.Job.JobStatus.SYSDONE, String.Format("Gelöscht von {0} am {1}", sAktUser, System.DateTime.Now.ToString() ), openCon );
+                        UAManagement.Jobs.JobArchiv.SetSysJobStatusAndMessage( sJobID, (int)common_cs.JobStatus.Deleted, String.Format("Gelöscht von {0} am {1}", sAktUser, System.DateTime.Now.ToString() ), openCon );
 
                     }                    
                     // The database logger is set before the protocol entry so that CLogger writes
@@ -485,7 +485,7 @@ namespace UAServiceLib
                     // completed delete into an error result.
                     try
                     {
-                        CLogger.WriteDBLogEntry(UAManagement.Logging.LogEntryType.Job, modul, sKuerzel, sAktUserTempl, UAManagement.Logging.PROT_ART.Löschen, sInfoString, null);
+                        CLogger.WriteDBLogEntry(UAManagement.Logging.LogEntryType.Job, (UAManagement.UniarchModulInternal)modul, sKuerzel, sAktUserTempl, UAManagement.Logging.PROT_ART.Löschen, sInfoString, null);
                     }
                     catch (System.Exception ex)
                     {
@@ -770,7 +770,7 @@ namespace UAServiceLib
                     throw new System.Exception("Verbindung zur Datenbank kann nicht hergestellt werden.");
                 }
 
-                Dralalio.UACommonUD.CPage csPage = Dralalio.UACommonUD.CPage.AddNew( _SystemContext, sHefttID, nPos, csArkCn, "");
+                Dralalio.UACommonUD.CPage csPage = Dralalio.UACommonUD.CPage.AddNew( _SystemContext.Data.GetBaseSystemContext(), sHefttID, nPos, csArkCn, "");
 
                 csArkCn.Close();
                 // A null page yields an empty string, which callers see as the failure value.

@@ -345,7 +345,7 @@ namespace UAServiceLib
 
         /// <summary>
         /// Mirrors the termination handler. The invalid file check comes first, then the status is
-        /// set to Ended, and FinishJob in finally always releases the tracking entries.
+        /// set to Completed, and FinishJob in finally always releases the tracking entries.
         /// </summary>
         private void wfr_WorkflowCompleted(object sender, WorkflowCompletedEventArgs e)
         {
@@ -363,7 +363,7 @@ namespace UAServiceLib
 
             try
             {
-                _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Ended);
+                _jobStore.UpdateJobStatus(strInstanceID, JobStatus.Completed);
             }
             catch (Exception ex)
             {
@@ -602,6 +602,7 @@ namespace UAServiceLib
                     , ""
                     , strSYSTEM_STACKGuid
                     , ""
+                    , ""
                     , con
                     );
                 if (fi.Error != null)
@@ -798,7 +799,7 @@ namespace UAServiceLib
             {
                 OdbcCommand cmd = new OdbcCommand("", con);
 
-                if (myJobInfo != null && myJobInfo.EmpfaengerArt == (int)ADRESSAT_ART.GRUPPE)
+                if (myJobInfo != null && myJobInfo.EmpfaengerArt == (int)ADRESSAT_ART.Gruppe)
                 {
                     cmd.CommandText = "select NAME from GRUPPE where NAME=?";
                     cmd.Parameters.AddWithValue("", row.Adressat);
@@ -807,7 +808,7 @@ namespace UAServiceLib
                     {
                         ret = new UA_Adressat();
                         ret.Name = row.Adressat;
-                        ret.Art = ADRESSAT_ART.GRUPPE;
+                        ret.Art = ADRESSAT_ART.Gruppe;
                         return ret;
                     }
                     // A missing group is handled by HandleGroupNotExists, and the addressee is
@@ -815,13 +816,13 @@ namespace UAServiceLib
                     HandleGroupNotExists(row.Adressat, row.NextWorkFlow, row.ErstelltAm, row.Absender, con);
                     ret = new UA_Adressat();
                     ret.Name = row.Adressat;
-                    ret.Art = ADRESSAT_ART.GRUPPE;
+                    ret.Art = ADRESSAT_ART.Gruppe;
                     if (dr != null && !dr.IsClosed)
                     {
                         dr.Close();
                     }
                 }
-                else if (myJobInfo != null && myJobInfo.EmpfaengerArt == (int)ADRESSAT_ART.BENUTZER)
+                else if (myJobInfo != null && myJobInfo.EmpfaengerArt == (int)ADRESSAT_ART.Person)
                 {
                     cmd.Parameters.Clear();
                     cmd.CommandText = "select NAME from BENUTZER where KUERZEL=?";
@@ -831,7 +832,7 @@ namespace UAServiceLib
                     {
                         ret = new UA_Adressat();
                         ret.Name = row.Adressat;
-                        ret.Art = ADRESSAT_ART.BENUTZER;
+                        ret.Art = ADRESSAT_ART.Person;
                         return ret;
                     }
                 }

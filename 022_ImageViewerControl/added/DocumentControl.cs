@@ -4,8 +4,7 @@
 // the page (positions of clicks on the page), the e-invoice view beside the page and the OCR
 // transmitter of the view. Written from its callers.
 // Not done for real here: the web view of e-invoices needs Chromium (CefSharp is a stub), so the
-// invoice XML is shown as text in its own tab; GetDocumentFromID (fetching a stapling's pages
-// from the archive by ID) fetches nothing (see there).
+// invoice XML is shown as text in its own tab.
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -97,14 +96,17 @@ namespace DocumentViewer
 
         /// <summary>
         /// Fetches page nPage (0: only full text, thumbnails, annotations and index data) of the
-        /// stapling heftID from the archive into the given folders. Not done here: the archive hands
-        /// out pages only to a logged-in user (Dralalio.Common.Archive.GetDocument), and this call
-        /// gets the system context only. Returns false; the callers then find no page file.
+        /// stapling heftID from the archive into the given folders. The archive hands out pages
+        /// only to a logged-in user (Archive.GetDocument): the user is the one the viewer was given
+        /// with its ViewFilter. Without a user nothing is fetched and false is returned.
         /// </summary>
         public bool GetDocumentFromID(CSystemContext systemContext, string heftID, int nPage, string dokPath, string txtPath,
             string thmbPath, string annPath, string idxPath)
         {
-            return false;
+            CUserContext userContext = ViewFilter != null ? ViewFilter.UserContext : null;
+            if (systemContext == null || userContext == null)
+                return false;
+            return new Archive(systemContext, userContext).GetDocumentForViewer(heftID, nPage, dokPath, txtPath, thmbPath, annPath, idxPath);
         }
 
         /// <summary>The OCR transmitter of the e-invoice view; without a web view it is never activated.</summary>

@@ -18,8 +18,12 @@ namespace DocumentViewer
         public ViewerFilter(DocumentControl control, CUserContext userContext, UniarchModul modul)
         {
             _control = control;
+            UserContext = userContext;
             _standardView = UserStandardView(userContext, modul);
         }
+
+        /// <summary>The user the viewer shows documents for (the archive fetches pages with it).</summary>
+        public CUserContext UserContext { get; }
 
         static StandardView UserStandardView(CUserContext userContext, UniarchModul modul)
         {

@@ -11,6 +11,7 @@ using System.Collections;
 
 
 using UAManagement;
+using CAbgleich = UAManagement.CAbgleich;
 
 using UAManagement.Archiv;
 using UAManagement.Capture;
@@ -573,9 +574,9 @@ namespace Dralalio
             e.WF_NAME,
             "Start ordnerabhängigen Workflow",
             "");
-        // Failure is reported only when the first result carries an error other than Undefined and
+        // Failure is reported only when the first result carries an error other than NONE and
         // has an empty WFID. An empty result array counts as sent.
-        if (results.Length > 0 && results[0] != null && results[0].Error != StartWorkflowResult.WorkflowError.Undefined && results[0].WFID == Guid.Empty)
+        if (results.Length > 0 && results[0] != null && results[0].Error != StartWorkflowResult.WorkflowError.NONE && results[0].WFID == Guid.Empty)
         {
           MessageBox.Show(string.Format("Fehler beim Senden des Workflows\n\nDetails : {0}", WorkflowManager.GetWorkflowErrorString(results[0].Error)), "UC ordnerabhängige Workflows", MessageBoxButtons.OK, MessageBoxIcon.Warning);
           return;
@@ -625,27 +626,27 @@ namespace Dralalio
         // unknown document blocks as well.
         if (UserContext.Data.AllowNextOnlyByDocComplete_UC)
         {
-          if (oldDoc == null || oldDoc.SignalLightState != ThumbSLightState.Green)
+          if (oldDoc == null || oldDoc.SignalLightState != ThumbSLightState.GREEN)
             return;
         }
 
         switch (UserContext.Data.NextDocModi_UC)
         {
-          case SearchNextDocModi.None:
+          case SearchNextDocModi.NEXTVISIBLE:
             StapelManager.SetNextVisibleDocAsActive();
             break;
-          case SearchNextDocModi.UnlockedOnly:
+          case SearchNextDocModi.NEXTVISIBLEUNLOCKED:
             StapelManager.SetNextVisibleUnlockedDocAsActive();
             break;
-          // Filter mode changes no active document here. The lock after save still applies.
-          case SearchNextDocModi.Filter:
+          // NONE (filter mode) changes no active document here. The lock after save still applies.
+          case SearchNextDocModi.NONE:
             break;
         }
 
         // Locks the document that was just left, and only when it was complete and the user
         // setting asks for it.
-        if (oldDoc != null && oldDoc.SignalLightState == ThumbSLightState.Green && _UserContext.Data.UC_SetLockedAfterSave)
-          oldDoc.GesperrtStatus = EditingState.Gesperrt;
+        if (oldDoc != null && oldDoc.SignalLightState == ThumbSLightState.GREEN && _UserContext.Data.UC_SetLockedAfterSave)
+          oldDoc.GesperrtStatus = EditingState.LOCKED;
 
         // DocManager updaten wenn Änderungen nur von Man kommen
         if (sender is UCGeneralInputMask)
@@ -882,7 +883,7 @@ namespace Dralalio
               if (jobInfo.IS_LIEFERSCHEIN == 1)
               {
                 // Looks up the user's stacks for the current Mandant, Kanzlei and Betrieb. The
-                // first stack of type DELIVERY_NOTE is reused. If the lookup reports an error, a
+                // first stack of type LIEFERSCHEIN is reused. If the lookup reports an error, a
                 // new stack is created as if none existed.
                 StapelInfos stapels = Stapel.GetBy_User_Mandant_Modul(_UserContext.Data.StrKuerzel,
                                                                       _MandantenContext.Data.MandantNr,
@@ -893,7 +894,7 @@ namespace Dralalio
 
                 StapelInfo lieferscheine = null;
                 if (stapels != null && stapels.Error == null)
-                  lieferscheine = stapels.Result.Where(c => c.ART == (long)Stapel.StackTypes.DELIVERY_NOTE).FirstOrDefault();
+                  lieferscheine = stapels.Result.Where(c => c.ART == (long)Stapel.StackTypes.LIEFERSCHEIN).FirstOrDefault();
 
 
                 if (lieferscheine != null)
@@ -912,7 +913,7 @@ namespace Dralalio
                   StapelInfo stap = Stapel.Create(Guid.NewGuid().ToString("N").ToUpper(), _UserContext.Data.StrKuerzel, "Lieferscheine", "Lieferscheine", 
                                                   1, 200000, 
                                                   _MandantenContext.Data.MandantNr, 
-                                                  Stapel.StackTypes.DELIVERY_NOTE, 
+                                                  Stapel.StackTypes.LIEFERSCHEIN, 
                                                   DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(),
                                                   0, 0, 
                                                   string.Empty, 
@@ -1198,7 +1199,7 @@ namespace Dralalio
         stackname = storageOption.RejectedContainerName;
 
       UAManagement.Capture.StapelInfo stap = UAManagement.Capture.Stapel.Create(Guid.NewGuid().ToString("N").ToUpper(), _UserContext.Data.StrKuerzel, stackname, stackname,
-                                                                          (int)_StapelManager.Modul, 200000, _MandantenContext.Data.MandantNr, Stapel.StackTypes.DEFAULT, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(),
+                                                                          (int)_StapelManager.Modul, 200000, _MandantenContext.Data.MandantNr, Stapel.StackTypes.STANDARD, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(),
                                                                           _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, string.Empty, string.Empty, -1, con);
       // An error from Stapel.Create leads to null. The caller shows a message and stops the fetch.
       if (stap != null && stap.Error != null)
@@ -1411,7 +1412,7 @@ namespace Dralalio
     }
 
     /// <summary>
-    /// A DELIVERY_NOTE stack shows the goods-receipt and management parts of the mask, and every
+    /// A LIEFERSCHEIN (delivery note) stack shows the goods-receipt and management parts of the mask, and every
     /// other stack hides them.
     /// </summary>
     void _StapelManager_ActiveObject(object sender, ActiveObjectChangedArgs e)
@@ -1426,7 +1427,7 @@ namespace Dralalio
       if (_UADataUI != null)
       {
         CStack stack = _StapelManager.GetCurrentStack();
-        if (stack != null && stack.StackType == Stapel.StackTypes.DELIVERY_NOTE)
+        if (stack != null && stack.StackType == Stapel.StackTypes.LIEFERSCHEIN)
         {
           if (_InputMask != null && _InputMask is UCGeneralInputMask)
             (_InputMask as UCGeneralInputMask).SetWareneingangVisible(true);
@@ -1456,7 +1457,7 @@ namespace Dralalio
               case Stapel.StackTypes.CASH_BOOK:
               case Stapel.StackTypes.BANKING:
               case Stapel.StackTypes.INTERNAL:
-              case Stapel.StackTypes.DELIVERY_NOTE:
+              case Stapel.StackTypes.LIEFERSCHEIN:
                 (_InputMask as IUDInputMaskExt).SetFixedAro((iItem as CStack).ARO);
                 break;
               default:
@@ -1568,13 +1569,13 @@ namespace Dralalio
         _UADocManager.UpdateManager(e);
 
 
-      if (_InputMask != null && e.Action == CONTAINER_ACTION.MODIFIED && e.ChangedFolders != null)
+      if (_InputMask != null && e.Action == CONTAINER_ACTION.CONTENT_CHANGED && e.ChangedFolders != null)
       {
         foreach (FolderChangedEventArgs f in e.ChangedFolders)
         {
           if (f != null)
           {
-            if (f.Action == CONTAINER_ACTION.MODIFIED)
+            if (f.Action == CONTAINER_ACTION.CONTENT_CHANGED)
             {
               if (f.ChangedDocs != null)
               {
@@ -1582,13 +1583,13 @@ namespace Dralalio
                 {
                   switch (d.Action)
                   {
-                    case CONTAINER_ACTION.INSERT:
+                    case CONTAINER_ACTION.CREATED:
                       _InputMask.OnDocCreated(this, d);
                       break;
-                    case CONTAINER_ACTION.DELETE:
+                    case CONTAINER_ACTION.DELETED:
                       _InputMask.OnDocDeleted(this, d);
                       break;
-                    case CONTAINER_ACTION.MODIFIED:
+                    case CONTAINER_ACTION.CONTENT_CHANGED:
                       _InputMask.OnDocModified(this, d);
                       break;
                     case CONTAINER_ACTION.RENAMED:
@@ -1604,7 +1605,7 @@ namespace Dralalio
                     {
                       if (p != null)
                       {
-                        if (p.Action == CONTAINER_ACTION.INSERT || p.Action == CONTAINER_ACTION.DELETE || p.Action == CONTAINER_ACTION.MOVED ||  p.Action == CONTAINER_ACTION.UNDELETE)
+                        if (p.Action == CONTAINER_ACTION.CREATED || p.Action == CONTAINER_ACTION.DELETED || p.Action == CONTAINER_ACTION.DROP ||  p.Action == CONTAINER_ACTION.UNDELETE)
                           anyRelevantPageChange = true;
                         if (p.Doc_Action == PAGE_ACTION.PAGE_DELETED || p.Doc_Action == PAGE_ACTION.PAGE_UNDELETED)
                           anyRelevantPageChange = true;
@@ -1628,13 +1629,13 @@ namespace Dralalio
                 }
               }
             }
-            else if (f.Action == CONTAINER_ACTION.DELETE)
+            else if (f.Action == CONTAINER_ACTION.DELETED)
             {
               if (f.ChangedDocs != null)
               {
                 foreach (DocChangedEventArgs d in f.ChangedDocs)
                 {
-                  if (d.Action == CONTAINER_ACTION.DELETE)
+                  if (d.Action == CONTAINER_ACTION.DELETED)
                     _InputMask.OnDocDeleted(this, d);
                 }
               }
@@ -1683,7 +1684,7 @@ namespace Dralalio
         Application.DoEvents();
 
         List<string> list = new List<string>();
-        bool bLeerDok = _UserContext.Data.LEERDOK;
+        bool bLeerDok = _UserContext.Data.LEERDOK > 0;
 
         string curdocIDStapel1 = "";
 
@@ -1695,7 +1696,7 @@ namespace Dralalio
 
         _UserContext.Data.Dir_FileAdd = curdocIDStapel1;
 
-        StapelManager.GetCurrentStack().AddFile(list, bCreateEmptyPage: false);
+        StapelManager.GetCurrentStack().AddFile(list);
 
         //---Delete source files?---
         if (openFileDialog1.FileNames.Length > 0 && ShowDelSourceFilesQry)
@@ -1826,21 +1827,21 @@ namespace Dralalio
     /// </summary>
     void _UAAnnDocViewer_ToolActivated(object sender, ToolActivatedEventArgs e)
     {
-      if (UADataUI != null && e.ActiveTool != Tool.None)
+      if (UADataUI != null && e.ActiveTool != Tool.NONE)
         _UADataUI.ActiveDesignTool = false;
     }
 
-    Dralalio.Common.Tool _AnnDocViewerTool = Dralalio.Common.Tool.None;
+    Dralalio.Common.Tool _AnnDocViewerTool = Dralalio.Common.Tool.NONE;
 
     /// <summary>
     /// Keeps the viewer tool that was active, so it can be restored when the design tool ends.
     /// </summary>
     void RuleManager_DesignToolActivated(object sender, System.EventArgs e)
     {
-      if (_UAAnnDocViewer != null && _UAAnnDocViewer.ActiveTool != Common.Tool.None)
+      if (_UAAnnDocViewer != null && _UAAnnDocViewer.ActiveTool != Common.Tool.NONE)
       {
         _AnnDocViewerTool = _UAAnnDocViewer.ActiveTool;
-        _UAAnnDocViewer.ActiveTool = Common.Tool.None;
+        _UAAnnDocViewer.ActiveTool = Common.Tool.NONE;
       }
     }
 

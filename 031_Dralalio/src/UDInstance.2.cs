@@ -55,13 +55,13 @@ namespace Dralalio
             int konten = 0;
             switch (role)
             {
-                case OPTION_ROLE.BUSINESS:
+                case OPTION_ROLE.KREDITOR_DEBITOR:
                     konten = 2;
                     break;
-                case OPTION_ROLE.CUSTOMER:
+                case OPTION_ROLE.DEBITOR:
                     konten = 1;
                     break;
-                case OPTION_ROLE.SUPPLIER:
+                case OPTION_ROLE.KREDITOR:
                     konten = -1;
                     break;
                 default:
@@ -199,7 +199,7 @@ namespace Dralalio
                 }
                 if (!string.IsNullOrEmpty(HeftID) && e.UpdateInputMask)
                 {
-                    _InputMask.OnDocModified(sender, new DocChangedEventArgs(Dralalio.Common.CONTAINER_ACTION.changed, HeftID));
+                    _InputMask.OnDocModified(sender, new DocChangedEventArgs(Dralalio.Common.CONTAINER_ACTION.CONTENT_CHANGED, HeftID));
                 }
             }
         }
@@ -250,8 +250,8 @@ namespace Dralalio
         {
             if (_UAAnnDocViewer != null)
             {
-                _UAAnnDocViewer.PageChanged -= new UAAnnoDocViewerCtrl.PageChangedEventHandler(_UAAnnDocViewer_PageChanged);    
-                _UAAnnDocViewer.PageDisplayed -= new UAAnnoDocViewerCtrl.PageDisplayedEventHandler(UAAnnDocViewer_PageDisplayed);
+                _UAAnnDocViewer.PageChanged -= new Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl.PageChangedEventHandler(_UAAnnDocViewer_PageChanged);    
+                _UAAnnDocViewer.PageDisplayed -= new Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl.PageDisplayedEventHandler(UAAnnDocViewer_PageDisplayed);
                 _UAAnnDocViewer.OCRTextCreated -= OnOcrTextReceived;
                 _UAAnnDocViewer.PageModified -= (_UAAnnDocViewer_PageModified);
                 _UAAnnDocViewer.SearchTextInDocPressed -= _UAAnnDocViewer_SearchTextInDocPressed;
@@ -314,8 +314,8 @@ namespace Dralalio
                 _SystemContext.Resources.ProgressInfo.AddEnableDisableCtrl(_UAAnnDocViewer);
             }
             _UAAnnDocViewer.StapelManager = _StapelManager;
-            _UAAnnDocViewer.PageChanged += new UAAnnoDocViewerCtrl.PageChangedEventHandler(_UAAnnDocViewer_PageChanged);
-            _UAAnnDocViewer.PageDisplayed += new UAAnnoDocViewerCtrl.PageDisplayedEventHandler(UAAnnDocViewer_PageDisplayed);
+            _UAAnnDocViewer.PageChanged += new Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl.PageChangedEventHandler(_UAAnnDocViewer_PageChanged);
+            _UAAnnDocViewer.PageDisplayed += new Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl.PageDisplayedEventHandler(UAAnnDocViewer_PageDisplayed);
             _UAAnnDocViewer.OCRTextCreated += OnOcrTextReceived;
             _UAAnnDocViewer.ToolActivated += _UAAnnDocViewer_ToolActivated;
             _UAAnnDocViewer.PageModified += new EventHandler<PageModifiedEventArgs>(_UAAnnDocViewer_PageModified);
@@ -380,7 +380,7 @@ namespace Dralalio
         /// </summary>
         private void _UAAnnDocViewer_ToolActivated(object sender, ToolActivatedEventArgs e)
         {
-            if (e.ActiveTool != Common.Tool.none || _UAAnnDocViewer.AnnotationWindowVisible)
+            if (e.ActiveTool != Common.Tool.NONE || _UAAnnDocViewer.AnnotationWindowVisible)
             {
                 if (UADataUI != null)
                 {
@@ -524,10 +524,10 @@ namespace Dralalio
         {
             if (_UAAnnDocViewer != null)
             {
-                if (_UAAnnDocViewer.ActiveTool != Common.Tool.none)
+                if (_UAAnnDocViewer.ActiveTool != Common.Tool.NONE)
                 {
                     _AnnDocViewerTool = _UAAnnDocViewer.ActiveTool;
-                    _UAAnnDocViewer.ActiveTool = Common.Tool.none;
+                    _UAAnnDocViewer.ActiveTool = Common.Tool.NONE;
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace Dralalio
 			bool bIsXrechnungFolder = Dralalio.UACommon.XRHelper.CheckJob4ContainsXMLFiles(sJobId, con);
 			if (bIsXrechnungFolder == true)
 			{
-				if (targetStack.StackType != Dralalio.UACommonUD.StackType.STACK_XRECHNUNG)
+				if (targetStack.StackType != UAManagement.Capture.Stapel.StackTypes.XR)
 				{
 					bool breakLoop = false;
 					Dralalio.UACommonUD.CFolder folder = systemStack.ReloadFolderFromDB((sFolderId));
@@ -67,7 +67,7 @@ namespace Dralalio
 			else
 			{
 				// The reverse rule: a job without XML files may never go into an e-invoice stack.
-				if (targetStack.StackType == Dralalio.UACommonUD.StackType.STACK_XRECHNUNG)
+				if (targetStack.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
 				{
 					return "Job: " + System.IO.Path.GetFileNameWithoutExtension(jobInfo.NEXTWORKFLOW) + "\r\n" +
 						"Absender: " + jobInfo.UserId + "\r\n" + "Grund: Job beinhaltet keine E-Rechnungen und " +
@@ -93,7 +93,7 @@ namespace Dralalio
 			if (server.Error == null)
 			{
 				strHost = server.HOST;
-				strPort = server.PORT;
+				strPort = server.PORT.ToString();
 			}
 
 			Dralalio.UACommonUD.UAWCF wcf = new Dralalio.UACommonUD.UAWCF(server);
@@ -273,7 +273,7 @@ namespace Dralalio
 									if (Dralalio.UACommon.XRHelper.ContainsXRechnungVorgang(vorgangInfo.VorgangsID, vorgangInfo.FolderID, con, _SystemContext.Data.DBContext.DbType) == true)
 									{
 										//wenn das Zielverzeichniss auch ein XRechnung-Folder ist dann den folder regulär einfügen
-										if (systemStack.StackType == Dralalio.UACommonUD.StackType.STACK_XRECHNUNG)
+										if (systemStack.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
 										{
 											vorgangInfosForFetching.Add(vorgangInfo);
 										}
@@ -285,7 +285,7 @@ namespace Dralalio
 									}
 									else
 									{
-										if (systemStack.StackType == Dralalio.UACommonUD.StackType.STACK_XRECHNUNG)
+										if (systemStack.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
 										{
 											xRechnungVorgangInfosNotForFetching.Add("Vorgang: " + vorgangInfo.Betreff + "\r\n" + "Absender: " + vorgangInfo.Absender + "\r\n" + "Grund: Vorgang beinhaltet keine E-Rechnungen und kann nicht in einen E-Rechnung Stapel abgeholt werden.");
 										}
@@ -381,7 +381,7 @@ namespace Dralalio
 							if (Dralalio.UACommon.XRHelper.ContainsXRechnungVorgang(vorgangInfo.VorgangsID, vorgangInfo.FolderID, con, _SystemContext.Data.DBContext.DbType) == true)
 							{
 								//wenn das Zielverzeichniss auch ein XRechnung-Folder ist dann den folder regulär einfügen
-								if (systemStack.StackType == Dralalio.UACommonUD.StackType.STACK_XRECHNUNG)
+								if (systemStack.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
 								{
 									vorgangInfosForFetching.Add(vorgangInfo);
 								}
@@ -393,7 +393,7 @@ namespace Dralalio
 							}
 							else
 							{
-								if (systemStack.StackType == Dralalio.UACommonUD.StackType.STACK_XRECHNUNG)
+								if (systemStack.StackType == UAManagement.Capture.Stapel.StackTypes.XR)
 								{
 									xRechnungVorgangInfosNotForFetching.Add("Vorgang: " + vorgangInfo.Betreff + "\r\n" + "Absender: " + vorgangInfo.Absender + "\r\n" + "Grund: Vorgang beinhaltet keine E-Rechnungen und kann nicht in einen E-Rechnung Stapel abgeholt werden.");
 								}
@@ -760,7 +760,7 @@ namespace Dralalio
 				{
 					// With AllowNextOnlyByDocComplete set, moving on is blocked unless the current
 					// document exists and all its base index fields are filled.
-					if (lastDoc == null || lastDoc.SignalLightState != Dralalio.UACommonUD.ThumbSLightState.BASEINDEX_FILLED)
+					if (lastDoc == null || lastDoc.SignalLightState != Dralalio.UACommonUD.ThumbSLightState.GREEN)
 					{
 						//kann nur weiter wenn alles erfasst ist
 						return; //next geblokt!
@@ -775,28 +775,28 @@ namespace Dralalio
 
 				// A completed document is locked before the cursor moves on, unless the user has
 				// turned off locking after save.
-				if (lastDoc != null && lastDoc.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.BASEINDEX_FILLED && setLockAfterSave)
+				if (lastDoc != null && lastDoc.SignalLightState == Dralalio.UACommonUD.ThumbSLightState.GREEN && setLockAfterSave)
 				{
-					lastDoc.GesperrtStatus = Dralalio.UACommonUD.EditingState.GESPERRT;
+					lastDoc.GesperrtStatus = Dralalio.UACommonUD.EditingState.LOCKED;
 				}
 
-				// DONT_FOLLOW leaves the active document where it is; the lock above still
+				// NONE leaves the active document where it is; the lock above still
 				// applies.
 				switch (UserContext.Data.NextDocModi_UD)
 				{
-					case Dralalio.Context.SearchNextDocModi.SET_CURSOR_AND_OPEN:
+					case Dralalio.Context.SearchNextDocModi.NEXTVISIBLE:
 						StapelManager.SetNextVisibleDocAsActive();
 						break;
-					case Dralalio.Context.SearchNextDocModi.SET_DOC_ACTIVE_UNLOCKED:
+					case Dralalio.Context.SearchNextDocModi.NEXTVISIBLEUNLOCKED:
 						StapelManager.SetNextVisibleUnlockedDocAsActive();
 						break;
-					case Dralalio.Context.SearchNextDocModi.DONT_FOLLOW:
+					case Dralalio.Context.SearchNextDocModi.NONE:
 						break;
 				}
 
 				// The tree selection is reset only for moves started from the general mask or RP,
 				// and only when the system setting asks for it.
-				if (sender is Unides.UDInputMaskCtrl.UDGeneralInputMask || sender is Unides.UDDataUICtrl.RP)
+				if (sender is Dralalio.Bririvan.UDInputMaskCtrl.UDGeneralInputMask || sender is Dralalio.Bririvan.UDDataUICtrl.RP)
 				{
 					if (_SystemContext.Data.TreeSelectionResetingBySearchNextDoc)
 					{
@@ -836,11 +836,11 @@ namespace Dralalio
 				//Journal_editiert
 				if (this._UDSepaJournal != null)
 				{
-					(_UDSepaJournal as Dralalio.UACommonUD.IUDBuAnsicht).OnDocModified(sender, new Dralalio.Common.DocChangedEventArgs(Dralalio.Common.CONTAINER_ACTION.DOCINDEXCHANGED, doc.Guid));
+					(_UDSepaJournal as Dralalio.UACommonUD.IUDBuAnsicht).OnDocModified(sender, new Dralalio.Common.DocChangedEventArgs(Dralalio.Common.CONTAINER_ACTION.INDEX_CHANGED, doc.Guid));
 				}
 				if (this._UDJournal != null)
 				{
-					(_UDJournal as Dralalio.UACommonUD.IUDBuAnsicht).OnDocModified(sender, new Dralalio.Common.DocChangedEventArgs(Dralalio.Common.CONTAINER_ACTION.DOCINDEXCHANGED, doc.Guid));
+					(_UDJournal as Dralalio.UACommonUD.IUDBuAnsicht).OnDocModified(sender, new Dralalio.Common.DocChangedEventArgs(Dralalio.Common.CONTAINER_ACTION.INDEX_CHANGED, doc.Guid));
 				}
 			}
 		}

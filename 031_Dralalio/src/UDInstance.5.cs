@@ -468,7 +468,7 @@ namespace Dralalio
                     (this._UDSepaJournal as IUDBuAnsicht).OnStackModified(sender, e);
             if (this._InputMask != null)
             {
-                if (e.Action == CONTAINER_ACTION.STAPEL_BEARBEITEN)
+                if (e.Action == CONTAINER_ACTION.CONTENT_CHANGED)
                 {
                     if (e.ChangedFolders != null)
                     {
@@ -477,7 +477,7 @@ namespace Dralalio
                             if (fo == null)
                                 continue;
 
-                            if (fo.Action == CONTAINER_ACTION.STAPEL_BEARBEITEN)
+                            if (fo.Action == CONTAINER_ACTION.CONTENT_CHANGED)
                             {
                                 if (fo.ChangedDocs != null)
                                 {
@@ -489,8 +489,8 @@ namespace Dralalio
                                     foreach (DocChangedEventArgs doc in fo.ChangedDocs)
                                     {
                                         // For a duplicate UID only the pages are merged. Its
-                                        // action is dropped, so a later LOESCHEN for a UID first
-                                        // seen as ANLEGEN is not dispatched here.
+                                        // action is dropped, so a later DELETED for a UID first
+                                        // seen as CREATED is not dispatched here.
                                         if (!argsCollec.ContainsKey(doc.UID))
                                             argsCollec.Add(doc.UID, doc);
                                         else
@@ -516,19 +516,19 @@ namespace Dralalio
                                         DocChangedEventArgs doc = kvt.Value;
                                         switch (doc.Action)
                                         {
-                                            case CONTAINER_ACTION.ANLEGEN:
+                                            case CONTAINER_ACTION.CREATED:
                                                 _InputMask.OnDocCreated(this, doc);
                                                 break;
-                                            case CONTAINER_ACTION.LOESCHEN:
+                                            case CONTAINER_ACTION.DELETED:
                                                 _InputMask.OnDocDeleted(this, doc);
                                                 break;
-                                            case CONTAINER_ACTION.STAPEL_BEARBEITEN:
+                                            case CONTAINER_ACTION.CONTENT_CHANGED:
                                                 _InputMask.OnDocModified(this, doc);
                                                 break;
 
-                                            // A document returned to its original stack (URSTAPEL)
+                                            // A document returned to its original stack (RETRANSFER)
                                             // is handled the same way as an edit.
-                                            case CONTAINER_ACTION.URSTAPEL:
+                                            case CONTAINER_ACTION.RETRANSFER:
                                                 _InputMask.OnDocModified(this, doc);
                                                 break;
 
@@ -556,16 +556,16 @@ namespace Dralalio
                                     }
                                 }
                             }
-                            else if (fo.Action == CONTAINER_ACTION.LOESCHEN)
+                            else if (fo.Action == CONTAINER_ACTION.DELETED)
                             {
                                 // When a whole folder is deleted, only documents whose own action
-                                // is LOESCHEN are passed on. Other actions in that folder are
+                                // is DELETED are passed on. Other actions in that folder are
                                 // skipped.
                                 if (fo.ChangedDocs != null)
                                 {
                                     foreach (DocChangedEventArgs doc in fo.ChangedDocs)
                                     {
-                                        if (doc.Action == CONTAINER_ACTION.LOESCHEN)
+                                        if (doc.Action == CONTAINER_ACTION.DELETED)
                                             _InputMask.OnDocDeleted(this, doc);
                                     }
                                 }
@@ -709,7 +709,7 @@ namespace Dralalio
                 }
                 else
                 {
-                    DetailMessageBox.ShowSizable(error.MESSAGE,
+                    common_cs.GUIControls.DetailMessageBox.ShowSizable(error.MESSAGE,
                         "DATEVconnect automatischer Kontenimport",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Information,

@@ -851,7 +851,7 @@ namespace Dralalio
         public bool SaveDocAutosaveSetting(int nOption)
         {
             // The value is stored without range checking, and the method always returns true.
-            _UserContext.Data.DocAutoSave_UC = nOption;
+            _UserContext.Data.DocAutoSave_UD = nOption;
             return true;
         }
 

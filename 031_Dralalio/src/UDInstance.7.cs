@@ -8,6 +8,7 @@ using Dralalio.Viewer.Controls.UADocManagerCtrl;
 using UAManagement.Helpers;
 using NetReg;
 using UAManagement;
+using CAbgleich = UAManagement.CAbgleich;
 using Dralalio.UACommonUD;
 using Dralalio.Common;
 using Dralalio.UACommonUD.FileConnectors.Datev;
@@ -252,7 +253,7 @@ namespace Dralalio
 		/// </summary>
 		public void BankkontenDlg()
 		{
-			Dralalio.Dlg.DlgFibuKonten dlgMB = new Dralalio.Dlg.DlgFibuKonten(this.MandantenContext, CtrlMandBankKonten.MODE.BANK);
+			Dralalio.Dlg.DlgFibuKonten dlgMB = new Dralalio.Dlg.DlgFibuKonten(this.MandantenContext, Dralalio.Dlg.CtrlMandBankKonten.MODE.BANK);
 			dlgMB.ShowDialog();
 		}
 
@@ -410,7 +411,7 @@ namespace Dralalio
                         // message.
                         if (!string.IsNullOrWhiteSpace(errMsg))
                             DetailMessageBox.ShowSizable("Beim Importieren der Personenkonten sind Fehler aufgetreten.\nEinige Personenkonten nicht importiert werden.",
-                                                            "DATEVconnect Import Personenkonten", MessageBoxButtons.OK, MessageBoxIcon.Information, true, errMsg, includeNewLinesInFullErrorInfo: true);
+                                                            "DATEVconnect Import Personenkonten", MessageBoxButtons.OK, MessageBoxIcon.Information, true, errMsg);
                     }
                 }
             }
@@ -457,7 +458,7 @@ namespace Dralalio
                                                                                                                        (int)_SystemContext.Data.Fibu, c.DatevApiController.MandContext.Data.MandantNr, c.DatevApiController.MandContext.Data.Kanzlei, odbcCon);
                         if (!string.IsNullOrWhiteSpace(errMsgSkip))
                             DetailMessageBox.ShowSizable("Beim Importieren der Sachkonten sind Fehler aufgetreten.\nEinige Sachkonten konnten nicht importiert werden.",
-                                                            "DATEVconnect Import Sachkonten", MessageBoxButtons.OK, MessageBoxIcon.Information, true, errMsgSkip, includeNewLinesInFullErrorInfo: true);
+                                                            "DATEVconnect Import Sachkonten", MessageBoxButtons.OK, MessageBoxIcon.Information, true, errMsgSkip);
                     }
                 }
             }

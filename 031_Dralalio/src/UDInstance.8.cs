@@ -149,7 +149,7 @@ namespace Dralalio
             }
 
             string uidTempDir = CHelpers.GetUIDTempDir(_UserContext);
-            DataSet ds = null;
+            System.Data.DataSet ds = null;
             string Msg = "";
             bool blnSuccessful;
             bool blnIsVallera = false;
@@ -248,7 +248,7 @@ namespace Dralalio
                             sAro = Regex.Replace(sAro, ":\\d{8}:", ":" + outMandNr.ToString("00000000") + ":");
                         }
                         else
-                            throw new Exception(UACommonUD.CUDD2.GetMandImportNotAllowMsg(outMandNr, outKanzlei));
+                            throw new Exception(UACommonUD.CUDD2.GetMandImportNotAllowMsg(outMandNr, outKanzlei, 0));
                         if (arg.Cancel)
                             flag = true;
                     }
@@ -369,7 +369,7 @@ namespace Dralalio
                             sAro = Regex.Replace(sAro, ":\\d{8}:", ":" + outMandNr.ToString("00000000") + ":");
                         }
                         else
-                            throw new Exception(UACommonUD.CUDD2.GetMandImportNotAllowMsg(outMandNr, outKanzlei));
+                            throw new Exception(UACommonUD.CUDD2.GetMandImportNotAllowMsg(outMandNr, outKanzlei, 0));
 
                         if (arg.Cancel)
                             abort = true;
@@ -669,12 +669,12 @@ namespace Dralalio
         /// <returns>Erfolgt Edit, Continue, Cancel</returns>
         public UACommonUD.DoublettenChecker.CheckDoubletteResult Check4DoubletteGui(string BelegNr, DateTime Datum, double Brutto, bool ShowEditAndContinue = false)
         {
-            // Without a user context the check is skipped and Continue is returned, so the caller
+            // Without a user context the check is skipped and NO_USER_CONTEXT is returned, so the caller
             // proceeds.
             if (_UserContext != null && _UserContext.Data != null)
                 return UACommonUD.DoublettenChecker.CheckDoublette(BelegNr, Datum, Brutto, _UserContext, ShowEditAndContinue);
             else
-                return UACommonUD.DoublettenChecker.CheckDoubletteResult.Continue;
+                return UACommonUD.DoublettenChecker.CheckDoubletteResult.NO_USER_CONTEXT;
         }
 
         /// <summary>

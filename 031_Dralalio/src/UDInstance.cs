@@ -181,7 +181,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
             return result;
         }
 
-        public static WorkflowStatistikInfos GetWorkflowStatistics(int nMandNr, int nKanzlei, int nBetriebNr)
+        public static ApproveService.WorkflowStatistikInfos GetWorkflowStatistics(int nMandNr, int nKanzlei, int nBetriebNr)
         {
             // A fresh base system context is created on every call, so these statistics do not
             // depend on the state of this instance.
@@ -201,7 +201,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
         /// <param name="nKanzlei">nKanzlei</param>
         /// <param name="nBetriebNr">nBetriebNr</param>
         /// <returns>WorkflowStatistikInfosSimple</returns>
-        public static WorkflowStatistikInfosSimple GetWorkflowStatisticsSimple(int nMandNr, int nKanzlei, int nBetriebNr)
+        public static ApproveService.WorkflowStatistikInfosSimple GetWorkflowStatisticsSimple(int nMandNr, int nKanzlei, int nBetriebNr)
         {
             WorkflowManagerBase base_ = new WorkflowManagerBase(new CBaseSystemContext());
 
@@ -487,7 +487,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
 
                 CStackManager stackManager = new CStackManager(mandContext.Data.SystemContext, mandContext.Data.UserContext, mandContext, UniarchModul.UM_DOCAKT);
                 stapel = new CStack(sStapelId, "SYSTEM", "", UniarchModul.UM_DOCAKT, 200000, stackManager);
-                stapel.StackType = StackTypes.SystemStack;
+                stapel.StackType = StackTypes.SYSTEM;
                 folder = new CFolder(null, "Archivanalyse", stapel.Guid, 1, stapel, UniarchModul.UM_DOCAKT) { FolderType = FolderTypes.Unbound };
                 stapel.AddFolder(folder, -1);
                 document = folder.GetAsCCapUDDocumentExt(udDocument, "DocAnalyse", true, AdjustColorType.Auto, AdjustColorType.BlackWhite, false);
@@ -594,7 +594,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
 
                 // The data UI only receives the interface once it has completed its own
                 // registration.
-                if (UADataUI != null && ((BaseModulComponent)UADataUI).SuccessfullRegistered == true)
+                if (UADataUI != null && ((common_cs.UVComponent)UADataUI).SuccessfullRegistered == true)
                 {
                     UADataUI.ExternFibu = _ExternFibu;
                 }
@@ -871,11 +871,11 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
             // ignore the selection.
             if (_UDJournal != null && _UDJournal is IDocumentIDsSelectable)
             {
-                (_UDJournal as IDocumentIDsSelectable).MarkDocumentsAsSelected(sender, e.SelectedDocUID);
+                (_UDJournal as IDocumentIDsSelectable).MarkDocumentsAsSelected(sender, e.SelectedDocUID, false);
             }
             if (_UDSepaJournal != null && _UDSepaJournal is IDocumentIDsSelectable)
             {
-                (_UDSepaJournal as IDocumentIDsSelectable).MarkDocumentsAsSelected(sender, e.SelectedDocUID);
+                (_UDSepaJournal as IDocumentIDsSelectable).MarkDocumentsAsSelected(sender, e.SelectedDocUID, false);
             }
         }
 

@@ -198,13 +198,13 @@ namespace Dralalio
                                 // A mismatch is added to errorList instead of being fetched.
                                 if (_UserContext.Data.XRechnungInSeperateStack)
                                 {
-                                    if (isXR && currentEventArgsToStack.Stack.StackType != StackTypes.UC_Archiv_XInvoice)
+                                    if (isXR && currentEventArgsToStack.Stack.StackType != StackTypes.XR)
                                     {
                                         errorList.Add($"Job: { Path.GetFileNameWithoutExtension(jOBInfo.NEXTWORKFLOW)}\r\nAbsender: {jOBInfo.UserId}\r\nGrund: Job beinhaltet E-Rechnungen und kann nur in einen E-Rechnung Stapel abgeholt werden.");
                                         isXR = true;
                                         break;
                                     }
-                                    else if (!isXR && currentEventArgsToStack.Stack.StackType == StackTypes.UC_Archiv_XInvoice)
+                                    else if (!isXR && currentEventArgsToStack.Stack.StackType == StackTypes.XR)
                                     {
                                         errorList.Add($"Job: { Path.GetFileNameWithoutExtension(jOBInfo.NEXTWORKFLOW)}\r\nAbsender: {jOBInfo.UserId}\r\nGrund: Job beinhaltet keine E-Rechnungen und kann nicht in einen E-Rechnung Stapel abgeholt werden.");
                                         // Only this job is skipped. The remaining jobs are still
@@ -408,7 +408,7 @@ namespace Dralalio
                                             // An existing stack is matched by exact name, and the
                                             // first match in ItemCollection wins. Two stacks with
                                             // the same name would always resolve to the first one.
-                                            foreach (var item in _StapelManager.ItemCollection)
+                                            foreach (CStack item in _StapelManager.ItemCollection)
                                             {
                                                 if (item.Name == sStackNameToFindSingle)
                                                 {
@@ -438,7 +438,7 @@ namespace Dralalio
                                         if (singleStaktToStackXR.Stack == null && singleStaktToStackXR.JobArgs.Count > 0)
                                         {
 
-                                            var singleStack = WorkflowStorageContainer.CreateStackWorkflowStorageOption(workflowStorageOption, sStackNameToFindSingle, _UserContext.Data.StrKuerzel, (int)_StapelManager.Modul, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _StapelManager, odbcConnection, StackTypes.UC_Archiv_XInvoice);
+                                            var singleStack = WorkflowStorageContainer.CreateStackWorkflowStorageOption(workflowStorageOption, sStackNameToFindSingle, _UserContext.Data.StrKuerzel, (int)_StapelManager.Modul, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _StapelManager, odbcConnection, StackTypes.XR);
 
                                             // A failed creation aborts the whole fetch. No job has
                                             // been put into a stack at this point, but any folder
@@ -467,7 +467,7 @@ namespace Dralalio
                                         // A job that is not an e-invoice must not land in an
                                         // e-invoice stack. So when the current stack is one, the
                                         // standard stack of the current mandant is used instead.
-                                        if (tmpStack.StackType == StackTypes.UC_Archiv_XInvoice)
+                                        if (tmpStack.StackType == StackTypes.XR)
                                         {
                                             var tmpStackName = WorkflowStorageContainer.GetWorkflowContainer((common_cs.JobStatus)jOBInfo.Status, jOBInfo.WFCOMPLETEDSTATUS, workflowStorageOption, isSingleXR, _UserContext.Data.XRechnungInSeperateStack);
                                             currentEventArgsToStack.Stack = _StapelManager.GetStandardStackFromCurrentMandant();
@@ -511,7 +511,7 @@ namespace Dralalio
                                             singleStaktToStack.AllowCount4DirtyFlag = false;
                                             singleStaktToStack.JobArgs = new Dictionary<string, string>();
 
-                                            foreach (var item in _StapelManager.ItemCollection)
+                                            foreach (CStack item in _StapelManager.ItemCollection)
                                             {
                                                 if (item.Name == sStackNameToFindSingle)
                                                 {
@@ -533,7 +533,7 @@ namespace Dralalio
                                         singleStaktToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
                                         if (singleStaktToStack.Stack == null && singleStaktToStack.JobArgs.Count > 0)
                                         {
-                                            var singleStack = WorkflowStorageContainer.CreateStackWorkflowStorageOption(workflowStorageOption, sStackNameToFindSingle, _UserContext.Data.StrKuerzel, (int)_StapelManager.Modul, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _StapelManager, odbcConnection, StackTypes.UC_Archiv_XInvoice);
+                                            var singleStack = WorkflowStorageContainer.CreateStackWorkflowStorageOption(workflowStorageOption, sStackNameToFindSingle, _UserContext.Data.StrKuerzel, (int)_StapelManager.Modul, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _StapelManager, odbcConnection, StackTypes.XR);
 
                                             if (singleStack == null)
                                             {
@@ -597,7 +597,7 @@ namespace Dralalio
                                             singleStaktToStack.AllowCount4DirtyFlag = false;
                                             singleStaktToStack.JobArgs = new Dictionary<string, string>();
 
-                                            foreach (var item in _StapelManager.ItemCollection)
+                                            foreach (CStack item in _StapelManager.ItemCollection)
                                             {
                                                 if (item.Name == sStackNameToFindSingle)
                                                 {
@@ -620,7 +620,7 @@ namespace Dralalio
                                         if (singleStaktToStack.Stack == null && singleStaktToStack.JobArgs.Count > 0)
                                         {
 
-                                            var singleStack = WorkflowStorageContainer.CreateStackWorkflowStorageOption(workflowStorageOption, sStackNameToFindSingle, _UserContext.Data.StrKuerzel, (int)_StapelManager.Modul, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _StapelManager, odbcConnection, StackTypes.UC_Archiv_XInvoice);
+                                            var singleStack = WorkflowStorageContainer.CreateStackWorkflowStorageOption(workflowStorageOption, sStackNameToFindSingle, _UserContext.Data.StrKuerzel, (int)_StapelManager.Modul, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _StapelManager, odbcConnection, StackTypes.XR);
 
                                             if (singleStack == null)
                                             {
@@ -645,8 +645,8 @@ namespace Dralalio
                                         // interrupted stack. A job that matches none of the four
                                         // cases is not placed anywhere.
                                         if (jOBInfo.WFCOMPLETEDSTATUS == "Genehmigt"
-                                            && jOBInfo.Status != (int)UAManagement.Workflow.WorkflowStatus.Interrupted
-                                            && jOBInfo.Status != (int)UAManagement.Workflow.WorkflowStatus.Error)
+                                            && jOBInfo.Status != (int)common_cs.JobStatus.Interupted
+                                            && jOBInfo.Status != (int)common_cs.JobStatus.Error)
                                         {
                                             approvedJobEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
                                             approvedJobEventArgsToStack.AllowCount4DirtyFlag = false;
@@ -655,7 +655,7 @@ namespace Dralalio
                                             // bucket.
                                             if (approvedJobEventArgsToStack.Stack == null)
                                             {
-                                                foreach (var item in _StapelManager.ItemCollection)
+                                                foreach (CStack item in _StapelManager.ItemCollection)
                                                 {
                                                     if (item.Name == workflowStorageOption.ApprovedContainerName)
                                                     {
@@ -673,15 +673,15 @@ namespace Dralalio
                                             }
                                         }
                                         else if (jOBInfo.WFCOMPLETEDSTATUS == "Abgelehnt"
-                                            && jOBInfo.Status != (int)UAManagement.Workflow.WorkflowStatus.Interrupted
-                                            && jOBInfo.Status != (int)UAManagement.Workflow.WorkflowStatus.Error)
+                                            && jOBInfo.Status != (int)common_cs.JobStatus.Interupted
+                                            && jOBInfo.Status != (int)common_cs.JobStatus.Error)
                                         {
                                             rejectedJobEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
                                             rejectedJobEventArgsToStack.AllowCount4DirtyFlag = false;
 
                                             if (rejectedJobEventArgsToStack.Stack == null)
                                             {
-                                                foreach (var item in _StapelManager.ItemCollection)
+                                                foreach (CStack item in _StapelManager.ItemCollection)
                                                 {
                                                     if (item.Name == workflowStorageOption.RejectedContainerName)
                                                     {
@@ -698,13 +698,13 @@ namespace Dralalio
                                                 }
                                             }
                                         }
-                                        else if (jOBInfo.Status == (int)UAManagement.Workflow.WorkflowStatus.Interrupted)
+                                        else if (jOBInfo.Status == (int)common_cs.JobStatus.Interupted)
                                         {
                                             interuptedJobEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
                                             interuptedJobEventArgsToStack.AllowCount4DirtyFlag = false;
                                             if (interuptedJobEventArgsToStack.Stack == null)
                                             {
-                                                foreach (var item in _StapelManager.ItemCollection)
+                                                foreach (CStack item in _StapelManager.ItemCollection)
                                                 {
                                                     if (item.Name == workflowStorageOption.InteruptedContainerName)
                                                     {
@@ -721,13 +721,13 @@ namespace Dralalio
                                                 }
                                             }
                                         }
-                                        else if (jOBInfo.Status == (int)UAManagement.Workflow.WorkflowStatus.Error)
+                                        else if (jOBInfo.Status == (int)common_cs.JobStatus.Error)
                                         {
                                             errorJobEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
                                             errorJobEventArgsToStack.AllowCount4DirtyFlag = false;
                                             if (errorJobEventArgsToStack.Stack == null)
                                             {
-                                                foreach (var item in _StapelManager.ItemCollection)
+                                                foreach (CStack item in _StapelManager.ItemCollection)
                                                 {
                                                     if (item.Name == workflowStorageOption.ErrorContainerName)
                                                     {

@@ -46,7 +46,6 @@ namespace UAViewerCtrl.ViewModes { }
 namespace Dralalio.Viewer.Common { }
 namespace Dralalio.Viewer.Controls.PageSelectCtrl { }
 namespace Dralalio.Viewer.Controls.WorkflowMonitorCtrl { }
-namespace common_cs.CmdLineArgs { }
 namespace Dralalio.Search.SearchReport { }
 namespace UAManagement.AuditTrail { }
 namespace common_cs.BarcodeEnums { }

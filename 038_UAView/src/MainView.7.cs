@@ -174,9 +174,9 @@ namespace UAView
 						this.searchReportWnd.MdiParent = this;
 						this.searchReportWnd.Show();
 //						Add Eventhandling to TrefLst if there are some;
-						this.searchReportWnd.searchReport.DocSelected +=  new SearchReportCtrl.DocSelectedEventHandler(GlobalEventHandler);
-						this.searchReportWnd.searchReport.SearchCompleted +=  new SearchReportCtrl.SearchCompletedEventHandler(trefListExt1_SearchCompletedSearchReport);
-						this.searchReportWnd.searchReport.DocExportStateChanged +=  new SearchReportCtrl.DocExportStateChangedEventHandler(searchReport_ExportButtonStateEv);
+						this.searchReportWnd.searchReport.DocSelected +=  new Dralalio.Viewer.Controls.SearchReportCtrl.DocSelectedEventHandler(GlobalEventHandler);
+						this.searchReportWnd.searchReport.SearchCompleted +=  new Dralalio.Viewer.Controls.SearchReportCtrl.SearchCompletedEventHandler(trefListExt1_SearchCompletedSearchReport);
+						this.searchReportWnd.searchReport.DocExportStateChanged +=  new Dralalio.Viewer.Controls.SearchReportCtrl.DocExportStateChangedEventHandler(searchReport_ExportButtonStateEv);
 						this.searchReportWnd.searchReport.SetContext(UniarchModul.UAVIEW, this._SystemContext, this._UserContext);
 					}
 					this.searchReportWnd.searchReport.SearchProjectDocuments();

@@ -436,7 +436,7 @@ namespace UAView
 
                             Console.WriteLine("__Config gespeicherte Größe (WIDTH) : " + nSize);
 
-                            MdiTab tabView = ultraTabbedMdiManager1.TabFromForm(searchReportWnd);
+                            tabView = ultraTabbedMdiManager1.TabFromForm(searchReportWnd);
 
 
                             if (tabView != null)
@@ -685,13 +685,13 @@ namespace UAView
             // Any style other than Standard and User leaves both file names null.
             switch (style)
             {
-                case StyleOption.Standard:
+                case StyleOption.DEFAULT:
                     strKonfWw = "defaultDMdv.config";
                     strKonfEb = "defaultDMv.config";
                     break;
 
 
-                case StyleOption.User:
+                case StyleOption.CUSTOM:
                     strKonfWw = _UserContext.Data.StrKuerzel + "_DMdv.config";
                     strKonfEb = _UserContext.Data.StrKuerzel + DockManagerConfigUA;
                     break;

@@ -106,7 +106,7 @@ namespace UAView
 
             bool blnSendAsEMail = archiv.CanSendAsEMail;
 
-            ((ButtonTool)((RibbonTabGroup)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Bearbeiten"]).Tools["Projektsuche"]).SharedProps.Enabled = true;
+            ((ButtonTool)((RibbonGroup)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Bearbeiten"]).Tools["Projektsuche"]).SharedProps.Enabled = true;
 
             bool canExport = archiv.CanExport;
             // With the BriraVio Fibu, both Bririvan exports stay disabled whatever the export
@@ -241,7 +241,7 @@ namespace UAView
 
                         switch (mac1.EnumModus)
                         {
-                            case MacModus.Finden:
+                            case MacModus.SIMPLE:
                                 // In Finden mode the folder list is always cleared first. With no
                                 // fields it stays empty, and the search event is still raised with
                                 // an empty list.
@@ -279,14 +279,6 @@ namespace UAView
                                             break;
                                     }
                                 }
-                                break;
-                            case MacModus.Step_1_uFTv061:
-                                break;
-                            case MacModus.Step_2:
-                                break;
-                            case MacModus.Step_4_I_ListBox:
-                                break;
-                            case MacModus.Step_4_II:
                                 break;
                             default:
                                 break;

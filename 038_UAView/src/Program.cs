@@ -92,7 +92,7 @@ namespace UAView
 
                 switch (sContext.Data.CheckSystem(UniarchModul.View))
                 {
-                    case Dralalio.Context.CSystemContextData.SystemState.UPDATE_SETUP:
+                    case Dralalio.Context.CSystemContextData.SystemState.UPDATE:
                         string install_file = sContext.Data.GetUpdSetup();
                         if (!string.IsNullOrEmpty(install_file))
                         {
@@ -100,7 +100,7 @@ namespace UAView
                         }
                         // The program exits here even when no setup file is returned.
                         return;
-                    case Dralalio.Context.CSystemContextData.SystemState.REQUEST_UPDATE:
+                    case Dralalio.Context.CSystemContextData.SystemState.INVALID_DBREVISION:
                         MessageBox.Show("Die Archivdatenbank ist nicht auf dem neuesten Stand.", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     default:
@@ -124,7 +124,7 @@ namespace UAView
                                 uContext = new CUserContext();
                                 CUserContext.Result result = uContext.Build(sContext, "<APP_KEY>", userName,
                                     userPwd, LicenseModel.Concurrent);
-                                if (result != CUserContext.Result.OK)
+                                if (result != CUserContext.Result.SUCCESSFUL)
                                 {
                                     string sMessage;
                                     bool bIncompatible;

@@ -18,7 +18,7 @@ namespace WorkflowMonitorCtrl
     using Dralalio.UAUtility;
     using uiwc = intelligent.Web.Common;
 
-    public class CtrlWorkflowHeftViewer : UserControl
+    public partial class CtrlWorkflowHeftViewer : UserControl
     {
         private CUserContext _usrContext;
         private readonly object _lock = new object();

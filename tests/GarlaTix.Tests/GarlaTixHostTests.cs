@@ -90,5 +90,31 @@ namespace GarlaTix.Tests
             Assert.Equal(HttpStatusCode.Unauthorized, _client.GetAsync("api/man/Group/isAdmin").Result.StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, _client.GetAsync("api/man/Group/gibtEsNicht").Result.StatusCode);
         }
+
+        [Fact]
+        public void GlobalThemeIsServedWithoutSignInStoredThemeBeforeTheDefault()
+        {
+            const string url = "api/man/initialsettings/getselectedglobaltheme";
+            Assert.Contains("Styles/Blue/dist/GarlaTix_BLUE.css", _client.GetStringAsync(url).Result);
+
+            using (var con = new System.Data.Odbc.OdbcConnection(new CSystemContext(false).Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                var ins = new System.Data.Odbc.OdbcCommand("insert into SYSPARA_ (NAME, CHAR_WERT) values (?, ?)", con);
+                ins.Parameters.AddWithValue("", "GARLATIX_GLOBAL_THEME");
+                ins.Parameters.AddWithValue("", "Styles/Green/dist/GarlaTix_GREEN.css");
+                ins.ExecuteNonQuery();
+                try
+                {
+                    Assert.Contains("GarlaTix_GREEN.css", _client.GetStringAsync(url).Result);
+                }
+                finally
+                {
+                    var del = new System.Data.Odbc.OdbcCommand("delete from SYSPARA_ where NAME = ?", con);
+                    del.Parameters.AddWithValue("", "GARLATIX_GLOBAL_THEME");
+                    del.ExecuteNonQuery();
+                }
+            }
+        }
     }
 }

@@ -3,29 +3,32 @@
 // base) use. It holds the stack manager, the Fibu connector and the file watcher of a signed-in
 // instance, switches the client (Mandant) and passes the job/process notifications of its
 // components on to the program that hosts the instance.
-// Not here yet (their types are not in the build): the viewer, document manager, input mask and
-// OCR view fields (_UAAnnDocViewer, _UADocManager, _InputMask, _OCRViewController,
-// GetDocTextAccessProvider, OnUpdateOCRViewSingleDocView) and what works on them.
+// The members on the viewer and the document manager (_UAAnnDocViewer, _UADocManager and what works
+// on them) are in CapInstance.Viewer.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Dralalio.Bririvan.UDDataUICtrl;
 using Dralalio.Common;
 using Dralalio.Context;
 using Dralalio.UACommon;
 using Dralalio.UACommonDlg;
 using Dralalio.UACommonUD;
 using Dralalio.UACommonUD.ExternalFibu;
+using Dralalio.UACommonUD.OCRView;
 
 namespace Dralalio
 {
-    public abstract class CapInstance : UAInstance
+    public abstract partial class CapInstance : UAInstance
     {
         protected CStackManager _StapelManager;
         protected IExternFibu _ExternFibu;
         protected UADirWatcher _Watcher;
         protected DocIndexHighlight _DocIndexHighlight;
         protected SceyeCtrl _SceyeCtrl;
+        protected IUDInputMask _InputMask;
+        protected OCRViewController _OCRViewController = new OCRViewController();
 
         /// <summary>Whether fetched jobs and processes may switch the client (see RequireMandantChange).</summary>
         protected bool _bAllowMandantChange = true;
@@ -203,6 +206,61 @@ namespace Dralalio
         {
             CStack stack = _StapelManager?.GetCurrentStack();
             return stack == null || stack.ItemCollection.Count == 0;
+        }
+
+        /// <summary>Container kinds of auto jobs (JSJobInfo.AUTO_JOB_CONTAINER_TYPE).</summary>
+        protected static class JobContainerTyp
+        {
+            /// <summary>The job works on a whole folder.</summary>
+            public const int Folder = (int)Dralalio.UAServiceLib.AutoJobContainerType.acFolder;
+        }
+
+        /// <summary>The user's blank page options (size limit, automatic removal) for the scanner.</summary>
+        protected void GetScanOptions()
+        {
+            UAScan.LenBlankPages = _UserContext.Data.LEERDOK;
+            UAScan.AutoRemoveBlanks = _UserContext.Data.LEERDOK_AUTO;
+        }
+
+        /// <summary>Brackets the handling of a document selection of the stack manager (_bActiveChanging meanwhile).</summary>
+        protected void BeginDocumentSelection(object sender)
+        {
+            _bActiveChanging = true;
+        }
+
+        protected void EndDocumentSelection(object sender)
+        {
+            _bActiveChanging = false;
+        }
+
+        /// <summary>
+        /// The input mask saved the index data of a document (KI_Learn), which the learning
+        /// recognition would take as an example. No learning component is part of this
+        /// installation, so nothing is done with it.
+        /// </summary>
+        protected virtual void KI_LearnTrigger(string sHeftID)
+        {
+        }
+
+        #endregion
+
+        #region OCR view
+
+        /// <summary>
+        /// Redraws the marks of the text search in the view: the previous marks go, every hit on
+        /// the page shown is marked, the current one in the selection colour and zoomed to.
+        /// </summary>
+        protected virtual void OnUpdateOCRViewSingleDocView(OCRSearchContext ctx, IDocTextHighlighter highlighter)
+        {
+            ctx.ViewIsDirty = false;
+            if (highlighter == null)
+                return;
+            highlighter.DeleteHighlightedText();
+            for (int i = 0; i < ctx.Hits.Count; i++)
+            {
+                System.Drawing.Rectangle r = ctx.Hits[i];
+                highlighter.HighlightArea(_OCRViewController.HeftID, _OCRViewController.PageUID, ctx.SearchText, r.X, r.Y, r.Width, r.Height, i == ctx.CurHit, i == ctx.CurHit);
+            }
         }
 
         #endregion

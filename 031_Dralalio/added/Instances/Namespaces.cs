@@ -28,7 +28,6 @@ namespace Dralalio.UACommon.Einkommensteuer { }
 namespace Dralalio.UACommonUD.CapSearchMaskIdx { }
 namespace Dralalio.UACommonUD.Doc { }
 namespace Dralalio.UACommonUD.Extensions { }
-namespace Dralalio.UACommonUD.Statistics { }
 namespace Dralalio.UARegel { }
 namespace Dralalio.UnidesExt.ExtUDWorkbench { }
 namespace Dralalio.UnidesExt.Views { }
@@ -60,7 +59,6 @@ namespace UADMArch { }
 namespace UADataUICtrl { }
 namespace UADataUICtrl.UADataUICtrlHelpers.WinForm { }
 namespace UADataUICtrlHelpers { }
-namespace UADocManagerCtrl { }
 namespace UADralaLioUD { }
 namespace UADralaLioUDV2020HelperCtrl { }
 namespace UAInstanceCommon { }

@@ -25,15 +25,11 @@ namespace UAManagement.Capture
             FIXED_PK = 512,      // Stapel mit fixem Personenkonto
             XR = 1024,
             UDSC = 2048,
-            // Names only code of other owners still uses; drop each once its callers use the member
-            // named in the comment (see the enum review of 2026-12-13).
+            // Special stacks with a fixed target that callers test for; which existing kind each one
+            // is, is not settled, so they keep values of their own.
             BANKING = 4096,                 // 031 UCInstance: meaning not settled
             INTERNAL = 8192,                // 031 UCInstance: meaning not settled
-            CASH_BOOK = 16384,              // 031 UCInstance, 047 added CDatevXMLExportBase: meaning not settled
-            SystemStack = SYSTEM,           // 031 UDInstance: -> SYSTEM
-            UC_Archiv_XInvoice = XR,        // 031 UDManager.Base: -> XR
-            DELIVERY_NOTE = LIEFERSCHEIN,   // 031 UCInstance: -> LIEFERSCHEIN
-            DEFAULT = STANDARD              // 031 UCInstance: -> STANDARD
+            CASH_BOOK = 16384               // 031 UCInstance, 047 added CDatevXMLExportBase: meaning not settled
         }
 
         /// <summary>

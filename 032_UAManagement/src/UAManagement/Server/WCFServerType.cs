@@ -28,7 +28,6 @@ namespace UAManagement.Server
         ApproveWizardService = 2048,
         RMIE = 4096,
         DralaLio = 8192,
-        ServerJobManagment = 16384,
         WCF_SERVER_SERVER = 32768,
         LPL = 65536,
         WFC = 131072,
