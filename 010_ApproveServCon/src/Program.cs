@@ -50,8 +50,8 @@ namespace ApproveServCon
 
             var ConnectionString = "";
 
-            var s1 = new DBWCFJobServerData(WCFServerType.WorkflowApproveService);
-            var serverInfo = UAWCF.GetServerInfo(context.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WorkflowApproveService, context.Data.DBContext.DbType);
+            var s1 = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
+            var serverInfo = UAWCF.GetServerInfo(context.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, context.Data.DBContext.DbType);
 
             if(serverInfo.Error!=null)
             {
@@ -59,7 +59,7 @@ namespace ApproveServCon
 
                 OdbcConnection conn = new OdbcConnection(context.Data.DBContext.ConnStrUD);
                 conn.Open();
-                serverInfo=UAWCF.AddServerDefaultEntry(WCFServerType.WorkflowApproveService, conn);
+                serverInfo=UAWCF.AddServerDefaultEntry(WCFServerType.WCFApproveServer, conn);
                 conn.Close();
 
                 Console.WriteLine("OK");
@@ -251,7 +251,7 @@ namespace ApproveServCon
             {
                 Console.Write("Dienst wird vom InstanceStore abgemeldet......");
                 //Unregister From Instance Store.
-                WorkflowManager.GetApproveService(UAWCF.GetServerInfo(context.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WorkflowApproveService, context.Data.DBContext.DbType)).Shutdown();
+                WorkflowManager.GetApproveService(UAWCF.GetServerInfo(context.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, context.Data.DBContext.DbType)).Shutdown();
                 host.Close();
                 Console.WriteLine("...OK");
                 System.Threading.Thread.Sleep(1000);

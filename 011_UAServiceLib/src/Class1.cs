@@ -97,7 +97,7 @@ namespace UAServiceLib
                     if(infs.Error == null)
                     {
                         var workers = from c in infs.Result
-                                      where c.ART == (int) WCFServerType.Job
+                                      where c.ART == (int) WCFServerType.WCFJobServer
                                       select c;
                         if(workers.Count() > 0 && workers.Count() == 1)
                         {
@@ -123,7 +123,7 @@ namespace UAServiceLib
                 Console.Write("Keine ServerInfos gefunden, Standardeinstellungen werden hinzugefügt.....");
                 OdbcConnection _conn0 = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD);                    
                 _conn0.Open();
-                servInfo = UAWCF.AddServerDefaultEntry(WCFServerType.Job, _conn0);                    
+                servInfo = UAWCF.AddServerDefaultEntry(WCFServerType.WCFJobServer, _conn0);                    
                 config.Data.EndPoint.ServerId = servInfo.ID;
                 config.Save();
                 {

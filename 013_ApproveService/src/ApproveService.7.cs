@@ -64,7 +64,7 @@ namespace ApproveService
                     break;
             }
 
-            _serverConfig = new common_cs.DBWCFJobServerData(UAManagement.Server.WCFServerType.eApproveService);
+            _serverConfig = new common_cs.DBWCFJobServerData(UAManagement.Server.WCFServerType.WCFApproveServer);
             try
             {
                 // The fixed connection string at the field is always replaced here; if building it

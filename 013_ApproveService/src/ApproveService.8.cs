@@ -356,7 +356,7 @@ namespace ApproveService
 
             string sXamlFilePath = string.Empty;
             if (_serverConfig == null)
-                _serverConfig = new DBWCFJobServerData(WCFServerType.UNIFLOW);
+                _serverConfig = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
 
             sXamlFilePath = Path.Combine(_serverConfig.WorkflowDir, tmpInfo.XAMLName);
 
@@ -465,7 +465,7 @@ namespace ApproveService
 
             string sXamlFilePath = string.Empty;
             if (_serverConfig == null)
-                _serverConfig = new DBWCFJobServerData(WCFServerType.UNIFLOW);
+                _serverConfig = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
 
             List<string> lRefs = new List<string>();
 
@@ -579,7 +579,7 @@ namespace ApproveService
                 if (info != null && info.Error != null)
                     return KillRunningInstanceResult.GET_JOBINFO_ERROR;
 
-                if (info == null || info.SERVERTYP != WCFServerType.UNIFLOW)
+                if (info == null || info.SERVERTYP != WCFServerType.WCFApproveServer)
                 {
                     return KillRunningInstanceResult.NO_WORKFLOW_ID;
                 }

@@ -188,7 +188,7 @@ namespace ApproveService
 
             var workflowFile = string.Empty;
             if (this._serverConfig == null)
-                this._serverConfig = new DBWCFJobServerData(WCFServerType.WorkflowService);
+                this._serverConfig = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
 
             var notFoundedWorkflow = new ConcurrentBag<string>();
 
@@ -348,7 +348,7 @@ namespace ApproveService
 
             var workflowFile = string.Empty;
             if (this._serverConfig == null)
-                this._serverConfig = new DBWCFJobServerData(WCFServerType.WorkflowService);
+                this._serverConfig = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
 
             var notFoundedWorkflow = new ConcurrentBag<string>();
 
@@ -536,7 +536,7 @@ namespace ApproveService
                     dr = command.ExecuteReader();
                     string sKuerzel = string.Empty;
                     string sFolderID = string.Empty;
-                    WCFServerType sType = WCFServerType.WorkflowService;
+                    WCFServerType sType = WCFServerType.WCFApproveServer;
                     int iSOURCEMODUL = -1;
 
                     sKuerzel = "SU";
@@ -553,9 +553,9 @@ namespace ApproveService
                         throw new Exception($"Es ist keine Workflow-Instanz mit der InstanzId : {sWFInstanceID} vorhanden.");
                     }
 
-                    if (!sType.Equals(WCFServerType.WorkflowService))
+                    if (!sType.Equals(WCFServerType.WCFApproveServer))
                     {
-                        throw new Exception($"Der Workflow muss vom Typ {WCFServerType.WorkflowService.ToString()} sein. Aktueller Typ : {sType.ToString()}. ");
+                        throw new Exception($"Der Workflow muss vom Typ {WCFServerType.WCFApproveServer.ToString()} sein. Aktueller Typ : {sType.ToString()}. ");
                     }
 
                     if (iSOURCEMODUL == -1)
@@ -733,7 +733,7 @@ namespace ApproveService
                     dr = command.ExecuteReader();
                     string sKuerzelSender = string.Empty;
                     string sFolderID = string.Empty;
-                    WCFServerType sType = WCFServerType.WorkflowService;
+                    WCFServerType sType = WCFServerType.WCFApproveServer;
                     int iSOURCEMODUL = -1;
 
                     sKuerzelSender = sKuerzel;
@@ -750,9 +750,9 @@ namespace ApproveService
                         throw new Exception($"Es ist keine Workflow-Instanz mit der InstanzId : {sWFInstanceID} vorhanden.");
                     }
 
-                    if (!sType.Equals(WCFServerType.WorkflowService))
+                    if (!sType.Equals(WCFServerType.WCFApproveServer))
                     {
-                        throw new Exception($"Der Workflow muss vom Typ {WCFServerType.WorkflowService.ToString()} sein. Aktueller Typ : {sType.ToString()}. ");
+                        throw new Exception($"Der Workflow muss vom Typ {WCFServerType.WCFApproveServer.ToString()} sein. Aktueller Typ : {sType.ToString()}. ");
                     }
 
                     if (iSOURCEMODUL == -1)

@@ -58,7 +58,7 @@ namespace ApproveService
 		{
 			StringResult result = new StringResult();
 
-			UAManagement.Server.WCFServerType server = UAManagement.Server.WCFServerType.JobServer;
+			UAManagement.Server.WCFServerType server = UAManagement.Server.WCFServerType.WCFJobServer;
 			string sMappenId = string.Empty;
 
 			// Callers may pass a closed connection; it is opened here but never closed, so the
@@ -106,7 +106,7 @@ namespace ApproveService
 			if(!string.IsNullOrWhiteSpace(sMappenId)) {
 				
 				// Folder-based entries are accepted only for jobs whose server type is JobServer.
-				if(server != UAManagement.Server.WCFServerType.JobServer) {
+				if(server != UAManagement.Server.WCFServerType.WCFJobServer) {
 					result.Result = null;
 					result.Error = new CManageError("Servertyp wird nicht unterstützt : JobServer");
 					return result;

@@ -199,15 +199,15 @@ namespace ApproveServer
                 CDBContext dbContext = new CDBContext();
                 dbContext.Initialize(new UAManagement.CConnectionContext());
                 string ErrMsg = "";
-                common_cs.DBWCFJobServerData dbWf = new common_cs.DBWCFJobServerData(UAManagement.Server.WCFServerType.EWorkflowServer);
+                common_cs.DBWCFJobServerData dbWf = new common_cs.DBWCFJobServerData(UAManagement.Server.WCFServerType.WCFApproveServer);
 
-                this.servInfo = Dralalio.UACommonUD.UAWCF.GetServerInfo(dbContext.ConnStrUD, UAManagement.Server.WCFServerType.EWorkflowServer, dbContext.DbType);
+                this.servInfo = Dralalio.UACommonUD.UAWCF.GetServerInfo(dbContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, dbContext.DbType);
 
                 if (this.servInfo.Error != null)
                 {
                     System.Data.Odbc.OdbcConnection conn = new System.Data.Odbc.OdbcConnection(dbContext.ConnStrUD);
                     conn.Open();
-                    this.servInfo = Dralalio.UACommonUD.UAWCF.AddServerDefaultEntry(UAManagement.Server.WCFServerType.EWorkflowServer, conn);
+                    this.servInfo = Dralalio.UACommonUD.UAWCF.AddServerDefaultEntry(UAManagement.Server.WCFServerType.WCFApproveServer, conn);
                     conn.Close();
                 }
 
@@ -355,7 +355,7 @@ namespace ApproveServer
                     DirsUA.Initialize();
                     CDBContext dbContext = new CDBContext();
                     dbContext.Initialize(new UAManagement.CConnectionContext());
-                    Dralalio.ApproveService.IApproveService approveService = Dralalio.WorkflowManager.GetApproveService(Dralalio.UACommonUD.UAWCF.GetServerInfo(dbContext.ConnStrUD, UAManagement.Server.WCFServerType.EWorkflowServer, dbContext.DbType));
+                    Dralalio.ApproveService.IApproveService approveService = Dralalio.WorkflowManager.GetApproveService(Dralalio.UACommonUD.UAWCF.GetServerInfo(dbContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, dbContext.DbType));
 
                     bool bOK = false;
                     int iTries = 0;

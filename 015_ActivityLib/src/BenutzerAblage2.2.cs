@@ -117,7 +117,7 @@ namespace ActivityLib
             // WF-Server holen
             OdbcConnection conn = new OdbcConnection(new UAManagement.Context.CBaseSystemContext(null, null).ConContext.UnidesConnectionString);
             conn.Open();
-            UAManagement.Server.ServerInfo Server = UAManagement.Server.Server.GetByType(UAManagement.Server.WCFServerType.ApproveService, conn);
+            UAManagement.Server.ServerInfo Server = UAManagement.Server.Server.GetByType(UAManagement.Server.WCFServerType.WCFApproveServer, conn);
             conn.Close();
             return Dralalio.WorkflowManager.GetApproveService(Server);
         }

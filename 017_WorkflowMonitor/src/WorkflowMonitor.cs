@@ -8,6 +8,7 @@ using Dralalio;
 using Dralalio.Context;
 using Dralalio.UABase;
 using Dralalio.UAServiceLib;
+using JobInstanceInfo = Dralalio.UAServiceLib.JobInstanceInfo;
 using common_cs;
 using UAManagement;
 using UAManagement.Server;
@@ -299,9 +300,9 @@ namespace WorkflowMonitor
 
             switch (type)
             {
-                case UAManagement.Server.WCFServerType.JobManagementService:
+                case UAManagement.Server.WCFServerType.WCFJobServer:
                     break;
-                case UAManagement.Server.WCFServerType.WorkflowService:
+                case UAManagement.Server.WCFServerType.WCFApproveServer:
                     break;
             }
         }
@@ -332,10 +333,10 @@ namespace WorkflowMonitor
 
                     switch (type)
                     {
-                        case UAManagement.Server.WCFServerType.JobManagementService:
+                        case UAManagement.Server.WCFServerType.WCFJobServer:
                             RefreshData();
                             break;
-                        case UAManagement.Server.WCFServerType.WorkflowService:
+                        case UAManagement.Server.WCFServerType.WCFApproveServer:
                             ctrlWorkflowMonitor1.Refresh();
                             break;
                     }

@@ -332,6 +332,10 @@ namespace ImageViewerControl
         /// <summary>The next rectangle drawn with the mouse is zoomed to.</summary>
         public void ToolZoomTo() { SetMouseMode(ViewerMouseMode.MouseModeAreaZooming); _zoomRectTool = true; }
         public void ToolMagnifyGlass() { SetMouseMode(ViewerMouseMode.MouseModeMagnifier); }
+        /// <summary>The mouse wheel scrolls the page instead of zooming.</summary>
+        public void DisableZoomOnMouseWheel() { _viewer.MouseWheelMode = ViewerMouseWheelMode.MouseWheelModeVerticalScroll; }
+        /// <summary>The mouse wheel zooms the page (the default).</summary>
+        public void ToolMouseWhellZoom() { _viewer.MouseWheelMode = ViewerMouseWheelMode.MouseWheelModeZoom; }
         /// <summary>Original size (scale 1:1).</summary>
         public void ToolScale() { FitNormal(); }
         /// <summary>There is no separate overview window: switches to moving the page with the mouse.</summary>

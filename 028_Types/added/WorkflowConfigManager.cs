@@ -13,7 +13,7 @@ namespace Types
 
         public WorkflowConfigManager()
         {
-            _serverConfig = new DBWCFJobServerData(WCFServerType.Workflow);
+            _serverConfig = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
         }
 
         /// <summary>SqlClient connection string of the workflow instance store; throws when the

@@ -24,7 +24,7 @@ namespace Types
         public CTemplateBuilder()
         {
             ab = new ActivityBuilder();
-            _serverConfig = new DBWCFJobServerData(WCFServerType.Workflow);
+            _serverConfig = new DBWCFJobServerData(WCFServerType.WCFApproveServer);
         }
 
         /// <summary>

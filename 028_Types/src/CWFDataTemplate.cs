@@ -334,7 +334,7 @@ FROM WFDATAFIELDS
         /// </summary>
         private static string GetTemplateFilePath(string sXAML)
         {
-            string sBaseDir = Path.GetFullPath(Path.Combine(new DBWCFJobServerData(UAManagement.Server.WCFServerType.DOC_SERVER).WorkflowDir, "Templates"));
+            string sBaseDir = Path.GetFullPath(Path.Combine(new DBWCFJobServerData(UAManagement.Server.WCFServerType.UADocSrv).WorkflowDir, "Templates"));
             string sPath = Path.GetFullPath(Path.Combine(sBaseDir, sXAML));
             // A trailing separator is appended before the prefix check. Without it, a sibling
             // folder such as "Templates2" would also pass the check.

@@ -45,7 +45,7 @@ namespace Types
         {
             _sysContext = systemContext;
             _lstDataIdx = new List<CWFDataTemplate>();
-            serverConfig = new DBWCFJobServerData(WCFServerType.JobServer);
+            serverConfig = new DBWCFJobServerData(WCFServerType.WCFJobServer);
             Console.WriteLine("Workflow Directory : {0}", serverConfig.WorkflowDir);
         }
 

@@ -30,7 +30,7 @@ namespace Types
 
             OdbcConnection con = new OdbcConnection(bsContext.ConContext.UnidesConnectionString);
             con.Open();
-            UAManagement.Server.ServerInfo wcfInfo = UAManagement.Server.Server.GetByType(UAManagement.Server.WCFServerType.Workflow, con);
+            UAManagement.Server.ServerInfo wcfInfo = UAManagement.Server.Server.GetByType(UAManagement.Server.WCFServerType.WCFApproveServer, con);
             con.Close();
 
             return Dralalio.WorkflowManager.GetApproveService(wcfInfo);

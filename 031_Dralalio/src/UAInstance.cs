@@ -1473,7 +1473,7 @@ namespace Dralalio
                 using (OdbcConnection c = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                 {
                     c.Open();
-                    if (UAManagement.Server.Server.GetAllByType(UAManagement.Server.WCFServerType.JobServer, c).Length == 0)
+                    if (UAManagement.Server.Server.GetAllByType(UAManagement.Server.WCFServerType.WCFJobServer, c).Length == 0)
                     {
                         _SystemContext.Data.JobSrvAccessible = false;
                         return _SystemContext.Data.JobSrvAccessible;

@@ -878,7 +878,7 @@ namespace Dralalio
             // Jobs from a non-approve server go by IS_LIEFERSCHEIN. A value of 1 sends them to the
             // delivery-note stack, anything else to the current stack. The continue then skips the
             // storage-option handling.
-            if (jobInfo.SERVERTYP != WCFServerType.approve)
+            if (jobInfo.SERVERTYP != WCFServerType.WCFApproveServer)
             {
               if (jobInfo.IS_LIEFERSCHEIN == 1)
               {

@@ -57,10 +57,8 @@ namespace Dralalio
                 _UADocViewer.SaveCurrentFile();
                 var test = _UADocViewer.ArchiveNewDocument();
 
-                // A negative result counts as a failed archive. SachbearbeiterEmpty is a
-                // non-negative value that is still treated as failure, so it is checked on its
-                // own.
-                if ((int)test < 0 || test == ArchiveNewDocumentResult.SachbearbeiterEmpty)
+                // A negative result counts as a failed archive.
+                if ((int)test < 0)
                 {
                     retVal.Result = false;
                     retVal.Error = new CManageError("Das Archivieren nach dem Speichern des Dokumentes war nicht erfolgreich: " + test);

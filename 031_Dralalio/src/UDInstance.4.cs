@@ -85,7 +85,7 @@ namespace Dralalio
 		private void JobAbholen(Dralalio.Common.CJobFetchEntryEventArgs e)
 		{
 			UAManagement.Server.ServerInfo server = Dralalio.UACommonUD.UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD,
-				UAManagement.Server.WCFServerType.SETUP, _SystemContext.Data.DBContext.DbType);
+				UAManagement.Server.WCFServerType.WCFJobServer, _SystemContext.Data.DBContext.DbType);
 
 			string strHost = string.Empty;
 			string strPort = string.Empty;

@@ -33,11 +33,11 @@ namespace Dralalio
                                 System.Windows.Forms.MessageBox.Show(ex.Message, "Export", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                             }
 
-                            // Returning here keeps the DATEV XML exporter below from also running
+                            // Returning here keeps the DATEV booking export below from also running
                             // after an Integra export, whether it succeeded or failed.
                             return;
                         }
-                        Dralalio.UACommonUD.CExport Exporter = new Dralalio.UACommonUD.FileConnectors.Datev.CExportDatevBW(_SystemContext, _UserContext, _MandantenContext, _UserContext.Data.DTV_TARGETDIR);
+                        Dralalio.UACommonUD.CExport Exporter = new Dralalio.UACommonUD.FileConnectors.Datev.CExportDatevProBW(_SystemContext, _UserContext, _MandantenContext, _UserContext.Data.DTV_TARGETDIR);
                         // The completion message appears only when ExpStapel returns true. A false
                         // result ends the method silently.
                         if (Exporter.ExpStapel(StapelManager.GetCurrentStack()))

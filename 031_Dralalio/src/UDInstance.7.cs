@@ -484,7 +484,6 @@ namespace Dralalio
                         {
                             try
                             {
-                                CAbgleich mergeObj = new CAbgleich(_MandantenContext);
                                 List<CAbgleich.CKontakt> kontaktelist = new List<CAbgleich.CKontakt>();
 
                                 ///biem export werden nur bsp. PK der aktuell ausgewählten Periode/Stapel gelesen!

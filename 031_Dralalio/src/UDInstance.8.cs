@@ -65,7 +65,7 @@ namespace Dralalio
 
         public void DlgRuleOverview()
         {
-            new UARegel.DlgMandRulesOverview(_SystemContext.Data.DBContext.ConnStrUD, _UserContext.Data.StrKuerzel, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, (int)_SystemContext.Data.Fibu).ShowDialog();
+            new global::UARegel.DlgMandRulesOverview(_SystemContext.Data.DBContext.ConnStrUD, _UserContext.Data.StrKuerzel, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, (int)_SystemContext.Data.Fibu).ShowDialog();
         }
         /// <summary>
         /// Ids with no matching document in the current batch manager are skipped silently. The

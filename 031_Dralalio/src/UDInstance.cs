@@ -884,7 +884,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
         /// </summary>
         void _UADocManager_ContextMenuAction(object sender, CContextMenuEventArgs e)
         {
-            if (e.ContainerType == UAContainerType.CTAnno)
+            if (e.ContainerType == UAContainerType.Page)
             {
                 // Actions are told apart by the sender's string form, so these case labels must
                 // match the menu texts exactly.

@@ -175,12 +175,12 @@ namespace Dralalio
                     {
                         #region check job anonymus type ...
 
-                        // The job info decides the route. Anonymize-server jobs go through the
+                        // The job info decides the route. Workflow-server jobs go through the
                         // workflow storage options. All other jobs are either original capture
                         // jobs or folder and document jobs.
                         JSJobInfo jOBInfo = jobStore.GetJobInfo(dicJob.Key, odbcConnection);
 
-                        if (jOBInfo.SERVERTYP != UAManagement.Server.WCFServerType.JobServer4CpdfAnonymize)
+                        if (jOBInfo.SERVERTYP != UAManagement.Server.WCFServerType.WCFApproveServer)
                         {
                             // Checked once per job and used only in the original-job branch below,
                             // where the "e-invoices in a separate stack" setting applies.
@@ -231,7 +231,7 @@ namespace Dralalio
                                 #region Mappenjob, Job bzw. AutoJobs for all ...
 
                                 // Jobdaten und zugehöriges Dokument in einem Rutsch löschen
-                                UAManagement.Server.ServerInfo serverInfo = Dralalio.UACommonUD.UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.JobServer, _SystemContext.Data.DBContext.DbType);
+                                UAManagement.Server.ServerInfo serverInfo = Dralalio.UACommonUD.UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFJobServer, _SystemContext.Data.DBContext.DbType);
                                 // The job server is checked before any delete. That way a server
                                 // that is down or shutting down throws before any database row is
                                 // changed. The exception is caught at the end of the method and

@@ -45,22 +45,16 @@ namespace UAManagement.Helpers
         #region SYSPARA_
 
         /// <summary>
-        /// Which column of a SYSPARA_ row GetValueFromSysPara returns; STR reads CHAR_WERT like
-        /// CHAR_WERT, the NUMERIC_ kinds read INT_WERT, VALUEFROMXML reads XML_SETTINGS.
+        /// Which column of a SYSPARA_ row GetValueFromSysPara returns; the NUMERIC_ kinds read
+        /// INT_WERT, VALUEFROMXML reads XML_SETTINGS.
         /// </summary>
         public enum SysParaValueType
         {
             INT_WERT,
             CHAR_WERT,
-            STR,
-            // Added for callers that use these names.
             NUMERIC_KANZLEI_LEVEL = 3,
             NUMERIC_GLOBAL_LEVEL = 4,
-            VALUEFROMXML = 5,
-            STRING = CHAR_WERT,
-            sysparaTypeSTR = CHAR_WERT,
-            STRING_WERT = CHAR_WERT,
-            EXACTVALUE = INT_WERT
+            VALUEFROMXML = 5
         }
 
         /// <summary>

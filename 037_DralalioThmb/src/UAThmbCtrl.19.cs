@@ -263,7 +263,7 @@ namespace Dralalio.Thmb
                 return;
             }
 
-			ServerInfo srvInfo = UAWCF.GetServerInfo(_StackManager.SystemContext.Data.DBContext.ConnStrUD, WCFServerType.JobServer, _StackManager.SystemContext.Data.DBContext.DbType);
+			ServerInfo srvInfo = UAWCF.GetServerInfo(_StackManager.SystemContext.Data.DBContext.ConnStrUD, WCFServerType.WCFJobServer, _StackManager.SystemContext.Data.DBContext.DbType);
 			IServiceUA client = UAWCF.GetJobServerClient(srvInfo, out string errMsg);
 			if (!string.IsNullOrWhiteSpace(errMsg))
 			{
@@ -525,7 +525,7 @@ namespace Dralalio.Thmb
 
 					// A fresh connection is made for each folder and closed after DoJob. If DoJob
 					// throws, Disconnect is not reached.
-					wcf = new UAWCF(UAWCF.GetServerInfo(base.Context.SystemContext.Data.DBContext.ConnStrUD, WCFServerType.JobServer, base.Context.SystemContext.Data.DBContext.DbType));
+					wcf = new UAWCF(UAWCF.GetServerInfo(base.Context.SystemContext.Data.DBContext.ConnStrUD, WCFServerType.WCFJobServer, base.Context.SystemContext.Data.DBContext.DbType));
 
 					try
 					{

@@ -277,7 +277,7 @@ namespace Dralalio.Thmb
 			wcfEX =
 			  new Dralalio.UACommonUD.UAWCF(Dralalio.UACommonUD.UAWCF.GetServerInfo
 				(base.Context.SystemContext.Data.DBContext.ConnStrUD,
-					UAManagement.Server.WCFServerType.WCFST_JOB,
+					UAManagement.Server.WCFServerType.WCFJobServer,
 					base.Context.SystemContext.Data.DBContext.DbType));
 
 			try

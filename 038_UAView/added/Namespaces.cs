@@ -35,7 +35,6 @@ namespace Dralalio.Viewer.Controls.DocSendCtrl { }
 namespace Dralalio.Viewer.Controls.SearchReportCtrl.Dialogs { }
 namespace UAManagement.Dlg { }
 namespace UV { }
-namespace UAStyleBrowserExample { }
 namespace NDESK.DependencyLookup { }
 namespace Dralalio.AppFramework { }
 namespace Dralalio.Archive.ReportLogic { }

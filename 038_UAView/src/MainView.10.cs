@@ -96,30 +96,22 @@ namespace UAView
                     m_loadedDocCompounds.Add(viewer.StrHeftID, newViewer);
                 }
 
-                Tool saveTool = viewer.ActiveTool;
+                Dralalio.Common.Tool saveTool = viewer.ActiveTool;
 
-                // Only None, ZoomBox, ZoomMouse, Ellipse and Filled carry over. Any other tool
+                // Only the none, zoom-box and zoom-by-click tools carry over. Any other tool
                 // leaves the new viewer's default tool in place.
                 switch (saveTool)
                 {
-                    case Tool.None:
-                        newViewer.ucHeftungsViewer1.ActiveTool = Tool.None;
+                    case Dralalio.Common.Tool.NONE:
+                        newViewer.ucHeftungsViewer1.ActiveTool = Dralalio.Common.Tool.NONE;
                         break;
-                    case Tool.ZoomBox:
-                        newViewer.ucHeftungsViewer1.ActiveTool = Tool.ZoomBox;
+                    case Dralalio.Common.Tool.ZOOMTO:
+                        newViewer.ucHeftungsViewer1.ActiveTool = Dralalio.Common.Tool.ZOOMTO;
 
                         break;
-                    case Tool.ZoomMouse:
-                        newViewer.ucHeftungsViewer1.ActiveTool = Tool.ZoomMouse;
+                    case Dralalio.Common.Tool.ZOOM:
+                        newViewer.ucHeftungsViewer1.ActiveTool = Dralalio.Common.Tool.ZOOM;
 
-                        break;
-                    case Tool.Ellipse:
-                        newViewer.ucHeftungsViewer1.ActiveTool = Tool.Ellipse;
-
-
-                        break;
-                    case Tool.Filled:
-                        newViewer.ucHeftungsViewer1.ActiveTool = Tool.Filled;
                         break;
                 }
 

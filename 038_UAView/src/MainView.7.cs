@@ -673,7 +673,7 @@ namespace UAView
 
 							if((ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).Checked)
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.None;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.NONE;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Mausklick"] as StateButtonTool).InitializeChecked(false);
@@ -688,7 +688,7 @@ namespace UAView
 
 							if((ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Lupe"] as StateButtonTool).Checked)
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.Lupe;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.MAGNIFYGLASS;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"] as StateButtonTool).InitializeChecked(false);
@@ -697,7 +697,7 @@ namespace UAView
 							}
 							else
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.None;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.NONE;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(true);
 							}
 
@@ -709,7 +709,7 @@ namespace UAView
 							this.ultraToolbarsManager1.BeginUpdate();
 							if((ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"] as StateButtonTool).Checked)
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.Hand;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.IMAGESLIDE;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Mausklick"] as StateButtonTool).InitializeChecked(false);
@@ -717,7 +717,7 @@ namespace UAView
                             }
 							else
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.None;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.NONE;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(true);
 							}
 							this.ultraToolbarsManager1.EndUpdate();
@@ -727,7 +727,7 @@ namespace UAView
 						{
 							if((ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"] as StateButtonTool).Checked)
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.Zoom;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.ZOOMTO;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Mausklick"] as StateButtonTool).InitializeChecked(false);
@@ -735,7 +735,7 @@ namespace UAView
 							}
 							else
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.None;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.NONE;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(true);
 							}
 
@@ -745,7 +745,7 @@ namespace UAView
 						{
 							if((ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Mausklick"] as StateButtonTool).Checked)
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.Click;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.ZOOM;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"] as StateButtonTool).InitializeChecked(false);
@@ -753,7 +753,7 @@ namespace UAView
 							}
 							else
 							{
-								curDocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.None;
+								curDocViewer.ActiveTool = Dralalio.Common.Tool.NONE;
 								(ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"] as StateButtonTool).InitializeChecked(true);
 							}
 						}
@@ -824,12 +824,12 @@ namespace UAView
 							if(stateButton.Checked)
 							{
 								_UserContext.Data.UAViewSTD = 1;
-								curDocViewer.StandardViewFilter = StandardView.VIEW_ALL;
+								curDocViewer.StandardViewFilter = StandardView.STRETCH;
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Standard auswählen"].Tools["Volle Breite"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Standard auswählen"].Tools["Volle Höhe"] as StateButtonTool).InitializeChecked(false);
 								stateButton.InitializeChecked(true);
-								this.docViewerHelper.SetAllCompoundToFilterStandard(StandardView.VIEW_ALL);
-								curDocViewer.StandardViewFilter = StandardView.VIEW_ALL;
+								this.docViewerHelper.SetAllCompoundToFilterStandard(StandardView.STRETCH);
+								curDocViewer.StandardViewFilter = StandardView.STRETCH;
 								_UserContext.Data.UAViewSTD = 5;
 							}
 							this.ultraToolbarsManager1.EndUpdate();
@@ -842,11 +842,11 @@ namespace UAView
 							if(stateButton.Checked)
 							{
 								_UserContext.Data.UAViewSTD = 2;
-								curDocViewer.StandardViewFilter = StandardView.VIEW_WIDTH;
+								curDocViewer.StandardViewFilter = StandardView.FITWIDTH;
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Standard auswählen"].Tools["Alles Zeigen"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Standard auswählen"].Tools["Volle Höhe"] as StateButtonTool).InitializeChecked(false);
 								stateButton.InitializeChecked(true);
-								this.docViewerHelper.SetAllCompoundToFilterStandard(StandardView.VIEW_WIDTH);
+								this.docViewerHelper.SetAllCompoundToFilterStandard(StandardView.FITWIDTH);
 							}
 							this.ultraToolbarsManager1.EndUpdate();
 						}
@@ -858,11 +858,11 @@ namespace UAView
 							if(stateButton.Checked)
 							{
 								_UserContext.Data.UAViewSTD = 3;
-								curDocViewer.StandardViewFilter = StandardView.VIEW_HEIGHT;
+								curDocViewer.StandardViewFilter = StandardView.FITHEIGHT;
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Standard auswählen"].Tools["Volle Breite"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Standard auswählen"].Tools["Alles Zeigen"] as StateButtonTool).InitializeChecked(false);
 								stateButton.InitializeChecked(true);
-								this.docViewerHelper.SetAllCompoundToFilterStandard(StandardView.VIEW_HEIGHT);
+								this.docViewerHelper.SetAllCompoundToFilterStandard(StandardView.FITHEIGHT);
 							}
 							this.ultraToolbarsManager1.EndUpdate();
 						}
@@ -891,16 +891,16 @@ namespace UAView
 							curDocViewer.ResizeImage();
 							break;
 						case "Normal":
-							curDocViewer.StandardViewFilter = StandardView.VIEW_NORMAL;
+							curDocViewer.StandardViewFilter = StandardView.NORMAL;
 							break;
 						case "Fenstergröße":
-							curDocViewer.ViewFilter = StandardView.VIEW_ALL;
+							curDocViewer.ViewFilter = StandardView.STRETCH;
 							break;
 						case "Höhe":
-							curDocViewer.ViewFilter = StandardView.VIEW_HEIGHT;
+							curDocViewer.ViewFilter = StandardView.FITHEIGHT;
 							break;
 						case "Breite":
-							curDocViewer.ViewFilter = StandardView.VIEW_WIDTH;
+							curDocViewer.ViewFilter = StandardView.FITWIDTH;
 							break;
 						case "Speichern":
 							curDocViewer.SaveCurrentFile();
@@ -912,11 +912,11 @@ namespace UAView
 							if((ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalNormal"] as StateButtonTool).Checked)
 							{
 								//Filterung auf die originale Version zum erzeugen
-								curDocViewer.BitonalFilter = Dralalio.Common.Bitonal.Original;
+								curDocViewer.BitonalFilter = Dralalio.Common.Bitonal.NORMAL;
 								_UserContext.Data.UAViewBITONAL = 1;
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalGraustufen"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalSchwarz"] as StateButtonTool).InitializeChecked(false);
-								this.docViewerHelper.SetAllCompoundBitonalFilter(Bitonal.Original);
+								this.docViewerHelper.SetAllCompoundBitonalFilter(Bitonal.NORMAL);
 							}
 							break;
 						case "BitonalGraustufen":
@@ -924,11 +924,11 @@ namespace UAView
 							if((ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalGraustufen"] as StateButtonTool).Checked)
 							{
 								//Filterung auf Graustufen zum anzeigen
-								curDocViewer.BitonalFilter = Dralalio.Common.Bitonal.Grayscale;
+								curDocViewer.BitonalFilter = Dralalio.Common.Bitonal.GRAYSCALE;
 								_UserContext.Data.UAViewBITONAL = 3;
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalNormal"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalSchwarz"] as StateButtonTool).InitializeChecked(false);
-								this.docViewerHelper.SetAllCompoundBitonalFilter(Bitonal.Grayscale);
+								this.docViewerHelper.SetAllCompoundBitonalFilter(Bitonal.GRAYSCALE);
 							}
 							break;
 						case "BitonalSchwarz":
@@ -936,12 +936,12 @@ namespace UAView
 							if((ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalSchwarz"] as StateButtonTool).Checked)
 							{
 								//Filterung auf Bitonal zum anzeigen
-								curDocViewer.BitonalFilter = Dralalio.Common.Bitonal.Bitonal;
+								curDocViewer.BitonalFilter = Dralalio.Common.Bitonal.BLACK;
 								_UserContext.Data.UAViewBITONAL = 2;
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalNormal"] as StateButtonTool).InitializeChecked(false);
 								(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["BitonalesFiltern"].Tools["BitonalGraustufen"] as StateButtonTool).InitializeChecked(false);
 							}
-							this.docViewerHelper.SetAllCompoundBitonalFilter(Bitonal.Bitonal);
+							this.docViewerHelper.SetAllCompoundBitonalFilter(Bitonal.BLACK);
 							break;
 						case "PaletteFixed":
 							//Farbpalette für Graustufenvisualisierung Fix setzen

@@ -141,19 +141,19 @@ namespace UAView
                 #region "Check and set Tools based on current selection"
                 if (((StateButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"]).Checked)
                 {
-                    viewer.ActiveTool = Tool.Move;
+                    viewer.ActiveTool = Tool.IMAGESLIDE;
                 }
                 if (((StateButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"]).Checked)
                 {
-                    viewer.ActiveTool = Tool.Zoom;
+                    viewer.ActiveTool = Tool.ZOOMTO;
                 }
                 if (((StateButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Mausklick"]).Checked)
                 {
-                    viewer.ActiveTool = Tool.Click;
+                    viewer.ActiveTool = Tool.ZOOM;
                 }
                 if (((StateButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["ToolNone"]).Checked)
                 {
-                    viewer.ActiveTool = Tool.None;
+                    viewer.ActiveTool = Tool.NONE;
                 }
                 #endregion
             }

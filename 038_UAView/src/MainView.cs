@@ -274,13 +274,13 @@ namespace UAView
 							switch (uAViewSTD)
 							{
 							case 1:
-								heftViewWnd.ucHeftungsViewer1.StandardViewFilter = StandardView.AllDocuments;
+								heftViewWnd.ucHeftungsViewer1.StandardViewFilter = StandardView.STRETCH;
 								break;
 							case 2:
-								heftViewWnd.ucHeftungsViewer1.StandardViewFilter = StandardView.Documents;
+								heftViewWnd.ucHeftungsViewer1.StandardViewFilter = StandardView.FITWIDTH;
 								break;
 							case 3:
-								heftViewWnd.ucHeftungsViewer1.StandardViewFilter = StandardView.Structure;
+								heftViewWnd.ucHeftungsViewer1.StandardViewFilter = StandardView.FITHEIGHT;
 								break;
 							}
 							heftViewWnd.Show();
@@ -342,13 +342,13 @@ namespace UAView
 						switch (uAViewSTD)
 						{
 						case 1:
-							heftViewWnd2.ucHeftungsViewer1.StandardViewFilter = StandardView.AllDocuments;
+							heftViewWnd2.ucHeftungsViewer1.StandardViewFilter = StandardView.STRETCH;
 							break;
 						case 2:
-							heftViewWnd2.ucHeftungsViewer1.StandardViewFilter = StandardView.Documents;
+							heftViewWnd2.ucHeftungsViewer1.StandardViewFilter = StandardView.FITWIDTH;
 							break;
 						case 3:
-							heftViewWnd2.ucHeftungsViewer1.StandardViewFilter = StandardView.Structure;
+							heftViewWnd2.ucHeftungsViewer1.StandardViewFilter = StandardView.FITHEIGHT;
 							break;
 						}
 						heftViewWnd2.Show();
@@ -385,15 +385,15 @@ namespace UAView
 						// only one checked.
 						if ((this.ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Bild schieben"] as StateButtonTool).Checked)
 						{
-							heftViewWnd2.ucHeftungsViewer1.ActiveTool = Tool.ToolImageSlide;
+							heftViewWnd2.ucHeftungsViewer1.ActiveTool = Tool.IMAGESLIDE;
 						}
 						if ((this.ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Rahmen"] as StateButtonTool).Checked)
 						{
-							heftViewWnd2.ucHeftungsViewer1.ActiveTool = Tool.ToolZoomRahmen;
+							heftViewWnd2.ucHeftungsViewer1.ActiveTool = Tool.ZOOMTO;
 						}
 						if ((this.ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Tools"].Tools["Zoom Mausklick"] as StateButtonTool).Checked)
 						{
-							heftViewWnd2.ucHeftungsViewer1.ActiveTool = Tool.ToolZoomMouse;
+							heftViewWnd2.ucHeftungsViewer1.ActiveTool = Tool.ZOOM;
 						}
 					}
 					// For every tab group, its last "Heftung" tab, found scanning from the end, is

@@ -424,14 +424,14 @@ namespace UAView
       // ucHeftungsViewer1
       // 
       this.ucHeftungsViewer1.AllowDrop = true;
-      this.ucHeftungsViewer1.BitonalFilter = Dralalio.Common.Bitonal.ColorBitonal;
+      this.ucHeftungsViewer1.BitonalFilter = Dralalio.Common.Bitonal.GRAYSCALE;
       this.ucHeftungsViewer1.Dock = System.Windows.Forms.DockStyle.Fill;
       this.ucHeftungsViewer1.IsEditMode = false;
       this.ucHeftungsViewer1.Location = new System.Drawing.Point(0, 0);
       this.ucHeftungsViewer1.Name = "ucHeftungsViewer1";
       this.ucHeftungsViewer1.HeftCount = 0;
       this.ucHeftungsViewer1.OpenStaplingExternal = false;
-      this.ucHeftungsViewer1.PrintFilter = Dralalio.Common.PrintingModus.FullViewing;
+      this.ucHeftungsViewer1.PrintFilter = Dralalio.Common.PrintingModus.ANNOTATIONS;
       this.ucHeftungsViewer1.Size = new System.Drawing.Size(297, 266);
       this.ucHeftungsViewer1.StrAnnPath = "";
       this.ucHeftungsViewer1.StrDokPath = "";

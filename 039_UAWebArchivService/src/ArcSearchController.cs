@@ -174,7 +174,7 @@ namespace UAWebArchivService
                 string odbc =  MachineSettings.GetValue<string>("ODBC_CONNECTION");
                 var dbType = MachineSettings.GetValue<DBType>("DB_TYPE");
                 var modul = common_cs.WF_MODUL.Archiv;
-                ServerInfo jobserverInfo = Dralalio.UACommonUD.UAWCF.GetServerInfo(odbc, WCFServerType.JobServer, dbType);
+                ServerInfo jobserverInfo = Dralalio.UACommonUD.UAWCF.GetServerInfo(odbc, WCFServerType.WCFJobServer, dbType);
 
                 string strGuid = "CSV-Archiv-Export";
 

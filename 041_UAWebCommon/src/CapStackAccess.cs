@@ -1687,7 +1687,7 @@ where SYS_DMS_HEFT.ID = ?";
 
             try
             {
-                ServerInfo server = UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.Job
+                ServerInfo server = UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer
                     , _BaseSystemContext.ConContext.DbType);
 
                 UAWCF wcf = new UAWCF(server);

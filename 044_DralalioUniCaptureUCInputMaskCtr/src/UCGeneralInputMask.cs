@@ -16,7 +16,7 @@ using Dralalio.Bririvan.UDDataUICtrl;
 
 namespace Dralalio.UniCapture.UCInputMaskCtrl
 {
-    public class UCGeneralInputMask : UAOcrTransmitterCtrl, IUDInputMaskTab, IExternFibuProperty, IUDInputMaskExt
+    public partial class UCGeneralInputMask : UAOcrTransmitterCtrl, IUDInputMaskTab, IExternFibuProperty, IUDInputMaskExt
     {
         private bool _bInGlobalSave;
         private bool _bCorrectionModeEnabled;

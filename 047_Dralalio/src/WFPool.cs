@@ -314,7 +314,7 @@ namespace Dralalio
         {
             get
             {
-                return UAManagement.Server.WCFServerType.Workflow;
+                return UAManagement.Server.WCFServerType.WCFApproveServer;
             }
         }
         public CManageError Error { get; set; }

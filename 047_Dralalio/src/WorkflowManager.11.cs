@@ -874,7 +874,7 @@ right join
                             DBJobStore js = new DBJobStore(this._sysContext);
                             UAManagement.Jobs.JSJobInfo jInfo = js.GetJobInfoByFolderId(folder.ID,con);
                             mod = jInfo.WfModul;
-                            if (jInfo.SERVERTYP == WCFServerType.JSServer)
+                            if (jInfo.SERVERTYP == WCFServerType.WCFJobServer)
                                 log = "in einem Job";
                             else
                                 log="in einem Workflow";

@@ -638,7 +638,7 @@ namespace Dralalio
             OdbcCommand cmdRead = new OdbcCommand("", con);
             OdbcDataReader reader = null;
             string sFolderSource = string.Empty;
-            WCFServerType serverType = WCFServerType.ARCHIVE;
+            WCFServerType serverType = WCFServerType.WCFApproveServer;
 
             StapelInfo stapel = Stapel.GetById(sStackId, con);
 
@@ -665,9 +665,9 @@ namespace Dralalio
 
 
 
-            // Only jobs sent through the archive server get a history entry and archiving. Other
+            // Only workflow-server (WCFApproveServer) jobs get a history entry and archiving. Other
             // server types go straight to the move.
-            if (serverType == WCFServerType.ARCHIVE)
+            if (serverType == WCFServerType.WCFApproveServer)
             {
                 // Clientversand über den Archivserver
                 try

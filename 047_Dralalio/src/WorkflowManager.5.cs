@@ -27,7 +27,7 @@ namespace Dralalio
             OdbcCommand cmd = new OdbcCommand("", con);
             OdbcDataReader reader = null;
             string foldernId = string.Empty;
-            var WfServerType = UAManagement.Server.WCFServerType.WCF_SERVER_SERVER;
+            var WfServerType = UAManagement.Server.WCFServerType.WCFApproveServer;
             #region Ohne Transaktion einfügen
 
 
@@ -77,10 +77,10 @@ namespace Dralalio
                 reader.Close();
 
 
-            // Only WCF_SERVER_SERVER jobs get the fetch history entry and the Archivieren call
+            // Only WCFApproveServer jobs get the fetch history entry and the Archivieren call
             // here. Both run before the DELETE further down because WriteDmsHistoryEntry finds the
             // folder through the SYS_DMS_JOBS row; once that row is gone it writes no entry.
-            if (WfServerType == UAManagement.Server.WCFServerType.WCF_SERVER_SERVER)
+            if (WfServerType == UAManagement.Server.WCFServerType.WCFApproveServer)
             {
                 //BECUASE WF SERVER DOESHAT AUF WF INSTANCE LÖCKEN (DMS_JOBS)
                 //Wir höhlen hier die Mappen ab und sind somit der TransaktionsOwner und Workflow greift nicht ein und vice versa

@@ -588,9 +588,9 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
                     WFCompletedInfo.Absender = DB_Reader["UserId"].ToString();
                     WFCompletedInfo.BetriebNr = (int)DB_Reader["BetriebNr"];
                     WFCompletedInfo.EmpfaengerArt = (int)DB_Reader["EmpfaengerArt"];
-                    // Sent jobs are always reported as EXPIRED, whatever their Status column
+                    // Sent jobs are always reported as Sended, whatever their Status column
                     // holds.
-                    WFCompletedInfo.ExecutionState = JobStatus.EXPIRED;
+                    WFCompletedInfo.ExecutionState = JobStatus.Sended;
                     WFCompletedInfo.FolderID = DB_Reader["FolderID"].ToString();
                     WFCompletedInfo.Kanzlei = (int)DB_Reader["Kanzlei"];
                     WFCompletedInfo.MandNr = (int)DB_Reader["MandNr"];
@@ -817,7 +817,7 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
                 using (var conn = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD))
                 {
                     conn.Open();
-                    var asi = UAManagement.Server.Server.GetAllByType(WCFServerType.WORKFLOW, conn);
+                    var asi = UAManagement.Server.Server.GetAllByType(WCFServerType.WCFApproveServer, conn);
                     if (asi.Length == 0)
                         return false;
                 }

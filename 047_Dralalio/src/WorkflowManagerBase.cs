@@ -195,7 +195,7 @@ namespace Dralalio
                 using (OdbcConnection odbCon = new OdbcConnection(_baseSystemContext.ConContext.ConnStrUD))
                 {
                     odbCon.Open();
-                    ServerInfo[] servInfo = Server.GetAllByType(WCFServerType.ApproveService, odbCon);
+                    ServerInfo[] servInfo = Server.GetAllByType(WCFServerType.WCFApproveServer, odbCon);
                     if (servInfo.Length == 0) return false;
                 }
                 string sError = null;
@@ -1219,7 +1219,7 @@ namespace Dralalio
                         }
                         // Only jobs run by the approval service can be fetched; other server types
                         // share SYS_DMS_JOBS.
-                        if (serverTyp != WCFServerType.ApproveService)
+                        if (serverTyp != WCFServerType.WCFApproveServer)
                         {
                             bResult.Error = new CManageError("Bei dem Eintrag für die Instance-ID '" + sWfInstanceId + "' handelt es sich nicht um einen Workflow!");
                             bResult.Result = false;
@@ -1406,7 +1406,7 @@ namespace Dralalio
         {
             OdbcConnection odbCon = new OdbcConnection(_baseSystemContext.ConContext.ConnStrUD);
             odbCon.Open();
-            ServerInfo servInfo = UAWCF.GetServerInfo(_baseSystemContext.ConContext.ConnStrUD, WCFServerType.ApproveService, _baseSystemContext.ConContext.DbType);
+            ServerInfo servInfo = UAWCF.GetServerInfo(_baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFApproveServer, _baseSystemContext.ConContext.DbType);
             odbCon.Close();
 
             sError = string.Empty;

@@ -200,12 +200,12 @@ namespace WorkflowMonitorCtrl
             // 
             // DocViewer
             // 
-            this.DocViewer.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.Hand;
+            this.DocViewer.ActiveTool = Dralalio.Common.Tool.IMAGESLIDE;
             this.DocViewer.AllowDrop = true;
             this.DocViewer.AlreadyExists = false;
             this.DocViewer.AnnoManagement = null;
             this.DocViewer.AnnotationWindowVisible = true;
-            this.DocViewer.BitonalFilter = Dralalio.Common.Bitonal.Auto;
+            this.DocViewer.BitonalFilter = Dralalio.Common.Bitonal.GRAYSCALE;
             this.DocViewer.DesignMode = false;
             this.DocViewer.DisableItemContextMenu = false;
             this.DocViewer.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -221,7 +221,7 @@ namespace WorkflowMonitorCtrl
             this.DocViewer.Name = "DocViewer";
             this.DocViewer.OpenStaplingExternal = false;
             this.DocViewer.PanWindowVisible = false;
-            this.DocViewer.PrintFilter = Dralalio.Common.PrintingModus.Overview;
+            this.DocViewer.PrintFilter = Dralalio.Common.PrintingModus.ANNOTATIONS;
             this.DocViewer.ProgressBar = null;
             this.DocViewer.ScanAutoRemoveBlanks = false;
             this.DocViewer.Size = new System.Drawing.Size(688, 531);
@@ -235,17 +235,17 @@ namespace WorkflowMonitorCtrl
             this.DocViewer.StrThmbPath = "";
             this.DocViewer.StrTxtPath = "";
             this.DocViewer.TabIndex = 1;
-            this.DocViewer.ViewFilter = Dralalio.Common.StandardView.ImageAccordingOrginal;
+            this.DocViewer.ViewFilter = Dralalio.Common.StandardView.NORMAL;
             this.DocViewer.ZoomMode = false;
             // 
             // docViewerArchiv
             // 
-            this.docViewerArchiv.ActiveTool = Dralalio.Viewer.Controls.DocViewerCtrl.Tool.Hand;
+            this.docViewerArchiv.ActiveTool = Dralalio.Common.Tool.IMAGESLIDE;
             this.docViewerArchiv.AllowDrop = true;
             this.docViewerArchiv.AlreadyExists = false;
             this.docViewerArchiv.AnnoManagement = null;
             this.docViewerArchiv.AnnotationWindowVisible = true;
-            this.docViewerArchiv.BitonalFilter = Dralalio.Common.Bitonal.Auto;
+            this.docViewerArchiv.BitonalFilter = Dralalio.Common.Bitonal.GRAYSCALE;
             this.docViewerArchiv.DesignMode = false;
             this.docViewerArchiv.DisableItemContextMenu = false;
             this.docViewerArchiv.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -261,7 +261,7 @@ namespace WorkflowMonitorCtrl
             this.docViewerArchiv.Name = "docViewerArchiv";
             this.docViewerArchiv.OpenStaplingExternal = false;
             this.docViewerArchiv.PanWindowVisible = false;
-            this.docViewerArchiv.PrintFilter = Dralalio.Common.PrintingModus.Overview;
+            this.docViewerArchiv.PrintFilter = Dralalio.Common.PrintingModus.ANNOTATIONS;
             this.docViewerArchiv.ProgressBar = null;
             this.docViewerArchiv.ScanAutoRemoveBlanks = false;
             this.docViewerArchiv.Size = new System.Drawing.Size(688, 531);
@@ -275,7 +275,7 @@ namespace WorkflowMonitorCtrl
             this.docViewerArchiv.StrThmbPath = "";
             this.docViewerArchiv.StrTxtPath = "";
             this.docViewerArchiv.TabIndex = 2;
-            this.docViewerArchiv.ViewFilter = Dralalio.Common.StandardView.ImageAccordingOrginal;
+            this.docViewerArchiv.ViewFilter = Dralalio.Common.StandardView.NORMAL;
             this.docViewerArchiv.Visible = false;
             this.docViewerArchiv.ZoomMode = false;
             // 

@@ -445,7 +445,7 @@ namespace UAWebAuthorizationService.OAuthServerProvider
                 odbcCon.Open();
 
                 //SYSPARA SBA
-                string sSysPara = CHelpFunctions.GetValueFromSysPara("SBA", CHelpFunctions.SysParaValueType.EXACTVALUE, odbcCon);
+                string sSysPara = CHelpFunctions.GetValueFromSysPara("SBA", CHelpFunctions.SysParaValueType.INT_WERT, odbcCon);
                 if (string.IsNullOrWhiteSpace(sSysPara))
                 {
                     sSysPara = CHelpFunctions.GetValueFromSysPara("SBA", CHelpFunctions.SysParaValueType.VALUEFROMXML, odbcCon);
@@ -470,7 +470,7 @@ namespace UAWebAuthorizationService.OAuthServerProvider
                 //SYSPARA OEM (falls kein Sba vorhanden ist)
                 if (eOemFromSysPara != OEM_TYPE.SBA)
                 {
-                    sSysPara = CHelpFunctions.GetValueFromSysPara("OEM", CHelpFunctions.SysParaValueType.EXACTVALUE, odbcCon);
+                    sSysPara = CHelpFunctions.GetValueFromSysPara("OEM", CHelpFunctions.SysParaValueType.INT_WERT, odbcCon);
                     if (string.IsNullOrWhiteSpace(sSysPara))
                     {
                         sSysPara = CHelpFunctions.GetValueFromSysPara("OEM", CHelpFunctions.SysParaValueType.VALUEFROMXML, odbcCon);

@@ -71,7 +71,7 @@ namespace common_cs
             public string sKanzleiAuswDB = string.Empty;
             public string sKanzleiAuswDBUser = string.Empty;
             public string sKanzleiAuswDBPassWd = string.Empty;
-            public UAManagement.Server.WCFServerType WCFServerTyp = WCFServerType.None;
+            public UAManagement.Server.WCFServerType WCFServerTyp = WCFServerType.NOT_SET;
             public string sVPNUser = string.Empty;
             public string sVPNPassWd = string.Empty;
             public string sUnternehmenId = string.Empty;

@@ -104,7 +104,6 @@ namespace common_cs
 		// Added for callers: own bits, not aliases (Enum.ToString under Mono picks either name of
 		// a shared value).
 		Invalid = 0x8000,
-		EXPIRED = 0x10000,
 		STELLVERTRETER = 0x20000
 	}
 

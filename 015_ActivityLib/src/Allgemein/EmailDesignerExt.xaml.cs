@@ -121,7 +121,7 @@ namespace ActivityLib.Allgemein
                 _bsContext = new CBaseSystemContext(null, null);
                 OdbcConnection c = new OdbcConnection(_bsContext.ConContext.BririvanConnectionString);
                 c.Open();
-                _srvInfo = Server.GetByType(WCFServerType.RMIE, c);
+                _srvInfo = Server.GetByType(WCFServerType.WCFApproveServer, c);
                 c.Close();
                 _mm = (DralalioMemberManager)Context.Services.GetService(typeof(DralalioMemberManager));
                 _uas = WorkflowManager.GetApproveService(_srvInfo);

@@ -313,7 +313,7 @@ namespace ActivityLib.Allgemein
         private void FillJobsByModul(common_cs.UniarchModul modul)
         {
             common_cs.WFItemManager.CWFItemManager wfManager = null;
-            Dralalio.JobManager jobmanager = new Dralalio.JobManager(Dralalio.UACommonUD.UAWCF.GetServerInfo(_bsContext.ConContext.ConnStrUD, UAManagement.Server.WCFServerType.DralaLio, _bsContext.ConContext.DbType));
+            Dralalio.JobManager jobmanager = new Dralalio.JobManager(Dralalio.UACommonUD.UAWCF.GetServerInfo(_bsContext.ConContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFJobServer, _bsContext.ConContext.DbType));
             if (modul == UniarchModul.Rechnungswesen)
             {
                 wfManager = jobmanager.GetWFItemManager(common_cs.WF_MODUL.Rechungswesen);

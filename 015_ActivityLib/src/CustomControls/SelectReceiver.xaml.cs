@@ -41,7 +41,7 @@ namespace ActivityLib.CustomControls
 
             Con = new OdbcConnection(_bsContext.ConContext.UnidesConnectionString);
             Con.Open();
-            _srvInfo = Server.GetByType(UAManagement.Server.WCFServerType.ApproveWizardService, Con);
+            _srvInfo = Server.GetByType(UAManagement.Server.WCFServerType.WCFApproveServer, Con);
             Con.Close();
 
             // Service may be null or unreachable; the list setters check for that.

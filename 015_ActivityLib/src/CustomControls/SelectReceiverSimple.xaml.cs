@@ -56,7 +56,7 @@ namespace ActivityLib.CustomControls
             // The constructor needs a reachable database to locate the approve service.
             Con = new OdbcConnection(_bsContext.ConContext.UnidesConnectionString);
             Con.Open();
-            _srvInfo = Server.GetByType(WCFServerType.ApproveWizardService, Con);
+            _srvInfo = Server.GetByType(WCFServerType.WCFApproveServer, Con);
             Con.Close();
 
             _uas = WorkflowManager.GetApproveService(_srvInfo);

@@ -106,3 +106,7 @@ namespace UAManagement.Jobs { internal static class IFBStapel { } }
 // Named in "using DocViewerBase;" (UDInstance.cs, UDInstance.2.cs); the class of that name is
 // Dralalio.Viewer.Controls.DocViewerCtrl.DocViewerBase, which this global namespace does not touch.
 namespace DocViewerBase { }
+// Named in using directives of UDInstance.2.cs / UDInstance.5.cs; 046 declares them only empty
+// (an empty namespace does not reach another assembly's metadata), no type lives in them.
+namespace Dralalio.Bririvan.UDInputMaskCtrl.Classes { }
+namespace Dralalio.Bririvan.UDInputMaskCtrl.Datev { }

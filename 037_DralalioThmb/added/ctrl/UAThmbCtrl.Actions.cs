@@ -157,7 +157,7 @@ namespace Dralalio.Thmb
         {
             try
             {
-                ServerInfo srvInfo = UAWCF.GetServerInfo(_StackManager.SystemContext.Data.DBContext.ConnStrUD, WCFServerType.JobServer, _StackManager.SystemContext.Data.DBContext.DbType);
+                ServerInfo srvInfo = UAWCF.GetServerInfo(_StackManager.SystemContext.Data.DBContext.ConnStrUD, WCFServerType.WCFJobServer, _StackManager.SystemContext.Data.DBContext.DbType);
                 UAWCF wcf = new UAWCF(srvInfo);
                 try
                 {

@@ -423,7 +423,7 @@ namespace UAWebCommon.DocAccess
         public override bool AuthorizeDocAccess(string sKuerzel, string docUID)
         {
             string sErr = string.Empty;
-            var proxy = WorkflowManager.GetApproveService(UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.UAApproveService, _BaseSystemContext.ConContext.DbType), out sErr);
+            var proxy = WorkflowManager.GetApproveService(UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFApproveServer, _BaseSystemContext.ConContext.DbType), out sErr);
             bool hasAccess = false;
 
             try

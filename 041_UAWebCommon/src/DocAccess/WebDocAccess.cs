@@ -1686,7 +1686,7 @@ namespace UAWebCommon.DocAccess
                                     // 2. Ermittlung des letzten Posteingangs oder neuer Vorgang/Wiedervorlage:
                                     // letztes Inbox-Datum ermitteln:
                                     string sExceptionText;
-                                    var repositorys = UAManagement.Server.Server.GetAllByType(WCFServerType.ApprovalServer, UDConn);
+                                    var repositorys = UAManagement.Server.Server.GetAllByType(WCFServerType.WCFApproveServer, UDConn);
                                     Dralalio.ApproveService.IApproveService approveService = Dralalio.WorkflowManager.GetApproveService(repositorys[0], out sExceptionText);
                                     if (!string.IsNullOrWhiteSpace(sExceptionText))
                                     {

@@ -23,7 +23,7 @@ namespace UAWebCommon.IndexAccess
             bool bAuthorized = false;
             try
             {
-                var approveService = Dralalio.WorkflowManager.GetApproveService(Dralalio.UACommonUD.UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFServerType_Management, _BaseSystemContext.ConContext.DbType), out sErrorString);
+                var approveService = Dralalio.WorkflowManager.GetApproveService(Dralalio.UACommonUD.UAWCF.GetServerInfo(_BaseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFApproveServer, _BaseSystemContext.ConContext.DbType), out sErrorString);
                 bAuthorized = approveService.GetDocAccessFromDocId(sKuerzel, sDocId, false, false);
                 Dralalio.WorkflowManager.Disconnect(approveService);
             }catch(Exception)

@@ -60,7 +60,7 @@ namespace UAWebCommon.JobAccess
             retVal.Error = null;
             retVal.Result = true;
 
-            Dralalio.UACommonUD.UAWCF serverClient = new Dralalio.UACommonUD.UAWCF(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType));
+            Dralalio.UACommonUD.UAWCF serverClient = new Dralalio.UACommonUD.UAWCF(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType));
             if (!serverClient.IsAlive)
             {
                 retVal.Error = new CManageError("Es ist ein Problem beim Zugriff auf den Server aufgetreten.");
@@ -188,7 +188,7 @@ namespace UAWebCommon.JobAccess
                     cmd.Parameters.AddWithValue("KRZ1", _sKuerzel);
                     cmd.Parameters.AddWithValue("KRZ2", _sKuerzel);
 
-                    cmd.Parameters.AddWithValue("SRV_TYPE", (int)WCFServerType.JOB);
+                    cmd.Parameters.AddWithValue("SRV_TYPE", (int)WCFServerType.WCFJobServer);
 
                     cmd.Parameters.AddWithValue("KRZ3", _sKuerzel);
                     cmd.Parameters.AddWithValue("KRZ4", _sKuerzel);
@@ -333,7 +333,7 @@ namespace UAWebCommon.JobAccess
                     cmd.Parameters.AddWithValue("KRZ1", _sKuerzel);
                     cmd.Parameters.AddWithValue("KRZ2", _sKuerzel);
 
-                    cmd.Parameters.AddWithValue("SRV_TYPE", (int)WCFServerType.JOB);
+                    cmd.Parameters.AddWithValue("SRV_TYPE", (int)WCFServerType.WCFJobServer);
 
                     cmd.Parameters.AddWithValue("KRZ3", _sKuerzel);
                     cmd.Parameters.AddWithValue("KRZ4", _sKuerzel);
@@ -581,7 +581,7 @@ namespace UAWebCommon.JobAccess
                     return result2;
                 }
 
-                lstWF = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType), out _).GetWFItemManagerByModul(((WF_MODUL)nJobModul)).Workflows;
+                lstWF = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType), out _).GetWFItemManagerByModul(((WF_MODUL)nJobModul)).Workflows;
                 if (lstWF != null)
                 {
                     if (lstWF.Count > 0)
@@ -615,7 +615,7 @@ namespace UAWebCommon.JobAccess
                     return result2;
                 }
 
-                ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
+                ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType);
 
                 UA_Adressat uaAdressat = new UA_Adressat();
                 uaAdressat.Art = jobRequestInfo.ADDRESSAT;
@@ -755,7 +755,7 @@ namespace UAWebCommon.JobAccess
                 {
                     odbcConnection.Open();
 
-                    ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
+                    ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType);
                     Dralalio.UAServiceLib.IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase, out _);
                     if (SShuaServiceClient != null)
                     {
@@ -879,7 +879,7 @@ namespace UAWebCommon.JobAccess
                 {
                     odbcConnection.Open();
 
-                    ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
+                    ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType);
                     Dralalio.UAServiceLib.IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase, out _);
                     if (SShuaServiceClient != null)
                     {
@@ -956,7 +956,7 @@ namespace UAWebCommon.JobAccess
 
             try
             {
-                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType), out _);
+                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType), out _);
                 if (SShuaServiceClient != null)
                 {
 
@@ -1037,7 +1037,7 @@ namespace UAWebCommon.JobAccess
 
             try
             {
-                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType), out _);
+                IServiceUA SShuaServiceClient = Dralalio.UACommonUD.UAWCF.GetJobServerClient(Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType), out _);
                 if (SShuaServiceClient != null)
                 {
                     BoolResult result2 = this.CheckJobServerConnection();
@@ -1332,7 +1332,7 @@ namespace UAWebCommon.JobAccess
             try
             {
 
-                ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.JOB, _baseContext.ConContext.DbType);
+                ServerInfo localServerInfoFromSystemDatabase = Dralalio.UACommonUD.UAWCF.GetServerInfo(_baseContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, _baseContext.ConContext.DbType);
                 if (Dralalio.UACommonUD.UAWCF.GetJobServerClient(localServerInfoFromSystemDatabase, out _) != null)
                 {
                     BoolResult result2 = this.CheckJobServerConnection();

@@ -38,7 +38,7 @@ namespace UAWebManagementService.Controller
                 using (var conUD = new OdbcConnection(mgmtSysContext.ConContext.ConnStrUD))
                 {
                     conUD.Open();
-                    string sSysParaValue = CHelpFunctions.GetValueFromSysPara("GARLATIX_GLOBAL_THEME", CHelpFunctions.SysParaValueType.sysparaTypeSTR, conUD);
+                    string sSysParaValue = CHelpFunctions.GetValueFromSysPara("GARLATIX_GLOBAL_THEME", CHelpFunctions.SysParaValueType.CHAR_WERT, conUD);
                     // If no theme is stored, the default depends on the FIBU type: fibuDVELOP gets
                     // the Custom_Add stylesheet, all other types get Blue.
                     if(string.IsNullOrWhiteSpace(sSysParaValue))

@@ -403,7 +403,7 @@ namespace UAWebManagementService.Controller
                     //if the user has no local theme we will try loading a global one
                     if (String.IsNullOrWhiteSpace(sTheme))
                     {
-                        string sSysParaReturn = CHelpFunctions.GetValueFromSysPara("GARLATIX_GLOBAL_THEME", CHelpFunctions.SysParaValueType.STRING_WERT, con);
+                        string sSysParaReturn = CHelpFunctions.GetValueFromSysPara("GARLATIX_GLOBAL_THEME", CHelpFunctions.SysParaValueType.CHAR_WERT, con);
                         //if there is no global theme aswell, we load the default theme
                         //we will load the blue theme if its not uni-office (because uni-office has its own default color-scheme in custom-add)
                         if (String.IsNullOrWhiteSpace(sSysParaReturn))

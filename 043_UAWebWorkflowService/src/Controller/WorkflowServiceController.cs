@@ -496,7 +496,7 @@ namespace UAWebWorkflowService.Controller
                 {
                     List<ArchivUser> users = new List<ArchivUser>();
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService != null)
                     {
                         users.AddRange(approveService.GetArchivUser());
@@ -535,7 +535,7 @@ namespace UAWebWorkflowService.Controller
                 {
                     List<string> fields = new List<string>();
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     fields.AddRange(approveService.GetFields());
                     result.ResultObjectCollection = fields.ToArray();
                     return Ok(result);
@@ -559,7 +559,7 @@ namespace UAWebWorkflowService.Controller
                 {
                     List<ArchivGroup> groups = new List<ArchivGroup>();
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService != null)
                     {
                         groups.AddRange(approveService.GetArchivGroups());
@@ -589,7 +589,7 @@ namespace UAWebWorkflowService.Controller
                 {
                     con.Open();
                     string sError = "";
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         result.ResultObject = false;
@@ -1451,7 +1451,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(settings.BaseSystemContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    BoolResult submitResult = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError).SubmitApprovalExt2(submit);
+                    BoolResult submitResult = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError).SubmitApprovalExt2(submit);
                     result.ResultObject = submitResult;
                     return Ok(result);
                 }
@@ -1474,7 +1474,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetGlobalSettings().BaseSystemContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    BoolResult canSubmitResult = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError).CanSubmitApprovalToInstanceGuid(submit);
+                    BoolResult canSubmitResult = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError).CanSubmitApprovalToInstanceGuid(submit);
                     result.ResultObject = canSubmitResult;
                     return Ok(result);
                 }
@@ -1551,7 +1551,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1592,7 +1592,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1626,7 +1626,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1664,7 +1664,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(settings.BaseSystemContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1699,7 +1699,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1733,7 +1733,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1770,7 +1770,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (approveService == null)
                     {
                         throw new Exception("Der WorkflowServer steht nicht zur Verfügung.");
@@ -1803,7 +1803,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     string sUserName = User.Identity.Name;
                     UserInfo userInfo = UAManagement.FENSAREX.User.GetById(User.Identity.Name, con);
                     if (userInfo != null && userInfo.Error == null)
@@ -1839,7 +1839,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     lockedResult = approveService.SetLockedState(info.WF_INSTANCEID, info.Kuerzel, info.Header, User.Identity.Name.ToUpper(), !info.IsLocked, false, false);
                     WorkflowManager.Disconnect(approveService);
                 }
@@ -1872,7 +1872,7 @@ namespace UAWebWorkflowService.Controller
             using (OdbcConnection con = new OdbcConnection(MachineSettings.GetValue<string>("ODBC_CONNECTION")))
             {
                 con.Open();
-                IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                 Dralalio.ApproveService.UAMember member = null;
                 if (isGroup)
                 {
@@ -1950,7 +1950,7 @@ namespace UAWebWorkflowService.Controller
                 try
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     Dralalio.ApproveService.CWFInfo[] allWorkflows = new Dralalio.ApproveService.CWFInfo[0];
                     if (!string.IsNullOrWhiteSpace(sError))
                     {
@@ -2047,7 +2047,7 @@ namespace UAWebWorkflowService.Controller
                         con.Open();
                     }
                     string sKuerzel = User.Identity.Name;
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (!string.IsNullOrWhiteSpace(sError))
                     {
                         return InternalServerError(new Exception(sError));
@@ -2100,7 +2100,7 @@ namespace UAWebWorkflowService.Controller
                 try
                 {
                     con.Open();
-                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.Workflow, con), out sError);
+                    IApproveService approveService = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
                     if (!string.IsNullOrWhiteSpace(sError))
                     {
                         return InternalServerError(new Exception(sError));
@@ -2161,7 +2161,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(MachineSettings.GetGlobalSettings().BaseSystemContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    ServerInfo server = Server.GetByType(WCFServerType.Workflow, con);
+                    ServerInfo server = Server.GetByType(WCFServerType.WCFApproveServer, con);
                     if (server == null)
                     {
                         return InternalServerError(new Exception("Die Verbindung zum Workflow-Server konnte nicht hergestellt werden!"));
@@ -2272,7 +2272,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(context.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    ServerInfo server = Server.GetByType(WCFServerType.Workflow, con);
+                    ServerInfo server = Server.GetByType(WCFServerType.WCFApproveServer, con);
                     if (server == null)
                     {
                         return InternalServerError(new Exception("Die Verbindung zum Workflow-Server konnte nicht hergestellt werden!"));
@@ -2412,7 +2412,7 @@ namespace UAWebWorkflowService.Controller
                 using (OdbcConnection con = new OdbcConnection(context.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    ServerInfo server = Server.GetByType(WCFServerType.Workflow, con);
+                    ServerInfo server = Server.GetByType(WCFServerType.WCFApproveServer, con);
                     if (server == null)
                     {
                         return InternalServerError(new Exception("Die Verbindung zum Workflow-Server konnte nicht hergestellt werden!"));

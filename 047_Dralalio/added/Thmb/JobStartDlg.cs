@@ -54,7 +54,7 @@ namespace Dralalio.Common.Dlg
 
             // The workflow lists are read before the dialog is built: no job server, no dialog.
             string sInfo;
-            ServerInfo info = UAWCF.GetServerInfo(systemContext.Data.DBContext.ConnStrUD, WCFServerType.JobServer, systemContext.Data.DBContext.DbType);
+            ServerInfo info = UAWCF.GetServerInfo(systemContext.Data.DBContext.ConnStrUD, WCFServerType.WCFJobServer, systemContext.Data.DBContext.DbType);
             IServiceUA jobServer = UAWCF.GetJobServerClient(info, out sInfo);
             if (jobServer == null)
                 throw new Exception("Der JobServer ist nicht erreichbar. " + sInfo);

@@ -136,7 +136,7 @@ namespace Dralalio.UACommonUD
         /// <summary>Null when the job server (serverInfo, else the one of the system) runs; else the message.</summary>
         private static string CheckJobServer(CBaseSystemContext baseSystemContext, ServerInfo serverInfo, out ServerInfo server)
         {
-            server = serverInfo ?? UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.JOB_SERVER, baseSystemContext.ConContext.DbType);
+            server = serverInfo ?? UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
             var jobManager = new JobManager(server);
             if (!jobManager.IsAlive)
                 return "Der Job-Server ist nicht erreichbar!";

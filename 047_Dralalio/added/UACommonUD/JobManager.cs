@@ -35,7 +35,7 @@ namespace Dralalio
         {
         }
 
-        public JobManager(string sConnStrUD, DBType dbType) : this(GetServerInfo(sConnStrUD, WCFServerType.UAService, dbType))
+        public JobManager(string sConnStrUD, DBType dbType) : this(GetServerInfo(sConnStrUD, WCFServerType.WCFJobServer, dbType))
         {
         }
 
@@ -298,7 +298,7 @@ namespace Dralalio
         {
             CConnectionContext ctx = new CConnectionContext();
             ctx.Init(null, null);
-            return GetServerInfo(ctx.ConnStrUD, WCFServerType.UAService, ctx.DbType);
+            return GetServerInfo(ctx.ConnStrUD, WCFServerType.WCFJobServer, ctx.DbType);
         }
 
         public static Dralalio.JobStatistikInfos GetJobStatistics(int nMandNr, int nKanzlei, int nBetriebNr)
@@ -390,13 +390,13 @@ namespace Dralalio
             }
         }
 
-        /// <summary>The job servers (UAService) registered in the system database.</summary>
+        /// <summary>The job servers (WCFJobServer) registered in the system database.</summary>
         private static ServerInfo[] GetJobServers(CBaseSystemContext baseContext)
         {
             using (OdbcConnection con = new OdbcConnection(baseContext.ConContext.ConnStrUD))
             {
                 con.Open();
-                return UAManagement.Server.Server.GetAllByType(WCFServerType.UAService, con) ?? new ServerInfo[0];
+                return UAManagement.Server.Server.GetAllByType(WCFServerType.WCFJobServer, con) ?? new ServerInfo[0];
             }
         }
 

@@ -165,6 +165,8 @@ namespace Dralalio.Common {
         RETRANSFER = 6,
         
         INDEX_CHANGED = 7,
+        
+        UNDELETE = 8,
     }
     
     public delegate void DocClickedEventHandler(object sender, DocClickedEventArgs args);
@@ -264,6 +266,20 @@ namespace Dralalio.Common {
         PAGE_RENAMED = 10,
         
         NONE = 11,
+        
+        OCR_REQ = 12,
+        
+        INDEXIERT = 13,
+        
+        URMAKULIEREN = 14,
+        
+        DEINDEXIEREN = 15,
+        
+        MAKULIEREN = 16,
+        
+        DECODED_BARCODE_CORRECTED = 17,
+        
+        PAGE_UNDELETED = 18,
     }
     
     public enum PrintingModus : int {

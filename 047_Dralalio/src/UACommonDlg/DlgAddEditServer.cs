@@ -47,14 +47,14 @@ namespace Dralalio.UACommonDlg
                            ((byte)(0)));
 
             // The order matters: Load's SelectedIndex = 0 relies on DocSrv being the first item.
-            uceType.Items.Add((int)WCFServerType.DocSrv, "DokumentenServer");
-            uceType.Items.Add((int)WCFServerType.JobSrv, "JobServer");
-            uceType.Items.Add((int)WCFServerType.WorkFlowSrv, "WorkflowServer");
+            uceType.Items.Add((int)WCFServerType.UADocSrv, "DokumentenServer");
+            uceType.Items.Add((int)WCFServerType.WCFJobServer, "JobServer");
+            uceType.Items.Add((int)WCFServerType.WCFApproveServer, "WorkflowServer");
 
             // New entries and existing document server entries keep their type locked. In NEW
             // mode, Load selects index 0, which is DocSrv because it is added first, so a new
             // entry is always a document server. srvInfo must not be null here, even in NEW mode.
-            if (srvInfo.ART == (int)WCFServerType.DocSrv || mode == DlgAddEditServerMode.NEW)
+            if (srvInfo.ART == (int)WCFServerType.UADocSrv || mode == DlgAddEditServerMode.NEW)
             {
                 this.uceType.Enabled = false;
             }
@@ -82,7 +82,7 @@ namespace Dralalio.UACommonDlg
             this.uteFingerAbdruck.Enabled = uCheckEdSecurity.Checked;
             // For a new document server, changing TLS clears OK until a successful connection test
             // enables it again. The host, port and CN name handlers apply the same rule.
-            if ((int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.DocSrv && _mode == DlgAddEditServerMode.NEW)
+            if ((int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.UADocSrv && _mode == DlgAddEditServerMode.NEW)
                 this.ubtnOk.Enabled = false;
 
            
@@ -303,7 +303,7 @@ namespace Dralalio.UACommonDlg
                 // An ART outside these three cases leaves ret false and reports a failure.
                 switch ((WCFServerType)si.ART)
                 {
-                    case WCFServerType.JobSrv:
+                    case WCFServerType.WCFJobServer:
                         {
                             // A non-empty exMessage means the client could not be created. The
                             // test stops here without changing the OK state.
@@ -332,14 +332,14 @@ namespace Dralalio.UACommonDlg
                             break;
                         }
 
-                    case WCFServerType.WorkFlowSrv:
+                    case WCFServerType.WCFApproveServer:
                         {
                             ret = WorkflowManager.CheckWorkflowService(si);
 
                             break;
                         }
 
-                    case WCFServerType.DocSrv:
+                    case WCFServerType.UADocSrv:
                         {
                             // The client manager is disposed right after the Alive call.
                             using (UADocSrvClientManager<IUADocSrv> dcm = new UADocSrvClientManager<IUADocSrv>(si, _sClientID))
@@ -371,7 +371,7 @@ namespace Dralalio.UACommonDlg
 
                 // Only an exception disables OK, and only for a document server, matching the rule
                 // that a new document server needs a passed test before saving.
-                if (si.ART == (int)WCFServerType.DocSrv)
+                if (si.ART == (int)WCFServerType.UADocSrv)
                     ubtnOk.Enabled = false;
             }
         }
@@ -380,19 +380,19 @@ namespace Dralalio.UACommonDlg
         private void uteHost_TextChanged(object sender, EventArgs e)
         {
             // SelectedItem is checked for null because this can fire before a type is selected.
-            if (this.uceType.SelectedItem != null && (int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.DocSrv && _mode == DlgAddEditServerMode.NEW)
+            if (this.uceType.SelectedItem != null && (int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.UADocSrv && _mode == DlgAddEditServerMode.NEW)
                 this.ubtnOk.Enabled = false;
         }
 
         private void unePort_ValueChanged(object sender, EventArgs e)
         {
-            if (this.uceType.SelectedItem != null && (int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.DocSrv && _mode == DlgAddEditServerMode.NEW)
+            if (this.uceType.SelectedItem != null && (int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.UADocSrv && _mode == DlgAddEditServerMode.NEW)
                 this.ubtnOk.Enabled = false;
         }
 
         private void uteFingerAbdruck_ValueChanged(object sender, EventArgs e)
         {
-            if (this.uceType.SelectedItem != null && (int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.DocSrv && _mode == DlgAddEditServerMode.NEW)
+            if (this.uceType.SelectedItem != null && (int)this.uceType.SelectedItem.DataValue == (int)WCFServerType.UADocSrv && _mode == DlgAddEditServerMode.NEW)
                 this.ubtnOk.Enabled = false;
         }
         #endregion

@@ -202,7 +202,7 @@ namespace Dralalio.UACommonDlg
                 }
             }
 
-            _jobSrvInfo = _SrvInfos.FirstOrDefault(f => f.ART == (int)UAManagement.Server.WCFServerType.JobServer);
+            _jobSrvInfo = _SrvInfos.FirstOrDefault(f => f.ART == (int)UAManagement.Server.WCFServerType.WCFJobServer);
 
             bool isAlive = false;
             if (_jobSrvInfo != null)
@@ -351,10 +351,10 @@ namespace Dralalio.UACommonDlg
                     if (sameServer != null)
                     {
                         string sArt = "";
-                        if (srvArt == WCFServerType.WorkflowServer)
+                        if (srvArt == WCFServerType.WCFApproveServer)
                             sArt = "WorkflowServer";
 
-                        if (srvArt == WCFServerType.JobServer)
+                        if (srvArt == WCFServerType.WCFJobServer)
                             sArt = "JobServer";
 
                         if (srvArt == WCFServerType.UADocSrv)
@@ -368,9 +368,9 @@ namespace Dralalio.UACommonDlg
 
                         switch (srvArt)
                         {
-                            case WCFServerType.JobServer:
+                            case WCFServerType.WCFJobServer:
                                 break;
-                            case WCFServerType.WorkflowServer:
+                            case WCFServerType.WCFApproveServer:
                                 break;
                             case WCFServerType.UADocSrv:
                                 using (UADocSrvClientManager<UADocSrv.IUADocSrvBase> manager =
@@ -426,7 +426,7 @@ namespace Dralalio.UACommonDlg
                 {
                     buttonEMail.Enabled = false;
 
-                    if (si.ART == (int)WCFServerType.JobServer)
+                    if (si.ART == (int)WCFServerType.WCFJobServer)
                     {
                         using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                         {
@@ -559,7 +559,7 @@ namespace Dralalio.UACommonDlg
                         row.Cells["UnboundServerInfoString"].Value = res.Error.ErrorMsg;
                     }
 
-                    if (si.ART == (int)WCFServerType.JobServer)
+                    if (si.ART == (int)WCFServerType.WCFJobServer)
                         btnEditJobServerConfigVars.Enabled = false;
 
                 }
@@ -568,7 +568,7 @@ namespace Dralalio.UACommonDlg
                     pic = Dralalio.UACommonDlg.Properties.Resources.StatusGruen3;
                     row.Cells["UnboundServerInfoString"].Value = "";
 
-                    if (si.ART == (int)WCFServerType.JobServer)
+                    if (si.ART == (int)WCFServerType.WCFJobServer)
                         btnEditJobServerConfigVars.Enabled = true;
                 }
 
@@ -591,10 +591,10 @@ namespace Dralalio.UACommonDlg
 
                     switch (si.ART)
                     {
-                        case (int)WCFServerType.JobServer:
+                        case (int)WCFServerType.WCFJobServer:
                             _SystemContext.Data.JobSrvAccessible = br.Result;
                             break;
-                        case (int)WCFServerType.WorkflowServer:
+                        case (int)WCFServerType.WCFApproveServer:
                             _SystemContext.Data.WFSrvAccessible = br.Result;
                             break;
                         case (int)WCFServerType.UADocSrv:
@@ -617,7 +617,7 @@ namespace Dralalio.UACommonDlg
         {
             ServerInfo si = GetSelectedServer();
 
-            if (si != null && si.ART != (int)(WCFServerType.JobServer))
+            if (si != null && si.ART != (int)(WCFServerType.WCFJobServer))
             {
                 btnPassword.Enabled = false;
                 btnReset.Enabled = false;
@@ -638,7 +638,7 @@ namespace Dralalio.UACommonDlg
             }
 
 
-            if (si != null && si.ART == (int)WCFServerType.JobServer)
+            if (si != null && si.ART == (int)WCFServerType.WCFJobServer)
             {
 
                 if (CheckServerLastResponse(si) == true)

@@ -76,7 +76,7 @@ namespace Dralalio.UACommonDlg
             {
                 switch (wcfType)
                 {
-                    case WCFServerType.JOBSERVER:
+                    case WCFServerType.WCFJobServer:
                         IServiceUA sv = Dralalio.UACommonUD.UAWCF.GetJobServerClient(si, out sErr);
 
                         if (sv != null && sv.UAConnectTest())
@@ -91,7 +91,7 @@ namespace Dralalio.UACommonDlg
 
                         break;
 
-                    case WCFServerType.APPROVESERVICE:
+                    case WCFServerType.WCFApproveServer:
                         IApproveService aservice = null;
 
                         try
@@ -133,7 +133,7 @@ namespace Dralalio.UACommonDlg
 
                         break;
 
-                    case WCFServerType.UADOCSERVER:
+                    case WCFServerType.UADocSrv:
                         using (UAManagement.UADocSrvClientManager<UADocSrv.IUADocSrv> mgr = new UAManagement.UADocSrvClientManager<UADocSrv.IUADocSrv>(si, sClientId))
                         {
                             try

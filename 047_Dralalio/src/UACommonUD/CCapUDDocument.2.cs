@@ -374,7 +374,7 @@ namespace Dralalio.UACommonUD
 
                                 if (string.IsNullOrWhiteSpace(sZiaro))
                                     continue;
-                                string maskConfigPath = UAManagement.Helpers.CHelpFunctions.GetValueFromSysPara("SYSTEM_StaticCustomMask", UAManagement.Helpers.CHelpFunctions.SysParaValueType.STR, baseContext.ConContext.ConnStrUD);
+                                string maskConfigPath = UAManagement.Helpers.CHelpFunctions.GetValueFromSysPara("SYSTEM_StaticCustomMask", UAManagement.Helpers.CHelpFunctions.SysParaValueType.CHAR_WERT, baseContext.ConContext.ConnStrUD);
                                 // Without a mask config, or for OEM SYVALIN, no mask filtering is
                                 // applied. The same happens when the configured file does not
                                 // exist.

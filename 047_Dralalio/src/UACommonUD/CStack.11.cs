@@ -323,10 +323,10 @@ namespace Dralalio.UACommonUD
             try
             {
                 // WCF der lokalen Pipeline ermitteln:
-                UAManagement.Server.ServerInfo s_info_lpl = UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.LPL, _SystemContext.Data.DBContext.DbType);
+                UAManagement.Server.ServerInfo s_info_lpl = UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFJobServer, _SystemContext.Data.DBContext.DbType);
                 UAWCF lpwcf = new UAWCF(s_info_lpl);
 
-                UAManagement.Server.ServerInfo s_info_wfc = UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WFC, _SystemContext.Data.DBContext.DbType);
+                UAManagement.Server.ServerInfo s_info_wfc = UAWCF.GetServerInfo(_SystemContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, _SystemContext.Data.DBContext.DbType);
                 bool bWfcAlive = false;
                 bool bLplAlive = false;
                 // No approver or a failing IsAlive call both count as "WFC not alive".
@@ -351,8 +351,8 @@ namespace Dralalio.UACommonUD
                 int iPos = 1;
                 this.BeginUpdate();// Wichtig für das vermeiden von doppelten Meldungen!
                 // The server type is not reset per job: when SYS_DMS_JOBS has no row for a job, it
-                // keeps the previous job's value, or WFC for the first job.
-                UAManagement.Server.WCFServerType iTypAcessed = UAManagement.Server.WCFServerType.WFC;
+                // keeps the previous job's value, or WCFApproveServer for the first job.
+                UAManagement.Server.WCFServerType iTypAcessed = UAManagement.Server.WCFServerType.WCFApproveServer;
                 if (bProgress)
                 {
                     if (_SystemContext.Resources != null && _SystemContext.Resources.ProgressInfo != null)
@@ -395,7 +395,7 @@ namespace Dralalio.UACommonUD
                     }
                     // WCF = API Wfc
                     // LPL = API kanzlei Service
-                    if (iTypAcessed == UAManagement.Server.WCFServerType.WFC)
+                    if (iTypAcessed == UAManagement.Server.WCFServerType.WCFApproveServer)
                     {
                         // Suppressed so that WFToStackExt raises no stack event of its own. The
                         // combined event is raised once at the end.
@@ -534,8 +534,8 @@ namespace Dralalio.UACommonUD
 
                             if (AfterInsertDMSProcess != null)
                             {
-                                // Only raised on this path, and always with server type LPL.
-                                AfterInsertDMSProcess(this, new AfterInsertDmsProcessEventArgs(jobFolder.Key, UAManagement.Server.WCFServerType.LPL, Guid, jobFolder.Value, arrHeftGuids));
+                                // Only raised on this path, and always with server type WCFJobServer.
+                                AfterInsertDMSProcess(this, new AfterInsertDmsProcessEventArgs(jobFolder.Key, UAManagement.Server.WCFServerType.WCFJobServer, Guid, jobFolder.Value, arrHeftGuids));
                             }
 
                             if (stack == null) throw new Exception("Stapel konnte nicht ausgewählt werden.");

@@ -371,7 +371,7 @@ namespace Dralalio.UACommonUD
             string[] heftIDs = UAManagement.Capture.Folder.GetHeftIDs(folderFromDB.Guid, con);
             if (null != AfterInsertDMSProcess)
             {
-                AfterInsertDMSProcess(this, new AfterInsertDmsProcessEventArgs(sWorkflowInstanzId, WCFServerType.UD, folderFromDB.StapelGuid, folderFromDB.Guid, heftIDs));
+                AfterInsertDMSProcess(this, new AfterInsertDmsProcessEventArgs(sWorkflowInstanzId, WCFServerType.WCFApproveServer, folderFromDB.StapelGuid, folderFromDB.Guid, heftIDs));
             }
             FolderChangedEventArgs eventFolder = null;
 
@@ -674,7 +674,7 @@ namespace Dralalio.UACommonUD
                         // The heft ids are read while the connection is still open, before the
                         // close below.
                         string[] heftIDs = UAManagement.Capture.Folder.GetHeftIDs(retResult.Result, conn);
-                        AfterInsertDMSProcess(this, new AfterInsertDmsProcessEventArgs(sWF_ID, WCFServerType.UD, oCStackImport.Guid, retResult.Result, heftIDs));
+                        AfterInsertDMSProcess(this, new AfterInsertDmsProcessEventArgs(sWF_ID, WCFServerType.WCFApproveServer, oCStackImport.Guid, retResult.Result, heftIDs));
                     }
                 }
                 if (conn.State == System.Data.ConnectionState.Open) conn.Close();

@@ -46,7 +46,7 @@ namespace Dralalio.UACommonUD
             {
                 string stackGuid = CSystemStackManager.GetSystemStackGuid(baseSystemContext, nModulEnum);
 
-                ServerInfo jobServerInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.Jobserver, baseSystemContext.ConContext.DbType);
+                ServerInfo jobServerInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
                 JobManager jobManager = new JobManager(jobServerInfo);
 
                 if (!jobManager.IsAlive)
@@ -187,7 +187,7 @@ namespace Dralalio.UACommonUD
             {
                 string stackGuid = CSystemStackManager.GetSystemStackGuid(baseSystemContext, nModulEnum);
 
-                ServerInfo jobServerInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.Jobserver, baseSystemContext.ConContext.DbType);
+                ServerInfo jobServerInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
                 JobManager jobManager = new JobManager(jobServerInfo);
 
                 if (!jobManager.IsAlive)
@@ -314,7 +314,7 @@ namespace Dralalio.UACommonUD
             KeyValuePair<string, string> back = new KeyValuePair<string, string>();
             try
             {
-                ServerInfo jobServerInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.Jobserver, baseSystemContext.ConContext.DbType);
+                ServerInfo jobServerInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
                 JobManager jobManager = new JobManager(jobServerInfo);
 
                 if (!jobManager.IsAlive)

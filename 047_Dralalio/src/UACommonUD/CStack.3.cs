@@ -32,7 +32,7 @@ namespace Dralalio.UACommonUD
             List<FolderChangedEventArgs> fcea = new List<FolderChangedEventArgs>();
             try
             {
-                ServerInfo serverInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.UA_JOB_SERVER, baseSystemContext.ConContext.DbType);
+                ServerInfo serverInfo = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
                 JobManager jobManager = new JobManager(serverInfo);
                 bool noAddfilesJob = true;
                 {

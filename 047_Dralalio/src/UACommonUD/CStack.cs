@@ -220,7 +220,7 @@ namespace Dralalio.UACommonUD
 
             // The job server is looked up through the UD connection string and database type on
             // each call.
-            var server = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.JOB_SERVER, baseSystemContext.ConContext.DbType);
+            var server = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
             var jobManager = new JobManager(server);
 
             // Reachability is checked before the shutdown state, so an unreachable server reports
@@ -308,7 +308,7 @@ namespace Dralalio.UACommonUD
             result.OLD_ID = sAffectedID;
             result.NODE_TYPE = (int)nodeType;
 
-            var server = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.JOB_SERVER, baseSystemContext.ConContext.DbType);
+            var server = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
             var jobManager = new JobManager(server);
 
             if(!jobManager.IsAlive)
@@ -427,7 +427,7 @@ namespace Dralalio.UACommonUD
                 }
                 else
                 {
-                    server = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.JOB_SERVER, baseSystemContext.ConContext.DbType);
+                    server = UAWCF.GetServerInfo(baseSystemContext.ConContext.ConnStrUD, WCFServerType.WCFJobServer, baseSystemContext.ConContext.DbType);
                 }
 
                 var jobManager = new JobManager(server);

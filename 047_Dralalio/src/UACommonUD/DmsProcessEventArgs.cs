@@ -72,9 +72,9 @@ namespace Dralalio.UACommonUD
         #region properties 
 
         /// <summary>
-        /// The Archiving default never survives, because both constructors assign serverTyp.
+        /// The NOT_SET default never survives, because both constructors assign serverTyp.
         /// </summary>
-        private WCFServerType _serverTyp = WCFServerType.Archiving;
+        private WCFServerType _serverTyp = WCFServerType.NOT_SET;
         public WCFServerType ServerTyp
         {
             get { return _serverTyp; }
@@ -142,7 +142,7 @@ namespace Dralalio.UACommonUD
             get { return _sID; }
         }
 
-        private WCFServerType _serverTyp = WCFServerType.Archiving;
+        private WCFServerType _serverTyp = WCFServerType.NOT_SET;
         public WCFServerType ServerTyp
         {
             get { return _serverTyp; }

@@ -154,13 +154,13 @@ namespace Dralalio.UACommonUD
                 // With no workflow or job server registered, the reachability checks and the job
                 // and workflow deletions are skipped. With at least one registered, the service
                 // must answer or the whole deletion stops below.
-                ServerInfo[] wfSrvs = Server.GetAllByType(WCFServerType.WORKFLOW, con);
+                ServerInfo[] wfSrvs = Server.GetAllByType(WCFServerType.WCFApproveServer, con);
                 if (wfSrvs.Length == 0)
                     bUseWorkflow = false;
                 else
                     bUseWorkflow = true;
 
-                ServerInfo[] jobSrvs = Server.GetAllByType(WCFServerType.JOB, con);
+                ServerInfo[] jobSrvs = Server.GetAllByType(WCFServerType.WCFJobServer, con);
                 if (jobSrvs.Length == 0)
                     bUseJob = false;
                 else

@@ -429,7 +429,7 @@ namespace Dralalio.UACommonUD
         {
             ServerInfo info = new ServerInfo();
             sInfo = "";
-            info.ART = (int)WCFServerType.UAService;
+            info.ART = (int)WCFServerType.WCFJobServer;
             info.BESCHR = "";
             info.FINGERABDRUCK = keydata.sCNAME;
             info.HOST = keydata.sOcrServer;
@@ -517,13 +517,13 @@ namespace Dralalio.UACommonUD
 
                 switch (srvType)
                 {
-                    case WCFServerType.UAService:
+                    case WCFServerType.WCFJobServer:
                         sGuid = "46e7d186684b48478f44dee1a74de46d";
                         nPort = 8001;
                         sDesc = "L1 Standard JobServer";
                         sName = "JobServer " + Environment.MachineName;
                         break;
-                    case WCFServerType.WFService:
+                    case WCFServerType.WCFApproveServer:
                         sGuid = "47c8d7eda2ea4c979af4e30d9defb02a";
                         nPort = 8000;
                         sDesc = "L1 Standard WFServer";
@@ -558,7 +558,7 @@ namespace Dralalio.UACommonUD
                     info.NAME = sName;
                     info.SECURITY = secure;
                     info.PORT = nPort;
-                    if(srvType == UAManagement.Server.WCFServerType.UAService)
+                    if(srvType == UAManagement.Server.WCFServerType.WCFJobServer)
                     {
                         info.USRNAME = "dralalio";
                         Blowfish bf = new Blowfish("<BLOWFISH_KEY>");
@@ -582,7 +582,7 @@ namespace Dralalio.UACommonUD
             ServerInfo info = null;
             string sInfo = string.Empty;
             DateTime? db_now = CDbFunctions.GetDBTime(dbTyp, con);
-            if (type == WCFServerType.WFService)
+            if (type == WCFServerType.WCFApproveServer)
             {
                 info = UAManagement.Server.Server.GetByType(type, con);
                 var srv = WorkflowManager.GetApproveService(info, out sInfo);
@@ -599,7 +599,7 @@ namespace Dralalio.UACommonUD
                 DateTime LAST_RESPONSE_EMPTY = new DateTime(1900, 1, 1);
                 foreach (ServerInfo srvInfo in srvs)
                 {
-                    if (srvInfo.ART != (int)WCFServerType.UAService) continue;
+                    if (srvInfo.ART != (int)WCFServerType.WCFJobServer) continue;
 
 
                     if (db_now != null && (srvInfo.LAST_RESPONSE == null || srvInfo.LAST_RESPONSE == LAST_RESPONSE_EMPTY || srvInfo.LAST_RESPONSE.Value.AddMilliseconds(600000) < db_now))
@@ -922,14 +922,14 @@ namespace Dralalio.UACommonUD
 
         public static IServiceUA GetJobServerClient(CDBContext dbContext)
         {
-            ServerInfo info = GetServerInfo(dbContext.ConnStrUD, WCFServerType.UAService, dbContext.DbType);
+            ServerInfo info = GetServerInfo(dbContext.ConnStrUD, WCFServerType.WCFJobServer, dbContext.DbType);
             string sInfo;
             return GetJobServerClient(info, out sInfo);
         }
 
         public static IServiceUA GetJobServerClient(CDBContext dbContext, out ServerInfo info)
         {
-            info = GetServerInfo(dbContext.ConnStrUD, WCFServerType.UAService, dbContext.DbType);
+            info = GetServerInfo(dbContext.ConnStrUD, WCFServerType.WCFJobServer, dbContext.DbType);
             string sInfo;
             return GetJobServerClient(info, out sInfo);
         }

@@ -1198,7 +1198,7 @@ namespace Dralalio.Context
                 {
                     odbcConnection.Open();
 
-                    ServerInfo oSrv = Server.GetByType(WCFServerType.VISWorkflowServer, odbcConnection);
+                    ServerInfo oSrv = Server.GetByType(WCFServerType.WCFApproveServer, odbcConnection);
 
                     _WFServExist = (oSrv.Error == null);
                     return _WFServExist.Value;

@@ -199,7 +199,7 @@ namespace Dralalio.Context
             UserInfo ui = GetUserByWinKtoName(winName, sConn);
             if (ui == null)
             {
-                string domain = GetValueFromSysPara("WIN_KTO_STD_DOMAIN", SysParaValueType.STRING, sConn);
+                string domain = GetValueFromSysPara("WIN_KTO_STD_DOMAIN", SysParaValueType.CHAR_WERT, sConn);
                 if (!string.IsNullOrEmpty(domain))
                 {
                     var winNamesplit = winName.Split('\\');

@@ -13,7 +13,7 @@ namespace common_cs.Reporter
     /// Writes status entries to a log file. Every write opens the file in append mode, creating it
     /// if needed, and closes it again.
     /// </summary>
-    public static class CReport
+    public static partial class CReport
     {
 
         private static String LogfileFullname = "";

@@ -849,9 +849,9 @@ namespace common_cs.WFJobManagment
                             row.PK_NR = -1;
                         }
 
-                        // For WF_SERVER jobs the source module is taken from WfModul; for other
+                        // For WCFApproveServer jobs the source module is taken from WfModul; for other
                         // server types it comes from the SOURCEMODUL column.
-                        if (row.SERVERTYP == WCFServerType.WF_SERVER)
+                        if (row.SERVERTYP == WCFServerType.WCFApproveServer)
                         {
                             row.SOURCEMODUL = (int)dataReader["WfModul"]; //19
                         }
@@ -1143,7 +1143,7 @@ namespace common_cs.WFJobManagment
                             row.PK_NR = -1;
                         }
 
-                        if (row.SERVERTYP == WCFServerType.WF_SERVER)
+                        if (row.SERVERTYP == WCFServerType.WCFApproveServer)
                         {
                             row.SOURCEMODUL = (int)dataReader["WfModul"];
                         }

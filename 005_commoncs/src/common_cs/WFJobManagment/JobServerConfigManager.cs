@@ -106,7 +106,7 @@ namespace common_cs.WFJobManagment
             JobServerData jobConfig = new JobServerData();
             if (System.IO.File.Exists(sIni))
             {
-                DBWCFJobServerData dbwcfData = new DBWCFJobServerData(WCFServerType.LocalServer);
+                DBWCFJobServerData dbwcfData = new DBWCFJobServerData(WCFServerType.WCFJobServer);
                 jobConfig.EndPoint = new EndPointConfigEntry();
                 jobConfig.EndPoint.Servername = dbwcfData.Servername;
                 jobConfig.EndPoint.Port = dbwcfData.Port;

@@ -328,7 +328,7 @@ namespace Dralalio.UACommon.SystemActivity
             workingJobID = null;
 
             var serverInfo = UAWCF.GetServerInfo(sysContext.Data.DBContext.ConnStrUD,
-                WCFServerType.Job, sysContext.Data.DBContext.DbType);
+                WCFServerType.WCFJobServer, sysContext.Data.DBContext.DbType);
 
             var dci = new DownloadableContentInfo
             {

@@ -74,7 +74,7 @@ namespace Dralalio.Wawi.CSV2Order
             odbcCon = CSV2OrderFilehandler.CreateOdbcConnection();
             _ActSystemContext = usedSysContext;
             odbcCon.Open();
-            _srvInfo = Server.GetByType(WCFServerType.ApproveService, odbcCon);
+            _srvInfo = Server.GetByType(WCFServerType.WCFApproveServer, odbcCon);
 
             WatcherTimer.Elapsed += WatcherTimer_Elapsed;
             // The interval is copied once here; changing IntervalTimer later does not change the

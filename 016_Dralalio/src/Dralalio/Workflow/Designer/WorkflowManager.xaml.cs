@@ -67,11 +67,11 @@ namespace Dralalio.Workflow.Designer
             _sysContext = new CSystemContext(false);
 
             this.InitializeComponent();
-            serverConfig = new DBWCFJobServerData(UAManagement.Server.WCFServerType.UAWorkflow);
+            serverConfig = new DBWCFJobServerData(UAManagement.Server.WCFServerType.WCFApproveServer);
             // Save stays disabled until a designer tab reports a model change or a dirty tab is
             // selected.
             WFSave.IsEnabled = false;
-            _servInfo = UAWCF.GetServerInfo(_sysContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.UAWorkflow, _sysContext.Data.DBContext.DbType);
+            _servInfo = UAWCF.GetServerInfo(_sysContext.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, _sysContext.Data.DBContext.DbType);
 
             // Kommandozeilen Parameter
             var org = Environment.GetCommandLineArgs();

@@ -41,7 +41,7 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
                 _uas = WorkflowManager.GetApproveService(_serverInfo);
 
             _serverConfig = new common_cs.DBWCFJobServerData(
-                UAManagement.Server.WCFServerType.WorkflowServer);
+                UAManagement.Server.WCFServerType.WCFApproveServer);
 
             //Auf die CollectionChanged Methode registrieren
             CollectionChanged += new NotifyCollectionChangedEventHandler(CManageWorkflowEntity_CollectionChanged);

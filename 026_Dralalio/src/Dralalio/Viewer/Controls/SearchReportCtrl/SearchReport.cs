@@ -751,7 +751,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 			{
 				con.Open();
 
-				ServerInfo[] servers = Server.GetAllByType(WCFServerType.WorkflowServer, con);
+				ServerInfo[] servers = Server.GetAllByType(WCFServerType.WCFApproveServer, con);
 
 				// With no workflow server registered, the item is hidden whatever the ARO check
 				// decided.
