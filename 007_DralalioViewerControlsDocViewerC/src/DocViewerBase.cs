@@ -2343,9 +2343,9 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             if (ImageHelper.IsMultiTIFF(strFilename))
             {
                 if (Context.SystemContext != null)
-                    fils.AddRange(ImageHelper.ConvertMultiTiff(tempPath, strFilename, Context.SystemContext.Resources.ProgressInfo, AdjustColorType.Create_GrayScale_Bitmap));
+                    fils.AddRange(ImageHelper.ConvertMultiTiff(tempPath, strFilename, Context.SystemContext.Resources.ProgressInfo, AdjustColorType.Grayscale));
                 else
-                    fils.AddRange(ImageHelper.ConvertMultiTiff(tempPath, strFilename, AdjustColorType.Create_GrayScale_Bitmap));
+                    fils.AddRange(ImageHelper.ConvertMultiTiff(tempPath, strFilename, AdjustColorType.Grayscale));
             }
             else
             {

@@ -148,12 +148,12 @@ namespace UAServiceLib
                         if (sPngAndXml.Length > 2 && !string.IsNullOrEmpty(sPngAndXml[2]))
                         {
                             FileInfo xml = new FileInfo(sPath + "\\_ocrout\\" + sPngAndXml[2]);
-                            page.AddFileItem(xml, DOK_ART.OCR_XML, jobby.StrAbsender, con);
+                            page.AddFileItem(xml, DOK_ART.FULLTEXT, jobby.StrAbsender, con);
                         }
                         if (sPngAndXml.Length > 3 && !string.IsNullOrEmpty(sPngAndXml[3]))
                         {
                             FileInfo text = new FileInfo(sPath + "\\RDATA\\" + sPngAndXml[3]);
-                            page.AddFileItem(text, DOK_ART.REF_TXT, jobby.StrAbsender, con);
+                            page.AddFileItem(text, DOK_ART.RDATA, jobby.StrAbsender, con);
                         }
                         nCount++;
                     }

@@ -425,7 +425,7 @@ namespace UAServiceLib
         /// <param name="DataBytes">Byte-Array with Data from Client</param>
         public string UAGuidDataInPool(byte[] DataBytes, string strFullFileName)
         {
-            return UAGuidDataInPoolFromDokArt(DataBytes, strFullFileName, U_MAN.DOK_ART.DOK_ART_RAWDATA);
+            return UAGuidDataInPoolFromDokArt(DataBytes, strFullFileName, U_MAN.DOK_ART.DOC);
         }
 
         public string UAGuidDataInPoolFromDokArt(byte[] DataBytes, string strFullFileName, U_MAN.DOK_ART dokArt)
@@ -435,7 +435,7 @@ namespace UAServiceLib
             string sPath = "_ocrin";
             switch (dokArt)
             {
-                case U_MAN.DOK_ART.DOK_ART_RAWDATA:
+                case U_MAN.DOK_ART.DOC:
                     sPath = "_ocrin";
                     break;
                 case U_MAN.DOK_ART.DOK_ART_TEXT:
@@ -492,7 +492,7 @@ namespace UAServiceLib
             string strFileLocation = string.Empty;
             switch (dokArt)
             {
-                case U_MAN.DOK_ART.DOK_ART_RAWDATA:
+                case U_MAN.DOK_ART.DOC:
                     strFileLocation = this._SystemContext.Data.LoContext.LO_PATH + "\\_ocrin\\" + strGuid + ".tif";
                     break;
                 case U_MAN.DOK_ART.DOK_ART_TEXT:

@@ -243,9 +243,9 @@ or
 
                         // With no view flag set, nothing is visible, so an empty array is returned
                         // before any query runs.
-                        if (!_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbsendenderView) &&
-                            !_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.EmpfaengerView) &&
-                            !_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbholerView)
+                        if (!_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.Sended) &&
+                            !_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.Action) &&
+                            !_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.PickUp)
                             ) {
 
                             return new FulltextSearchResult[0];
@@ -253,7 +253,7 @@ or
 
                         // The view flags add up independently. A job matching several views
                         // appears once per view, since the list is not deduplicated.
-                        if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbholerView)) {
+                        if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.PickUp)) {
 
                             FulltextSearchResult[] runningWorkflowStellvertreter = GetRunningWorkflowsWithStellvertreterByFulltextSearch(sKuerzel, new AblageTyp[] { AblageTyp.Rechnungseingangsbuch, AblageTyp.Unides, AblageTyp.Unicapture }, _sysContext.Data.Fibu,
                                 sSearchString,
@@ -265,7 +265,7 @@ or
                             }
                         }
 
-                        if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.EmpfaengerView)) {
+                        if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.Action)) {
                             // This lookup takes no connection. It is given 16 and the date
                             // literals built above.
                             FulltextSearchResult[] invitedWorkflows = GetInvitedWorkflowsIdsByFulltext(sKuerzel, 16, 
@@ -279,7 +279,7 @@ or
                         }
 
 
-                        if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbsendenderView)) {
+                        if (_sysContext.Data.WorkflowMonitorRunningViewType.IsFlagIncluded(WorlflowMonitorViewTypes.Sended)) {
 
                             var sendedWorkflows = GetSendedWorkflowsFromRunnings(sKuerzel, 
                                 sSearchString,
@@ -326,7 +326,7 @@ or
 
                     }
                     // Archived workflows the user sent (ABSENDER) are tagged 4096.
-                    if (_sysContext.Data.WorkflowMonitorArchivedViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbsendenderView)) {
+                    if (_sysContext.Data.WorkflowMonitorArchivedViewType.IsFlagIncluded(WorlflowMonitorViewTypes.Sended)) {
 
                         runningWorkflowsCmd = new OdbcCommand("SELECT * FROM SYS_WF_ARC where ", con);
 
@@ -357,7 +357,7 @@ or
                         }
                     }
 
-                    if (_sysContext.Data.WorkflowMonitorArchivedViewType.IsFlagIncluded(WorlflowMonitorViewTypes.EmpfaengerView)) {
+                    if (_sysContext.Data.WorkflowMonitorArchivedViewType.IsFlagIncluded(WorlflowMonitorViewTypes.Action)) {
                         // Archived workflows the user decided on are found through
                         // SYS_WF_DECISIONS. The Kuerzel marker sits in the subquery, so it is
                         // bound first, before any CONTAINS marker.
@@ -394,7 +394,7 @@ right join
 
                     // Archived workflows where the user is ABHOLER are tagged 16384. CONTAINS
                     // again precedes ABHOLER, so the search string is bound first.
-                    if (_sysContext.Data.WorkflowMonitorArchivedViewType.IsFlagIncluded(WorlflowMonitorViewTypes.AbholerView)) {
+                    if (_sysContext.Data.WorkflowMonitorArchivedViewType.IsFlagIncluded(WorlflowMonitorViewTypes.PickUp)) {
 
                         runningWorkflowsCmd = new OdbcCommand("SELECT * FROM SYS_WF_ARC where ", con);
                         if (string.IsNullOrWhiteSpace(sSearchString)) {

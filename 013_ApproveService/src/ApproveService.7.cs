@@ -113,7 +113,7 @@ namespace ApproveService
                     var version = Assembly.GetExecutingAssembly().GetName().Version;
                     // A failure to record the module version is only logged as a warning and does
                     // not stop the service from starting.
-                    var res = UAManagement.SystemClasses.SysModulVersion.InsertOrUpdate(UAManagement.UniarchModulInternal.ApproveService, version, _sysContext.Data.DBContext.DbType, connDb);
+                    var res = UAManagement.SystemClasses.SysModulVersion.InsertOrUpdate(UAManagement.UniarchModulInternal.WF_SRV, version, _sysContext.Data.DBContext.DbType, connDb);
                     if (res.Error != null)
                         UAManagement.Logging.LogPool.Get(UAManagement.Logging.ProductName.UAInfoService).WriteLogEntry(UAManagement.Logging.LogEntryType.eWarning, string.Format("Fehler beim Aktualisieren des Modulversion-Strings in der Datenbank."));
                 }
@@ -199,7 +199,7 @@ namespace ApproveService
                     removePostback.Parameters.AddWithValue("", DBNull.Value);
                     removePostback.Parameters.AddWithValue("", "Wareneingang erfolgt");
                     removePostback.Parameters.AddWithValue("", DBNull.Value);
-                    removePostback.Parameters.AddWithValue("", (int)WaWiTriggerType.eDocument);
+                    removePostback.Parameters.AddWithValue("", (int)WaWiTriggerType.OrderArrived);
                     removePostback.Parameters.AddWithValue("", sTriggerKey);
                     removePostback.Parameters.AddWithValue("", (int)_TriggerType);
                     removePostback.Parameters.AddWithValue("", nMandNr);
@@ -260,7 +260,7 @@ namespace ApproveService
                     removePostback.Parameters.AddWithValue("", DBNull.Value);
                     removePostback.Parameters.AddWithValue("", "Wareneingang erfolgt");
                     removePostback.Parameters.AddWithValue("", DBNull.Value);
-                    removePostback.Parameters.AddWithValue("", (int)WaWiTriggerType.eDocument);
+                    removePostback.Parameters.AddWithValue("", (int)WaWiTriggerType.OrderArrived);
                     removePostback.Parameters.AddWithValue("", sTriggerKey);
                     removePostback.Parameters.AddWithValue("", (int)triggerTyp);
                     removePostback.ExecuteNonQuery();
@@ -424,7 +424,7 @@ namespace ApproveService
 
                 foreach (string jobId in jobIdList)
                 {
-                    UAManagement.StringResult deleteResult = DeletePostBack(jobId, null, "Rückstellungszeitraum abgelaufen", WaWiTriggerType.eTime, conUnides);
+                    UAManagement.StringResult deleteResult = DeletePostBack(jobId, null, "Rückstellungszeitraum abgelaufen", WaWiTriggerType.TimeElapsed, conUnides);
                     if (deleteResult.Error != null)
                         Console.WriteLine(string.Format("Fehler beim Löschen der Rückstellung.\nDetails : InstanzId : {0} - Fehler : {1}", jobId, deleteResult.Error.ErrorMsg));
                     else

@@ -718,7 +718,7 @@ namespace ApproveService
                             if (info.SOURCEMODUL == 0)
                                 modulInternal = UniarchModulInternal.UD;
                             else
-                                modulInternal = UniarchModulInternal.Archiv;
+                                modulInternal = UniarchModulInternal.AM;
                             CLogger.SetDbLogger(new CDBEventLogger(_sysContext.Data.DBContext.ConnStrUD, sKuerzel, sSiUserName, modulInternal));
                             CLogger.WriteDBLogEntry(LogEntryType.INFORMATION, modulInternal, sKuerzel, sSiUserName, PROT_ART.UDMODULE, infoString);
                             CLogger.CloseDBLogger();

@@ -317,7 +317,7 @@ namespace ApproveService
 
                                     if (oPage.FullTextFile != null)
                                     {
-                                        bResult = TransferFile(sPageId, oPage.FullTextFile, DOK_ART.OCR_Information, jobData.StrAbsender, jobManager);
+                                        bResult = TransferFile(sPageId, oPage.FullTextFile, DOK_ART.FULLTEXT, jobData.StrAbsender, jobManager);
                                     }
 
                                     if (!bResult && oPage.FullTextFile != null)

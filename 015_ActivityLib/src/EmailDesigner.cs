@@ -128,8 +128,8 @@ namespace ActivityLib
                 var txtPasswd = ((ContentPresenter)this.MainContentPresenter).ContentTemplate.FindName("passwordBox1", this.MainContentPresenter) as TextBox;
 
 
-                // Only AUTH_TYPE.Keine disables the login fields; every other value enables them.
-                if (((UAManagement.AUTH_TYPE)cbAuth.SelectedItem) == UAManagement.AUTH_TYPE.Keine)
+                // Only AUTH_TYPE.NONE disables the login fields; every other value enables them.
+                if (((UAManagement.AUTH_TYPE)cbAuth.SelectedItem) == UAManagement.AUTH_TYPE.NONE)
                 {
                     if (txtUsername != null)
                     {

@@ -127,7 +127,7 @@ namespace ActivityLib
         /// Authentifizierungstyp
         /// </summary>
         [RequiredArgument]
-        [DefaultValue(UAManagement.AUTH_TYPE.Keine)]
+        [DefaultValue(UAManagement.AUTH_TYPE.NONE)]
         public AUTH_TYPE Authentifizierung { get; set; }
 
         private ReceiverType _ReceiverTyp = ReceiverType.Benutzer;
@@ -278,9 +278,9 @@ namespace ActivityLib
                     {
                         message.ReplyToList.Add(new MailAddress(sSenderAdress));
                     }
-                    // Credentials are set only for AUTH_TYPE.Login; with any other value the
+                    // Credentials are set only for AUTH_TYPE.AUTH_LOGIN; with any other value the
                     // client sends without setting credentials.
-                    if (Authentifizierung.Equals(AUTH_TYPE.Login))
+                    if (Authentifizierung.Equals(AUTH_TYPE.AUTH_LOGIN))
                     {
                         NetworkCredential credential = new NetworkCredential();
                         credential.UserName = Username;

@@ -78,7 +78,7 @@ namespace ActivityLib
         /// Used only when EnableStandardSMTPHost is false; Basic applies Username and the decrypted
         /// Passwd.
         /// </summary>
-        private AUTH_TYPE _Authentifizierung = AUTH_TYPE.AUTH_TYPE_NONE;
+        private AUTH_TYPE _Authentifizierung = AUTH_TYPE.NONE;
         private ReceiverType _ReceiverTyp = ReceiverType.Receiver_User;
         private ReceiverType _ReceiverTypCC = ReceiverType.Receiver_User;
         private ReceiverTypeSimple _ReceiverTypFrom = ReceiverTypeSimple.Receiver_User;
@@ -190,7 +190,7 @@ namespace ActivityLib
 
         [Browsable(false)]
         [RequiredArgument]
-        [DefaultValue(AUTH_TYPE.AUTH_TYPE_NONE)]
+        [DefaultValue(AUTH_TYPE.NONE)]
         public AUTH_TYPE Authentifizierung { get { return _Authentifizierung; } set { _Authentifizierung = value; } }
 
         [RequiredArgument]
@@ -550,7 +550,7 @@ namespace ActivityLib
                         if (conUnides.State == ConnectionState.Closed)
                             conUnides.Open();
                         SMTPSettingsInfo stInfo = UAManagement.Server.SMTPSettings.GetInfo(conUnides);
-                        if (stInfo.AuthType.Equals(AUTH_TYPE.AUTH_TYPE_BASIC))
+                        if (stInfo.AuthType.Equals(AUTH_TYPE.AUTH_LOGIN))
                         {
                             System.Net.NetworkCredential networkCred = new System.Net.NetworkCredential();
                             networkCred.UserName = stInfo.SMTPUSERNAME;
@@ -563,7 +563,7 @@ namespace ActivityLib
                     }
                     else
                     {
-                        if (Authentifizierung.Equals(AUTH_TYPE.AUTH_TYPE_BASIC))
+                        if (Authentifizierung.Equals(AUTH_TYPE.AUTH_LOGIN))
                         {
                             System.Net.NetworkCredential networkCred = new System.Net.NetworkCredential();
                             string sPasswd = string.Empty;

@@ -1110,7 +1110,7 @@ namespace UAJCService
                     {
                         LogWriter.Write(sTempJob, string.Format("Multitiff Datei wird verarbeitet : {0}", Path.GetFileName(p.File)));
 
-                        lsFiles = ImageHelper.ConvertMultiTiff(sTempOutputDirectory, p.File, AdjustColorType.SetBlackAndWhiteThreshold);
+                        lsFiles = ImageHelper.ConvertMultiTiff(sTempOutputDirectory, p.File, AdjustColorType.Monochrome);
 
                         if (lsFiles.Count > 0)
                         {

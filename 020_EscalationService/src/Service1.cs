@@ -12,7 +12,7 @@ using UAManagement.Context;
 
 namespace EscalationService
 {
-    public class EscalationService : ServiceBase
+    public partial class EscalationService : ServiceBase
     {
         private UAEscalationService _es;
         private static AutoResetEvent _waitHandler;
@@ -195,7 +195,7 @@ namespace EscalationService
                     Version ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
                     var ret = UAManagement.SystemClasses.SysModulVersion.InsertOrUpdate(
-                        UAManagement.UniarchModulInternal.EskalationsDienst, 
+                        UAManagement.UniarchModulInternal.ESC_SRV, 
                         ver,
                         _baseSystemContext.ConContext.DbType,
                         conn);

@@ -542,7 +542,7 @@ namespace Types {
             CBaseSystemContext ctx = new CBaseSystemContext();
             Status status = ctx.DbStatus;
             ObservableCollection<string> oRetStatus = new ObservableCollection<string>();
-            if (status != Status.NOERROR)
+            if (status != Status.OK)
                 return oRetStatus;
 
             OdbcConnection con = new OdbcConnection(ctx.ConContext.ConnStrUD);
@@ -575,7 +575,7 @@ namespace Types {
             CBaseSystemContext ctx = new CBaseSystemContext();
             Status status = ctx.DbStatus;
             ObservableCollection<UserInfo> oRetUser = new ObservableCollection<UserInfo>();
-            if (status != Status.NOERROR)
+            if (status != Status.OK)
                 return oRetUser;
             
             OdbcConnection con = new OdbcConnection(ctx.ConContext.ConnStrUD);
@@ -618,7 +618,7 @@ namespace Types {
             CBaseSystemContext ctx = new CBaseSystemContext();
             Status status = ctx.DbStatus;
             ObservableCollection<GruppenInfo> oRetGruppen = new ObservableCollection<GruppenInfo>();
-            if (status != Status.NOERROR)
+            if (status != Status.OK)
                 return oRetGruppen;
 
             OdbcConnection con = new OdbcConnection(ctx.ConContext.ConnStrUD);

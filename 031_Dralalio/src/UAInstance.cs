@@ -674,7 +674,7 @@ namespace Dralalio
         private static int CreateAutoAnlage(string herstellerID, string strInternKuerzel, OdbcConnection conn)
         {
             string gName = "Auto_Anlage";
-            FENSAREX.Gruppe.Create(gName, null, null, conn, GroupTypes.Adminstrativ);
+            FENSAREX.Gruppe.Create(gName, null, null, conn, GroupTypes.SystemGroup);
             FENSAREX.Gruppe.AddUser(gName, strInternKuerzel, conn);
             return 0;
         }

@@ -211,7 +211,7 @@ namespace Dralalio
                 // The filter can be bypassed by typing a file name, so the extensions are checked
                 // again. If any file fails, nothing is added.
                 if (!CHelpFunctions.HasFileValidExtension(dlg.FileNames, fileExtensions))
-                    return FileOperationResult.FileTypeNotValid;
+                    return FileOperationResult.BAD_EXTENSION;
 
                 Application.DoEvents();
 

@@ -668,8 +668,8 @@ namespace Dralalio
 				// account.
 				if (kontonr != 0 && _ExternFibu != null)
 				{
-					Dralalio.UACommonUD.Konten.CPersonenkonto kreditorenkonto = _ExternFibu.Konten.GetPersonenkonto(kontonr, UAManagement.CAbgleich.KontoTyp.KREDITOR);
-					Dralalio.UACommonUD.Konten.CPersonenkonto debitorenkonto = _ExternFibu.Konten.GetPersonenkonto(kontonr, UAManagement.CAbgleich.KontoTyp.DEBITOR);
+					Dralalio.UACommonUD.Konten.CPersonenkonto kreditorenkonto = _ExternFibu.Konten.GetPersonenkonto(kontonr, UAManagement.CAbgleich.KontoTyp.Kreditor);
+					Dralalio.UACommonUD.Konten.CPersonenkonto debitorenkonto = _ExternFibu.Konten.GetPersonenkonto(kontonr, UAManagement.CAbgleich.KontoTyp.Debitor);
 
 					// Which field receives the number depends on whether it exists as a creditor
 					// account, a debtor account or both. If it is neither, the creditor selection

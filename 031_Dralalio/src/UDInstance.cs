@@ -490,7 +490,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                 stapel.StackType = StackTypes.SYSTEM;
                 folder = new CFolder(null, "Archivanalyse", stapel.Guid, 1, stapel, UniarchModul.UM_DOCAKT) { FolderType = FolderTypes.Unbound };
                 stapel.AddFolder(folder, -1);
-                document = folder.GetAsCCapUDDocumentExt(udDocument, "DocAnalyse", true, AdjustColorType.Auto, AdjustColorType.BlackWhite, false);
+                document = folder.GetAsCCapUDDocumentExt(udDocument, "DocAnalyse", true, AdjustColorType.Auto, AdjustColorType.Monochrome, false);
                 // A null document still yields an UnboundFolder; only the AddDocument call is
                 // skipped.
                 if (document != null)

@@ -576,7 +576,7 @@ namespace Dralalio.Thmb
 
                         // The portfolio is built by the external PFCtr program from every file in
                         // tempPath. The result code is then shown to the user.
-                        UAManagement.CreatePDFPortfolioRetCodes ret = common_cs.CHelpers.StartPFCreateExe(strPfPath, tempPath, strPath, this.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.DontChange);
+                        UAManagement.CreatePDFPortfolioRetCodes ret = common_cs.CHelpers.StartPFCreateExe(strPfPath, tempPath, strPath, this.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.None);
                         this.Context.SystemContext.Resources.ProgressInfo.Step(-1, strPfPath, true);
 
                         if (Directory.Exists(tempPath))
@@ -691,7 +691,7 @@ namespace Dralalio.Thmb
 
                         string strPfPath = Path.Combine(strPath, this.GetPDFPortfolioName(null));
 
-                        UAManagement.CreatePDFPortfolioRetCodes ret = common_cs.CHelpers.StartPFCreateExe(strPfPath, tempPath, strPath, this.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.DontChange);
+                        UAManagement.CreatePDFPortfolioRetCodes ret = common_cs.CHelpers.StartPFCreateExe(strPfPath, tempPath, strPath, this.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.None);
                         this.Context.SystemContext.Resources.ProgressInfo.Step(-1, strPfPath, true);
 
                         if (Directory.Exists(tempPath))

@@ -101,7 +101,7 @@ namespace Dralalio.Thmb
                             {
                                 // The portfolio is built from all files in sTempDirectory, so that
                                 // folder must hold only the generated PDFs at this point.
-                                UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(strTempPDFPortfolioFilename, sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.none);
+                                UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(strTempPDFPortfolioFilename, sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.None);
                                 this.Context.SystemContext.Resources.ProgressInfo.Step(-1, strTempPDFPortfolioFilename, true);
 
                                 //Temp-Verzeichnis löschen
@@ -143,7 +143,7 @@ namespace Dralalio.Thmb
                             foreach (CCapUDDocument doc in item.ItemCollection)
                             {
                                 // Every document counts as an attempt, and only those whose
-                                // portfolio returns error_none count as successes. The message
+                                // portfolio returns OK count as successes. The message
                                 // reports successes over attempts, e.g. 4/5.
                                 iPDPHeftungCount++;
                                 if (BuildUCPDFPortfolioFromDocID(sOutputPath, bWithAnnoBranding, doc, false))
@@ -205,7 +205,7 @@ namespace Dralalio.Thmb
 
                         BuildUDHeftungPDFFromDocIds(sTempDirectory, bWithAnnoBranding, aDocIds, false);
                         String strTempPDFPortfolioFilename = Path.Combine(sOutputPath,GetPDFPortfolioName(_folderSelected.Name));
-                        UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(strTempPDFPortfolioFilename, sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.none);
+                        UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(strTempPDFPortfolioFilename, sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.None);
 
                         this.Context.SystemContext.Resources.ProgressInfo.Step(-1, strTempPDFPortfolioFilename, true);
 
@@ -308,7 +308,7 @@ namespace Dralalio.Thmb
                         // given 2 steps.
                         BuildUDHeftungPDFFromDocIds(sTempDirectory, bWithAnnoBranding, aDocIds, true);
                         String strTempPDFPortfolioFilename = Path.Combine(sOutputPath,GetPDFPortfolioName(_doc.Name));
-                        UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(strTempPDFPortfolioFilename, sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.none);
+                        UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(strTempPDFPortfolioFilename, sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.None);
 
                         this.Context.SystemContext.Resources.ProgressInfo.Step(-1, strTempPDFPortfolioFilename, true);
 
@@ -359,7 +359,7 @@ namespace Dralalio.Thmb
         /// <summary>
         /// Builds one portfolio per document. Each page is converted or moved into a private
         /// scratch folder, and that folder is passed to the portfolio tool. The return value is
-        /// true only for error_none.
+        /// true only for OK.
         /// </summary>
         private bool BuildUCPDFPortfolioFromDocID(string sOutputPath, bool bWithAnnoBranding, CCapUDDocument doc, bool UseProgress1 = true)
         {
@@ -437,13 +437,13 @@ namespace Dralalio.Thmb
             // from being overwritten.
             UAManagement.CreatePDFPortfolioRetCodes _pCreatePDFPortfolioRetCodes = CHelpers.StartPFCreateExe(
                 Path.Combine(sOutputPath, UAManagement.Helpers.CHelpFunctions.GetFreeFileName(sOutputPath, GetPDFPortfolioName(doc.Name))),
-                sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.none);
+                sTempDirectory, sOutputPath, base.Context.SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, UAManagement.AdjustColorType.None);
  
             //Temp-Verzeichnis löschen
             if (Directory.Exists(sTempDirectory))
                 Directory.Delete(sTempDirectory, true);
 
-            if (_pCreatePDFPortfolioRetCodes == UAManagement.CreatePDFPortfolioRetCodes.error_none)
+            if (_pCreatePDFPortfolioRetCodes == UAManagement.CreatePDFPortfolioRetCodes.OK)
                 return true;
             else
                 return false;
@@ -562,11 +562,11 @@ namespace Dralalio.Thmb
         }
 
         /// <summary>
-        /// Any return code other than error_none is shown by its enum name.
+        /// Any return code other than OK is shown by its enum name.
         /// </summary>
         private void SpawnPDFPortfolioResults(String sOutputFilename, UAManagement.CreatePDFPortfolioRetCodes retCode)
         {
-            if (retCode == UAManagement.CreatePDFPortfolioRetCodes.error_none)
+            if (retCode == UAManagement.CreatePDFPortfolioRetCodes.OK)
             {
                 MessageBox.Show("PDF-Portfolio \"" + Path.GetFileName(sOutputFilename) + "\" wurde erfolgreich gespeichert.", "PDF-Portfolio", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }

@@ -251,7 +251,7 @@ namespace UAView
                 {
                     conn.Open();
 
-                    var updateInfo = SysModulVersion.InsertOrUpdate(UniarchModulInternal.UAView,
+                    var updateInfo = SysModulVersion.InsertOrUpdate(UniarchModulInternal.UA,
                         this.GetType().Assembly.GetName().Version, this._SystemContext.Data.DBContext.DbType,
                         conn);
                     // Only an Error reported in updateInfo is logged, and the form continues

@@ -519,7 +519,7 @@ namespace UAWebCommon
 
                 info = new FileInfo(Path.Combine(Path.GetDirectoryName(sVorlageDir), Path.GetFileNameWithoutExtension(sVorlageDir) + ".tif"));
                 if (info.Exists)
-                    tmpPage.AddFileItem(info, DOK_ART.THUMBS_Large, _sKuerzel);
+                    tmpPage.AddFileItem(info, DOK_ART.THUMB_VIEW, _sKuerzel);
 
                 string sAnnoFile = Path.Combine(Path.GetDirectoryName(sVorlageDir), Path.GetFileNameWithoutExtension(sVorlageDir) + ".ann");
 
@@ -1038,7 +1038,7 @@ namespace UAWebCommon
                 if (common_cs.ImageHelper.IsMultiTIFF(letSingleItem.FullName))
                 {
                     var tmpSplitFileNames = common_cs.ImageHelper.ConvertMultiTiff(sOrgRootDir,
-                        letSingleItem.FullName, AdjustColorType.BINARY);
+                        letSingleItem.FullName, AdjustColorType.Monochrome);
 
                     foreach (var singleFile in tmpSplitFileNames)
                     {
@@ -2963,7 +2963,7 @@ where SYS_DMS_HEFT.ID = ?";
                         if (!string.IsNullOrWhiteSpace(docDest.ARCHIVID) || docDest.STAT_EXP_DMS == (int)EditingState.LOCKED)
                         {
                             tmpResultOCR = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docDest.ID, NodeType.HEFTUNG,
-                                AutoJobType.OCR_AND_PAGE_RULES, _BaseSystemContext, null, null);
+                                AutoJobType.AUTO_OCR, _BaseSystemContext, null, null);
                         }
 
                         if (!bIsOldDocDeleted)
@@ -2972,7 +2972,7 @@ where SYS_DMS_HEFT.ID = ?";
                             {
                                 //Löschen nicht erfolgt, OCR erzwingen!
                                 tmpResultDMS = CStack.StartAutoJob(_sStackUID, _sKuerzel, nMandNr, modul, docSrcData.ID, NodeType.HEFTUNG,
-                            AutoJobType.OCR_AND_PAGE_RULES, _BaseSystemContext, null, null);
+                            AutoJobType.AUTO_OCR, _BaseSystemContext, null, null);
                             }
                         }
                         else

@@ -637,8 +637,8 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 CSachkonto sach = _ExternFibu.Konten.GetSachkonto(lval);
                 // When both exist, a general ledger account wins over a creditor, and a creditor
                 // wins over a debtor with the same number.
-                CPersonenkonto pers = _ExternFibu.Konten.GetPersonenkonto(lval, UAManagement.CAbgleich.KontoTyp.DEBITOR);
-                CPersonenkonto pers2 = _ExternFibu.Konten.GetPersonenkonto(lval, UAManagement.CAbgleich.KontoTyp.KREDITOR);
+                CPersonenkonto pers = _ExternFibu.Konten.GetPersonenkonto(lval, UAManagement.CAbgleich.KontoTyp.Debitor);
+                CPersonenkonto pers2 = _ExternFibu.Konten.GetPersonenkonto(lval, UAManagement.CAbgleich.KontoTyp.Kreditor);
                 if (sach != null)
                     desc = sach.StrBeschreibung;
                 else if (pers2 != null)

@@ -156,8 +156,8 @@ namespace Dralalio
                 sttSettings.ShowFibuDeleted = _Config.ShowFibuDeleted.Value;
 
             //UV System Felder
-            sttSettings.UVStandardFieldSettings = UV_SYSFIELDS.SYS_OLDALL; //Default;
-            // SYS_OLDALL applies unless WithSystemColumns supplied a non-null value.
+            sttSettings.UVStandardFieldSettings = UV_SYSFIELDS.All; //Default;
+            // All applies unless WithSystemColumns supplied a non-null value.
             if (_Config.SystemFields.HasValue)
                 sttSettings.UVStandardFieldSettings = _Config.SystemFields.Value;
 

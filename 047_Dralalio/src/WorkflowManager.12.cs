@@ -79,9 +79,9 @@ namespace Dralalio
                 }
             }
 
-            // In user-based rights mode the dialog is limited to the Mandant/Kanzlei/Betrieb of
+            // In Mandant rights mode the dialog is limited to the Mandant/Kanzlei/Betrieb of
             // the first UID only.
-            if (usrContext.Data.SystemContext.Data.WorkflowRightsActiveMode == WF_RIGHTS_MODE.UserBased)
+            if (usrContext.Data.SystemContext.Data.WorkflowRightsActiveMode == WF_RIGHTS_MODE.MANDANT_RIGHTS)
             {
                 using (Odbc.OdbcConnection con = new Odbc.OdbcConnection(_sysContext.Data.DBContext.ConnStrUD))
                 {

@@ -592,18 +592,18 @@ namespace Dralalio
         string sqlWhere = "";
         List<string> qlFilter = new List<string>();
         List<string> qlFilterParams = new List<string>();
-        if (CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Originator))
+        if (CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Sended))
         {
           qlFilter.Add("ABSENDER =?");
           qlFilterParams.Add(sAbsender);
         }
-        if (CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.ParticipatedInDecision))
+        if (CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Action))
         {
           // This filter uses the joined decision rows of this user, so it needs no parameter of
           // its own.
           qlFilter.Add("WF_DECISION.WF_INSTANCEID is not null");
         }
-        if (CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Recipient))
+        if (CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.PickUp))
         {
           qlFilter.Add("ABHOLER =?");
           qlFilterParams.Add(sAbsender);
@@ -632,9 +632,9 @@ namespace Dralalio
       }
 
       // With no view flag set, nothing is returned. This also applies to the admin view.
-      if(!CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Originator) &&
-         !CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.ParticipatedInDecision) &&
-         !CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Recipient))
+      if(!CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Sended) &&
+         !CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.Action) &&
+         !CExceptionExtension.IsFlagIncluded(_sysContext.Data.WorkflowMonitorArchivedViewType, WorlflowMonitorViewTypes.PickUp))
         {
         return lstWFs.ToArray();
       }

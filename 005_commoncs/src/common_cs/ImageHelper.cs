@@ -72,12 +72,12 @@ namespace common_cs
 
         }
 
-        public static List<String> ConvertMultiTiff(String strDestinationPath, String strMultiTiffFilename, AdjustColorType colorType = AdjustColorType.LeaveColor)
+        public static List<String> ConvertMultiTiff(String strDestinationPath, String strMultiTiffFilename, AdjustColorType colorType = AdjustColorType.None)
         {
             return ConvertMultiTiff(strDestinationPath, strMultiTiffFilename, null, colorType);
         }
 
-        public static List<String> ConvertMultiTiff(String strDestinationPath, String strMultiTiffFilename, IUAProgressInfo pi, AdjustColorType colorType = AdjustColorType.LeaveColor)
+        public static List<String> ConvertMultiTiff(String strDestinationPath, String strMultiTiffFilename, IUAProgressInfo pi, AdjustColorType colorType = AdjustColorType.None)
         {
             return ConvertMultiTiff(strDestinationPath, strMultiTiffFilename, TARGET_IMAGE_FORMAT.TIFF, pi, colorType);
         }
@@ -120,7 +120,7 @@ namespace common_cs
                 switch (adjustColorType)
                 {
 
-                    case AdjustColorType.LeaveColor:
+                    case AdjustColorType.None:
                         // A copy is made only when the target does not exist yet; an existing
                         // output file is left as it is.
                         if (!File.Exists(sOutPath))
@@ -146,7 +146,7 @@ namespace common_cs
                             eGDStatus = SaveByExtension(Imaging1, n_CurrentImage, sOutPath, Path.GetExtension(sInPath).Replace(".", "").ToUpper());
                         }
                         break;
-                    case AdjustColorType.BitonalHybridThreshold:
+                    case AdjustColorType.Monochrome:
                         // An image that is already bitonal is not written at all, and the status
                         // stays OK.
                         if (!Imaging1.IsBitonal(n_CurrentImage))
@@ -196,8 +196,8 @@ namespace common_cs
                 switch (adjustColorType)
                 {
 
-                    case AdjustColorType.LeaveColor:
-                        // LeaveColor and the already-grayscale case copy the file byte for byte,
+                    case AdjustColorType.None:
+                        // None and the already-grayscale case copy the file byte for byte,
                         // so the resize above is not written out; a copy onto itself is skipped.
                         if (sInPath != sOutPath)
                         {
@@ -231,7 +231,7 @@ namespace common_cs
                             eGDStatus = Imaging1.SaveAsTIFF(n_CurrentImage, sOutPath, TiffCompression.TiffCompressionCCITT4);
                         }
                         break;
-                    case AdjustColorType.BitonalHybridThreshold:
+                    case AdjustColorType.Monochrome:
                         {
                             // Bitonal conversion runs even when the image is already bitonal,
                             // unlike AdjustColorTypeOnPicture.
@@ -263,7 +263,7 @@ namespace common_cs
         /// <summary>
         /// Die Pages werden in Tiff gewandelt
         /// </summary>
-        public static List<String> ConvertMultiTiff(String strDestinationPath, String strMultiTiffFilename, TARGET_IMAGE_FORMAT targetImageFormat, IUAProgressInfo pi, AdjustColorType colorType = AdjustColorType.LeaveColor)
+        public static List<String> ConvertMultiTiff(String strDestinationPath, String strMultiTiffFilename, TARGET_IMAGE_FORMAT targetImageFormat, IUAProgressInfo pi, AdjustColorType colorType = AdjustColorType.None)
         {
             List<string> lstRet = new List<string>();
 
@@ -332,11 +332,11 @@ namespace common_cs
                         Imaging1.ConvertTo8BppGrayScale(n_CurrentImage);
                         break;
 
-                    case AdjustColorType.BitonalHybridThreshold:
+                    case AdjustColorType.Monochrome:
                         Imaging1.FxBlackNWhite(n_CurrentImage, BitonalReduction.HybridThreshold);
                         break;
 
-                    case AdjustColorType.LeaveColor:
+                    case AdjustColorType.None:
                         break;
                 }
 
@@ -362,19 +362,19 @@ namespace common_cs
         /// Returns List of filenames
         /// </summary>
         /// <param name="strPDFFilename"> Filename of pdffile to convert</param>
-        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, ref FileConverterReturnCodes fileConverterReturnCode, AdjustColorType colorType = AdjustColorType.BitonalHybridThreshold)
+        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, ref FileConverterReturnCodes fileConverterReturnCode, AdjustColorType colorType = AdjustColorType.Monochrome)
         {
             // Defaults: TIFF, no progress, GdPicture rendering, 5 minutes, all pages, no password
             // prompt.
             return ConvertPDF(strDestinationPath, strPDFFilename, TARGET_IMAGE_FORMAT.TIFF, null, null, ref fileConverterReturnCode, 5, 1, int.MaxValue, false, colorType);
         }
         public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, string sFileConverterExe,
-           int nTimeoutInMinutes, bool bAllowAskUserPwd, ref FileConverterReturnCodes fileConverterReturnCode, AdjustColorType colorType = AdjustColorType.BitonalHybridThreshold)
+           int nTimeoutInMinutes, bool bAllowAskUserPwd, ref FileConverterReturnCodes fileConverterReturnCode, AdjustColorType colorType = AdjustColorType.Monochrome)
         {
             return ConvertPDF(strDestinationPath, strPDFFilename, TARGET_IMAGE_FORMAT.TIFF, null, sFileConverterExe, ref fileConverterReturnCode, nTimeoutInMinutes, 1, int.MaxValue, bAllowAskUserPwd, colorType);
         }
         public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, string sFileConverterExe,
-          int nTimeoutInMinutes,  ref FileConverterReturnCodes fileConverterReturnCode, AdjustColorType colorType = AdjustColorType.BitonalHybridThreshold)
+          int nTimeoutInMinutes,  ref FileConverterReturnCodes fileConverterReturnCode, AdjustColorType colorType = AdjustColorType.Monochrome)
         {
             return ConvertPDF(strDestinationPath, strPDFFilename, TARGET_IMAGE_FORMAT.TIFF, null, sFileConverterExe, ref fileConverterReturnCode, nTimeoutInMinutes, 1, int.MaxValue, false, colorType);
         }
@@ -382,7 +382,7 @@ namespace common_cs
         public static AdjustColorType GetAutoColorTypeFromFile(string sFile, ref int nRetCode, int nTimeoutInMinutes)
         {
             // Returned unchanged when the detector exe does not exist.
-            AdjustColorType eRet = AdjustColorType.BitonalHybridThreshold;
+            AdjustColorType eRet = AdjustColorType.Monochrome;
             
             Dralalio.Context.Exes AppExes = new Dralalio.Context.Exes(CHelpFunctions.GetBririvanIniPath());
             if (File.Exists(AppExes.UAColorDetector))
@@ -442,7 +442,7 @@ namespace common_cs
                 {
                     // The detector's exit code is cast directly to AdjustColorType, so its codes
                     // must match the numeric values of that enum. A negative code keeps the
-                    // default BitonalHybridThreshold.
+                    // default Monochrome.
                     eRet = (AdjustColorType)p.ExitCode;
                 }
                 if (!p.HasExited)
@@ -468,7 +468,7 @@ namespace common_cs
         /// Returns List of filenames
         /// </summary>
         /// <param name="strPDFFilename"> Filename of pdffile to convert</param>
-        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, string sFileConverterExe, ref FileConverterReturnCodes fileConverterReturnCode, bool bAllowAskUserPwd = false, AdjustColorType colorType = AdjustColorType.BitonalHybridThreshold)
+        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, string sFileConverterExe, ref FileConverterReturnCodes fileConverterReturnCode, bool bAllowAskUserPwd = false, AdjustColorType colorType = AdjustColorType.Monochrome)
         {
             return ConvertPDF(strDestinationPath, strPDFFilename, TARGET_IMAGE_FORMAT.TIFF, null, sFileConverterExe, ref fileConverterReturnCode, 5, 1, int.MaxValue, bAllowAskUserPwd, colorType);
         }
@@ -480,7 +480,7 @@ namespace common_cs
         /// </summary>
         /// <param name="pi"> IProgressinfo muss Threadsave sein.</param>
         /// <param name="bAllowAskUserPwd"> Wenn true wird UAPasswordInput geöffnet wenn die pdf-Datei geschützt ist.</param>
-        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, TARGET_IMAGE_FORMAT targetImageFormat, IUAProgressInfo pi, ref FileConverterReturnCodes fileConverterReturnCode, bool bAllowAskUserPwd = false, AdjustColorType colorType = AdjustColorType.BitonalHybridThreshold)
+        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, TARGET_IMAGE_FORMAT targetImageFormat, IUAProgressInfo pi, ref FileConverterReturnCodes fileConverterReturnCode, bool bAllowAskUserPwd = false, AdjustColorType colorType = AdjustColorType.Monochrome)
         {
             return ConvertPDF(strDestinationPath, strPDFFilename, targetImageFormat, pi, null, ref fileConverterReturnCode, 5, 1, int.MaxValue, bAllowAskUserPwd, colorType);
         }
@@ -491,12 +491,12 @@ namespace common_cs
         /// Ein Rückgabecode in fileConverterReturnCode wird gesetzt.
         /// </summary>
         /// <param name="bAllowAskUserPwd"> Wenn true wird UAPasswordInput geöffnet wenn die pdf-Datei geschützt ist.Wenn die Exe das Passwort nicht kennt</param>
-        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, TARGET_IMAGE_FORMAT targetImageFormat, IUAProgressInfo pi, string sFileConverterExe, ref FileConverterReturnCodes fileConverterReturnCode, int nTimeoutInMinutes = 5, int iPageFromIdx = 1, int iPageToIdx = Int32.MaxValue, bool bAllowAskUserPwd = false, AdjustColorType colorType = AdjustColorType.BitonalHybridThreshold)
+        public static List<String> ConvertPDF(String strDestinationPath, String strPDFFilename, TARGET_IMAGE_FORMAT targetImageFormat, IUAProgressInfo pi, string sFileConverterExe, ref FileConverterReturnCodes fileConverterReturnCode, int nTimeoutInMinutes = 5, int iPageFromIdx = 1, int iPageToIdx = Int32.MaxValue, bool bAllowAskUserPwd = false, AdjustColorType colorType = AdjustColorType.Monochrome)
         {
             List<string> lstRet = new List<string>();
             // Starts out as success; only the GdPicture password failure or the external exit code
             // overwrite it.
-            fileConverterReturnCode = FileConverterReturnCodes.SuccessTIFF;
+            fileConverterReturnCode = FileConverterReturnCodes.OK;
             if (!Directory.Exists(strDestinationPath))
             {
                 Directory.CreateDirectory(strDestinationPath);
@@ -615,11 +615,11 @@ namespace common_cs
                             Imaging1.ConvertTo8BppGrayScale(imageId);
                             break;
 
-                        case AdjustColorType.BitonalHybridThreshold:
+                        case AdjustColorType.Monochrome:
                             Imaging1.FxBlackNWhite(imageId, BitonalReduction.HybridThreshold);
                             break;
 
-                        case AdjustColorType.LeaveColor:
+                        case AdjustColorType.None:
                             break;
                             
                     }
@@ -806,7 +806,7 @@ namespace common_cs
                 switch (adjustColorType)
                 {
 
-                    case AdjustColorType.LeaveColor:
+                    case AdjustColorType.None:
 
                         eGDStatus = Imaging1.SaveAsTIFF(n_CurrentImage, sOutPath, TiffCompression.TiffCompressionCCITT4);
                         break;
@@ -828,7 +828,7 @@ namespace common_cs
                             eGDStatus = Imaging1.SaveAsTIFF(n_CurrentImage, sOutPath, TiffCompression.TiffCompressionCCITT4);
                         }
                         break;
-                    case AdjustColorType.BitonalHybridThreshold:
+                    case AdjustColorType.Monochrome:
                         {
                             Imaging1.FxBlackNWhite(n_CurrentImage, BitonalReduction.HybridThreshold);
                             float resV = Imaging1.GetVerticalResolution(n_CurrentImage);
@@ -1087,7 +1087,7 @@ namespace common_cs
             if (Path.GetExtension(filename).Replace(".", "").ToUpper() != "PDF")
                 return false;
             Dralalio.Context.Exes AppExes = new Dralalio.Context.Exes(CHelpFunctions.GetBririvanIniPath());
-            PFExtReturnCodes eRet = PFExtReturnCodes._Err_Not_PDFPortfolio;
+            PFExtReturnCodes eRet = PFExtReturnCodes.NO_PDF_PORTFOLIO;
             if (File.Exists(AppExes.PFExt))
             {
                 
@@ -1097,9 +1097,9 @@ namespace common_cs
                 // created or deleted here.
                 eRet = CHelpers.StartPFExtExtractExe4PortFolioCheck(filename, sOutputPath, AppExes.PFExt, 5);
             }
-            // Both portfolio codes count as a portfolio, including one whose PDF pages were not
-            // found.
-            return (eRet == PFExtReturnCodes._Err_PDFPortfolio || eRet == PFExtReturnCodes._Err_PDFPortfolio_PDFPagesNotFound);
+            // Both portfolio codes count as a portfolio, including one whose embedded files could not
+            // be decrypted.
+            return (eRet == PFExtReturnCodes.IS_PDF_PORTFOLIO || eRet == PFExtReturnCodes.PDF_PORTFOLIO_EMBEDDED_FILE_DECRYPTION_FAILED);
         }
 
         public static bool IsOrientationDiffrent(String filename)
@@ -1339,11 +1339,11 @@ namespace common_cs
             {
 
                 FileInfo fi = new FileInfo(sPDFFilename);
-                // An empty file is reported as not viewable before the PDF library is called; a
-                // missing file throws here and ends up as NotPDF.
+                // An empty file is reported as having no size before the PDF library is called; a
+                // missing file throws here and ends up as OpenFailed.
                 if (fi.Length == 0)
                 {
-                    ret.Result = FileValidationResult.ViewNotPossible;
+                    ret.Result = FileValidationResult.NoFileSize;
                     return ret;
                 }
                 LicenseManager lm = new LicenseManager();
@@ -1351,25 +1351,25 @@ namespace common_cs
                 GdPicture.GdPicturePDF pdf = new GdPicture.GdPicturePDF();
                 if (pdf.LoadFromFile(sPDFFilename, false) != GdPictureStatus.OK)
                 {
-                    ret.Result = FileValidationResult.NotPDF;
+                    ret.Result = FileValidationResult.OpenFailed;
                     return ret;
                 }
                 // Any encryption, even a file that opens without a user password, is reported as
                 // locked.
                 if (pdf.IsEncrypted())
                 {
-                    ret.Result = FileValidationResult.FileIsLocked;
+                    ret.Result = FileValidationResult.Encrypted;
                 }
                 else
                 {
-                    ret.Result = FileValidationResult.ValidPDF;
+                    ret.Result = FileValidationResult.OK;
                 }
                 pdf.CloseDocument();
             }
             catch (Exception ex)
             {
                 ret.Error = new UAManagement.CManageError(ex.ToString());
-                ret.Result = FileValidationResult.NotPDF;
+                ret.Result = FileValidationResult.OpenFailed;
             }
             return ret;
         }

@@ -154,7 +154,7 @@ namespace common_cs
             {
                 // With no usable program this falls back to the native OCR in internal mode and
                 // reports success, so the timeout check above never applies to it.
-                DoOCR(OCR_Mode.OCR_MODE_INTERN, szTmpFile, OutDir, tmpDir, null, null, null);
+                DoOCR(OCR_Mode.INTERNAL_P2TA, szTmpFile, OutDir, tmpDir, null, null, null);
                 return false;
             }
         }
@@ -221,7 +221,7 @@ namespace common_cs
         [HandleProcessCorruptedStateExceptions]
         public static void DoOCR(string filename, string OutDir, string tmpDir, FileInfo OcrExe = null, string Language = null, string TessDataDir = null)
         {
-            DoOCR(UAManagement.OCR_Mode.OCR_MODE_INTERN, filename, OutDir, tmpDir, OcrExe, Language, TessDataDir);
+            DoOCR(UAManagement.OCR_Mode.INTERNAL_P2TA, filename, OutDir, tmpDir, OcrExe, Language, TessDataDir);
         }
 
         /// <summary>
@@ -232,8 +232,8 @@ namespace common_cs
         public static void DoOCR(UAManagement.OCR_Mode Mode, string filename, string OutDir, string tmpDir, FileInfo OcrExe = null, string Language = null, string TessDataDir = null)
         {
             // An undefined mode is treated as internal OCR.
-            if (Mode == OCR_Mode.OCR_MODE_UNDEFINED)
-                Mode = OCR_Mode.OCR_MODE_INTERN;
+            if (Mode == OCR_Mode.UNDEFINED)
+                Mode = OCR_Mode.INTERNAL_P2TA;
 
             if (!Directory.Exists(tmpDir))
                 Directory.CreateDirectory(tmpDir);
@@ -333,7 +333,7 @@ namespace common_cs
                 {
                     switch (Mode)
                     {
-                        case OCR_Mode.OCR_MODE_P2TASS3xxS:
+                        case OCR_Mode.P2TA:
                         {
                             string szTmpFile = Path.Combine(tmpDir, Path.GetFileName(filename));
                             if (File.Exists(szTmpFile))
@@ -347,7 +347,7 @@ namespace common_cs
                                 throw new Exception("Fehler bei der OCR (P2TA)");
                             break;
                         }
-                        case OCR_Mode.OCR_MODE_INTERN:
+                        case OCR_Mode.INTERNAL_P2TA:
                         {
                             Task t = new Task(() => DoTheOcr(filename, OutDir, tmpDir));
                             t.Start();
@@ -359,7 +359,7 @@ namespace common_cs
                                 throw new Exception("Fehler bei der OCR (INTERNAL_P2TA)");
                             break;
                         }
-                        case OCR_Mode.OCR_MODE_INTERN_TASS3xx:
+                        case OCR_Mode.INTERNAL_P2TB:
                         {
                             Task t = new Task(() => CreateUAOcr(filename, OutDir, Language, TessDataDir));
                             t.Start();
@@ -368,7 +368,7 @@ namespace common_cs
                                 throw new Exception("Fehler bei der OCR (INTERNAL_P2TB)");
                             break;
                         }
-                        case OCR_Mode.OCR_MODE_P2TASS3xxK:
+                        case OCR_Mode.P2TB:
                         {
                             bool bRes = StartOcrExeTess3xx(OcrExe, filename, OutDir, Language, TessDataDir);
 
@@ -376,7 +376,7 @@ namespace common_cs
                                 throw new Exception("Fehler bei der OCR (P2TB)");
                             break;
                         }
-                        case OCR_Mode.OCR_MODE_INTERN_TASS401:
+                        case OCR_Mode.INTERNAL_P2TC:
                         {
                             Task t = new Task(() => CreateUAOcr(filename, OutDir, Language, TessDataDir));
                             t.Start();
@@ -385,7 +385,7 @@ namespace common_cs
                                 throw new Exception("Fehler bei der OCR (INTERNAL_P2TC)");
                             break;
                         }
-                        case OCR_Mode.OCR_MODE_P2TASS401K:
+                        case OCR_Mode.P2TC:
                         {
                             bool bRes = StartOcrExeTess401(OcrExe, filename, OutDir, Language, TessDataDir);
 

@@ -485,7 +485,7 @@ namespace common_cs
             _join_tables = "";
 
             //Zusätzliche Felder: SYS_STATUS (evt) 
-            if (glbSettings.UVStandardFieldSettings.Value.HasFlag(UV_SYSFIELDS.UA_STATUS))
+            if (glbSettings.UVStandardFieldSettings.Value.HasFlag(UV_SYSFIELDS.SYS_STATUS))
             {
                 _extern_field_definitions = @"
 ,CASE WHEN SYS_DMS_HISTORY_DOC_ID is null THEN 

@@ -331,7 +331,7 @@ namespace ActivityLib.Allgemein
                 {
                 return false;
                 }
-            if(((AUTH_TYPE)cbxAuthType.SelectedItem) == AUTH_TYPE.USER_PASS)
+            if(((AUTH_TYPE)cbxAuthType.SelectedItem) == AUTH_TYPE.AUTH_LOGIN)
                 {
                 if(String.IsNullOrWhiteSpace(txtBenutzer.Text))
                     {
@@ -741,7 +741,7 @@ namespace ActivityLib.Allgemein
                         EnableAuthFields(false);
                         break;
 
-                    case AUTH_TYPE.USER_PASS:
+                    case AUTH_TYPE.AUTH_LOGIN:
                         EnableAuthFields(true);
                         break;
                 }

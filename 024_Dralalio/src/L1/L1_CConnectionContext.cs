@@ -181,7 +181,7 @@ namespace L1
             #region PathCheck
             if (string.IsNullOrEmpty(_sUnidesIniPath) || !File.Exists(_sUnidesIniPath))
             {
-                return Status.UnidesIniNotFoundError;
+                return Status.UNIDES_INI_NOT_FOUND;
             }
             #endregion PathCheck
 
@@ -206,7 +206,7 @@ namespace L1
             // Pfad zur SN.INI muss im Unides-Root liegen. Berechtigungen sog. STARKE UND SICHERE Anmeldedaten der jeweiligen Datenbanken
             string sSNIniPath = Path.Combine(sDEF_ROOT, "sn.ini");
             // Unlike Init, this path reports a missing sn.ini by throwing rather than by returning
-            // Status.SNIniNotFoundError, so callers have to handle both forms.
+            // Status.SN_INI_NOT_FOUND, so callers have to handle both forms.
             if (!File.Exists(sSNIniPath))
             {
                 throw new SNIniNotFoundException();
@@ -253,7 +253,7 @@ namespace L1
             #region CheckDSN
 
             // Both databases must be reachable. Any exception from the check, whatever its cause,
-            // is reduced to Status.DSNError, so the underlying reason is not visible to the
+            // is reduced to Status.DB_CONNECTION_ERROR, so the underlying reason is not visible to the
             // caller.
             try
             {
@@ -261,7 +261,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.DSNError; // exception3
+                return Status.DB_CONNECTION_ERROR; // exception3
             }
 
             try
@@ -270,7 +270,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.DSNError; // exception3
+                return Status.DB_CONNECTION_ERROR; // exception3
             }
 
             #endregion CheckDSN
@@ -295,7 +295,7 @@ namespace L1
                 // An early return here means _DbDMSType, the DEF_ paths and _Fibu are not updated
                 // by this call. Callers must treat the object as unusable unless Status.OK comes
                 // back.
-                return Status.NotSupportedError;
+                return Status.SN_INI_DBTYP_ERROR;
                     // Wiil return me here first before set remaining _DBTypes
             }
 
@@ -315,7 +315,7 @@ namespace L1
                 // Returning here leaves _DbType set from the previous block, while _DbDMSType is
                 // reset to UNKNOWN. The FIBU value and DEF_ROOT, DEF_DATA and DEF_BIN keep
                 // whatever an earlier call stored.
-                return Status.NotSupportedError;
+                return Status.SN_INI_DBTYP_ERROR;
                 // Wiil return me here first before set remaining _DBTypes
             }
 
@@ -351,7 +351,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.FibuNotSupportedError;
+                return Status.UNIDES_INI_FIBU_ERROR;
             }
             #endregion FIBU
 
@@ -384,7 +384,7 @@ namespace L1
             #region PathCheck
             if (string.IsNullOrEmpty(_sUnidesIniPath) || !File.Exists(_sUnidesIniPath))
             {
-                return Status.UnidesIniNotFoundError;
+                return Status.UNIDES_INI_NOT_FOUND;
             }
             #endregion PathCheck
 
@@ -410,7 +410,7 @@ namespace L1
             // the File.Exists test in InitDocumentServer.
             if (string.IsNullOrEmpty(_sSNIniPath))
             {
-                return Status.SNIniNotFoundError;
+                return Status.SN_INI_NOT_FOUND;
             }
 
             // SQLServer UID
@@ -455,7 +455,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.DSNError; // exception3
+                return Status.DB_CONNECTION_ERROR; // exception3
             }
 
             try
@@ -464,7 +464,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.DSNError; // exception3
+                return Status.DB_CONNECTION_ERROR; // exception3
             }
 
             #endregion CheckDSN
@@ -483,7 +483,7 @@ namespace L1
             catch (Exception)
             {
                 _DbType = DBType.UNKNOWN;
-                return Status.NotSupportedError;
+                return Status.SN_INI_DBTYP_ERROR;
                 // Wiil return me here first before set remaining _DBTypes
             }
             #endregion DBTyp
@@ -516,7 +516,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.FibuNotSupportedError;
+                return Status.UNIDES_INI_FIBU_ERROR;
             }
             #endregion FIBU
 
@@ -538,7 +538,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.DSNError; // exception3
+                return Status.DB_CONNECTION_ERROR; // exception3
             }
 
             try
@@ -547,7 +547,7 @@ namespace L1
             }
             catch (Exception)
             {
-                return Status.DSNError; // exception3
+                return Status.DB_CONNECTION_ERROR; // exception3
             }
 
             #endregion CheckDSN

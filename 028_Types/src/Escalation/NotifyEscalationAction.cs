@@ -160,7 +160,7 @@ namespace Types.Escalation
 
                         data.SMTPSettingInfo.AuthType = (AUTH_TYPE)((int)(reader["SMTP_AUTHTYPE"]));
                         data.SMTPSettingInfo.SSLEnabled = (reader["USESSL"].ToString() == "1");
-                        if (data.SMTPSettingInfo.AuthType == AUTH_TYPE.USERNAME_PASSWORD)
+                        if (data.SMTPSettingInfo.AuthType == AUTH_TYPE.AUTH_LOGIN)
                         {
                             data.SMTPSettingInfo.SMTPUSERNAME = reader["SMTPUSER"].ToString();
 
@@ -407,7 +407,7 @@ namespace Types.Escalation
 
                         SMTPSettingsInfo info = SMTPSettings.GetInfo(con);
 
-                        if (info.AuthType.Equals(AUTH_TYPE.USERNAME_PASSWORD))
+                        if (info.AuthType.Equals(AUTH_TYPE.AUTH_LOGIN))
                         {
                             System.Net.NetworkCredential credentails = new System.Net.NetworkCredential();
                             credentails.UserName = info.SMTPUSERNAME;
@@ -422,7 +422,7 @@ namespace Types.Escalation
                     }
                     else
                     {
-                        if (_data.SMTPSettingInfo.AuthType.Equals(AUTH_TYPE.USERNAME_PASSWORD))
+                        if (_data.SMTPSettingInfo.AuthType.Equals(AUTH_TYPE.AUTH_LOGIN))
                         {
                             System.Net.NetworkCredential credentails = new System.Net.NetworkCredential();
                             credentails.UserName = _data.SMTPSettingInfo.SMTPUSERNAME;
@@ -852,7 +852,7 @@ namespace Types.Escalation
                 paras.Add(new CDbFunctions.SQL_PARA("USESSL", _data.SMTPSettingInfo.SSLEnabled ? 1 : 0));
                 paras.Add(new CDbFunctions.SQL_PARA("SMTPHOST", _data.SMTPSettingInfo.SMTPHOST));
                 paras.Add(new CDbFunctions.SQL_PARA("SMTPPORT", _data.SMTPSettingInfo.SMTPPORT));
-                if (_data.SMTPSettingInfo.AuthType == AUTH_TYPE.USERNAME_PASSWORD)
+                if (_data.SMTPSettingInfo.AuthType == AUTH_TYPE.AUTH_LOGIN)
                 {
                     paras.Add(new CDbFunctions.SQL_PARA("SMTPUSER", _data.SMTPSettingInfo.SMTPUSERNAME));
 

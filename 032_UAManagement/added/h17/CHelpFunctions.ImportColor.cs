@@ -2,8 +2,8 @@
 // (e-invoice import) with the module, client, office, user and the UD connection string. Written
 // from that caller and from the colour rule CStack spells out for the other import path: the client
 // setting ImportColorType (SYS_MAND_PREF, stored as the number of ImportColorTypes) decides; when it
-// is ASK, the user's black-and-white preference for the module (UA: UD_Convert2BlackAndWhite, UC:
-// UC_Convert2BlackAndWhite in SYS_USER_PREF) decides; COLORED is the fallback.
+// is UserDefined, the user's black-and-white preference for the module (UA: UD_Convert2BlackAndWhite, UC:
+// UC_Convert2BlackAndWhite in SYS_USER_PREF) decides; None (colour) is the fallback.
 using System;
 using System.Data.Odbc;
 
@@ -31,25 +31,25 @@ namespace UAManagement.Helpers
                 }
                 ImportColorTypes type;
                 if (!Enum.TryParse(sMand, out type))
-                    type = ImportColorTypes.OFFICE_TASKPANE;
+                    type = ImportColorTypes.Color;
 
                 switch (type)
                 {
                     case ImportColorTypes.Grayscale:
                         return AdjustColorType.Grayscale;
                     case ImportColorTypes.Monochrome:
-                        return AdjustColorType.BLACK_WHITE;
-                    case ImportColorTypes.ASK:
+                        return AdjustColorType.Monochrome;
+                    case ImportColorTypes.UserDefined:
                         int nModul = Convert.ToInt32(modul);
                         string sKey = nModul == (int)UniarchModulInternal.UA ? "UD_Convert2BlackAndWhite"
                             : nModul == (int)UniarchModulInternal.UC ? "UC_Convert2BlackAndWhite" : null;
                         if (sKey == null)
-                            return AdjustColorType.COLORED;
+                            return AdjustColorType.None;
                         string sValue, sText;
                         FENSAREX.User.LoadUserSetting(sKuerzel, sKey, out sValue, out sText, con);
-                        return sValue == "1" ? AdjustColorType.BLACK_WHITE : AdjustColorType.COLORED;
+                        return sValue == "1" ? AdjustColorType.Monochrome : AdjustColorType.None;
                     default:
-                        return AdjustColorType.COLORED;
+                        return AdjustColorType.None;
                 }
             }
         }

@@ -15,16 +15,6 @@ namespace UAManagement
         NONE = 0x0,
         AUTH_LOGIN = 1 << 0,
         OAUTH2 = 1 << 1,
-        // Added for callers that use these names.
-        KEINE = NONE,
-        Keine = NONE,
-        AUTH_TYPE_NONE = NONE,
-        USERNAME_PASSWORD = AUTH_LOGIN,
-        USERPWD = AUTH_LOGIN,
-        LOGIN = AUTH_LOGIN,
-        Login = AUTH_LOGIN,
-        AUTH_TYPE_BASIC = AUTH_LOGIN,
-        USER_PASS = AUTH_LOGIN
     } 
 
     /// <summary>
@@ -132,20 +122,15 @@ namespace UAManagement
         None = 0,
         TimeElapsed = 1,                // Zeitgesteuert
         OrderArrived = 2,               // Nach Bestellung
-        User = 3,                        // Benutzer
-        // Added for callers that use these names.
-        eDocument = 4,
-        eTime = 5
+        User = 3                        // Benutzer
     }
 
     public enum WaWiPostBackType {
         None = 0,
         General = 1,                        // keine Bestellung
         Wait4Order = 2,                     // Warte auf Bestellung
-        Custom = 3,                          // Spezielle Aktivität
+        Custom = 3                          // Spezielle Aktivität
 
-        // Added for callers that use these names.
-        Wareneingang = 4
     }
 
     /// <summary>
@@ -172,24 +157,7 @@ namespace UAManagement
         P2TC = 5,
         P2TD = 6,
         INTERNAL_P2TD = 7,
-        UNDEFINED = 99,
-        // Added for callers that use these names.
-        OCR_MODE_INTERN = 100,
-        OCR_MODE_P2TASS3xxS = 101,
-        OCR_MODE_INTERN_TASS3xx = 102,
-        OCR_MODE_P2TASS3xxK = 103,
-        OCR_MODE_INTERN_TASS401 = 104,
-        OCR_MODE_P2TASS401K = 105,
-        Gocr = 106,
-        AbbyySQL = 107,
-        P2tBarcodeTest = 108,
-        AllInOne = 109,
-        TESSERACT = 110,
-        OCR_MODE_UNDEFINED = UNDEFINED,
-        P2ta = P2TA,
-        P2tb = P2TB,
-        P2tc = P2TC,
-        P2td = P2TD
+        UNDEFINED = 99
     }
     public enum PFExtReturnCodes
     {
@@ -207,15 +175,7 @@ namespace UAManagement
         /// Takes the next implicit value, 13, so inserting a member above it would shift its
         /// number.
         /// </summary>
-        PDF_PORTFOLIO_EMBEDDED_FILE_DECRYPTION_FAILED,
-        // Added for callers that use these names.
-        _Err_PDFPortfolio_PDFPagesNotFound = 14,
-        PAGE_INFO_NOT_AVAIABLE = 15,
-        OK_AFTER_PAGE_INFO = 16,
-        _Err_Not_PDFPortfolio = NO_PDF_PORTFOLIO,
-        _Err_PDFPortfolio = IS_PDF_PORTFOLIO,
-        CONTAINS_PORTFOLIO = IS_PDF_PORTFOLIO,
-        NONE = OK
+        PDF_PORTFOLIO_EMBEDDED_FILE_DECRYPTION_FAILED
     }
 
     public enum FileConverterReturnCodes
@@ -229,9 +189,9 @@ namespace UAManagement
         PDF_IS_PORTFOLIO = -6,
         PDF_CANT_SAVE_OUTPUTFILENAME = -7,
         PDF_PAGE_SIZE_0 = -8,
-        // Added for callers that use these names.
-        _Err_Enc_Only_Valid_PW = 1,
-        SuccessTIFF = OK
+        // Added for callers that use these names: the encryption check's code for a PDF that
+        // opens only with a valid user password.
+        _Err_Enc_Only_Valid_PW = 1
     }
 
     public enum PADA_EXT_ACTION
@@ -240,8 +200,7 @@ namespace UAManagement
         QRCODE_READ = 2,
         QR_AND_BAR_CODE = 3,
         // Added for callers that use these names.
-        DoOCR = 4,
-        FindAllCodes = QR_AND_BAR_CODE
+        DoOCR = 4
     }
 
     public enum PADA_EXT_RESULT
@@ -260,9 +219,7 @@ namespace UAManagement
         INITIALIZE_ENV_ERROR,
         PADA_EXE_NOT_FOUND,
         // Added for callers that use these names.
-        ExtractOk_NoProcess = 13,
-        ExtractOk = EXTRACTED,
-        Failure = UNKNOW_ERROR
+        ExtractOk_NoProcess = 13
     }
 
     [Flags]
@@ -271,10 +228,7 @@ namespace UAManagement
         Normal = 1 << 0,
         SystemGroup = 1 << 1,
         // Added for callers that use these names.
-        CaptureGroup = 4,
-        OBU = 8,
-        Customer = 16,
-        Adminstrativ = SystemGroup
+        Customer = 16
     }
 
 
@@ -377,19 +331,14 @@ namespace UAManagement
         [Description("DokumentenServer.")]
         DOC_SRV = 99,
         // Added for callers that use these names.
-        [Description("UAView")] UAView = 100,
         [Description("UMIDocsOfWork")] UMIDocsOfWork = 101,
-        [Description("EskalationsDienst")] EskalationsDienst = 102,
         [Description("INVALID")] INVALID = 103,
         [Description("DocViewer")] DocViewer = 104,
         [Description("Capture")] Capture = 105,
         [Description("DocMgmt")] DocMgmt = 106,
         [Description("ERFASSUNG")] ERFASSUNG = 107,
-        [Description("Unides")] Unides = 108,
         [Description("FibuExport")] FibuExport = 109,
         [Description("Dralalio")] Dralalio = 110,
-        [Description("Archiv")] Archiv = 111,
-        [Description("ApproveService")] ApproveService = 112,
         [Description("SU_Config")] SU_Config = 113
     }
 
@@ -412,19 +361,12 @@ namespace UAManagement
         Color = 1 << 0,
         Grayscale = 1 << 1,
         Monochrome = 1 << 2,
-        UserDefined =1 << 3,
-        // Added for callers that use these names.
-        OFFICE_TASKPANE = 9,
-        ASK = 10
+        UserDefined =1 << 3
     }
     public enum NDCodeType
     {
         BARCODE_1D = 1,
-        QRCODE_2D = 2,
-        // Added for callers that use these names.
-        QRCodes = QRCODE_2D,
-        ndc2DMatrix = QRCODE_2D,
-        Barcodes = BARCODE_1D
+        QRCODE_2D = 2
     }
 
     /// <summary>
@@ -438,25 +380,11 @@ namespace UAManagement
         Grayscale = 1 << 1,
         Monochrome = 1 << 2,
         // Added for callers that use these names.
-        BINARY = 8,
         Auto = 16,
-        BlackWhite = 32,
-        Create_GrayScale_Bitmap = 64,
-        LeaveColor = 128,
-        BitonalHybridThreshold = 256,
-        DontChange = 512,
-        COLORED = 1024,
-        BLACK_WHITE = 2048,
         K4 = 4096,
-        BlackWhiteMono = 8192,
-        Colored = 16384,
-        Bitonal = 32768,
-        GrayScaled = 65536,
         USE_NEW = 131072,
         NOT_DEFINED = 262144,
-        Invert = 524288,
-        SetBlackAndWhiteThreshold = 1048576,
-        none = None
+        Invert = 524288
     }
     public enum OEM_TYPE {
         NONE = 0,
@@ -504,11 +432,7 @@ namespace UAManagement
         THUMB_VIEW = 7,
         ORIGIN = 8,
         // Added for callers that use these names.
-        THUMBS_Large = 9,
         NOTES = 10,
-        Erfassung = 11,
-        OCR_XML = 12,
-        REF_TXT = 13,
         RDATAIDX = 14,
         DOC_PROTOCOL = 15,
         DOC_FILE_DEBUG = 16,
@@ -523,7 +447,6 @@ namespace UAManagement
         DOC_THUMBNAIL_96 = 25,
         FAM = 26,
         DMS_NOTE = 27,
-        MASTER = 28,
         DOK_IN_SEP = 29,
         DOK_KLASSIFIZIERUNG = 30,
         DOK_VORSCHAU = 31,
@@ -532,7 +455,6 @@ namespace UAManagement
         DOC_INTERN = 34,
         DOC_CAPTURE = 35,
         THUMB_800x1200 = 36,
-        OCR_Information = 37,
         ORIGINAL = DOC,
         Original = DOC,
         ORGINAL = DOC,
@@ -556,7 +478,6 @@ namespace UAManagement
         TXT = FULLTEXT,
         DOC_TEXT = FULLTEXT,
         SVR_TXT = FULLTEXT,
-        DOK_ART_RAWDATA = 38,
         DOK_ART_RDATA = RDATA,
         ART_R_DATA = RDATA,
         THUMB = THMB,
@@ -614,26 +535,8 @@ namespace UAManagement
         UNIDES_INI_FIBU_ERROR = -6,
         SN_INI_DBTYP_ERROR = -7,
         OK = 0,
-        // the names the callers of the contexts use for OK
-        NO_ERROR = OK,
-        UAM_OK = OK,
-        // Added for callers that use these names.
-        UNIOK = OK,
-        NOERROR = OK,
-        DSNError = DB_CONNECTION_ERROR,
-        UNI_ERR_CANT_OPEN_DB = DB_CONNECTION_ERROR,
-        UnidesIniNotFoundError = UNIDES_INI_NOT_FOUND,
-        SNIniNotFoundError = SN_INI_NOT_FOUND,
-        NotSupportedError = SN_INI_DBTYP_ERROR,
-        FibuNotSupportedError = UNIDES_INI_FIBU_ERROR,
-        // names the common_cs contexts use (CSystemContextData)
-        ERR_XML_SN_INI_FILE_NOT_EXIST = SN_INI_NOT_FOUND,
-        ERR_XML_UNIDES_INI_FILE_NOT_EXIST = UNIDES_INI_NOT_FOUND,
-        SN_ini_not_Found = SN_INI_NOT_FOUND,
-        Unides_ini_not_Found = UNIDES_INI_NOT_FOUND,
-        // the status CBaseSystemContext.DbStatus has after a successful start
-        KeinEintragInRegistry = OK,
-        // start value before an initialisation has given a status
+        // Added for callers that use these names: the start value before an initialisation has
+        // given a status.
         INTERNAL_ERROR = -8
     }
 
@@ -645,8 +548,7 @@ namespace UAManagement
         OK = 0,
         BAD_EXTENSION = 1,
         // Added for callers that use these names.
-        Addingfiles = 2,
-        FileTypeNotValid = BAD_EXTENSION
+        Addingfiles = 2
     }
     public enum FileValidationResult
     {
@@ -657,12 +559,7 @@ namespace UAManagement
         NoFileSize = 4,
         XMLNoXRechnung = 5,
         MaxFileNameCharsExceeds = 6,
-        ExtensionNotSupported = 7,
-        // Added for callers that use these names.
-        ViewNotPossible = 8,
-        NotPDF = 9,
-        FileIsLocked = 10,
-        ValidPDF = OK
+        ExtensionNotSupported = 7
     }
 
 
@@ -674,9 +571,7 @@ namespace UAManagement
         NO_INPUT_FILES = -3,
         PDF_CREATION_FAILED = -4,
         ADD_EMBEDDED_FILE_FAILED = -5,
-        PDF_PORTFOLIO_SAVE_FAILED = -6,
-        // Added for callers that use these names.
-        error_none = OK
+        PDF_PORTFOLIO_SAVE_FAILED = -6
     }
 
     /// <summary>
@@ -699,15 +594,9 @@ namespace UAManagement
         ShowArchivedRECH = 8,
         TabFolder = 16,
         SeeAroAccessedByWorkflowMember = 32,
-        Originator = 64,
-        ParticipatedInDecision = 128,
-        Recipient = 256,
         ViewArchived = 512,
         Workflow_Archiv_Template_Recherche = 1024,
-        ShowArchivedOnlyAllowed = 2048,
-        AbsendenderView = 4096,
-        EmpfaengerView = 8192,
-        AbholerView = 16384
+        ShowArchivedOnlyAllowed = 2048
     }
 
 
@@ -789,34 +678,10 @@ namespace UAManagement
             // All nine system fields of the result list.
             All = A_NAME | A_DATUM | A_ZEIT | FULLNAME | LOCK_MODE | AROEXT | SYS_ORIGINALE | SYS_STATUS | DOC_LINK,
             INDEXPATHINFO = 1024,
-            SYS_OLDALL = 2048,
             UDIncludeRevisionNumber = 4096,
             mDocmanUID = 8192,
             mDocmanGUID = 16384,
-            UV_SYSFIELD_CHAINED_DOQ = 32768,
-            SHOW_A_NAME = A_NAME,
-            Username = A_NAME,
-            Archivar = FULLNAME,
-            SHOW_ARCHIVAR = FULLNAME,
-            SHOW_A_DATUM = A_DATUM,
-            Datum = A_DATUM,
-            SHOW_A_ZEIT = A_ZEIT,
-            Uhrzeit = A_ZEIT,
-            SHOW_LOCK_MODE = LOCK_MODE,
-            Sperre = LOCK_MODE,
-            SHOW_SYS_ORIGINALE = SYS_ORIGINALE,
-            Orginal = SYS_ORIGINALE,
-            SHOW_SYS_STATUS = SYS_STATUS,
-            Systemstatus = SYS_STATUS,
-            UA_STATUS = SYS_STATUS,
-            SHOW_DOC_LINK = DOC_LINK,
-            Verlinkungen = DOC_LINK,
-            SHOW_ARCHIVORDNER = AROEXT,
-            Ordner = AROEXT,
-            // A bit no field uses rather than a second 0: with two zero-valued names Mono writes
-            // the extra one into the name of every value (ToString), which the result table
-            // compares with its column names.
-            None = 0x40000000
+            UV_SYSFIELD_CHAINED_DOQ = 32768
         }
     }
     #endregion Archiv
@@ -850,19 +715,7 @@ namespace UAManagement
             // Added for callers that use these names.
             Override = 4,
             Automatikkonto = 5,
-            KREDITOR = Kreditor,
-            kreditor = Kreditor,
-            TP_KTO_KREDITOR = Kreditor,
-            KONTOTYP_KREDITOR = Kreditor,
-            Kreditoren = Kreditor,
-            KreditorenKonten = Kreditor,
-            DEBITOR = Debitor,
-            debitor = Debitor,
-            Debitoren = Debitor,
-            DebitorenKonten = Debitor,
-            Finanzbuchhaltungskonto = 6,
-            Unknown = Undefined,
-            KEIN_PKONTO = Undefined
+            Finanzbuchhaltungskonto = 6
         }
     }
     #endregion
@@ -917,21 +770,8 @@ namespace UAManagement
             NONE,
             GROUP_RIGHTS,
             MANDANT_RIGHTS,
-            // Added for callers that use these names.
-            WF_RIGHTS_MODE_NOT_INITIALIZED = 3,
-            ALLOW_DEFAULT = 4,
-            All = 5,
-            ByUserGroups = 6,
-            ByMandant = 7,
-            UserBased = 8,
-            FENSAREX_ALLE_VERZEICHNISSE_PRÜFEN = 9,
-            NOWF = 10,
-            GROUPWF = 11,
-            MANDANTWF = 12,
-            WORKFLOW = 13,
-            USER_GROUPS = 14,
-            MANDANT = 15,
-            Basic = 16
+            // Added for callers that use these names: the start value before the mode is read.
+            WF_RIGHTS_MODE_NOT_INITIALIZED = 3
         }
         public enum StellvertreterTypes
         {
@@ -940,12 +780,7 @@ namespace UAManagement
             /// </summary>
             NONE = -1,
             BENUTZER = 0,
-            GRUPPE = 2,
-            // Added for callers that use these names.
-            USER = BENUTZER,
-            Benutzer = BENUTZER,
-            GROUP = GRUPPE,
-            Gruppe = GRUPPE
+            GRUPPE = 2
         }
 
         /// <summary>

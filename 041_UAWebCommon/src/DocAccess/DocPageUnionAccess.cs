@@ -326,7 +326,7 @@ namespace UAWebCommon.DocAccess
         /// </summary>
         public static List<PAGE_UNION_EXT> ConvertPdfBasedToPnGBased(PAGE_UNION_EXT puExt, string sUAFILECONVERTERExePath, int iTIF2PDF_V2_Timeout, bool bAutoCheckAndRepairPageUnion = true, int iPageFromIdx = 1, int iPageToIdx = int.MaxValue)
         {
-            FileConverterReturnCodes convertResult = FileConverterReturnCodes.SuccessTIFF;
+            FileConverterReturnCodes convertResult = FileConverterReturnCodes.OK;
             List<string> resultList = ImageHelper.ConvertPDF(Path.GetDirectoryName(puExt.page.fDocFile.strPath), puExt.page.fDocFile.strPath, ImageHelper.TARGET_IMAGE_FORMAT.PNG, null, sUAFILECONVERTERExePath, ref convertResult, iTIF2PDF_V2_Timeout, iPageFromIdx: iPageFromIdx, iPageToIdx: iPageToIdx);
 
             List<PAGE_UNION_EXT> newPageList = new List<PAGE_UNION_EXT>();

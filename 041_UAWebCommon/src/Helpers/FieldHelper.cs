@@ -366,7 +366,7 @@ namespace UAWebCommon.Helpers
                     try
                     {
                         PageInfo firstPage = Page.GetFirstPageByHeftID(docUID, con);
-                        CFileItem capDoc = CFileItem.LoadData(baseContext, firstPage.SYS_ID, DOK_ART.Erfassung, con);
+                        CFileItem capDoc = CFileItem.LoadData(baseContext, firstPage.SYS_ID, DOK_ART.DOC, con);
                         capDocDate = capDoc.Data.ERSTELLT;
                     }
                     catch (Exception) { capDocDate = null; }

@@ -1967,13 +1967,13 @@ namespace UAWebWorkflowService.Controller
                     WF_RIGHTS_MODE rightsMode = (WF_RIGHTS_MODE)GetWfRightsMode(con);
                     switch (rightsMode)
                     {
-                        case WF_RIGHTS_MODE.All:
+                        case WF_RIGHTS_MODE.NONE:
                             allWorkflows = approveService.GetAllWorkflows();
                             break;
-                        case WF_RIGHTS_MODE.ByUserGroups:
+                        case WF_RIGHTS_MODE.GROUP_RIGHTS:
                             allWorkflows = approveService.GetAllWorkflowsByUserGroups(User.Identity.Name);
                             break;
-                        case WF_RIGHTS_MODE.ByMandant:
+                        case WF_RIGHTS_MODE.MANDANT_RIGHTS:
                             allWorkflows = approveService.GetAllWorkflowsByMandant(nMandNr, nKanzlei, (int)MachineSettings.GetGlobalSettings().BaseSystemContext.ConContext.Fibu, nBetriebNr);
                             break;
                     }
@@ -2427,7 +2427,7 @@ namespace UAWebWorkflowService.Controller
                     {
                         return InternalServerError(new Exception("Die Verbindung zum Workflow-Server konnte nicht hergestellt werden!"));
                     }
-                    WorkflowStorageOption storageOption = WorkflowStorageOption.LoadByUser(User.Identity.Name, UniarchModulInternal.Unides, con);
+                    WorkflowStorageOption storageOption = WorkflowStorageOption.LoadByUser(User.Identity.Name, UniarchModulInternal.UD, con);
                     if (storageOption != null)
                     {
                         WorkflowManagerBase manager = new WorkflowManagerBase(context);
@@ -2612,17 +2612,17 @@ namespace UAWebWorkflowService.Controller
                 {
                     nValue = 0;
                 }
-                WF_RIGHTS_MODE mode = WF_RIGHTS_MODE.All;
+                WF_RIGHTS_MODE mode = WF_RIGHTS_MODE.NONE;
                 if (Enum.TryParse<WF_RIGHTS_MODE>(nValue.ToString(), out mode))
                 {
                     if (!Enum.IsDefined(typeof(WF_RIGHTS_MODE), mode))
                     {
-                        mode = WF_RIGHTS_MODE.All;
+                        mode = WF_RIGHTS_MODE.NONE;
                     }
                 }
                 else
                 {
-                    mode = WF_RIGHTS_MODE.All;
+                    mode = WF_RIGHTS_MODE.NONE;
                 }
                 nMode = (int)mode;
             }

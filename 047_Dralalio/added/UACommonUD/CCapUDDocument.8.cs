@@ -130,13 +130,13 @@ namespace Dralalio.UACommonUD
                 return new List<string>();
             if (ImageHelper.IsPDF(filename))
             {
-                FileConverterReturnCodes code = FileConverterReturnCodes.SuccessTIFF;
+                FileConverterReturnCodes code = FileConverterReturnCodes.OK;
                 return colorType.HasValue
                     ? ImageHelper.ConvertPDF(sTempDir, filename, null, ref code, bAllowAskUserPwd, colorType.Value)
                     : ImageHelper.ConvertPDF(sTempDir, filename, null, ref code, bAllowAskUserPwd);
             }
             if (ImageHelper.IsMultiTIFF(filename))
-                return ImageHelper.ConvertMultiTiff(sTempDir, filename, colorType ?? AdjustColorType.LeaveColor);
+                return ImageHelper.ConvertMultiTiff(sTempDir, filename, colorType ?? AdjustColorType.None);
             if (colorType.HasValue && ImageHelper.IsTiffExtension(filename))
             {
                 string sOut = Path.Combine(sTempDir, System.Guid.NewGuid().ToString("N") + ".tif");

@@ -1,8 +1,8 @@
 // GetImportColorType: the colour type that file imports of the mandant use, as the import code asks it
 // of the mandant context (CStack.9: colorType ?? _MandantContext.Data.GetImportColorType()). The source
 // calls it but does not declare it; written from that caller and from the colour rule CStack.9 spells
-// out: the mandant setting ImportColorType decides (colour, grey scale, black and white); when it is ASK,
-// the user's black-and-white preference for UD decides; COLORED is the fallback.
+// out: the mandant setting ImportColorType decides (colour, grey scale, black and white); when it is UserDefined,
+// the user's black-and-white preference for UD decides; None (colour) is the fallback.
 using Dralalio.Context;
 using UAManagement;
 
@@ -17,12 +17,12 @@ namespace Dralalio.UACommonUD
                 case ImportColorTypes.Grayscale:
                     return AdjustColorType.Grayscale;
                 case ImportColorTypes.Monochrome:
-                    return AdjustColorType.BLACK_WHITE;
-                case ImportColorTypes.ASK:
+                    return AdjustColorType.Monochrome;
+                case ImportColorTypes.UserDefined:
                     return mcd.UserContext != null && mcd.UserContext.Data != null && mcd.UserContext.Data.UD_Convert2BlackAndWhite
-                        ? AdjustColorType.BLACK_WHITE : AdjustColorType.COLORED;
+                        ? AdjustColorType.Monochrome : AdjustColorType.None;
                 default:
-                    return AdjustColorType.COLORED;
+                    return AdjustColorType.None;
             }
         }
     }

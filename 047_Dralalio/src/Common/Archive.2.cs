@@ -141,7 +141,7 @@ namespace Dralalio.Common
                             _UserContext.Data.DEF_TMP,
                             _UserContext.Data.StrKuerzel,
                             (++_UserContext.Data.PDF_LAST).ToString("00000"));
-                        CreatePDFPortfolioRetCodes retStart = StartPFCreateExe(sPDFfile, txfolder, System.IO.Path.GetDirectoryName(sPDFfile), _SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, AdjustColorType.BlackWhiteMono);
+                        CreatePDFPortfolioRetCodes retStart = StartPFCreateExe(sPDFfile, txfolder, System.IO.Path.GetDirectoryName(sPDFfile), _SystemContext.Data.DirectoryContext.Exe.PFCtr, 5, AdjustColorType.Monochrome);
                         if (retStart != CreatePDFPortfolioRetCodes.OK)
                             return null;
 
@@ -201,7 +201,7 @@ namespace Dralalio.Common
                         pdfTmpDirs.Add(txfolder);
                         Directory.CreateDirectory(txfolder);
                         FileConverterReturnCodes retCode =FileConverterReturnCodes.OK; 
-                        var pages = ImageHelper.ConvertPDF(txfolder, strPath, ref retCode, AdjustColorType.BlackWhiteMono);
+                        var pages = ImageHelper.ConvertPDF(txfolder, strPath, ref retCode, AdjustColorType.Monochrome);
                         // One failed PDF aborts the whole TIFF, and the code is reported through
                         // the message.
                         if(retCode != FileConverterReturnCodes.OK)

@@ -321,14 +321,14 @@ namespace Dralalio.Common
 
         FileInfo fiP2Tcfg = null;
         string OcrDataDir = null;
-        // Each OCR mode uses its own engine config and data directory. TESSERACT, and any mode not
+        // Each OCR mode uses its own engine config and data directory. INTERNAL_P2TB, and any mode not
         // listed, passes neither.
         switch (_SystemContext.Data.OcrMode)
         {
           case OCR_Mode.P2TA: fiP2Tcfg = new FileInfo(_SystemContext.Data.GetBaseSystemContext().Dirs.Exe.P2TA);
             OcrDataDir = null;
             break;
-          case OCR_Mode.TESSERACT: fiP2Tcfg = null;
+          case OCR_Mode.INTERNAL_P2TB: fiP2Tcfg = null;
             OcrDataDir = null;
             break;
           case OCR_Mode.P2TB: fiP2Tcfg = new FileInfo(_SystemContext.Data.GetBaseSystemContext().Dirs.Exe.P2TB);

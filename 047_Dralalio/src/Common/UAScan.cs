@@ -869,14 +869,14 @@ namespace Dralalio.Common
 
 				if (ImageID != 0)
 				{
-					UAManagement.AdjustColorType actType = UAManagement.AdjustColorType.Colored;
+					UAManagement.AdjustColorType actType = UAManagement.AdjustColorType.None;
 					if (_Imaging.IsBitonal(ImageID))
 					{
-						actType = UAManagement.AdjustColorType.Bitonal;
+						actType = UAManagement.AdjustColorType.Monochrome;
 					}
 					else if (_Imaging.IsGrayscale(ImageID))
 					{
-						actType = UAManagement.AdjustColorType.GrayScaled;
+						actType = UAManagement.AdjustColorType.Grayscale;
 					}
 					// Example: with ScanPath C:\Scan and a counter of 6, the next page becomes
 					// C:\Scan\Scans00007.tif, or C:\Scan\SAB00007.tif with prefix "AB". Past 99999

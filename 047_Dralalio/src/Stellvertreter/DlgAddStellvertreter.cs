@@ -44,7 +44,7 @@ namespace Dralalio.Stellvertreter
                 cbDescription.Text = svi.Description;
                 switch (m_svi.StellvertreterTyp)
                 {
-                    case StellvertreterTypes.USER:
+                    case StellvertreterTypes.BENUTZER:
                         // Setting SelectedIndex raises cbeTyp_ValueChanged, which fills
                         // cbeStellvertreter. The type must therefore be set before the loop below
                         // looks for the stored deputy among the items.
@@ -52,7 +52,7 @@ namespace Dralalio.Stellvertreter
                         SetSelectedUsrCombo(m_svi.StellvertreterIdentifier);
 
                         break;
-                    case StellvertreterTypes.GROUP:
+                    case StellvertreterTypes.GRUPPE:
                         // Index 1 is the item with DataValue 2. The DataValues 0 and 2 from the
                         // designer are cast to StellvertreterTypes everywhere, so they have to
                         // equal USER and GROUP.
@@ -110,7 +110,7 @@ namespace Dralalio.Stellvertreter
         private void timeLineCtrl1_ValueChanged(object sender, EventArgs e)
         {
             StellvertreterTypes selType = (StellvertreterTypes)cbeTyp.SelectedItem.DataValue;
-            if (selType == StellvertreterTypes.USER)
+            if (selType == StellvertreterTypes.BENUTZER)
                 RefreshUserCombo();
         }
 
@@ -228,7 +228,7 @@ where KUERZEL=? and MANDANTENRECHTE.FIBU=?";
                 StellvertreterTypes selTyp = (StellvertreterTypes)cbeTyp.SelectedItem.DataValue;
                 switch (selTyp)
                 {
-                    case StellvertreterTypes.USER:
+                    case StellvertreterTypes.BENUTZER:
                         UserInfo svUserInfo = null;
                         svUserInfo = User.GetById(((cbeStellvertreter.SelectedItem.ListObject as UserInfo).KUERZEL), m_con);
                         
@@ -240,7 +240,7 @@ where KUERZEL=? and MANDANTENRECHTE.FIBU=?";
                         }
                         svRights = svUserInfo.RECHTE;
                         break;
-                    case StellvertreterTypes.GROUP:
+                    case StellvertreterTypes.GRUPPE:
                         svRights = CGlobaleRechte.GetByGroup((cbeStellvertreter.SelectedItem.ListObject as GruppenInfo).NAME, m_con, true);
                         if (svRights == null || svRights.Error != null)
                         {
@@ -283,13 +283,13 @@ where KUERZEL=? and MANDANTENRECHTE.FIBU=?";
                 string sRightsOwner = string.Empty;
                 switch (selTyp)
                 {
-                    case StellvertreterTypes.USER:
+                    case StellvertreterTypes.BENUTZER:
                         lstNotCoveredMandantRights.AddRange(CheckRights(sStellvertreterIdentifier));
 
                         var selUser = (UserInfo)cbeStellvertreter.SelectedItem.ListObject;
                         sRightsOwner = string.Format("der Benutzer {0}", selUser.CombinedUserString);
                         break;
-                    case StellvertreterTypes.GROUP:
+                    case StellvertreterTypes.GRUPPE:
                         ///Gruppe muss auf alle Benutzer in der Gruppe geprüft werden.
                         var groupUsers = User.GetInGroup(sStellvertreterIdentifier, m_con);
                         if (groupUsers.Error == null)
@@ -318,13 +318,13 @@ where KUERZEL=? and MANDANTENRECHTE.FIBU=?";
                         lstMisMatchedRights.Add("globalen Rechte");
                         // The verb is singular for a user and plural for a group's members,
                         // matching sRightsOwner.
-                        sWhatGlobalRights = string.Format("Unterschiedliche globale Rechte können dazu führen, dass {0} nicht alle Dokumente von Benutzer {1} bearbeiten {2}.",sRightsOwner,m_curUser.CombinedUserString, selTyp.Equals(StellvertreterTypes.USER) ? "kann" : "können");
+                        sWhatGlobalRights = string.Format("Unterschiedliche globale Rechte können dazu führen, dass {0} nicht alle Dokumente von Benutzer {1} bearbeiten {2}.",sRightsOwner,m_curUser.CombinedUserString, selTyp.Equals(StellvertreterTypes.BENUTZER) ? "kann" : "können");
                     }
 
                     if (lstNotCoveredMandantRights.Count > 0)
                     {
                         lstMisMatchedRights.Add("Mandantenrechte");
-                        sWhatAdditionalRights = string.Format("Unterschiedliche Mandantenrechte können dazu führen, dass {0} nicht alle Dokumente der Mandanten von Benutzer {1} bearbeiten {2}.", sRightsOwner, m_curUser.CombinedUserString, selTyp.Equals(StellvertreterTypes.USER) ? "kann" : "können");
+                        sWhatAdditionalRights = string.Format("Unterschiedliche Mandantenrechte können dazu führen, dass {0} nicht alle Dokumente der Mandanten von Benutzer {1} bearbeiten {2}.", sRightsOwner, m_curUser.CombinedUserString, selTyp.Equals(StellvertreterTypes.BENUTZER) ? "kann" : "können");
                     }
 
                     // Yes falls through to the next check. No keeps the dialog open.
@@ -431,10 +431,10 @@ where KUERZEL=? and MANDANTENRECHTE.FIBU=?";
         {
             switch ((StellvertreterTypes)cbeTyp.SelectedItem.DataValue)
             {
-                case StellvertreterTypes.USER:
+                case StellvertreterTypes.BENUTZER:
                     RefreshUserCombo();
                     break;
-                case StellvertreterTypes.GROUP:
+                case StellvertreterTypes.GRUPPE:
                     var gInfos = Gruppe.GetAll(m_con);
                     if (gInfos.Error == null)
                     {

@@ -95,7 +95,7 @@ namespace Dralalio.UACommon
             gruppe = Gruppe.GetByName("KVK Benutzer", con, false);
             if (gruppe == null || gruppe.Error != null)
             {
-                gruppe = Gruppe.Create("KVK Benutzer", "KVK Benutzer", null, con, GroupTypes.OBU);
+                gruppe = Gruppe.Create("KVK Benutzer", "KVK Benutzer", null, con, GroupTypes.SystemGroup);
             }
 
             if ((ordner = GetById(sKVK14_ARO, con, true, false, false)) == null)
@@ -141,7 +141,7 @@ namespace Dralalio.UACommon
            gruppe = Gruppe.GetByName("KVK Benutzer", con, false);
             if (gruppe == null || gruppe.Error != null)
             {
-                gruppe = Gruppe.Create("KVK Benutzer", "KVK Benutzer", null, con, GroupTypes.OBU);
+                gruppe = Gruppe.Create("KVK Benutzer", "KVK Benutzer", null, con, GroupTypes.SystemGroup);
             }
 
             if ((ordner = GetById(sKVK08_ARO, con, true, false, false)) == null)

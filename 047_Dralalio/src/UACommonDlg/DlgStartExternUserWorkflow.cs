@@ -64,13 +64,13 @@ namespace Dralalio.UACommonDlg {
             CWFInfo[] arrWF = new CWFInfo[0];
             // If the rights mode matches no case, the combo stays bound to the empty array.
             switch (lclSysMand.Data.WorkflowRightsActiveMode) {
-                case WF_RIGHTS_MODE.WORKFLOW:
+                case WF_RIGHTS_MODE.NONE:
                     arrWF = wfMgr.GetAllWorkflows(false);
                     break;
-                case WF_RIGHTS_MODE.USER_GROUPS:
+                case WF_RIGHTS_MODE.GROUP_RIGHTS:
                     arrWF = wfMgr.GetAllWorkflowsByUserGroups(_mandContext.Data.UserContext.Data.StrKuerzel, false);
                     break;
-                case WF_RIGHTS_MODE.MANDANT:
+                case WF_RIGHTS_MODE.MANDANT_RIGHTS:
                     arrWF = wfMgr.GetAllWorkflowsByMandant(_mandContext.Data.MandantNr,
                                                        _mandContext.Data.Kanzlei,
                                                        (int)_mandContext.Data.SystemContext.Data.Fibu,

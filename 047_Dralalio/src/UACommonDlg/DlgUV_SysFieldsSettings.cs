@@ -350,12 +350,12 @@ namespace Dralalio.UACommonDlg
                 uchbA_NAME.Checked = true; // wenn überhaupt änderbar dann auch richtig ausgewertet ...
                 uchbA_DATUM.Checked = true;
                 uchbA_ZEIT.Checked = true;
-                uchbARCHIVAR.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SHOW_ARCHIVAR);
-                uchbARCHIVORDNER.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SHOW_ARCHIVORDNER);
-                uchbLock_Mode.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SHOW_LOCK_MODE);
-                uchbSYS_ORIGINALE.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SHOW_SYS_ORIGINALE);
-                uchbSYS_STATUS.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SHOW_SYS_STATUS);
-                uchbDOC_LINK.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SHOW_DOC_LINK);
+                uchbARCHIVAR.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.FULLNAME);
+                uchbARCHIVORDNER.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.AROEXT);
+                uchbLock_Mode.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.LOCK_MODE);
+                uchbSYS_ORIGINALE.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SYS_ORIGINALE);
+                uchbSYS_STATUS.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.SYS_STATUS);
+                uchbDOC_LINK.Checked = _UserSettings.HasFlag(UAManagement.Archiv.UV_SYSFIELDS.DOC_LINK);
             }
         }
 
@@ -366,23 +366,23 @@ namespace Dralalio.UACommonDlg
             _UserSettings = 0;
             _UserSettings = 0;
             if (uchbA_NAME.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_A_NAME;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.A_NAME;
             if (uchbA_DATUM.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_A_DATUM;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.A_DATUM;
             if (uchbA_ZEIT.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_A_ZEIT;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.A_ZEIT;
             if (uchbARCHIVAR.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_ARCHIVAR;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.FULLNAME;
             if (uchbARCHIVORDNER.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_ARCHIVORDNER;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.AROEXT;
             if (uchbLock_Mode.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_LOCK_MODE;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.LOCK_MODE;
             if (uchbSYS_ORIGINALE.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_SYS_ORIGINALE;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SYS_ORIGINALE;
             if (uchbSYS_STATUS.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_SYS_STATUS;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SYS_STATUS;
             if (uchbDOC_LINK.Checked)
-                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.SHOW_DOC_LINK;
+                _UserSettings |= UAManagement.Archiv.UV_SYSFIELDS.DOC_LINK;
 
             DialogResult = System.Windows.Forms.DialogResult.OK;
         }
@@ -411,14 +411,14 @@ namespace Dralalio.UACommonDlg
         /// InitSettings.
         /// </summary>
         private static UAManagement.Archiv.UV_SYSFIELDS _defaultSet =
-            UAManagement.Archiv.UV_SYSFIELDS.SHOW_A_NAME
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_A_DATUM
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_A_ZEIT
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_ARCHIVAR
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_LOCK_MODE
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_ARCHIVORDNER
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_SYS_ORIGINALE
-            | UAManagement.Archiv.UV_SYSFIELDS.SHOW_SYS_STATUS;
+            UAManagement.Archiv.UV_SYSFIELDS.A_NAME
+            | UAManagement.Archiv.UV_SYSFIELDS.A_DATUM
+            | UAManagement.Archiv.UV_SYSFIELDS.A_ZEIT
+            | UAManagement.Archiv.UV_SYSFIELDS.FULLNAME
+            | UAManagement.Archiv.UV_SYSFIELDS.LOCK_MODE
+            | UAManagement.Archiv.UV_SYSFIELDS.AROEXT
+            | UAManagement.Archiv.UV_SYSFIELDS.SYS_ORIGINALE
+            | UAManagement.Archiv.UV_SYSFIELDS.SYS_STATUS;
 
         public static UAManagement.Archiv.UV_SYSFIELDS GetDefault()
         {

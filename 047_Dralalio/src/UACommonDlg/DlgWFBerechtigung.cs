@@ -7,7 +7,7 @@ namespace Dralalio.UACommonDlg
 {
     public partial class DlgWFBerechtigung : Form
     {
-        UAManagement.FENSAREX.WF_RIGHTS_MODE _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.NOWF;
+        UAManagement.FENSAREX.WF_RIGHTS_MODE _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.NONE;
 
         public DlgWFBerechtigung()
         {
@@ -34,21 +34,21 @@ namespace Dralalio.UACommonDlg
             // A mode outside these three cases leaves every button unchecked.
             switch (_flagState)
             {
-                case UAManagement.FENSAREX.WF_RIGHTS_MODE.NOWF: rbutNoRights.Checked = true; break;
-                case UAManagement.FENSAREX.WF_RIGHTS_MODE.GROUPWF: rbutGroupRights.Checked = true; break;
-                case UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANTWF: rbutMandantRights.Checked = true; break;
+                case UAManagement.FENSAREX.WF_RIGHTS_MODE.NONE: rbutNoRights.Checked = true; break;
+                case UAManagement.FENSAREX.WF_RIGHTS_MODE.GROUP_RIGHTS: rbutGroupRights.Checked = true; break;
+                case UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANT_RIGHTS: rbutMandantRights.Checked = true; break;
             }
         }
         private void butOk_Click(object sender, EventArgs e)
         {
-            // Start from NOWF so that OK with no button checked, as after the parameterless
+            // Start from NONE so that OK with no button checked, as after the parameterless
             // constructor or an unknown mode, returns no restriction.
-            _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.NOWF;
+            _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.NONE;
 
             if (rbutGroupRights.Checked)
-                _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.GROUPWF;
+                _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.GROUP_RIGHTS;
             if (rbutMandantRights.Checked)
-                _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANTWF;
+                _flagState = UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANT_RIGHTS;
 
            
 
@@ -60,7 +60,7 @@ namespace Dralalio.UACommonDlg
             DialogResult = DialogResult.Cancel;
         }
         /// <summary>
-        /// After Cancel this still returns the mode passed in, or NOWF.
+        /// After Cancel this still returns the mode passed in, or NONE.
         /// </summary>
         public UAManagement.FENSAREX.WF_RIGHTS_MODE GetWF_RighsState()
         { return _flagState; }

@@ -475,12 +475,12 @@ namespace Dralalio.UACommonDlg
 
             if (radioButAblegenSelber.Checked)
             {
-                info.ABLEGEN_ART = (int)Recept_Type.Absender;
+                info.ABLEGEN_ART = (int)Recept_Type.Owner;
                 info.ABLEGEN_NAME = "";
             }
             else if (radioButAblegenBenutzer.Checked) 
             {
-                info.ABLEGEN_ART = (int)Recept_Type.Benutzer;
+                info.ABLEGEN_ART = (int)Recept_Type.User;
                 if(ctrlSelectionEmpfaengerKuerzel.SelectedUserInfo != null) {
                     info.ABLEGEN_KUERZEL = ctrlSelectionEmpfaengerKuerzel.SelectedUserKuerzel;
                     info.ABLEGEN_NAME = ctrlSelectionEmpfaengerKuerzel.SelectedUserInfo.NAME;
@@ -490,7 +490,7 @@ namespace Dralalio.UACommonDlg
             {
                 // Group filing has no user abbreviation. If no group is selected, the previous
                 // name is kept.
-                info.ABLEGEN_ART = (int)Recept_Type.Gruppe;
+                info.ABLEGEN_ART = (int)Recept_Type.Group;
                 info.ABLEGEN_KUERZEL = "";
                 if (ctrlSelectionGroup1.SelectedGroupInfo != null)
                 {
@@ -548,14 +548,14 @@ namespace Dralalio.UACommonDlg
 
             switch (info.ReceptType())
             {
-                case Recept_Type.Absender:
+                case Recept_Type.Owner:
                     radioButAblegenSelber.Checked = true;
                     break;
-                case Recept_Type.Benutzer:
+                case Recept_Type.User:
                     radioButAblegenBenutzer.Checked = true;
                     ctrlSelectionEmpfaengerKuerzel.SetComboBoxSelectedValue(info.ABLEGEN_KUERZEL, false);
                     break;
-                case Recept_Type.Gruppe:
+                case Recept_Type.Group:
                     radioButAblegenGruppe.Checked = true;
                     ctrlSelectionGroup1.SetComboBoxSelectedValue(info.ABLEGEN_NAME, false);
                     break;

@@ -266,10 +266,10 @@ namespace Dralalio.UACommonUD
 					// non-null.
 					switch (kontotyp)
 					{
-						case CAbgleich.KontoTyp.DEBITOR:
+						case CAbgleich.KontoTyp.Debitor:
 							ListPkonto = _iCustomFib.StammdatenExport.GetDebitorList(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr);
 							break;
-						case CAbgleich.KontoTyp.KREDITOR:
+						case CAbgleich.KontoTyp.Kreditor:
 							ListPkonto = _iCustomFib.StammdatenExport.GetKreditorList(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr);
 							break;
 					}
@@ -320,7 +320,7 @@ namespace Dralalio.UACommonUD
 						CPersonenkonto neuPkonto = null;
 						switch (kontotyp)
 						{
-							case CAbgleich.KontoTyp.DEBITOR:
+							case CAbgleich.KontoTyp.Debitor:
 								kontoart = 1;
 								// lkz is set only by the V4 calls.
 								if (_iCustomFib.StammdatenExport is IStammDatenExportV4)
@@ -392,9 +392,9 @@ namespace Dralalio.UACommonUD
 									strPLZ = nPruefZiffer.ToString();
 								}
 
-								neuPkonto = _konten.GetPersonenkonto(pkonto.nNr, CAbgleich.KontoTyp.DEBITOR, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, (int)_SystemContext.Data.Fibu);
+								neuPkonto = _konten.GetPersonenkonto(pkonto.nNr, CAbgleich.KontoTyp.Debitor, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, (int)_SystemContext.Data.Fibu);
 								break;
-							case CAbgleich.KontoTyp.KREDITOR:
+							case CAbgleich.KontoTyp.Kreditor:
 								kontoart = 2;
 								if (_iCustomFib.StammdatenExport is IStammDatenExportV4)
 								{
@@ -462,7 +462,7 @@ namespace Dralalio.UACommonUD
 									);
 									strPLZ = nPruefZiffer.ToString();
 								}
-								neuPkonto = _konten.GetPersonenkonto(pkonto.nNr, CAbgleich.KontoTyp.KREDITOR, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, (int)_SystemContext.Data.Fibu);
+								neuPkonto = _konten.GetPersonenkonto(pkonto.nNr, CAbgleich.KontoTyp.Kreditor, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, (int)_SystemContext.Data.Fibu);
 								break;
 						}
 						bool insert = true;
@@ -971,7 +971,7 @@ namespace Dralalio.UACommonUD
 			// a call.
 			switch (pk.SA)
 			{
-				case CAbgleich.KontoTyp.DEBITOR:
+				case CAbgleich.KontoTyp.Debitor:
 					try
 					{
 						// A false return from the external system turns into false here, while
@@ -986,7 +986,7 @@ namespace Dralalio.UACommonUD
 						throw;
 					}
 					break;
-				case CAbgleich.KontoTyp.KREDITOR:
+				case CAbgleich.KontoTyp.Kreditor:
 					try
 					{
 						if (!_iCustomFib.StammdatenImport.SetKreditorKonto(pk))

@@ -1085,17 +1085,17 @@ namespace Dralalio.UACommonUD
         public bool CreateOCRText(string sErstellerKuerzel, OdbcConnection con, byte nHLS = 0, bool ExternOcr = false)
         {
             UAManagement.OCR_Mode ocrMode = BaseSystemContext.OcrMode;
-            // Each built-in mode is swapped for its P2t counterpart: Gocr to P2ta, AbbyySQL to
-            // P2tb, P2tBarcodeTest to P2tc, AllInOne to P2td. Unlisted modes pass through
+            // Each built-in mode is swapped for its P2t counterpart: INTERNAL_P2TA to P2TA, INTERNAL_P2TB to
+            // P2TB, INTERNAL_P2TC to P2TC, INTERNAL_P2TD to P2TD. Unlisted modes pass through
             // unchanged.
             if (ExternOcr)
             {
                 switch (BaseSystemContext.OcrMode)
                 {
-                    case OCR_Mode.Gocr:           ocrMode = OCR_Mode.P2ta; break;
-                    case OCR_Mode.AbbyySQL:       ocrMode = OCR_Mode.P2tb; break;
-                    case OCR_Mode.P2tBarcodeTest: ocrMode = OCR_Mode.P2tc; break;
-                    case OCR_Mode.AllInOne:       ocrMode = OCR_Mode.P2td; break;
+                    case OCR_Mode.INTERNAL_P2TA:           ocrMode = OCR_Mode.P2TA; break;
+                    case OCR_Mode.INTERNAL_P2TB:       ocrMode = OCR_Mode.P2TB; break;
+                    case OCR_Mode.INTERNAL_P2TC: ocrMode = OCR_Mode.P2TC; break;
+                    case OCR_Mode.INTERNAL_P2TD:       ocrMode = OCR_Mode.P2TD; break;
                 }
             }
             return CreateOCRText(sErstellerKuerzel, con, nHLS, ocrMode);
@@ -1138,30 +1138,30 @@ namespace Dralalio.UACommonUD
                     {
                         switch (ocrMode)
                         {
-                            case OCR_Mode.P2ta:
+                            case OCR_Mode.P2TA:
                                 FileInfo fiProF = new FileInfo(Path.Combine(BaseSystemContext.Dirs.DEF_BIN, "p2ta.exe"));
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, tempPathOCR, fiProF, null, null);
                                 break;
-                            case OCR_Mode.Gocr:
+                            case OCR_Mode.INTERNAL_P2TA:
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, tempPathOCR);
                                 break;
-                            case OCR_Mode.AbbyySQL:
+                            case OCR_Mode.INTERNAL_P2TB:
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, tempPathOCR);
                                 break;
-                            case OCR_Mode.P2tb:
+                            case OCR_Mode.P2TB:
                                 FileInfo fiProB = new System.IO.FileInfo(BaseSystemContext.Dirs.Exe.P2TB);
-                                // P2tb, P2tc and P2td work in configured data folders instead of
+                                // P2TB, P2TC and P2TD work in configured data folders instead of
                                 // the per-call OCR temp folder.
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, BaseSystemContext.Dirs.P2TB_DATA, fiProB, null, null);
                                 break;
-                            case OCR_Mode.P2tBarcodeTest:
+                            case OCR_Mode.INTERNAL_P2TC:
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, tempPathOCR);
                                 break;
-                            case OCR_Mode.P2tc:
+                            case OCR_Mode.P2TC:
                                 FileInfo fiProC = new System.IO.FileInfo(BaseSystemContext.Dirs.Exe.P2TC);
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, BaseSystemContext.Dirs.P2TC_DATA_B, fiProC, null, null);
                                 break;
-                            case OCR_Mode.P2td:
+                            case OCR_Mode.P2TD:
                                 FileInfo fiProD = new System.IO.FileInfo(BaseSystemContext.Dirs.Exe.P2TD);
                                 OCR.DoOCR(ocrMode, fiOut.FullName, sTempFile, BaseSystemContext.Dirs.P2TD_DATA, fiProD);
                                 break;
@@ -1195,7 +1195,7 @@ namespace Dralalio.UACommonUD
                                 // argument. Its outcome, failure included, never changes the
                                 // return value.
                                 PADA_EXT_RESULT rtPADA = CHelpers.StartPageDataExtractEXE(BaseSystemContext, _Data.SYS_ID, PADA_EXT_ACTION.DoOCR, 30000);
-                                if (rtPADA != PADA_EXT_RESULT.ExtractOk_NoProcess && rtPADA != PADA_EXT_RESULT.ExtractOk)
+                                if (rtPADA != PADA_EXT_RESULT.ExtractOk_NoProcess && rtPADA != PADA_EXT_RESULT.EXTRACTED)
                                     throw new Exception(rtPADA.ToString());
                             }
                             catch
@@ -1864,7 +1864,7 @@ namespace Dralalio.UACommonUD
         {
             nDCodes = null;
 
-            UAManagement.PADA_EXT_RESULT eResult = UAManagement.PADA_EXT_RESULT.Failure;
+            UAManagement.PADA_EXT_RESULT eResult = UAManagement.PADA_EXT_RESULT.UNKNOW_ERROR;
 
             using (OdbcConnection conn = new OdbcConnection(sysCtx.ConContext.ConnStrUD))
             {
@@ -1878,12 +1878,12 @@ namespace Dralalio.UACommonUD
                 {
                     //Neues extrakten und wiederholen
                     eResult = common_cs.CHelpers.StartPageDataExtractEXE(sysCtx, pageUID, (UAManagement.PADA_EXT_ACTION)(int)codeType);
-                    if (eResult == UAManagement.PADA_EXT_RESULT.ExtractOk)
+                    if (eResult == UAManagement.PADA_EXT_RESULT.EXTRACTED)
                     {
                         ReadNDCodesFromDB(codeType, pageUID, conn, out nDCodes);
                     }
                 }
-                else eResult = UAManagement.PADA_EXT_RESULT.ExtractOk;
+                else eResult = UAManagement.PADA_EXT_RESULT.EXTRACTED;
             }
             // Success requires at least one code. An empty result with ExtractOk_NoProcess gives
             // false without a message. Every other empty outcome gives false with an error text
@@ -1905,7 +1905,7 @@ namespace Dralalio.UACommonUD
         {
             nDCodes = null;
 
-            UAManagement.PADA_EXT_RESULT eResult = UAManagement.PADA_EXT_RESULT.Failure;
+            UAManagement.PADA_EXT_RESULT eResult = UAManagement.PADA_EXT_RESULT.UNKNOW_ERROR;
 
             using (OdbcConnection conn = new OdbcConnection(sysCtx.ConContext.ConnStrUD))
             {
@@ -1915,11 +1915,11 @@ namespace Dralalio.UACommonUD
                 if (!Read1DAnd2DCodesFromDB(pageUID, conn, out nDCodes))
                 {
                     //Neues extrakten und wiederholen
-                    eResult = common_cs.CHelpers.StartPageDataExtractEXE(sysCtx, pageUID, UAManagement.PADA_EXT_ACTION.FindAllCodes, 30000);
-                    if (eResult == UAManagement.PADA_EXT_RESULT.ExtractOk)
+                    eResult = common_cs.CHelpers.StartPageDataExtractEXE(sysCtx, pageUID, UAManagement.PADA_EXT_ACTION.QR_AND_BAR_CODE, 30000);
+                    if (eResult == UAManagement.PADA_EXT_RESULT.EXTRACTED)
                         Read1DAnd2DCodesFromDB(pageUID, conn, out nDCodes);
                 }
-                else eResult = UAManagement.PADA_EXT_RESULT.ExtractOk;
+                else eResult = UAManagement.PADA_EXT_RESULT.EXTRACTED;
             }
             if (!(nDCodes == null || nDCodes.Length == 0))
                 return new UAManagement.BoolResult(true);
@@ -1938,10 +1938,10 @@ namespace Dralalio.UACommonUD
 
             List<NDCode> tmpList = new List<NDCode>();
             NDCode[] dbCodes;
-            var b1 = ReadNDCodesFromDB(UAManagement.NDCodeType.Barcodes, pageUID, conn, out dbCodes);
+            var b1 = ReadNDCodesFromDB(UAManagement.NDCodeType.BARCODE_1D, pageUID, conn, out dbCodes);
             if (dbCodes != null && dbCodes.Length != 0)
                 tmpList.AddRange(dbCodes);
-            var b2 = ReadNDCodesFromDB(UAManagement.NDCodeType.QRCodes, pageUID, conn, out dbCodes);
+            var b2 = ReadNDCodesFromDB(UAManagement.NDCodeType.QRCODE_2D, pageUID, conn, out dbCodes);
             if (dbCodes != null && dbCodes.Length != 0)
                 tmpList.AddRange(dbCodes);
             resCodes = tmpList.ToArray();
@@ -1961,10 +1961,10 @@ namespace Dralalio.UACommonUD
                 string codesFieldName = "";
                 switch (codeType)
                 {
-                    case NDCodeType.QRCodes:
+                    case NDCodeType.QRCODE_2D:
                         codesFieldName = "QRCODES_DATA"; break;
 
-                    case NDCodeType.Barcodes:
+                    case NDCodeType.BARCODE_1D:
                         codesFieldName = "BARCODES_DATA"; break;
                 }
 
@@ -2010,7 +2010,7 @@ namespace Dralalio.UACommonUD
             else if (_fDocFile != null && CHelpers.IsPicture(_fDocFile.Data.EXTENSION))
             {
                 NDCode[] resCodes;
-                var res = ExtractNDCodes(UAManagement.NDCodeType.QRCodes, this._Data.SYS_ID, BaseSystemContext, out resCodes);
+                var res = ExtractNDCodes(UAManagement.NDCodeType.QRCODE_2D, this._Data.SYS_ID, BaseSystemContext, out resCodes);
                 if (res.Result)
                 {
                     string[] epcCodeLines = null;

@@ -150,7 +150,7 @@ namespace Dralalio.UACommonUD
                         {
                             FileInfo filePageItem = new FileInfo(strTempDeskewed);
 
-                            page.UpdateFileItemBinary(filePageItem, UAManagement.DOK_ART.MASTER, _UserContext.Data.StrKuerzel, conn);
+                            page.UpdateFileItemBinary(filePageItem, UAManagement.DOK_ART.DOC, _UserContext.Data.StrKuerzel, conn);
                             if (File.Exists(strTempDeskewed)) File.Delete(strTempDeskewed);
                         }
 
@@ -894,7 +894,7 @@ namespace Dralalio.UACommonUD
                 FileInfo pageFile = new FileInfo(union.fDocFile.strPath);
                 // The master file is always added. Full text, thumbnail and annotation files are
                 // added only when a path is given. Failures leave the page without that file.
-                if (!page.AddFileItem(pageFile, UAManagement.DOK_ART.MASTER, _UserContext.Data.StrKuerzel))
+                if (!page.AddFileItem(pageFile, UAManagement.DOK_ART.DOC, _UserContext.Data.StrKuerzel))
                 {
                     // Datei zum erfassen einer Masterdatei konnte nicht angelegt werden!!
                 }

@@ -135,22 +135,22 @@ namespace Dralalio.UACommonUD
                                     if (!string.IsNullOrEmpty(ErrText)) lstErrorFiles.Add(ErrText);
 
                                     // Colour mode precedence: the colorType argument wins.
-                                    // Otherwise the client setting applies, and when that is ASK,
+                                    // Otherwise the client setting applies, and when that is UserDefined,
                                     // the user's black-and-white preference for the active module.
-                                    // COLORED is the fallback.
-                                    var myCType = AdjustColorType.COLORED;
+                                    // None (colour) is the fallback.
+                                    var myCType = AdjustColorType.None;
                                     if (colorType == null)
                                     {
-                                        if (_MandantContext.Data.ImportColorType == ImportColorTypes.ASK)
+                                        if (_MandantContext.Data.ImportColorType == ImportColorTypes.UserDefined)
                                         {
                                             if (Modul == UniarchModul.UA)
                                             {
-                                                if (_UserContext.Data.UD_Convert2BlackAndWhite) myCType = AdjustColorType.BLACK_WHITE; else myCType = AdjustColorType.COLORED;
+                                                if (_UserContext.Data.UD_Convert2BlackAndWhite) myCType = AdjustColorType.Monochrome; else myCType = AdjustColorType.None;
                                             }
                                             else if (Modul == UniarchModul.UC)
 
                                             {
-                                                if (_UserContext.Data.UC_Convert2BlackAndWhite) myCType = AdjustColorType.BLACK_WHITE; else myCType = AdjustColorType.COLORED;
+                                                if (_UserContext.Data.UC_Convert2BlackAndWhite) myCType = AdjustColorType.Monochrome; else myCType = AdjustColorType.None;
                                             }
                                         }
                                         else
@@ -173,26 +173,26 @@ namespace Dralalio.UACommonUD
                                     // Pre-checks the PDF for portfolio content. Nested portfolios
                                     // and password-protected portfolio pages reject the file, and
                                     // it is not listed for deletion, so the source is kept. Any
-                                    // result other than OK_AFTER_PAGE_INFO falls through and
+                                    // result other than IS_PDF_PORTFOLIO falls through and
                                     // imports the PDF as a normal document.
                                     var r = CHelpers.StartPFExtExtractExe4PortFolioCheck(filename, local_tmpPath, _SystemContext.Data.DirectoryContext.Exe.PFExt, 5);
-                                    if (r == PFExtReturnCodes.CONTAINS_PORTFOLIO)
+                                    if (r == PFExtReturnCodes.PDF_PORTFOLIO_WITH_EMBEDDED_PDF_PORTFOLIO)
                                     {
                                         sErrorShowOnExtern = Path.GetFileName(filename) + "\n\tDas PDF-Portfolio beinhaltet weitere PDF-Portfolio's.";
                                         lstErrorFiles.Add(Path.GetFileName(filename) + "\n\tDas PDF-Portfolio beinhaltet weitere PDF-Portfolio's.");
                                         _SystemContext.Resources.ProgressInfo.Step(-1, filename, true);
                                         continue;
                                     }
-                                    if (r == PFExtReturnCodes.PAGE_INFO_NOT_AVAIABLE)
+                                    if (r == PFExtReturnCodes.PDF_PORTFOLIO_EMBEDDED_FILE_DECRYPTION_FAILED)
                                     {
                                         sErrorShowOnExtern = Path.GetFileName(filename) + "\n\tDie im PDF-Portfolio vorhandenen PDF's konnten nicht überprüft werden (Passwortschutz).";
                                         lstErrorFiles.Add(Path.GetFileName(filename) + "\n\tDie im PDF-Portfolio vorhandenen PDF's konnten nicht überprüft werden (Passwortschutz).");
                                         _SystemContext.Resources.ProgressInfo.Step(-1, filename, true);
                                         continue;
                                     }
-                                    if (r == PFExtReturnCodes.OK_AFTER_PAGE_INFO)
+                                    if (r == PFExtReturnCodes.IS_PDF_PORTFOLIO)
                                     {
-                                        var rr = PFExtReturnCodes.NONE;
+                                        var rr = PFExtReturnCodes.OK;
                                         var pf_arr = CHelpers.StartPFExtExtractExe(filename, local_tmpPath, _SystemContext.Data.DirectoryContext.Exe.PFExt, 5, ref rr, myCType);
                                         if (pf_arr.Length == 0)
                                         {

@@ -489,9 +489,9 @@ namespace Dralalio.UACommonUD
 
                     DlgStartWorkflow dlg = null;
 
-                    // In the mode that checks all directories, the dialog gets the user
+                    // In Mandant rights mode, the dialog gets the user
                     // abbreviation and the mandant's numbers; otherwise it gets the user context.
-                    if (_SystemContext.Data.WorkflowRightsActiveMode == UAManagement.FENSAREX.WF_RIGHTS_MODE.FENSAREX_ALLE_VERZEICHNISSE_PRÜFEN)
+                    if (_SystemContext.Data.WorkflowRightsActiveMode == UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANT_RIGHTS)
                         dlg = new DlgStartWorkflow(_SystemContext, _UserContext.Data.StrKuerzel, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, Modul, "");
                     else
                         dlg = new DlgStartWorkflow(_SystemContext, _UserContext, Modul, "");
@@ -677,7 +677,7 @@ namespace Dralalio.UACommonUD
 
                     DlgStartWorkflow dlg = null;
 
-                    if (_SystemContext.Data.WorkflowRightsActiveMode == UAManagement.FENSAREX.WF_RIGHTS_MODE.FENSAREX_ALLE_VERZEICHNISSE_PRÜFEN)
+                    if (_SystemContext.Data.WorkflowRightsActiveMode == UAManagement.FENSAREX.WF_RIGHTS_MODE.MANDANT_RIGHTS)
                         dlg = new DlgStartWorkflow(_SystemContext, _UserContext.Data.StrKuerzel, _MandantContext.Data.MandantNr, _MandantContext.Data.Kanzlei, _MandantContext.Data.GlbBetriebNr, Modul, "");
                     else
                         dlg = new DlgStartWorkflow(_SystemContext, _UserContext, Modul, "");

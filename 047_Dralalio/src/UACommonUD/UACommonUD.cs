@@ -659,7 +659,7 @@ namespace Dralalio.UACommonUD
                     // Type and value are checked only when a pattern is given, so with an empty
                     // pattern sType is ignored too. The pattern "QR-Code" accepts any 2D matrix
                     // code without checking type or value.
-                    if (!string.IsNullOrEmpty(sPattern) && !(barcodes[i].codeDimension == NDCodeType.ndc2DMatrix && sPattern == "QR-Code")
+                    if (!string.IsNullOrEmpty(sPattern) && !(barcodes[i].codeDimension == NDCodeType.QRCODE_2D && sPattern == "QR-Code")
                         && ((!string.IsNullOrEmpty(sBarcodeType) && sBarcodeType != barcodes[i].sType)
                             || !RuleProcessingOCR.MatchTextToUAPattern(barcodes[i].sValue, sPattern)))
                         continue;

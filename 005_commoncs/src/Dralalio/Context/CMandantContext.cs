@@ -516,7 +516,7 @@ namespace Dralalio.Context
             string strAAGruppe = "Auto_Anlage";
 
             //Auto_Anlagegruppe erstellen, Benutzer der Anlagegruppe zuordnen
-            Gruppe.Create(strAAGruppe, null, null, conn, GroupTypes.CaptureGroup);
+            Gruppe.Create(strAAGruppe, null, null, conn, GroupTypes.Normal);
             Gruppe.AddUser(strAAGruppe, strInternKuerzel, conn);
             return 0;
         }

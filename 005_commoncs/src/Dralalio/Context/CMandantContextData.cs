@@ -484,10 +484,10 @@ namespace Dralalio.Context
             get {
 				// The value is stored as the enum's number. A number that is not defined in the
 				// enum still parses and is returned as is.
-				if(Enum.TryParse(GetPrefKeyValue("ImportColorType", ((int)ImportColorTypes.OFFICE_TASKPANE).ToString()), out ImportColorTypes importColorType))
+				if(Enum.TryParse(GetPrefKeyValue("ImportColorType", ((int)ImportColorTypes.Color).ToString()), out ImportColorTypes importColorType))
                     return importColorType;
 				else
-					return ImportColorTypes.OFFICE_TASKPANE;
+					return ImportColorTypes.Color;
             }
             set { SaveMandSetting("ImportColorType", ((int)value).ToString()); }
         }

@@ -584,9 +584,9 @@ namespace Dralalio.Context
             // general exception.
             switch (status)
             {
-                case UAManagement.Status.ERR_XML_SN_INI_FILE_NOT_EXIST:
+                case UAManagement.Status.SN_INI_NOT_FOUND:
                     throw new UAManagement.Exceptions.SNIniNotFoundException(String.Format("Fehler bei der Initialisierung des DBContextes : {0}", status.ToString()));
-                case UAManagement.Status.ERR_XML_UNIDES_INI_FILE_NOT_EXIST:
+                case UAManagement.Status.UNIDES_INI_NOT_FOUND:
                     throw new UAManagement.Exceptions.UnidesIniNotFoundException(String.Format("Fehler bei der Initialisierung des DBContextes : {0}", status.ToString()));
                 case UAManagement.Status.OK:
                     this.InitializeBaseVars();

@@ -1165,7 +1165,7 @@ namespace Dralalio.Context
 
 
                         // When no row exists, ExecuteScalar returns null and the mode becomes
-                        // ALLOW_DEFAULT. A DBNull value turns into an empty string, fails int
+                        // NONE. A DBNull value turns into an empty string, fails int
                         // parsing, and is read as 0.
                         if (result != null)
 
@@ -1185,14 +1185,14 @@ namespace Dralalio.Context
 
                             // Enum.TryParse accepts any number, so IsDefined is what rejects
                             // values outside the enum. Example: a stored 99 parses but falls back
-                            // to ALLOW_DEFAULT.
+                            // to NONE.
                             if (System.Enum.TryParse(storedValue.ToString(), out _mode))
 
                             {
 
                                 if (System.Enum.IsDefined(typeof(WF_RIGHTS_MODE), _mode) == false)
 
-                                    _mode = WF_RIGHTS_MODE.ALLOW_DEFAULT;
+                                    _mode = WF_RIGHTS_MODE.NONE;
 
                               
 
@@ -1202,7 +1202,7 @@ namespace Dralalio.Context
 
                             {
 
-                                _mode = WF_RIGHTS_MODE.ALLOW_DEFAULT;
+                                _mode = WF_RIGHTS_MODE.NONE;
 
                             }
 
@@ -1214,7 +1214,7 @@ namespace Dralalio.Context
 
                         {
 
-                            bWorkFlowGroupRightsActiveFlag = WF_RIGHTS_MODE.ALLOW_DEFAULT;
+                            bWorkFlowGroupRightsActiveFlag = WF_RIGHTS_MODE.NONE;
 
                         }
 

@@ -50,16 +50,16 @@ namespace Dralalio.Context
 			_dbContext.Initialize(_bsc.ConContext);									// Den Datenbankkontext initialisieren
 
 			UAManagement.Status result = _bsc.DbStatus;
-			// KeinEintragInRegistry is the only status treated as success; every other status ends
+			// OK is the only status treated as success; every other status ends
 			// initialisation with an exception, and the two INI cases get their own exception
 			// types so callers can tell them apart.
 			switch (result)
 			{
-                case UAManagement.Status.SN_ini_not_Found:
+                case UAManagement.Status.SN_INI_NOT_FOUND:
                     throw new UAManagement.Exceptions.SNIniNotFoundException(string.Format("Fehler bei der Initialisierung des DBContextes : {0}", _bsc.DbStatus.ToString()));
-                case UAManagement.Status.Unides_ini_not_Found:
+                case UAManagement.Status.UNIDES_INI_NOT_FOUND:
                     throw new UAManagement.Exceptions.UnidesIniNotFoundException(string.Format("Fehler bei der Initialisierung des DBContextes : {0}", _bsc.DbStatus.ToString()));
-				case UAManagement.Status.KeinEintragInRegistry:						// OK
+				case UAManagement.Status.OK:						// OK
 
 					// Die notwendigen Basis-Variablen der Klasse initialisieren
 					InitializeBaseVars();

@@ -94,7 +94,7 @@ namespace common_cs.GUIControls
             _smtpSettingsInfo.AuthType=authType;
             switch (authType)
             {
-                case AUTH_TYPE.KEINE:
+                case AUTH_TYPE.NONE:
                     btnConfigure.Enabled = false;
                     txtAbsenderEMail.Enabled = true;                    
                     break;
@@ -104,7 +104,7 @@ namespace common_cs.GUIControls
                     // btnConfigure_Click, not typed.
                     txtAbsenderEMail.Enabled = false;
                     break;
-                case AUTH_TYPE.USERPWD:
+                case AUTH_TYPE.AUTH_LOGIN:
                     btnConfigure.Enabled = true;
                     txtAbsenderEMail.Enabled = true; 
                     break;
@@ -148,8 +148,8 @@ namespace common_cs.GUIControls
             // Holds credentials until a real value arrives through SettingsInfo, so GetSmtpInfo
             // never reads a null object.
             _smtpSettingsInfo = new SMTPSettingsInfo();
-            cbAuth.Items.Add(AUTH_TYPE.KEINE, "Keine");
-            cbAuth.Items.Add(AUTH_TYPE.USERPWD, "Benutzer/Passwort");
+            cbAuth.Items.Add(AUTH_TYPE.NONE, "Keine");
+            cbAuth.Items.Add(AUTH_TYPE.AUTH_LOGIN, "Benutzer/Passwort");
             cbAuth.Items.Add(AUTH_TYPE.OAUTH2, "OAuth2");
 
 
@@ -212,7 +212,7 @@ namespace common_cs.GUIControls
             // No selection counts as no sign-in.
             if (cbAuth.SelectedItem == null)
             {
-                result.AuthType = AUTH_TYPE.KEINE;
+                result.AuthType = AUTH_TYPE.NONE;
             }
             else
             {
@@ -288,7 +288,7 @@ namespace common_cs.GUIControls
                     throw new Exception("Ungültige Port Eingabe.");              
                 // Only user/password sign-in needs a user name here. OAuth2 values are not
                 // checked.
-                if (info.AuthType == AUTH_TYPE.USERPWD && string.IsNullOrEmpty(info.SMTPUSERNAME))
+                if (info.AuthType == AUTH_TYPE.AUTH_LOGIN && string.IsNullOrEmpty(info.SMTPUSERNAME))
                     throw new Exception("Ungültige Benutzername Eingabe.");   
                 if (string.IsNullOrEmpty(info.SMTPEMAILFROM))
                     throw new Exception("Ungültige Absender-EMail Eingabe.");             
@@ -347,7 +347,7 @@ namespace common_cs.GUIControls
                 var authType = (AUTH_TYPE)cbAuth.SelectedItem.DataValue;
                 switch (authType)
                 {
-                    case AUTH_TYPE.USERPWD:
+                    case AUTH_TYPE.AUTH_LOGIN:
                         DlgSMTPUserPwd userPwdDlg = new DlgSMTPUserPwd(_smtpSettingsInfo.SMTPUSERNAME, _smtpSettingsInfo.SMTPPASSWD);
                         if (userPwdDlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                         {
@@ -375,7 +375,7 @@ namespace common_cs.GUIControls
                         }
                         break;
 
-                    case AUTH_TYPE.KEINE:
+                    case AUTH_TYPE.NONE:
                     default:
                         break;
                 }

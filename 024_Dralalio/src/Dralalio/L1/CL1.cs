@@ -233,15 +233,15 @@ namespace Dralalio.L1
         /// Legt die Tabellen der Unides-Datenbank unter Verwendung der L1-Tabellenstrukturen an.
         /// </summary>
         ///
-        /// <returns>Status UNIOK oder einen Fehler</returns>
+        /// <returns>Status OK oder einen Fehler</returns>
         public Status BaseMSSQLScriptsUnides(string sUnidesDSN)
         {
             // Fails only when the connection cannot be opened. Each script reports its own result
-            // through StatusMessageChanged, and UNIOK is returned even when scripts failed. Tables
+            // through StatusMessageChanged, and OK is returned even when scripts failed. Tables
             // are created before the content scripts and SYSPARA_ defaults that fill them.
             if (OpenDbUnides(sUnidesDSN) == false)
             {
-                return Status.UNI_ERR_CANT_OPEN_DB;
+                return Status.DB_CONNECTION_ERROR;
             }
 
             #region Erstelle Tabellen
@@ -374,7 +374,7 @@ namespace Dralalio.L1
 
             CloseDbUnides();
 
-            return Status.UNIOK;
+            return Status.OK;
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ namespace Dralalio.L1
         {
             if (OpenDbUADMS(sUADMSDSN) == false)
             {
-                return Status.UNI_ERR_CANT_OPEN_DB;
+                return Status.DB_CONNECTION_ERROR;
             }
 
             RunCommand(RemoveGoAndUseStatements(MSSQL.MSSQL_UADMS_AKTDMS_Table), "AKTDMS", conUADMS, "UADMS Basis-Tabellen");
@@ -453,7 +453,7 @@ namespace Dralalio.L1
 
             CloseDbUADMS();
 
-            return Status.UNIOK;
+            return Status.OK;
         }
 
         public Status BaseMYSQLScriptsUADMS()
@@ -466,14 +466,14 @@ namespace Dralalio.L1
         {
             if (OpenDbUADMS(sUADMSDSN) == false)
             {
-                return Status.UNI_ERR_CANT_OPEN_DB;
+                return Status.DB_CONNECTION_ERROR;
             }
             RunCommand(RemoveGoAndUseStatements(MYSQL.MYSQL_UADMS_aktdms), "AKTDMS", conUADMS, "UADMS Basis-Tabellen");
             RunCommand(RemoveGoAndUseStatements(MYSQL.MYSQL_UADMS_lastdms), "LASTDMS", conUADMS, "UADMS Basis-Tabellen");
 
             CloseDbUADMS();
 
-            return Status.UNIOK;
+            return Status.OK;
         }
 
 
@@ -487,12 +487,12 @@ namespace Dralalio.L1
         /// Legt die Tabellen der Unides-Datenbank unter Verwendung der L1-Tabellenstrukturen an.
         /// </summary>
         ///
-        /// <returns>Status UNIOK oder einen Fehler</returns>
+        /// <returns>Status OK oder einen Fehler</returns>
         public Status BaseMYSQLScriptsUnides(string sUnidesDSN)
         {
             if (OpenDbUnides(sUnidesDSN) == false)
             {
-                return Status.UNI_ERR_CANT_OPEN_DB;
+                return Status.DB_CONNECTION_ERROR;
             }
 
             #region Erstelle Tabellen
@@ -586,7 +586,7 @@ namespace Dralalio.L1
             InsertSystemStack_UD();
 
             CloseDbUnides();
-            return Status.UNIOK;
+            return Status.OK;
         }
 
         //###################################################################################################################################
@@ -595,7 +595,7 @@ namespace Dralalio.L1
             // This overload runs only Update420. It applies no revision steps, does not call
             // RunUIDUpdates and leaves the segment offset alone.
             Update420(sUnidesDSN, sUADMSDSN);
-            return Status.UNIOK;
+            return Status.OK;
         }
 
         /// <summary>
@@ -644,7 +644,7 @@ namespace Dralalio.L1
             uidUpdater.RunUIDUpdates(this);
             SetSegmentOffSet();
             CLogger.WriteLogEntry(LogEntryType.INFORMATION, "############ DlgL1 beendet. ############");
-            return Status.UNIOK;
+            return Status.OK;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Dralalio.L1
                 CConnectionContext m_ctx = new CConnectionContext();
                 UAManagement.Status Res = m_ctx.Init(null, null);
 
-                if (Res != UAManagement.Status.UAM_OK)
+                if (Res != UAManagement.Status.OK)
                 {
                     throw new Exception(string.Format("CConnectionContext konnte nicht initialisiert werden. {0}",
                         Res.ToString()));

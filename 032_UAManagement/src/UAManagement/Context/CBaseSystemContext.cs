@@ -306,7 +306,7 @@ namespace UAManagement.Context
 			}
 			// A database status error is only recorded; construction still goes on to build
 			// CLOContext.
-			if (DbStatus != Status.NO_ERROR)
+			if (DbStatus != Status.OK)
 			{
 				this._manageError = new CManageError(DbStatus.ToString());
 			}

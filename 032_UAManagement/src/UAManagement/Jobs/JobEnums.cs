@@ -24,11 +24,7 @@ namespace UAManagement.Jobs
         Owner = 1,
         User = 2,
         Group = 3,
-        Undefined = 4,
-        // Added for callers that use these names.
-        Absender = 5,
-        Benutzer = 6,
-        Gruppe = 7
+        Undefined = 4
     }
 
     /// <summary>
@@ -64,7 +60,6 @@ namespace UAManagement.Jobs
 
         AUTO_ARCHIVE_WF=13,
         // Added for callers that use these names.
-        OCR_AND_PAGE_RULES = 14,
         ARCHIVIEREN = AUTO_ARCHIVIEREN,
         ARCHIVE = AUTO_ARCHIVIEREN,
         AUTOMATIC_JOBSRV_ARCHIVE = AUTO_ARCHIVIEREN,

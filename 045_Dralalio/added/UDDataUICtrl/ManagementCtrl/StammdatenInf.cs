@@ -141,8 +141,8 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
                 return;
             CPersonenkonto personenkonto = ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer,
                 _ManagementDataObj.ManagementRoleModel == ManagementRoleModels.DEBITOR_ROLE
-                    ? UAManagement.CAbgleich.KontoTyp.DEBITOR
-                    : UAManagement.CAbgleich.KontoTyp.KREDITOR);
+                    ? UAManagement.CAbgleich.KontoTyp.Debitor
+                    : UAManagement.CAbgleich.KontoTyp.Kreditor);
             if (personenkonto == null)
                 return;
             for (int i = 0; i < _fields.Count; i++)

@@ -205,10 +205,10 @@ namespace Dralalio.UACommon.SystemActivity
                         result = ImportPersonenkontenOverKRExportOrDATEVconnect(externFibu, null, sysContext, mandantContext);
                         break;
                     case ExternFibuDto.ExternFibuActionType.ImportPersonenkontenKreditor:
-                        result = ImportPersonenkontenOverKRExportOrDATEVconnect(externFibu, KontoTyp.kreditor, sysContext, mandantContext);
+                        result = ImportPersonenkontenOverKRExportOrDATEVconnect(externFibu, KontoTyp.Kreditor, sysContext, mandantContext);
                         break;
                     case ExternFibuDto.ExternFibuActionType.ImportPersonenkontenDebitor:
-                        result = ImportPersonenkontenOverKRExportOrDATEVconnect(externFibu, KontoTyp.debitor, sysContext, mandantContext);
+                        result = ImportPersonenkontenOverKRExportOrDATEVconnect(externFibu, KontoTyp.Debitor, sysContext, mandantContext);
                         break;
                     case ExternFibuDto.ExternFibuActionType.ImportKostenstellen:
                         result = ImportKostenstellenDATEVconnect(externFibu);
@@ -831,7 +831,7 @@ namespace Dralalio.UACommon.SystemActivity
                 {
                     try
                     {
-                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.kreditor);
+                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.Kreditor);
                     }
                     catch (Exception ex)
                     {
@@ -847,7 +847,7 @@ namespace Dralalio.UACommon.SystemActivity
                 {
                     try
                     {
-                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.debitor);
+                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.Debitor);
                     }
                     catch (Exception ex)
                     {
@@ -1138,11 +1138,11 @@ namespace Dralalio.UACommon.SystemActivity
 
                 string resultMsg = "";
 
-                if (!kontoTyp.HasValue || kontoTyp.Value == KontoTyp.kreditor)
+                if (!kontoTyp.HasValue || kontoTyp.Value == KontoTyp.Kreditor)
                 {
                     try
                     {
-                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.kreditor);
+                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.Kreditor);
                     }
                     catch (Exception ex)
                     {
@@ -1150,11 +1150,11 @@ namespace Dralalio.UACommon.SystemActivity
                     }
                 }
 
-                if (!kontoTyp.HasValue || kontoTyp.Value == KontoTyp.debitor)
+                if (!kontoTyp.HasValue || kontoTyp.Value == KontoTyp.Debitor)
                 {
                     try
                     {
-                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.debitor);
+                        externFibu.ImportPK(externFibu.BUPeriode, KontoTyp.Debitor);
                     }
                     catch (Exception ex)
                     {

@@ -282,7 +282,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                         // A KontoNr that does not parse leaves nr at 0, and that row is looked up
                         // or inserted as account 0.
                         Int64.TryParse(r["KontoNr"].ToString(), out nr);
-                        CPersonenkonto Debitor = Konten.GetPersonenkonto(nr, KontoTyp.Debitoren);
+                        CPersonenkonto Debitor = Konten.GetPersonenkonto(nr, KontoTyp.Debitor);
   
                         // The update path overwrites every field with the column value, even an
                         // empty one. The insert path below keeps constructor defaults for empty
@@ -337,7 +337,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                         }
                         else//insert
                         {
-                            Debitor = new CPersonenkonto(nr, KontoTyp.Debitoren, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu);
+                            Debitor = new CPersonenkonto(nr, KontoTyp.Debitor, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu);
 
                             Debitor.Bezeichung = r["Bezeichnung"].ToString();
                             Debitor.FirmenBez = r["Kurzbezeichnung"].ToString();
@@ -441,7 +441,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                         Int64 nr = 0;
                         Int64.TryParse(r["KontoNr"].ToString(), out nr);
   
-                        CPersonenkonto Debitor = Konten.GetPersonenkonto(nr, KontoTyp.Kreditoren);
+                        CPersonenkonto Debitor = Konten.GetPersonenkonto(nr, KontoTyp.Kreditor);
 
                         if (Debitor != null)//update
                         {
@@ -489,7 +489,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                         }
                         else//insert
                         {
-                            Debitor = new CPersonenkonto(nr, KontoTyp.Kreditoren, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu);
+                            Debitor = new CPersonenkonto(nr, KontoTyp.Kreditor, _MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu);
                             
                             Debitor.Bezeichung = r["Bezeichnung"].ToString();
                             Debitor.FirmenBez = r["Kurzbezeichnung"].ToString();
@@ -638,9 +638,9 @@ namespace Dralalio.UACommonUD.ExternalFibu
 				{
 					switch (kontotyp)
 					{
-						case KontoTyp.Unknown:
+						case KontoTyp.Undefined:
 							break;
-						case KontoTyp.Debitoren:
+						case KontoTyp.Debitor:
 							try
 							{
 								ImportTimeLineDebitoren();
@@ -659,7 +659,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
 								
 							}
 							break;
-						case KontoTyp.Kreditoren:
+						case KontoTyp.Kreditor:
 							try
 							{
 								ImportTimeLineKreditoren();
@@ -688,7 +688,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
 				_strBuPeriode = strBuPeriode;
                 // Only the export-program path rejects other account types; the Timeline path
                 // ignores them.
-                if (kontotyp != KontoTyp.Debitoren && kontotyp != KontoTyp.Kreditoren) throw new Exception("CDatevConnect:ImportPK falscher KontoTyp-Parameter");
+                if (kontotyp != KontoTyp.Debitor && kontotyp != KontoTyp.Kreditor) throw new Exception("CDatevConnect:ImportPK falscher KontoTyp-Parameter");
 
                 CDatevSettingsViewBuilder settings = _SettingsProvider as CDatevSettingsViewBuilder;
 				
@@ -741,7 +741,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
 
 					// A supplier run waits up to the KRED limit and a customer run up to the DEB
 					// limit.
-					int nMaxWaitForExit = (kontotyp == KontoTyp.Kreditoren) ? _nLimitWaitForExit_KRED : _nLimitWaitForExit_DEB;
+					int nMaxWaitForExit = (kontotyp == KontoTyp.Kreditor) ? _nLimitWaitForExit_KRED : _nLimitWaitForExit_DEB;
 
 					CHelpers.StartProcess(sDatevProgram, sParam, nMaxWaitForExit, _BackendMode);
 
@@ -902,7 +902,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
 			//dtve nimmt nur BerNr. od MandNr. und Bernr 00
 			string sParam = "-xDEBKRED2 -b{0} -m{1} -j{2} -kv{3} -kb{4} -o\"{5}\" -f{6} -a";
             string sParamRet = "";
-            if (kontotyp == KontoTyp.Debitoren)
+            if (kontotyp == KontoTyp.Debitor)
                 sParamRet = string.Format(sParam, 
                     nDTVBerater, 
                     _MandantenContext.Data.MandantNr, 
@@ -911,7 +911,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                     _MandantenContext.Data.DEBIBIS.ToString(), 
                     sAustaucshDir, 
                     sAustauschDateiName);
-            else if (kontotyp == KontoTyp.Kreditoren)
+            else if (kontotyp == KontoTyp.Kreditor)
                 sParamRet = string.Format(sParam, 
                     nDTVBerater, 
                     _MandantenContext.Data.MandantNr, 
@@ -1322,7 +1322,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
         private bool getDifferencePKs(string strBuPeriode, KontoTyp kontotyp, out PK_MinInfo[] difArr)
         {
             _strBuPeriode = strBuPeriode;
-            if (kontotyp != KontoTyp.Debitoren && kontotyp != KontoTyp.Kreditoren) throw new Exception("CDatevConnect:ImportPK falscher KontoTyp-Parameter");
+            if (kontotyp != KontoTyp.Debitor && kontotyp != KontoTyp.Kreditor) throw new Exception("CDatevConnect:ImportPK falscher KontoTyp-Parameter");
 
             CDatevSettingsViewBuilder settings = _SettingsProvider as CDatevSettingsViewBuilder;
 
@@ -1353,7 +1353,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
 
                 string sParam = GetParametrPK(kontotyp, sAustaucshDir, nYear, sAustauschDateiName, nDTVBerater);
 
-                int nMaxWaitForExit = (kontotyp == KontoTyp.Kreditoren) ? _nLimitWaitForExit_KRED : _nLimitWaitForExit_DEB;
+                int nMaxWaitForExit = (kontotyp == KontoTyp.Kreditor) ? _nLimitWaitForExit_KRED : _nLimitWaitForExit_DEB;
 
                 CHelpers.StartProcess(sDatevProgram, sParam, nMaxWaitForExit, false);
 
@@ -1419,7 +1419,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
             PK_MinInfo[] Arr = null;
             if (bKreditor)
             {
-                bKredNotFail = getDifferencePKs(strBuPeriode, KontoTyp.Kreditoren, out Arr);
+                bKredNotFail = getDifferencePKs(strBuPeriode, KontoTyp.Kreditor, out Arr);
                 if (bKredNotFail.Value && Arr.Length > 0)
                 {
                     retList.AddRange(Arr);
@@ -1429,7 +1429,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
             bool? bDebNotFail = null;
             if (bDebitor)
             {
-                bDebNotFail = getDifferencePKs(strBuPeriode, KontoTyp.Debitoren, out Arr);
+                bDebNotFail = getDifferencePKs(strBuPeriode, KontoTyp.Debitor, out Arr);
                 if (bDebNotFail.Value && Arr.Length > 0)
                 {
                     retList.AddRange(Arr);

@@ -285,7 +285,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                 string sWjBeginn = wjBeginn.ToString("yyyyMMdd");
 
                 // Debtor accounts use the SA1 settings key. Every other account type uses SA2.
-                var sKeyOfKonten = kontotyp == UAManagement.CAbgleich.KontoTyp.DebitorenKonten ? 
+                var sKeyOfKonten = kontotyp == UAManagement.CAbgleich.KontoTyp.Debitor ? 
                     "DTV_KrExpoort92_ParamsPKSA1" : "DTV_KrExpoort92_ParamsPKSA2";
                 //Ermitteln des Parameters aus den Settings für das Datev-Standardkonformen Import
                 string paramVersion = "", paramContenPesonExportStandard;
@@ -300,7 +300,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
                     var par_Victory_Hide = _BackendMode ? "-StatusmeldungenUNterdruecken:ja" : "";
                     // The account range comes straight from the client data for the requested
                     // type, e.g. -KontoVon:10000 -KontoBis:69999 for debtors.
-                    string sKonten = kontotyp == UAManagement.CAbgleich.KontoTyp.DebitorenKonten ?
+                    string sKonten = kontotyp == UAManagement.CAbgleich.KontoTyp.Debitor ?
                         $"-KontoVon:{_MandantenContext.Data.DEBIVON} -KontoBis:{_MandantenContext.Data.DEBIBIS}" :
                         $"-KontoVon:{_MandantenContext.Data.KREDIVON} -KontoBis:{_MandantenContext.Data.KREDIBIS}";
                     sParameter = $"-Berater:{nDTVBerater} -Mandant:{nMandId} -WjBeginn:{sWjBeginn} {sKonten} {sZieldatenpfad} {sZieldatei} {sPersonenkontenExport} {par_Victory_Hide}";
@@ -336,13 +336,13 @@ namespace Dralalio.UACommonUD.ExternalFibu
                 string sParameterTemplate = "-xDEBKRED2 -b{0} -m{1} -j{2} -kv{3} -kb{4} -o\"{5}\" -f{6} -a";
 
                 // Only debtor and creditor types produce a parameter string in the short form.
-                if (kontotyp == UAManagement.CAbgleich.KontoTyp.DebitorenKonten)
+                if (kontotyp == UAManagement.CAbgleich.KontoTyp.Debitor)
                 {
                     sParameter = string.Format(sParameterTemplate, nDTVBerater, nMandId, nJahr.ToString(),
                               _MandantenContext.Data.DEBIVON.ToString(), _MandantenContext.Data.DEBIBIS.ToString(),
                               sAustaucshDir, sAustauschDateiName);
                 }
-                else if (kontotyp == UAManagement.CAbgleich.KontoTyp.KreditorenKonten)
+                else if (kontotyp == UAManagement.CAbgleich.KontoTyp.Kreditor)
                 {
                     sParameter = string.Format(sParameterTemplate, nDTVBerater, nMandId, nJahr.ToString(),
                               _MandantenContext.Data.KREDIVON.ToString(), _MandantenContext.Data.KREDIBIS.ToString(),

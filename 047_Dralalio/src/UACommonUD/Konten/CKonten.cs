@@ -395,10 +395,10 @@ namespace Dralalio.UACommonUD.Konten
         {
             // Kreditor is tried before Debitor, so when both exist under the same number the
             // Kreditor record is returned.
-            CPersonenkonto res = GetPersonenkonto(nNr, KontoTyp.KREDITOR);
+            CPersonenkonto res = GetPersonenkonto(nNr, KontoTyp.Kreditor);
             if (res != null) return res;
 
-            res = GetPersonenkonto(nNr, KontoTyp.DEBITOR);
+            res = GetPersonenkonto(nNr, KontoTyp.Debitor);
             if (res != null) return res;
 
             return null;
@@ -426,8 +426,8 @@ namespace Dralalio.UACommonUD.Konten
         public CPersonenkonto GetPersonenkonto(long nNr)
         {
             // Same order as TryGetPersonenkonto: Kreditor first, then Debitor.
-            CPersonenkonto res = GetPersonenkonto(nNr, KontoTyp.KREDITOR);
-            if(res == null) res = GetPersonenkonto(nNr, KontoTyp.DEBITOR);
+            CPersonenkonto res = GetPersonenkonto(nNr, KontoTyp.Kreditor);
+            if(res == null) res = GetPersonenkonto(nNr, KontoTyp.Debitor);
             return res;
 
         }
@@ -1082,7 +1082,7 @@ namespace Dralalio.UACommonUD.Konten
                 iKanzei = _MandantenContext.Data.Kanzlei;
             else iKanzei = _MandantenContext.Data.Kanzlei;
             PersonenKontoInfo pkInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei,
-                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nKreditorNr, (int)KontoTyp.KREDITOR, _con,true);
+                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nKreditorNr, (int)KontoTyp.Kreditor, _con,true);
 
             if (pkInfo != null) return true;
             else return false;
@@ -1100,7 +1100,7 @@ namespace Dralalio.UACommonUD.Konten
                 iKanzei = _MandantenContext.Data.Kanzlei;
             else iKanzei = _MandantenContext.Data.Kanzlei;
             PersonenKontoInfo pkInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei,
-                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nDebitorNr, (int)KontoTyp.DEBITOR, _con, false);
+                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nDebitorNr, (int)KontoTyp.Debitor, _con, false);
 
             // Only a record without an error counts as an existing Debitor.
             if (pkInfo != null && pkInfo.Error == null) return true;
@@ -1116,9 +1116,9 @@ namespace Dralalio.UACommonUD.Konten
             
             // Debitor is checked before Kreditor. Either one existing makes the result true.
             PersonenKontoInfo pkInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei,
-                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nKontoNr, (int)KontoTyp.DEBITOR,  _con, false);
+                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nKontoNr, (int)KontoTyp.Debitor,  _con, false);
             if(pkInfo == null) pkInfo = PersonenKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei,
-                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nKontoNr, (int)KontoTyp.KREDITOR, _con, false);
+                (int)_SystemContext.Data.Fibu, _MandantenContext.Data.GlbBetriebNr, nKontoNr, (int)KontoTyp.Kreditor, _con, false);
 
 
             if (pkInfo == null) return false;
@@ -1189,14 +1189,14 @@ namespace Dralalio.UACommonUD.Konten
                     // The table is filled in three passes (no personal account, Debitor, Kreditor)
                     // and the rows of all three are appended into one table.
                     daLief.FillByBetriebsNr(ds.LIEFERANTEN_OLD_PK, mandID, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.Kanzlei,
-                    (int)KontoTyp.KEIN_PKONTO,
+                    (int)KontoTyp.Undefined,
                     _MandantenContext.Data.GlbBetriebNr);
                     daLief.ClearBeforeFill = false;//Da sonst der zweite Aufruf die tabelle leert -> Fehler
                     daLief.FillByBetriebsNr(ds.LIEFERANTEN_OLD_PK, mandID, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.Kanzlei,
-                    (int)KontoTyp.DEBITOR,
+                    (int)KontoTyp.Debitor,
                     _MandantenContext.Data.GlbBetriebNr);
                     daLief.FillByBetriebsNr(ds.LIEFERANTEN_OLD_PK, mandID, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.Kanzlei,
-                    (int)KontoTyp.KREDITOR,
+                    (int)KontoTyp.Kreditor,
                     _MandantenContext.Data.GlbBetriebNr);
 
                     // ClearBeforeFill is set back to true so that any later Fill on this adapter
@@ -1246,16 +1246,16 @@ namespace Dralalio.UACommonUD.Konten
 
 
                     daLief.FillByBetriebsNr(ds.LIEFERANTEN, mandID, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.Kanzlei,
-                    (int)KontoTyp.KEIN_PKONTO,
+                    (int)KontoTyp.Undefined,
                     _MandantenContext.Data.GlbBetriebNr);
                     // Same three-pass fill as BuildPersonenkontenOldPkDataTable, here into the
                     // LIEFERANTEN table.
                     daLief.ClearBeforeFill = false;//Da sonst der zweite Aufruf die tabelle leert -> Fehler
                     daLief.FillByBetriebsNr(ds.LIEFERANTEN, mandID, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.Kanzlei,
-                    (int)KontoTyp.DEBITOR,
+                    (int)KontoTyp.Debitor,
                     _MandantenContext.Data.GlbBetriebNr);
                     daLief.FillByBetriebsNr(ds.LIEFERANTEN, mandID, (int)_SystemContext.Data.Fibu, _MandantenContext.Data.Kanzlei,
-                    (int)KontoTyp.KREDITOR,
+                    (int)KontoTyp.Kreditor,
                     _MandantenContext.Data.GlbBetriebNr);
 
                     daLief.ClearBeforeFill = true;

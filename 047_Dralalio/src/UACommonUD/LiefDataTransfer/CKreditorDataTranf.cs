@@ -162,7 +162,7 @@ where MANDANTENRECHTE.FIBU = {0}
 
         public CPersonenkonto GetKreditor(long nNr, int nMandNr, int nKanzei, int betriebNr)
         {
-            return _ExternFibu.Konten.GetPersonenkonto(nNr, UAManagement.CAbgleich.KontoTyp.TP_KTO_KREDITOR, nMandNr, nKanzei, betriebNr, (int)_SystemContext.Data.Fibu);
+            return _ExternFibu.Konten.GetPersonenkonto(nNr, UAManagement.CAbgleich.KontoTyp.Kreditor, nMandNr, nKanzei, betriebNr, (int)_SystemContext.Data.Fibu);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ where MANDANTENRECHTE.FIBU = {0}
         /// </summary>
         public bool ApplyKreditorData(CPersonenkonto sourcePersKonto, bool bApplyBuchungsvorschlag, bool bApplyUnternehmensInfo, bool bApplyRules)
         {
-            CPersonenkonto targetPersKonto = new CPersonenkonto(sourcePersKonto.Nr, UAManagement.CAbgleich.KontoTyp.TP_KTO_KREDITOR, _MandContext.Data.MandantNr, _MandContext.Data.Kanzlei, _MandContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu);
+            CPersonenkonto targetPersKonto = new CPersonenkonto(sourcePersKonto.Nr, UAManagement.CAbgleich.KontoTyp.Kreditor, _MandContext.Data.MandantNr, _MandContext.Data.Kanzlei, _MandContext.Data.GlbBetriebNr, _SystemContext.Data.Fibu);
             return this.ApplyKreditorData(sourcePersKonto, targetPersKonto, bApplyBuchungsvorschlag, bApplyUnternehmensInfo, bApplyRules);
         }
 
@@ -181,7 +181,7 @@ where MANDANTENRECHTE.FIBU = {0}
         public bool ApplyKreditorData(CPersonenkonto sourcePersKonto, long iTargetKontoNr, bool bApplyBuchungsvorschlag, bool bApplyUnternehmensInfo, bool bApplyRules)
         {
             CPersonenkonto targetPersKonto = _ExternFibu.Konten.GetPersonenkonto(iTargetKontoNr,
-                UAManagement.CAbgleich.KontoTyp.TP_KTO_KREDITOR);
+                UAManagement.CAbgleich.KontoTyp.Kreditor);
 
             return this.ApplyKreditorData(sourcePersKonto, targetPersKonto, bApplyBuchungsvorschlag, bApplyUnternehmensInfo, bApplyRules);
         }

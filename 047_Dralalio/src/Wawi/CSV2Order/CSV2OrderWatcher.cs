@@ -131,7 +131,7 @@ namespace Dralalio.Wawi.CSV2Order
                                 {
                                     Console.WriteLine("DeletePostBackBy info.INT_LIEFERANT : " + info.INT_LIEFERANT);
                                     //eigentlicher Aufruf
-                                    approveServiceProxy.DeletePostBackByTriggerAndMand(info.MANDNR, info.KANZLEI, info.BETRIEBNR, check.ToString(), WaWiPostBackType.Wareneingang);
+                                    approveServiceProxy.DeletePostBackByTriggerAndMand(info.MANDNR, info.KANZLEI, info.BETRIEBNR, info.INT_LIEFERANT.ToString(), WaWiPostBackType.Wait4Order);
                                     // The record is marked processed only after the service call
                                     // returns, so if the call throws, the record stays unprocessed
                                     // and is picked up by the next run.

@@ -191,10 +191,10 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
                             switch (_ManagementDataObj.ManagementRoleModel)
                             {
                                 case ManagementRoleModels.DEBITOR_ROLE:
-                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.DEBITOR);
+                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.Debitor);
                                     break;
                                 case ManagementRoleModels.KREDITOR_ROLE:
-                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.KREDITOR);
+                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.Kreditor);
                                     break;
                             }
 
@@ -246,10 +246,10 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
                             switch (_ManagementDataObj.ManagementRoleModel)
                             {
                                 case ManagementRoleModels.DEBITOR_ROLE:
-                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.DEBITOR);
+                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.Debitor);
                                     break;
                                 case ManagementRoleModels.KREDITOR_ROLE:
-                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.KREDITOR);
+                                    personenkonto = this.ExternFibu.Konten.GetPersonenkonto(_ManagementDataObj.Nummer, UAManagement.CAbgleich.KontoTyp.Kreditor);
                                     break;
                             }
 

@@ -337,7 +337,7 @@ namespace Dralalio.UACommonUD.Felder.Controls
 
             if (_nKreditorNr != 0)
             {
-                CPersonenkonto aKreditor = _externFibu.Konten.GetPersonenkonto(_nKreditorNr, CAbgleich.KontoTyp.KONTOTYP_KREDITOR);
+                CPersonenkonto aKreditor = _externFibu.Konten.GetPersonenkonto(_nKreditorNr, CAbgleich.KontoTyp.Kreditor);
                 if (aKreditor != null)
                 {
                     sKreditor = aKreditor.Bezeichung;

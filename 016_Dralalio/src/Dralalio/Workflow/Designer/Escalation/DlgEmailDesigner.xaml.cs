@@ -103,7 +103,7 @@ namespace Dralalio.Workflow.Designer.Escalation
 
                     // Only LOGIN is restored into the combo box. For other stored types the
                     // selection stays as it was, and user and password stay enabled.
-                    if(_nea.Data.SMTPSettingInfo.AuthType == AUTH_TYPE.LOGIN)
+                    if(_nea.Data.SMTPSettingInfo.AuthType == AUTH_TYPE.AUTH_LOGIN)
                     {
                         cbAUTH_TYPE.SelectedItem = _nea.Data.SMTPSettingInfo.AuthType;
                     }
@@ -444,7 +444,7 @@ namespace Dralalio.Workflow.Designer.Escalation
                 {
                     case AUTH_TYPE.NONE:
                         break;
-                    case AUTH_TYPE.LOGIN:
+                    case AUTH_TYPE.AUTH_LOGIN:
                         if (string.IsNullOrEmpty(this.txtBenutzer.Text) || string.IsNullOrEmpty(this.txtPasswd.Password))
                         {
                             return false;
@@ -518,7 +518,7 @@ namespace Dralalio.Workflow.Designer.Escalation
                     case AUTH_TYPE.NONE:
                         bValue = false;
                         break;
-                    case AUTH_TYPE.LOGIN:
+                    case AUTH_TYPE.AUTH_LOGIN:
                         bValue = true;
                         break;
                     default:

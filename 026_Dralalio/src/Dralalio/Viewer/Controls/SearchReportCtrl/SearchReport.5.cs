@@ -226,7 +226,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                         // Only the fixed system fields are used here (no optional flags). Visible
                         // fields that share an InternName with a system field are skipped, so each
                         // column appears once.
-                        List<FelderbeschrBase> lResultFields = new List<FelderbeschrBase>(GetSystemFields(UV_SYSFIELDS.None));
+                        List<FelderbeschrBase> lResultFields = new List<FelderbeschrBase>(GetSystemFields(UV_SYSFIELDS.NONE));
                         foreach (FelderbeschrBase curF in visibleFelder)
                         {
                             if (!lResultFields.Exists(f => f.InternName == curF.InternName))
@@ -257,7 +257,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
             SuchTabTypedExt baseTable = null;
             try
             {
-                FelderbeschrBase[] sysFields = GetSystemFields(UV_SYSFIELDS.None);
+                FelderbeschrBase[] sysFields = GetSystemFields(UV_SYSFIELDS.NONE);
                 // The tuples pair each filter field description with its entered value, in the
                 // order given by selectedFieldNames.
                 Tuple<FelderbeschrBase, string>[] sValue_Tuple = new Tuple<FelderbeschrBase, string>[selectedFieldNames.Count];
@@ -318,7 +318,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
         private void GetAllCustomMaskFields(out FelderbeschrBase[] visibleFelder, out FelderbeschrBase[] resultFelder, OdbcConnection conn)
         {
-            FelderbeschrBase[] sysFields = GetSystemFields(UV_SYSFIELDS.None);
+            FelderbeschrBase[] sysFields = GetSystemFields(UV_SYSFIELDS.NONE);
 
             visibleFelder = ArcSearch.GetCustomResultMaskFields(conn, CustomMaskName, CustomMaskOwner);
             List<FelderbeschrBase> temp;
@@ -429,39 +429,39 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
             temp.Add(new FelderbeschrBase("CHILD_COUNT", ARC_FELDART.NUMERIC_INT));
             temp.Add(new FelderbeschrBase("ARO", ARC_FELDART.NUMERIC));
             temp.Add(new FelderbeschrBase("SYS_TSA", ARC_FELDART.TSA));
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Archivar))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.FULLNAME))
             {
                 temp.Add(new FelderbeschrBase("Archivar", "FULLNAME", ARC_FELDART.NUMERIC));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Datum))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.A_DATUM))
             {
                 temp.Add(new FelderbeschrBase("A_Datum", "A_DATUM", ARC_FELDART.DATUM));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Username))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.A_NAME))
             {
                 temp.Add(new FelderbeschrBase("A_Name", "A_NAME", ARC_FELDART.TEXT));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Uhrzeit))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.A_ZEIT))
             {
                 temp.Add(new FelderbeschrBase("A_Zeit", "A_ZEIT", ARC_FELDART.TEXT));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Systemstatus))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.SYS_STATUS))
             {
                 temp.Add(new FelderbeschrBase("Sys.-Status", "SYS_STATUS", ARC_FELDART.YN));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Sperre))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.LOCK_MODE))
             {
                 temp.Add(new FelderbeschrBase("Sperre", "LOCK_MODE", ARC_FELDART.YN));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Ordner))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.AROEXT))
             {
                 temp.Add(new FelderbeschrBase("Archivordner", "AROEXT", ARC_FELDART.NUMERIC));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Orginal))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.SYS_ORIGINALE))
             {
                 temp.Add(new FelderbeschrBase("Original", "HAS_ORIGIN", ARC_FELDART.YN));
             }
-            if (optionalFields.HasFlag(UV_SYSFIELDS.Verlinkungen))
+            if (optionalFields.HasFlag(UV_SYSFIELDS.DOC_LINK))
             {
                 temp.Add(new FelderbeschrBase("Verlinkungen", "DOC_LINK", ARC_FELDART.YN));
             }

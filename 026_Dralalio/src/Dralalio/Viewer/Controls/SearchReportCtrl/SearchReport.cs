@@ -759,7 +759,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 				{
 					tsmi_SendAsWorkflow.Visible = false;
 				}
-				else if(Context.SystemContext.Data.WorkflowRightsActiveMode == WF_RIGHTS_MODE.Basic)
+				else if(Context.SystemContext.Data.WorkflowRightsActiveMode == WF_RIGHTS_MODE.MANDANT_RIGHTS)
 				{
 					tsmi_SendAsWorkflow.Enabled = UIDList.Count == 1 ? true : false;
 				}
