@@ -598,7 +598,7 @@ namespace UAServiceLib
                     sFolderGuid
                     , sFolderName
                     , CHelpFunctions.TruncateString(m_JobData.StrAbsender, 63)
-                    , FolderTypes.Batch
+                    , FolderTypes.JOB
                     , ""
                     , strSYSTEM_STACKGuid
                     , ""

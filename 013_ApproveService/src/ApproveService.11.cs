@@ -408,7 +408,7 @@ namespace ApproveService
                         workflowName = workflowName.Substring(0, Math.Min(workflowName.Length, 63));
                         // lege einen Virtuellen ARO Namen fest erstelle den Ordner mit dem naechsten Freien Pos im Web-System-Stack erstellen.
                         var webOrdner = new CFolder(guid, workflowName, webStack.Guid, webStack.ItemCollection.Count + 1, webStack, UniarchModul.CAP);
-                        webOrdner.FolderType = UAManagement.FolderTypes.Workflow;
+                        webOrdner.FolderType = UAManagement.FolderTypes.APPROVE_REJECT;
 
                         // Einfuegen des Webordners in die DB, liefert 0 im Erfolgsfall
                         if (webOrdner.SaveToDB() > 0)

@@ -494,8 +494,8 @@ namespace ActivityLib
                     // The publish id is a new GUID written as 32 upper-case hex digits without
                     // dashes, so every run creates a distinct link.
                     dpdata.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                    dpdata.Source = UAManagement.Viewer.DL_DOC_SOURCE.PROD_WORKFLOW;
-                    dpdata.IssueType = UAManagement.Viewer.ISSUE_TYPE.DL_EMAIL;
+                    dpdata.Source = UAManagement.Viewer.DL_DOC_SOURCE.ARCHIVE;
+                    dpdata.IssueType = UAManagement.Viewer.ISSUE_TYPE.DOCUMENT_VIEW;
                     // create dplink with the values above and save it to db
                     UAManagement.Viewer.DeepLinkMng.SavePublishDeepLinkToDB(dpdata, conUnides);
                     // replace string with the created deeplink

@@ -488,7 +488,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                 CStackManager stackManager = new CStackManager(mandContext.Data.SystemContext, mandContext.Data.UserContext, mandContext, UniarchModul.UM_DOCAKT);
                 stapel = new CStack(sStapelId, "SYSTEM", "", UniarchModul.UM_DOCAKT, 200000, stackManager);
                 stapel.StackType = StackTypes.SYSTEM;
-                folder = new CFolder(null, "Archivanalyse", stapel.Guid, 1, stapel, UniarchModul.UM_DOCAKT) { FolderType = FolderTypes.Unbound };
+                folder = new CFolder(null, "Archivanalyse", stapel.Guid, 1, stapel, UniarchModul.UM_DOCAKT) { FolderType = FolderTypes.NORMAL };
                 stapel.AddFolder(folder, -1);
                 document = folder.GetAsCCapUDDocumentExt(udDocument, "DocAnalyse", true, AdjustColorType.Auto, AdjustColorType.Monochrome, false);
                 // A null document still yields an UnboundFolder; only the AddDocument call is

@@ -304,10 +304,10 @@ namespace Dralalio
                                             //Mappe freigeben
                                             command.Parameters.Clear();
                                             // Releases the folder. Clearing WORKING_JOB_ID and
-                                            // setting the folder type to Pending makes it free
+                                            // setting the folder type to NORMAL makes it free
                                             // again for the next workflow.
                                             command.CommandText = "update SYS_MAPPEN set WORKING_JOB_ID = '', FOLDERTYPE = ?  where ID = ?";
-                                            command.Parameters.AddWithValue("", (int)FolderTypes.Pending);
+                                            command.Parameters.AddWithValue("", (int)FolderTypes.NORMAL);
                                             command.Parameters.AddWithValue("", id);
                                             command.ExecuteNonQuery();
                                         }

@@ -409,7 +409,7 @@ namespace Dralalio.Thmb
 				foreach (var item in m_dicSelectedFolderExtra)
 				{
 					string folderName = string.Empty;
-					FolderTypes folderTypes = FolderTypes.Abgefragt;
+					FolderTypes folderTypes = FolderTypes.NORMAL;
 					CFolder cFolder=null;
 					if (!string.IsNullOrEmpty(item.Key))
 					{
@@ -432,7 +432,7 @@ namespace Dralalio.Thmb
 							// Messages are suppressed only around the Edit call, so re-parenting
 							// shows no prompt; the flag is reset right after.
 							cFolder.SuspressMessage = true;
-							cFolder.Edit(csysManager.GetSystemStackGuid(), jobStartDlg.Beschreibung, cFolder.Pos, FolderTypes.System);
+							cFolder.Edit(csysManager.GetSystemStackGuid(), jobStartDlg.Beschreibung, cFolder.Pos, FolderTypes.JOB);
 							cFolder.SuspressMessage = false;
 
 							// The folder is also removed from the in-memory stack collection, so

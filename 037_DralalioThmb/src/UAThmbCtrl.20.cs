@@ -94,7 +94,7 @@ namespace Dralalio.Thmb
 			string strJobName = string.Empty;
 
 			// Letzten Modus im Kopf für AddFolder wegfaden
-			UAManagement.FolderTypes lastMode = UAManagement.FolderTypes.Undefiniert;
+			UAManagement.FolderTypes lastMode = UAManagement.FolderTypes.NORMAL;
 
 			#region Dokumente in neuen Ordner kippen
 
@@ -105,7 +105,7 @@ namespace Dralalio.Thmb
 			Dralalio.UACommonUD.CFolder newFolder =
 				new Dralalio.UACommonUD.CFolder
 				(null, "Job", _stapel.Guid, 1, _stapel, base.Context.Modul);
-			newFolder.FolderType = UAManagement.FolderTypes.Job;
+			newFolder.FolderType = UAManagement.FolderTypes.JOB;
 			newFolder.ARO = _stapel.ARO;
 			newFolder.SaveToDB();
 
@@ -115,7 +115,7 @@ namespace Dralalio.Thmb
 
 			// Daten für zweites Transferdatum
 			strJobName = newFolder.Name;
-			lastMode = UAManagement.FolderTypes.Undefiniert;
+			lastMode = UAManagement.FolderTypes.NORMAL;
 			oSep = newFolder;
 
 			foreach (UltraTreeNode cn in m_dicSelectedDocumentsExtra.Values)
@@ -150,7 +150,7 @@ namespace Dralalio.Thmb
 			(smSys.GetSystemStackGuid(),
 			 dlgJobStart.Beschreibung,
 			 newFolder.Pos,
-			 UAManagement.FolderTypes.Job);
+			 UAManagement.FolderTypes.JOB);
 			newFolder.SuspressMessage = false;
 
 			// Neuen Ordner dem Stapel entnehmen

@@ -377,7 +377,7 @@ namespace Dralalio.Thmb
                                 m_dicSelectedFolderExtraReadOnly.Add(node.Key, node);
                             };
                             if (!m_dicSelectedFolderExtra.ContainsKey(node.Key)) { m_dicSelectedFolderExtra.Add(node.Key, node); }
-                            if ((node as FolderNode).FolderType == FolderTypes.ft_korb_JobWork)
+                            if ((node as FolderNode).FolderType == FolderTypes.JOB_WORKING)
                             {
                                 m_bJobWorkFolderSelected = true;
                             }

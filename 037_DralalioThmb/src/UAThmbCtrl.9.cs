@@ -115,7 +115,7 @@ namespace Dralalio.Thmb
                             }
 
                             // This check only runs while some auto job is working. One folder of
-                            // type Working, or one disabled child node in any selected folder, is
+                            // type JOB_WORKING, or one disabled child node in any selected folder, is
                             // enough to block the whole deletion.
                             if (Stapel.WorkingAutoJobsFunc.Length > 0)
                             {
@@ -123,7 +123,7 @@ namespace Dralalio.Thmb
                                 foreach (KeyValuePair<string, UltraTreeNode> item in dicCurrent)
                                 {
                                     //alle Heftungen sind in Arbeit (AutoJob)
-                                    if ((item.Value as FolderNode).FolderType == FolderTypes.Working)
+                                    if ((item.Value as FolderNode).FolderType == FolderTypes.JOB_WORKING)
                                     {
                                         bAllWorking = true;
                                         break;

@@ -225,7 +225,7 @@ namespace UAWebArchivService
 
                     // Anlegen des Ordners
                     string ordner_id = Guid.NewGuid().ToString("N");
-                    FolderInfo folderInfo = Folder.Create(ordner_id, systemJobInfo.SystemJobType.ToString(), base.User.Identity.Name, UAManagement.FolderTypes.Kapitel, "", sysStackGuid, "", "", _context, "");
+                    FolderInfo folderInfo = Folder.Create(ordner_id, systemJobInfo.SystemJobType.ToString(), base.User.Identity.Name, UAManagement.FolderTypes.JOB, "", sysStackGuid, "", "", _context, "");
 
                     if (folderInfo.Error != null)
                     {

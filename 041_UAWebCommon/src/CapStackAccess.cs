@@ -344,7 +344,7 @@ namespace UAWebCommon
                             STAT_EXP_FIBU = odbcReader["FibuState"] == DBNull.Value ? false : Convert.ToBoolean(odbcReader["FibuState"]),
                             STAT_GESP = odbcReader["SaveState"] == DBNull.Value ? false : Convert.ToBoolean(odbcReader["SaveState"]),
 
-                            FOLDER_TYPE = odbcReader["FOLDER_TYPE"] == DBNull.Value ? FolderTypes.Standardmappe : (FolderTypes)odbcReader["FOLDER_TYPE"]
+                            FOLDER_TYPE = odbcReader["FOLDER_TYPE"] == DBNull.Value ? FolderTypes.NORMAL : (FolderTypes)odbcReader["FOLDER_TYPE"]
                         });
                     }
 
@@ -1169,7 +1169,7 @@ namespace UAWebCommon
                         break;
                     case NodeType.STAPEL:
                         {
-                            var cFolderInfo = CreateFolder(_OdbcCon, _sStackUID, _sKuerzel, FolderTypes.Standardmappe, string.Empty);
+                            var cFolderInfo = CreateFolder(_OdbcCon, _sStackUID, _sKuerzel, FolderTypes.NORMAL, string.Empty);
                             if (cFolderInfo != null)
                             {
                                 FolderTreeNode folderTreeNode = new FolderTreeNode()
@@ -2767,7 +2767,7 @@ where SYS_DMS_HEFT.ID = ?";
             {
                 if (_OdbcCon.State != System.Data.ConnectionState.Open) _OdbcCon.Open();
 
-                CFolderInfo cFolderInfo = CreateFolder(_OdbcCon, _sStackUID, _sKuerzel, FolderTypes.Standardmappe, null);
+                CFolderInfo cFolderInfo = CreateFolder(_OdbcCon, _sStackUID, _sKuerzel, FolderTypes.NORMAL, null);
 
                 sReturnVal[0] = cFolderInfo.Id;
                 sReturnVal[1] = cFolderInfo.Name;

@@ -152,7 +152,7 @@ namespace Dralalio
 
                         // Pos is one past the existing items, so the folder goes last.
                         tmpFolder = new CFolder(Guid.NewGuid().ToString("N"), "TmpFolder", sys_stack.Guid, sys_stack.ItemCollection.Count + 1, sys_stack, wfModul);
-                        tmpFolder.FolderType = UAManagement.FolderTypes.SystemType;
+                        tmpFolder.FolderType = UAManagement.FolderTypes.NORMAL;
                         // A positive return is recorded as a BUILD_WORKFLOW_CONTAINER result, and
                         // processing continues.
                         if (tmpFolder.SaveToDB() > 0)

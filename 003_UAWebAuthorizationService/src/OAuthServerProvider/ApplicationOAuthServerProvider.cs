@@ -237,12 +237,12 @@ namespace UAWebAuthorizationService.OAuthServerProvider
                             {
                                 switch (deeplink.IssueType)
                                 {
-                                    case ISSUE_TYPE.DOC:
+                                    case ISSUE_TYPE.DOCUMENT_VIEW:
                                         identity.AddClaim(new Claim(ClaimTypes.Role, "deep_link_arc_view"));
                                         identity.AddClaim(new Claim("doc_read_right", deeplink.DocUID));
                                         break;
 
-                                    case ISSUE_TYPE.DELIVERY_JOB:
+                                    case ISSUE_TYPE.WORKFLOW_VIEW:
                                         identity.AddClaim(new Claim(ClaimTypes.Role, "deep_link_wf_view"));
                                         break;
 

@@ -83,8 +83,8 @@ namespace ActivityLib.Externe
                 ValidTo = DateTime.Now.AddDays(Days).AddHours(Hours)
             };
             oDeep.PublishUID = System.Guid.NewGuid().ToString("N").ToUpper();
-            oDeep.Source = DL_DOC_SOURCE.ARCHIV;
-            oDeep.IssueType = ISSUE_TYPE.WORKFLOW;
+            oDeep.Source = DL_DOC_SOURCE.ARCHIVE;
+            oDeep.IssueType = ISSUE_TYPE.WORKFLOW_VIEW;
             using (var con = new OdbcConnection(wfData.UnidesConnStr))
             {
                 con.Open();

@@ -671,7 +671,7 @@ namespace UAWebCommon.JobAccess
                         Guid NwGuid = Guid.NewGuid();
                         sNwFolderId = NwGuid.ToString("N");
 
-                        responseFolderInfo = Folder.Create(sNwFolderId, jobRequestInfo.JOB_NAME, jobRequestInfo.ABSENDER_KUERZEL, FolderTypes.DOCUMENT_MANAGEMENT_STANDARD, "", sQuickStackId, "", "", odbcConnection, "");
+                        responseFolderInfo = Folder.Create(sNwFolderId, jobRequestInfo.JOB_NAME, jobRequestInfo.ABSENDER_KUERZEL, FolderTypes.NORMAL, "", sQuickStackId, "", "", odbcConnection, "");
                         if (responseFolderInfo.Error != null)
                         {
                             throw new Exception(string.Format("{0} (MappenID:{1})", responseFolderInfo.Error.ErrorMsg, sNwFolderId));
@@ -1229,7 +1229,7 @@ namespace UAWebCommon.JobAccess
 
                                                         dbCommand.Parameters.Clear();
                                                         dbCommand.CommandText = "update SYS_MAPPEN set WORKING_JOB_ID = '', FOLDERTYPE = ?  where ID = ?";
-                                                        dbCommand.Parameters.AddWithValue("", (int)FolderTypes.DOCUMENT_MANAGEMENT_STANDARD);
+                                                        dbCommand.Parameters.AddWithValue("", (int)FolderTypes.NORMAL);
                                                         dbCommand.Parameters.AddWithValue("", sFolderIdWorkingJob);
                                                         dbCommand.ExecuteNonQuery();
                                                         foreach (CDocumentData singleDoc in singleDocData)

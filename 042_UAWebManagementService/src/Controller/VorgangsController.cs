@@ -52,7 +52,7 @@ namespace UAWebManagementService.Controller
                         if (vorgangRequestInfo.FIX == "1")
                         {
     
-                            folderInfo = UAManagement.Capture.Folder.Create(vorgangRequestInfo.BETREFF, User.Identity.Name, UAManagement.FolderTypes.PermanentMarku, "", "", "", "", odbcCon);
+                            folderInfo = UAManagement.Capture.Folder.Create(vorgangRequestInfo.BETREFF, User.Identity.Name, UAManagement.FolderTypes.READ_ONLY, "", "", "", "", odbcCon);
 
                             //Die dokumente werden einzeln verschoben. 
                             foreach (string docID in vorgangRequestInfo.DOC_UIDS)
@@ -71,7 +71,7 @@ namespace UAWebManagementService.Controller
                         }
                         else
                         {
-                            folderInfo = UAManagement.Capture.Folder.Create(vorgangRequestInfo.BETREFF, User.Identity.Name, UAManagement.FolderTypes.FolderOpen, "", "", "", "", odbcCon);
+                            folderInfo = UAManagement.Capture.Folder.Create(vorgangRequestInfo.BETREFF, User.Identity.Name, UAManagement.FolderTypes.NORMAL, "", "", "", "", odbcCon);
 
 
                             //Die dokumente werden einzeln verschoben. 
@@ -89,7 +89,7 @@ namespace UAWebManagementService.Controller
                             folderInfo = UAManagement.Capture.Folder.GetById(vorgangRequestInfo.FOLDER_ID, odbcCon);
 
                             folderInfo.NAME = vorgangRequestInfo.BETREFF;
-                            folderInfo.FolderType = (int)UAManagement.FolderTypes.PermanentMarku;
+                            folderInfo.FolderType = (int)UAManagement.FolderTypes.READ_ONLY;
 
                             UAManagement.Capture.Folder.Modify(folderInfo, odbcCon);
 
@@ -113,7 +113,7 @@ namespace UAWebManagementService.Controller
                             folderInfo = UAManagement.Capture.Folder.GetById(vorgangRequestInfo.FOLDER_ID, odbcCon);
 
                             folderInfo.NAME = vorgangRequestInfo.BETREFF;
-                            folderInfo.FolderType = (int)UAManagement.FolderTypes.FolderOpen;
+                            folderInfo.FolderType = (int)UAManagement.FolderTypes.NORMAL;
 
                             UAManagement.Capture.Folder.Modify(folderInfo, odbcCon);
                             

@@ -2454,9 +2454,9 @@ namespace UAWebWorkflowService.Controller
                             case WorkflowStorageOption.WorkflowStorageTypes.StackWithFolders:
                                 {
                                     stack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, null, null, 1, con).Result[0];
-                                    FolderInfo approvedFolder = Folder.CreateFolderIfNotExits(storageOption.ApprovedContainerName, User.Identity.Name, stack.ID, FolderTypes.Workflow, con);
-                                    FolderInfo rejectedFolder = Folder.CreateFolderIfNotExits(storageOption.RejectedContainerName, User.Identity.Name, stack.ID, FolderTypes.Workflow, con);
-                                    FolderInfo interruptedFolder = Folder.CreateFolderIfNotExits(storageOption.InteruptedContainerName, User.Identity.Name, stack.ID, FolderTypes.Workflow, con);
+                                    FolderInfo approvedFolder = Folder.CreateFolderIfNotExits(storageOption.ApprovedContainerName, User.Identity.Name, stack.ID, FolderTypes.APPROVE_REJECT, con);
+                                    FolderInfo rejectedFolder = Folder.CreateFolderIfNotExits(storageOption.RejectedContainerName, User.Identity.Name, stack.ID, FolderTypes.APPROVE_REJECT, con);
+                                    FolderInfo interruptedFolder = Folder.CreateFolderIfNotExits(storageOption.InteruptedContainerName, User.Identity.Name, stack.ID, FolderTypes.APPROVE_REJECT, con);
                                     foreach (JSJobInfo job in jobInfos)
                                     {
                                         string sStatus = job.WFCOMPLETEDSTATUS;

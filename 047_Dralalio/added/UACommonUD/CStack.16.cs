@@ -46,7 +46,7 @@ namespace Dralalio.UACommonUD
                     return new KeyValuePair<string, string>(JOB_START_ERROR_KEY, string.Format("Heftung mit ID:{0} existiert nicht.", sAffectedID));
                 string oldFolderId = docData.MAPPEN_ID;
 
-                FolderInfo newFolder = Folder.Create(System.Guid.NewGuid().ToString("N"), jobName + docData.NAME, sKuerzel, FolderTypes.DISPOSABLE, "", sStackID, "", "", db, "");
+                FolderInfo newFolder = Folder.Create(System.Guid.NewGuid().ToString("N"), jobName + docData.NAME, sKuerzel, FolderTypes.JOB, "", sStackID, "", "", db, "");
                 if (newFolder.Error != null)
                     return new KeyValuePair<string, string>(JOB_START_ERROR_KEY, newFolder.Error.ErrorMsg);
 
@@ -106,7 +106,7 @@ namespace Dralalio.UACommonUD
                 if (folderOrg == null || folderOrg.Error != null)
                     return new KeyValuePair<string, string>(JOB_START_ERROR_KEY, string.Format("Mappe mit ID:{0} existiert nicht.", sAffectedID));
 
-                FolderInfo newFolder = Folder.Create(System.Guid.NewGuid().ToString("N"), jobName + folderOrg.NAME, sKuerzel, FolderTypes.DISPOSABLE, "", sStackID, "", "", db, "");
+                FolderInfo newFolder = Folder.Create(System.Guid.NewGuid().ToString("N"), jobName + folderOrg.NAME, sKuerzel, FolderTypes.JOB, "", sStackID, "", "", db, "");
                 if (newFolder.Error != null)
                     return new KeyValuePair<string, string>(JOB_START_ERROR_KEY, newFolder.Error.ErrorMsg);
 

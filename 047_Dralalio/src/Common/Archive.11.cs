@@ -236,7 +236,7 @@ namespace Dralalio.Common
                                                 1,
                                                 stack,
                                                 targetModul);
-                        folder.FolderType = FolderTypes.DOCUMENTFOLDER;
+                        folder.FolderType = FolderTypes.NORMAL;
                         // -1 is passed as the position for the folder.
                         stack.AddFolder(folder, -1);
 

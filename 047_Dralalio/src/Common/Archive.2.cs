@@ -253,8 +253,8 @@ namespace Dralalio.Common
                 dlinfo.ValidFrom = DateTime.Now;
                 dlinfo.DocUID = "";
                 dlinfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                dlinfo.Source = DL_DOC_SOURCE.BATCHJOB;
-                dlinfo.IssueType = ISSUE_TYPE.WEBLINK;
+                dlinfo.Source = DL_DOC_SOURCE.ARCHIVE;
+                dlinfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
 
                 using (OdbcConnection odbcCon = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                 {

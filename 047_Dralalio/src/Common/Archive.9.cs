@@ -407,7 +407,7 @@ namespace Dralalio.Common
 			stackMng.LoadStacksInitial();
 			CStack stack = stackMng.GetStandardStackFromCurrentMandant();
 			stack.Reload();
-			CFolder ccFolder = stack.CreateFolder("Archiv " + DateTime.Now.ToShortDateString(), FolderTypes.UCLocal);
+			CFolder ccFolder = stack.CreateFolder("Archiv " + DateTime.Now.ToShortDateString(), FolderTypes.NORMAL);
 			// The counter runs across all documents, so pages are numbered UA00001, UA00002 and so
 			// on for the whole transfer. "00000" pads to five digits, and larger numbers simply
 			// get longer.
@@ -840,7 +840,7 @@ order by SYS_WF_ARC_HISTORY.ERSTELLT
 					// create the 'system' folder
 					CFolder pFolder = null;
 					// The tick count makes the folder name unique for each call.
-					pFolder = new CFolder(null, "Arc2ExtDms" + DateTime.Now.Ticks.ToString(), pStack.Guid, 1, pStack) { FolderType = FolderTypes.UDextern };
+					pFolder = new CFolder(null, "Arc2ExtDms" + DateTime.Now.Ticks.ToString(), pStack.Guid, 1, pStack) { FolderType = FolderTypes.NORMAL };
 					pStack.AddFolder(pFolder);
 
 					foreach (string sDocUID in DocIds)

@@ -13,7 +13,7 @@ namespace Dralalio.Common
     /// <summary>
     /// New folders start as GELB until a type is assigned.
     /// </summary>
-    private FolderTypes _folderType = FolderTypes.GELB;
+    private FolderTypes _folderType = FolderTypes.NORMAL;
     public FolderTypes FolderType
     {
       get { return _folderType; }

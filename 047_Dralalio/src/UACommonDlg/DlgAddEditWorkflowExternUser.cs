@@ -86,25 +86,25 @@ namespace Dralalio.UACommonDlg
 
                 Console.WriteLine("_externUserInfo.EXT_SCOPE_TYPE ==> " + _externUserInfo.EXT_SCOPE_TYPE);
 
-                // Checkbox pair per scope: IND_PERS = both checked, CROSS_APP = cross-client only,
-                // IND_APP = user-independent only, APP = neither. This must stay the inverse of
+                // Checkbox pair per scope: GLOBAL = both checked, ALL_MANDANT_ONLY_USER = cross-client only,
+                // ONLY_MANDANT_ALL_USER = user-independent only, ONLY_USER_MANDANT = neither. This must stay the inverse of
                 // the mapping in btnOK_Click.
-                if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.IND_PERS)
+                if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.GLOBAL)
                 {
                     cbxBenutzerunabhaengig.Checked = true;
                     cbxMandantenuebergreifend.Checked = true;
                 }
-                else if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.CROSS_APP)
+                else if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.ALL_MANDANT_ONLY_USER)
                 {
                     cbxBenutzerunabhaengig.Checked = false;
                     cbxMandantenuebergreifend.Checked = true;
                 }
-                else if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.IND_APP)
+                else if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.ONLY_MANDANT_ALL_USER)
                 {
                     cbxBenutzerunabhaengig.Checked = true;
                     cbxMandantenuebergreifend.Checked = false;
                 }
-                else if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.APP)
+                else if (_externUserInfo.EXT_SCOPE_TYPE == SCOPE_TYPE.ONLY_USER_MANDANT)
                 {
                     cbxBenutzerunabhaengig.Checked = false;
                     cbxMandantenuebergreifend.Checked = false;
@@ -163,23 +163,23 @@ namespace Dralalio.UACommonDlg
 
             // The four branches cover every checkbox combination, so this initial value is always
             // overwritten.
-            SCOPE_TYPE Type = SCOPE_TYPE.IND_PERS;
+            SCOPE_TYPE Type = SCOPE_TYPE.GLOBAL;
 
             if (cbxBenutzerunabhaengig.Checked && cbxMandantenuebergreifend.Checked)
             {
-                Type = SCOPE_TYPE.IND_PERS;
+                Type = SCOPE_TYPE.GLOBAL;
             }
             else if (!cbxBenutzerunabhaengig.Checked && cbxMandantenuebergreifend.Checked)
             {
-                Type = SCOPE_TYPE.CROSS_APP;
+                Type = SCOPE_TYPE.ALL_MANDANT_ONLY_USER;
             }
             else if (cbxBenutzerunabhaengig.Checked && !cbxMandantenuebergreifend.Checked)
             {
-                Type = SCOPE_TYPE.IND_APP;
+                Type = SCOPE_TYPE.ONLY_MANDANT_ALL_USER;
             }
             else if (!cbxBenutzerunabhaengig.Checked && !cbxMandantenuebergreifend.Checked)
             {
-                Type = SCOPE_TYPE.APP;
+                Type = SCOPE_TYPE.ONLY_USER_MANDANT;
             }
 
             _externUserInfo.EXT_SCOPE_TYPE = Type;

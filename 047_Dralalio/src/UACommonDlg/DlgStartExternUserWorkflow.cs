@@ -51,7 +51,7 @@ namespace Dralalio.UACommonDlg {
             using (OdbcConnection conn = new OdbcConnection(_mandContext.Data.SystemContext.Data.DBContext.ConnStrUD)) {
                 conn.Open();
                 WorkflowExternUserInfo[] arrExternUsers = WorkflowExternUser.GetById(_mandContext.Data.MandantNr, _mandContext.Data.Kanzlei, _mandContext.Data.GlbBetriebNr, (int)_mandContext.Data.SystemContext.Data.Fibu,
-                                                                                 _mandContext.Data.UserContext.Data.StrKuerzel, SCOPE_TYPE.PROTOTYPE, conn);
+                                                                                 _mandContext.Data.UserContext.Data.StrKuerzel, SCOPE_TYPE.GLOBAL | SCOPE_TYPE.ALL_MANDANT_ONLY_USER | SCOPE_TYPE.ONLY_USER_MANDANT | SCOPE_TYPE.ONLY_MANDANT_ALL_USER, conn);
                 this.cbExternUser.DisplayMember = "EXT_USERNAME";
                 this.cbExternUser.DataSource = arrExternUsers;
             }

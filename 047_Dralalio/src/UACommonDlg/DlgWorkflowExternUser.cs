@@ -237,7 +237,7 @@ namespace Dralalio.UACommonDlg
                 // All four scope types are passed OR-ed together, so users of every scope are
                 // loaded.
                 WorkflowExternUserInfo[] dbArrUsers = WorkflowExternUser.GetById((Int32)_mandContext.Data.MandantNr, (Int32)_mandContext.Data.Kanzlei, (Int32)_mandContext.Data.GlbBetriebNr, (Int32)_mandContext.Data.SystemContext.Data.Fibu, _mandContext.Data.UserContext.Data.StrKuerzel,
-                                                                                  SCOPE_TYPE.USERDEP_MANDEP | SCOPE_TYPE.USEREP_MANDEP | SCOPE_TYPE.USERDEP_MANDDEP | SCOPE_TYPE.USEREP_MANDDEP, conn);
+                                                                                  SCOPE_TYPE.ALL_MANDANT_ONLY_USER | SCOPE_TYPE.GLOBAL | SCOPE_TYPE.ONLY_USER_MANDANT | SCOPE_TYPE.ONLY_MANDANT_ALL_USER, conn);
                 if (dbArrUsers.Length > 0)
                     arrWorkflowExternUser.AddRange(dbArrUsers);
 
@@ -298,19 +298,19 @@ namespace Dralalio.UACommonDlg
             // value not listed below leaves the "Typ" cell empty.
             SCOPE_TYPE scopeType = (SCOPE_TYPE)((int)e.Row.Cells["EXT_SCOPE_TYPE"].Value);
 
-            if (scopeType == SCOPE_TYPE.USERDEP_MANDEP)
+            if (scopeType == SCOPE_TYPE.ALL_MANDANT_ONLY_USER)
             {
                 e.Row.Cells["UnboundScopeType"].Value = "Benutzerabhängig Mandantenübergreifend";
             }
-            else if (scopeType == SCOPE_TYPE.USEREP_MANDDEP)
+            else if (scopeType == SCOPE_TYPE.ONLY_MANDANT_ALL_USER)
             {
                 e.Row.Cells["UnboundScopeType"].Value = "Mandantenabhängig";
             }
-            else if (scopeType == SCOPE_TYPE.USEREP_MANDEP)
+            else if (scopeType == SCOPE_TYPE.GLOBAL)
             {
                 e.Row.Cells["UnboundScopeType"].Value = "Benutzer/Mandanten übergreifend";
             }
-            else if (scopeType == SCOPE_TYPE.USERDEP_MANDDEP)
+            else if (scopeType == SCOPE_TYPE.ONLY_USER_MANDANT)
             {
                 e.Row.Cells["UnboundScopeType"].Value = "Benutzer/Mandantabhängig";
             }

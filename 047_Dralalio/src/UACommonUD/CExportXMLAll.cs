@@ -870,7 +870,7 @@ namespace Dralalio.UACommonUD
                     dli.DocUID = Heftung.ArchivID;
                     dli.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
                     dli.Source = DL_DOC_SOURCE.ARCHIVE;
-                    dli.IssueType = ISSUE_TYPE.VIEW;
+                    dli.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
 
                     // DeepLink in die SQL-Datenbank legen
                     DeepLinkMng.SavePublishDeepLinkToDB(dli, con);

@@ -1105,8 +1105,8 @@ namespace Dralalio.UACommonUD
                     deepLinkInfo.ValidFrom = DateTime.Now;
                     deepLinkInfo.DocUID = Heftung.ArchivID;
                     deepLinkInfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                    deepLinkInfo.Source = DL_DOC_SOURCE.ARCHIV;
-                    deepLinkInfo.IssueType = ISSUE_TYPE.DOC_INDEX;
+                    deepLinkInfo.Source = DL_DOC_SOURCE.ARCHIVE;
+                    deepLinkInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                     DeepLinkMng.SavePublishDeepLinkToDB(deepLinkInfo, connDms);
                     string deeplink = deepLinkInfo.Hostname + "/PDV?PID=" + deepLinkInfo.PublishUID;
                     if (_SystemContext.Data.LOG_ARC_EXPORT)

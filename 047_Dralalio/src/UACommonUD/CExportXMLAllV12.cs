@@ -1289,7 +1289,7 @@ namespace Dralalio.UACommonUD
                                         dlInfo.DocUID = Heftung.ArchivID;
                                         dlInfo.PublishUID = System.Guid.NewGuid().ToString("N").ToUpper();
                                         dlInfo.Source = DL_DOC_SOURCE.ARCHIVE;
-                                        dlInfo.IssueType = ISSUE_TYPE.PUBLISH;
+                                        dlInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                                         DeepLinkMng.SavePublishDeepLinkToDB(dlInfo, conn);
                                         // The stored value is the host, followed by /PDV?PID= and
                                         // the 32 upper-case hex digits of PublishUID.

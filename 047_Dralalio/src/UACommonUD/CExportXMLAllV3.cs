@@ -752,8 +752,8 @@ namespace Dralalio.UACommonUD
                                         dlInfo.ValidFrom = DateTime.Now;
                                         dlInfo.DocUID = Heftung.ArchivID;
                                         dlInfo.PublishUID = System.Guid.NewGuid().ToString("N").ToUpper();
-                                        dlInfo.Source = DL_DOC_SOURCE.ARC;
-                                        dlInfo.IssueType = ISSUE_TYPE.OPEN_DOCUMENT;
+                                        dlInfo.Source = DL_DOC_SOURCE.ARCHIVE;
+                                        dlInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
 
                                         DeepLinkMng.SavePublishDeepLinkToDB(dlInfo, myConnectionUD);
                                         // erzeugten Deep-Link in Export einhängen

@@ -798,8 +798,8 @@ namespace Dralalio.UACommonUD
                                     dlInfo.ValidFrom = DateTime.Now;
                                     dlInfo.DocUID = Heftung.ArchivID;
                                     dlInfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                                    dlInfo.Source = DL_DOC_SOURCE.DMS;
-                                    dlInfo.IssueType = ISSUE_TYPE.DIRECT_DOCUMENT;
+                                    dlInfo.Source = DL_DOC_SOURCE.ARCHIVE;
+                                    dlInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
 
                                     DeepLinkMng.SavePublishDeepLinkToDB(dlInfo, oc);
                                     string sDeepLink = dlInfo.Hostname + "/PDV?PID=" + dlInfo.PublishUID;

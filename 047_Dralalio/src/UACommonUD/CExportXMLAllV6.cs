@@ -888,7 +888,7 @@ namespace Dralalio.UACommonUD
 									dlInfo.DocUID = Heftung.ArchivID;
 									dlInfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
 									dlInfo.Source = DL_DOC_SOURCE.ARCHIVE;
-									dlInfo.IssueType = ISSUE_TYPE.PUBLIC;
+									dlInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
 
 								    DeepLinkMng.SavePublishDeepLinkToDB(dlInfo,conn);
 				

@@ -1243,8 +1243,8 @@ namespace Dralalio.UACommonUD
                                         deepLink.ValidFrom = DateTime.Now;
                                         deepLink.DocUID = Heftung.ArchivID;
                                         deepLink.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                                        deepLink.Source = DL_DOC_SOURCE.UADMS;
-                                        deepLink.IssueType = ISSUE_TYPE.Archiv;
+                                        deepLink.Source = DL_DOC_SOURCE.ARCHIVE;
+                                        deepLink.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                                         DeepLinkMng.SavePublishDeepLinkToDB(deepLink, tConn);
                                         // The link is the host followed by /PDV?PID= and the
                                         // 32-digit publish id saved just before.

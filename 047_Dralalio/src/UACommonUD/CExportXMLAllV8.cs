@@ -1160,8 +1160,8 @@ namespace Dralalio.UACommonUD
 
                                         uph.DocUID = Heftung.ArchivID;
                                         uph.PublishUID = System.Guid.NewGuid().ToString("N").ToUpper();
-                                        uph.Source = DL_DOC_SOURCE.DOCUMENTS;
-                                        uph.IssueType = ISSUE_TYPE.DEEPLINK_GAST;
+                                        uph.Source = DL_DOC_SOURCE.ARCHIVE;
+                                        uph.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                                         DeepLinkMng.SavePublishDeepLinkToDB(uph, sqlConnection);
 
                                         // The link is the host, plus "/PDV?PID=", plus the

@@ -1330,8 +1330,8 @@ namespace Dralalio.UACommonUD
                                     info.ValidFrom = DateTime.Now;
                                     info.DocUID = Heftung.ArchivID;
                                     info.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                                    info.Source = DL_DOC_SOURCE.CAP;
-                                    info.IssueType = ISSUE_TYPE.DEEPLINK;
+                                    info.Source = DL_DOC_SOURCE.ARCHIVE;
+                                    info.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                                     DeepLinkMng.SavePublishDeepLinkToDB(info, objConn);
                                     // The stored publish id is a 32-digit uppercase hex GUID
                                     // without hyphens. The link is the host URI followed by

@@ -1070,8 +1070,8 @@ namespace Dralalio.UACommonUD
                                 dplkInfo.ValidFrom = DateTime.Now;
                                 dplkInfo.DocUID = Heftung.ArchivID;
                                 dplkInfo.PublishUID = System.Guid.NewGuid().ToString("N").ToUpper();
-                                dplkInfo.Source = DL_DOC_SOURCE.ARC;
-                                dplkInfo.IssueType = ISSUE_TYPE.PUBLISH;
+                                dplkInfo.Source = DL_DOC_SOURCE.ARCHIVE;
+                                dplkInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                                 UAManagement.Viewer.DeepLinkMng.SavePublishDeepLinkToDB(dplkInfo, conn); // hier ohne Prüfung des Ergebnisses
                                 // The link is the web host followed by /PDV?PID= and the new
                                 // publish ID.

@@ -1380,8 +1380,8 @@ namespace Dralalio.UACommonUD
 										DeepLinkInfo.ValidFrom = DateTime.Now;
 										DeepLinkInfo.DocUID = Heftung.ArchivID;
 										DeepLinkInfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-										DeepLinkInfo.Source = DL_DOC_SOURCE.ARC_DOC;
-										DeepLinkInfo.IssueType = ISSUE_TYPE.ISSUED_BY_ND;
+										DeepLinkInfo.Source = DL_DOC_SOURCE.ARCHIVE;
+										DeepLinkInfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
 
 										//BER-2987
 										DeepLinkMng.SavePublishDeepLinkToDB(DeepLinkInfo, cn );

@@ -448,7 +448,7 @@ namespace Dralalio.UACommonUD
                                 CFolder virtFolder = new CFolder(sCollectingFolder, "Sammelmappe " + System.DateTime.Now.ToString(), Guid, 1, this, modul);
 
                                 virtFolder.Ersteller = _UserContext.Data.StrKuerzel;
-                                virtFolder.FolderType = UAManagement.FolderTypes.STAPELMAPPE;
+                                virtFolder.FolderType = UAManagement.FolderTypes.NORMAL;
                                 virtFolder.SaveToDB();
                                 AddFolder(virtFolder, -1);
                                 folder = UAManagement.Capture.Folder.GetById(sCollectingFolder, conn);

@@ -290,7 +290,7 @@ namespace Dralalio.UACommonUD
             {
                 if (o is CFolder)
                 {
-                    if ((o as CFolder).FolderType == FolderTypes.READ_ONLY_STORAGE)
+                    if ((o as CFolder).FolderType == FolderTypes.READ_ONLY)
                         return true;
                 }
 
@@ -595,7 +595,7 @@ namespace Dralalio.UACommonUD
                                     // position goes after the existing folders: with 4 folders the
                                     // new one is number 5.
                                     CFolder fold = new CFolder(System.Guid.NewGuid().ToString("N").ToUpper(), sCtnName, oCStackImport.Guid, oCStackImport.ItemCollection.Count + 1, oCStackImport, this.Modul);
-                                    fold.FolderType = FolderTypes.IMPORTFOLDER;
+                                    fold.FolderType = FolderTypes.NORMAL;
                                     fold.Ersteller = _UserContext.Data.StrKuerzel;
                                     oCStackImport.AddFolder(fold, -1);
                                     folder = fold;

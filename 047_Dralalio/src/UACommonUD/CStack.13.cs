@@ -564,7 +564,7 @@ namespace Dralalio.UACommonUD
                     mandant = new CFolder(null, dirInfo.Name, Guid, CountItems + 1, this, _modul);
                     mandant.FolderModified += new EventHandler<FolderChangedEventArgs>(mappe_FolderModified);
                     mandant.DocStateChanged += new EventHandler<DocStateChangedEventArgs>(CStack_DocStateChanged);
-                    mandant.FolderType = FolderTypes.MAPPE;
+                    mandant.FolderType = FolderTypes.NORMAL;
                     mandant.Ersteller = _UserContext.Data.StrKuerzel;
                     mandant.ARO = ARO;
                     AddFolder(mandant, -1);

@@ -85,7 +85,7 @@ namespace Dralalio.UACommonUD
                     // create folder
                     string sFolderGuid = System.Guid.NewGuid().ToString("N").ToUpper();
                     FolderInfo folderData = UAManagement.Capture.Folder.Create(sFolderGuid, sJobName + docData.NAME, sUserKuerzel,
-                        FolderTypes.CapturingStandardFolder, "", stapelInfo.ID, "", "", odbcCon, "");
+                        FolderTypes.NORMAL, "", stapelInfo.ID, "", "", odbcCon, "");
 
                     if (folderData.Error != null)
                     {
@@ -222,7 +222,7 @@ namespace Dralalio.UACommonUD
                     string sNewFolderGuid = System.Guid.NewGuid().ToString("N");
 
                     FolderInfo newFolder = UAManagement.Capture.Folder.Create(sNewFolderGuid, sJobName + folderOrg.NAME, sUserKuerzel,
-            FolderTypes.CapturingStandardFolder, "", stapelInfo.ID, "", "", odbcCon, "");
+            FolderTypes.NORMAL, "", stapelInfo.ID, "", "", odbcCon, "");
                     if (newFolder.Error != null)
                     {
                         throw new Exception(string.Format("{0} (MappenID:{1})", newFolder.Error.ErrorMsg, sNewFolderGuid));
@@ -278,9 +278,9 @@ namespace Dralalio.UACommonUD
                     else
                     {
                         folderOrg.WORKING_JOB_ID = workingJobId;
-                        // After the job starts, the original folder is changed to the Auto type.
+                        // After the job starts, the original folder is changed to JOB_WORKING.
                         // Together with the job ID this shows it as a running auto job.
-                        folderOrg.FolderType = (byte)FolderTypes.Auto;
+                        folderOrg.FolderType = (byte)FolderTypes.JOB_WORKING;
                         UAManagement.Capture.Folder.Modify(folderOrg, odbcCon);
 
                         // The returned ID is the original folder's, not the new one the documents
@@ -340,7 +340,7 @@ namespace Dralalio.UACommonUD
                     // The name uses the month-day pattern of the current culture, so its wording
                     // and order depend on the machine's regional settings.
                     FolderInfo folderAutoData = UAManagement.Capture.Folder.Create(sFolderGuidAuto, string.Format("Mappe {0}", DateTime.Now.ToString("M")), sUserKuerzel
-                        , FolderTypes.Auto, "", stapelInfo.ID, "", "", odbcCon, "");
+                        , FolderTypes.JOB_WORKING, "", stapelInfo.ID, "", "", odbcCon, "");
 
                     // create JobInstance
                     JobInstanceData instanceData = new JobInstanceData(nMandNr, sUserKuerzel, userAdr,

@@ -334,7 +334,7 @@ namespace Dralalio.UACommonUD
                     {
                         if ((dlg as UACommonDlg.DlgDmsAuftragUD).IsAnfrage)
                         {
-                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.STORNO);
+                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
                             foreach (CCapUDDocument cd in folder.ItemCollection)
                             {
@@ -343,7 +343,7 @@ namespace Dralalio.UACommonUD
                             }
                         }
                         else
-                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.CLOSED);
+                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
                         // Value throws an InvalidOperationException when the dialog holds no
                         // target number. The outer catch turns that into a false return.
@@ -428,7 +428,7 @@ namespace Dralalio.UACommonUD
                         }
                     }
                     else
-                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.CLOSED);
+                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
 
                     // Messages are suppressed while the folder is removed and the stack is
@@ -523,7 +523,7 @@ namespace Dralalio.UACommonUD
                 // the folder is added already reach this stack.
                 folder = new CFolder(strFolderGuid, dlg.Betreff, this.StackManager.ActiveStackUid, 0, this, this.Modul);
                 folder.Ersteller = this._UserContext.Data.StrKuerzel;
-                folder.FolderType = UAManagement.FolderTypes.CLOSED;
+                folder.FolderType = UAManagement.FolderTypes.DMS;
                 folder.FolderModified += new EventHandler<FolderChangedEventArgs>(mappe_FolderModified);
                 folder.DocStateChanged += new EventHandler<DocStateChangedEventArgs>(CStack_DocStateChanged);
                 folder.SaveToDB();
@@ -578,7 +578,7 @@ namespace Dralalio.UACommonUD
                 {
                     if ((dlg as UACommonDlg.DlgDmsAuftragUD).IsAnfrage)
                     {
-                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.STORNO);
+                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
                         foreach (CCapUDDocument cd in folder.ItemCollection)
                         {
@@ -587,7 +587,7 @@ namespace Dralalio.UACommonUD
                         }
                     }
                     else
-                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.CLOSED);
+                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
 
                     int iKlMandantNr = (dlg as UACommonDlg.DlgDmsAuftragUD).TargetMandantNr.Value;
@@ -653,7 +653,7 @@ namespace Dralalio.UACommonUD
                     }
                 }
                 else
-                    folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.CLOSED);
+                    folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
 
                 this.SuspressMessage = true;
@@ -818,7 +818,7 @@ namespace Dralalio.UACommonUD
                     {
                         if ((dlg as UACommonDlg.DlgDmsAuftragUD).IsAnfrage)
                         {
-                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.STORNO);
+                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
                             foreach (CCapUDDocument cd in folder.ItemCollection)
                             {
@@ -827,7 +827,7 @@ namespace Dralalio.UACommonUD
                             }
                         }
                         else
-                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.CLOSED);
+                            folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
                         int iKlMandantNr = (dlg as UACommonDlg.DlgDmsAuftragUD).TargetMandantNr.Value;
                         int iKlKanzleiNr = (dlg as UACommonDlg.DlgDmsAuftragUD).TargetKanzleiNr.Value;
@@ -892,7 +892,7 @@ namespace Dralalio.UACommonUD
                         }
                     }
                     else
-                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.CLOSED);
+                        folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
 
                     folder.SuspressMessage = false;

@@ -226,7 +226,7 @@ GROUP BY SYS_MAPPEN.STAPEL_ID";
                         // The direct cast requires a non-null int column, otherwise an
                         // InvalidCastException aborts the load.
                         folder.ERROR_FLAG = (int)rdr["MAPPEN_ERROR_FLAG"];
-                        if (folder.FolderType == FolderTypes.UNKNOWN_FOLDER)
+                        if (folder.FolderType == FolderTypes.JOB_WORKING)
                         {
                             _ListWorkingAutoJobsFunc.Add(new AutoJobInfo() { NODE_TYPE = NodeType.MAPPE, WORKING_JOB_ID = folder.WORKING_JOB_ID });
                         }

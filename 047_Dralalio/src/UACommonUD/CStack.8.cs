@@ -631,7 +631,7 @@ namespace Dralalio.UACommonUD
             mappe = new CFolder(null, "Mappe " + DateTime.Now.ToString("M"), Guid, CountItems + 1, this, _modul);
             mappe.FolderModified += new EventHandler<FolderChangedEventArgs>(mappe_FolderModified);
             mappe.DocStateChanged += new EventHandler<DocStateChangedEventArgs>(CStack_DocStateChanged);
-            mappe.FolderType = FolderTypes.INDIVIDUAL;
+            mappe.FolderType = FolderTypes.NORMAL;
             mappe.Ersteller = _UserContext.Data.StrKuerzel;
             mappe.ARO = ARO;
             //add mappe to the stack

@@ -481,9 +481,9 @@ namespace Dralalio.UACommonUD
                     using (var db = new OdbcConnection(baseSystemContext.ConContext.ConnStrUD))
                     {
                         var newFolderGuid = System.Guid.NewGuid().ToString("N");
-                        // A disposable folder named after the job is created in the given stack.
+                        // A job folder named after the job is created in the given stack.
                         // Its ID is a fresh GUID in "N" form: 32 hex digits without dashes.
-                        var newFolderResult = Folder.Create(newFolderGuid, jobName, sKuerzel, FolderTypes.DISPOSABLE, "", sStackID, "", "", db, "");
+                        var newFolderResult = Folder.Create(newFolderGuid, jobName, sKuerzel, FolderTypes.JOB, "", sStackID, "", "", db, "");
                         if (newFolderResult.Error != null)
                         {
                             boolResult.Error = new CManageError(newFolderResult.Error.ErrorMsg);
@@ -574,7 +574,7 @@ namespace Dralalio.UACommonUD
                                 //Ich kann das dupe_id trick auch für die Heftung machen, wenn ich dabei die Mappen-ID auch mit kopiere.
                                 //Wenn der job dann fertig ist, kann ich vergleichen ob die Mappen-ID sich geändert hat.
                                 var duplocatedDoc = Document.CreateDuplicateDB(oldDoc, db);
-                                // The original document is moved into the new disposable folder,
+                                // The original document is moved into the new job folder,
                                 // so the job finds it there, while its duplicate takes the
                                 // original's place in the old folder.
                                 var upateSqlFolderPId = "UPDATE SYS_DMS_HEFT SET MAPPEN_ID=? WHERE ID=?";

@@ -628,7 +628,7 @@ order by ARO;";
                                                              sNewArchiveFolderName ,
                                                              sysStackForExport.Guid , 1 ,
                                                              sysStackForExport, _eModul) {
-                                    FolderType = FolderTypes.ARCHIVED
+                                    FolderType = FolderTypes.NORMAL
                                     };
                                 sysStackForExport.AddFolder( packageFolder , -1 );
                                 sw.WriteLine( $"Neue Mappe angelegt: {DateTime.Now.ToString( "HH:mm:ss" )} stId{packageFolder.StapelGuid}_mId{packageFolder.Guid}" ); sw.Flush();
@@ -2165,7 +2165,7 @@ order by ARO;";
                     // Neuen Ordner erstellen im Aktuellen Stapel
                     string udOrdnerName = "Import der Austauschdatei";
 
-                    CFolder udImportOrdner = new  CFolder(null, udOrdnerName, smStapelManager.ActiveStackUid, 0, cCurrentStack, _eModul) {FolderType = FolderTypes.ARCHIVED};
+                    CFolder udImportOrdner = new  CFolder(null, udOrdnerName, smStapelManager.ActiveStackUid, 0, cCurrentStack, _eModul) {FolderType = FolderTypes.NORMAL};
                     udImportOrdner.SaveToDB( );
                     cCurrentStack.AddFolder(udImportOrdner, -1);
 
@@ -2357,7 +2357,7 @@ order by ARO;";
 
                     CFolder udImportOrdner = new CFolder(sImpFolderId , udOrdnerName,
                                                          smStapelManager.ActiveStackUid, 0, cCurrentStack, smStapelManager.Modul)
-                                                        { FolderType = FolderTypes.ARCHIVED };
+                                                        { FolderType = FolderTypes.NORMAL };
                     udImportOrdner.SaveToDB( );
                     cCurrentStack.AddFolder(udImportOrdner, -1);
 
@@ -2778,7 +2778,7 @@ order by ARO;";
                     // Neuen Ordner erstellen im Aktuellen Stapel
                     string udOrdnerName = "Import der Austauschdatei";
 
-                    CFolder udImportOrdner = new CFolder(null, udOrdnerName, smStapelManager.ActiveStackUid, 0, cCurrentStack, _eModul) { FolderType = FolderTypes.ARCHIVED };
+                    CFolder udImportOrdner = new CFolder(null, udOrdnerName, smStapelManager.ActiveStackUid, 0, cCurrentStack, _eModul) { FolderType = FolderTypes.NORMAL };
                     udImportOrdner.SaveToDB();
                     cCurrentStack.AddFolder(udImportOrdner, -1);
 
@@ -2970,7 +2970,7 @@ order by ARO;";
 
                     CFolder udImportOrdner = new CFolder(sImpFolderId, udOrdnerName,
                                                          smStapelManager.ActiveStackUid, 0, cCurrentStack, smStapelManager.Modul)
-                    { FolderType = FolderTypes.ARCHIVED };
+                    { FolderType = FolderTypes.NORMAL };
                     udImportOrdner.SaveToDB();
                     cCurrentStack.AddFolder(udImportOrdner, -1);
 

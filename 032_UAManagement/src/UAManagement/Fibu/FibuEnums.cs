@@ -45,17 +45,7 @@ namespace UAManagement.Fibu {
 
         ONLY_USER_MANDANT = 8,
 
-        ONLY_MANDANT_ALL_USER = 16,
-        // Added for callers that use these names.
-        PROTOTYPE = 32,
-        IND_PERS = 64,
-        CROSS_APP = 128,
-        IND_APP = 256,
-        APP = 512,
-        USERDEP_MANDEP = 1024,
-        USEREP_MANDEP = 2048,
-        USERDEP_MANDDEP = 4096,
-        USEREP_MANDDEP = 8192
+        ONLY_MANDANT_ALL_USER = 16
     }
 
     /// <summary>

@@ -2140,7 +2140,7 @@ namespace Dralalio.UACommon.SystemActivity
                 //from Export Method
                 mainFolder = new CFolder(null, $"UA_EMail_Senden_{DateTime.Now.ToString("yyyyMMddhhmm")}",
                     zw_stack.Guid, 1, zw_stack, UniarchModul.modUD);
-                mainFolder.FolderType = FolderTypes.Persistent;
+                mainFolder.FolderType = FolderTypes.NORMAL;
                 mainFolder.SaveToDB();
                 zw_stack.AddFolder(mainFolder, -1);
                 //from Export Method END
@@ -2976,7 +2976,7 @@ namespace Dralalio.UACommon.SystemActivity
                 // A TEMP_EXPORT folder is created in the SYSTEM stack and deleted again after the
                 // export. The stack is reloaded so that GetFolderFromID can find it.
                 tempExportFolderInfo =
-                    UAManagement.Capture.Folder.Create("TEMP_EXPORT", folder.Ersteller, FolderTypes.Persistent,
+                    UAManagement.Capture.Folder.Create("TEMP_EXPORT", folder.Ersteller, FolderTypes.NORMAL,
                                                     "", systemStack.Guid, systemStack.ARO, "", cn);
 
 

@@ -215,8 +215,8 @@ namespace Dralalio.UACommon.Wiedervorlage
                 // Guid "N" format upper-cased gives 32 hex digits without hyphens. This becomes
                 // the PID of the link.
                 info2.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                info2.Source = DL_DOC_SOURCE.SPECIFIED_DOC_SOURCE;
-                info2.IssueType = ISSUE_TYPE.PUBLISH;
+                info2.Source = DL_DOC_SOURCE.ARCHIVE;
+                info2.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
                 DeepLinkMng.SavePublishDeepLinkToDB(info2, sysDb);
                 // The link reads "<UAWebHostUri>/PDV?PID=<32 hex digits>" and ends up as the last
                 // block of the mail body.
@@ -807,9 +807,9 @@ namespace Dralalio.UACommon.Wiedervorlage
                   ifOrdnerVon = string.Format("{0}...", (object) ifOrdnerVon.Substring(0, charLimitIFOrdner - 3));
               //target folder
               CFolder vorgangsOrdner = (CFolder) null;
-              // Every entry gets a new folder of type VG on the system stack.
+              // Every entry gets a new folder of type NORMAL on the system stack.
               vorgangsOrdner = new CFolder(null, ifOrdnerVon, systemStack.Guid, 1, systemStack, result);
-              vorgangsOrdner.FolderType = FolderTypes.VG;
+              vorgangsOrdner.FolderType = FolderTypes.NORMAL;
               systemStack.AddFolder(vorgangsOrdner, -1);
               
               CCapUDDocument ccapUDDoc = vorgangsOrdner.GetAsCCapUDDocument(udDocument, paramValue, true);

@@ -380,8 +380,8 @@ namespace Dralalio.UACommonUD.CSVConnector.Exporter
                                 // The "N" format gives 32 uppercase hex digits. The link is the
                                 // host, then "/PDV?PID=", then this id.
                                 dlInfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
-                                dlInfo.Source = UAManagement.Viewer.DL_DOC_SOURCE.ARCHIV;
-                                dlInfo.IssueType = UAManagement.Viewer.ISSUE_TYPE.PUBLISH;
+                                dlInfo.Source = UAManagement.Viewer.DL_DOC_SOURCE.ARCHIVE;
+                                dlInfo.IssueType = UAManagement.Viewer.ISSUE_TYPE.DOCUMENT_VIEW;
 
                                 UAManagement.Viewer.DeepLinkMng.SavePublishDeepLinkToDB(dlInfo, connSys);
 

@@ -833,7 +833,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                 return;
 
             DlgPublishDeepLink dlgPub = new DlgPublishDeepLink(m_PopupOwner.Selected.Rows[0].Cells["UID_THIS"].Text,
-                DL_DOC_SOURCE.unidesarchiv,
+                DL_DOC_SOURCE.ARCHIVE,
                 Context.UserContext.Data.StrKuerzel,
                 Context.SystemContext.Data.UAWebHostUri,
                 Context.SystemContext.Data.DBContext.ConnStrUD);

@@ -202,7 +202,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
                             // Mappe in Stack anlegen
                             searchResFolder = new CFolder(null, string.Format(@"UA_Speichern_{0}", System.DateTime.Now.ToString("yyyyMMddhhmm")), sysStack.Guid, 1, sysStack, UniarchModul.VIEWER);
-                            searchResFolder.FolderType = UAManagement.FolderTypes.VNFStapel;
+                            searchResFolder.FolderType = UAManagement.FolderTypes.NORMAL;
                             searchResFolder.SaveToDB();
                             sysStack.AddFolder(searchResFolder);
 
@@ -568,7 +568,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
                             // Mappe in Stack anlegen
                             searchResFolder = new CFolder(null, string.Format(@"UA_EMail_Senden_{0}", System.DateTime.Now.ToString("yyyyMMddhhmm")), sysStack.Guid, 1, sysStack, UniarchModul.VIEWER);
-                            searchResFolder.FolderType = UAManagement.FolderTypes.VNFStapel;
+                            searchResFolder.FolderType = UAManagement.FolderTypes.NORMAL;
                             searchResFolder.SaveToDB();
                             sysStack.AddFolder(searchResFolder);
 
