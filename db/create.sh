@@ -25,10 +25,10 @@ if ! mariadb-admin --protocol=socket -uroot ping >/dev/null 2>&1; then
   datadir=/var/lib/mysql
   if [ ! -d "$datadir/mysql" ]; then
     mkdir -p "$datadir"; chown mysql:mysql "$datadir" 2>/dev/null || true
-    mariadb-install-db --user=mysql --datadir="$datadir" >/dev/null
+    mariadb-install-db --user=mysql --datadir="$datadir" --lower-case-table-names=1 >/dev/null
   fi
   mkdir -p /run/mysqld; chown mysql:mysql /run/mysqld 2>/dev/null || true
-  nohup mysqld_safe --user=mysql --datadir="$datadir" --bind-address=127.0.0.1 >/dev/null 2>&1 &
+  nohup mysqld_safe --user=mysql --datadir="$datadir" --bind-address=127.0.0.1 --lower-case-table-names=1 >/dev/null 2>&1 &
   for _ in $(seq 60); do
     mariadb-admin --protocol=socket -uroot ping >/dev/null 2>&1 && break; sleep 1
   done

@@ -23,7 +23,7 @@ namespace StartChain.Tests
             CSystemContext sc = Context();
 
             Assert.Equal(DBType.MYSQL, sc.Data.DBContext.DbType);
-            Assert.StartsWith("DSN=unides;", sc.Data.DBContext.ConnStrUD);
+            Assert.StartsWith("DSN=" + (System.Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides") + ";", sc.Data.DBContext.ConnStrUD);
             using (var con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
             {
                 con.Open();

@@ -65,8 +65,9 @@ namespace UAManagement.FENSAREX
         }
 
         /// <summary>
-        /// Creates the views <code>_ORDNER and V_<code>_ORDNER_EXT with the folders the user may
-        /// read (V_BENUTZERRECHTE.LESEN = 'J'), outside the SYSTEM archive. Null or the error.
+        /// Creates the views <code>_ORDNER and V_<code>_ORDNER_EXT, where they are not there yet,
+        /// with the folders the user may read (V_BENUTZERRECHTE.LESEN = 'J'), outside the SYSTEM
+        /// archive. Null or the error.
         /// </summary>
         public static CManageError CreateUserOrdnerView(string sKuerzel, OdbcConnection con, DBType dbType)
         {
@@ -77,7 +78,7 @@ namespace UAManagement.FENSAREX
             }
             bool bMsSql = IsMsSqlDialect(dbType);
             // The code is checked to be word characters only; a view definition takes no parameters.
-            string sFmt = "create view {0} as select o.ARO, o.ONAME, o.RNAME, o.ANAME, o.BESCHR, o.PATH, o.ANZFELDER, o.FARBE," +
+            string sFmt = (bMsSql ? "create or alter view" : "create view if not exists") + " {0} as select o.ARO, o.ONAME, o.RNAME, o.ANAME, o.BESCHR, o.PATH, o.ANZFELDER, o.FARBE," +
                 " o.ANZDOK, o.GESP, o.BITMAP, o.REPL, o.BENACHR, " +
                 (bMsSql ? "(arc.BESCHR+':'+reg.BESCHR+':'+o.BESCHR)" : "concat(arc.BESCHR,':',reg.BESCHR,':',o.BESCHR)") + " as AROEXT" +
                 " from ORDNER o" +
