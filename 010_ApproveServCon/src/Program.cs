@@ -146,13 +146,13 @@ namespace ApproveServCon
                 }
                 else
                 {
-                    binding.MessageEncoding = WSMessageEncoding.Mtom;
+                    binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                     binding.Security.Mode = SecurityMode.None;
                     host.AddServiceEndpoint(typeof(IApproveService), binding, httpUrl);
                 }
             }else
             {
-                binding.MessageEncoding = WSMessageEncoding.Mtom;
+                binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                 binding.Security.Mode = SecurityMode.None;
                 host.AddServiceEndpoint(typeof(IApproveService), binding, httpUrl);
             }

@@ -310,7 +310,7 @@ namespace UAServiceLib
             {
                 if (!this.servInfo.SECURITY)
                 {
-                    oWsBind.MessageEncoding = WSMessageEncoding.Mtom;
+                    oWsBind.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                     oWsBind.Security.Mode = SecurityMode.None;
                 }
                 else
@@ -321,7 +321,7 @@ namespace UAServiceLib
             }
             else
             {
-                oWsBind.MessageEncoding = WSMessageEncoding.Mtom;
+                oWsBind.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                 oWsBind.Security.Mode = SecurityMode.None;
             }
             ServiceThrottlingBehavior behavior = new ServiceThrottlingBehavior();
@@ -346,7 +346,7 @@ namespace UAServiceLib
             oBasicBind.ReaderQuotas.MaxNameTableCharCount = 150000000;
             oBasicBind.ReaderQuotas.MaxStringContentLength = 150000000;
 
-            oBasicBind.MessageEncoding = WSMessageEncoding.Mtom;
+            oBasicBind.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
 
             ServiceThrottlingBehavior behavior = new ServiceThrottlingBehavior();
             behavior.MaxConcurrentCalls = 100;

@@ -256,14 +256,14 @@ namespace ApproveServer
                     }
                     else
                     {
-                        approveWeb.MessageEncoding = WSMessageEncoding.Mtom;
+                        approveWeb.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                         approveWeb.Security.Mode = SecurityMode.None;
                         this.serviceHost.AddServiceEndpoint(typeof(ApproveService.IApproveService), approveWeb, httpurl);
                     }
                 }
                 else
                 {
-                    approveWeb.MessageEncoding = WSMessageEncoding.Mtom;
+                    approveWeb.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                     approveWeb.Security.Mode = SecurityMode.None;
                     this.serviceHost.AddServiceEndpoint(typeof(ApproveService.IApproveService), approveWeb, httpurl);
                 }

@@ -42,7 +42,7 @@ namespace Dralalio
                 {
                     endPointAddress = new EndpointAddress(new Uri("http://" + servInfo.HOST + ":" + servInfo.PORT.ToString() + "/ApproveService/approve"));
 
-                    binding.MessageEncoding = WSMessageEncoding.Mtom;
+                    binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                     binding.Security.Mode = SecurityMode.None;
 
                     binding.MaxReceivedMessageSize = 2147483647;
@@ -77,7 +77,7 @@ namespace Dralalio
             }
             else
             {
-                binding.MessageEncoding = WSMessageEncoding.Mtom;
+                binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                 binding.Security.Mode = SecurityMode.None;
 
                 channelFactory = new ChannelFactory<IApproveService>(binding, endPointAddress);

@@ -1443,7 +1443,7 @@ namespace Dralalio
                 // The unsecured binding uses MTOM and allows messages up to int.MaxValue bytes.
                 // The reader quotas and buffer pool are capped at 150,000,000, so larger single
                 // arrays or strings are rejected by the reader.
-                binding.MessageEncoding = WSMessageEncoding.Mtom;
+                binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                 binding.Security.Mode = SecurityMode.None;
                 binding.MaxReceivedMessageSize = 2147483647L;
                 binding.ReaderQuotas.MaxArrayLength = 150000000;

@@ -778,7 +778,7 @@ namespace Dralalio.UACommonUD
                        servInfo.HOST + ":" + servInfo.PORT.ToString() +
                            "/UAServiceLib");
                     //Datenmengen werden nun mittels MTOM verspeichert
-                    binding.MessageEncoding = WSMessageEncoding.Mtom;
+                    binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                     binding.Security.Mode = SecurityMode.None;
                     channelFactory = new ChannelFactory<IServiceUA>(binding, address);
                 }
@@ -816,7 +816,7 @@ namespace Dralalio.UACommonUD
             }
             else
             {
-                binding.MessageEncoding = WSMessageEncoding.Mtom;
+                binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                 binding.Security.Mode = SecurityMode.None;
                 channelFactory = new ChannelFactory<IServiceUA>(binding, address);
             }
@@ -1041,7 +1041,7 @@ namespace Dralalio.UACommonUD
                 binding.ReaderQuotas.MaxBytesPerRead = 150000000;
                 binding.ReaderQuotas.MaxNameTableCharCount = 150000000;
                 binding.ReaderQuotas.MaxStringContentLength = 150000000;
-                binding.MessageEncoding = WSMessageEncoding.Mtom;
+                binding.MessageEncoding = System.Type.GetType("Mono.Runtime") == null ? WSMessageEncoding.Mtom : WSMessageEncoding.Text;
                 binding.Security.Mode = SecurityMode.None;
 
                 channel = new ChannelFactory<IServiceUA>(binding, address);
