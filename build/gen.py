@@ -7,7 +7,7 @@ L = json.load(open(os.path.join(ROOT, 'build', 'layout.json')))
 MARK = 'not yet in the build'
 
 def proj_path(a):
-    return os.path.join(ROOT, a['include'][0].split('/')[0], a['name'] + '.csproj')
+    return os.path.join(ROOT, a['include'][0], a['name'] + '.csproj')
 
 def rel(frm, to):
     return os.path.relpath(os.path.join(ROOT, to), os.path.dirname(frm)).replace('/', '\\')

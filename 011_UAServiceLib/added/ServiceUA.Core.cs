@@ -3,8 +3,8 @@
 // critical / page bookkeeping the workflow events keep, the OCR slot semaphore, the start queues,
 // the alive ping) and the helpers the other parts call (logging, error report, workflow instance
 // creation and start, folder clean-up, SS500 page import). Written from those callers
-// (ServiceUA.cs, ServiceUA.2.cs, ServiceUA.3.cs, ServiceUALib.cs, Class1.cs). The WF3 runtime
-// (System.Workflow.*) does not run under Mono; this code is meant to build and to run on .NET.
+// (ServiceUA.cs, ServiceUA.2.cs, ServiceUA.3.cs, ServiceUALib.cs, Class1.cs). Under Mono the WF3
+// runtime is the stand-in of stubs/System.Workflow.* (README).
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
@@ -95,10 +95,12 @@ namespace UAServiceLib
             wfr.Stopped += wfr_Stopped;
 
             // The clients take a job server as down when its LAST_RESPONSE is older than ten
-            // minutes; PrepareShutDown stops the ping and resets the entry.
+            // minutes; PrepareShutDown stops the ping and resets the entry. The first ping goes
+            // at once, so that a restarted server is found before the first minute is over.
             _aliveTimer = new System.Timers.Timer(60000);
             _aliveTimer.Elapsed += (sender, e) => SendAlive();
             _aliveTimer.Start();
+            SendAlive();
         }
 
         private void SendAlive()
