@@ -226,20 +226,67 @@ namespace UAServiceLib
         public string GetJobsListWithStellvertreter(string UserKuerzel, AblageTyp[] ablageTypen, FIBU fibu)
         {
             PrintInfo(new StackTrace(), "AblageTypen : " + string.Join(" | ", ablageTypen.Select(a => a.ToString())), "Kuerzel : " + UserKuerzel, "FIBU : " + fibu);
-            DsJobs ds = new DsJobs();
-            foreach (AblageTyp a in ablageTypen)
+            return ReadJobsWithDeputies(ablageTypen, UserKuerzel, fibu).GetXml();
+        }
+
+        /// <summary>
+        /// As GetJobsListWithStellvertreter, the jobs limited to those whose folder holds a
+        /// document with the value sIndexWert in its index field sIndexKey.
+        /// </summary>
+        public string GetJobsListWithStellvertreterWithFilter(string UserKuerzel, AblageTyp[] ablageTypen, FIBU fibu, string sIndexKey, string sIndexWert)
+        {
+            PrintInfo(new StackTrace(), "Kuerzel : " + UserKuerzel, "Index : " + sIndexKey + " = " + sIndexWert);
+            DsJobs ds = ReadJobsWithDeputies(ablageTypen, UserKuerzel, fibu);
+            using (OdbcConnection con = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
             {
-                DataTable jobs = ReadJobsWithDeputies(a, UserKuerzel, fibu);
-                if (jobs != null)
-                    ds.Merge(jobs);
+                con.Open();
+                foreach (DataRow row in ds.SYS_DMS_JOBS.Rows.Cast<DataRow>().ToArray())
+                {
+                    if (!FolderHasIndexValue(row["FolderID"] as string, sIndexKey, sIndexWert, con))
+                        ds.SYS_DMS_JOBS.Rows.Remove(row);
+                }
             }
             return ds.GetXml();
         }
 
+        private bool FolderHasIndexValue(string sFolderId, string sIndexKey, string sIndexWert, OdbcConnection con)
+        {
+            List<string> docs = new List<string>();
+            OdbcCommand cmd = new OdbcCommand("SELECT ID FROM SYS_DMS_HEFT WHERE MAPPEN_ID = ?", con);
+            cmd.Parameters.AddWithValue("", sFolderId ?? "");
+            using (OdbcDataReader dr = cmd.ExecuteReader())
+            {
+                while (dr.Read())
+                    docs.Add(dr["ID"].ToString());
+            }
+            foreach (string sDocId in docs)
+            {
+                Dralalio.Common.UDDocIndex index = new Dralalio.Common.UDDocIndex(_SystemContext);
+                index.LoadFromDB(_SystemContext, sDocId, con);
+                string sValue;
+                if (index.IndexFields != null && index.IndexFields.TryGetValue(sIndexKey, out sValue) && sValue == sIndexWert)
+                    return true;
+            }
+            return false;
+        }
+
+        private DsJobs ReadJobsWithDeputies(AblageTyp[] ablageTypen, string sKuerzel, FIBU fibu)
+        {
+            DsJobs ds = new DsJobs();
+            foreach (AblageTyp a in ablageTypen)
+            {
+                DataTable jobs = ReadJobsWithDeputies(a, sKuerzel, fibu);
+                if (jobs != null)
+                    ds.Merge(jobs);
+            }
+            return ds;
+        }
+
         /// <summary>
         /// This server's jobs of the module the storage type belongs to (UD and the invoice book:
-        /// Rechnungswesen, UC: Allgemein) addressed to the user, his groups or those he deputises
-        /// for; null for other storage types.
+        /// Rechnungswesen, UC: Allgemein; stored as the job store writes them, one less than
+        /// WF_MODUL) addressed to the user, his groups or those he deputises for; null for other
+        /// storage types.
         /// </summary>
         private DataTable ReadJobsWithDeputies(AblageTyp ablageTyp, string sKuerzel, FIBU fibu)
         {
@@ -251,15 +298,15 @@ namespace UAServiceLib
                 switch (ablageTyp)
                 {
                     case AblageTyp.Unides:
-                        daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)WF_MODUL.Rechungswesen,
+                        daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)DBJobStoreBase.CWorkflow.WorkflowModul.MANDANT,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     case AblageTyp.Rechnungseingangsbuch:
-                        daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)WF_MODUL.Rechungswesen,
+                        daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)DBJobStoreBase.CWorkflow.WorkflowModul.MANDANT,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     case AblageTyp.Unicapture:
-                        daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS, (int)WF_MODUL.Allgemein,
+                        daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS, (int)DBJobStoreBase.CWorkflow.WorkflowModul.BUCHHALTUNG,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     default:
@@ -406,28 +453,31 @@ namespace UAServiceLib
 
         private static Dralalio.JobInstanceInfo ToJobInstanceInfo(UAManagement.Jobs.JSJobInfo info)
         {
-            return new Dralalio.JobInstanceInfo
-            {
-                InstanceID = info.ID,
-                MandNr = info.MandNr,
-                Kanzlei = info.Kanzlei,
-                BetriebNr = info.BetriebNr,
-                FolderID = info.FolderID,
-                CompanyId = info.CompanyId,
-                WfModul = (WF_MODUL)info.WfModul,
-                Status = (JobStatus)info.Status,
-                Info = info.Info,
-                Absender = info.UserId,
-                AN = info.An,
-                EmpfaengerArt = info.EmpfaengerArt,
-                Erstellt = info.Erstellt,
-                Betreff = info.Betreff,
-                SECURITYTOKEN = info.SECURITYTOKEN,
-                EXTMETADATA = info.EXTMETADATA,
-                Job = info.NEXTWORKFLOW,
-                ServerId = info.SERVER_ID,
-                Error = info.Error
-            };
+            return FillJobInstanceInfo(new Dralalio.JobInstanceInfo(), info);
+        }
+
+        private static T FillJobInstanceInfo<T>(T target, UAManagement.Jobs.JSJobInfo info) where T : Dralalio.JobInstanceInfo
+        {
+            target.InstanceID = info.ID;
+            target.MandNr = info.MandNr;
+            target.Kanzlei = info.Kanzlei;
+            target.BetriebNr = info.BetriebNr;
+            target.FolderID = info.FolderID;
+            target.CompanyId = info.CompanyId;
+            target.WfModul = (WF_MODUL)info.WfModul;
+            target.Status = (JobStatus)info.Status;
+            target.Info = info.Info;
+            target.Absender = info.UserId;
+            target.AN = info.An;
+            target.EmpfaengerArt = info.EmpfaengerArt;
+            target.Erstellt = info.Erstellt;
+            target.Betreff = info.Betreff;
+            target.SECURITYTOKEN = info.SECURITYTOKEN;
+            target.EXTMETADATA = info.EXTMETADATA;
+            target.Job = info.NEXTWORKFLOW;
+            target.ServerId = info.SERVER_ID;
+            target.Error = info.Error;
+            return target;
         }
 
         /// <summary>

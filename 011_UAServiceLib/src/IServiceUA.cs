@@ -20,7 +20,7 @@ namespace UAServiceLib
 	[ServiceContract]
 	[ServiceKnownType(typeof(UniarchModul))]
     [ServiceKnownType(typeof(JobInstanceInfo))]
-	public interface IServiceUA
+	public partial interface IServiceUA
 	{
 		[OperationContract]
 		bool HasJobs(int nMandNr, int nKanzlei);

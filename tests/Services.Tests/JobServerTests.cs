@@ -3,6 +3,7 @@ using System.Data.Odbc;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using common_cs;
 using common_cs.WFJobManagment;
 using Dralalio;
 using Dralalio.Context;
@@ -34,24 +35,35 @@ namespace Services.Tests
         public JobServerFixture()
         {
             _oldConfig = File.Exists(_config) ? File.ReadAllBytes(_config) : null;
-            int port;
+            _host = Start(ServerId, "JobServer Test", out Service);
+        }
+
+        // A job server with its own SYS_SERVER row (HOST 127.0.0.1, a free port), started as
+        // JobServer.exe starts one: the row named in JobServer.config, one ServiceUA under
+        // UAServiceHost with the system context.
+        public UAServiceHost Start(string serverId, string name, out ServiceUA service)
+        {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            Exec("insert into SYS_SERVER (SERVER_ID, NAME, HOST, PORT, ART, SECURITY) values (?, 'JobServer Test', '127.0.0.1', ?, ?, 0)",
-                ServerId, port, (int)WCFServerType.WCFJobServer);
+            Exec("insert into SYS_SERVER (SERVER_ID, NAME, HOST, PORT, ART, SECURITY) values (?, ?, '127.0.0.1', ?, ?, 0)",
+                serverId, name, port, (int)WCFServerType.WCFJobServer);
+            _servers.Add(serverId);
 
             var config = new JobServerConfigManager();
-            config.Data.EndPoint.ServerId = ServerId;
+            config.Data.EndPoint.ServerId = serverId;
             config.Data.PoolDir = Path.Combine(Dir, "pool");
             config.Data.WorkflowDirectory = Path.Combine(Dir, "wf");
             config.Save();
 
-            Service = new ServiceUA();
-            _host = new UAServiceHost(Service, Sys);
-            _host.Open();
+            service = new ServiceUA();
+            var host = new UAServiceHost(service, Sys);
+            host.Open();
+            return host;
         }
+
+        readonly System.Collections.Generic.List<string> _servers = new System.Collections.Generic.List<string>();
 
         public OdbcConnection Open()
         {
@@ -71,11 +83,34 @@ namespace Services.Tests
             }
         }
 
+        // A job of this server as the server enters it (ServiceUA.AddJob: the job store, type
+        // job server); removed again at the end.
+        public string AddJob(string sAn, WF_MODUL modul, JobStatus status, WCFServerType type = WCFServerType.WCFJobServer)
+        {
+            var info = new UAManagement.Jobs.JSJobInfo
+            {
+                ID = Guid.NewGuid().ToString("D"), UserId = "SU", An = sAn, EmpfaengerArt = 0, MandNr = 1, WfModul = (int)modul,
+                Status = (int)status, FolderID = Guid.NewGuid().ToString("N"), NEXTWORKFLOW = "\\Rechnungswesen\\Ablage.dll",
+                Betreff = "Job " + _jobs.Count, SERVER_ID = ServerId, Erstellt = DateTime.Now
+            };
+            Assert.Equal(JobStoreResult.OK, new DBJobStore(Sys).AddJob(info, type));
+            _jobs.Add(info.ID);
+            return info.ID;
+        }
+
+        readonly System.Collections.Generic.List<string> _jobs = new System.Collections.Generic.List<string>();
+
         public void Dispose()
         {
+            foreach (string id in _jobs)
+            {
+                Exec("delete from SYS_DMS_JOBS where ID = ?", id);
+                Exec("delete from SYS_JOBS where ID = ?", id);
+            }
             try { Service.PrepareShutDown(); } catch (Exception) { }
             try { _host.Close(); } catch (Exception) { _host.Abort(); }
-            Exec("delete from SYS_SERVER where SERVER_ID = ?", ServerId);
+            foreach (string id in _servers)
+                Exec("delete from SYS_SERVER where SERVER_ID = ?", id);
             if (_oldConfig != null)
                 File.WriteAllBytes(_config, _oldConfig);
             else
@@ -113,6 +148,161 @@ namespace Services.Tests
             finally
             {
                 UAWCF.Disconnect(uas);
+            }
+        }
+    
+        // The clients take the job server with the fewest pages among those that reported within
+        // ten minutes (LAST_RESPONSE) and are not shutting down; a server prepared for shut-down
+        // has reported its row as gone.
+        [Fact]
+        public void ClientTakesAServerThatReportedAndIsNotShuttingDown()
+        {
+            // listed before the test server (by name), at its address, but silent for 20 minutes
+            string stale = "t-a-" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            _js.Exec("insert into SYS_SERVER (SERVER_ID, NAME, HOST, PORT, ART, SECURITY, LAST_RESPONSE) select ?, 'JobServer A', HOST, PORT, ART, 0, ? from SYS_SERVER where SERVER_ID = ?",
+                stale, DateTime.Now.AddMinutes(-20), _js.ServerId);
+            ServiceUA other;
+            UAServiceHost otherHost = _js.Start("t-b-" + Guid.NewGuid().ToString("N").Substring(0, 12), "JobServer B", out other);
+            try
+            {
+                string sInfo;
+                IServiceUA b = UAWCF.GetJobServerClient(UAWCF.GetServerInfo(other.GetServerId(), _js.Open()), out sInfo);
+                Assert.True(b.PrepareShutDown());
+                UAWCF.Disconnect(b);
+
+                ServerInfo info = UAWCF.GetServerInfo(Db.ConnStrUD, WCFServerType.WCFJobServer, Db.DbType);
+
+                Assert.Equal(_js.ServerId, info.ID);
+                IServiceUA uas = UAWCF.GetJobServerClient(info, out sInfo);
+                var lb = uas.GetBalancing();
+                UAWCF.Disconnect(uas);
+                Assert.Equal(0, lb.Jobs);
+                Assert.Equal(0, lb.Pages);
+            }
+            finally
+            {
+                otherHost.Close();
+                _js.Exec("delete from SYS_SERVER where SERVER_ID = ?", stale);
+            }
+        }
+
+        // The job list of a user as UAView's job list asks for it (UAJobCtrl.LoadJobs): the job
+        // server's jobs of the module addressed to him, read back as the DataSet XML.
+        [Fact]
+        public void JobListOfAUserHoldsTheJobServersJobsOfTheModuleAddressedToHim()
+        {
+            string mine = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.InProgess);
+            string other = _js.AddJob("XY", WF_MODUL.Rechungswesen, JobStatus.InProgess);
+            string capture = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.InProgess);
+            string approval = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.InProgess, WCFServerType.WCFApproveServer);
+
+            IServiceUA client = UAWCF.GetJobServerClient(Db);
+            string sXml = client.GetJobsListWithStellvertreter("SU", new[] { AblageTyp.Unides }, _js.Sys.Data.Fibu);
+            string sXmlUC = client.GetJobsListWithStellvertreter("SU", new[] { AblageTyp.Unicapture }, _js.Sys.Data.Fibu);
+            UAWCF.Disconnect(client);
+
+            var ids = JobIds(sXml);
+            Assert.Contains(mine, ids);
+            Assert.DoesNotContain(other, ids);
+            Assert.DoesNotContain(capture, ids);
+            Assert.DoesNotContain(approval, ids);
+            Assert.Contains(capture, JobIds(sXmlUC));
+        }
+
+        static System.Collections.Generic.List<string> JobIds(string sXml)
+        {
+            var ds = new System.Data.DataSet();
+            ds.ReadXml(new StringReader(sXml), System.Data.XmlReadMode.InferSchema);
+            var ids = new System.Collections.Generic.List<string>();
+            if (ds.Tables.Contains("SYS_DMS_JOBS"))
+                foreach (System.Data.DataRow row in ds.Tables["SYS_DMS_JOBS"].Rows)
+                    ids.Add(row["ID"].ToString());
+            return ids;
+        }
+
+        // The server manager's job overview (DlgJobOverview through JobManager.GetJobOverview,
+        // for administrators): the job servers' jobs with the names the grid shows.
+        [Fact]
+        public void JobOverviewShowsTheJobsWithTheNamesOfRecipientSenderServerAndClient()
+        {
+            string id = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.Error);
+            CUserContext admin = BehindTheGate.UserContext(_js.Sys, LicenseModel.DMC_SERVER_WIN);
+
+            JobOverviewInfos infos = new JobManager(Db).GetJobOverview(admin);
+
+            Assert.Null(infos.ErrorMsg);
+            JobInstanceInfoExt job = Array.Find(infos.Result, j => j.InstanceID == id);
+            Assert.Equal("Systemverwalter (SU)", job.AN_BEN_FULLNAME);
+            Assert.Equal("Systemverwalter (SU)", job.FROM_FULLNAME);
+            Assert.Equal("JobServer Test", job.SERVER_NAME);
+            Assert.Equal("Mandant 1", job.MAND_NAME);
+            Assert.Equal(JobStatus.Error, job.Status);
+            Assert.Equal(0, job.Modul);
+        }
+
+        // The files of a job go to the job server as a document container: a document in the
+        // job's folder (which the server creates), a page, the page's file; the client sends
+        // the file in one piece or, when large, in chunks (UAWCF.AddFileItem).
+        [Fact]
+        public void DocumentContainerOfAJobTakesAPageWithItsFile()
+        {
+            string folderId = Guid.NewGuid().ToString("N");
+            string file = Path.Combine(_js.Dir, "rechnung.pdf");
+            Directory.CreateDirectory(_js.Dir);
+            File.WriteAllText(file, "%PDF-1.4 Rechnung 4711");
+            JobManager jm = new JobManager(Db);
+            var jobby = JobManager.GetJobDataObject(1, 0, 0, "SU", new common_cs.UA_Adressat { Name = "SU", Art = common_cs.ADRESSAT_ART.Person },
+                folderId, "\\Allgemein\\Ablage.dll", "Eingangsrechnung", _js.Sys, common_cs.UniarchModul.UniDocs);
+
+            string sError;
+            string docId = jm.BuildDocumentContainer(jobby, out sError);
+            Assert.Equal("", sError);
+            Assert.False(string.IsNullOrEmpty(docId));
+            string pageId = jm.AddPage(docId, 1);
+            Assert.False(string.IsNullOrEmpty(pageId));
+            BoolResult res = jm.AddFileItem(pageId, DOK_ART.Original, new FileInfo(file), "rechnung.pdf", "SU");
+            Assert.True(res.Result, res.Error == null ? "" : res.Error.ErrorMsg);
+
+            Assert.Equal(folderId, Scalar("select MAPPEN_ID from SYS_DMS_HEFT where ID = ?", docId));
+            Assert.Equal(docId, Scalar("select HEFT_ID from SYS_DMS_PAGES where SYS_ID = ?", pageId));
+            Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'rechnung.pdf'", pageId));
+        }
+
+        // A file of 20 MB or more goes in chunks of 2 MB, which the server puts together and
+        // checks against the MD5 sent first.
+        [Fact]
+        public void LargeFileOfAContainerPageGoesInChunks()
+        {
+            string file = Path.Combine(_js.Dir, "scan.tif");
+            Directory.CreateDirectory(_js.Dir);
+            var data = new byte[21 * 1024 * 1024 + 17];
+            new Random(7).NextBytes(data);
+            File.WriteAllBytes(file, data);
+            JobManager jm = new JobManager(Db);
+            var jobby = JobManager.GetJobDataObject(1, 0, 0, "SU", new common_cs.UA_Adressat { Name = "SU", Art = common_cs.ADRESSAT_ART.Person },
+                Guid.NewGuid().ToString("N"), "\\Allgemein\\Ablage.dll", "Scan", _js.Sys, common_cs.UniarchModul.UniDocs);
+            string pageId = jm.AddPage(jm.BuildDocumentContainer(jobby), 1);
+
+            BoolResult res = jm.AddFileItem(pageId, DOK_ART.Original, new FileInfo(file), "scan.tif", "SU");
+
+            Assert.True(res.Result, res.Error == null ? "" : res.Error.ErrorMsg);
+            Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'scan.tif'", pageId));
+        }
+
+        static string Md5(string file)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(file))).Replace("-", "").ToLowerInvariant();
+        }
+
+        object Scalar(string sql, params object[] values)
+        {
+            using (OdbcConnection con = _js.Open())
+            using (var cmd = new OdbcCommand(sql, con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v);
+                return cmd.ExecuteScalar();
             }
         }
     }

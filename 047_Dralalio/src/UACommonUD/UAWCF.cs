@@ -694,6 +694,10 @@ namespace Dralalio.UACommonUD
                                 sInfo = ex.InnerException.Message;
                             }
                         }
+                        else
+                        {
+                            sInfo = ex.Message;
+                        }
 
                         return null;
                     }
@@ -715,7 +719,7 @@ namespace Dralalio.UACommonUD
                         LogPool.Get(ProductName.UATool, "").WriteLogEntry(
                                 LogEntryType.Error,
                                 string.Format("Bitte überprüfen Sie die Version des installierten JobServers.\nInternalVersion: {0}", InternalServerVersions.JobServerVersion));
-                        if (oo.InnerException != null) sInfo = oo.InnerException.Message;
+                        sInfo = oo.InnerException != null ? oo.InnerException.Message : oo.Message;
                         return null;
                     }
                 }
