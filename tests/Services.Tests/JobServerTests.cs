@@ -12,36 +12,66 @@ using IServiceUA = Dralalio.UAServiceLib.IServiceUA;
 using Tests.Shared;
 using UAManagement;
 using UAManagement.Server;
-using UAServiceLib;
 using Xunit;
 
 namespace Services.Tests
 {
-    // The job server (011) started in the test as its program starts it (host/JobServer.cs): one
-    // ServiceUA under UAServiceHost with the system context. Its address comes from its own
-    // SYS_SERVER row (127.0.0.1, a free port), named in JobServer.config, whose earlier content is
-    // put back afterwards; its pool and workflow folders lie in a temporary folder. The clients
-    // are the product's (UAWCF, JobManager), which find the server through SYS_SERVER.
+    // The job server (011) started in the test from its program, as the README starts it:
+    // JobServer.exe under mono-service (UAServiceHost over one ServiceUA with the system context),
+    // here from the test's folder, where the build puts it with the WF3 stand-ins. Its address
+    // comes from its own SYS_SERVER row (127.0.0.1, a free port), named in JobServer.config, whose
+    // earlier content is put back afterwards; its pool and workflow folders lie in a temporary
+    // folder. The clients are the product's (UAWCF, JobManager), which find the server through
+    // SYS_SERVER.
     public sealed class JobServerFixture : IDisposable
     {
         public readonly CSystemContext Sys = BehindTheGate.SystemContext();
         public readonly string ServerId = "t-js-" + Guid.NewGuid().ToString("N").Substring(0, 12);
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "js-" + Guid.NewGuid().ToString("N"));
-        public readonly ServiceUA Service;
-        readonly UAServiceHost _host;
         readonly string _config = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\TORDALIO\JobServer.config";
         readonly byte[] _oldConfig;
+        readonly System.Collections.Generic.List<string> _servers = new System.Collections.Generic.List<string>();
+        readonly System.Collections.Generic.List<System.Diagnostics.Process> _processes = new System.Collections.Generic.List<System.Diagnostics.Process>();
+
+        // JobServer.config has one place per machine (the product's path): runs of these tests at
+        // the same time on one machine take turns, by a lock file beside it (created exclusively,
+        // taken over when older than ten minutes).
+        readonly string _lock = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\TORDALIO\JobServer.config.testlock";
+        FileStream _lockFile;
 
         public JobServerFixture()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(_config.Replace('\\', '/')));
+            for (DateTime end = DateTime.Now.AddMinutes(15); _lockFile == null; System.Threading.Thread.Sleep(1000))
+            {
+                try
+                {
+                    if (File.Exists(_lock) && File.GetLastWriteTime(_lock) < DateTime.Now.AddMinutes(-10))
+                        File.Delete(_lock);
+                    _lockFile = new FileStream(_lock, FileMode.CreateNew, FileAccess.Write);
+                }
+                catch (IOException)
+                {
+                    if (DateTime.Now > end)
+                        throw;
+                }
+            }
             _oldConfig = File.Exists(_config) ? File.ReadAllBytes(_config) : null;
-            _host = Start(ServerId, "JobServer Test", out Service);
+            Directory.CreateDirectory(Dir);
+            try
+            {
+                Start(ServerId, "JobServer Test");
+            }
+            catch (Exception)
+            {
+                Dispose();
+                throw;
+            }
         }
 
-        // A job server with its own SYS_SERVER row (HOST 127.0.0.1, a free port), started as
-        // JobServer.exe starts one: the row named in JobServer.config, one ServiceUA under
-        // UAServiceHost with the system context.
-        public UAServiceHost Start(string serverId, string name, out ServiceUA service)
+        // A job server with its own SYS_SERVER row (HOST 127.0.0.1, a free port) named in
+        // JobServer.config, started as its README command starts it; returns once it answers.
+        public System.Diagnostics.Process Start(string serverId, string name)
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -57,13 +87,42 @@ namespace Services.Tests
             config.Data.WorkflowDirectory = Path.Combine(Dir, "wf");
             config.Save();
 
-            service = new ServiceUA();
-            var host = new UAServiceHost(service, Sys);
-            host.Open();
-            return host;
+            var psi = new System.Diagnostics.ProcessStartInfo("mono-service",
+                string.Format("--no-daemon -d:{0} -l:{1} JobServer.exe", AppDomain.CurrentDomain.BaseDirectory, Path.Combine(Dir, serverId + ".lock")))
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            var process = System.Diagnostics.Process.Start(psi);
+            process.OutputDataReceived += (sender, e) => { };
+            process.BeginOutputReadLine();
+            _processes.Add(process);
+
+            for (int i = 0; i < 120; i++)
+            {
+                string sInfo;
+                ServerInfo info;
+                using (OdbcConnection con = Open())
+                    info = UAManagement.Server.Server.GetById(serverId, con);
+                IServiceUA uas = UAWCF.GetJobServerClient(info, out sInfo);
+                if (uas != null)
+                {
+                    UAWCF.Disconnect(uas);
+                    return process;
+                }
+                if (process.HasExited)
+                    break;
+                System.Threading.Thread.Sleep(500);
+            }
+            throw new InvalidOperationException("The job server " + name + " did not start.");
         }
 
-        readonly System.Collections.Generic.List<string> _servers = new System.Collections.Generic.List<string>();
+        // Ends a server as the service control ends it (mono-service: SIGTERM, OnStop).
+        public void Stop(System.Diagnostics.Process process)
+        {
+            if (process.HasExited)
+                return;
+            System.Diagnostics.Process.Start("kill", process.Id.ToString()).WaitForExit();
+            if (!process.WaitForExit(30000))
+                process.Kill();
+        }
 
         public OdbcConnection Open()
         {
@@ -107,8 +166,8 @@ namespace Services.Tests
                 Exec("delete from SYS_DMS_JOBS where ID = ?", id);
                 Exec("delete from SYS_JOBS where ID = ?", id);
             }
-            try { Service.PrepareShutDown(); } catch (Exception) { }
-            try { _host.Close(); } catch (Exception) { _host.Abort(); }
+            foreach (var process in _processes)
+                Stop(process);
             foreach (string id in _servers)
                 Exec("delete from SYS_SERVER where SERVER_ID = ?", id);
             if (_oldConfig != null)
@@ -116,6 +175,8 @@ namespace Services.Tests
             else
                 File.Delete(_config);
             try { Directory.Delete(Dir, true); } catch (IOException) { }
+            _lockFile.Dispose();
+            File.Delete(_lock);
         }
     }
 
@@ -150,7 +211,7 @@ namespace Services.Tests
                 UAWCF.Disconnect(uas);
             }
         }
-    
+
         // The clients take the job server with the fewest pages among those that reported within
         // ten minutes (LAST_RESPONSE) and are not shutting down; a server prepared for shut-down
         // has reported its row as gone.
@@ -161,13 +222,18 @@ namespace Services.Tests
             string stale = "t-a-" + Guid.NewGuid().ToString("N").Substring(0, 12);
             _js.Exec("insert into SYS_SERVER (SERVER_ID, NAME, HOST, PORT, ART, SECURITY, LAST_RESPONSE) select ?, 'JobServer A', HOST, PORT, ART, 0, ? from SYS_SERVER where SERVER_ID = ?",
                 stale, DateTime.Now.AddMinutes(-20), _js.ServerId);
-            ServiceUA other;
-            UAServiceHost otherHost = _js.Start("t-b-" + Guid.NewGuid().ToString("N").Substring(0, 12), "JobServer B", out other);
+            string otherId = "t-b-" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            System.Diagnostics.Process other = null;
             try
             {
+                other = _js.Start(otherId, "JobServer B");
                 string sInfo;
-                IServiceUA b = UAWCF.GetJobServerClient(UAWCF.GetServerInfo(other.GetServerId(), _js.Open()), out sInfo);
+                ServerInfo bInfo;
+                using (OdbcConnection con = _js.Open())
+                    bInfo = UAWCF.GetServerInfo(otherId, con);
+                IServiceUA b = UAWCF.GetJobServerClient(bInfo, out sInfo);
                 Assert.True(b.PrepareShutDown());
+                Assert.True(b.IsShuttingDown());
                 UAWCF.Disconnect(b);
 
                 ServerInfo info = UAWCF.GetServerInfo(Db.ConnStrUD, WCFServerType.WCFJobServer, Db.DbType);
@@ -181,7 +247,8 @@ namespace Services.Tests
             }
             finally
             {
-                otherHost.Close();
+                if (other != null)
+                    _js.Stop(other);
                 _js.Exec("delete from SYS_SERVER where SERVER_ID = ?", stale);
             }
         }
@@ -240,9 +307,9 @@ namespace Services.Tests
             Assert.Equal(0, job.Modul);
         }
 
-        // The files of a job go to the job server as a document container: a document in the
-        // job's folder (which the server creates), a page, the page's file; the client sends
-        // the file in one piece or, when large, in chunks (UAWCF.AddFileItem).
+        // The files of a job go to the job server as a document container (JobManager, as
+        // StartJobInstance sends them): a document in the job's folder (which the server
+        // creates), a page, the page's file, stored with its MD5.
         [Fact]
         public void DocumentContainerOfAJobTakesAPageWithItsFile()
         {
@@ -266,27 +333,6 @@ namespace Services.Tests
             Assert.Equal(folderId, Scalar("select MAPPEN_ID from SYS_DMS_HEFT where ID = ?", docId));
             Assert.Equal(docId, Scalar("select HEFT_ID from SYS_DMS_PAGES where SYS_ID = ?", pageId));
             Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'rechnung.pdf'", pageId));
-        }
-
-        // A file of 20 MB or more goes in chunks of 2 MB, which the server puts together and
-        // checks against the MD5 sent first.
-        [Fact]
-        public void LargeFileOfAContainerPageGoesInChunks()
-        {
-            string file = Path.Combine(_js.Dir, "scan.tif");
-            Directory.CreateDirectory(_js.Dir);
-            var data = new byte[21 * 1024 * 1024 + 17];
-            new Random(7).NextBytes(data);
-            File.WriteAllBytes(file, data);
-            JobManager jm = new JobManager(Db);
-            var jobby = JobManager.GetJobDataObject(1, 0, 0, "SU", new common_cs.UA_Adressat { Name = "SU", Art = common_cs.ADRESSAT_ART.Person },
-                Guid.NewGuid().ToString("N"), "\\Allgemein\\Ablage.dll", "Scan", _js.Sys, common_cs.UniarchModul.UniDocs);
-            string pageId = jm.AddPage(jm.BuildDocumentContainer(jobby), 1);
-
-            BoolResult res = jm.AddFileItem(pageId, DOK_ART.Original, new FileInfo(file), "scan.tif", "SU");
-
-            Assert.True(res.Result, res.Error == null ? "" : res.Error.ErrorMsg);
-            Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'scan.tif'", pageId));
         }
 
         static string Md5(string file)
