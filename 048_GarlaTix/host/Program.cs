@@ -1,14 +1,15 @@
 // Start of the web services: serves GarlaTix.Startup (every service branch: /api/arc, /api/cap,
 // /api/job, /api/wf, /api/man, /api/auth, /Token) on the address of a setting, until Ctrl+C or
-// SIGTERM.
+// SIGTERM. Start() is the host's start, also for the tests.
 using System;
 using System.Configuration;
 using System.Threading;
 using Microsoft.Owin.Hosting;
+using Microsoft.Owin.Security.DataProtection;
 
 namespace GarlaTix.Host
 {
-    internal static class Program
+    public static class Program
     {
         private static int Main()
         {
@@ -29,12 +30,26 @@ namespace GarlaTix.Host
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
 
-            using (WebApp.Start(url, app => new GarlaTix.Startup().Configuration(app)))
+            using (Start(url))
             {
                 Console.WriteLine("GarlaTix listens on " + url);
                 stop.WaitOne();
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Serves GarlaTix.Startup at <paramref name="url"/> through Katana's HttpListener server;
+        /// dispose the result to stop. Under Mono the pipeline gets a data protection that Mono has.
+        /// </summary>
+        public static IDisposable Start(string url)
+        {
+            return WebApp.Start(url, app =>
+            {
+                if (Type.GetType("Mono.Runtime") != null)
+                    app.SetDataProtectionProvider(new MonoDataProtectionProvider(app.Properties["host.AppName"] as string));
+                new GarlaTix.Startup().Configuration(app);
+            });
         }
 
         /// <summary>The environment variable, else the appSettings entry; null when both are empty.</summary>
