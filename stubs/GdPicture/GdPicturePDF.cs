@@ -1,11 +1,13 @@
 // Stand-in for GdPicture.GdPicturePDF. Creating a PDF from images is done here: each
 // AddImageFromGdPictureImage adds a page holding the image (bitonal pages as 1-bit Flate
-// data, others as JPEG), and SaveToFile writes a plain PDF 1.4 file. Reading PDFs needs a
-// PDF engine that this machine lacks: LoadFromFile returns NotImplemented, a loaded document
-// has no pages, RenderPageToGdPictureImage returns 0 and no text is extracted.
+// data, others as JPEG), and SaveToFile writes a plain PDF 1.4 file. Reading is handed on:
+// PdfPig (served package) opens the file, counts and measures the pages, tells encryption and
+// passwords and extracts the text; poppler's pdftoppm (Debian package poppler-utils) renders a page
+// into an image of the given resolution.
 // Licence numbers are kept and checked nowhere.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
@@ -13,6 +15,9 @@ using System.IO;
 using System.IO.Compression;
 using System.Runtime.InteropServices;
 using System.Text;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.DocumentLayoutAnalysis.TextExtractor;
+using UglyToad.PdfPig.Exceptions;
 
 namespace GdPicture
 {
@@ -38,7 +43,7 @@ namespace GdPicture
 
         public GdPictureStatus NewPDF()
         {
-            _pages.Clear();
+            CloseDocument();
             _info.Clear();
             _open = true;
             _current = 1;
@@ -199,49 +204,143 @@ namespace GdPicture
             return sb.ToString();
         }
 
-        // ---------------------------------------------------------------- reading (no PDF engine)
+        // ---------------------------------------------------------------- reading (PdfPig, pdftoppm)
 
-        /// <summary>No PDF engine here: nothing is loaded; returns NotImplemented.</summary>
+        byte[] _file;              // the loaded PDF
+        string _renderFile;        // its copy for pdftoppm (made at the first rendering)
+        string _password = "";
+        PdfDocument _doc;          // null while the password is missing
+        bool _encrypted;
+
+        /// <summary>
+        /// Opens a PDF. One that needs a password loads too, reports IsEncrypted and has its pages
+        /// after SetPassword.
+        /// </summary>
         public GdPictureStatus LoadFromFile(string path, bool loadInMemory)
         {
-            _pages.Clear();
-            _open = false;
-            return _stat = File.Exists(path) ? GdPictureStatus.NotImplemented : GdPictureStatus.FileNotFound;
+            CloseDocument();
+            if (string.IsNullOrEmpty(path) || !File.Exists(path)) return _stat = GdPictureStatus.FileNotFound;
+            try { _file = File.ReadAllBytes(path); }
+            catch (Exception) { return _stat = GdPictureStatus.AccessDenied; }
+            return _stat = Open();
         }
 
-        public GdPictureStatus LoadFromStream(Stream stream) { _pages.Clear(); _open = false; return _stat = GdPictureStatus.NotImplemented; }
+        public GdPictureStatus LoadFromStream(Stream stream)
+        {
+            CloseDocument();
+            if (stream == null) return _stat = GdPictureStatus.InvalidParameter;
+            using (MemoryStream ms = new MemoryStream()) { stream.CopyTo(ms); _file = ms.ToArray(); }
+            return _stat = Open();
+        }
 
-        public int GetPageCount() => _pages.Count;
+        GdPictureStatus Open()
+        {
+            try
+            {
+                _doc = PdfDocument.Open(_file, new ParsingOptions { Password = _password });
+                _encrypted = _doc.IsEncrypted;
+            }
+            catch (PdfDocumentEncryptedException) { _encrypted = true; }
+            catch (Exception) { _file = null; return GdPictureStatus.GenericError; }
+            _current = 1;
+            return GdPictureStatus.OK;
+        }
+
+        public int GetPageCount() => _doc != null ? _doc.NumberOfPages : _file != null ? 0 : _pages.Count;
 
         public bool SelectPage(int page)
         {
-            if (page < 1 || page > _pages.Count) { _stat = GdPictureStatus.InvalidParameter; return false; }
+            if (page < 1 || page > GetPageCount()) { _stat = GdPictureStatus.InvalidParameter; return false; }
             _current = page;
             _stat = GdPictureStatus.OK;
             return true;
         }
 
         public int GetCurrentPage() => _current;
-        public float GetPageWidth() => _current >= 1 && _current <= _pages.Count ? _pages[_current - 1].WidthPt : 0;
-        public float GetPageHeight() => _current >= 1 && _current <= _pages.Count ? _pages[_current - 1].HeightPt : 0;
+        public float GetPageWidth() => _doc != null ? (float)_doc.GetPage(_current).Width : _current >= 1 && _current <= _pages.Count ? _pages[_current - 1].WidthPt : 0;
+        public float GetPageHeight() => _doc != null ? (float)_doc.GetPage(_current).Height : _current >= 1 && _current <= _pages.Count ? _pages[_current - 1].HeightPt : 0;
 
-        /// <summary>No PDF renderer here: returns 0 (no image).</summary>
+        /// <summary>
+        /// The selected page as a new image of <paramref name="dpi"/> (rendered by pdftoppm), or 0.
+        /// Release it with GdPictureImaging.ReleaseGdPictureImage.
+        /// </summary>
         public int RenderPageToGdPictureImage(float dpi, bool renderFormFields)
         {
-            _stat = GdPictureStatus.NotImplemented;
-            return 0;
+            if (_doc == null) { _stat = GdPictureStatus.WrongState; return 0; }
+            string png = Path.Combine(Path.GetTempPath(), "gdpdf" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                if (_renderFile == null)
+                {
+                    _renderFile = Path.Combine(Path.GetTempPath(), "gdpdf" + Guid.NewGuid().ToString("N") + ".pdf");
+                    File.WriteAllBytes(_renderFile, _file);
+                }
+                string res = Math.Max(1, (int)Math.Round(dpi)).ToString(CultureInfo.InvariantCulture);
+                var psi = new ProcessStartInfo("pdftoppm")
+                {
+                    Arguments = "-png -singlefile -r " + res + " -f " + _current + " -l " + _current + (renderFormFields ? "" : " -hide-annotations") +
+                                (_password.Length > 0 ? " -opw " + Quote(_password) + " -upw " + Quote(_password) : "") + " " + Quote(_renderFile) + " " + Quote(png),
+                    UseShellExecute = false, CreateNoWindow = true, RedirectStandardError = true
+                };
+                using (Process p = Process.Start(psi))
+                {
+                    p.StandardError.ReadToEnd();
+                    p.WaitForExit();
+                    if (p.ExitCode != 0) { _stat = GdPictureStatus.GenericError; return 0; }
+                }
+                Bitmap page;
+                using (Image img = Image.FromFile(png + ".png")) page = GdPictureImaging.Detach(img);
+                page.SetResolution(dpi, dpi);
+                int id = new GdPictureImaging().AddBitmap(page, DocumentFormat.DocumentFormatPDF);
+                _stat = GdPictureStatus.OK;
+                return id;
+            }
+            catch (Exception) { _stat = GdPictureStatus.GenericError; return 0; }
+            finally { try { File.Delete(png + ".png"); } catch (Exception) { } }
         }
 
-        /// <summary>No PDF engine here: no text.</summary>
-        public string GetPageText() { _stat = GdPictureStatus.NotImplemented; return ""; }
+        static string Quote(string s) => "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 
-        public bool IsEncrypted() => false;
+        /// <summary>The text of the selected page in content order ("" when none).</summary>
+        public string GetPageText()
+        {
+            if (_doc == null) { _stat = GdPictureStatus.WrongState; return ""; }
+            try
+            {
+                string text = ContentOrderTextExtractor.GetText(_doc.GetPage(_current));
+                _stat = GdPictureStatus.OK;
+                return text;
+            }
+            catch (Exception) { _stat = GdPictureStatus.GenericError; return ""; }
+        }
 
-        public GdPictureStatus SetPassword(string password) => _stat = _open ? GdPictureStatus.OK : GdPictureStatus.WrongState;
+        public bool IsEncrypted() => _encrypted;
+
+        /// <summary>Opens the loaded PDF again with <paramref name="password"/>; OK when it opens with it.</summary>
+        public GdPictureStatus SetPassword(string password)
+        {
+            if (_file == null) return _stat = GdPictureStatus.WrongState;
+            try
+            {
+                PdfDocument doc = PdfDocument.Open(_file, new ParsingOptions { Password = password ?? "" });
+                if (_doc != null) _doc.Dispose();
+                _doc = doc;
+                _password = password ?? "";
+                return _stat = GdPictureStatus.OK;
+            }
+            catch (Exception) { return _stat = GdPictureStatus.InvalidParameter; }
+        }
 
         public GdPictureStatus CloseDocument()
         {
             _pages.Clear();
+            if (_doc != null) _doc.Dispose();
+            _doc = null;
+            _file = null;
+            if (_renderFile != null) { try { File.Delete(_renderFile); } catch (Exception) { } }
+            _renderFile = null;
+            _password = "";
+            _encrypted = false;
             _open = false;
             return _stat = GdPictureStatus.OK;
         }

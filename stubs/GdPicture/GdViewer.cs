@@ -1,7 +1,7 @@
 // Stand-in for GdPicture.GdViewer, the document viewer control: a WinForms control that shows
 // the pages of an image document (any format System.Drawing reads, multi-page TIFF included)
-// with zoom, scrolling, rotation and mouse panning/wheel zoom. PDF documents need a PDF
-// renderer that this machine lacks: displaying one fails and the viewer stays empty.
+// with zoom, scrolling, rotation and mouse panning/wheel zoom. A PDF document is shown as its
+// pages rendered at 150 dpi through GdPicturePDF.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -106,16 +106,34 @@ namespace GdPicture
 
         public GdPictureStatus DisplayFromFile(string path)
         {
-            if (string.Equals(Path.GetExtension(path), ".pdf", StringComparison.OrdinalIgnoreCase))
-            {
-                CloseDocument();
-                return GdPictureStatus.NotImplemented;   // no PDF renderer here
-            }
-            int id = _imaging.CreateGdPictureImageFromFile(path);
-            if (id == 0) { CloseDocument(); return _imaging.GetStat(); }
+            GdPictureStatus status = GdPictureStatus.OK;
+            int id = string.Equals(Path.GetExtension(path), ".pdf", StringComparison.OrdinalIgnoreCase)
+                ? PdfPages(path, out status) : _imaging.CreateGdPictureImageFromFile(path);
+            if (id == 0) { CloseDocument(); return status != GdPictureStatus.OK ? status : _imaging.GetStat(); }
             Show(id, true);
             FileName = path;
             return GdPictureStatus.OK;
+        }
+
+        /// <summary>The pages of a PDF as one multi-page image (0 when it does not open or render).</summary>
+        int PdfPages(string path, out GdPictureStatus status)
+        {
+            using (GdPicturePDF pdf = new GdPicturePDF())
+            {
+                status = pdf.LoadFromFile(path, false);
+                if (status != GdPictureStatus.OK) return 0;
+                if (pdf.GetPageCount() == 0) { status = pdf.IsEncrypted() ? GdPictureStatus.AccessDenied : GdPictureStatus.GenericError; return 0; }
+                GdPictureImaging.Entry e = new GdPictureImaging.Entry { Format = DocumentFormat.DocumentFormatPDF };
+                for (int i = 1; i <= pdf.GetPageCount(); i++)
+                {
+                    pdf.SelectPage(i);
+                    int page = pdf.RenderPageToGdPictureImage(150, true);
+                    if (page == 0) { foreach (Bitmap b in e.Pages) b.Dispose(); status = pdf.GetStat(); return 0; }
+                    e.Pages.Add(_imaging.GetBitmapFromGdPictureImage(page));
+                    _imaging.ReleaseGdPictureImage(page);
+                }
+                return _imaging.Add(e);
+            }
         }
 
         public GdPictureStatus DisplayFromByteArray(byte[] data)
