@@ -20,7 +20,7 @@ namespace StartChain.Tests
 
             Assert.Equal(Status.OK, bsc.DbStatus);
             Assert.Equal(DBType.MYSQL, bsc.ConContext.DbType);
-            Assert.Equal("DSN=unides;UID=;PWD=", bsc.ConContext.ConnStrUD);
+            Assert.Equal("DSN=" + (System.Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides") + ";UID=;PWD=", bsc.ConContext.ConnStrUD);
             var db = new CDBContext();
             Assert.Equal(Status.OK, db.Initialize(bsc.ConContext));
             using (var con = new OdbcConnection(db.ConnStrUD))
