@@ -13,9 +13,11 @@ namespace common_cs.Adata
     /// global DSN of the installation and the DSN of each Mandant. The tables inside the ADATA
     /// database (Mandanten, Betriebe) are not described in the snapshot; MandantExistInGlobal and
     /// GetAdataBetriebe therefore cannot look into them and report NOT_OK, which makes the
-    /// Mandant work decoupled from ADATA (the mode the programs offer for that case); the code
-    /// lists and cost centres of ADATA come back as empty tables for the same reason. The account
-    /// values of a posting (GetAdataKontoWerteExt) come from the native library commonVALLERA.
+    /// Mandant work decoupled from ADATA (the mode the programs offer for that case); the VAT keys
+    /// and cost centres of ADATA come back as empty tables for the same reason. The code lists of
+    /// the entry mask (SA, BKZ, ZKZ, RA, WKZ) hold the codes the ADATA booking export
+    /// (CExportAdataBW) writes for them. The account values of a posting (GetAdataKontoWerteExt)
+    /// come from the native library commonVALLERA.
     /// </summary>
     public static class CAdata_Func
     {
@@ -125,11 +127,57 @@ namespace common_cs.Adata
                                                        StringBuilder sbBankkonto, StringBuilder sbZKZ, StringBuilder sbNT, StringBuilder sbSKTage,
                                                        StringBuilder sbSKProzent, StringBuilder sbGKonto);
 
-        public static DSAdataErfassung.SADataTable GetAdataSATable() { return new DSAdataErfassung().SA; }
-        public static DSAdataErfassung.BKZDataTable GetBKZTable() { return new DSAdataErfassung().BKZ; }
-        public static DSAdataErfassung.ZKZDataTable GetZKZTable() { return new DSAdataErfassung().ZKZ; }
-        public static DSAdataErfassung.RADataTable GetRATable() { return new DSAdataErfassung().RA; }
-        public static DSAdataErfassung.WKZDataTable GetWKZTable() { return new DSAdataErfassung().WKZ; }
+        /// <summary>Booking types: SA 1 books on a debtor, 2 on a creditor account (CExportAdataBW eKreditor).</summary>
+        public static DSAdataErfassung.SADataTable GetAdataSATable()
+        {
+            DSAdataErfassung.SADataTable dt = new DSAdataErfassung().SA;
+            AddCodes(dt, 1, "Debitor", "Kreditor");
+            return dt;
+        }
+
+        /// <summary>
+        /// Document codes 0..8 as the export writes them: odd codes and 0 an invoice, even codes a
+        /// credit note; 3/4 cancel (storno), 5/6 carry forward (vortrag), 7/8 both.
+        /// </summary>
+        public static DSAdataErfassung.BKZDataTable GetBKZTable()
+        {
+            DSAdataErfassung.BKZDataTable dt = new DSAdataErfassung().BKZ;
+            AddCodes(dt, 0, "Rechnung", "Rechnung", "Gutschrift", "Rechnung Storno", "Gutschrift Storno",
+                "Rechnung Vortrag", "Gutschrift Vortrag", "Rechnung Vortrag Storno", "Gutschrift Vortrag Storno");
+            return dt;
+        }
+
+        /// <summary>Payment media 0..4 (CExportAdataBW zahlungsTraeger).</summary>
+        public static DSAdataErfassung.ZKZDataTable GetZKZTable()
+        {
+            DSAdataErfassung.ZKZDataTable dt = new DSAdataErfassung().ZKZ;
+            AddCodes(dt, 0, "Standard", "Scheck", "Ueberweisung", "manuell", "Lastschrift");
+            return dt;
+        }
+
+        /// <summary>Invoice kinds 1..4 (CExportAdataBW eKontenArten).</summary>
+        public static DSAdataErfassung.RADataTable GetRATable()
+        {
+            DSAdataErfassung.RADataTable dt = new DSAdataErfassung().RA;
+            AddCodes(dt, 1, "Eingangsrechnung", "Ausgangsrechnung", "Abschlagsrechnung", "Schlussrechnung");
+            return dt;
+        }
+
+        /// <summary>Currencies: euro, the one the export writes without a currency element.</summary>
+        public static DSAdataErfassung.WKZDataTable GetWKZTable()
+        {
+            DSAdataErfassung.WKZDataTable dt = new DSAdataErfassung().WKZ;
+            dt.Rows.Add("EUR", "Euro");
+            return dt;
+        }
+
+        // Rows Nr/Value with the numbers nFirst, nFirst + 1, ... for the given texts.
+        private static void AddCodes(System.Data.DataTable dt, int nFirst, params string[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+                dt.Rows.Add((nFirst + i).ToString(), values[i]);
+        }
+
         public static DSAdataErfassung.MWDataTable GetMWKrediTable() { return new DSAdataErfassung().MW; }
         public static DSAdataErfassung.MWDataTable GetMWDebiTable() { return new DSAdataErfassung().MW; }
         public static DSAdataErfassung.KSTDataTable GetAdataKstTable(string sDSN, int nBetriebNr, int? nMandNr) { return new DSAdataErfassung().KST; }
