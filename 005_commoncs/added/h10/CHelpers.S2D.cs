@@ -5,7 +5,8 @@
 // zone, second code, left, right, top, bottom (16 bit each) - the layout Dralalio's CS2DSearch
 // reads. Areas and results are fractions (0..1) of the page width and height, except for
 // GetIndexFieldRectFromDocExt and FindIdxFieldValueInPage (viewer highlighting, 007/029, and the
-// classifier, 047), which give the boxes in pixels of the page.
+// classifier, 047) and GetWordBoxesFromOcrFile (goods-receipt matching, 047), which give the boxes
+// in pixels of the page.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -236,6 +237,40 @@ namespace common_cs
             nFrom = nPos;
             nTo = nPos + sValue.Length;
             return 1;
+        }
+
+        /// <summary>
+        /// The words of the OCR file's page in reading order with their boxes in pixels. A word ends
+        /// at a blank, a line end, a character without a box, a new line (a character below the
+        /// previous one) or a gap wider than half the character height. Null when the file has no
+        /// position data.
+        /// </summary>
+        public static List<KeyValuePair<string, System.Drawing.Rectangle>> GetWordBoxesFromOcrFile(string sOcrFile)
+        {
+            List<S2DChar> chars;
+            int nWidth, nHeight;
+            if (!ReadS2D(sOcrFile, out chars, out nWidth, out nHeight))
+                return null;
+            List<KeyValuePair<string, System.Drawing.Rectangle>> words = new List<KeyValuePair<string, System.Drawing.Rectangle>>();
+            StringBuilder sb = new StringBuilder();
+            System.Drawing.Rectangle box = System.Drawing.Rectangle.Empty;
+            foreach (S2DChar c in chars)
+            {
+                bool bSeparator = char.IsWhiteSpace(c.Code) || !c.HasBox;
+                if (sb.Length > 0 && (bSeparator || c.Top > box.Bottom || c.Left - box.Right > (c.Bottom - c.Top) / 2))
+                {
+                    words.Add(new KeyValuePair<string, System.Drawing.Rectangle>(sb.ToString(), box));
+                    sb.Clear();
+                }
+                if (bSeparator)
+                    continue;
+                System.Drawing.Rectangle r = System.Drawing.Rectangle.FromLTRB(c.Left, c.Top, c.Right, c.Bottom);
+                box = sb.Length == 0 ? r : System.Drawing.Rectangle.Union(box, r);
+                sb.Append(c.Code);
+            }
+            if (sb.Length > 0)
+                words.Add(new KeyValuePair<string, System.Drawing.Rectangle>(sb.ToString(), box));
+            return words;
         }
 
         /// <summary>

@@ -1,9 +1,9 @@
 // Own code that the tree lacks: the data the goods-receipt matching (BuWkControllerBase) works on,
 // written from its callers (BuWkController, BuWkModel, the web WawiController):
 //  - DocSearchIndex: the words of the full-text files of a document's pages, searched for the
-//    numbers and amounts of a goods receipt. The full-text files are read as text; the word
-//    positions they may hold are not read (their layout is not in the tree), so a match carries
-//    the page but an empty area.
+//    numbers and amounts of a goods receipt. Words and their boxes (page pixels) come from the
+//    position part of the OCR file (CHelpers.GetWordBoxesFromOcrFile), so a match marks its place
+//    on the page; a file without position data gives its text before the marker, with no boxes.
 //  - SearchMatchInfo / MatchCellInfo / MatchRowInfo: where a receipt was found or marked.
 //  - BuWkStateContext: the whole state of one matching screen; the web client sends it with every
 //    request and gets it back, so it holds plain data only.
@@ -26,7 +26,7 @@ namespace Dralalio.UACommonDlg.Wawi.BuWkMng
         public string UID_WK { get; set; }
         /// <summary>The word that matched.</summary>
         public string Text { get; set; }
-        /// <summary>Position on the page (empty when the full text has no positions).</summary>
+        /// <summary>Position on the page in pixels (empty when the full text has no positions).</summary>
         public RectangleF Area { get; set; }
         /// <summary>Which value of the receipt matched.</summary>
         public ERP_FIELD_TYPE FieldType { get; set; }
@@ -74,6 +74,7 @@ namespace Dralalio.UACommonDlg.Wawi.BuWkMng
     {
         private static readonly char[] TrimChars = { '.', ',', ';', ':', '(', ')', '[', ']', '"', '\'', '*', '#', '/', '\\', '|' };
         private static readonly CultureInfo German = CultureInfo.GetCultureInfo("de-DE");
+        private const string S2D_MARK = ":::::~~~~~S2D~~~~~:::::";
 
         public DocSearchIndex()
         {
@@ -97,12 +98,21 @@ namespace Dralalio.UACommonDlg.Wawi.BuWkMng
                 if (page == null || string.IsNullOrEmpty(page.Path) || !File.Exists(page.Path))
                     continue;
                 DocSearchPage searchPage = new DocSearchPage { PageUID = page.UID };
-                string text = File.ReadAllText(page.Path, Encoding.Default);
-                foreach (string word in text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+                List<KeyValuePair<string, Rectangle>> words = common_cs.CHelpers.GetWordBoxesFromOcrFile(page.Path);
+                if (words == null)
                 {
-                    string sTerm = word.Trim(TrimChars);
+                    string text = File.ReadAllText(page.Path, Encoding.Default);
+                    int nMark = text.IndexOf(S2D_MARK, StringComparison.Ordinal);
+                    if (nMark >= 0)
+                        text = text.Substring(0, nMark);
+                    words = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+                        .Select(w => new KeyValuePair<string, Rectangle>(w, Rectangle.Empty)).ToList();
+                }
+                foreach (KeyValuePair<string, Rectangle> word in words)
+                {
+                    string sTerm = word.Key.Trim(TrimChars);
                     if (sTerm.Length > 0)
-                        searchPage.Terms.Add(new DocSearchTerm { Text = sTerm, Area = RectangleF.Empty });
+                        searchPage.Terms.Add(new DocSearchTerm { Text = sTerm, Area = word.Value });
                 }
                 index.Pages.Add(searchPage);
             }
