@@ -41,7 +41,8 @@ for d in "$DB" "$DMS"; do
     sql -e "CREATE DATABASE \`$d\` CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci"
     if [ "$d" = "$DB" ]; then
       sql "$d" < "$here/schema.sql"
-      sql "$d" < "$here/data.sql"
+      # the data's paths under UNIDES_ROOT, as config/install.sh places the [DIR] folders
+      sed "s#/var/lib/unides#${UNIDES_ROOT:-/var/lib/unides}#g" "$here/data.sql" | sql "$d"
     fi
   fi
 done

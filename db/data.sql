@@ -26,3 +26,52 @@ INSERT INTO GRPBEN (GRPNAME, BENKUERZEL) VALUES ('Administratoren', 'SU');
 -- A first mandant for the accounting system of config/Unides.ini ([MODUS] FIBU=DATEV, i.e. 0).
 INSERT INTO MANDANTEN (MANDANTENNR, KANZLEI, FIBU, BESCHR) VALUES (1, 0, 0, 'Mandant 1');
 INSERT INTO MANDANTENRECHTE (KUERZEL, MANDANT, FIBU, KANZLEI) VALUES ('SU', 1, 0, 0);
+
+-- System parameters the start chain reads (CSystemContextData.4: SYSTEM ARCVER, SystemUID,
+-- MANDRECHTE), as the product's base script seeds them (CL1.BaseMYSQLScriptsUnides: a new
+-- SystemUID of 32 hex digits, rights per mandant on) with the archive version its updates end at
+-- (CL1.Update430).
+INSERT INTO SYSPARA_ (NAME, INT_WERT, CHAR_WERT) VALUES
+  ('SystemUID', 0, LOWER(REPLACE(UUID(), '-', ''))),
+  ('MANDRECHTE', 1, NULL),
+  ('ARCVER', 430, NULL);
+
+-- The archive storage place: new archive files go to the folder SYSAKTLOPATH names (the
+-- archive store and ArcSegOffsUpdater read it), the SYS_LAGERORTE row of the same path gives
+-- their LO_ID. db/create.sh puts the path under UNIDES_ROOT as config/install.sh does with
+-- [DIR] ARC.
+INSERT INTO SYSPARA_ (NAME, INT_WERT, CHAR_WERT) VALUES ('SYSAKTLOPATH', 0, '/var/lib/unides/arc');
+INSERT INTO SYS_LAGERORTE (LO_ID, PATH, NAME, SEGSIZE, LO_ART_ID, ZUS_INFO1)
+  VALUES (300000, '/var/lib/unides/arc', 'Archiv', 0, NULL, NULL);
+
+-- The system archive with its workflow folder (CL1_UID_Updater.24 Create_SystemWorkflowsUngebunden,
+-- CreateErfassungsregal), and one archive with a shelf and a folder for the documents: its
+-- index fields are the standard fields (name, date, time of archiving, full text) and four of
+-- its own, each with its column in SYS_SUCHTAB (VARCHAR(255) and an index, as
+-- Feld.AddNewIndexField adds them on MySQL). The administrators may read, write and delete
+-- there; like every new group (Gruppe.Create) they may write into SYSTEM:WORKFLOWS:UNGEBUNDEN.
+INSERT INTO ARCHIVE (ANAME, BESCHR, PATH) VALUES ('SYSTEM', 'System', ''), ('ARCHIV', 'Archiv', '');
+INSERT INTO REGALE (AR, ANAME, RNAME, BESCHR, PATH) VALUES
+  ('SYSTEM:WORKFLOWS', 'SYSTEM', 'WORKFLOWS', 'Workflows', ''),
+  ('SYSTEM:ERFASSUNG', 'SYSTEM', 'ERFASSUNG', 'Erfassung', ''),
+  ('ARCHIV:BELEGE', 'ARCHIV', 'BELEGE', 'Belege', '');
+INSERT INTO ORDNER (ARO, ONAME, RNAME, ANAME, BESCHR, PATH, ANZFELDER) VALUES
+  ('SYSTEM:WORKFLOWS:UNGEBUNDEN', 'UNGEBUNDEN', 'WORKFLOWS', 'SYSTEM', 'Ungebunden', '', 0),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'RECHNUNGEN', 'BELEGE', 'ARCHIV', 'Rechnungen', '', 8);
+INSERT INTO FELDER (ARO, NAME, ART, TAB, EXT_ART) VALUES
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'A_Name', 3, 0, 3),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'A_Datum', 1, 1, 1),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'A_Zeit', 2, 2, 2),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'VOLLTEXT', 8, 3, 8),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'Belegnummer', 4, 4, 4),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'Belegdatum', 14, 5, 14),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'Lieferant', 4, 6, 4),
+  ('ARCHIV:BELEGE:RECHNUNGEN', 'Betrag', 5, 7, 5);
+ALTER TABLE SYS_SUCHTAB
+  ADD COLUMN BELEGNUMMER VARCHAR(255) NULL, ADD INDEX IDX_BELEGNUMMER (BELEGNUMMER),
+  ADD COLUMN BELEGDATUM VARCHAR(255) NULL, ADD INDEX IDX_BELEGDATUM (BELEGDATUM),
+  ADD COLUMN LIEFERANT VARCHAR(255) NULL, ADD INDEX IDX_LIEFERANT (LIEFERANT),
+  ADD COLUMN BETRAG VARCHAR(255) NULL, ADD INDEX IDX_BETRAG (BETRAG);
+INSERT INTO GRUPPENRECHTE (NAME, ARO, SCHREIBEN, LESEN, LOESCHEN) VALUES
+  ('Administratoren', 'ARCHIV:BELEGE:RECHNUNGEN', 'J', 'J', 'J'),
+  ('Administratoren', 'SYSTEM:WORKFLOWS:UNGEBUNDEN', 'J', 'N', 'N');

@@ -912,3 +912,166 @@ CREATE TABLE IF NOT EXISTS SYS_INDEX (
   WERT                         VARCHAR(2000) NULL,
   KEY (HEFT_ID)
 );
+
+-- Archive structure: archives (ARCHIVE), shelves (REGALE, key AR = "ANAME:RNAME") and folders
+-- (ORDNER, key ARO = "ANAME:RNAME:ONAME"; each name part up to 20 characters, Ordner.GetById),
+-- the index fields of each folder (FELDER; ART is the field kind of CAROFieldHelpers, the
+-- positions XA..YE are read as int) and the rights per group (GRUPPENRECHTE), per user
+-- (BENUTZERRECHTE, filled from V_BENUTZERRECHTE by Rechte) and per index field (FELDERRECHTE).
+-- Some statements insert without a column list (Ordner, BasisregalAutoMail), so the column
+-- order is that of their SELECT lists.
+CREATE TABLE IF NOT EXISTS ARCHIVE (
+  ANAME                        VARCHAR(20) NOT NULL,
+  BESCHR                       VARCHAR(255) NULL,
+  PATH                         VARCHAR(255) NULL,
+  PRIMARY KEY (ANAME)
+);
+
+CREATE TABLE IF NOT EXISTS REGALE (
+  AR                           VARCHAR(41) NOT NULL,
+  ANAME                        VARCHAR(20) NOT NULL,
+  RNAME                        VARCHAR(20) NOT NULL,
+  BESCHR                       VARCHAR(255) NULL,
+  PATH                         VARCHAR(255) NULL,
+  PRIMARY KEY (AR),
+  KEY (ANAME, RNAME)
+);
+
+CREATE TABLE IF NOT EXISTS ORDNER (
+  ARO                          VARCHAR(62) NOT NULL,
+  ONAME                        VARCHAR(20) NOT NULL,
+  RNAME                        VARCHAR(20) NOT NULL,
+  ANAME                        VARCHAR(20) NOT NULL,
+  BESCHR                       VARCHAR(255) NULL,
+  PATH                         VARCHAR(255) NULL,
+  ANZFELDER                    INT NULL DEFAULT 0,
+  FARBE                        INT NULL DEFAULT 0,
+  ANZDOK                       INT NULL DEFAULT 0,
+  GESP                         INT NULL DEFAULT 0,
+  BITMAP                       VARCHAR(255) NULL,
+  REPL                         CHAR(1) NULL,
+  BENACHR                      VARCHAR(255) NULL,
+  AUTO_OCR                     INT NULL DEFAULT 0,
+  PRIMARY KEY (ARO),
+  KEY (ANAME, RNAME)
+);
+
+CREATE TABLE IF NOT EXISTS FELDER (
+  ARO                          VARCHAR(62) NOT NULL,
+  NAME                         VARCHAR(255) NOT NULL,
+  XA                           INT NOT NULL DEFAULT 0,
+  YA                           INT NOT NULL DEFAULT 0,
+  XE                           INT NOT NULL DEFAULT 0,
+  YE                           INT NOT NULL DEFAULT 0,
+  ART                          INT NOT NULL DEFAULT 4,
+  TAB                          INT NOT NULL DEFAULT 0,
+  INFO                         VARCHAR(2000) NULL,
+  INDEX_BEZ                    VARCHAR(255) NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  DBUSER                       VARCHAR(255) NULL,
+  DBPWD                        VARCHAR(255) NULL,
+  APPENDED_FLAG                INT NOT NULL DEFAULT 0,
+  EXT_ART                      INT NOT NULL DEFAULT 0,
+  MUSTER                       VARCHAR(255) NULL,
+  LIST_EDIT                    INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ARO, NAME),
+  KEY (NAME)
+);
+
+CREATE TABLE IF NOT EXISTS GRUPPENRECHTE (
+  NAME                         VARCHAR(255) NOT NULL,
+  ARO                          VARCHAR(62) NOT NULL,
+  SCHREIBEN                    CHAR(1) NOT NULL DEFAULT 'N',
+  LESEN                        CHAR(1) NOT NULL DEFAULT 'N',
+  LOESCHEN                     CHAR(1) NOT NULL DEFAULT 'N',
+  PRIMARY KEY (NAME, ARO),
+  KEY IDX_GRUPPENRECHTE_ARO (ARO)
+);
+
+CREATE TABLE IF NOT EXISTS BENUTZERRECHTE (
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  ARO                          VARCHAR(62) NOT NULL,
+  SCHREIBEN                    CHAR(1) NULL,
+  LESEN                        CHAR(1) NULL,
+  LOESCHEN                     CHAR(1) NULL,
+  PRIMARY KEY (KUERZEL, ARO)
+);
+
+CREATE TABLE IF NOT EXISTS FELDERRECHTE (
+  FELD_NAME                    VARCHAR(255) NOT NULL,
+  GRP_NAME                     VARCHAR(255) NOT NULL,
+  WERT_FILTER                  VARCHAR(2000) NULL,
+  AKTION                       INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (FELD_NAME, GRP_NAME, AKTION)
+);
+
+-- The rights of each user on each folder over the user's groups, as the updater's MySQL view
+-- (CL1_UID_Updater.33 CreateBENUTZERRECHTEView) has it: MIN over 'J'/'N', so a right that one
+-- of the groups grants counts.
+CREATE OR REPLACE VIEW V_BENUTZERRECHTE AS
+SELECT GRPBEN.BENKUERZEL AS KUERZEL,
+       CASE WHEN GR_LOESCHEN.ARO IS NULL THEN
+              CASE WHEN GR_SCHREIBEN.ARO IS NULL THEN GR_LESEN.ARO ELSE GR_SCHREIBEN.ARO END
+            ELSE GR_LOESCHEN.ARO END AS ARO,
+       MIN(GR_LESEN.LESEN) AS LESEN,
+       MIN(GR_SCHREIBEN.SCHREIBEN) AS SCHREIBEN,
+       MIN(GR_LOESCHEN.LOESCHEN) AS LOESCHEN
+  FROM BENUTZER
+  INNER JOIN GRPBEN ON BENUTZER.KUERZEL = GRPBEN.BENKUERZEL
+  INNER JOIN GRUPPE ON GRUPPE.NAME = GRPBEN.GRPNAME
+  INNER JOIN GRUPPENRECHTE AS GR_LESEN ON GR_LESEN.NAME = GRPBEN.GRPNAME
+  INNER JOIN GRUPPENRECHTE AS GR_SCHREIBEN ON GR_SCHREIBEN.NAME = GR_LESEN.NAME AND GR_SCHREIBEN.ARO = GR_LESEN.ARO
+  INNER JOIN GRUPPENRECHTE AS GR_LOESCHEN ON GR_SCHREIBEN.NAME = GR_LOESCHEN.NAME AND GR_SCHREIBEN.ARO = GR_LOESCHEN.ARO
+ GROUP BY KUERZEL, ARO;
+
+-- The search table of the archive: one row per archived document (UID_THIS), its binder of
+-- pages (UID_HEFT), version chain (UID_PARENT, UID_BASE, CHILD_COUNT), folder (ARO), the
+-- standard fields A_NAME, A_DATUM ('yyyy-MM-dd') and A_ZEIT ('HH:mm', both read as text by
+-- Archiv.GetDateTimeFromA_DatumA_Zeit), the full text (VOLLTEXT, searched with MATCH ... IN
+-- BOOLEAN MODE) and the place in the archive store (SEG, OFFS). Each index field of a folder is
+-- one further column, named after the field (CDbFunctions.NormElementNameVorSql): the code adds
+-- it with ALTER TABLE when the field is created (Feld.AddNewIndexField), so only the columns of
+-- the folders that db/data.sql ships stand here.
+CREATE TABLE IF NOT EXISTS SYS_SUCHTAB (
+  UID_THIS                     VARCHAR(64) NOT NULL,
+  UID_PARENT                   VARCHAR(64) NULL,
+  UID_BASE                     VARCHAR(64) NULL,
+  UID_HEFT                     VARCHAR(64) NULL,
+  ARO                          VARCHAR(62) NULL,
+  SYS_USER                     VARCHAR(12) NULL,
+  CHILD_COUNT                  INT NOT NULL DEFAULT 0,
+  SEG                          INT NULL,
+  OFFS                         BIGINT NULL,
+  A_NAME                       VARCHAR(255) NULL,
+  A_DATUM                      VARCHAR(10) NULL,
+  A_ZEIT                       VARCHAR(8) NULL,
+  VOLLTEXT                     MEDIUMTEXT NULL,
+  HAS_ORIGIN                   INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (UID_THIS),
+  KEY idx_SYS_SUCHTAB_ARO (ARO),
+  KEY idx_SYS_SUCHTAB_UID_BASE (UID_BASE),
+  KEY idx_SYS_SUCHTAB_UID_HEFT (UID_HEFT),
+  KEY idx_SYS_SUCHTAB_A_DATUM_A_ZEIT (A_DATUM, A_ZEIT),
+  FULLTEXT KEY IDX_VOLLTEXT (VOLLTEXT)
+);
+
+-- The files of an archived binder (HEFT_ID = SYS_SUCHTAB.UID_HEFT): one row per page (SEITE,
+-- from 1) and file kind (ART: 0 the page image, others its text, thumbnail, annotations, index),
+-- with checksum, file name, format version (VERSION 1: pages listed here) and where the archive
+-- store keeps it (storage place LO_ID of SYS_LAGERORTE, segment SEG and offset OFFS).
+CREATE TABLE IF NOT EXISTS SYS_DOKUMENTE (
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  SEITE                        INT NOT NULL DEFAULT 1,
+  ART                          INT NOT NULL DEFAULT 0,
+  MD5                          VARCHAR(64) NULL,
+  DATEINAME                    VARCHAR(255) NULL,
+  VERSION                      INT NOT NULL DEFAULT 1,
+  LO_ID                        INT NULL,
+  SEG                          INT NULL,
+  OFFS                         BIGINT NULL,
+  ARO                          VARCHAR(62) NULL,
+  KEY idx_SYS_DOKUMENTE_HEFT_ID (HEFT_ID),
+  KEY idx_SYS_DOKUMENTE_MD5 (MD5),
+  KEY idx_SYS_DOKUMENTE_SEG (SEG),
+  KEY IDX_DATEINAME (DATEINAME)
+);
