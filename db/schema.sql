@@ -1075,3 +1075,63 @@ CREATE TABLE IF NOT EXISTS SYS_DOKUMENTE (
   KEY idx_SYS_DOKUMENTE_SEG (SEG),
   KEY IDX_DATEINAME (DATEINAME)
 );
+
+-- Tables of the own-code jobs of issue 23 (SEPA transfer from the payment records, client
+-- settings the client context reads); CREATE TABLE IF NOT EXISTS, so a fuller definition
+-- elsewhere in this file wins.
+-- payment records of the SEPA transfer (ZV.cs: Create/GetByID/Modify/GetByStapel)
+CREATE TABLE IF NOT EXISTS SYS_ZV (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NOT NULL,
+  KANZLEI                      INT NOT NULL,
+  BETRIEBNR                    INT NOT NULL,
+  FIBU                         INT NOT NULL,
+  HEFT_ID                      VARCHAR(64) NULL,
+  BEZAHLT_AM                   DATETIME NULL,
+  FAELLIGKEIT                  DATETIME NULL,
+  ZAHLBAR_AM                   DATETIME NULL,
+  KREDITOR_NR                  BIGINT NULL,
+  ZAHLER_STRASSE               VARCHAR(255) NULL,
+  ZAHLER_ORT                   VARCHAR(255) NULL,
+  ZAHLER_IBAN                  VARCHAR(64) NULL,
+  ZAHLER_BIC                   VARCHAR(32) NULL,
+  BELEGDATUM                   DATETIME NULL,
+  BELEGNR1                     VARCHAR(255) NULL,
+  BELEGNR2                     VARCHAR(255) NULL,
+  RECHNUNGSBETRAG              DECIMAL(15,2) NULL,
+  ZAHLUNGSBETRAG               DECIMAL(15,2) NULL,
+  RESTBETRAG                   DECIMAL(15,2) NULL,
+  SKONTO_BETRAG                DECIMAL(15,2) NULL,
+  SKONTO_PRZ                   DECIMAL(7,3) NULL,
+  SKONTO_BIS                   DATETIME NULL,
+  TEXT                         VARCHAR(255) NULL,
+  TEXT2                        VARCHAR(255) NULL,
+  ZAHLER_KONTOINHABER          VARCHAR(255) NULL,
+  EMPFAENGER_NAME              VARCHAR(255) NULL,
+  EMPFAENGER_BIC               VARCHAR(32) NULL,
+  EMPFAENGER_IBAN              VARCHAR(64) NULL,
+  ERR_MSG                      VARCHAR(1024) NULL,
+  ERR_STATE                    INT NULL,
+  PRIMARY KEY (ID)
+);
+
+-- settings per client (CMandantContextData, CUDFeldContext)
+CREATE TABLE IF NOT EXISTS SYS_MAND_PREF (
+  MANDANT                      INT NOT NULL,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  SCHLUESSEL                   VARCHAR(255) NOT NULL,
+  WERT                         VARCHAR(2000) NULL,
+  XML_SETTINGS                 LONGTEXT NULL,
+  PRIMARY KEY (MANDANT, KANZLEI, SCHLUESSEL)
+);
+
+-- settings per user and client (CMandantContextData)
+CREATE TABLE IF NOT EXISTS SYS_USERMAND_PREF (
+  MANDNR                       INT NOT NULL,
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  SCHLUESSEL                   VARCHAR(255) NOT NULL,
+  WERT                         VARCHAR(2000) NULL,
+  PRIMARY KEY (MANDNR, KUERZEL, KANZLEI, FIBU, SCHLUESSEL)
+);

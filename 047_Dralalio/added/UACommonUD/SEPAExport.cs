@@ -1,8 +1,11 @@
 // Written for the build: SEPAExport (SEPA transfer of a stack's invoices, CStack.13 and the
 // thumbnail tree) was missing from the source. Only what its callers use: the constructor and
-// ExportSepaData, which writes a SEPA credit transfer file (pain.001.001.03) for the documents:
-// the client's account pays each creditor the gross amount of the booking, with the document
-// number as reference.
+// ExportSepaData, which writes a SEPA credit transfer file (pain.001.001.03) for the documents from
+// their payment records (SYS_ZV, ZV.cs), as the entry mask stores them and the SEPA journal lists
+// them: the payer's account pays the payment amount (after discount) to the payee's account on the
+// payable date, with both reference texts. A record that cannot be paid is marked with ERR_STATE 1
+// and the reason in ERR_MSG; a paid one gets its error cleared and the document the SEPA state
+// EXPORTED.
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
@@ -21,6 +24,8 @@ namespace Dralalio.UACommonUD
     public class SEPAExport
     {
         private const string NS = "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03";
+        private const int ERR_STATE_NONE = 0;
+        private const int ERR_STATE_ERROR = 1;
         private readonly CUserContext _UserContext;
 
         public SEPAExport(CUserContext userContext)
@@ -31,6 +36,10 @@ namespace Dralalio.UACommonUD
         private class Payment
         {
             public CCapUDDocument Doc;
+            public ZVInfo Record;
+            public string DebtorName;
+            public string DebtorIBAN;
+            public string DebtorBIC;
             public string CreditorName;
             public string CreditorIBAN;
             public string CreditorBIC;
@@ -42,9 +51,11 @@ namespace Dralalio.UACommonUD
 
         /// <summary>
         /// Writes one transfer file per client into targetDir and marks the documents as exported.
-        /// An empty sDebtorIBAN takes the IBAN of the documents' client; an empty sDebtorBIC is
-        /// written as NOTPROVIDED (IBAN-only). Documents without creditor IBAN or amount are left
-        /// out; a message lists the files written and the documents left out.
+        /// The payer's account of each record is used; a given sDebtorIBAN/sDebtorBIC replaces it,
+        /// a record without one takes the IBAN of its client. A BIC left empty is written as
+        /// NOTPROVIDED (IBAN-only). Documents without a payment record, or whose record lacks the
+        /// payee's name or IBAN, the payer's IBAN or an amount are left out (the record marked);
+        /// a message lists the files written and the documents left out.
         /// </summary>
         /// <param name="sInitiator">name of the person who starts the transfer</param>
         /// <param name="bBatchBooking">the bank books the file as one sum</param>
@@ -54,80 +65,77 @@ namespace Dralalio.UACommonUD
             List<string> skipped = new List<string>();
             List<string> files = new List<string>();
 
-            // One file per client: the debtor account belongs to the client.
+            // One file per client.
             foreach (var group in docs.Where(d => d != null && d.MandantContext != null)
                                       .GroupBy(d => new { d.MandantContext.Data.MandantNr, d.MandantContext.Data.Kanzlei }))
             {
                 CMandantContextData mand = group.First().MandantContext.Data;
                 List<Payment> payments = new List<Payment>();
-                string debtorName, debtorIBAN;
 
                 using (OdbcConnection con = new OdbcConnection(sys.Data.DBContext.ConnStrUD))
                 {
                     con.Open();
                     MandantInfo mi = UAManagement.Fibu.Mandant.GetById(mand.MandantNr, mand.Kanzlei, (int)sys.Data.Fibu, con);
-                    debtorName = mi != null && !string.IsNullOrEmpty(mi.BESCHR) ? mi.BESCHR : mand.BESCHR;
-                    debtorIBAN = !string.IsNullOrEmpty(sDebtorIBAN) ? sDebtorIBAN : mi?.IBAN;
+                    string mandName = mi != null && !string.IsNullOrEmpty(mi.BESCHR) ? mi.BESCHR : mand.BESCHR;
 
                     foreach (CCapUDDocument doc in group)
                     {
-                        UDDocIndex index = new UDDocIndex(sys);
-                        index.LoadFromDB(sys, doc.Guid, con);
-                        var row = index.Sys_bu_MainRow;
-                        if (row == null)
+                        ZVInfo zv = ZV.GetByID(doc.Guid, con);
+                        if (zv == null || zv.Error != null)
                         {
-                            skipped.Add(doc.Name + ": keine Buchungsdaten");
+                            skipped.Add(doc.Name + ": " + (zv == null ? "kein Zahlungsvorschlag" : zv.Error.ErrorMsg));
                             continue;
                         }
-                        PersonenKontoInfo pk = !row.IsKONTONull() && row.KONTO > 1
-                            ? PersonenKonto.GetById(mand.MandantNr, mand.Kanzlei, (int)sys.Data.Fibu, mand.GlbBetriebNr, row.KONTO, (int)FibuKontoTables.Kreditoren, con, false)
-                            : null;
-                        if (pk == null || string.IsNullOrWhiteSpace(pk.IBAN))
-                        {
-                            skipped.Add(doc.Name + ": Kreditor ohne IBAN");
-                            continue;
-                        }
-                        // SEPA transfers are in euro only.
-                        if (!row.IsWKZNull() && !string.IsNullOrWhiteSpace(row.WKZ) && !row.WKZ.Trim().Equals("EUR", StringComparison.OrdinalIgnoreCase))
-                        {
-                            skipped.Add(doc.Name + ": Währung " + row.WKZ);
-                            continue;
-                        }
-                        decimal amount = row.IsBRUTTONull() ? 0 : Math.Round(Math.Abs((decimal)row.BRUTTO), 2);
-                        if (amount == 0)
-                        {
-                            skipped.Add(doc.Name + ": Betrag 0");
-                            continue;
-                        }
-                        string reference = row.IsBELEGFELD1Null() ? doc.Name : row.BELEGFELD1;
-                        payments.Add(new Payment
+                        Payment p = new Payment
                         {
                             Doc = doc,
-                            CreditorName = pk.BEZEICHNUNG,
-                            CreditorIBAN = pk.IBAN,
-                            CreditorBIC = pk.BIC1,
-                            Amount = amount,
-                            Reference = reference,
-                            Text = row.IsBUTEXTNull() || string.IsNullOrWhiteSpace(row.BUTEXT) ? reference : reference + " " + row.BUTEXT,
-                            ExecutionDate = row.IsFAELLIGKEITNull() || row.FAELLIGKEIT.Date < DateTime.Today ? DateTime.Today : row.FAELLIGKEIT.Date
-                        });
+                            Record = zv,
+                            DebtorName = !string.IsNullOrWhiteSpace(zv.ZAHLER_KONTOINHABER) ? zv.ZAHLER_KONTOINHABER : mandName,
+                            DebtorIBAN = FirstFilled(sDebtorIBAN, zv.ZAHLER_IBAN, mi?.IBAN),
+                            DebtorBIC = !string.IsNullOrWhiteSpace(sDebtorIBAN) ? sDebtorBIC : FirstFilled(sDebtorBIC, zv.ZAHLER_BIC),
+                            CreditorName = zv.EMPFAENGER_NAME,
+                            CreditorIBAN = zv.EMPFAENGER_IBAN,
+                            CreditorBIC = zv.EMPFAENGER_BIC,
+                            Amount = Math.Round(Math.Abs(zv.ZAHLUNGSBETRAG), 2),
+                            Reference = !string.IsNullOrWhiteSpace(zv.BELEGNR1) ? zv.BELEGNR1 : doc.Name,
+                            Text = string.Join(" ", new[] { zv.TEXT, zv.TEXT2 }.Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim())),
+                            // a date in the past cannot be executed: the bank takes today
+                            ExecutionDate = zv.ZAHLBAR_AM.HasValue && zv.ZAHLBAR_AM.Value.Date > DateTime.Today ? zv.ZAHLBAR_AM.Value.Date : DateTime.Today
+                        };
+                        if (p.Text.Length == 0)
+                            p.Text = p.Reference;
+                        string sReason = null;
+                        if (string.IsNullOrWhiteSpace(p.CreditorIBAN))
+                            sReason = "Empfänger ohne IBAN";
+                        else if (string.IsNullOrWhiteSpace(p.CreditorName))
+                            sReason = "Empfänger ohne Namen";
+                        else if (string.IsNullOrWhiteSpace(p.DebtorIBAN))
+                            sReason = "Zahler ohne IBAN";
+                        else if (p.Amount == 0)
+                            sReason = "Zahlungsbetrag 0";
+                        if (sReason != null)
+                        {
+                            MarkRecord(zv, ERR_STATE_ERROR, sReason, con);
+                            skipped.Add(doc.Name + ": " + sReason);
+                            continue;
+                        }
+                        payments.Add(p);
+                    }
+
+                    if (payments.Count == 0)
+                        continue;
+
+                    string msgId = DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + mand.MandantNr;
+                    string file = Path.Combine(targetDir.FullName, "SEPA_" + msgId + ".xml");
+                    WritePain001(file, msgId, sInitiator, mandName, bBatchBooking, payments);
+                    files.Add(file);
+                    foreach (Payment p in payments)
+                    {
+                        // an error of an earlier transfer is cleared
+                        MarkRecord(p.Record, ERR_STATE_NONE, null, con);
+                        p.Doc.SepaStatus = SEPA_State.EXPORTED;
                     }
                 }
-
-                if (payments.Count == 0)
-                    continue;
-                if (string.IsNullOrWhiteSpace(debtorIBAN))
-                {
-                    skipped.AddRange(payments.Select(p => p.Doc.Name + ": Mandant ohne IBAN"));
-                    continue;
-                }
-
-                string msgId = DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + mand.MandantNr;
-                string file = Path.Combine(targetDir.FullName, "SEPA_" + msgId + ".xml");
-                WritePain001(file, msgId, sInitiator, debtorName, debtorIBAN, sDebtorBIC, bBatchBooking, payments);
-                files.Add(file);
-                foreach (Payment p in payments)
-                    p.Doc.SepaStatus = SEPA_State.EXPORTED;
             }
 
             StringBuilder sb = new StringBuilder();
@@ -145,8 +153,20 @@ namespace Dralalio.UACommonUD
                 skipped.Count > 0 ? System.Windows.Forms.MessageBoxIcon.Warning : System.Windows.Forms.MessageBoxIcon.Information);
         }
 
-        private static void WritePain001(string file, string msgId, string sInitiator, string debtorName, string debtorIBAN,
-            string debtorBIC, bool bBatchBooking, List<Payment> payments)
+        private static string FirstFilled(params string[] values)
+        {
+            return values.FirstOrDefault(v => !string.IsNullOrWhiteSpace(v));
+        }
+
+        /// <summary>Stores the error state and message of the payment record (ZV's error columns).</summary>
+        private static void MarkRecord(ZVInfo zv, int nState, string sMsg, OdbcConnection con)
+        {
+            zv.ERR_STATE = nState;
+            zv.ERR_MSG = sMsg;
+            ZV.Modify(zv, con);
+        }
+
+        private static void WritePain001(string file, string msgId, string sInitiator, string mandName, bool bBatchBooking, List<Payment> payments)
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
             XmlWriterSettings settings = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
@@ -162,14 +182,16 @@ namespace Dralalio.UACommonUD
                 w.WriteElementString("NbOfTxs", payments.Count.ToString(inv));
                 w.WriteElementString("CtrlSum", payments.Sum(p => p.Amount).ToString("0.00", inv));
                 w.WriteStartElement("InitgPty");
-                w.WriteElementString("Nm", Text(string.IsNullOrEmpty(sInitiator) ? debtorName : sInitiator, 70));
+                w.WriteElementString("Nm", Text(string.IsNullOrEmpty(sInitiator) ? mandName : sInitiator, 70));
                 w.WriteEndElement();
                 w.WriteEndElement();
 
-                // One payment block per execution date.
+                // One payment block per payer account and execution date.
                 int n = 0;
-                foreach (var byDate in payments.GroupBy(p => p.ExecutionDate).OrderBy(g => g.Key))
+                foreach (var byDate in payments.GroupBy(p => new { p.ExecutionDate, p.DebtorIBAN, p.DebtorBIC, p.DebtorName })
+                                               .OrderBy(g => g.Key.ExecutionDate).ThenBy(g => g.Key.DebtorIBAN))
                 {
+                    Payment debtor = byDate.First();
                     n++;
                     w.WriteStartElement("PmtInf");
                     w.WriteElementString("PmtInfId", Text(msgId + "-" + n, 35));
@@ -182,12 +204,12 @@ namespace Dralalio.UACommonUD
                     w.WriteElementString("Cd", "SEPA");
                     w.WriteEndElement();
                     w.WriteEndElement();
-                    w.WriteElementString("ReqdExctnDt", byDate.Key.ToString("yyyy-MM-dd", inv));
+                    w.WriteElementString("ReqdExctnDt", byDate.Key.ExecutionDate.ToString("yyyy-MM-dd", inv));
                     w.WriteStartElement("Dbtr");
-                    w.WriteElementString("Nm", Text(debtorName, 70));
+                    w.WriteElementString("Nm", Text(debtor.DebtorName, 70));
                     w.WriteEndElement();
-                    WriteAccount(w, "DbtrAcct", debtorIBAN);
-                    WriteAgent(w, "DbtrAgt", debtorBIC);
+                    WriteAccount(w, "DbtrAcct", debtor.DebtorIBAN);
+                    WriteAgent(w, "DbtrAgt", debtor.DebtorBIC);
                     w.WriteElementString("ChrgBr", "SLEV");
 
                     foreach (Payment p in byDate)

@@ -394,7 +394,7 @@ VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
                         cmd.Parameters.AddWithValue("", DBNull.Value);
                     }
 
-                    cmd.Parameters.AddWithValue("", zvInfo.KREDITOR_NR);
+                    cmd.Parameters.AddWithValue("", (object)zvInfo.KREDITOR_NR ?? DBNull.Value);
                     cmd.Parameters.AddWithValue("", zvInfo.ZAHLER_STRASSE);
                     cmd.Parameters.AddWithValue("", zvInfo.ZAHLER_ORT);
 
