@@ -20,6 +20,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Resources;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
 class Placeholders
@@ -123,7 +124,18 @@ class Placeholders
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             using (var w = new ResourceWriter(path))
                 foreach (string[] p in f.Value)
-                    w.AddResource(p[0], Value(p, root));
+                {
+                    object v = Value(p, root);
+                    if (v is ImageStream)
+                    {
+                        // recorded under the type it deserializes to, not the writer's own class
+                        var bytes = new MemoryStream();
+                        new BinaryFormatter().Serialize(bytes, v);
+                        w.AddResourceData(p[0], typeof(ImageListStreamer).AssemblyQualifiedName, bytes.ToArray());
+                    }
+                    else
+                        w.AddResource(p[0], v);
+                }
             Console.WriteLine(f.Key + ": " + f.Value.Count);
         }
     }
