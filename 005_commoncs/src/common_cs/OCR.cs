@@ -72,7 +72,8 @@ namespace common_cs
             }
             sIn += '\0';
 
-            OCR.OcrExp(sIn, sOutFile, expType);
+            // As bytes: Mono's string marshalling would end the list at its first null character.
+            OCR.OcrExp(Encoding.Default.GetBytes(sIn), sOutFile, expType);
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -469,6 +470,8 @@ namespace common_cs
         // commonVALLERA.dll
         [System.Runtime.InteropServices.DllImport("commonVALLERA.dll")]
         public static extern void OcrExp(string szIn, string szOut, EXPORT_TYPE nArt);
+        [System.Runtime.InteropServices.DllImport("commonVALLERA.dll", EntryPoint = "OcrExp")]
+        private static extern void OcrExp(byte[] szIn, string szOut, EXPORT_TYPE nArt);
 
 
         [HandleProcessCorruptedStateExceptions]
