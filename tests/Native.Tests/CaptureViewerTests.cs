@@ -40,8 +40,9 @@ namespace Native.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "viewertest" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            // The capture view with the user's standard stack open (the viewer reads the stack's
-            // type and the system settings; the user context plays no part here).
+            // The capture view with a standard stack open. The mouse move reads only the stack's type
+            // and the system settings; no signed-in user is set, since with one SetContext also
+            // starts the annotation window, which still lacks its images and table SYS_STAMPS.
             CSystemContext sc = BehindTheGate.SystemContext(true);
             var stacks = new CStackManager(sc, null, null, UniarchModul.UC);
             var stack = new CStack(new CStackData { ID = Guid.NewGuid().ToString("N"), NAME = "Eingang", MODUL = (int)UniarchModul.UC,
