@@ -57,10 +57,13 @@ CREATE TABLE IF NOT EXISTS BENUTZER (
 );
 
 CREATE TABLE IF NOT EXISTS GRUPPE (
-  NAME     VARCHAR(255) NOT NULL,
-  BESCHR   VARCHAR(255) NULL,
-  RECHTE   VARCHAR(255) NULL,
-  INAKTIV  INT NOT NULL DEFAULT 0,
+  NAME                  VARCHAR(255) NOT NULL,
+  BESCHR                VARCHAR(255) NULL,
+  RECHTE                VARCHAR(255) NULL,
+  INAKTIV               INT NOT NULL DEFAULT 0,
+  GROUPTYPE             INT NULL DEFAULT 1,
+  CAN_RECEIVE_REDIRECT  INT NULL DEFAULT 1,
+  CAN_WORK_AS_DEPUTY    INT NULL DEFAULT 1,
   PRIMARY KEY (NAME)
 );
 
@@ -245,6 +248,10 @@ CREATE TABLE IF NOT EXISTS SYS_STAPEL (
   KANZLEI       INT NOT NULL DEFAULT 0,
   BETRIEBNR     INT NOT NULL DEFAULT 0,
   POS           INT NOT NULL DEFAULT 0,
+  ARO           VARCHAR(62) NULL,
+  MASKNAME      VARCHAR(62) NULL,
+  PK_NR         BIGINT NULL,
+  DIRTY_FLAG    INT NOT NULL DEFAULT 0,
   PRIMARY KEY (ID)
 );
 
@@ -387,6 +394,7 @@ CREATE TABLE IF NOT EXISTS LIEFERANTEN (
   LKZ                          VARCHAR(12) NULL,
   MND_LKZ                      VARCHAR(12) NULL,
   KI_ENABLED                   INT NULL,
+  MINUS_GUTSCHRIFT             INT NOT NULL DEFAULT 0,
   ALT_BU_KONTO                 BIGINT NULL,
   SEPA                         INT NULL,
   W_IDNR                       VARCHAR(255) NULL,
@@ -410,6 +418,7 @@ CREATE TABLE IF NOT EXISTS SYS_MASKEN (
   LAST_UPDATE                  DATETIME NULL,
   MANDANT                      INT NULL,
   MASK_NAME                    VARCHAR(255) NULL,
+  MASK_CAPTION                 VARCHAR(255) NULL,
   USER_LOCKED                  VARCHAR(255) NULL,
   PRIMARY KEY (MASK_ID)
 );
@@ -691,6 +700,7 @@ CREATE TABLE IF NOT EXISTS SYS_BU_MAIN (
 
 CREATE TABLE IF NOT EXISTS SYS_BU_SPLIT (
   BU_SLPIT_GUID                VARCHAR(64) NOT NULL,
+  BU_SPLIT_ID                  INT NOT NULL AUTO_INCREMENT,
   HEFT_ID                      VARCHAR(64) NULL,
   BELEGFELD2                   VARCHAR(255) NULL,
   BRUTTO                       DOUBLE NULL,
@@ -730,7 +740,8 @@ CREATE TABLE IF NOT EXISTS SYS_BU_SPLIT (
   SYS_STRING_10                VARCHAR(255) NULL,
   UKNR                         INT NULL,
   WF_ID                        VARCHAR(64) NULL,
-  PRIMARY KEY (BU_SLPIT_GUID)
+  PRIMARY KEY (BU_SLPIT_GUID),
+  KEY (BU_SPLIT_ID)
 );
 
 CREATE TABLE IF NOT EXISTS SYS_BU_MAIN_ARC (
@@ -800,6 +811,7 @@ CREATE TABLE IF NOT EXISTS SYS_BU_MAIN_ARC (
 
 CREATE TABLE IF NOT EXISTS SYS_BU_SPLIT_ARC (
   BU_SLPIT_GUID                VARCHAR(64) NOT NULL,
+  BU_SPLIT_ID                  INT NOT NULL AUTO_INCREMENT,
   HEFT_ID                      VARCHAR(64) NULL,
   BELEGFELD2                   VARCHAR(255) NULL,
   BRUTTO                       DOUBLE NULL,
@@ -839,7 +851,8 @@ CREATE TABLE IF NOT EXISTS SYS_BU_SPLIT_ARC (
   SYS_STRING_10                VARCHAR(255) NULL,
   UKNR                         INT NULL,
   WF_ID                        VARCHAR(64) NULL,
-  PRIMARY KEY (BU_SLPIT_GUID)
+  PRIMARY KEY (BU_SLPIT_GUID),
+  KEY (BU_SPLIT_ID)
 );
 
 
@@ -907,9 +920,11 @@ CREATE TABLE IF NOT EXISTS SYS_COLSETTINGS (
 );
 
 CREATE TABLE IF NOT EXISTS SYS_INDEX (
+  ID                           INT NOT NULL AUTO_INCREMENT,
   HEFT_ID                      VARCHAR(64) NOT NULL,
   NAME                         VARCHAR(255) NOT NULL,
   WERT                         VARCHAR(2000) NULL,
+  PRIMARY KEY (ID),
   KEY (HEFT_ID)
 );
 
@@ -1075,3 +1090,296 @@ CREATE TABLE IF NOT EXISTS SYS_DOKUMENTE (
   KEY idx_SYS_DOKUMENTE_SEG (SEG),
   KEY IDX_DATEINAME (DATEINAME)
 );
+
+
+-- Archive: search and display masks of the users (SYS_SUCHMASKE, SYS_ANZEIGEMASKE; KUERZEL '**'
+-- for all users), the technical search-table fields (SYS_ARC_FELDER; filled by the product's
+-- content script, which the tree lacks), projects (PROJEKTE), file links of a mandant's archive
+-- documents (ARCHIV_FILE_LINKS), external index values (SYS_EXT_DOC_INDEX), file passwords
+-- (SYS_FILEPWDS), origins of a document's pages (SYS_ORIGINS), stamps (SYS_STAMPS: title and SVG).
+CREATE TABLE IF NOT EXISTS SYS_SUCHMASKE (
+  MASKNAME                     VARCHAR(255) NOT NULL,
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  FELDNAME                     VARCHAR(255) NOT NULL,
+  POS                          INT NOT NULL DEFAULT 0,
+  VALUE                        VARCHAR(2000) NULL,
+  IST_DATUM                    INT NOT NULL DEFAULT 0,
+  IST_COMBOBOX                 INT NOT NULL DEFAULT 0,
+  IST_BAUM                     INT NOT NULL DEFAULT 0,
+  IST_NUMBER                   INT NOT NULL DEFAULT 0,
+  MASK_DEFAULT                 INT NOT NULL DEFAULT 0,
+  KEY (MASKNAME, KUERZEL)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ANZEIGEMASKE (
+  MASKNAME                     VARCHAR(255) NOT NULL,
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  FELDNAME                     VARCHAR(255) NOT NULL,
+  POS                          INT NOT NULL DEFAULT 0,
+  KEY (MASKNAME, KUERZEL)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ARC_FELDER (
+  UID                          VARCHAR(255) NOT NULL,
+  CAPTION                      VARCHAR(255) NULL,
+  ART                          INT NOT NULL DEFAULT 0,
+  INDEX_BEZ                    VARCHAR(255) NULL,
+  `SYSTEM`                     INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (UID)
+);
+
+CREATE TABLE IF NOT EXISTS PROJEKTE (
+  PROJECT_ID                   VARCHAR(64) NOT NULL,
+  NUMMER                       VARCHAR(64) NULL,
+  BEZEICHNUNG                  VARCHAR(255) NULL,
+  STATUS                       INT NOT NULL DEFAULT 0,
+  CHECK1                       INT NOT NULL DEFAULT 0,
+  CHECK2                       INT NOT NULL DEFAULT 0,
+  BESCHREIBUNG                 VARCHAR(2000) NULL,
+  PRIMARY KEY (PROJECT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS ARCHIV_FILE_LINKS (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NULL,
+  ARCHIV_ID                    VARCHAR(64) NULL,
+  DATEINAME                    VARCHAR(1000) NULL,
+  PRIMARY KEY (ID),
+  KEY (ARCHIV_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_EXT_DOC_INDEX (
+  DOC_UID                      VARCHAR(64) NOT NULL,
+  SOURCE                       VARCHAR(255) NOT NULL,
+  NAME                         VARCHAR(255) NOT NULL,
+  VALUE                        VARCHAR(2000) NULL,
+  KEY (DOC_UID, SOURCE)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_FILEPWDS (
+  ID                           VARCHAR(64) NOT NULL,
+  PWD                          VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ORIGINS (
+  ORIGIN_ID                    VARCHAR(64) NOT NULL,
+  CHILD_ID                     VARCHAR(64) NOT NULL,
+  PAGE_POS                     INT NOT NULL DEFAULT 0,
+  KEY (CHILD_ID),
+  KEY (ORIGIN_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_STAMPS (
+  TITLE                        VARCHAR(255) NOT NULL,
+  SVG                          LONGTEXT NULL,
+  PRIMARY KEY (TITLE)
+);
+
+-- Versions and chains of archived documents: chained documents (predecessor -> successor, and
+-- their archived copies), standard names of chain documents, deleted documents (marker rows and
+-- the log), the documents' locks and check-outs with the views over the version chain
+-- (CL1_UID_Updater.33), the doc-to-doc transfer log, publications (deep links) and the
+-- workflow/DMS history of a document, resubmissions (Wiedervorlage) and the downloads that the job
+-- server prepares for a user.
+CREATE TABLE IF NOT EXISTS SYS_CHAIN_DOCUMENTS (
+  PREDECESSOR                  VARCHAR(64) NOT NULL,
+  SUCCESSOR                    VARCHAR(64) NOT NULL,
+  ERSTELLT                     DATETIME NULL,
+  ERSTELLER                    VARCHAR(64) NULL,
+  PRIMARY KEY (PREDECESSOR, SUCCESSOR),
+  KEY (SUCCESSOR)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_CHAIN_DOCUMENTS_ARC (
+  PREDECESSOR                  VARCHAR(64) NOT NULL,
+  SUCCESSOR                    VARCHAR(64) NOT NULL,
+  ERSTELLT                     DATETIME NULL,
+  ERSTELLER                    VARCHAR(64) NULL,
+  PRIMARY KEY (PREDECESSOR, SUCCESSOR),
+  KEY (SUCCESSOR)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_CHAIN_STD_DOCS (
+  ARC_UID                      VARCHAR(64) NOT NULL,
+  STD_NAME                     VARCHAR(255) NULL,
+  PRIMARY KEY (ARC_UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ARC_DOC_DELETED (
+  UID_THIS                     VARCHAR(64) NOT NULL,
+  SYS_DT                       TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  BEN_KUERZEL                  VARCHAR(12) NULL,
+  PRIMARY KEY (UID_THIS)
+);
+
+CREATE OR REPLACE VIEW V_SYS_ARC_DOC_WITHOUT_DELETED AS
+SELECT a.UID_THIS AS UID_THIS_VSADWD FROM SYS_SUCHTAB a
+  LEFT JOIN SYS_ARC_DOC_DELETED b ON (b.UID_THIS = a.UID_THIS) WHERE b.UID_THIS IS NULL;
+
+CREATE TABLE IF NOT EXISTS SYS_ARC_DELETED_DOCS_LOG (
+  UID_THIS                     VARCHAR(64) NOT NULL,
+  SYS_DT                       TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  BEN_KUERZEL                  VARCHAR(12) NULL,
+  A_NAME                       VARCHAR(255) NULL,
+  KEY (UID_THIS)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ARC_DOC_LOCKS (
+  DOC_UID                      VARCHAR(64) NOT NULL,
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  LOCK_MODE                    INT NOT NULL,
+  CHECK_OUT_PATH               VARCHAR(255) NOT NULL,
+  LOCK_TIME                    DATETIME NOT NULL,
+  PRIMARY KEY (DOC_UID, KUERZEL)
+);
+
+CREATE OR REPLACE VIEW V_ASSOCIATED_DOC_LOCKS AS
+SELECT CURRENT_DOC.UID_THIS AS DOC_UID, LOCKED_DOCS.DOC_UID AS LOCKED_DOC_UID,
+       LOCKED_DOCS.LOCK_MODE AS LOCKED_DOC_LOCK_MODE, LOCKED_DOCS.KUERZEL AS LOCKED_DOC_KUERZEL,
+       LOCKED_DOCS.CHECK_OUT_PATH AS LOCKED_DOC_CHECK_OUT_PATH, LOCKED_DOCS.LOCK_TIME AS LOCKED_DOC_LOCK_TIME
+  FROM SYS_SUCHTAB AS CURRENT_DOC
+  INNER JOIN SYS_SUCHTAB AS BASE_DOCS ON (CURRENT_DOC.UID_BASE = BASE_DOCS.UID_BASE)
+  INNER JOIN SYS_ARC_DOC_LOCKS AS LOCKED_DOCS ON (BASE_DOCS.UID_THIS = LOCKED_DOCS.DOC_UID);
+
+CREATE OR REPLACE VIEW V_DOC_LOCKS AS
+SELECT * FROM V_ASSOCIATED_DOC_LOCKS
+ WHERE DOC_UID = LOCKED_DOC_UID OR LOCKED_DOC_LOCK_MODE = 2 OR LOCKED_DOC_LOCK_MODE = 3;
+
+CREATE TABLE IF NOT EXISTS SYS_OUTSOURCED_DOCS (
+  LOCK_DOC_UID                 VARCHAR(64) NOT NULL,
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  POS                          INT NOT NULL,
+  FILE_PATH                    VARCHAR(256) NOT NULL,
+  PRIMARY KEY (LOCK_DOC_UID, KUERZEL, POS)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ARC_DOC_TRANSFER (
+  UID_TRANS                    VARCHAR(64) NOT NULL,
+  UID_DOC                      VARCHAR(64) NOT NULL,
+  START_TIME                   DATETIME NULL,
+  END_TIME                     DATETIME NULL,
+  BENUTZER_KUERZEL             VARCHAR(12) NULL,
+  KEY (UID_TRANS)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_PUBLISHED_DOCS (
+  UID                          VARCHAR(64) NOT NULL,
+  DOC_UID                      VARCHAR(64) NULL,
+  DOC_SOURCE                   INT NOT NULL DEFAULT 0,
+  ISSUE_TYPE                   INT NOT NULL DEFAULT 0,
+  ISSUED_FROM                  VARCHAR(12) NULL,
+  ISSUED_TO                    VARCHAR(255) NULL,
+  VALID_FROM                   DATETIME NULL,
+  VALID_TO                     DATETIME NULL,
+  HOSTNAME                     VARCHAR(255) NULL,
+  ISSUED_TIME                  DATETIME NULL,
+  PRIMARY KEY (UID),
+  KEY (DOC_UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_PUBLISHED_DOCS_ARC (
+  UID                          VARCHAR(64) NOT NULL,
+  DOC_UID                      VARCHAR(64) NULL,
+  DOC_SOURCE                   INT NOT NULL DEFAULT 0,
+  ISSUE_TYPE                   INT NOT NULL DEFAULT 0,
+  ISSUED_FROM                  VARCHAR(12) NULL,
+  ISSUED_TO                    VARCHAR(255) NULL,
+  VALID_FROM                   DATETIME NULL,
+  VALID_TO                     DATETIME NULL,
+  HOSTNAME                     VARCHAR(255) NULL,
+  ISSUED_TIME                  DATETIME NULL,
+  PRIMARY KEY (UID)
+);
+
+CREATE OR REPLACE VIEW V_SYS_PUBLISHED_DOCS AS
+SELECT SYS_PUBLISHED_DOCS.UID AS LINK_ID, DOC_UID, DOC_SOURCE, ISSUE_TYPE, ISSUED_FROM,
+       BEN_I_FROM.NAME AS ISSUED_FROM_NAME, ISSUED_TO, BEN_I_TO.NAME AS ISSUED_TO_NAME, VALID_FROM,
+       VALID_TO, ISSUED_TIME, HOSTNAME
+  FROM SYS_PUBLISHED_DOCS
+  LEFT JOIN BENUTZER AS BEN_I_FROM ON (SYS_PUBLISHED_DOCS.ISSUED_FROM = BEN_I_FROM.KUERZEL)
+  LEFT JOIN BENUTZER AS BEN_I_TO ON (SYS_PUBLISHED_DOCS.ISSUED_TO = BEN_I_TO.KUERZEL);
+
+CREATE TABLE IF NOT EXISTS SYS_DMS_HISTORY (
+  GUID                         VARCHAR(64) NOT NULL,
+  WF_ID                        VARCHAR(64) NULL,
+  DOC_ID                       VARCHAR(64) NULL,
+  KUERZEL                      VARCHAR(64) NULL,
+  TIME_STEMP                   DATETIME NULL,
+  ANMERKUNG                    TEXT NULL,
+  ENTRYTYPE                    INT NOT NULL DEFAULT 1,
+  USERINFO                     VARCHAR(255) NULL,
+  WF_PROCESSTYPE               INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (GUID),
+  KEY (WF_ID),
+  KEY (DOC_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_SCHLAGWOERTER (
+  ID                           VARCHAR(64) NOT NULL,
+  ID_GRUPPE                    VARCHAR(64) NOT NULL,
+  SCHLAGWORT                   VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WIEDERVORLAGE (
+  UID                          VARCHAR(64) NOT NULL,
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  WV_DATUM                     DATETIME NOT NULL,
+  AN_WEN                       VARCHAR(64) NOT NULL,
+  EMPFAENGERART                INT NOT NULL,
+  BETREFF                      VARCHAR(255) NULL,
+  VON_WEM                      VARCHAR(64) NOT NULL,
+  MODUL                        INT NOT NULL DEFAULT 0,
+  STATE                        INT NOT NULL DEFAULT 0,
+  MANDANTNR                    INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  INFO                         TEXT NULL,
+  PRIMARY KEY (UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WIEDERVORLAGE_ARC (
+  UID                          VARCHAR(64) NOT NULL,
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  WV_DATUM                     DATETIME NOT NULL,
+  AN_WEN                       VARCHAR(64) NOT NULL,
+  EMPFAENGERART                INT NOT NULL,
+  BETREFF                      VARCHAR(255) NULL,
+  VON_WEM                      VARCHAR(64) NOT NULL,
+  MANDANTNR                    INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  DATUMSTEMPEL                 DATETIME NOT NULL,
+  MODUL                        INT NOT NULL DEFAULT 0,
+  STATE                        INT NOT NULL DEFAULT 0,
+  INFO                         TEXT NULL,
+  PRIMARY KEY (UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_DOWNLOADABLE_CONTENTS (
+  FOLDER_REFERENCE_ID          VARCHAR(64) NOT NULL,
+  RECEIVER_ID                  VARCHAR(64) NULL,
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  JOB_SERVER_ID                VARCHAR(64) NULL,
+  DOWNLOAD_NAME                VARCHAR(255) NULL,
+  CONTENT_TYPE                 INT NOT NULL DEFAULT 0,
+  CONTENT_SYSTEM               INT NOT NULL DEFAULT 0,
+  TIME_STAMP                   DATETIME NULL,
+  UNSEEN_BY_USER               INT DEFAULT 0 NULL,
+  CONTENT_STATE                INT DEFAULT 0 NULL,
+  WORKING_JOB_ID               VARCHAR(64) NULL,
+  PRIMARY KEY (FOLDER_REFERENCE_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WORKING_SYSTEM_FOLDERS (
+  FOLDER_ID                    VARCHAR(64) NOT NULL,
+  ERSTELLT                     DATETIME NULL,
+  PRIMARY KEY (FOLDER_ID)
+);
+
