@@ -2,7 +2,7 @@
 // (UAManagement.Archiv.ErfMaske, ErfFelder), which the snapshot lacks; callers are Ordner and the
 // capture/web code. Tables: SYS_ERF_MASKEN (UID, NAME, ART) and SYS_ERF_MASKEN_FELDER (ERF_MASK_UID,
 // ERF_FELD_UID, XA, YA, XE, YE, TAB, INFO, BESCHREIBUNG, DBUSER, DBPWD, ARC_IDX_KEY) as the code
-// uses them elsewhere; the link of a mask to its folder is SYS_ERF_MASKEN_ORDNER (ERF_MASK_UID,
+// uses them elsewhere; the link of a mask to its folder is SYS_ERF_MASKEN_ORDNER (ERF_MASKE_UID,
 // ARO) and a field's name and kind are SYS_ERF_FELDER (UID, NAME, ART, EXT_ART).
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UAManagement.Archiv
     {
         public static BoolResult GetByOrdner(string sARO, OdbcConnection con, out ErfMaskeInfo[] masks)
         {
-            return Read("select M.UID, M.NAME, M.ART from SYS_ERF_MASKEN M inner join SYS_ERF_MASKEN_ORDNER MO on MO.ERF_MASK_UID = M.UID where MO.ARO = ?",
+            return Read("select M.UID, M.NAME, M.ART from SYS_ERF_MASKEN M inner join SYS_ERF_MASKEN_ORDNER MO on MO.ERF_MASKE_UID = M.UID where MO.ARO = ?",
                 sARO, con, true, out masks);
         }
 
@@ -69,11 +69,11 @@ namespace UAManagement.Archiv
                         cmd.ExecuteNonQuery();
                     }
                     cmd.Parameters.Clear();
-                    cmd.CommandText = "delete from SYS_ERF_MASKEN_ORDNER where ERF_MASK_UID = ? and ARO = ?";
+                    cmd.CommandText = "delete from SYS_ERF_MASKEN_ORDNER where ERF_MASKE_UID = ? and ARO = ?";
                     cmd.Parameters.AddWithValue("", mask.Id);
                     cmd.Parameters.AddWithValue("", oi.Id);
                     cmd.ExecuteNonQuery();
-                    cmd.CommandText = "insert into SYS_ERF_MASKEN_ORDNER (ERF_MASK_UID, ARO) values (?,?)";
+                    cmd.CommandText = "insert into SYS_ERF_MASKEN_ORDNER (ERF_MASKE_UID, ARO) values (?,?)";
                     cmd.ExecuteNonQuery();
                 }
                 if (bWithFields && !bExists && mask.Felder != null)
