@@ -1725,3 +1725,280 @@ CREATE TABLE IF NOT EXISTS SYS_WIADOK_DATA (
   PRIMARY KEY (ID)
 );
 
+
+
+-- Invoice booking and accounts: ERP queries (ERPQUERYS), bank accounts of a mandant
+-- (MAND_BANKKONTEN), booking-key mapping (SYS_BU_MAPPING), booking proposals of a supplier or
+-- mask (SYS_BU_VORSCHLAG, SYS_KONTEN_VORSCHLAG as CL1_UID_Updater.33 builds it), cost centres
+-- (SYS_KOSTENSTELLEN2, SYS_KOSTENSTELLEN_460 as CL1_UID_Updater.21 creates it), cost-centre
+-- splits of a document and archived (SYS_KOSTENSTELLENAUFTEILUNG*), country codes (SYS_LKZ), cash
+-- accounts of a mandant (SYS_MAND_KASSE), sub-account numbers of an account (SYS_UKNR), payment
+-- orders (SYS_ZV, archived SYS_ZV_ARC) and the journal views over capture and archive bookings
+-- (V_JOURNAL_BU_MAIN, V_JOURNAL_BU_SPLIT, V_SYS_BU_MAIN_SUCHTAB, CL1_UID_Updater.20).
+CREATE TABLE IF NOT EXISTS ERPQUERYS (
+  ID                           VARCHAR(64) NOT NULL,
+  DSN                          VARCHAR(255) NULL,
+  NAME                         VARCHAR(255) NULL,
+  USR                          VARCHAR(255) NULL,
+  PASSWD                       VARCHAR(255) NULL,
+  QUERY                        TEXT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS MAND_BANKKONTEN (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  NAME                         VARCHAR(255) NULL,
+  IBAN                         VARCHAR(64) NULL,
+  BIC                          VARCHAR(64) NULL,
+  KONTONR                      INT NULL,
+  BLZ                          VARCHAR(64) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_BU_MAPPING (
+  ID                           VARCHAR(64) NOT NULL,
+  BU                           INT NULL,
+  MAP                          VARCHAR(64) NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_BU_VORSCHLAG (
+  UID                          VARCHAR(64) NOT NULL,
+  POS                          INT NOT NULL DEFAULT 0,
+  GKONTO                       BIGINT NULL,
+  BU                           INT NULL,
+  KOST1                        VARCHAR(255) NULL,
+  KOST2                        VARCHAR(255) NULL,
+  UKNR                         INT NULL,
+  TEXT                         VARCHAR(255) NULL,
+  ART                          INT NOT NULL DEFAULT 0,
+  WERT                         DOUBLE NULL,
+  STEUER_SATZ                  INT NOT NULL DEFAULT 0,
+  KEY (UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KONTEN_VORSCHLAG (
+  UID                          VARCHAR(64) NOT NULL,
+  KONTO                        INT DEFAULT -1 NULL,
+  BU                           INT DEFAULT -1 NULL,
+  KOST1                        VARCHAR(255) NULL,
+  KOST2                        VARCHAR(255) NULL,
+  UKNR                         INT NOT NULL DEFAULT -1,
+  BETRAG_TYP                   INT NOT NULL DEFAULT 0,
+  STEUER_SATZ                  INT NOT NULL DEFAULT 0,
+  MINUS_GUTSCHRIFT             INT NOT NULL DEFAULT 0,
+  BUCHUNGS_ART                 INT NOT NULL DEFAULT 0,
+  TEXT                         VARCHAR(256) NULL,
+  PRIMARY KEY (UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KOSTENSTELLEN2 (
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  KOSTENSTELLE                 VARCHAR(255) NOT NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  ART                          INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (MANDNR, KANZLEI, FIBU, BETRIEBNR, KOSTENSTELLE, ART)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KOSTENSTELLEN_460 (
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  KOSTENSTELLE                 VARCHAR(255) NOT NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  ART                          INT NOT NULL DEFAULT 0,
+  ID                           VARCHAR(64) NOT NULL,
+  PRIMARY KEY (MANDNR, KANZLEI, FIBU, BETRIEBNR, KOSTENSTELLE, ART),
+  UNIQUE KEY UNQ_SYS_KOSTENSTELLEN_460_ID (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KOSTENSTELLENAUFTEILUNG (
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  BU_ID_ART                    INT NOT NULL DEFAULT 0,
+  BU_ID                        VARCHAR(64) NULL,
+  KOST_ART                     INT NOT NULL DEFAULT 0,
+  KOST_NR                      VARCHAR(255) NULL,
+  KOST_BEZ                     VARCHAR(255) NULL,
+  BETRAG                       DOUBLE NOT NULL DEFAULT 0,
+  PROZENT                      DOUBLE NOT NULL DEFAULT 0,
+  MENGE                        VARCHAR(64) NULL,
+  KUERZEL                      VARCHAR(12) NULL,
+  ERSTELLT                     DATETIME NULL,
+  KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KOSTENSTELLENAUFTEILUNG_ARC (
+  HEFT_ID                      VARCHAR(64) NOT NULL,
+  BU_ID_ART                    INT NOT NULL DEFAULT 0,
+  BU_ID                        VARCHAR(64) NULL,
+  KOST_ART                     INT NOT NULL DEFAULT 0,
+  KOST_NR                      VARCHAR(255) NULL,
+  KOST_BEZ                     VARCHAR(255) NULL,
+  BETRAG                       DOUBLE NOT NULL DEFAULT 0,
+  PROZENT                      DOUBLE NOT NULL DEFAULT 0,
+  MENGE                        VARCHAR(64) NULL,
+  KUERZEL                      VARCHAR(12) NULL,
+  ERSTELLT                     DATETIME NULL,
+  KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_LKZ (
+  LKZ                          VARCHAR(10) NOT NULL,
+  COUNTRY                      VARCHAR(255) NULL,
+  PRIMARY KEY (LKZ)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_MAND_KASSE (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDANTENNR                  INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  KASSENNR                     BIGINT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_UKNR (
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  SK_NR                        BIGINT NOT NULL,
+  UKNR                         INT NOT NULL,
+  BEZEICHNUNG                  VARCHAR(255) NULL,
+  PRIMARY KEY (MANDNR, KANZLEI, FIBU, BETRIEBNR, SK_NR, UKNR)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ZV (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  HEFT_ID                      VARCHAR(64) NULL,
+  BEZAHLT_AM                   DATETIME NULL,
+  FAELLIGKEIT                  DATETIME NULL,
+  ZAHLBAR_AM                   DATETIME NULL,
+  KREDITOR_NR                  BIGINT NULL,
+  ZAHLER_STRASSE               VARCHAR(255) NULL,
+  ZAHLER_ORT                   VARCHAR(255) NULL,
+  ZAHLER_IBAN                  VARCHAR(64) NULL,
+  ZAHLER_BIC                   VARCHAR(64) NULL,
+  BELEGDATUM                   DATETIME NULL,
+  BELEGNR1                     VARCHAR(255) NULL,
+  BELEGNR2                     VARCHAR(255) NULL,
+  RECHNUNGSBETRAG              DECIMAL(19,4) NULL,
+  ZAHLUNGSBETRAG               DECIMAL(19,4) NULL,
+  RESTBETRAG                   DECIMAL(19,4) NULL,
+  SKONTO_BETRAG                DECIMAL(19,4) NULL,
+  SKONTO_PRZ                   DECIMAL(19,4) NULL,
+  SKONTO_BIS                   DATETIME NULL,
+  TEXT                         VARCHAR(255) NULL,
+  TEXT2                        VARCHAR(255) NULL,
+  ZAHLER_KONTOINHABER          VARCHAR(255) NULL,
+  EMPFAENGER_NAME              VARCHAR(255) NULL,
+  EMPFAENGER_BIC               VARCHAR(64) NULL,
+  EMPFAENGER_IBAN              VARCHAR(64) NULL,
+  ERR_MSG                      TEXT NULL,
+  ERR_STATE                    INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID),
+  KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ZV_ARC (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  HEFT_ID                      VARCHAR(64) NULL,
+  ARCHIVID                     VARCHAR(64) NULL,
+  BEZAHLT_AM                   DATETIME NULL,
+  FAELLIGKEIT                  DATETIME NULL,
+  ZAHLBAR_AM                   DATETIME NULL,
+  KREDITOR_NR                  BIGINT NULL,
+  ZAHLER_STRASSE               VARCHAR(255) NULL,
+  ZAHLER_ORT                   VARCHAR(255) NULL,
+  ZAHLER_IBAN                  VARCHAR(64) NULL,
+  ZAHLER_BIC                   VARCHAR(64) NULL,
+  BELEGDATUM                   DATETIME NULL,
+  BELEGNR1                     VARCHAR(255) NULL,
+  BELEGNR2                     VARCHAR(255) NULL,
+  RECHNUNGSBETRAG              DECIMAL(19,4) NULL,
+  ZAHLUNGSBETRAG               DECIMAL(19,4) NULL,
+  RESTBETRAG                   DECIMAL(19,4) NULL,
+  SKONTO_BETRAG                DECIMAL(19,4) NULL,
+  SKONTO_PRZ                   DECIMAL(19,4) NULL,
+  SKONTO_BIS                   DATETIME NULL,
+  TEXT                         VARCHAR(255) NULL,
+  TEXT2                        VARCHAR(255) NULL,
+  ZAHLER_KONTOINHABER          VARCHAR(255) NULL,
+  EMPFAENGER_NAME              VARCHAR(255) NULL,
+  EMPFAENGER_BIC               VARCHAR(64) NULL,
+  EMPFAENGER_IBAN              VARCHAR(64) NULL,
+  SEPA_STATE                   INT NOT NULL DEFAULT 0,
+  ERR_MSG                      TEXT NULL,
+  ERR_STATE                    INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID),
+  KEY (ARCHIVID)
+);
+
+CREATE OR REPLACE VIEW V_JOURNAL_BU_MAIN AS
+SELECT SYS_STAPEL.ID AS STAPEL_ID, SYS_MAPPEN.ID AS MAPPEN_ID, SYS_MAPPEN.POS AS MAPPEN_POS,
+       SYS_DMS_HEFT.ID AS HEFT_ID, SYS_DMS_HEFT.POS AS HEFT_POS, SYS_DMS_HEFT.NAME AS HEFT_NAME,
+       SYS_DMS_HEFT.STAT_ARC AS HEFT_STAT_ARC, SYS_DMS_HEFT.STAT_EXP_FIBU AS HEFT_STAT_EXP_FIBU,
+       SYS_DMS_HEFT.STAT_EXP_DMS AS HEFT_STAT_EXP_DMS, SYS_DMS_HEFT.STAT_GESP AS HEFT_STAT_GESP,
+       SYS_DMS_HEFT.READ_ONLY AS HEFT_READ_ONLY, SYS_DMS_HEFT.SIGNAL_STATE AS HEFT_SIGNAL_STATE,
+       sbm.BELEGDATUM, sbm.BRUTTO, sbm.SH, sbm.WKZ, sbm.NETTO, sbm.BELEGFELD1, sbm.KONTO,
+       sbm.KONTO_BEZ_, sbm.UST_ID, sbm.FAELLIGKEIT, sbm.SL_BU, sbm.GKONTO, sbm.GKONTO_BEZ_,
+       sbm.BUTEXT, sbm.KOST1, sbm.KOST_1_BEZ_, sbm.KOST2, sbm.KOST_2_BEZ_, sbm.KOSTMENGE,
+       sbm.BELEGFELD2, sbm.MWST, sbm.BELEGART, sbm.SA, sbm.BKZ, sbm.EING_DATUM, sbm.MW1,
+       sbm.MWST_BETRAG_1, sbm.MW2, sbm.MWST_BETRAG_2, sbm.KST, sbm.KTR, sbm.ZKZ, sbm.N_T,
+       sbm.SK_PERCENT, sbm.SK_SKONTOABZUG, sbm.SK_T, sbm.RA, sbm.BLZ, sbm.BANKKONTO,
+       sbm.VERWENDUNGSZWECK, sbm.SK_FRIST, sbm.AUFTR_NR_, sbm.UKNR,
+       sbm.SYS_STRING_01, sbm.SYS_STRING_02, sbm.SYS_STRING_03, sbm.SYS_STRING_04, sbm.SYS_STRING_05,
+       sbm.SYS_STRING_06, sbm.SYS_STRING_07, sbm.SYS_STRING_08, sbm.SYS_STRING_09, sbm.SYS_STRING_10,
+       sbm.SYS_DATUM_01, sbm.SYS_DATUM_02, sbm.SYS_DATUM_03, sbm.SYS_DATUM_04, sbm.SYS_DATUM_05
+  FROM SYS_STAPEL LEFT JOIN SYS_MAPPEN ON SYS_STAPEL.ID = SYS_MAPPEN.STAPEL_ID
+  LEFT JOIN SYS_DMS_HEFT ON SYS_DMS_HEFT.MAPPEN_ID = SYS_MAPPEN.ID
+  LEFT JOIN SYS_BU_MAIN sbm ON SYS_DMS_HEFT.ID = sbm.HEFT_ID
+ WHERE SYS_MAPPEN.ID IS NOT NULL AND SYS_DMS_HEFT.ID IS NOT NULL;
+
+CREATE OR REPLACE VIEW V_JOURNAL_BU_SPLIT AS
+SELECT SYS_STAPEL.ID AS STAPEL_ID, SYS_MAPPEN.ID AS MAPPEN_ID, SYS_MAPPEN.POS AS MAPPEN_POS,
+       SYS_DMS_HEFT.ID AS HEFT_ID, SYS_DMS_HEFT.POS AS HEFT_POS, sbs.BU_SPLIT_ID, sbs.SL_BU,
+       sbs.GKONTO, sbs.GKONTO_BEZ_, sbs.BUTEXT, sbs.KOST1, sbs.KOST_1_BEZ_, sbs.KOST2, sbs.KOST_2_BEZ_,
+       sbs.KOSTMENGE, sbs.BELEGFELD2, sbs.BRUTTO, sbs.NETTO, sbs.MWST, sbs.BUCHFLAG, sbs.SPLITNR,
+       sbs.KST, sbs.KTR, sbs.UKNR,
+       sbs.SYS_STRING_01, sbs.SYS_STRING_02, sbs.SYS_STRING_03, sbs.SYS_STRING_04, sbs.SYS_STRING_05,
+       sbs.SYS_STRING_06, sbs.SYS_STRING_07, sbs.SYS_STRING_08, sbs.SYS_STRING_09, sbs.SYS_STRING_10,
+       sbs.SYS_DATUM_01, sbs.SYS_DATUM_02, sbs.SYS_DATUM_03, sbs.SYS_DATUM_04, sbs.SYS_DATUM_05
+  FROM SYS_STAPEL LEFT OUTER JOIN SYS_MAPPEN ON SYS_STAPEL.ID = SYS_MAPPEN.STAPEL_ID
+  LEFT OUTER JOIN SYS_DMS_HEFT ON SYS_DMS_HEFT.MAPPEN_ID = SYS_MAPPEN.ID
+  LEFT OUTER JOIN SYS_BU_MAIN AS sbm ON SYS_DMS_HEFT.ID = sbm.HEFT_ID
+  LEFT OUTER JOIN SYS_BU_SPLIT AS sbs ON sbm.HEFT_ID = sbs.HEFT_ID
+ WHERE (SYS_MAPPEN.ID IS NOT NULL) AND (SYS_DMS_HEFT.ID IS NOT NULL) AND (sbs.BU_SPLIT_ID IS NOT NULL);
+
+CREATE OR REPLACE VIEW V_SYS_BU_MAIN_SUCHTAB AS
+SELECT sst.UID_THIS, sst.ARO, sst.A_NAME, sst.A_DATUM, sst.A_ZEIT,
+       sbma.WKZ, sbma.BRUTTO, sbma.NETTO, sbma.SH, sbma.BELEGFELD1, sbma.BELEGDATUM, sbma.KONTO,
+       sbma.KONTO_BEZ_, sbma.UST_ID, sbma.FAELLIGKEIT, sbma.SL_BU, sbma.GKONTO, sbma.GKONTO_BEZ_,
+       sbma.BUTEXT, sbma.KOST1, sbma.KOST_1_BEZ_, sbma.KOST2, sbma.KOST_2_BEZ_, sbma.KOSTMENGE,
+       sbma.BELEGFELD2, sbma.MWST, sbma.BELEGART, sbma.SA, sbma.BKZ, sbma.EING_DATUM, sbma.MW1,
+       sbma.MWST_BETRAG_1, sbma.MW2, sbma.MWST_BETRAG_2, sbma.KST, sbma.KTR, sbma.ZKZ, sbma.N_T,
+       sbma.SK_PERCENT, sbma.SK_SKONTOABZUG, sbma.SK_T, sbma.RA, sbma.BLZ, sbma.BANKKONTO,
+       sbma.VERWENDUNGSZWECK, sbma.SK_FRIST, sbma.AUFTR_NR_, sbma.UKNR,
+       sbma.SYS_STRING_01, sbma.SYS_STRING_02, sbma.SYS_STRING_03, sbma.SYS_STRING_04, sbma.SYS_STRING_05,
+       sbma.SYS_STRING_06, sbma.SYS_STRING_07, sbma.SYS_STRING_08, sbma.SYS_STRING_09, sbma.SYS_STRING_10,
+       sbma.SYS_DATUM_01, sbma.SYS_DATUM_02, sbma.SYS_DATUM_03, sbma.SYS_DATUM_04, sbma.SYS_DATUM_05
+  FROM SYS_SUCHTAB sst INNER JOIN SYS_BU_MAIN_ARC sbma ON sst.UID_THIS = sbma.HEFT_ID;
+
