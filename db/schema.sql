@@ -2424,3 +2424,242 @@ CREATE TABLE IF NOT EXISTS SYS_CSV2ORDER_PROFILES_MANDANT (
 );
 
 
+
+
+-- Job server, mail polling and classification: the jobs handed to the job server (SYS_JOBS, in
+-- the columns of SYS_DMS_JOBS it shares) with their archive activities and the binders each
+-- archived (SYS_JOBS_ARCHIV_ACTIVITY*), job definitions and start options (SYS_JOB_DEF, as
+-- Uid_updator creates it, SYS_JOB_START_OPTION), companies (SYS_COMPANYS), the mail polling
+-- (SYS_POP3_*: accounts with IMAP/SMTP/OAuth settings, pollings, address-to-mandant mapping,
+-- message log; CL1_UID_Updater.35 and Uid_updator), the documents already read by OCR
+-- (SYS_ARC_DOC_OCR) and the text classification (SYS_KI_*: domains, categories, terms, tags of
+-- the learnt invoices, statistics; the statistics row is inserted by position).
+CREATE TABLE IF NOT EXISTS SYS_JOBS (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NULL,
+  KANZLEI                      INT NULL,
+  BETRIEBNR                    INT NULL,
+  FOLDERID                     VARCHAR(64) NULL,
+  COMPANYID                    VARCHAR(64) NULL,
+  WFMODUL                      INT NULL,
+  ZIELARO                      VARCHAR(255) NULL,
+  STATUS                       INT NULL,
+  INFO                         LONGTEXT NULL,
+  USERID                       VARCHAR(64) NULL,
+  AN                           VARCHAR(255) NULL,
+  EMPFAENGERART                INT NULL,
+  ERSTELLT                     DATETIME NULL,
+  BETREFF                      VARCHAR(255) NULL,
+  SECURITYTOKEN                LONGTEXT NULL,
+  EXTMETADATA                  LONGTEXT NULL,
+  NEXTWORKFLOW                 VARCHAR(255) NULL,
+  SERVERTYP                    INT NULL,
+  SERVER_ID                    VARCHAR(64) NULL,
+  BEENDET                      DATETIME NULL,
+  PK_NR                        BIGINT NULL,
+  WFCOMPLETEDSTATUS            VARCHAR(255) NULL,
+  WF_ID                        VARCHAR(64) NULL,
+  SOURCEMODUL                  INT NULL,
+  STATUSMESSAGE                VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_JOBS_ARCHIV_ACTIVITY (
+  ACTIVITY_ID                  VARCHAR(64) NOT NULL,
+  JOB_ID                       VARCHAR(64) NULL,
+  START_TIME                   DATETIME NULL,
+  END_TIME                     DATETIME NULL,
+  DESCRIPTION                  VARCHAR(2000) NULL,
+  PRIMARY KEY (ACTIVITY_ID),
+  KEY JOB_ID (JOB_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_JOBS_ARCHIV_ACTIVITY_HEFT (
+  ID                           VARCHAR(64) NOT NULL,
+  ACTIVITY_ID                  VARCHAR(64) NULL,
+  HEFT_ID                      VARCHAR(64) NULL,
+  ARCHIV_ID                    VARCHAR(64) NULL,
+  HEFT_NAME                    VARCHAR(255) NULL,
+  POS                          INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID),
+  KEY (ACTIVITY_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_JOB_DEF (
+  ID                           VARCHAR(50) NOT NULL,
+  ABSENDER_KUERZEL             VARCHAR(50) NULL,
+  ABSENDER_FULLNAME            VARCHAR(250) NULL,
+  ABLEGEN_ART                  INT NULL,
+  ABLEGEN_NAME                 VARCHAR(250) NULL,
+  JOB_ART                      INT NULL,
+  JOB_MAND_NR                  INT NULL,
+  JOB_MAND_NAME                VARCHAR(250) NULL,
+  JOB_NAME                     VARCHAR(250) NULL,
+  ABLEGEN_KUERZEL              VARCHAR(50) NULL,
+  JOB_KANZLEI                  INT NOT NULL DEFAULT 0,
+  JOB_FIBU                     INT NOT NULL DEFAULT 0,
+  JOB_BETRIEBNR                INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_JOB_START_OPTION (
+  JOBDISPLAYNAME               VARCHAR(255) NOT NULL,
+  MODUL                        INT NOT NULL DEFAULT 0,
+  STARTOPTION                  INT NOT NULL DEFAULT 0,
+  STARTTIME                    DATETIME NULL,
+  PRIMARY KEY (JOBDISPLAYNAME, MODUL)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_COMPANYS (
+  ID                           VARCHAR(64) NOT NULL,
+  NAME                         VARCHAR(255) NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  KONTAKTPERSON                VARCHAR(255) NULL,
+  EMAIL                        VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_POP3_ACCOUNTS (
+  ID                           VARCHAR(50) NOT NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  NAME                         VARCHAR(255) NOT NULL,
+  PORT                         INT NULL,
+  IS_SSL                       INT NULL,
+  USER_NAME                    VARCHAR(255) NULL,
+  USER_PASSWD                  VARCHAR(255) NULL,
+  IS_IMAP                      INT NOT NULL DEFAULT 0,
+  IMAP_FOLDER                  VARCHAR(255) NULL,
+  IMAP_FOLDER_MOVING_ACTIVE    INT NOT NULL DEFAULT 0,
+  IMAP_FOLDER_OK               VARCHAR(255) NULL,
+  IMAP_FOLDER_ERROR            VARCHAR(255) NULL,
+  SMTP_HOST                    VARCHAR(255) NULL,
+  SMTP_PORT                    INT NOT NULL DEFAULT 0,
+  SMTP_IS_SSL                  INT NOT NULL DEFAULT 0,
+  SMTP_USER_NAME               VARCHAR(255) NULL,
+  SMTP_USER_PASSWD             VARCHAR(255) NULL,
+  SMTP_EMAIL_FROM              VARCHAR(255) NULL,
+  SMTP_EMAIL_TO_OK             VARCHAR(255) NULL,
+  SMTP_EMAIL_TO_ERROR          VARCHAR(255) NULL,
+  SMTP_DEL_AFTER_FORWARD       INT NOT NULL DEFAULT 0,
+  OAUTH_CLIENT_ID              VARCHAR(255) NULL,
+  OAUTH_TENANT_ID              VARCHAR(255) NULL,
+  OAUTH_REDIRECT_URI           VARCHAR(1000) NULL,
+  OAUTH_MAIL_SCOPE             VARCHAR(1000) NULL,
+  OAUTH_MSALV3_TOKEN           LONGTEXT NULL,
+  OAUTH_ENABLED                INT NOT NULL DEFAULT 0,
+  OAUTH_SMTP_CLIENT_ID         VARCHAR(255) NULL,
+  OAUTH_SMTP_TENANT_ID         VARCHAR(255) NULL,
+  OAUTH_SMTP_REDIRECT_URI      VARCHAR(1000) NULL,
+  OAUTH_SMTP_MAIL_SCOPE        VARCHAR(1000) NULL,
+  OAUTH_SMTP_MSALV3_TOKEN      LONGTEXT NULL,
+  OAUTH_SMTP_ENABLED           INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_POP3_POLLING (
+  ID                           VARCHAR(50) NOT NULL,
+  ID_JOB_DEF                   VARCHAR(50) NULL,
+  ID_POP3_ACC                  VARCHAR(50) NULL,
+  POLL_TIME                    INT NULL,
+  BESCHREIBUNG                 VARCHAR(255) NULL,
+  RUN_AS_SERVICE               INT NOT NULL DEFAULT 0,
+  DOCFIX                       INT NOT NULL DEFAULT 0,
+  CONVERT_ON_JOBSERVER         INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_POP3_MAIL_MAPPING (
+  ID                           VARCHAR(50) NOT NULL,
+  ID_POP3_POLLING              VARCHAR(50) NOT NULL,
+  EMAIL                        VARCHAR(255) NOT NULL,
+  JOB_MAND_NR                  INT NOT NULL,
+  JOB_MAND_NAME                VARCHAR(250) NOT NULL,
+  TIME_STAMP                   DATETIME NOT NULL,
+  JOB_KANZLEI                  INT NOT NULL,
+  JOB_FIBU                     INT NOT NULL,
+  JOB_BETRIEBNR                INT NOT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_POP3_MESSAGE_LOG (
+  ID                           VARCHAR(50) NOT NULL,
+  MESSAGE_ID                   VARCHAR(255) NOT NULL,
+  TIME_STAMP                   DATETIME NOT NULL,
+  MAND_NR                      INT NULL,
+  MAND_NAME                    VARCHAR(250) NULL,
+  FROM_EMAIL                   VARCHAR(255) NULL,
+  PROCESS_TYPE                 INT NULL,
+  KANZLEI                      INT NOT NULL,
+  FIBU                         INT NOT NULL,
+  BETRIEBNR                    INT NOT NULL,
+  KREDITOR_NR                  BIGINT NULL,
+  KREDITOR_NAME                VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_ARC_DOC_OCR (
+  DOC_UID                      VARCHAR(255) NOT NULL,
+  PRIMARY KEY (DOC_UID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KI_DOMAIN (
+  ID                           INT NOT NULL AUTO_INCREMENT,
+  NAME                         VARCHAR(255) DEFAULT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KI_CATEGORIES (
+  ID                           INT NOT NULL AUTO_INCREMENT,
+  DOMAIN_ID                    INT NULL,
+  NAME                         VARCHAR(255) NULL,
+  DOC_COUNT                    INT NOT NULL DEFAULT 0,
+  PARAMETER                    TEXT NULL,
+  SUPPORT_T_CONDITION          TEXT NULL,
+  MAX_SUPPORT_T_COUNT          INT NULL,
+  SUPPORT_MODE                 INT NULL,
+  MIN_DOC_COUNT                INT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KI_TERMS (
+  NAME                         VARCHAR(255) NOT NULL,
+  STATISTIC                    LONGTEXT NULL,
+  LAST_ACCESS                  DATETIME NULL,
+  T_CLASS                      VARCHAR(255) NULL,
+  PRIMARY KEY (NAME)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KI_TAGS (
+  ID                           INT NOT NULL AUTO_INCREMENT,
+  DOKID                        VARCHAR(255) NULL,
+  PAGE                         INT NULL,
+  TAG                          BIGINT NOT NULL,
+  X                            INT NULL,
+  Y                            INT NULL,
+  REL                          INT NULL,
+  KT                           INT NULL,
+  HI                           INT NULL,
+  FU                           INT NULL,
+  MANDNR                       INT NULL,
+  KANZLEI                      INT NULL,
+  FIBU                         INT NULL,
+  BETRIEBNR                    INT NULL,
+  NR                           BIGINT NULL,
+  ART                          INT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_KI_STATISTIC (
+  DOC_UID                      VARCHAR(64) NOT NULL,
+  CLASSIFY_MODUS               INT NULL,
+  CATEGORY                     VARCHAR(255) NULL,
+  TRUE_CATEGORY                INT NULL,
+  POSITIVE_CLASSIFY            INT NULL,
+  CLASSIFY_DURATION            INT NULL,
+  TRAINING_DURATION            INT NULL,
+  TERMBUILD_DURATION           INT NULL,
+  ERSTELLT                     DATETIME NULL,
+  DOC_TERM_COUNT               INT NULL,
+  KEY (DOC_UID)
+);
+
