@@ -2663,3 +2663,103 @@ CREATE TABLE IF NOT EXISTS SYS_KI_STATISTIC (
   KEY (DOC_UID)
 );
 
+
+
+-- DATEV, GetMyInvoices and XML export: the DATEV companies and the connect log
+-- (DatevConnectApiClient), the invoices exchanged with the invoice portal and its companies per
+-- mandant (SYS_GETMYINVOICE_*, SYS_GMI_MANDANT_COMPANIES), and the saved profiles of the XML
+-- export (SYS_XMLEXPORT_SETTING_PROFILE). The accounting system's own views (vTORDALIO_*) live in
+-- that system's database.
+CREATE TABLE IF NOT EXISTS SYS_DTV_COMPANY (
+  DATEV_COMPANY_ID             VARCHAR(64) NOT NULL,
+  DATEV_COMPANY_NR             INT NULL,
+  DATEV_COMPANY_NAME           VARCHAR(255) NULL,
+  DATEV_CLIENT_NR              INT NULL,
+  DATEV_SKTOLEN                INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (DATEV_COMPANY_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_DTV_CONNECT_LOGGING (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDANTENNR                  INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  MESSAGE_TYPE                 INT NOT NULL DEFAULT 0,
+  REQUEST_TYPE                 INT NOT NULL DEFAULT 0,
+  TIMESTAMP                    DATETIME NULL,
+  MESSAGE                      TEXT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_GETMYINVOICE_UPLOADED (
+  GMI_DOC_ID                   VARCHAR(64) NOT NULL,
+  HEFT_ID                      VARCHAR(64) NULL,
+  UPLOAD_DATUM                 DATETIME NULL,
+  USER_KUERZEL                 VARCHAR(12) NULL,
+  GROSS_AMOUNT                 DOUBLE NULL,
+  DOC_DATUM                    DATETIME NULL,
+  DOC_NR                       VARCHAR(255) NULL,
+  COMP_NAME                    VARCHAR(255) NULL,
+  COMP_ID                      INT NOT NULL DEFAULT 0,
+  KEY (GMI_DOC_ID),
+  KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_GETMYINVOICE_DOWNLOADED (
+  GMI_DOC_ID                   VARCHAR(64) NOT NULL,
+  HEFT_ID                      VARCHAR(64) NULL,
+  DOWNLOAD_DATUM               DATETIME NULL,
+  USER_KUERZEL                 VARCHAR(12) NULL,
+  GROSS_AMOUNT                 DOUBLE NULL,
+  DOC_DATUM                    DATETIME NULL,
+  DOC_NR                       VARCHAR(255) NULL,
+  COMP_NAME                    VARCHAR(255) NULL,
+  COMP_ID                      INT NOT NULL DEFAULT 0,
+  KEY (GMI_DOC_ID),
+  KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_GMI_MANDANT_COMPANIES (
+  MandNr                       INT NOT NULL,
+  Kanzlei                      INT NOT NULL DEFAULT 0,
+  BetriebNr                    INT NOT NULL DEFAULT 0,
+  Fibu                         INT NOT NULL DEFAULT 0,
+  Prim_Uid                     INT NOT NULL,
+  Name                         VARCHAR(255) NULL,
+  Company_Type                 VARCHAR(255) NULL,
+  Note                         TEXT NULL,
+  Tags                         TEXT NULL,
+  Activated                    INT NOT NULL DEFAULT 0,
+  KontoNr                      BIGINT NULL,
+  SA                           INT NULL,
+  Workflow                     VARCHAR(255) NULL,
+  PRIMARY KEY (MandNr, Kanzlei, BetriebNr, Fibu, Prim_Uid)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_XMLEXPORT_SETTING_PROFILE (
+  NAME                         VARCHAR(255) NOT NULL,
+  OUTPUTFILENAME               VARCHAR(1000) NULL,
+  EMBEDDED_XML_SCHEMA          INT NOT NULL DEFAULT 0,
+  NESTEDXMLFORMAT              INT NOT NULL DEFAULT 0,
+  MAXPACKAGEDDOCCOUNT          INT NOT NULL DEFAULT 0,
+  MANDANTENINFOEXPORT          INT NOT NULL DEFAULT 0,
+  PERSONENKONTENEXPORT         INT NOT NULL DEFAULT 0,
+  SACHKONTENEXPORT             INT NOT NULL DEFAULT 0,
+  INDEXEXPORT                  INT NOT NULL DEFAULT 0,
+  DMSHISTORYEXPORT             INT NOT NULL DEFAULT 0,
+  BUCHUNGSEXPORT               INT NOT NULL DEFAULT 0,
+  USEABSOLUTEFILEPATH          INT NOT NULL DEFAULT 0,
+  USEORIGINALDOCFILENAME       INT NOT NULL DEFAULT 0,
+  DOCOUTPUT                    INT NOT NULL DEFAULT 0,
+  DOCVIEWOUTPUT                INT NOT NULL DEFAULT 0,
+  DOCANNOBRANDINGVIEWOUTPUT    INT NOT NULL DEFAULT 0,
+  THUMBOUTPUT                  INT NOT NULL DEFAULT 0,
+  THUMBVIEWOUTPUT              INT NOT NULL DEFAULT 0,
+  ANNOTATIONOUTPUT             INT NOT NULL DEFAULT 0,
+  VOLLTEXTOUTPUT               INT NOT NULL DEFAULT 0,
+  EXPORTASZIPFILE              INT NOT NULL DEFAULT 0,
+  ZIPMAXOUTPUTSEGEMENTSIZE     INT NOT NULL DEFAULT 0,
+  SHOWPROGRESSBAR              INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (NAME)
+);
+
