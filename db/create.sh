@@ -1,10 +1,10 @@
 #!/usr/bin/env bash
 # Creates the product's databases on this machine: starts MariaDB on loopback if it is not
-# running, creates the main database (DSN "unides") and the document-management database
-# (DSN "uadms"), loads db/schema.sql and db/data.sql into the main one (the tables of the
-# document-management database come with the product's own scripts, which the tree lacks; the
-# start chain only connects to it), and registers both as ODBC system DSNs (driver
-# "MariaDB Unicode", over the server's local socket).
+# running (a server it initialises keeps table names in lower case, lower_case_table_names=1,
+# since the code spells some names in other cases), creates the main database (DSN "unides")
+# and the document-management database (DSN "uadms"), loads db/schema.sql and db/data.sql into
+# the main one and db/schema-dms.sql into the other, and registers both as ODBC system DSNs
+# (driver "MariaDB Unicode", over the server's local socket).
 # The database login: sn.ini keeps [LOGIN] UID/PWD empty (the code decrypts these keys with a key
 # the tree does not hold), so the connect string is "DSN=unides;UID=;PWD=" and the driver logs in
 # as the operating-system account over the socket (MariaDB unix_socket authentication). The
@@ -12,7 +12,8 @@
 #   db/create.sh           create what is missing, keep existing data
 #   db/create.sh --reset   drop both databases and create them anew
 # Settings (environment): UNIDES_DB (unides), UNIDES_DMS_DB (uadms), UNIDES_OS_USER (the account
-# that runs the programs: $SUDO_USER, else the caller). Runs as root.
+# that runs the programs: $SUDO_USER, else the caller), UNIDES_ROOT (/var/lib/unides: the root
+# of the data's folders, as for config/install.sh). Runs as root.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 DB=${UNIDES_DB:-unides}; DMS=${UNIDES_DMS_DB:-uadms}
@@ -43,6 +44,8 @@ for d in "$DB" "$DMS"; do
       sql "$d" < "$here/schema.sql"
       # the data's paths under UNIDES_ROOT, as config/install.sh places the [DIR] folders
       sed "s#/var/lib/unides#${UNIDES_ROOT:-/var/lib/unides}#g" "$here/data.sql" | sql "$d"
+    else
+      sql "$d" < "$here/schema-dms.sql"
     fi
   fi
 done

@@ -2763,3 +2763,453 @@ CREATE TABLE IF NOT EXISTS SYS_XMLEXPORT_SETTING_PROFILE (
   PRIMARY KEY (NAME)
 );
 
+
+
+-- Workflow (approval server, WF activities, monitor): workflow definitions (WFPOOL, templates
+-- WFTEMPLATE with their data fields WFDATAFIELDS/WFTEMPLATEFIELDS, mandatory fields
+-- WF_PFLICHTFELDER, the XAML fragments the approval server generates workflows from
+-- WFGENERATEDEFS, filing states WFABLAGESTATUS), which group, mandant and folder may start which
+-- workflow (GRP_WF, MAND_WF, ARC_WF), the steps and invited users of running workflows (WFSTEPS,
+-- WFINVITEDUSER, WFINVITED_ALIASES, ACTIVITY_CAN_EXPIRE), decisions, collected mails and
+-- postback reasons (SYS_WF_DECISIONS, SYS_SAMMEL_EMAIL, WF_CUSTOM_POSTBACK_REASONS), external
+-- users of a workflow (EXTERN_WORKFLOW_USER, LINKED_EXTERN_USER_TO_WORKFLOW with its archive copy,
+-- inserted by position), the archived workflows with their history and full text (SYS_WF_ARC,
+-- SYS_WF_ARC_HISTORY, SYS_WF_FULLTEXT), and the booking data a workflow carries (WF_MAIN,
+-- WF_SPLITS). The tracking tables, the trace of workflow instances and the UAK profiles are in
+-- the document-management database (db/schema-dms.sql).
+CREATE TABLE IF NOT EXISTS WFPOOL (
+  SYS_ID                       VARCHAR(64) NOT NULL,
+  TEMPLATE_ID                  VARCHAR(64) NULL,
+  BASE_ID                      VARCHAR(64) NULL,
+  NAME                         VARCHAR(255) NULL,
+  XAML                         LONGTEXT NULL,
+  INACTIV                      INT NOT NULL DEFAULT 0,
+  SYSTEM_WORKFLOW              INT NOT NULL DEFAULT 0,
+  REVISION                     INT DEFAULT 0 NULL,
+  HAS_EXTERNUSER               INT NOT NULL DEFAULT 0,
+  WE_PRUEFUNG                  INT NOT NULL DEFAULT 0,
+  MODUL_ABLAGEN                INT NOT NULL DEFAULT 0,
+  WFTYPE                       INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (SYS_ID),
+  KEY (NAME)
+);
+
+CREATE TABLE IF NOT EXISTS WFTEMPLATE (
+  SYS_ID                       VARCHAR(64) NOT NULL,
+  NAME                         VARCHAR(255) NULL,
+  DESCRIPTION                  VARCHAR(2000) NULL,
+  XAML                         LONGTEXT NULL,
+  PRIMARY KEY (SYS_ID)
+);
+
+CREATE TABLE IF NOT EXISTS WFDATAFIELDS (
+  SYS_ID                       VARCHAR(64) NOT NULL,
+  NAME                         VARCHAR(255) NULL,
+  ART                          INT NOT NULL DEFAULT 0,
+  ARCFIELD                     VARCHAR(255) NULL,
+  FIELDTYPE                    INT NOT NULL DEFAULT 0,
+  LABEL                        VARCHAR(255) NULL,
+  PRIMARY KEY (SYS_ID)
+);
+
+CREATE TABLE IF NOT EXISTS WFTEMPLATEFIELDS (
+  TEMPLATE_ID                  VARCHAR(64) NOT NULL,
+  FIELD_ID                     VARCHAR(64) NOT NULL,
+  POS                          INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (TEMPLATE_ID, FIELD_ID)
+);
+
+CREATE TABLE IF NOT EXISTS WF_PFLICHTFELDER (
+  ID                           VARCHAR(64) NOT NULL,
+  TEMPLATE_ID                  VARCHAR(64) NULL,
+  DATAFIELD_ID                 VARCHAR(64) NULL,
+  FELDNAME                     VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS WFGENERATEDEFS (
+  NAME                         VARCHAR(255) NOT NULL,
+  WERT                         LONGTEXT NULL,
+  PRIMARY KEY (NAME)
+);
+
+CREATE TABLE IF NOT EXISTS WFABLAGESTATUS (
+  NAME                         VARCHAR(255) NOT NULL,
+  PRIMARY KEY (NAME)
+);
+
+CREATE TABLE IF NOT EXISTS GRP_WF (
+  ID                           VARCHAR(64) NOT NULL,
+  GRP_NAME                     VARCHAR(255) NULL,
+  WF_NAME                      VARCHAR(255) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS MAND_WF (
+  MAND_WF_GUID                 VARCHAR(64) NULL,
+  MANDANTENNR                  INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  WF_NAME                      VARCHAR(255) NOT NULL,
+  PRIMARY KEY (MANDANTENNR, KANZLEI, FIBU, BETRIEBNR, WF_NAME)
+);
+
+CREATE TABLE IF NOT EXISTS ARC_WF (
+  ID                           VARCHAR(64) NOT NULL,
+  ARO                          VARCHAR(62) NULL,
+  NAME                         VARCHAR(255) NULL,
+  PRIMARY KEY (ID),
+  KEY (ARO)
+);
+
+CREATE TABLE IF NOT EXISTS WFSTEPS (
+  WF_ID                        VARCHAR(64) NOT NULL,
+  KUERZEL                      VARCHAR(64) NULL,
+  ASK                          INT NOT NULL DEFAULT 0,
+  DOC_ID                       VARCHAR(64) NULL,
+  DF_ID                        VARCHAR(64) NULL,
+  DF_VALUE                     VARCHAR(2000) NULL,
+  TIME_STAMP                   DATETIME NULL,
+  TEMPLATE_ID                  VARCHAR(64) NULL,
+  STACKID                      VARCHAR(64) NULL,
+  EXECUTIONTYP                 INT NOT NULL DEFAULT 0,
+  KEY (WF_ID)
+);
+
+CREATE TABLE IF NOT EXISTS WFINVITEDUSER (
+  WF_INSTANCEID                VARCHAR(64) NOT NULL,
+  KUERZEL                      VARCHAR(64) NOT NULL,
+  WF_ID                        VARCHAR(64) NULL,
+  TIME_STAMP                   DATETIME NULL,
+  MODUL                        INT NOT NULL DEFAULT 0,
+  VON                          VARCHAR(64) NULL,
+  DOCID                        VARCHAR(64) NULL,
+  HEADER                       VARCHAR(255) NULL,
+  LABEL1                       VARCHAR(64) NULL,
+  LABEL2                       VARCHAR(64) NULL,
+  LOCKED                       INT NOT NULL DEFAULT 0,
+  EDITOR                       VARCHAR(64) NULL,
+  LOCKEDTIMESTAMP              DATETIME NULL,
+  ACTIVITY_INSTANCE_ID         VARCHAR(64) NULL,
+  KEY (WF_INSTANCEID),
+  KEY (KUERZEL)
+);
+
+CREATE TABLE IF NOT EXISTS WFINVITED_ALIASES (
+  ID                           VARCHAR(64) NOT NULL,
+  WF_INSTANCEID                VARCHAR(64) NULL,
+  SUBMITTER_ID                 VARCHAR(64) NULL,
+  ALIAS                        VARCHAR(255) NULL,
+  ISGROUP                      INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID),
+  KEY (WF_INSTANCEID)
+);
+
+CREATE TABLE IF NOT EXISTS ACTIVITY_CAN_EXPIRE (
+  WF_INSTANCEID                VARCHAR(64) NOT NULL,
+  ACTIVITY_INSTANCE_ID         VARCHAR(64) NULL,
+  BOOKMARK                     VARCHAR(255) NULL,
+  ERSTELLT                     DATETIME NULL,
+  ESCALATIONTICKS              BIGINT NULL,
+  KEY (WF_INSTANCEID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WF_DECISIONS (
+  ID                           VARCHAR(64) NOT NULL,
+  KUERZEL                      VARCHAR(64) NULL,
+  WF_INSTANCEID                VARCHAR(64) NULL,
+  WF_ACTION                    INT NULL,
+  TIME_STAMP                   DATETIME NULL,
+  ROLE_INFO                    VARCHAR(64) NULL,
+  ADRESSAT_ART                 INT DEFAULT -1 NULL,
+  PRIMARY KEY (ID),
+  KEY IDX_SYS_WF_DECISIONS (KUERZEL, WF_INSTANCEID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_SAMMEL_EMAIL (
+  WF_INSTANCEID                VARCHAR(64) NULL,
+  AN                           VARCHAR(255) NULL,
+  SUBJECT                      VARCHAR(1000) NULL,
+  BODY                         LONGTEXT NULL,
+  ADRESSTYPE                   INT NOT NULL DEFAULT 0,
+  ERSTELLT                     DATETIME NULL,
+  ABSENDER                     VARCHAR(255) NULL,
+  WORKFLOWNAME                 VARCHAR(255) NULL,
+  ERROR_FLAG                   INT NOT NULL DEFAULT 0,
+  IS_NOTIFICATION_MAIL         INT NOT NULL DEFAULT 0,
+  IS_ESCALATION_MAIL           INT NOT NULL DEFAULT 0,
+  KEY (AN)
+);
+
+CREATE TABLE IF NOT EXISTS WF_CUSTOM_POSTBACK_REASONS (
+  ID                           VARCHAR(64) NOT NULL,
+  REASON                       VARCHAR(1000) NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS EXTERN_WORKFLOW_USER (
+  ID                           VARCHAR(64) NOT NULL,
+  MANDNR                       INT NOT NULL DEFAULT 0,
+  KANZLEI                      INT NOT NULL DEFAULT 0,
+  BETRIEBNR                    INT NOT NULL DEFAULT 0,
+  FIBU                         INT NOT NULL DEFAULT 0,
+  KUERZEL                      VARCHAR(64) NULL,
+  EXT_USERNAME                 VARCHAR(255) NULL,
+  EXT_EMAIL                    VARCHAR(255) NULL,
+  EXT_SCOPE_TYPE               INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS LINKED_EXTERN_USER_TO_WORKFLOW (
+  EXTERN_WORKFLOW_USER_ID      VARCHAR(64) NULL,
+  WORKFLOW_ID                  VARCHAR(64) NULL,
+  PUBLISH_ID                   VARCHAR(64) NULL,
+  EXT_USERNAME                 VARCHAR(255) NULL,
+  EXT_EMAIL                    VARCHAR(255) NULL,
+  KEY (WORKFLOW_ID),
+  KEY (PUBLISH_ID)
+);
+
+CREATE TABLE IF NOT EXISTS LINKED_EXTERN_USER_TO_WORKFLOW_ARC (
+  EXTERN_WORKFLOW_USER_ID      VARCHAR(64) NULL,
+  WORKFLOW_ID                  VARCHAR(64) NULL,
+  PUBLISH_ID                   VARCHAR(64) NULL,
+  EXT_USERNAME                 VARCHAR(255) NULL,
+  EXT_EMAIL                    VARCHAR(255) NULL,
+  KEY (WORKFLOW_ID),
+  KEY (PUBLISH_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WF_ARC (
+  ID                           VARCHAR(64) NOT NULL,
+  WF_INSTANCEID                VARCHAR(64) NULL,
+  MANDNR                       INT NULL,
+  KANZLEI                      INT NULL,
+  BETRIEBNR                    INT NULL,
+  DOC_ID                       VARCHAR(64) NULL,
+  DOC_ARCHIVID                 VARCHAR(64) NULL,
+  COMPANYID                    VARCHAR(64) NULL,
+  WFMODUL                      INT NULL,
+  ZIELARO                      VARCHAR(255) NULL,
+  EXECUTIONSTATE               INT NULL,
+  INFO                         LONGTEXT NULL,
+  ABSENDER                     VARCHAR(64) NULL,
+  AN                           VARCHAR(255) NULL,
+  EMPFAENGERART                INT NULL,
+  ERSTELLT                     DATETIME NULL,
+  BETREFF                      VARCHAR(255) NULL,
+  SERVERTYP                    INT NULL,
+  WFCOMPLETEDSTATUS            VARCHAR(255) NULL,
+  WF_ID                        VARCHAR(64) NULL,
+  SOURCEMODUL                  INT NULL,
+  VOLLTEXT                     TEXT NULL,
+  WF_BEGIN_ARCHIVID            VARCHAR(255) NULL,
+  WF_END_ARCHIVID              VARCHAR(255) NULL,
+  ABHOLER                      VARCHAR(64) NULL,
+  ABGEHOLT_AM                  DATETIME NULL,
+  WF_BASE_ID                   VARCHAR(64) NULL,
+  PRIMARY KEY (ID),
+  KEY (WF_INSTANCEID),
+  KEY (DOC_ID),
+  FULLTEXT KEY VOLLTEXT (VOLLTEXT)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WF_ARC_HISTORY (
+  ID                           VARCHAR(64) NOT NULL,
+  SYS_WF_ARC_ID                VARCHAR(64) NULL,
+  KUERZEL                      VARCHAR(64) NULL,
+  ERSTELLT                     DATETIME NULL,
+  ANMERKUNG                    TEXT NULL,
+  ENTRYTYPE                    INT NOT NULL DEFAULT 1,
+  USERINFO                     VARCHAR(255) NULL,
+  WF_PROCESSTYPE               INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID),
+  KEY (SYS_WF_ARC_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WF_FULLTEXT (
+  DOC_ID                       VARCHAR(64) NOT NULL,
+  VOLLTEXT                     LONGTEXT NULL,
+  KEY (DOC_ID)
+);
+
+CREATE TABLE IF NOT EXISTS WF_MAIN (
+  ID                           VARCHAR(64) NOT NULL,
+  HEFT_ID                      VARCHAR(64) NULL,
+  WKZ                          VARCHAR(255) NULL,
+  BRUTTO                       DOUBLE NULL,
+  NETTO                        DOUBLE NULL,
+  SH                           VARCHAR(255) NULL,
+  BELEGFELD1                   VARCHAR(255) NULL,
+  BELEGDATUM                   DATETIME NULL,
+  KONTO                        BIGINT NULL,
+  UST_ID                       VARCHAR(64) NULL,
+  FAELLIGKEIT                  DATETIME NULL,
+  SL_BU                        VARCHAR(255) NULL,
+  GKONTO                       BIGINT NULL,
+  BUTEXT                       VARCHAR(255) NULL,
+  KOST1                        VARCHAR(255) NULL,
+  KOST2                        VARCHAR(255) NULL,
+  KOSTMENGE                    VARCHAR(255) NULL,
+  BELEGFELD2                   VARCHAR(255) NULL,
+  MWST                         DOUBLE NULL,
+  BELEGART                     INT NULL,
+  SA                           INT NULL,
+  BKZ                          INT NULL,
+  EING_DATUM                   DATETIME NULL,
+  MW1                          INT NULL,
+  MWST_BETRAG_1                DOUBLE NULL,
+  MW2                          INT NULL,
+  MWST_BETRAG_2                DOUBLE NULL,
+  KST                          VARCHAR(255) NULL,
+  KTR                          VARCHAR(255) NULL,
+  ZKZ                          INT NULL,
+  N_T                          INT NULL,
+  SK_PERCENT                   DOUBLE NULL,
+  SK_SKONTOABZUG               DOUBLE NULL,
+  SK_T                         INT NULL,
+  RA                           INT NULL,
+  BLZ                          VARCHAR(255) NULL,
+  BANKKONTO                    VARCHAR(255) NULL,
+  VERWENDUNGSZWECK             VARCHAR(255) NULL,
+  SK_FRIST                     DATETIME NULL,
+  AUFTR_NR_                    VARCHAR(255) NULL,
+  KONTO_BEZ_                   VARCHAR(255) NULL,
+  GKONTO_BEZ_                  VARCHAR(255) NULL,
+  KOST_1_BEZ_                  VARCHAR(255) NULL,
+  KOST_2_BEZ_                  VARCHAR(255) NULL,
+  UKNR                         INT NULL,
+  SYS_STRING_01                VARCHAR(255) NULL,
+  SYS_STRING_02                VARCHAR(255) NULL,
+  SYS_STRING_03                VARCHAR(255) NULL,
+  SYS_STRING_04                VARCHAR(255) NULL,
+  SYS_STRING_05                VARCHAR(255) NULL,
+  SYS_STRING_06                VARCHAR(255) NULL,
+  SYS_STRING_07                VARCHAR(255) NULL,
+  SYS_STRING_08                VARCHAR(255) NULL,
+  SYS_STRING_09                VARCHAR(255) NULL,
+  SYS_STRING_10                VARCHAR(255) NULL,
+  SYS_DATUM_01                 DATETIME NULL,
+  SYS_DATUM_02                 DATETIME NULL,
+  SYS_DATUM_03                 DATETIME NULL,
+  SYS_DATUM_04                 DATETIME NULL,
+  SYS_DATUM_05                 DATETIME NULL,
+  PRIMARY KEY (ID),
+  KEY (HEFT_ID)
+);
+
+CREATE TABLE IF NOT EXISTS WF_SPLITS (
+  WF_ID                        VARCHAR(64) NULL,
+  KUERZEL                      VARCHAR(64) NULL,
+  HEFT_ID                      VARCHAR(64) NULL,
+  POS                          INT NULL,
+  SPLIT_ID                     VARCHAR(64) NULL,
+  ERSTELLT                     DATETIME NULL,
+  SL_BU                        VARCHAR(255) NULL,
+  GKONTO                       BIGINT NULL,
+  BUTEXT                       VARCHAR(255) NULL,
+  KOST1                        VARCHAR(255) NULL,
+  KOST2                        VARCHAR(255) NULL,
+  KOSTMENGE                    VARCHAR(255) NULL,
+  BELEGFELD2                   VARCHAR(255) NULL,
+  BRUTTO                       DOUBLE NULL,
+  NETTO                        DOUBLE NULL,
+  MWST                         DOUBLE NULL,
+  BUCHFLAG                     INT NULL,
+  KST                          VARCHAR(255) NULL,
+  KTR                          VARCHAR(255) NULL,
+  UKNR                         INT NULL,
+  GKONTO_BEZ_                  VARCHAR(255) NULL,
+  KOST_1_BEZ_                  VARCHAR(255) NULL,
+  KOST_2_BEZ_                  VARCHAR(255) NULL,
+  SYS_STRING_01                VARCHAR(255) NULL,
+  SYS_STRING_02                VARCHAR(255) NULL,
+  SYS_STRING_03                VARCHAR(255) NULL,
+  SYS_STRING_04                VARCHAR(255) NULL,
+  SYS_STRING_05                VARCHAR(255) NULL,
+  SYS_STRING_06                VARCHAR(255) NULL,
+  SYS_STRING_07                VARCHAR(255) NULL,
+  SYS_STRING_08                VARCHAR(255) NULL,
+  SYS_STRING_09                VARCHAR(255) NULL,
+  SYS_STRING_10                VARCHAR(255) NULL,
+  SYS_DATUM_01                 DATETIME NULL,
+  SYS_DATUM_02                 DATETIME NULL,
+  SYS_DATUM_03                 DATETIME NULL,
+  SYS_DATUM_04                 DATETIME NULL,
+  SYS_DATUM_05                 DATETIME NULL,
+  KEY (WF_ID)
+);
+
+-- Workflow escalation (escalation server 020, 028 Types/Escalation): the escalations of a
+-- workflow by level (WFESCALATIONLEVELS, ESCALATIONTICKS read as long), the actions
+-- (WFESCALATIONS as CL1_UID_Updater.4 creates it) with their notify and fetch-back settings
+-- (WFNOTIFY_ESCALATION, WFFETCHBACK_ESCALATION), which action a level uses (WFUSED_ESCALATIONS)
+-- and which ran for an instance (WFEXECUTED_ESCALATIONS). The updater writes these only for SQL
+-- Server; here in their MariaDB form.
+CREATE TABLE IF NOT EXISTS WFESCALATIONS (
+  ID                           VARCHAR(64) NOT NULL,
+  ESCALATIONTYP                INT NOT NULL,
+  DESCRIPTION                  VARCHAR(255) NOT NULL,
+  INCLUDE_POSTBACKWF           INT NULL,
+  EXECUTE_ON_STATE_FINISHED    INT NULL,
+  PRIMARY KEY (ID)
+);
+
+CREATE TABLE IF NOT EXISTS WFESCALATIONLEVELS (
+  ID                           VARCHAR(64) NOT NULL,
+  WFID                         VARCHAR(64) NOT NULL,
+  DESCRIPTION                  VARCHAR(255) NULL,
+  ESCALATIONLEVEL              INT NOT NULL DEFAULT 0,
+  ESCALATIONTICKS              BIGINT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ID),
+  KEY (WFID)
+);
+
+CREATE TABLE IF NOT EXISTS WFUSED_ESCALATIONS (
+  ESCALATIONLEVELID            VARCHAR(64) NOT NULL,
+  ESCALATIONID                 VARCHAR(64) NOT NULL,
+  POS                          INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ESCALATIONLEVELID, ESCALATIONID)
+);
+
+CREATE TABLE IF NOT EXISTS WFEXECUTED_ESCALATIONS (
+  ESCALATIONID                 VARCHAR(64) NOT NULL,
+  WFID                         VARCHAR(64) NOT NULL,
+  WFINSTANCEID                 VARCHAR(64) NOT NULL,
+  ESCALATIONLEVELID            VARCHAR(64) NOT NULL,
+  PHASE                        INT NOT NULL DEFAULT 0,
+  WITHERROR                    INT NOT NULL DEFAULT 0,
+  KEY (WFINSTANCEID)
+);
+
+CREATE TABLE IF NOT EXISTS WFNOTIFY_ESCALATION (
+  ESCALATIONID                 VARCHAR(64) NOT NULL,
+  SUBJECT                      VARCHAR(1000) NULL,
+  MESSAGE                      LONGTEXT NULL,
+  USESTANDARDSMTP              INT NOT NULL DEFAULT 0,
+  USESSL                       INT NOT NULL DEFAULT 0,
+  SMTPHOST                     VARCHAR(255) NULL,
+  SMTPPORT                     INT NOT NULL DEFAULT 0,
+  SMTPUSER                     VARCHAR(255) NULL,
+  SMTPPASSWD                   TEXT NULL,
+  SMTP_AUTHTYPE                INT NOT NULL DEFAULT 0,
+  MAIL_FROMTYPE                INT NOT NULL DEFAULT 0,
+  MAIL_FROM                    VARCHAR(255) NULL,
+  MAIL_TOTYPE                  INT NOT NULL DEFAULT 0,
+  MAIL_TO                      VARCHAR(1000) NULL,
+  MAIL_CCTYPE                  INT NOT NULL DEFAULT 0,
+  MAIL_CC                      VARCHAR(1000) NULL,
+  INCLUDE_WF_DATA              INT NOT NULL DEFAULT 0,
+  MAIL_TO_ADRESSINGTYPE        INT NOT NULL DEFAULT 0,
+  EXECUTE_AS_SAMMELMAIL        INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (ESCALATIONID)
+);
+
+CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
+  ESCALATIONID                 VARCHAR(64) NOT NULL,
+  RECEIVERTYP                  INT NOT NULL DEFAULT 0,
+  RECEIVER                     VARCHAR(255) NULL,
+  PRIMARY KEY (ESCALATIONID)
+);
+
