@@ -192,3 +192,6 @@ INSERT INTO EVENT_LEVEL_DESCRIP (INTWERT, DESCRIPT) VALUES
   (32, 'DEBUG'),
   (64, 'Job'),
   (128, 'LogToDBWithUserInfo');
+
+-- The filing states a workflow ends in (CL1_UID_Updater.18 Update_MYSQL_WFAblageStatus).
+INSERT INTO WFABLAGESTATUS (NAME, TYP) VALUES ('Genehmigt', 1), ('Abgelehnt', 1);
