@@ -1,18 +1,23 @@
--- Schema of the main database ("unides") for MariaDB/MySQL, in its plainest working form: the
--- tables that the start chain reads and writes (system parameters and revision, users, groups,
--- mandants, sessions, licences, server registry, user settings, system stacks, login and event
--- logs), with the columns that the code's SQL names. The product's own base scripts (resources
--- MYSQL_* of Dralalio.L1) are not in the tree; the further tables come with the product's updater
--- (CL1_UID_Updater). Column lists follow: 032/033 CBaseContext + CHelpFunctions (SYSPARA_),
--- CL1_UID_Updater.32 (SYS_UPDATETAB), FENSAREX User / StartDlg2 / CUserContext (BENUTZER),
--- L1 CHelpFunctions (GRUPPE, GRPBEN), Fibu/Mandant (MANDANTEN), MandantenRechteInfo
--- (MANDANTENRECHTE), CSessionMng (SYS_SESSIONS), LicMan (LIC, LICUSER, LICAKT, LICCHK),
--- Server/Server.cs (SYS_SERVER), SysUserPrefHelper (SYS_USER_PREF), Capture/Stapel.cs and
--- CSystemContextData.5 (SYS_STAPEL), Logging/Logger.cs + CL1_UID_Updater.23/.29 (SYS_LOGIN_LOGS,
--- EVENTS2), CapManage/CSysLoArt + CSysLagerorte (SYS_LO_ART, SYS_LAGERORTE: storage places, whose
--- defaults CLOContext writes at the first start; both inserts bind by column position).
--- The tables of the typed DataSets' table adapters follow at the end. Loaded by db/create.sh into
--- the main database.
+-- Schema of the main database ("unides", DSN [LOGIN] DSN of Unides.ini) for MariaDB/MySQL, loaded
+-- by db/create.sh, in its final form for the current code: every table and view the code's SQL
+-- and typed DataSets read and write, with the columns they name. The product's own creation path
+-- (Dralalio.L1 CL1.BaseMYSQLScriptsUnides with the L1.MYSQL resources, then CL1_UID_Updater) is
+-- called by nothing in the tree and its resources are missing, so this file stands in for it;
+-- column types follow the updater's MySQL statements where it has them, else the way the code
+-- reads the values. The revision rows in data.sql mark the database as fully updated.
+-- Areas, in this order: start chain, login, sessions, licence (kept empty), server registry,
+-- user settings, stacks, logs, storage places; the typed DataSets' tables (accounts, suppliers,
+-- masks and rules, capture stacks/documents/pages/files, DMS jobs and deputies, bookings); the
+-- archive structure, rights and search table; archive documents, chains, locks, publications,
+-- history and resubmissions; users and settings, event-log descriptions; capture, entry masks
+-- and e-invoice data; invoice booking and accounts; goods receipt and orders; job server, mail
+-- polling and classification; DATEV/GetMyInvoices/XML export; workflow and escalation.
+-- Tables the code creates itself at run time stay the code's: the list and tree tables of
+-- index fields (CMB_*, TRE_*), the users' folder views (<user>_ORDNER, V_<user>_ORDNER_EXT) and
+-- the export selections (SYS_CD_AUSG_<user>_*); the columns of the folders' index fields in
+-- SYS_SUCHTAB likewise (Feld.AddNewIndexField). The tables of the document-management database
+-- are in db/schema-dms.sql. Table names are matched without regard to case
+-- (lower_case_table_names=1), as the code spells some in other cases (WFPool, ordner).
 
 CREATE TABLE IF NOT EXISTS SYSPARA_ (
   NAME          VARCHAR(255) NOT NULL,
