@@ -408,7 +408,7 @@ WORKING_JOB_ID,
 DUPL_ID,
 GMI_UID,
 WF_HAS_USERNOTE,
-ART
+RG_ART
 )
 
 select  
@@ -441,7 +441,7 @@ select
     ID,
     GMI_UID,
     WF_HAS_USERNOTE,
-    ART
+    RG_ART
 from SYS_DMS_HEFT
 where ID = ?
 ";

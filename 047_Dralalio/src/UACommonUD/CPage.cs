@@ -2331,10 +2331,9 @@ namespace Dralalio.UACommonUD
             {
                 using (OdbcCommand cmd = new OdbcCommand("", con))
                 {
-                    // Matches on the ID column, not on SYS_ID as the other statements do. Only
-                    // this row changes, so the caller must keep the positions contiguous. Zero
+                    // Only this row changes, so the caller must keep the positions contiguous. Zero
                     // matched rows count as failure only when bSetErrorIfHeftNotExist is set.
-                    cmd.CommandText = "update SYS_DMS_PAGES set POS=? where ID=?";
+                    cmd.CommandText = "update SYS_DMS_PAGES set POS=? where SYS_ID=?";
                     cmd.Parameters.AddWithValue("", nPos);
                     cmd.Parameters.AddWithValue("", sPageID);
 

@@ -936,7 +936,7 @@ namespace Dralalio.UACommonUD
                 {
                     OdbcCommand cmd = new OdbcCommand();
                     cmd.Connection = conn;
-                    cmd.CommandText = "UPDATE SYS_DMS_DOC SET DATEINAME = ?, MD5 = ?, ERSTELLER = ?, FILESIZE = ? WHERE SYS_IS = ?";
+                    cmd.CommandText = "UPDATE SYS_DMS_DOC SET DATEINAME = ?, MD5 = ?, ERSTELLER = ?, FILESIZE = ? WHERE SYS_ID = ?";
                     cmd.Parameters.AddWithValue("", Data.DATEINAME);
                     cmd.Parameters.AddWithValue("", Data.MD5);
                     cmd.Parameters.AddWithValue("", Data.ERSTELLER);

@@ -955,7 +955,7 @@ order by WV_DATUM", EscapeSqlValue(sHeftID));
                 sqlcmd = sqlcmd = string.Format(
                                 @"select 
 UID,HEFT_ID,WV_DATUM,AN_WEN
-,EMPFAENGERART,BETREFF, VON_WEM, MANDANTNR, KANZLEI, BETRIEBNR, FIBU, MODUL, LOCKED_STATE, INFO 
+,EMPFAENGERART,BETREFF, VON_WEM, MANDANTNR, KANZLEI, BETRIEBNR, FIBU, MODUL, STATE, INFO 
 from SYS_WIEDERVORLAGE where AN_WEN = '{0}' and EMPFAENGERART= {1} 
 order by WV_DATUM", sEmpfaenger == null ? "" : EscapeSqlValue(sEmpfaenger), nEmpfaengerArt);
                 SysWiedervorlageInfos WVIS = SysWiedervorlage.GetByQuery(con, sqlcmd);
