@@ -234,12 +234,50 @@ namespace Dralalio
         }
 
         /// <summary>
-        /// The input mask saved the index data of a document (KI_Learn), which the learning
-        /// recognition would take as an example. No learning component is part of this
-        /// installation, so nothing is done with it.
+        /// The input mask saved the index data of a document (KI_Learn): when the document is booked
+        /// on a creditor account whose learning is switched on (KI_ENABLED, shown as KI_LEARN_ON in
+        /// the account list), the full text of its pages is learned as an example of that creditor
+        /// in the client's creditor classifier (UDKreditorClassifyIndex), the way a document's
+        /// folder is learned (CCapUDDocument.UpdateClassifier).
         /// </summary>
         protected virtual void KI_LearnTrigger(string sHeftID)
         {
+            CCapUDDocument doc = _StapelManager?.GetDocumentFromID(sHeftID);
+            if (doc == null || _MandantenContext == null)
+                return;
+            CMandantContextData mand = _MandantenContext.Data;
+            UDDocIndex index = new UDDocIndex(_SystemContext);
+            index.LoadFromDB(_SystemContext, sHeftID);
+            if (index.Sys_bu_MainRow == null || index.Sys_bu_MainRow.IsKONTONull())
+                return;
+            UAManagement.Fibu.PersonenKontoInfo pk;
+            using (System.Data.Odbc.OdbcConnection con = new System.Data.Odbc.OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                pk = UAManagement.Fibu.PersonenKonto.GetById(mand.MandantNr, mand.Kanzlei, (int)_SystemContext.Data.Fibu, mand.GlbBetriebNr,
+                    index.Sys_bu_MainRow.KONTO, (int)FibuKontoTables.Kreditoren, con, false);
+            }
+            if (pk == null || pk.Error != null || pk.SA != 2 || !pk.KI_ENABLED)
+                return;
+
+            // the page texts without the position part of the OCR files
+            System.Text.StringBuilder sbText = new System.Text.StringBuilder();
+            foreach (CPage page in doc.ItemCollection.OfType<CPage>())
+            {
+                UA_BYTEFILE file = page.FullTextFile?.GetFile();
+                if (file == null || file.FileBytes == null)
+                    continue;
+                string sText = System.Text.Encoding.Default.GetString(file.FileBytes);
+                int nMark = sText.IndexOf(":::::~~~~~S2D~~~~~:::::", StringComparison.Ordinal);
+                sbText.Append(nMark > 0 ? sText.Substring(0, nMark) : sText);
+            }
+            if (sbText.Length == 0)
+                return;
+
+            common_cs.Classification.ClassifierIndex classifier = mand.UDKreditorClassifyIndex;
+            common_cs.Classification.KreditorClassifier.AddNewKreditorCategory(pk, classifier);
+            classifier.Update(classifier.CreateDataInstance(sbText.ToString(), common_cs.Classification.TERM_CREATION_MODUS.SINGLE_DOC_TERM),
+                common_cs.Classification.KreditorClassifier.GetKreditorCategoryName(pk), _SystemContext.Data.ClassifierSettings.MinSupportTValue, 0.8, 10, false);
         }
 
         #endregion

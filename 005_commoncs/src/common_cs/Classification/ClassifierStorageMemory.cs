@@ -25,27 +25,40 @@ namespace common_cs.Classification {
         Dictionary<int, ClassIndex> _Categories = new Dictionary<int, ClassIndex>();
         List<Domain> _Domains = new List<Domain>();
 
+        /// <summary>Term class of each term (TERM_DATA.T_CLASS), beside its statistic string.</summary>
+        Dictionary<string, string> _TermClasses = new Dictionary<string, string>();
+
         /// <summary>
-        /// Operations on TERM_DATA throw here; this store works only with string values.
+        /// The rows the classifier index exchanges (TERM_DATA) over the same string values; null
+        /// for an unknown term.
         /// </summary>
         TERM_DATA IClassifierStorage.GetTerm(string sTermName) {
-            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+            string sValue = GetTerm(sTermName);
+            return sValue == null ? null : ToTermData(sTermName, sValue);
         }
 
         public TERM_DATA[] GetTerms(string sTermClass) {
-            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+            return _TermClasses.Where(t => t.Value == sTermClass && _Terme.ContainsKey(t.Key)).Select(t => ToTermData(t.Key, _Terme[t.Key])).ToArray();
         }
 
         TERM_DATA[] IClassifierStorage.GetTerms(ClassIndex cat) {
-            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+            return GetTerms(cat).Select(t => ToTermData(t, _Terme[t])).ToArray();
         }
 
         public void UpdateTerm(TERM_DATA term) {
-            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+            UpdateTerm(term.T_NAME, term.T_DATA);
+            _TermClasses[term.T_NAME] = term.T_CLASS;
         }
 
         public void AddNewTerm(TERM_DATA term) {
-            throw new NotSupportedException("Not supported by ClassifierStorageMemory");
+            AddNewTerm(term.T_NAME, term.T_DATA);
+            _TermClasses[term.T_NAME] = term.T_CLASS;
+        }
+
+        TERM_DATA ToTermData(string sTermName, string sValue) {
+            string sClass;
+            _TermClasses.TryGetValue(sTermName, out sClass);
+            return new TERM_DATA { T_NAME = sTermName, T_CLASS = sClass, T_DATA = sValue };
         }
 
         public string GetTerm(string sTermName) {
@@ -114,6 +127,7 @@ namespace common_cs.Classification {
 
         public void DeleteTerm(string sTermName) {
             _Terme.Remove(sTermName);
+            _TermClasses.Remove(sTermName);
         }
 
         public void DeleteDomain(string sDomainName) {
