@@ -5,8 +5,10 @@
 // tab (the OCR text of the page); documents of several pages get the thumbnail strip of the
 // project's UAGdViewerMulti for page navigation. It shows a page scaled by zoom mode (fit width/height/page,
 // original size), scrolls, rotates and flips, zooms to a rectangle drawn with the mouse, draws
-// highlight rectangles (search hits, booking marks) over the page, runs the image clean-ups the
-// GdPicture stand-in offers and saves the changed page back to its file.
+// highlight rectangles (search hits, booking marks) over the page, runs the image edits of the
+// viewer menus (clean-ups, brightness/contrast/gamma, colour reduction, halftone, ...) through the
+// GdPicture stand-in, shows bitonal pages as the user prefers and saves the changed page back to
+// its file.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -44,6 +46,13 @@ namespace ImageViewerControl
         // highlight rectangles in page pixels
         class Highlight { public Rectangle Area; public Color Color; public bool Fill; public string Tag; }
         readonly List<Highlight> _highlights = new List<Highlight>();
+
+        // colour reduction settings (ColorResolution) and how bitonal pages are shown
+        enum BitonalView { Normal, ScaleToGray, FavorBlack }
+        Color[] _palette = GdPictureImaging.FixedPalette();
+        bool _orderedDither;
+        BitonalView _bitonalView = BitonalView.ScaleToGray;
+        Bitmap _favorBlackView;
 
         // rectangle drawn with the mouse while the zoom-rectangle tool is active (viewer pixels)
         bool _zoomRectTool, _drawingRect;
@@ -239,6 +248,7 @@ namespace ImageViewerControl
                 return;
             }
             _docTab.Selected = true;
+            ApplyBitonalView();
         }
 
         static bool IsTextExt(string ext) =>
@@ -407,6 +417,13 @@ namespace ImageViewerControl
         {
             if (_viewer.IsDocumentLoaded)
             {
+                int px1 = 0, py1 = 0, px2 = 0, py2 = 0;
+                _viewer.CoordDocumentToViewer(0, 0, ref px1, ref py1);
+                _viewer.CoordDocumentToViewer(_viewer.PageWidth, _viewer.PageHeight, ref px2, ref py2);
+                Rectangle pageRect = Rectangle.FromLTRB(px1, py1, px2, py2);
+                Bitmap favorBlack = FavorBlackView(pageRect);
+                if (favorBlack != null)
+                    e.Graphics.DrawImageUnscaled(favorBlack, pageRect.Location);
                 foreach (Highlight h in _highlights)
                 {
                     int x1 = 0, y1 = 0, x2 = 0, y2 = 0;
@@ -449,6 +466,7 @@ namespace ImageViewerControl
             if (edit(_viewer.Imaging, _viewer.GetNativeImage()) != GdPictureStatus.OK)
                 return ImageViewerResult.Failed;
             _highlights.Clear();
+            ApplyBitonalView();
             _viewer.ZoomMode = _viewer.ZoomMode;  // new page size: scale and scroll again
             _viewer.Redraw();
             IsDirty = true;
@@ -484,26 +502,174 @@ namespace ImageViewerControl
                 System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic), true);
         }
 
-        // The following edits need image filters the GdPicture stand-in has no engine for; they
-        // leave the page unchanged.
-        public void HistrogrammEqualize() { }
-        public void ImageShear() { }
-        public void InvertedText() { }
-        public void HolePunch() { }
-        public void SetDitheringOrdered() { }
-        public void SetPaletteFixed() { }
-        public void SetPaletteNetscape() { }
-        public void PrefHalftone() { }
-        public void PrefBitnormal() { }
-        public void PrefBitScaleGray() { }
-        public void PrefBitfavor() { }
-        public void ColorResolution() { }
-        public void Brightness() { }
-        public void Gamma() { }
-        public void Contrast() { }
-        public void Convert12Bit() { }
-        public void Convert16Bit() { }
-        public void IntensityDetect() { }
+        /// <summary>Spreads the grey values of the page evenly over the full range.</summary>
+        public void HistrogrammEqualize() { Edit((img, id) => img.FxHistogramEqualize(id), false); }
+
+        /// <summary>Shears the page horizontally by an angle the user enters.</summary>
+        public void ImageShear()
+        {
+            int[] v = AskValues("Scheren", new[] { "Winkel (Grad)" }, -45, 45, new[] { 10 });
+            if (v != null)
+                ImageShear(v[0]);
+        }
+
+        public ImageViewerResult ImageShear(float angle) => Edit((img, id) => img.Shear(id, angle), true);
+
+        /// <summary>Turns white text on black areas into black text on white.</summary>
+        public void InvertedText() { Edit((img, id) => img.FxRemoveInvertedText(id), false); }
+
+        /// <summary>Removes punched holes at the page edges.</summary>
+        public void HolePunch() { Edit((img, id) => img.RemoveHolePunch(id), false); }
+
+        /// <summary>The colour reduction (ColorResolution) dithers with an ordered pattern.</summary>
+        public void SetDitheringOrdered() { _orderedDither = true; }
+
+        /// <summary>The colour reduction uses the fixed 256-colour palette.</summary>
+        public void SetPaletteFixed() { _palette = GdPictureImaging.FixedPalette(); }
+
+        /// <summary>The colour reduction uses the 216-colour web (Netscape) palette.</summary>
+        public void SetPaletteNetscape() { _palette = GdPictureImaging.NetscapePalette(); }
+
+        /// <summary>Makes the page a bitonal halftone.</summary>
+        public void PrefHalftone() { Edit((img, id) => img.FxHalftone(id), false); }
+
+        /// <summary>Bitonal pages are shown pixel by pixel when scaled.</summary>
+        public void PrefBitnormal() { SetBitonalView(BitonalView.Normal); }
+
+        /// <summary>Bitonal pages are shown in grey when scaled down, so thin lines stay visible as grey.</summary>
+        public void PrefBitScaleGray() { SetBitonalView(BitonalView.ScaleToGray); }
+
+        /// <summary>Bitonal pages keep every black pixel when scaled down.</summary>
+        public void PrefBitfavor() { SetBitonalView(BitonalView.FavorBlack); }
+
+        /// <summary>Reduces the page to the chosen palette (SetPaletteFixed/SetPaletteNetscape), dithered as chosen.</summary>
+        public void ColorResolution() { Edit((img, id) => img.ConvertToPalette(id, _palette, _orderedDither), false); }
+
+        /// <summary>Brightens or darkens the page by a percentage the user enters.</summary>
+        public void Brightness()
+        {
+            int[] v = AskValues("Helligkeit", new[] { "Helligkeit (%)" }, -100, 100, new[] { 20 });
+            if (v != null)
+                Brightness(v[0]);
+        }
+
+        public ImageViewerResult Brightness(int percent) => Edit((img, id) => img.SetBrightness(id, percent), false);
+
+        /// <summary>Gamma correction with a value the user enters (hundredths: 100 leaves the page).</summary>
+        public void Gamma()
+        {
+            int[] v = AskValues("Gamma", new[] { "Gamma (1/100)" }, 10, 500, new[] { 150 });
+            if (v != null)
+                Gamma(v[0]);
+        }
+
+        public ImageViewerResult Gamma(int gammaHundredths) => Edit((img, id) => img.SetGammaCorrection(id, gammaHundredths), false);
+
+        /// <summary>Raises or lowers the contrast by a percentage the user enters.</summary>
+        public void Contrast()
+        {
+            int[] v = AskValues("Kontrast", new[] { "Kontrast (%)" }, -100, 100, new[] { 20 });
+            if (v != null)
+                Contrast(v[0]);
+        }
+
+        public ImageViewerResult Contrast(int percent) => Edit((img, id) => img.SetContrast(id, percent), false);
+
+        /// <summary>12-bit colour (16 steps per channel).</summary>
+        public void Convert12Bit() { Edit((img, id) => img.ConvertTo12BppRGB(id), false); }
+
+        /// <summary>16-bit colour (RGB 5-6-5).</summary>
+        public void Convert16Bit() { Edit((img, id) => img.ConvertTo16BppRGB565(id), false); }
+
+        /// <summary>Marks the pixels of a brightness range the user enters black, all others white.</summary>
+        public void IntensityDetect()
+        {
+            int[] v = AskValues("Intensität erkennen", new[] { "von", "bis" }, 0, 255, new[] { 0, 127 });
+            if (v != null)
+                IntensityDetect(v[0], v[1]);
+        }
+
+        public ImageViewerResult IntensityDetect(int low, int high) => Edit((img, id) => img.FxIntensityDetect(id, low, high), false);
+
+        /// <summary>A small dialog with one number field per label; null when cancelled.</summary>
+        int[] AskValues(string title, string[] labels, int min, int max, int[] defaults)
+        {
+            using (Form dlg = new Form { Text = title, FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false,
+                StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(260, 40 + 30 * labels.Length) })
+            {
+                NumericUpDown[] fields = new NumericUpDown[labels.Length];
+                for (int i = 0; i < labels.Length; i++)
+                {
+                    dlg.Controls.Add(new Label { Text = labels[i], Location = new Point(10, 12 + 30 * i), AutoSize = true });
+                    fields[i] = new NumericUpDown { Minimum = min, Maximum = max, Value = defaults[i], Location = new Point(130, 10 + 30 * i), Width = 110 };
+                    dlg.Controls.Add(fields[i]);
+                }
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(80, 10 + 30 * labels.Length) };
+                Button cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(165, 10 + 30 * labels.Length) };
+                dlg.Controls.Add(ok);
+                dlg.Controls.Add(cancel);
+                dlg.AcceptButton = ok;
+                dlg.CancelButton = cancel;
+                return dlg.ShowDialog(this) == DialogResult.OK ? fields.Select(f => (int)f.Value).ToArray() : null;
+            }
+        }
+
+        void SetBitonalView(BitonalView view)
+        {
+            _bitonalView = view;
+            ApplyBitonalView();
+        }
+
+        /// <summary>Shows a bitonal page as the bitonal preference says (pixel by pixel, or smoothed to grey).</summary>
+        void ApplyBitonalView()
+        {
+            bool bitonal = _viewer.IsDocumentLoaded && _viewer.Imaging.GetBitDepth(_viewer.GetNativeImage()) == 1;
+            _viewer.DisplayQuality = bitonal && _bitonalView != BitonalView.ScaleToGray ? DisplayQuality.DisplayQualityLow : DisplayQuality.DisplayQualityBicubicHQ;
+            _favorBlackView?.Dispose();
+            _favorBlackView = null;
+            _viewer.Invalidate();
+        }
+
+        /// <summary>
+        /// The bitonal page scaled down to the view so that a view pixel is black when any page pixel
+        /// it covers is black (the "favour black" preference); null when it does not apply.
+        /// </summary>
+        Bitmap FavorBlackView(Rectangle pageRect)
+        {
+            int id = _viewer.GetNativeImage();
+            int pw = _viewer.PageWidth, ph = _viewer.PageHeight;
+            if (_bitonalView != BitonalView.FavorBlack || id == 0 || pageRect.Width <= 0 || pageRect.Height <= 0
+                || pageRect.Width >= pw || _viewer.Imaging.GetBitDepth(id) != 1)
+                return null;
+            if (_favorBlackView != null && _favorBlackView.Size == pageRect.Size)
+                return _favorBlackView;
+            _favorBlackView?.Dispose();
+            int tw = pageRect.Width, th = pageRect.Height;
+            bool[] black = new bool[tw * th];
+            using (Bitmap page = new Bitmap(pw, ph, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            {
+                using (Graphics g = Graphics.FromImage(page))
+                    _viewer.Imaging.DrawGdPictureImage(id, g, new Rectangle(0, 0, pw, ph), System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor);
+                System.Drawing.Imaging.BitmapData d = page.LockBits(new Rectangle(0, 0, pw, ph), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                int[] row = new int[pw];
+                for (int y = 0; y < ph; y++)
+                {
+                    System.Runtime.InteropServices.Marshal.Copy(IntPtr.Add(d.Scan0, y * d.Stride), row, 0, pw);
+                    int ty = Math.Min(th - 1, (int)((long)y * th / ph));
+                    for (int x = 0; x < pw; x++)
+                        if ((row[x] & 0xff) < 128)
+                            black[ty * tw + Math.Min(tw - 1, (int)((long)x * tw / pw))] = true;
+                }
+                page.UnlockBits(d);
+            }
+            _favorBlackView = new Bitmap(tw, th);
+            using (Graphics g = Graphics.FromImage(_favorBlackView))
+                g.Clear(Color.White);
+            for (int i = 0; i < black.Length; i++)
+                if (black[i])
+                    _favorBlackView.SetPixel(i % tw, i / tw, Color.Black);
+            return _favorBlackView;
+        }
 
         #endregion
 
@@ -560,7 +726,10 @@ namespace ImageViewerControl
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 _findDialog?.Dispose();
+                _favorBlackView?.Dispose();
+            }
             base.Dispose(disposing);
         }
     }
