@@ -32,8 +32,8 @@ namespace DocumentViewer
             {
                 switch (modul)
                 {
-                    case UniarchModul.UNIDES: std = userContext.Data.UnidesSTD; break;
-                    case UniarchModul.UNICAP: std = userContext.Data.UnicapSTD; break;
+                    case UniarchModul.UD: std = userContext.Data.UnidesSTD; break;
+                    case UniarchModul.UC: std = userContext.Data.UnicapSTD; break;
                     case UniarchModul.HVE: std = userContext.Data.HVExternSTD; break;
                     default: std = userContext.Data.UAViewSTD; break;
                 }

@@ -446,11 +446,11 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 
 		private void DocumentControl1_OnTabMoved(object sender, ImageViewerTabMovedEventArgs e)
 		{
-			if (base.Context.Modul == UniarchModul.UNIDES)
+			if (base.Context.Modul == UniarchModul.UD)
 			{
 				base.Context.UserContext.Data.ANNDOCVIEWER_TAB_ORDER_UD = string.Join(";", e.TabKeys);
 			}
-			else if (base.Context.Modul == UniarchModul.UNICAP)
+			else if (base.Context.Modul == UniarchModul.UC)
 			{
 				base.Context.UserContext.Data.ANNDOCVIEWER_TAB_ORDER_UC = string.Join(";", e.TabKeys);
 			}
@@ -1176,7 +1176,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
             {
                 ZUGPFeRDIndex zugferdIndex = new ZUGPFeRDIndex(base.Context.SystemContext.Data.GetBaseSystemContext(), page_union.Data.HEFT_ID);
                 XRechnungViewSetting xRechnungSetting = null;
-                if (base.Context.Modul == UniarchModul.UNIDES && ((IExtendedDocIndex)zugferdIndex).Load())
+                if (base.Context.Modul == UniarchModul.UD && ((IExtendedDocIndex)zugferdIndex).Load())
                 {
                     ZUGPFeRDIndexInfo zugferdInfo = zugferdIndex.GetInfoData();
                     if (!string.IsNullOrWhiteSpace(zugferdInfo.XMLData))
@@ -1222,10 +1222,10 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
             _UaAnnoTextHighlighter.DeleteHighlightedText();
             switch (base.Context.Modul)
             {
-                case UniarchModul.UNIDES:
+                case UniarchModul.UD:
                     this.BitonalFilter = (Dralalio.Common.Bitonal)base.Context.UserContext.Data.UnidesBITONAL;
                     break;
-                case UniarchModul.UNICAP:
+                case UniarchModul.UC:
                     this.BitonalFilter = (Dralalio.Common.Bitonal)base.Context.UserContext.Data.UnicapBITONAL;
                     break;
                 case UniarchModul.UAVIEW:
@@ -1257,11 +1257,11 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                 _UaAnnoTextHighlighter.RedrawAllHighlights();
             }
             _UaAnnoTextHighlighter.Clear();
-            if (base.Context.Modul == UniarchModul.UNIDES)
+            if (base.Context.Modul == UniarchModul.UD)
             {
                 this.documentControl1.OrderTabsByTabOrderString(base.Context.UserContext.Data.ANNDOCVIEWER_TAB_ORDER_UD);
             }
-            else if (base.Context.Modul == UniarchModul.UNICAP)
+            else if (base.Context.Modul == UniarchModul.UC)
             {
                 this.documentControl1.OrderTabsByTabOrderString(base.Context.UserContext.Data.ANNDOCVIEWER_TAB_ORDER_UC);
             }
