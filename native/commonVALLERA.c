@@ -70,6 +70,9 @@ int BuildDSN(char *out, int len)
     return (int)strlen(g.dsn);
 }
 
+/* The signed-in user's code, for the archive store (archive.c). */
+const char *cvUserKuerzel(void) { return g.user_kuerzel ? g.user_kuerzel : ""; }
+
 /* The caller's marshaller frees the returned string, so it is a fresh copy. */
 char *getTMP(void)
 {

@@ -533,7 +533,7 @@ namespace Dralalio.Common
                 // Uses the same scheme as the annotation path, with "thmb" and the lower-cased
                 // format name as extension. Example: "D:\Archiv\_ocrin\seite1.tif" with Bmp gives
                 // "D:\Archiv\thmb\seite1.bmp".
-                string path = Path.GetDirectoryName(strDokFile).Replace("_ocrin", "thmb") + @"\" + Path.ChangeExtension(filename, thumbImageFormat.ToString().ToLower());
+                string path = Path.Combine(Path.GetDirectoryName(strDokFile).Replace("_ocrin", "thmb"), Path.ChangeExtension(filename, thumbImageFormat.ToString().ToLower()));
                 // Der Thumbnail-Ordner muss auch existieren, sonst wird das Image nicht gespeichert.
                 if (!Directory.Exists(System.IO.Path.GetDirectoryName(path)))
                 {
@@ -671,7 +671,7 @@ namespace Dralalio.Common
                         string filename = Path.GetFileName(strDokFile);
                         // Thumbnails here are always bitmaps in the thmb directory. That directory
                         // is not created here, so it must exist before Save.
-                        string path = Path.GetDirectoryName(strDokFile).Replace("_ocrin", "thmb") + @"\" + Path.ChangeExtension(filename, "bmp");
+                        string path = Path.Combine(Path.GetDirectoryName(strDokFile).Replace("_ocrin", "thmb"), Path.ChangeExtension(filename, "bmp"));
                         // Thumbnail der Datei auf dem Server ablegen
                         img.Save(path, System.Drawing.Imaging.ImageFormat.Bmp);
                         pu.fThumbFile.strPath = path;
