@@ -315,9 +315,11 @@ int db_end(db_t *db, int commit)
 SQLHSTMT db_exec(db_t *db, const char *sql, int n, const char **params)
 {
     SQLHSTMT st;
-    SQLLEN ind[64];
-    if (n > 64 || !SQL_SUCCEEDED(SQLAllocHandle(SQL_HANDLE_STMT, db->dbc, &st)))
+    SQLLEN *ind = calloc(n > 0 ? (size_t)n : 1, sizeof *ind);
+    if (!ind || !SQL_SUCCEEDED(SQLAllocHandle(SQL_HANDLE_STMT, db->dbc, &st))) {
+        free(ind);
         return NULL;
+    }
     if (!SQL_SUCCEEDED(SQLPrepare(st, (SQLCHAR *)sql, SQL_NTS)))
         goto fail;
     for (int i = 0; i < n; i++) {
@@ -329,10 +331,13 @@ SQLHSTMT db_exec(db_t *db, const char *sql, int n, const char **params)
             goto fail;
     }
     SQLRETURN r = SQLExecute(st);
-    if (SQL_SUCCEEDED(r) || r == SQL_NO_DATA)
+    if (SQL_SUCCEEDED(r) || r == SQL_NO_DATA) {
+        free(ind);
         return st;
+    }
 fail:
     SQLFreeHandle(SQL_HANDLE_STMT, st);
+    free(ind);
     return NULL;
 }
 
@@ -836,9 +841,10 @@ static int archive(int64_t h, const char *docUID, const char *parentUID, char *s
     sb_str(&vt, ":::FT_V1:::");
 
     sb_t sql = {0}, marks = {0};
-    const char *vals[64];
-    char *owned[64];
+    const char **vals = calloc((size_t)ncols + 11, sizeof *vals);
+    char **owned = calloc((size_t)ncols + 1, sizeof *owned);
     int nv = 0, no = 0;
+    if (!vals || !owned) { free(vals); free(owned); free(cols); free(vt.s); goto rollback; }
     const char *sysnames[] = { "UID_THIS", "UID_HEFT", "UID_BASE", "UID_PARENT", "CHILD_COUNT", "ARO", "A_NAME",
                                "A_DATUM", "A_ZEIT", "SYS_USER", "VOLLTEXT" };
     const char *sysvals[] = { uid, heft, base, *parent ? parent : NULL, "0", f->aro, name, datum, zeit,
@@ -850,7 +856,7 @@ static int archive(int64_t h, const char *docUID, const char *parentUID, char *s
         sb_str(&marks, i ? ", ?" : "?");
         vals[nv++] = sysvals[i];
     }
-    for (int i = 0; i < ncols && nv < 64; i++) {
+    for (int i = 0; i < ncols; i++) {
         if (system_column(cols[i].name)) continue;
         const char *v = field_value(f, cols[i].name);
         if (!v) continue;
@@ -865,6 +871,7 @@ static int archive(int64_t h, const char *docUID, const char *parentUID, char *s
     sb_str(&sql, ")");
     int r = db_run(&db, sql.s, nv, vals);
     for (int i = 0; i < no; i++) free(owned[i]);
+    free(vals); free(owned);
     free(sql.s); free(marks.s); free(vt.s); free(cols);
     if (r != 0) goto rollback;
     if (*parent) {

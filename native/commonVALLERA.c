@@ -14,7 +14,9 @@
  * accepted (CheckFactoryID returns -1, which its callers turn into FACTORY_ID_ERROR /
  * INVALID_FACTORY_ID), no activation key is valid (ICCheck returns 0, LicMan accepts only 1),
  * and no installation PID is given out (GetPID leaves the buffer empty and returns -1).
- * Strings arrive as UTF-8 (Mono's default marshalling). */
+ * Strings arrive as UTF-8 (Mono's default marshalling).
+ * The archive functions of the library (arc*, v0*, ChecksumMD5File, ...) are in archive.c and
+ * arcpdf.c. */
 #include <stdlib.h>
 #include <string.h>
 
