@@ -33,13 +33,12 @@ namespace Archive.Tests
             _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional);
             _arc = new Dralalio.Common.Archive(_sc, _uc);
             Directory.CreateDirectory(_dir);
-            // the shipped archive: a folder SU may write to, with an index field
+            // the shipped archive: a folder SU may write to, with a text index field (ART 4)
             using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
             {
                 con.Open();
                 var cmd = new OdbcCommand("SELECT o.ARO, f.NAME FROM ORDNER o INNER JOIN V_BENUTZERRECHTE r ON (r.ARO = o.ARO AND r.KUERZEL = 'SU' AND r.SCHREIBEN = 'J')" +
-                                          " INNER JOIN FELDER f ON f.ARO = o.ARO WHERE o.ANAME <> 'SYSTEM'" +
-                                          " AND UPPER(f.NAME) NOT IN ('A_NAME', 'A_DATUM', 'A_ZEIT', 'VOLLTEXT') ORDER BY o.ARO, f.NAME", con);
+                                          " INNER JOIN FELDER f ON f.ARO = o.ARO WHERE o.ANAME <> 'SYSTEM' AND f.ART = 4 ORDER BY o.ARO, f.NAME", con);
                 using (var rd = cmd.ExecuteReader())
                 {
                     Assert.True(rd.Read(), "no folder with write right and index field");
@@ -89,7 +88,7 @@ namespace Archive.Tests
         List<string> Find(string value)
         {
             var hits = new SuchTabTyped(new[] { new FelderbeschrBase("UID_THIS", 0) },
-                new[] { Tuple.Create(new FelderbeschrBase(_field, 0), value) }, 100, false, _uc, true);
+                new[] { Tuple.Create(new FelderbeschrBase(_field, 4), value) }, 100, false, _uc, true);
             return hits.Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToList();
         }
 
