@@ -1075,3 +1075,86 @@ CREATE TABLE IF NOT EXISTS SYS_DOKUMENTE (
   KEY idx_SYS_DOKUMENTE_SEG (SEG),
   KEY IDX_DATEINAME (DATEINAME)
 );
+
+-- Archive store (issue 20): what archiving and fetching through Archive (047) read besides the
+-- tables above. Archiving checks the locks of the document's versions (ArcDocLock.GetLockState:
+-- V_DOC_LOCKS over SYS_ARC_DOC_LOCKS, CL1_UID_Updater.33); fetching loads the external index
+-- values (ExternDocIndex: SYS_EXT_DOC_INDEX); the archive search (SuchTabTyped) joins the DMS
+-- history (SYS_DMS_HISTORY) and the filed workflows (SYS_WF_ARC, with the columns
+-- CWFInstanceInfo writes).
+CREATE TABLE IF NOT EXISTS SYS_ARC_DOC_LOCKS (
+  DOC_UID                      VARCHAR(64) NOT NULL,
+  KUERZEL                      VARCHAR(12) NOT NULL,
+  LOCK_MODE                    INT NOT NULL,
+  CHECK_OUT_PATH               VARCHAR(255) NOT NULL,
+  LOCK_TIME                    DATETIME NOT NULL,
+  PRIMARY KEY (DOC_UID, KUERZEL)
+);
+
+CREATE OR REPLACE VIEW V_ASSOCIATED_DOC_LOCKS AS
+SELECT CURRENT_DOC.UID_THIS AS DOC_UID, LOCKED_DOCS.DOC_UID AS LOCKED_DOC_UID,
+       LOCKED_DOCS.LOCK_MODE AS LOCKED_DOC_LOCK_MODE, LOCKED_DOCS.KUERZEL AS LOCKED_DOC_KUERZEL,
+       LOCKED_DOCS.CHECK_OUT_PATH AS LOCKED_DOC_CHECK_OUT_PATH, LOCKED_DOCS.LOCK_TIME AS LOCKED_DOC_LOCK_TIME
+  FROM SYS_SUCHTAB AS CURRENT_DOC
+  INNER JOIN SYS_SUCHTAB AS BASE_DOCS ON (CURRENT_DOC.UID_BASE = BASE_DOCS.UID_BASE)
+  INNER JOIN SYS_ARC_DOC_LOCKS AS LOCKED_DOCS ON (BASE_DOCS.UID_THIS = LOCKED_DOCS.DOC_UID);
+
+CREATE OR REPLACE VIEW V_DOC_LOCKS AS
+SELECT * FROM V_ASSOCIATED_DOC_LOCKS
+ WHERE DOC_UID = LOCKED_DOC_UID OR LOCKED_DOC_LOCK_MODE = 2 OR LOCKED_DOC_LOCK_MODE = 3;
+
+CREATE TABLE IF NOT EXISTS SYS_EXT_DOC_INDEX (
+  DOC_UID                      VARCHAR(64) NOT NULL,
+  SOURCE                       VARCHAR(255) NOT NULL,
+  NAME                         VARCHAR(255) NOT NULL,
+  VALUE                        VARCHAR(2000) NULL,
+  KEY (DOC_UID, SOURCE)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_DMS_HISTORY (
+  GUID                         VARCHAR(64) NOT NULL,
+  WF_ID                        VARCHAR(64) NULL,
+  DOC_ID                       VARCHAR(64) NULL,
+  KUERZEL                      VARCHAR(64) NULL,
+  TIME_STEMP                   DATETIME NULL,
+  ANMERKUNG                    TEXT NULL,
+  ENTRYTYPE                    INT NOT NULL DEFAULT 1,
+  USERINFO                     VARCHAR(255) NULL,
+  WF_PROCESSTYPE               INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (GUID),
+  KEY (WF_ID),
+  KEY (DOC_ID)
+);
+
+CREATE TABLE IF NOT EXISTS SYS_WF_ARC (
+  ID                           VARCHAR(64) NOT NULL,
+  WF_INSTANCEID                VARCHAR(64) NULL,
+  MANDNR                       INT NULL,
+  KANZLEI                      INT NULL,
+  BETRIEBNR                    INT NULL,
+  DOC_ID                       VARCHAR(64) NULL,
+  DOC_ARCHIVID                 VARCHAR(64) NULL,
+  COMPANYID                    VARCHAR(64) NULL,
+  WFMODUL                      INT NULL,
+  ZIELARO                      VARCHAR(255) NULL,
+  EXECUTIONSTATE               INT NULL,
+  INFO                         TEXT NULL,
+  ABSENDER                     VARCHAR(64) NULL,
+  AN                           VARCHAR(255) NULL,
+  EMPFAENGERART                INT NULL,
+  ERSTELLT                     DATETIME NULL,
+  BETREFF                      VARCHAR(255) NULL,
+  SERVERTYP                    INT NULL,
+  WFCOMPLETEDSTATUS            INT NULL,
+  WF_ID                        VARCHAR(64) NULL,
+  SOURCEMODUL                  INT NULL,
+  VOLLTEXT                     MEDIUMTEXT NULL,
+  WF_BEGIN_ARCHIVID            VARCHAR(64) NULL,
+  WF_END_ARCHIVID              VARCHAR(64) NULL,
+  ABHOLER                      VARCHAR(64) NULL,
+  ABGEHOLT_AM                  DATETIME NULL,
+  WF_BASE_ID                   VARCHAR(64) NULL,
+  PRIMARY KEY (ID),
+  KEY (DOC_ID),
+  KEY (DOC_ARCHIVID)
+);
