@@ -14,7 +14,9 @@
  * accepted (CheckFactoryID returns -1, which its callers turn into FACTORY_ID_ERROR /
  * INVALID_FACTORY_ID), no activation key is valid (ICCheck returns 0, LicMan accepts only 1),
  * and no installation PID is given out (GetPID leaves the buffer empty and returns -1).
- * Strings arrive as UTF-8 (Mono's default marshalling). */
+ * Strings arrive as UTF-8 (Mono's default marshalling).
+ * The archive functions of the library (arc*, v0*, ChecksumMD5File, ...) are in archive.c and
+ * arcpdf.c. */
 #include <stdlib.h>
 #include <string.h>
 
@@ -69,6 +71,9 @@ int BuildDSN(char *out, int len)
     strcpy(out, g.dsn);
     return (int)strlen(g.dsn);
 }
+
+/* The signed-in user's code, for the archive store (archive.c). */
+const char *cvUserKuerzel(void) { return g.user_kuerzel ? g.user_kuerzel : ""; }
 
 /* The caller's marshaller frees the returned string, so it is a fresh copy. */
 char *getTMP(void)
