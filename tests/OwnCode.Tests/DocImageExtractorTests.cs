@@ -37,7 +37,6 @@ namespace OwnCode.Tests
         static void DrawTriangle(Graphics g, Bitmap page, PointF[] src, PointF[] dst)
         {
             using (GraphicsPath clip = new GraphicsPath())
-            using (Matrix m = new Matrix(new RectangleF(0, 0, 1, 1), new[] { new PointF(0, 0), new PointF(1, 0), new PointF(0, 1) }))
             {
                 clip.AddPolygon(dst);
                 g.SetClip(clip);
