@@ -52,7 +52,7 @@ namespace OwnCode.Tests
             manager.Add(stack, true);
             CFolder folder = new CFolder("", "Mappe", stack.Guid, 0, stack);
             Dictionary<string, long> docs = new Dictionary<string, long>();
-            List<string> pages = new List<string>();
+            List<CFileItem> texts = new List<CFileItem>();
             using (OdbcConnection con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
             {
                 con.Open();
@@ -68,7 +68,6 @@ namespace OwnCode.Tests
                         {
                             string heft = Guid.NewGuid().ToString("N").ToUpper(), page = Guid.NewGuid().ToString("N").ToUpper();
                             docs.Add(heft, creditor);
-                            pages.Add(page);
                             // index and booking on the creditor, saved as the entry mask saves them
                             UDDocIndex booking = new UDDocIndex(sc);
                             booking.SetIndexField("Konto", creditor.ToString());
@@ -77,7 +76,8 @@ namespace OwnCode.Tests
                             // the page with its stored OCR text
                             string ocr = Path.Combine(Path.GetTempPath(), page + ".txt");
                             File.WriteAllText(ocr, Invoice(creditor, i) + ":::::~~~~~S2D~~~~~:::::");
-                            Assert.NotNull(CFileItem.AddNew(ctx, page, new FileInfo(ocr), DOK_ART.OCRIN, "SU"));
+                            texts.Add(CFileItem.AddNew(ctx, page, new FileInfo(ocr), DOK_ART.OCRIN, "SU"));
+                            Assert.NotNull(texts[texts.Count - 1]);
                             File.Delete(ocr);
                             CCapUDDocument doc = new CCapUDDocument(heft, "Rechnung", folder, UniarchModul.UD, docs.Count);
                             folder.AddDocument(doc, -1);
@@ -117,8 +117,8 @@ namespace OwnCode.Tests
                     Sql(con, "DELETE FROM LIEFERANTEN WHERE MANDNR = 1 AND NR IN (70001, 70002)");
                     foreach (string heft in docs.Keys)
                         UDDocIndex.Delete(heft, sc, con);
-                    foreach (string page in pages)
-                        Sql(con, "DELETE FROM SYS_DMS_DOC WHERE PAGE_ID = ?", page);
+                    foreach (CFileItem text in texts.Where(t => t != null))
+                        text.Delete(con);
                     Sql(con, "DELETE FROM SYS_MAPPEN WHERE ID = ?", folder.Guid);
                 }
             }
