@@ -3222,3 +3222,8 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
   PRIMARY KEY (ESCALATIONID)
 );
 
+
+-- Job server (011): the job store enters a job (DBJobStore.AddJob) without TRYCOUNT and SOURCEMODUL
+-- and reads both back as numbers (GetJobInfoObject: retry count, source module of a job-server job),
+-- so a new job starts with 0 in both.
+ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0, MODIFY SOURCEMODUL INT NOT NULL DEFAULT 0;
