@@ -33,6 +33,10 @@ namespace JobServer
         protected override void OnStart(string[] args)
         {
             CSystemContext sysContext = new CSystemContext(false);
+            // On a first start the host enters the server's row and names it in JobServer.config
+            // (UAServiceHost.InitServerInfo); the service reads that configuration when it is
+            // made, so a host is set up once before it.
+            new UAServiceHost(typeof(ServiceUA), sysContext).Abort();
             _service = new ServiceUA();
             _host = new UAServiceHost(_service, sysContext);
             _host.Open();

@@ -335,6 +335,26 @@ namespace Services.Tests
             Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'rechnung.pdf'", pageId));
         }
 
+        // A file of 20 MB or more goes in chunks of 2 MB, which the server puts together and
+        // checks against the MD5 sent first.
+        [Fact]
+        public void LargeFileOfAContainerPageGoesInChunks()
+        {
+            string file = Path.Combine(_js.Dir, "scan.tif");
+            var data = new byte[21 * 1024 * 1024 + 17];
+            new Random(7).NextBytes(data);
+            File.WriteAllBytes(file, data);
+            JobManager jm = new JobManager(Db);
+            var jobby = JobManager.GetJobDataObject(1, 0, 0, "SU", new UA_Adressat { Name = "SU", Art = ADRESSAT_ART.Person },
+                Guid.NewGuid().ToString("N"), "\\Allgemein\\Ablage.dll", "Scan", _js.Sys, UniarchModul.UniDocs);
+            string pageId = jm.AddPage(jm.BuildDocumentContainer(jobby), 1);
+
+            BoolResult res = jm.AddFileItem(pageId, DOK_ART.Original, new FileInfo(file), "scan.tif", "SU");
+
+            Assert.True(res.Result, res.Error == null ? "" : res.Error.ErrorMsg);
+            Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'scan.tif'", pageId));
+        }
+
         static string Md5(string file)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
