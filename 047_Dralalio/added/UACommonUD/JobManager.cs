@@ -428,6 +428,7 @@ namespace Dralalio
             BoolResult ret;
             using (OdbcConnection con = new OdbcConnection(baseContext.ConContext.ConnStrUD))
             {
+                con.Open();
                 ret = DownloadableContentLib.ResetUnseenFlagsForUser(sKuerzel, con);
             }
             foreach (ServerInfo server in GetJobServers(baseContext))
