@@ -24,6 +24,10 @@ def read_pending(path):
     return (re.findall(r'<(\w+) Remove="([^"]+)"', m.group(1)) if m else []) + \
         (re.findall(r'<(\w+)>([^<]*)</\w+>', p.group(1)) if p else [])
 
+def framework_identity(stub):
+    p = os.path.join(ROOT, 'stubs', stub, stub + '.csproj')
+    return os.path.exists(p) and '<PublicSign>true</PublicSign>' in open(p).read()
+
 def write(a, pending=None):
     path = proj_path(a)
     if pending is None:
@@ -57,7 +61,11 @@ def write(a, pending=None):
     for stub, users in L['stubs'].items():
         if nos & set(users):
             p = 'stubs/%s/%s.csproj' % (stub, stub)
-            refs.append('    <ProjectReference Include="%s" Condition="Exists(\'$(MSBuildThisFileDirectory)%s\') And \'$(NoStubs)\' != \'true\'" />' % (rel(path, p), rel(path, p)))
+            # A stand-in that carries a framework assembly's identity (public-signed with the
+            # framework's key) is not compiled against (the framework's reference assembly is);
+            # it is copied beside the program, which loads it.
+            extra = ' ReferenceOutputAssembly="false" OutputItemType="Content" CopyToOutputDirectory="PreserveNewest"' if framework_identity(stub) else ''
+            refs.append('    <ProjectReference Include="%s" Condition="Exists(\'$(MSBuildThisFileDirectory)%s\') And \'$(NoStubs)\' != \'true\'"%s />' % (rel(path, p), rel(path, p), extra))
     for pkg, ver, users in L['packages']:
         if nos & set(users):
             refs.append('    <PackageReference Include="%s" Version="%s" />' % (pkg, ver))
