@@ -834,7 +834,8 @@ namespace System.Activities.Runtime
                 var s = new InstanceSnapshot();
                 s.NextInstance = nextInstance;
                 s.NextBookmark = nextBookmark;
-                s.RecordNumber = recordNumber;
+                // Room for the records of the save itself (persisted, unloaded), which follow it.
+                s.RecordNumber = recordNumber + 2;
                 if (root != null)
                     SaveTree(root, s);
                 foreach (BookmarkEntry e in bookmarks.Values)

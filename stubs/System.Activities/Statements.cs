@@ -99,6 +99,7 @@ namespace System.Activities.Statements
         internal abstract IEnumerable<FlowNode> Successors { get; }
     }
 
+    [ContentProperty("Action")]
     public sealed class FlowStep : FlowNode
     {
         public FlowStep() { }

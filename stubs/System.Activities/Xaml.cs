@@ -1,18 +1,23 @@
 // Stand-in for System.Activities.XamlIntegration.ActivityXamlServices: builds the workflow from
-// the XAML node stream of Mono's XamlXmlReader. Mono's own XAML object writer cannot be used (it
-// fails on every ActivityLib type, whose designer attributes name WPF types Mono lacks), so the
-// objects are made here: the root <Activity x:Class> with its x:Members becomes a DynamicActivity
-// (or, for CreateBuilderReader, an ActivityBuilder), elements become objects of their CLR types,
-// attribute text is turned into argument expressions ("[...]" is Visual Basic) or values,
-// x:Name/x:Reference are joined, and the designer's view state (attached members such as
-// sap:VirtualizedContainerService.HintSize) is left out.
+// the XAML the suite loads. Mono's XAML stack is not used for it: its object writer fails on every
+// ActivityLib type (their designer attributes name WPF types Mono lacks) and its reader stops at
+// the designer's <mva:VisualBasic.Settings> text. The XAML is read here as XML (from the
+// XamlXmlReader the caller made, or the file it names): the root <Activity x:Class> with its
+// x:Members becomes a DynamicActivity (or, for CreateBuilderReader, an ActivityBuilder), elements
+// become objects of their CLR types (clr-namespace types from their assemblies, the activities
+// namespace from this assembly), attribute text becomes argument expressions ("[...]" is Visual
+// Basic) or values, x:Name/x:Reference are joined, and what mc:Ignorable marks and the designer's
+// attached members (view state, hint sizes) are left out.
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Markup;
 using System.Xaml;
+using System.Xml;
+using System.Xml.Linq;
 using Microsoft.VisualBasic.Activities;
 using System.Activities.Expressions;
 using System.Activities.Runtime;
@@ -25,32 +30,33 @@ namespace System.Activities.XamlIntegration
         {
             if (xamlReader == null)
                 throw new ArgumentNullException("xamlReader");
-            return (Activity)new XamlActivityBuilder(false).Build(xamlReader);
+            Assembly local;
+            XDocument doc = XamlSource.Read(xamlReader, out local);
+            return (Activity)new XamlActivityBuilder(false, local).Build(doc);
         }
 
         public static Activity Load(string fileName)
         {
-            using (var r = new XamlXmlReader(fileName))
-                return Load(r);
+            return (Activity)new XamlActivityBuilder(false, null).Build(XDocument.Load(fileName, LoadOptions.SetBaseUri | LoadOptions.SetLineInfo));
         }
 
         public static Activity Load(Stream stream)
         {
-            using (var r = new XamlXmlReader(stream))
-                return Load(r);
+            return (Activity)new XamlActivityBuilder(false, null).Build(XDocument.Load(stream, LoadOptions.SetLineInfo));
         }
 
         public static Activity Load(TextReader textReader)
         {
-            using (var r = new XamlXmlReader(textReader))
-                return Load(r);
+            return (Activity)new XamlActivityBuilder(false, null).Build(XDocument.Load(textReader, LoadOptions.SetLineInfo));
         }
 
-        /// <summary>A reader whose single object is the ActivityBuilder read from the XAML
+        /// <summary>A reader whose single object is the ActivityBuilder of the XAML
         /// (XamlServices.Load of it gives the builder).</summary>
         public static XamlReader CreateBuilderReader(XamlReader innerReader)
         {
-            var builder = (ActivityBuilder)new XamlActivityBuilder(true).Build(innerReader);
+            Assembly local;
+            XDocument doc = XamlSource.Read(innerReader, out local);
+            var builder = (ActivityBuilder)new XamlActivityBuilder(true, local).Build(doc);
             return new BuiltObjectReader(builder, innerReader.SchemaContext);
         }
 
@@ -58,6 +64,40 @@ namespace System.Activities.XamlIntegration
         public static XamlWriter CreateBuilderWriter(XamlWriter innerWriter)
         {
             return innerWriter;
+        }
+    }
+
+    /// <summary>The XML behind a XamlReader.</summary>
+    static class XamlSource
+    {
+        internal static XDocument Read(XamlReader reader, out Assembly localAssembly)
+        {
+            localAssembly = null;
+            // Mono's XamlXmlReader keeps the XmlReader it was made with (and its settings) in its
+            // parser; nothing has been read from it before the caller's first Read.
+            const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            FieldInfo parserField = reader.GetType().GetField("parser", Any);
+            object parser = parserField == null ? null : parserField.GetValue(reader);
+            if (parser != null)
+            {
+                FieldInfo xmlField = parser.GetType().GetField("r", Any);
+                FieldInfo settingsField = parser.GetType().GetField("settings", Any);
+                var settings = settingsField == null ? null : settingsField.GetValue(parser) as XamlXmlReaderSettings;
+                if (settings != null)
+                    localAssembly = settings.LocalAssembly;
+                var xml = xmlField == null ? null : xmlField.GetValue(parser) as XmlReader;
+                if (xml != null && xml.ReadState == ReadState.Initial)
+                    return XDocument.Load(xml, LoadOptions.SetBaseUri | LoadOptions.SetLineInfo);
+            }
+            // Otherwise the file the reader names as its base.
+            while (reader.Read())
+            {
+                if (reader.NodeType == XamlNodeType.StartMember && reader.Member.Name == "base" && reader.Member.IsDirective && reader.Read() && reader.NodeType == XamlNodeType.Value)
+                    return XDocument.Load(new Uri(reader.Value.ToString()).LocalPath, LoadOptions.SetBaseUri | LoadOptions.SetLineInfo);
+                if (reader.NodeType == XamlNodeType.StartObject)
+                    break;
+            }
+            throw new NotSupportedException("Die XAML-Quelle dieses Lesers kann nicht gelesen werden.");
         }
     }
 
@@ -132,12 +172,13 @@ namespace System.Activities.XamlIntegration
         public override XamlMember Member { get { return step == 1 ? type.GetMember("Key") : null; } }
     }
 
-    /// <summary>Makes the objects of one XAML node stream.</summary>
+    /// <summary>Makes the objects of one XAML document.</summary>
     sealed class XamlActivityBuilder
     {
         const string ActivitiesNs = "http://schemas.microsoft.com/netfx/2009/xaml/activities";
         const string XNs = "http://schemas.microsoft.com/winfx/2006/xaml";
         const string Xaml2009Ns = "http://schemas.microsoft.com/winfx/2009/xaml";
+        const string McNs = "http://schemas.openxmlformats.org/markup-compatibility/2006";
 
         static readonly string[] activityNamespaces = { "System.Activities", "System.Activities.Statements", "System.Activities.Expressions", "Microsoft.VisualBasic.Activities" };
 
@@ -146,33 +187,29 @@ namespace System.Activities.XamlIntegration
             internal string Name;
         }
 
-        sealed class Skipped { }
-
         readonly bool forBuilder;
-        readonly Dictionary<string, string> prefixes = new Dictionary<string, string>();
+        readonly Assembly localAssembly;
+        readonly HashSet<string> ignorable = new HashSet<string>();
         readonly Dictionary<string, object> names = new Dictionary<string, object>();
         readonly List<KeyValuePair<string, Action<object>>> fixups = new List<KeyValuePair<string, Action<object>>>();
-        XamlReader reader;
 
-        internal XamlActivityBuilder(bool forBuilder)
+        internal XamlActivityBuilder(bool forBuilder, Assembly localAssembly)
         {
             this.forBuilder = forBuilder;
+            this.localAssembly = localAssembly;
         }
 
-        internal object Build(XamlReader r)
+        internal object Build(XDocument doc)
         {
-            reader = r;
-            object root = null;
-            while (reader.Read())
-            {
-                if (reader.NodeType == XamlNodeType.NamespaceDeclaration)
-                    prefixes[reader.Namespace.Prefix ?? string.Empty] = reader.Namespace.Namespace;
-                else if (reader.NodeType == XamlNodeType.StartObject)
+            XElement root = doc.Root;
+            XAttribute ign = root.Attribute(XName.Get("Ignorable", McNs));
+            if (ign != null)
+                foreach (string prefix in ign.Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    root = ReadObject(true);
-                    break;
+                    XNamespace ns = root.GetNamespaceOfPrefix(prefix);
+                    if (ns != null) ignorable.Add(ns.NamespaceName);
                 }
-            }
+            object result = ReadObject(root, true);
             foreach (KeyValuePair<string, Action<object>> f in fixups)
             {
                 object target;
@@ -180,29 +217,24 @@ namespace System.Activities.XamlIntegration
                     throw new XamlObjectWriterException("x:Reference auf unbekannten Namen '" + f.Key + "'.");
                 f.Value(target);
             }
-            if (!(root is Activity) && !(root is ActivityBuilder))
+            if (!(result is Activity) && !(result is ActivityBuilder))
                 throw new XamlObjectWriterException("Die XAML-Datei enthält keinen Workflow.");
-            return root;
+            return result;
+        }
+
+        bool Ignored(XName name)
+        {
+            return ignorable.Contains(name.NamespaceName);
+        }
+
+        static bool IsXaml(XNamespace ns)
+        {
+            return ns.NamespaceName == XNs || ns.NamespaceName == Xaml2009Ns;
         }
 
         #region types
 
-        Type Resolve(XamlType xt)
-        {
-            if (xt == null)
-                return null;
-            var args = new List<Type>();
-            if (xt.TypeArguments != null)
-                foreach (XamlType a in xt.TypeArguments)
-                {
-                    Type at = Resolve(a);
-                    if (at == null) return null;
-                    args.Add(at);
-                }
-            return Resolve(xt.PreferredXamlNamespace, xt.Name, args, xt.UnderlyingType);
-        }
-
-        Type Resolve(string ns, string name, List<Type> args, Type fallback)
+        Type Resolve(string ns, string name, List<Type> args)
         {
             string clrName = args.Count > 0 ? name + "`" + args.Count : name;
             Type t = null;
@@ -214,7 +246,7 @@ namespace System.Activities.XamlIntegration
                     if ((t = typeof(Activity).Assembly.GetType(n + "." + clrName)) != null)
                         break;
             }
-            else if (ns != null && ns.StartsWith("clr-namespace:", StringComparison.Ordinal))
+            else if (ns.StartsWith("clr-namespace:", StringComparison.Ordinal))
             {
                 string rest = ns.Substring("clr-namespace:".Length);
                 string clrNs = rest, asm = null;
@@ -231,13 +263,13 @@ namespace System.Activities.XamlIntegration
                     try { t = Assembly.Load(asm).GetType(full); }
                     catch (IOException) { t = null; }
                 }
+                else if (localAssembly != null)
+                    t = localAssembly.GetType(full);
                 if (t == null)
                     foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                         if ((t = a.GetType(full)) != null)
                             break;
             }
-            if (t == null && fallback != null && args.Count == 0)
-                t = fallback;
             if (t != null && args.Count > 0 && t.IsGenericTypeDefinition)
                 t = t.MakeGenericType(args.ToArray());
             return t;
@@ -266,16 +298,25 @@ namespace System.Activities.XamlIntegration
             }
         }
 
-        /// <summary>A type written as text, e.g. "InArgument(t:CWFData)" or "x:String".</summary>
-        Type ParseTypeName(string text)
+        /// <summary>Type names as XAML writes them: "x:String", "InArgument(t:CWFData)",
+        /// lists "x:String, x:Object".</summary>
+        List<Type> ParseTypeList(string s, XElement scope)
         {
             int pos = 0;
-            Type t = ParseTypeName(text.Trim(), ref pos);
-            return t;
+            var list = new List<Type>();
+            while (true)
+            {
+                list.Add(ParseTypeName(s, ref pos, scope));
+                while (pos < s.Length && s[pos] == ' ') pos++;
+                if (pos < s.Length && s[pos] == ',') { pos++; continue; }
+                if (pos >= s.Length) return list;
+                throw new XamlObjectWriterException("Ungültiger Typname: " + s);
+            }
         }
 
-        Type ParseTypeName(string s, ref int pos)
+        Type ParseTypeName(string s, ref int pos, XElement scope)
         {
+            while (pos < s.Length && s[pos] == ' ') pos++;
             int start = pos;
             while (pos < s.Length && s[pos] != '(' && s[pos] != ')' && s[pos] != ',')
                 pos++;
@@ -286,7 +327,7 @@ namespace System.Activities.XamlIntegration
                 pos++;
                 while (true)
                 {
-                    args.Add(ParseTypeName(s, ref pos));
+                    args.Add(ParseTypeName(s, ref pos, scope));
                     while (pos < s.Length && s[pos] == ' ') pos++;
                     if (pos < s.Length && s[pos] == ',') { pos++; continue; }
                     if (pos < s.Length && s[pos] == ')') { pos++; break; }
@@ -300,226 +341,157 @@ namespace System.Activities.XamlIntegration
                 prefix = qualified.Substring(0, colon);
                 name = qualified.Substring(colon + 1);
             }
-            string ns;
-            if (!prefixes.TryGetValue(prefix, out ns))
+            XNamespace ns = prefix.Length == 0 ? scope.GetDefaultNamespace() : scope.GetNamespaceOfPrefix(prefix);
+            if (ns == null)
                 throw new XamlObjectWriterException("Unbekanntes Namensraum-Präfix '" + prefix + "' in " + s);
-            Type t = Resolve(ns, name, args, null);
+            Type t = Resolve(ns.NamespaceName, name, args);
             if (t == null)
                 throw new XamlObjectWriterException("Unbekannter Typ " + qualified);
             return t;
+        }
+
+        Type TypeOf(XElement e)
+        {
+            XAttribute targs = e.Attribute(XName.Get("TypeArguments", XNs)) ?? e.Attribute(XName.Get("TypeArguments", Xaml2009Ns));
+            List<Type> args = targs == null ? new List<Type>() : ParseTypeList(targs.Value, e);
+            return Resolve(e.Name.NamespaceName, e.Name.LocalName, args);
         }
 
         #endregion
 
         #region objects
 
-        void SkipObject()
+        /// <summary>An object element with its attributes and children.</summary>
+        object ReadObject(XElement e, bool isRoot)
         {
-            int depth = 1;
-            while (depth > 0 && reader.Read())
+            if (IsXaml(e.Name.Namespace) && e.Name.LocalName == "Reference")
             {
-                if (reader.NodeType == XamlNodeType.StartObject || reader.NodeType == XamlNodeType.GetObject) depth++;
-                else if (reader.NodeType == XamlNodeType.EndObject) depth--;
+                XAttribute n = e.Attribute("Name");
+                return new Reference { Name = (n != null ? n.Value : e.Value).Trim() };
             }
-        }
-
-        void SkipMember()
-        {
-            int depth = 1;
-            while (depth > 0 && reader.Read())
-            {
-                if (reader.NodeType == XamlNodeType.StartMember) depth++;
-                else if (reader.NodeType == XamlNodeType.EndMember) depth--;
-            }
-        }
-
-        static bool IsDirective(XamlMember m, string name)
-        {
-            return m.IsDirective && m.Name == name;
-        }
-
-        /// <summary>Reads the object the reader stands on (StartObject) up to its EndObject.</summary>
-        object ReadObject(bool isRoot)
-        {
-            XamlType xt = reader.Type;
-            string xns = xt.PreferredXamlNamespace;
-            if ((xns == XNs || xns == Xaml2009Ns) && xt.Name == "Reference")
-                return ReadReference();
-            if ((xns == XNs || xns == Xaml2009Ns) && xt.Name == "Property")
-                return ReadProperty();
-            Type t = Resolve(xt);
-            if (t == null || (t.IsAbstract && !(isRoot && t == typeof(Activity))))
-            {
-                SkipObject();
-                return new Skipped();
-            }
+            if (IsXaml(e.Name.Namespace) && e.Name.LocalName == "Null")
+                return null;
+            Type t = TypeOf(e);
+            if (t == null)
+                throw new XamlObjectWriterException(string.Format("Unbekannter Typ {0} (Zeile {1}).", e.Name, Line(e)));
             object instance;
-            if (t == typeof(Activity))
+            if (t == typeof(Activity) && isRoot)
                 instance = forBuilder ? (object)new ActivityBuilder() : new DynamicActivity();
-            else if (t == typeof(string) || t.IsPrimitive || t == typeof(decimal) || t == typeof(TimeSpan) || t == typeof(DateTime))
-                instance = null;
+            else if (t == typeof(string) || t.IsPrimitive || t.IsEnum || t == typeof(decimal) || t == typeof(TimeSpan) || t == typeof(DateTime) || t == typeof(object))
+                return ConvertText(e.Value, t);
+            else if (t.IsAbstract)
+                throw new XamlObjectWriterException(string.Format("Der Typ {0} ist abstrakt (Zeile {1}).", t.Name, Line(e)));
             else
                 instance = Activator.CreateInstance(t);
-            object initialization = null;
-            while (reader.Read())
+
+            foreach (XAttribute a in e.Attributes())
             {
-                switch (reader.NodeType)
+                if (a.IsNamespaceDeclaration || Ignored(a.Name) || a.Name.Namespace == McNs)
+                    continue;
+                if (IsXaml(a.Name.Namespace))
                 {
-                    case XamlNodeType.NamespaceDeclaration:
-                        prefixes[reader.Namespace.Prefix ?? string.Empty] = reader.Namespace.Namespace;
-                        break;
-                    case XamlNodeType.EndObject:
-                        if (instance == null)
-                            return initialization == null ? null : ConvertText(initialization as string, t);
-                        if (initialization is string && instance is Argument)
-                            SetArgumentText((Argument)instance, (string)initialization);
-                        return instance;
-                    case XamlNodeType.StartMember:
-                        XamlMember m = reader.Member;
-                        if (m.IsDirective)
-                        {
-                            if (m.Name == "Name")
-                            {
-                                string name = ReadMemberText();
-                                if (name != null) names[name] = instance;
-                            }
-                            else if (m.Name == "Class")
-                            {
-                                string name = ReadMemberText();
-                                if (instance is DynamicActivity) ((DynamicActivity)instance).Name = name;
-                                else if (instance is ActivityBuilder) ((ActivityBuilder)instance).Name = name;
-                            }
-                            else if (m.Name == "Members")
-                                ReadMembersDirective(instance);
-                            else if (m.Name == "_Initialization")
-                                initialization = ReadMemberText();
-                            else if (m.Name == "_UnknownContent" || m.Name == "_Items")
-                                ReadContent(instance, t);
-                            else
-                                SkipMember();
-                        }
-                        else if (m.IsAttachable || m.IsUnknown && m.DeclaringType != null && m.DeclaringType.Name != xt.Name)
-                            SkipMember();
-                        else
-                            ReadMember(instance, t, m.Name);
-                        break;
+                    if (a.Name.LocalName == "Name") names[a.Value] = instance;
+                    else if (a.Name.LocalName == "Class") SetName(instance, a.Value);
+                    continue;
                 }
+                if (a.Name.LocalName.IndexOf('.') >= 0)
+                    continue;
+                if (a.Name.Namespace != XNamespace.None && a.Name.Namespace != e.Name.Namespace)
+                    continue;
+                SetMember(instance, t, a.Name.LocalName, new List<object> { a.Value }, e);
             }
-            throw new XamlObjectWriterException("Unerwartetes Ende der XAML-Datei.");
+
+            var content = new List<object>();
+            foreach (XNode node in e.Nodes())
+            {
+                var text = node as XText;
+                if (text != null)
+                {
+                    if (text.Value.Trim().Length > 0)
+                        content.Add(text.Value.Trim());
+                    continue;
+                }
+                var child = node as XElement;
+                if (child == null || Ignored(child.Name))
+                    continue;
+                int dot = child.Name.LocalName.IndexOf('.');
+                if (dot > 0)
+                {
+                    // Property element: Owner.Member; members of other types are attached ones.
+                    string owner = child.Name.LocalName.Substring(0, dot);
+                    string member = child.Name.LocalName.Substring(dot + 1);
+                    if (IsXaml(child.Name.Namespace) || child.Name.Namespace != e.Name.Namespace || !OwnerMatches(t, owner, e))
+                        continue;
+                    SetMember(instance, t, member, ReadValues(child), child);
+                    continue;
+                }
+                if (IsXaml(child.Name.Namespace) && child.Name.LocalName == "Members")
+                {
+                    foreach (XElement p in child.Elements())
+                        AddProperty(instance, p);
+                    continue;
+                }
+                content.Add(ReadObject(child, false));
+            }
+            if (content.Count > 0)
+                SetContent(instance, t, content, e);
+            return instance;
         }
 
-        object ReadReference()
+        static int Line(XElement e)
         {
-            string name = null;
-            while (reader.Read())
+            var li = (IXmlLineInfo)e;
+            return li.HasLineInfo() ? li.LineNumber : 0;
+        }
+
+        bool OwnerMatches(Type t, string owner, XElement e)
+        {
+            if (t.Name == owner || (t.IsGenericType && t.Name.StartsWith(owner + "`", StringComparison.Ordinal)))
+                return true;
+            if (e.Name.LocalName == owner)
+                return true;
+            for (Type b = t.BaseType; b != null; b = b.BaseType)
+                if (b.Name == owner || b.Name.StartsWith(owner + "`", StringComparison.Ordinal))
+                    return true;
+            return false;
+        }
+
+        List<object> ReadValues(XElement propertyElement)
+        {
+            var values = new List<object>();
+            foreach (XNode node in propertyElement.Nodes())
             {
-                if (reader.NodeType == XamlNodeType.Value && reader.Value is string)
-                    name = (string)reader.Value;
-                else if (reader.NodeType == XamlNodeType.StartObject || reader.NodeType == XamlNodeType.GetObject)
-                    SkipObject();
-                else if (reader.NodeType == XamlNodeType.EndObject)
-                    return new Reference { Name = name == null ? null : name.Trim() };
+                var text = node as XText;
+                if (text != null)
+                {
+                    if (text.Value.Trim().Length > 0)
+                        values.Add(text.Value.Trim());
+                    continue;
+                }
+                var child = node as XElement;
+                if (child != null && !Ignored(child.Name))
+                    values.Add(ReadObject(child, false));
             }
-            throw new XamlObjectWriterException("Unerwartetes Ende der XAML-Datei.");
+            return values;
+        }
+
+        static void SetName(object instance, string name)
+        {
+            if (instance is DynamicActivity) ((DynamicActivity)instance).Name = name;
+            else if (instance is ActivityBuilder) ((ActivityBuilder)instance).Name = name;
         }
 
         /// <summary>x:Property Name="..." Type="InArgument(t:CWFData)".</summary>
-        object ReadProperty()
+        void AddProperty(object instance, XElement e)
         {
+            if (!IsXaml(e.Name.Namespace) || e.Name.LocalName != "Property")
+                return;
             var p = new DynamicActivityProperty();
-            while (reader.Read())
-            {
-                if (reader.NodeType == XamlNodeType.StartMember)
-                {
-                    string member = reader.Member.Name;
-                    if (member == "Name")
-                        p.Name = ReadMemberText();
-                    else if (member == "Type")
-                    {
-                        object v = ReadMemberValue();
-                        if (v is string) p.Type = ParseTypeName((string)v);
-                        else if (v is Type) p.Type = (Type)v;
-                    }
-                    else
-                        SkipMember();
-                }
-                else if (reader.NodeType == XamlNodeType.EndObject)
-                    return p;
-            }
-            throw new XamlObjectWriterException("Unerwartetes Ende der XAML-Datei.");
-        }
-
-        void ReadMembersDirective(object instance)
-        {
-            foreach (object o in ReadMemberValues())
-            {
-                var p = o as DynamicActivityProperty;
-                if (p == null) continue;
-                if (instance is DynamicActivity) ((DynamicActivity)instance).Properties.Add(p);
-                else if (instance is ActivityBuilder) ((ActivityBuilder)instance).Properties.Add(p);
-            }
-        }
-
-        string ReadMemberText()
-        {
-            object v = ReadMemberValue();
-            return v as string;
-        }
-
-        object ReadMemberValue()
-        {
-            List<object> values = ReadMemberValues();
-            return values.Count == 0 ? null : values[0];
-        }
-
-        /// <summary>The values of the member the reader stands on (StartMember) up to its
-        /// EndMember: text, objects, and the items of a collection (GetObject).</summary>
-        List<object> ReadMemberValues()
-        {
-            var values = new List<object>();
-            while (reader.Read())
-            {
-                switch (reader.NodeType)
-                {
-                    case XamlNodeType.EndMember:
-                        return values;
-                    case XamlNodeType.Value:
-                        values.Add(reader.Value);
-                        break;
-                    case XamlNodeType.StartObject:
-                        object o = ReadObject(false);
-                        if (!(o is Skipped)) values.Add(o);
-                        break;
-                    case XamlNodeType.GetObject:
-                        values.AddRange(ReadGetObjectItems());
-                        break;
-                    case XamlNodeType.NamespaceDeclaration:
-                        prefixes[reader.Namespace.Prefix ?? string.Empty] = reader.Namespace.Namespace;
-                        break;
-                    case XamlNodeType.StartMember:
-                        SkipMember();
-                        break;
-                }
-            }
-            throw new XamlObjectWriterException("Unerwartetes Ende der XAML-Datei.");
-        }
-
-        List<object> ReadGetObjectItems()
-        {
-            var items = new List<object>();
-            while (reader.Read())
-            {
-                if (reader.NodeType == XamlNodeType.EndObject)
-                    return items;
-                if (reader.NodeType == XamlNodeType.StartMember)
-                {
-                    if (reader.Member.IsDirective && reader.Member.Name == "_Items")
-                        items.AddRange(ReadMemberValues());
-                    else
-                        SkipMember();
-                }
-            }
-            throw new XamlObjectWriterException("Unerwartetes Ende der XAML-Datei.");
+            XAttribute name = e.Attribute("Name"), type = e.Attribute("Type");
+            if (name != null) p.Name = name.Value.Trim();
+            if (type != null) p.Type = ParseTypeList(type.Value, e)[0];
+            if (instance is DynamicActivity) ((DynamicActivity)instance).Properties.Add(p);
+            else if (instance is ActivityBuilder) ((ActivityBuilder)instance).Properties.Add(p);
         }
 
         static string ContentPropertyOf(Type t)
@@ -533,11 +505,11 @@ namespace System.Activities.XamlIntegration
             return null;
         }
 
-        void ReadContent(object instance, Type t)
+        void SetContent(object instance, Type t, List<object> content, XElement e)
         {
             if (instance is DynamicActivity || instance is ActivityBuilder)
             {
-                foreach (object v in ReadMemberValues())
+                foreach (object v in content)
                 {
                     var a = v as Activity;
                     if (a == null) continue;
@@ -546,44 +518,32 @@ namespace System.Activities.XamlIntegration
                 }
                 return;
             }
-            string content = ContentPropertyOf(t);
-            if (content == null)
+            if (instance is Argument && content.Count == 1 && content[0] is string)
             {
-                SkipMember();
+                ((Argument)instance).Expression = ((Argument)ConvertText((string)content[0], t)).Expression;
                 return;
             }
-            ReadMember(instance, t, content);
+            string property = ContentPropertyOf(t);
+            if (property == null)
+                throw new XamlObjectWriterException(string.Format("{0} hat keinen Inhalt (Zeile {1}).", t.Name, Line(e)));
+            SetMember(instance, t, property, content, e);
         }
 
-        void ReadMember(object instance, Type t, string memberName)
+        void SetMember(object instance, Type t, string memberName, List<object> values, XElement e)
         {
             if (instance is DynamicActivity || instance is ActivityBuilder)
             {
                 if (memberName == "Implementation")
-                    ReadContent(instance, t);
-                else
-                    SkipMember();
+                    SetContent(instance, t, values, e);
                 return;
             }
-            PropertyInfo p = t.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+            PropertyInfo p = FindProperty(t, memberName);
             if (p == null)
-            {
-                string content = ContentPropertyOf(t);
-                if (content != null && memberName == "_UnknownContent")
-                    p = t.GetProperty(content);
-            }
-            if (p == null)
-                throw new XamlObjectWriterException(string.Format("'{0}' hat keine Eigenschaft '{1}'.", t.Name, memberName));
-            List<object> values = ReadMemberValues();
-            Assign(instance, p, values);
-        }
-
-        void Assign(object instance, PropertyInfo p, List<object> values)
-        {
+                throw new XamlObjectWriterException(string.Format("'{0}' hat keine Eigenschaft '{1}' (Zeile {2}).", t.Name, memberName, Line(e)));
             Type pt = p.PropertyType;
             object current = p.CanRead ? p.GetValue(instance, null) : null;
-            bool collection = !p.CanWrite || (current != null && IsCollection(pt) && values.Count != 1) || (current != null && IsCollection(pt) && values.Count == 1 && !pt.IsInstanceOfType(values[0]) && !(values[0] is string));
-            if (collection && current != null)
+            bool single = values.Count == 1 && (values[0] is string || values[0] is Reference || values[0] == null || pt.IsInstanceOfType(values[0]) || Wrap(values[0], pt) != values[0]);
+            if (current != null && IsCollection(pt) && (!single || !p.CanWrite))
             {
                 foreach (object v in values)
                     AddItem(current, v);
@@ -603,10 +563,32 @@ namespace System.Activities.XamlIntegration
                 return;
             }
             if (value is string)
-                value = ConvertText((string)value, pt);
-            else if (value != null && !pt.IsInstanceOfType(value))
+            {
+                try
+                {
+                    value = ConvertText((string)value, pt);
+                }
+                catch (Exception ex)
+                {
+                    throw new XamlObjectWriterException(string.Format("{0}.{1}: {2} (Zeile {3}).", t.Name, memberName, ex.Message, Line(e)), ex);
+                }
+            }
+            else if (value != null)
                 value = Wrap(value, pt);
             p.SetValue(instance, value, null);
+        }
+
+        /// <summary>The most derived public property of the name (Activity&lt;T&gt;.Result hides
+        /// ActivityWithResult.Result).</summary>
+        static PropertyInfo FindProperty(Type t, string name)
+        {
+            for (Type b = t; b != null; b = b.BaseType)
+            {
+                PropertyInfo p = b.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (p != null)
+                    return p;
+            }
+            return null;
         }
 
         static bool IsCollection(Type t)
@@ -640,17 +622,13 @@ namespace System.Activities.XamlIntegration
                 list.Add(item);
                 return;
             }
-            MethodInfo add = collection.GetType().GetMethod("Add", BindingFlags.Public | BindingFlags.Instance, null, new[] { item == null ? typeof(object) : item.GetType() }, null);
-            if (add == null)
-                foreach (MethodInfo m in collection.GetType().GetMethods())
-                    if (m.Name == "Add" && m.GetParameters().Length == 1 && (item == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(item)))
-                    {
-                        add = m;
-                        break;
-                    }
-            if (add == null)
-                throw new XamlObjectWriterException("Der Sammlung " + collection.GetType().Name + " kann nichts hinzugefügt werden.");
-            add.Invoke(collection, new[] { item });
+            foreach (MethodInfo m in collection.GetType().GetMethods())
+                if (m.Name == "Add" && m.GetParameters().Length == 1 && (item == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(item)))
+                {
+                    m.Invoke(collection, new[] { item });
+                    return;
+                }
+            throw new XamlObjectWriterException("Der Sammlung " + collection.GetType().Name + " kann nichts hinzugefügt werden.");
         }
 
         /// <summary>An activity where an argument is expected becomes the argument's expression.</summary>
@@ -658,19 +636,13 @@ namespace System.Activities.XamlIntegration
         {
             ArgumentDirection dir;
             Type element = ArgumentTypes.ElementType(target, out dir);
-            if (element != null && value is ActivityWithResult)
+            if (element != null && value is ActivityWithResult && !target.IsInstanceOfType(value))
             {
                 var a = (Argument)Activator.CreateInstance(target);
                 a.Expression = (ActivityWithResult)value;
                 return a;
             }
             return value;
-        }
-
-        static void SetArgumentText(Argument argument, string text)
-        {
-            object converted = ConvertText(text, argument.GetType());
-            argument.Expression = ((Argument)converted).Expression;
         }
 
         static bool IsExpression(string text, out string expression)
@@ -685,12 +657,14 @@ namespace System.Activities.XamlIntegration
             return false;
         }
 
-        /// <summary>Turns attribute text into a value of the member's type: "[...]" into a
-        /// Visual Basic expression for arguments and expressions, other text into a literal.</summary>
+        /// <summary>Turns text into a value of the member's type: "[...]" into a Visual Basic
+        /// expression for arguments and expressions, other text into a literal or value.</summary>
         static object ConvertText(string text, Type target)
         {
             if (text == null)
                 return null;
+            if (text.StartsWith("{}", StringComparison.Ordinal))
+                text = text.Substring(2);
             if (target == typeof(string) || target == typeof(object))
                 return text;
             string expression;
@@ -706,7 +680,7 @@ namespace System.Activities.XamlIntegration
                 else if (dir == ArgumentDirection.In)
                     a.Expression = (ActivityWithResult)Activator.CreateInstance(typeof(Literal<>).MakeGenericType(element), ConvertText(text, element));
                 else
-                    throw new XamlObjectWriterException("Ein Ausgabeargument braucht einen Ausdruck in [ ]: " + text);
+                    throw new FormatException("Ein Ausgabeargument braucht einen Ausdruck in [ ]: " + text);
                 return a;
             }
             if (target.IsGenericType && target.GetGenericTypeDefinition() == typeof(Activity<>))
@@ -716,16 +690,22 @@ namespace System.Activities.XamlIntegration
                     return Activator.CreateInstance(typeof(VisualBasicValue<>).MakeGenericType(result), expression);
                 return Activator.CreateInstance(typeof(Literal<>).MakeGenericType(result), ConvertText(text, result));
             }
-            if (target == typeof(Type))
-                throw new XamlObjectWriterException("Typangaben als Text werden hier nicht gelesen: " + text);
-            if (target.IsEnum || target.IsPrimitive || target == typeof(decimal) || target == typeof(TimeSpan) || target == typeof(Guid))
-                return Conversion.To(text, target);
+            if (target == typeof(bool))
+                return bool.Parse(text.Trim());
+            if (target.IsEnum)
+                return Enum.Parse(target, text.Trim(), true);
+            if (target.IsPrimitive || target == typeof(decimal))
+                return Convert.ChangeType(text.Trim(), target, CultureInfo.InvariantCulture);
+            if (target == typeof(TimeSpan))
+                return TimeSpan.Parse(text.Trim(), CultureInfo.InvariantCulture);
             if (target == typeof(DateTime))
-                return DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+                return DateTime.Parse(text.Trim(), CultureInfo.InvariantCulture);
+            if (target == typeof(Guid))
+                return new Guid(text.Trim());
             TypeConverter converter = TypeDescriptor.GetConverter(target);
             if (converter != null && converter.CanConvertFrom(typeof(string)))
                 return converter.ConvertFromInvariantString(text);
-            throw new XamlObjectWriterException(string.Format("Der Text '{0}' ist nicht in {1} umzuwandeln.", text, target.Name));
+            throw new FormatException(string.Format("Der Text '{0}' ist nicht in {1} umzuwandeln.", text, target.Name));
         }
 
         #endregion
