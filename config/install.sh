@@ -15,5 +15,14 @@ sed -e "s#/var/lib/unides#$root#g" -e "s#^DSN=unides\$#DSN=${UNIDES_DB:-unides}#
     -e "s#^DSNDMS=uadms\$#DSNDMS=${UNIDES_DMS_DB:-uadms}#" "$here/Unides.ini" > "$windir/Unides.ini"
 ln -sf Unides.ini "$windir/Bririvan.ini"
 cp "$here/sn.ini" "$root/sn.ini"
+# The approval server's section of UAService.config, in the common application data folder
+# (Mono: /usr/share/TORDALIO): its persistence store is the SQL Server stand-in on this machine
+# (stubs/SqlServerStandIn, port UNIDES_SQL_PORT, default 14330), its workflows lie in ROOT/WF.
+# Other sections of the file are kept.
+cfg=/usr/share/TORDALIO/UAService.config
+mkdir -p "$(dirname "$cfg")" "$root/WF/Templates"
+{ [ -f "$cfg" ] && awk '/^\[/{skip=($0=="[WCFApproveServer]")} !skip' "$cfg"
+  printf '[WCFApproveServer]\nHostInstance=Initial Catalog=Persistence;127.0.0.1,%s\nUserPasswd=sa;sa\nWorkflow=%s\n' \
+    "${UNIDES_SQL_PORT:-14330}" "$root/WF"; } > "$cfg.new" && mv "$cfg.new" "$cfg"
 chown -R "$osuser" "$root" 2>/dev/null || true
-echo "configuration: $windir/Unides.ini (= Bririvan.ini), $root/sn.ini"
+echo "configuration: $windir/Unides.ini (= Bririvan.ini), $root/sn.ini, $cfg [WCFApproveServer]"

@@ -42,6 +42,8 @@ for d in "$DB" "$DMS"; do
     if [ "$d" = "$DB" ]; then
       sql "$d" < "$here/schema.sql"
       sql "$d" < "$here/data.sql"
+    else
+      sql "$d" < "$here/schema-dms.sql"
     fi
   fi
 done

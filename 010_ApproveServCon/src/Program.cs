@@ -210,9 +210,11 @@ namespace ApproveServCon
 
             host.Description.Behaviors.Add(stoBeh);
 
+            System.Timers.Timer alive = null;
             try
             {
                 host.Open();
+                alive = ApproveService.ApproveService.StartReportingAlive(serverInfo.ID, context.Data.DBContext.ConnStrUD, context.Data.DBContext.DbType);
             }
             catch (Exception ex)
             {
@@ -252,6 +254,8 @@ namespace ApproveServCon
                 Console.Write("Dienst wird vom InstanceStore abgemeldet......");
                 //Unregister From Instance Store.
                 WorkflowManager.GetApproveService(UAWCF.GetServerInfo(context.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFApproveServer, context.Data.DBContext.DbType)).Shutdown();
+                if (alive != null)
+                    alive.Dispose();
                 host.Close();
                 Console.WriteLine("...OK");
                 System.Threading.Thread.Sleep(1000);

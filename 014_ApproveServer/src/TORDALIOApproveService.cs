@@ -174,6 +174,7 @@ namespace ApproveServer
 
         ServiceHost serviceHost { get; set; }
         UAManagement.Server.ServerInfo servInfo;
+        System.Timers.Timer aliveTimer;
 
         public UAApproveService()
         {
@@ -316,6 +317,9 @@ namespace ApproveServer
                 {
                     throw new Exception(this.servInfo.Error.ErrorMsg);
                 }
+                CDBContext dbContext = new CDBContext();
+                dbContext.Initialize(new UAManagement.CConnectionContext());
+                this.aliveTimer = ApproveService.ApproveService.StartReportingAlive(this.servInfo.ID, dbContext.ConnStrUD, dbContext.DbType);
             }
             catch (Exception ex)
             {
@@ -373,6 +377,8 @@ namespace ApproveServer
                         }
                     } while (!bOK && iTries < 3);
 
+                    if (this.aliveTimer != null)
+                        this.aliveTimer.Dispose();
                     this.serviceHost.Close();
                 }
             }

@@ -902,7 +902,7 @@ where SYS_DMS_JOBS.ID =?";
             con.Open();
 
             // The server address is resolved from the connection string and database type.
-            ServerInfo servInfo = UAWCF.GetServerInfo(_sysContext.Data.DBContext.ConnStrUD, WCFServerType.WCFJobServer, _sysContext.Data.DBContext.DbType);
+            ServerInfo servInfo = UAWCF.GetServerInfo(_sysContext.Data.DBContext.ConnStrUD, WCFServerType.WCFApproveServer, _sysContext.Data.DBContext.DbType);
             con.Close();
             sError = string.Empty;
             var retVal = GetApproveService(servInfo, out sError);

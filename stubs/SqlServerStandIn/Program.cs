@@ -1,6 +1,6 @@
-// Part of the SQL Server stand-in: the program. It makes the tables of the workflow persistence
-// store in the MariaDB database it is given (if they are missing) and serves TDS on a loopback
-// port until it is stopped:
+// Part of the SQL Server stand-in: the program. It serves TDS on a loopback port until it is
+// stopped; each session makes the tables of the workflow persistence store in the MariaDB
+// database it is given if they are missing:
 //   mono SqlServerStandIn.exe [port] [ODBC connection string]
 // The port defaults to 14330, the database to the DSN named by UNIDES_DB (else "unides"). The
 // approval server reaches it through UAService.config [Persistence] HostInstance, e.g.
@@ -43,16 +43,17 @@ namespace SqlServerStandIn
             get { return "DSN=" + (Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides") + ";UID=;PWD="; }
         }
 
-        /// <summary>Makes the tables if missing and starts serving on the port.</summary>
+        /// <summary>Makes the tables if they are missing.</summary>
+        public static void CreateTables(OdbcConnection con)
+        {
+            foreach (string ddl in Schema)
+                using (var cmd = new OdbcCommand(ddl, con))
+                    cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>Starts serving on the port.</summary>
         public static TdsServer Start(int port, string odbcConnectionString)
         {
-            using (var con = new OdbcConnection(odbcConnectionString))
-            {
-                con.Open();
-                foreach (string ddl in Schema)
-                    using (var cmd = new OdbcCommand(ddl, con))
-                        cmd.ExecuteNonQuery();
-            }
             var server = new TdsServer(port, odbcConnectionString);
             server.Start();
             return server;

@@ -94,6 +94,7 @@ namespace SqlServerStandIn
                         case PacketLogin:
                             db = new OdbcConnection(odbcConnectionString);
                             db.Open();
+                            Program.CreateTables(db);
                             WriteLoginAck(reply);
                             break;
                         case PacketBatch:

@@ -280,9 +280,15 @@ namespace System.Activities.DurableInstancing
 
         #region SQL
 
+        /// <summary>The store's statements run on their own, outside any ambient transaction.</summary>
+        string Connection
+        {
+            get { return new SqlConnectionStringBuilder(ConnectionString) { Enlist = false }.ConnectionString; }
+        }
+
         int Execute(string sql, params object[] parameters)
         {
-            using (var con = new SqlConnection(ConnectionString))
+            using (var con = new SqlConnection(Connection))
             {
                 con.Open();
                 using (SqlCommand cmd = Command(con, sql, parameters))
@@ -292,7 +298,7 @@ namespace System.Activities.DurableInstancing
 
         void Query(string sql, Func<SqlDataReader, bool> row, params object[] parameters)
         {
-            using (var con = new SqlConnection(ConnectionString))
+            using (var con = new SqlConnection(Connection))
             {
                 con.Open();
                 using (SqlCommand cmd = Command(con, sql, parameters))

@@ -338,8 +338,10 @@ namespace System.Activities.XamlIntegration
             int colon = qualified.IndexOf(':');
             if (colon >= 0)
             {
-                prefix = qualified.Substring(0, colon);
-                name = qualified.Substring(colon + 1);
+                // Blanks around the colon are allowed, as XAML's type name scanner skips them
+                // ("x: Boolean" in the building blocks the updater seeds).
+                prefix = qualified.Substring(0, colon).Trim();
+                name = qualified.Substring(colon + 1).Trim();
             }
             XNamespace ns = prefix.Length == 0 ? scope.GetDefaultNamespace() : scope.GetNamespaceOfPrefix(prefix);
             if (ns == null)

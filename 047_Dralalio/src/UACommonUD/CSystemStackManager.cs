@@ -23,9 +23,17 @@ namespace Dralalio.UACommonUD
         /// Only this exact manufacturer ID builds the "SU" user. Any other ID yields null, and that
         /// null is handed to the base constructor.
         /// </summary>
+        // The system user of a run that begins behind the licence gate: set only by the tests'
+        // shared helper (tests/Shared/BehindTheGate.cs) with the context a successful sign-in would
+        // have built. The programs leave it null: each manager signs the system user in below,
+        // where the licence check decides.
+        private static CUserContext _systemUserBehindTheGate;
+
         private static CUserContext GetSystemUser(CSystemContext SystemContext, string sHerstellerID)
         {
             CUserContext usrSysUser = null;
+            if (sHerstellerID == "5973916284575656" && _systemUserBehindTheGate != null)
+                return _systemUserBehindTheGate;
             if (sHerstellerID == "5973916284575656")
             {
                 usrSysUser = new CUserContext();

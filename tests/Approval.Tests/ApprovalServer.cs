@@ -1,0 +1,144 @@
+using System;
+using System.Data.Odbc;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Text.RegularExpressions;
+using common_cs;
+using Dralalio.Context;
+using Dralalio.UACommonUD;
+using UAManagement.Server;
+using Tests.Shared;
+
+namespace Approval.Tests
+{
+    // The approval server as its hosts (ApproveServCon, ApproveServer) run it, behind the licence
+    // gate: the service object from BehindTheGate on a WSHttpBinding endpoint of this machine,
+    // registered in the approval server's SYS_SERVER row (moved to 127.0.0.1 and a free port for
+    // the run, restored afterwards) with its sign of life. Its persistence store is the SQL Server
+    // stand-in that UAService.config [WCFApproveServer] names (started here if it is not running).
+    // The workflow building blocks are seeded by the product's own updater step when missing.
+    public sealed class ApprovalServer : IDisposable
+    {
+        public readonly CSystemContext Context;
+        readonly ServiceHost host;
+        readonly SqlServerStandIn.TdsServer sql;
+        readonly string serverId, oldHost;
+        readonly int oldPort;
+        readonly System.Timers.Timer alive;
+
+        public ApprovalServer()
+        {
+            Context = BehindTheGate.SystemContext();
+            string connStr = Types.CWFDataHelper.GetPersistenceConnStr(new DBWCFJobServerData(WCFServerType.WCFApproveServer));
+            int sqlPort = int.Parse(Regex.Match(connStr, @"Data Source=[^,;]*,(\d+)").Groups[1].Value);
+            if (!Listening(sqlPort))
+                sql = SqlServerStandIn.Program.Start(sqlPort, Context.Data.DBContext.ConnStrUD);
+
+            SeedWorkflowBuildingBlocks();
+
+            BehindTheGate.SystemUser(Context);
+            object service = BehindTheGate.ApprovalService(Context);
+            int port = FreePort();
+            using (var con = Open())
+            {
+                ServerInfo info = UAManagement.Server.Server.GetByType(WCFServerType.WCFApproveServer, con);
+                if (info.Error != null)
+                    info = UAWCF.AddServerDefaultEntry(WCFServerType.WCFApproveServer, con);
+                serverId = info.ID;
+                oldHost = info.HOST;
+                oldPort = info.PORT;
+                Exec(con, "update SYS_SERVER set HOST=?, PORT=?, SECURITY=0 where SERVER_ID=?", "127.0.0.1", port, serverId);
+            }
+            // as ApproveServCon builds its endpoint
+            var binding = new WSHttpBinding();
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MessageEncoding = WSMessageEncoding.Text;
+            binding.Security.Mode = SecurityMode.None;
+            host = new ServiceHost(service);
+            // Faults carry the server's exception, so that a failing run says where it failed.
+            host.Description.Behaviors.Find<ServiceBehaviorAttribute>().IncludeExceptionDetailInFaults = true;
+            host.AddServiceEndpoint(typeof(ApproveService.IApproveService), binding, new Uri("http://127.0.0.1:" + port + "/ApproveService/approve"));
+            host.Open();
+            alive = ApproveService.ApproveService.StartReportingAlive(serverId, Context.Data.DBContext.ConnStrUD, Context.Data.DBContext.DbType);
+        }
+
+        public void Dispose()
+        {
+            alive.Dispose();
+            host.Close();
+            using (var con = Open())
+                Exec(con, "update SYS_SERVER set HOST=?, PORT=? where SERVER_ID=?", oldHost, oldPort, serverId);
+            if (sql != null)
+                sql.Dispose();
+        }
+
+        public OdbcConnection Open()
+        {
+            var con = new OdbcConnection(Context.Data.DBContext.ConnStrUD);
+            con.Open();
+            return con;
+        }
+
+        public static int Exec(OdbcConnection con, string sql, params object[] values)
+        {
+            using (var cmd = new OdbcCommand(sql, con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v ?? DBNull.Value);
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(OdbcConnection con, string sql, params object[] values)
+        {
+            using (var cmd = new OdbcCommand(sql, con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v ?? DBNull.Value);
+                object o = cmd.ExecuteScalar();
+                return o == DBNull.Value ? null : o;
+            }
+        }
+
+        static bool Listening(int port)
+        {
+            try
+            {
+                using (var c = new TcpClient())
+                {
+                    c.Connect(IPAddress.Loopback, port);
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        // The MySQL step of the product's database updater that stores the workflow building
+        // blocks (templates and steps the approval server builds workflows from).
+        void SeedWorkflowBuildingBlocks()
+        {
+            using (var con = Open())
+                if (Convert.ToInt32(Scalar(con, "select count(*) from WFGENERATEDEFS where NAME='BLANKTEMPLATE'")) > 0)
+                    return;
+            var cc = new L1.L1_CConnectionContext();
+            cc.Init(null, null);
+            var l1 = new Dralalio.L1.CL1(cc);
+            l1.OpenDbUnides(Context.Data.DBContext.ConnStrUD);
+            typeof(Dralalio.L1.CL1_UID_Updater).GetMethod("Create_WFGenerateDefs_MYSQL", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(new Dralalio.L1.CL1_UID_Updater(), new object[] { l1 });
+        }
+    }
+}
