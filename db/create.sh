@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
 # Creates the product's databases on this machine: starts MariaDB on loopback if it is not
 # running, creates the main database (DSN "unides") and the document-management database
-# (DSN "uadms"), loads db/schema.sql and db/data.sql into the main one (the tables of the
-# document-management database come with the product's own scripts, which the tree lacks; the
-# start chain only connects to it), and registers both as ODBC system DSNs (driver
+# (DSN "uadms"), loads db/schema.sql and db/data.sql into the main one and db/schema-dms.sql
+# (the tables of the document-management database the workflow tracking writes; the other ones come
+# with the product's own scripts, which the tree lacks) into the second, and registers both as ODBC
+# system DSNs (driver
 # "MariaDB Unicode", over the server's local socket).
 # The database login: sn.ini keeps [LOGIN] UID/PWD empty (the code decrypts these keys with a key
 # the tree does not hold), so the connect string is "DSN=unides;UID=;PWD=" and the driver logs in

@@ -76,6 +76,7 @@ namespace SqlServerStandIn
         void Serve(TcpClient client)
         {
             OdbcConnection db = null;
+            OdbcTransaction transaction = null;
             try
             {
                 NetworkStream stream = client.GetStream();
@@ -98,16 +99,16 @@ namespace SqlServerStandIn
                             WriteLoginAck(reply);
                             break;
                         case PacketBatch:
-                            RunBatch(db, reply, Encoding.Unicode.GetString(message, HeadersLength(message), message.Length - HeadersLength(message)));
+                            RunBatch(db, transaction, reply, Encoding.Unicode.GetString(message, HeadersLength(message), message.Length - HeadersLength(message)));
                             break;
                         case PacketRpc:
-                            RunRpc(db, reply, message);
+                            RunRpc(db, transaction, reply, message);
                             break;
                         case PacketAttention:
                             reply.Done(0x0020, 0, 0);
                             break;
                         case PacketTransaction:
-                            reply.Done(0, 0, 0);
+                            RunTransactionRequest(db, reply, message, ref transaction);
                             break;
                         default:
                             reply.Error(40000, "Nicht unterstützte TDS-Nachricht " + type);
@@ -242,12 +243,45 @@ namespace SqlServerStandIn
 
         #region statements
 
-        void RunBatch(OdbcConnection db, TdsWriter reply, string sql)
+        void RunBatch(OdbcConnection db, OdbcTransaction transaction, TdsWriter reply, string sql)
         {
-            Run(db, reply, sql, new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase), false);
+            Run(db, transaction, reply, sql, new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase), false);
         }
 
-        void RunRpc(OdbcConnection db, TdsWriter reply, byte[] message)
+        /// <summary>Begin, commit and rollback of a transaction (SqlClient sends them when a
+        /// connection enlists in a System.Transactions transaction), on MariaDB's own.</summary>
+        static void RunTransactionRequest(OdbcConnection db, TdsWriter reply, byte[] message, ref OdbcTransaction transaction)
+        {
+            var r = new TdsReader(message, HeadersLength(message));
+            ushort request = r.UShort();
+            byte[] descriptor = BitConverter.GetBytes(1L);
+            switch (request)
+            {
+                case 5: // TM_BEGIN_XACT
+                    if (transaction == null)
+                        transaction = db.BeginTransaction();
+                    reply.EnvChangeBinary(8, descriptor, new byte[0]);
+                    reply.Done(0, 0, 0);
+                    break;
+                case 7: // TM_COMMIT_XACT
+                case 8: // TM_ROLLBACK_XACT
+                    if (transaction != null)
+                    {
+                        if (request == 7) transaction.Commit();
+                        else transaction.Rollback();
+                        transaction = null;
+                    }
+                    reply.EnvChangeBinary((byte)(request == 7 ? 9 : 10), new byte[0], descriptor);
+                    reply.Done(0, 0, 0);
+                    break;
+                default:
+                    reply.Error(8509, "Verteilte Transaktionen werden vom Ersatzserver nicht unterstützt.");
+                    reply.Done(0x0002, 0, 0);
+                    break;
+            }
+        }
+
+        void RunRpc(OdbcConnection db, OdbcTransaction transaction, TdsWriter reply, byte[] message)
         {
             var r = new TdsReader(message, HeadersLength(message));
             ushort nameLength = r.UShort();
@@ -275,17 +309,17 @@ namespace SqlServerStandIn
             var values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             for (int i = 2; i < parameters.Count; i++)
                 values[parameters[i].Key] = parameters[i].Value;
-            Run(db, reply, Convert.ToString(parameters[0].Value), values, true);
+            Run(db, transaction, reply, Convert.ToString(parameters[0].Value), values, true);
         }
 
-        void Run(OdbcConnection db, TdsWriter reply, string sql, Dictionary<string, object> values, bool procedure)
+        void Run(OdbcConnection db, OdbcTransaction transaction, TdsWriter reply, string sql, Dictionary<string, object> values, bool procedure)
         {
             try
             {
                 List<SqlTranslator.Statement> statements = SqlTranslator.Translate(sql);
                 foreach (SqlTranslator.Statement s in statements)
                 {
-                    using (var cmd = new OdbcCommand(s.Sql, db))
+                    using (var cmd = new OdbcCommand(s.Sql, db, transaction))
                     {
                         foreach (string p in s.Parameters)
                         {

@@ -204,7 +204,7 @@ namespace Types.Escalation
             // The next level number is the count of existing levels plus one. For example, levels
             // 1, 2 and 3 give 4. This relies on the levels being numbered 1 to n without gaps,
             // which Delete restores by renumbering.
-            return ((int)cmd.ExecuteScalar()) + 1;
+            return Convert.ToInt32(cmd.ExecuteScalar()) + 1;
         }
 
         public object Clone()
@@ -346,7 +346,7 @@ namespace Types.Escalation
             cmdExist.Parameters.AddWithValue("", sWorkflowId);
             cmdExist.Parameters.AddWithValue("", sEscalationId);
             cmdExist.Parameters.AddWithValue("", sInstanceId);
-            if ((int)cmdExist.ExecuteScalar() > 0)
+            if (Convert.ToInt32(cmdExist.ExecuteScalar()) > 0)
                 {
                 br.Error = new CManageError("Diese Eskalation wurde für diesen Workflow schon ausgeführt.");
                 br.Result = true;
