@@ -54,7 +54,6 @@ namespace Tests.Shared
             ucType.GetField("License", Any).SetValue(uc, lic);
             return uc;
         }
-    
 
         // The system user the servers' stack managers sign in (CSystemStackManager: "SU" with the
         // producer ID 5973916284575656 and an empty password): that sign-in ends at the licence
