@@ -15,7 +15,8 @@ namespace Approval.Tests
     // The approval server as its hosts (ApproveServCon, ApproveServer) run it, behind the licence
     // gate: the service object from BehindTheGate on a WSHttpBinding endpoint of this machine,
     // registered in the approval server's SYS_SERVER row (moved to 127.0.0.1 and a free port for
-    // the run, restored afterwards) with its sign of life. Its persistence store is the SQL Server
+    // the run, restored afterwards, or removed when the run made it) with its sign of life. Its
+    // persistence store is the SQL Server
     // stand-in that UAService.config [WCFApproveServer] names (started here if it is not running).
     // The workflow building blocks are seeded by the product's own updater step when missing.
     public sealed class ApprovalServer : IDisposable
@@ -25,6 +26,7 @@ namespace Approval.Tests
         readonly SqlServerStandIn.TdsServer sql;
         readonly string serverId, oldHost;
         readonly int oldPort;
+        readonly bool created;
         readonly System.Timers.Timer alive;
 
         public ApprovalServer()
@@ -43,7 +45,8 @@ namespace Approval.Tests
             using (var con = Open())
             {
                 ServerInfo info = UAManagement.Server.Server.GetByType(WCFServerType.WCFApproveServer, con);
-                if (info.Error != null)
+                created = info.Error != null;
+                if (created)
                     info = UAWCF.AddServerDefaultEntry(WCFServerType.WCFApproveServer, con);
                 serverId = info.ID;
                 oldHost = info.HOST;
@@ -68,7 +71,10 @@ namespace Approval.Tests
             alive.Dispose();
             host.Close();
             using (var con = Open())
-                Exec(con, "update SYS_SERVER set HOST=?, PORT=? where SERVER_ID=?", oldHost, oldPort, serverId);
+                if (created)
+                    Exec(con, "delete from SYS_SERVER where SERVER_ID=?", serverId);
+                else
+                    Exec(con, "update SYS_SERVER set HOST=?, PORT=? where SERVER_ID=?", oldHost, oldPort, serverId);
             if (sql != null)
                 sql.Dispose();
         }
