@@ -16,8 +16,8 @@ namespace Approval.Tests
     // gate: the service object from BehindTheGate on a WSHttpBinding endpoint of this machine,
     // registered in the approval server's SYS_SERVER row (moved to 127.0.0.1 and a free port for
     // the run, restored afterwards, or removed when the run made it) with its sign of life. Its
-    // persistence store is the SQL Server
-    // stand-in that UAService.config [WCFApproveServer] names (started here if it is not running).
+    // persistence store is the SQL Server stand-in that UAService.config [WCFApproveServer] names
+    // (started here if it is not running).
     // The workflow building blocks are seeded by the product's own updater step when missing.
     public sealed class ApprovalServer : IDisposable
     {
