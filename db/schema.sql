@@ -3223,7 +3223,10 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
 );
 
 
--- Job server (011): the job store enters a job (DBJobStore.AddJob) without TRYCOUNT and SOURCEMODUL
--- and reads both back as numbers (GetJobInfoObject: retry count, source module of a job-server job),
--- so a new job starts with 0 in both.
-ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0, MODIFY SOURCEMODUL INT NOT NULL DEFAULT 0;
+-- Approval server (issue 25): the job store reads TRYCOUNT of a job as a number, and the start of
+-- an approval workflow (ApproveService.StartWorkflowFromId) does not set it.
+ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0;
+
+-- Job server (011): the job store enters a job (DBJobStore.AddJob) without SOURCEMODUL and reads it
+-- back as a number (GetJobInfoObject: source module of a job-server job), so a new job starts with 0.
+ALTER TABLE SYS_DMS_JOBS MODIFY SOURCEMODUL INT NOT NULL DEFAULT 0;
