@@ -25,9 +25,8 @@ namespace UAWebArchivService
             if (!docAccess.Authorize(User, docUID, OAuthSettings.GetSecretIDBase64()))
                 return new FILE_ITEM_BASE64();
 
-            // The image and thumbnail endpoints make the same call and each return a different
-            // field of the result, so the flags must keep requesting the part each one returns.
-            var retVal = docAccess.GetDocumentPageItems(pageIndex, false, false, true, false);
+            // The flags request the page's document file, the part this endpoint returns.
+            var retVal = docAccess.GetDocumentPageItems(pageIndex, true, false, false, false);
             return retVal.DOC;
         }
 

@@ -141,7 +141,9 @@ namespace GdPicture
         /// <summary>Copies resolution and tags of src to dst.</summary>
         public static Bitmap Keep(Bitmap src, Bitmap dst)
         {
-            dst.SetResolution(src.HorizontalResolution, src.VerticalResolution);
+            // libgdiplus reads no resolution from some files (0 dpi), which SetResolution refuses
+            if (src.HorizontalResolution > 0 && src.VerticalResolution > 0)
+                dst.SetResolution(src.HorizontalResolution, src.VerticalResolution);
             try { foreach (PropertyItem p in src.PropertyItems) dst.SetPropertyItem(p); } catch (Exception) { }
             return dst;
         }

@@ -4,6 +4,8 @@
 // FILE_TMP_FOLDER and UAFILECONVERTERExePath.
 using System;
 using System.Configuration;
+using System.IO;
+using System.Web.Hosting;
 using UAManagement.Context;
 
 namespace UAWebCommon.Helpers
@@ -43,6 +45,17 @@ namespace UAWebCommon.Helpers
                 }
                 return _global;
             }
+        }
+
+        /// <summary>
+        /// The physical path of a path of the web application ("~/Content/Settings"): under IIS its
+        /// own mapping; self-hosted (where IIS maps nothing) the application's root is the folder of
+        /// the host program.
+        /// </summary>
+        public static string MapPath(string virtualPath)
+        {
+            return HostingEnvironment.MapPath(virtualPath)
+                ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, virtualPath.TrimStart('~', '/').Replace('/', Path.DirectorySeparatorChar));
         }
 
         /// <summary>

@@ -17,6 +17,9 @@ using System.Web;
 using GdPicture;
 using System.Security.Claims;
 using UAWebCommon.Helpers;
+using UAWebCommon.Models;
+using Dralalio.UACommon;
+using Dralalio.UACommonUD.CSVConnector;
 using UAWebCommon.Models.RequestInfos;
 using Ionic.Zip;
 
@@ -318,6 +321,7 @@ namespace UAWebCommon.DocAccess
                 tmpExportDir.Create();
 
             List<FileInfo> Exported = new List<FileInfo>();
+            List<string> ExportedDocIds = new List<string>();
             int iCounterOrdering = 1;
             try
             {
@@ -327,6 +331,8 @@ namespace UAWebCommon.DocAccess
                     Dralalio.UACommonUD.CPage thePage = Dralalio.UACommonUD.CPage.GetFromId(CBaseSystemContext, PAGE_ID);
                     if (thePage != null && thePage.DocFile != null)
                     {
+                        if (!ExportedDocIds.Contains(thePage.Data.HEFT_ID))
+                            ExportedDocIds.Add(thePage.Data.HEFT_ID);
                         FolderInfo folder = null;
                         CDocumentData folderDoc = null;
                         using (OdbcConnection CapConnection = new OdbcConnection(CBaseSystemContext.ConContext.ConnStrUD))
@@ -463,6 +469,10 @@ namespace UAWebCommon.DocAccess
                                 single.Delete();
                         }
                         break;
+                    case ExportType.Data:
+                    case ExportType.EmbeddedData:
+                        ExportData(downloadPagesAsZipRequest.EXPORT_TYPE, Exported, ExportedDocIds, tmpExportDir.FullName, CBaseSystemContext);
+                        break;
                 }
 
                 // Jetzt die gesammelten .zip packen:
@@ -501,6 +511,67 @@ namespace UAWebCommon.DocAccess
                     Directory.Delete(sZipDirectory, true);
             }
             return ReturnResult;
+        }
+
+        /// <summary>
+        /// The export kinds Data and EmbeddedData of the zip downloads, in place of the exported page
+        /// files: Data writes the index data of their documents into one CSV file "Index.csv" (a row
+        /// a document, its id first, then a column an index field, with the CSV exporter of the
+        /// archive's CSV export); EmbeddedData writes the data a file carries inside (the e-invoice
+        /// XML of a PDF, as CZUGFerd reads it) as an .xml file of the same name; a file without such
+        /// data leaves nothing.
+        /// </summary>
+        private static void ExportData(int nExportType, List<FileInfo> files, IEnumerable<string> docIds, string sDir, CBaseSystemContext baseContext)
+        {
+            if (nExportType == ExportType.Data)
+            {
+                var indexes = new List<KeyValuePair<string, Dictionary<string, string>>>();
+                using (OdbcConnection con = new OdbcConnection(baseContext.ConContext.ConnStrUD))
+                {
+                    foreach (string docId in docIds)
+                    {
+                        var index = new SysDocIndex(baseContext, docId);
+                        if (!index.Load(con))
+                            throw new Exception("Der Index des Dokuments " + docId + " konnte nicht gelesen werden.");
+                        indexes.Add(new KeyValuePair<string, Dictionary<string, string>>(docId, index.GetInfoDataAsDic()));
+                    }
+                }
+
+                var table = new DataTable();
+                table.Columns.Add("ID");
+                foreach (string name in indexes.SelectMany(i => i.Value.Keys).Distinct())
+                    table.Columns.Add(name);
+                foreach (var index in indexes)
+                {
+                    DataRow row = table.NewRow();
+                    row["ID"] = index.Key;
+                    foreach (var field in index.Value)
+                        row[field.Key] = field.Value;
+                    table.Rows.Add(row);
+                }
+
+                var settings = new CSVExportSettings();
+                settings.SeparateChar = ";";
+                settings.CompleteByDefaultValues();
+                string sCsvFile = Path.Combine(sDir, "Index.csv");
+                if (!CSVExporter.Export(sCsvFile, table, settings))
+                    throw new Exception("Fehler beim Schreiben der CSV-Datei " + sCsvFile);
+            }
+            else
+            {
+                foreach (FileInfo file in files)
+                {
+                    string sXml;
+                    if (CZUGFerd.IsZUGFerd(file.FullName, out sXml))
+                        File.WriteAllText(Path.ChangeExtension(file.FullName, ".xml"), sXml, Encoding.UTF8);
+                }
+            }
+
+            foreach (FileInfo file in files)
+            {
+                if (file.Exists)
+                    file.Delete();
+            }
         }
 
         /// <summary>
@@ -543,6 +614,15 @@ namespace UAWebCommon.DocAccess
                 ReturnResult.Error = BoolResult.Error;
                 ReturnResult.Result = string.Empty;
                 return ReturnResult;
+            }
+
+            if (downloadDocsRequestInfo.EXPORT_TYPE == ExportType.Data || downloadDocsRequestInfo.EXPORT_TYPE == ExportType.EmbeddedData)
+            {
+                // the export wrote the documents' page files unchanged; their data takes their place
+                DirectoryInfo exportDir = new DirectoryInfo(ExportWebFileObject.ExportDirectory);
+                exportDir.Create();
+                ExportData(downloadDocsRequestInfo.EXPORT_TYPE, exportDir.GetFiles("*", SearchOption.AllDirectories).ToList(),
+                    downloadDocsRequestInfo.DOC_IDS, exportDir.FullName, CBaseSystemContext);
             }
 
             // Step 4 - Pack Zip:

@@ -9,7 +9,8 @@ namespace UAWebCommon.Helpers
         public static  JsonSettings GetJsonSettings()
         {
             // Maschinenspezifische Einstellungen in ProgramData lesen
-            string sCommonAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            // (the folder the ProgramData variable names, as on Windows; else the system's)
+            string sCommonAppDataFolder = Environment.GetEnvironmentVariable("ProgramData") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             string sTORDALIODataFolder = Path.Combine(sCommonAppDataFolder, @"TORDALIO\Dralalio\GarlaTix");
             string sJsonSettings = Path.Combine(sTORDALIODataFolder, "env.json");
 

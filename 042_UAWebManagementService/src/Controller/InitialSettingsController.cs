@@ -78,7 +78,7 @@ namespace UAWebManagementService.Controller
             try
             {
                 // A MainLogo.png in Content/Settings always overrides the default logo.
-                string sRootStylesPath = HostingEnvironment.MapPath(@"~/Content/Settings");
+                string sRootStylesPath = MachineSettings.MapPath(@"~/Content/Settings");
                 string sFileName = @"MainLogo.png";
                 string sFullPath = Path.Combine(sRootStylesPath, sFileName);
                 if (File.Exists(sFullPath))

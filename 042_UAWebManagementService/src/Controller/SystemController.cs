@@ -470,7 +470,7 @@ namespace UAWebManagementService.Controller
             CBaseSystemContext bsCont = MachineSettings.GetGlobalSettings().BaseSystemContext;
             ObservableResult<Boolean> obsRes = new ObservableResult<bool>(true);
 
-            string sDestPath = System.Web.Hosting.HostingEnvironment.MapPath("~/Content/Settings");
+            string sDestPath = MachineSettings.MapPath("~/Content/Settings");
             StreamWriter swLogoPath = null;
 
             try

@@ -41,7 +41,7 @@ namespace UAWebWorkflowService.Controller
 
             // The four flags select which parts of the page item are filled; here the DOC image is
             // requested.
-            var docPageItem = wda.GetDocumentPageItems(pageUID, false, false, true, false);
+            var docPageItem = wda.GetDocumentPageItems(pageUID, true, false, false, false);
             return docPageItem.DOC;
         }
 

@@ -93,7 +93,7 @@ namespace IxlaRio.Controllers
                 return new FILE_ITEM_BASE64();
             }
 
-            return docAccess.GetDocumentPageItems(pageUID, false, false, true, false).DOC;
+            return docAccess.GetDocumentPageItems(pageUID, true, false, false, false).DOC;
         }
 
         /// <summary>
