@@ -239,21 +239,21 @@ namespace UAWebCommon
                             {
                                 if (infoRequest.END_POS_PAGE > 0)
                                 {
-                                    sTmpRealRangeCondStr += "(ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.START_POS_HEFT.ToString() + " AND ISNULL(SDP.POS, 0) >= " + infoRequest.START_POS_PAGE.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) > " + infoRequest.START_POS_HEFT.ToString() + " AND ISNULL(DMH.POS, 0) < " + infoRequest.END_POS_HEFT.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND ISNULL(SDP.POS, 0) <= " + infoRequest.END_POS_PAGE.ToString() + ")";
+                                    sTmpRealRangeCondStr += "(COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.START_POS_HEFT.ToString() + " AND COALESCE(SDP.POS, 0) >= " + infoRequest.START_POS_PAGE.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) > " + infoRequest.START_POS_HEFT.ToString() + " AND COALESCE(DMH.POS, 0) < " + infoRequest.END_POS_HEFT.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND COALESCE(SDP.POS, 0) <= " + infoRequest.END_POS_PAGE.ToString() + ")";
                                 }
                                 else
                                 {
-                                    sTmpRealRangeCondStr += "(ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.START_POS_HEFT.ToString() + " AND ISNULL(SDP.POS, 0) >= " + infoRequest.START_POS_PAGE.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) > " + infoRequest.START_POS_HEFT.ToString() + " AND ISNULL(DMH.POS, 0) < " + infoRequest.END_POS_HEFT.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND (ISNULL(SDP.POS, 0) = 0 OR ISNULL(SDP.POS, 0) = 1))";
+                                    sTmpRealRangeCondStr += "(COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.START_POS_HEFT.ToString() + " AND COALESCE(SDP.POS, 0) >= " + infoRequest.START_POS_PAGE.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) > " + infoRequest.START_POS_HEFT.ToString() + " AND COALESCE(DMH.POS, 0) < " + infoRequest.END_POS_HEFT.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND (COALESCE(SDP.POS, 0) = 0 OR COALESCE(SDP.POS, 0) = 1))";
                                 }
                             }
                             else
                             {
-                                sTmpRealRangeCondStr += "(ISNULL(SM.POS, 0) = " + nSMPos.ToString() + ")";
+                                sTmpRealRangeCondStr += "(COALESCE(SM.POS, 0) = " + nSMPos.ToString() + ")";
                             }
                         }
                         else
                         {
-                            sTmpRealRangeCondStr += "(ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.START_POS_HEFT.ToString() + " AND ISNULL(SDP.POS, 0) >= " + infoRequest.START_POS_PAGE.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) > " + infoRequest.START_POS_HEFT.ToString() + ")";
+                            sTmpRealRangeCondStr += "(COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.START_POS_HEFT.ToString() + " AND COALESCE(SDP.POS, 0) >= " + infoRequest.START_POS_PAGE.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) > " + infoRequest.START_POS_HEFT.ToString() + ")";
                         }
                         bIsFirstFolder = false;
                     }
@@ -265,21 +265,21 @@ namespace UAWebCommon
                             {
                                 if (infoRequest.END_POS_PAGE > 0)
                                 {
-                                    sTmpRealRangeCondStr += "OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) <= " + infoRequest.END_POS_HEFT.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND ISNULL(SDP.POS, 0) <= " + infoRequest.END_POS_PAGE.ToString() + ")";
+                                    sTmpRealRangeCondStr += "OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) <= " + infoRequest.END_POS_HEFT.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND COALESCE(SDP.POS, 0) <= " + infoRequest.END_POS_PAGE.ToString() + ")";
                                 }
                                 else
                                 {
-                                    sTmpRealRangeCondStr += " OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) < " + infoRequest.END_POS_HEFT.ToString() + ") OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + " AND ISNULL(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND (ISNULL(SDP.POS, 0) = 0 OR ISNULL(SDP.POS, 0) = 1))";
+                                    sTmpRealRangeCondStr += " OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) < " + infoRequest.END_POS_HEFT.ToString() + ") OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + " AND COALESCE(DMH.POS, 0) = " + infoRequest.END_POS_HEFT.ToString() + " AND (COALESCE(SDP.POS, 0) = 0 OR COALESCE(SDP.POS, 0) = 1))";
                                 }
                             }
                             else
                             {
-                                sTmpRealRangeCondStr += " OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + ")";
+                                sTmpRealRangeCondStr += " OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + ")";
                             }
                         }
                         else
                         {
-                            sTmpRealRangeCondStr += "OR (ISNULL(SM.POS, 0) = " + nSMPos.ToString() + ")";
+                            sTmpRealRangeCondStr += "OR (COALESCE(SM.POS, 0) = " + nSMPos.ToString() + ")";
                         }
                     }
 

@@ -261,12 +261,13 @@ namespace common_cs
 
         /// <summary>
         /// Splits a Gegenkonto "KONTO.UKNR" (also with ',') into account and sub-account number;
-        /// without a sub-account part nUKNR is 0. False when the account is no number.
+        /// without a sub-account part nUKNR is -1 (no sub-account, as the callers test it). False
+        /// when the account is no number.
         /// </summary>
         public static bool SplitGKonto(string sGKonto, out long lKonto, out int nUKNR)
         {
             lKonto = -1;
-            nUKNR = 0;
+            nUKNR = -1;
             string[] parts = (sGKonto ?? "").Trim().Split(new[] { '.', ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0 || !long.TryParse(parts[0].Trim(), out lKonto))
             {
@@ -274,7 +275,7 @@ namespace common_cs
                 return false;
             }
             if (parts.Length > 1 && !int.TryParse(parts[1].Trim(), out nUKNR))
-                nUKNR = 0;
+                nUKNR = -1;
             return true;
         }
 

@@ -22,7 +22,7 @@ namespace UAWebManagementService.Controller
             {
                 conUD.Open();
 
-                var groupsOfUser = Gruppe.GetByUser(User.Identity.Name, false, conUD).Result;
+                var groupsOfUser = Gruppe.GetByUser(User.Identity.Name, false, conUD).Result ?? new GruppenInfo[0];
 
                 // The group name is compared in upper case, so any casing of "Administratoren"
                 // counts; a user without groups is not an admin.
