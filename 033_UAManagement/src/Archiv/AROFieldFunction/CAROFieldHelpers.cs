@@ -628,20 +628,18 @@ namespace UAManagement.Archiv.AROFieldFunction
                 sARO_MandNr = mandNr.ToString();
                 string strQry = "";
                 OdbcCommand cmd = null;
+                // a connection the caller opened stays open for the caller
+                bool bOpenedHere = conn.State != System.Data.ConnectionState.Open;
 
                 try
                 {
-                    // The query text is built only when conn is not already open; on an open
-                    // connection the command text stays empty.
-                    if (conn.State != System.Data.ConnectionState.Open)
-                    {
-                        strQry = string.Format(
-                            "select BESCHR from MANDANTEN where MANDANTENNR = {0} and FIBU = {1} and KANZLEI = 0", mandNr,
-                            nFibu);
-                    }
+                    strQry = string.Format(
+                        "select BESCHR from MANDANTEN where MANDANTENNR = {0} and FIBU = {1} and KANZLEI = 0", mandNr,
+                        nFibu);
 
                     cmd = new OdbcCommand(strQry, conn);
-                    conn.Open();
+                    if (bOpenedHere)
+                        conn.Open();
 
                     object o = cmd.ExecuteScalar();
                     if (o != null)
@@ -666,7 +664,7 @@ namespace UAManagement.Archiv.AROFieldFunction
                         cmd.Dispose();
                     }
 
-                    if (conn != null)
+                    if (conn != null && bOpenedHere)
                     {
                         conn.Close();
                         conn.Dispose();

@@ -1,0 +1,189 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using UAWebCommon.Helpers;
+using Xunit;
+
+namespace GarlaTix.Tests
+{
+    // The capture service (/api/cap) through the host's pipeline, signed in behind the licence gate
+    // (WebApi): one test per controller with a read and a write on data made here, then the error
+    // paths the controllers check.
+    public sealed class CaptureServiceTests : IClassFixture<WebApi>
+    {
+        readonly WebApi _api;
+        readonly string _su = WebApi.Token("SU");
+
+        public CaptureServiceTests(WebApi api)
+        {
+            _api = api;
+        }
+
+        static Size ImageSize(string dataUrl)
+        {
+            using (var img = Image.FromStream(new MemoryStream(Convert.FromBase64String(dataUrl.Substring(dataUrl.IndexOf(',') + 1)))))
+                return img.Size;
+        }
+
+        [Fact]
+        public void StackShowsTheUploadedPageUnderItsDocumentAndIsTheOwnersOnly()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+
+            Answer renamed = _api.Get(_su, "api/cap/stack/renamenode?sStackID=" + doc.StackId + "&sUID=" + doc.DocId + "&sNewName=Rechnung&sNodeType=HEFTUNG");
+            Assert.Equal(HttpStatusCode.OK, renamed.Status);
+            JArray nodes = (JArray)_api.Post(_su, "api/cap/stack/getrealnodedata", new { STAPEL_ID = doc.StackId, USER = "SU", MANDNR = 1, START_POS_MAPPE = 0, END_POS_MAPPE = 10000, EXCLUDEARRAY = new object[0] }).Json["ResultObjectCollection"];
+            JToken page = nodes.Single(n => (string)n["PAGE_ID"] == doc.PageId);
+            Assert.Equal(doc.DocId, (string)page["HEFT_ID"]);
+            Assert.Equal("Rechnung", (string)page["HEFT"]);
+            Assert.Equal(doc.FolderId, (string)page["MAPPE_ID"]);
+
+            string other = WebApi.Token(WebApi.NewUserWithoutRights());
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Get(other, "api/cap/stack/getdummystack?sStackID=" + doc.StackId).Status);
+        }
+
+        [Fact]
+        public void ViewerShowsThePageImageAndKeepsTheViewModeAndOnlyTheOwnerSeesTheDocument()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+
+            Assert.Equal("1", _api.Get(_su, "api/cap/CapDocViewer/GetDocumentPageCount?docUID=" + doc.DocId).Body);
+            Answer image = _api.Get(_su, "api/cap/CapDocViewer/GetDocumentImage?docUID=" + doc.DocId + "&pageUID=" + doc.PageId);
+            Assert.Equal(new Size(40, 60), ImageSize((string)image.Json["DATA"]));
+
+            _api.Put(_su, "api/cap/CapDocViewer/SetStdViewMode?zoomMode=2", "");
+            Assert.Equal("2", _api.Get(_su, "api/cap/CapDocViewer/GetStdViewMode").Body);
+
+            string other = WebApi.Token(WebApi.NewUserWithoutRights());
+            Assert.Equal("-1", _api.Get(other, "api/cap/CapDocViewer/GetDocumentPageCount?docUID=" + doc.DocId).Body);
+            Assert.Equal("-1", _api.Get(_su, "api/cap/CapDocViewer/GetDocumentPageCount?docUID=unbekannt").Body);
+        }
+
+        static ZipArchive Zip(Answer answer)
+        {
+            Assert.True(answer.Status == HttpStatusCode.OK, answer.ToString());
+            return new ZipArchive(new MemoryStream(answer.Bytes));
+        }
+
+        // A PDF that carries an e-invoice XML as embedded file, as a ZUGFeRD/Factur-X PDF does.
+        static byte[] InvoicePdf(string invoiceNumber)
+        {
+            string xml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><rsm:CrossIndustryInvoice xmlns:rsm=\"urn:un:unece:uncefact:data:standard:CrossIndustryInvoice:100\" xmlns:ram=\"urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:100\">"
+                + "<rsm:ExchangedDocumentContext><ram:GuidelineSpecifiedDocumentContextParameter><ram:ID>urn:cen.eu:en16931:2017</ram:ID></ram:GuidelineSpecifiedDocumentContextParameter></rsm:ExchangedDocumentContext>"
+                + "<rsm:ExchangedDocument><ram:ID>" + invoiceNumber + "</ram:ID></rsm:ExchangedDocument></rsm:CrossIndustryInvoice>";
+            string pdf = "%PDF-1.4\n1 0 obj\n<< /Type /Catalog /Pages 2 0 R >>\nendobj\n2 0 obj\n<< /Type /Pages /Kids [] /Count 0 >>\nendobj\n"
+                + "3 0 obj\n<< /Type /EmbeddedFile /Subtype /text#2Fxml /Length " + Encoding.UTF8.GetByteCount(xml) + " >>\nstream\n" + xml + "\nendstream\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n";
+            return Encoding.UTF8.GetBytes(pdf);
+        }
+
+        [Fact]
+        public void ZipDownloadsExportTheIndexDataAndTheDataEmbeddedInTheFiles()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            WebApi.Sql("insert into SYS_INDEX (HEFT_ID, NAME, WERT) values (?, 'Belegnummer', 'R-4711'), (?, 'Lieferant', 'Muster GmbH')", doc.DocId, doc.DocId);
+            // a second page: an e-invoice PDF, added as the capture stores a page file
+            string pdfFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllBytes(pdfFile, InvoicePdf("RE-2026-17"));
+            var pdfPage = Dralalio.UACommonUD.CPage.AddNew(MachineSettings.GetGlobalSettings().BaseSystemContext, doc.DocId, -1);
+            pdfPage.AddFileItem(new FileInfo(pdfFile), UAManagement.DOK_ART.ORIGINAL, "SU");
+
+            using (ZipArchive data = Zip(_api.Post(_su, "api/cap/CapDocViewer/DownloadDocumentsAsZip", new { DOC_IDS = new[] { doc.DocId }, MANDNR = 1, EXPORT_TYPE = 64 })))
+            {
+                Assert.Equal(new[] { "Index.csv" }, data.Entries.Where(e => e.Length > 0).Select(e => e.Name));
+                string csv = new StreamReader(data.GetEntry("Index.csv").Open()).ReadToEnd();
+                Assert.Contains("\"" + doc.DocId + "\"", csv);
+                Assert.Contains("\"R-4711\"", csv);
+                Assert.Contains("Lieferant", csv);
+            }
+
+            using (ZipArchive embedded = Zip(_api.Post(_su, "api/cap/CapDocViewer/DownloadPagesAsZip", new { PAGE_IDS = new[] { doc.PageId, pdfPage.Data.SYS_ID }, MANDNR = 1, EXPORT_TYPE = 128 })))
+            {
+                ZipArchiveEntry xml = embedded.Entries.Single(e => e.Length > 0);
+                Assert.EndsWith(".xml", xml.Name);
+                Assert.Contains("<ram:ID>RE-2026-17</ram:ID>", new StreamReader(xml.Open()).ReadToEnd());
+            }
+
+            using (ZipArchive raw = Zip(_api.Post(_su, "api/cap/CapDocViewer/DownloadPagesAsZip", new { PAGE_IDS = new[] { doc.PageId }, MANDNR = 1, EXPORT_TYPE = 16 })))
+                Assert.EndsWith(".tif", raw.Entries.Single(e => e.Length > 0).Name);
+        }
+
+        [Fact]
+        public void ProjectAddedIsListedAndTheIndexOfADocumentIsRead()
+        {
+            int nr = new Random().Next(2000, 900000);
+            string number = nr.ToString();
+            Assert.True((bool)_api.Post(_su, "api/cap/CapIndex/AddProject", new { NUMMER = number, BEZEICHNUNG = "Neubau", BESCHREIBUNG = "Halle 2" }).Json["ResultObject"]["Result"]);
+
+            JArray projects = (JArray)_api.Get(_su, "api/cap/CapIndex/GetProjects").Json["ResultObject"];
+            Assert.Contains(projects, p => (string)p["NUMMER"] == number && (string)p["BEZEICHNUNG"] == "Neubau");
+            // the next project number proposed follows the one added last
+            Assert.Equal(nr + 1, (int)_api.Get(_su, "api/cap/CapIndex/GetLastProject").Json["ResultObject"]["Result"]);
+
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            WebApi.Sql("insert into SYS_INDEX (HEFT_ID, NAME, WERT) values (?, 'Belegnummer', 'R-0815')", doc.DocId);
+            JArray index = (JArray)_api.Get(_su, "api/cap/CapIndex/GetIndexFieldData/" + doc.DocId).Json["ResultObject"]["DocIndexInfos"];
+            Assert.Contains(index, f => (string)f["DicKey"] == "Belegnummer" && (string)f["DicValue"] == "R-0815");
+        }
+
+        [Fact]
+        public void MandantDataSavedIsReadBackAndOnlyMandantsOfTheUserAreListed()
+        {
+            JToken mandant = _api.Get(_su, "api/cap/mandanten/getfullmandantinfo?nMandNr=1&nKanzlei=0").Json["ResultObject"];
+            string ort = "Ort " + Guid.NewGuid().ToString("N").Substring(0, 5);
+            mandant["ORT"] = ort;
+
+            Assert.True((bool)_api.Post(_su, "api/cap/mandanten/savefullmandantinfo", mandant).Json["ResultObject"]);
+
+            Assert.Equal(ort, (string)_api.Get(_su, "api/cap/mandanten/getfullmandantinfo?nMandNr=1&nKanzlei=0").Json["ResultObject"]["ORT"]);
+            Assert.Contains(_api.Get(_su, "api/cap/mandanten/getbyuserfibu").Json["ResultObjectCollection"], m => (int)m["MANDANTENNR"] == 1);
+            JToken none = _api.Get(WebApi.Token(WebApi.NewUserWithoutRights()), "api/cap/mandanten/getbyuserfibu").Json["ResultObjectCollection"];
+            Assert.True(none.Type == JTokenType.Null || !none.Any());
+        }
+
+        [Fact]
+        public void GoodsReceiptLinkedToADocumentIsListedForIt()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            string receipt = Guid.NewGuid().ToString("N");
+            WebApi.Sql("insert into SYS_EXT_WE (EXT_WE_ID, MANDNR, KANZLEI, BETRIEBNR, FIBU, INT_LIEFERANT, WE_SCHEIN_NR, INT_ARTIKEL_NR, MENGE, NETTO_PREIS, DELETE_FLAG) values (?, 1, 0, 0, 0, 70001, 'LS-9', 'A-1', 3, 10.5, 0)", receipt);
+            WebApi.Sql("insert into SYS_BU_WK (ID_BU_WK, RECH_HEFT_ID, UID_WK, STATE) values (?, ?, ?, 1)", Guid.NewGuid().ToString("N"), doc.DocId, receipt);
+
+            JArray linked = (JArray)_api.Get(_su, "api/cap/wareneingang/getbyheftid?sHeftID=" + doc.DocId).Json["ResultObjectCollection"];
+
+            Assert.Equal(receipt, (string)linked.Single()["EXT_WE_ID"]);
+            Assert.Equal("LS-9", (string)linked.Single()["WE_SCHEIN_NR"]);
+            Assert.Empty(_api.Get(_su, "api/cap/wareneingang/getbyheftid?sHeftID=unbekannt").Json["ResultObjectCollection"]);
+        }
+
+        [Fact]
+        public void GoodsReceiptGridKeepsItsColumnOrderPerGridType()
+        {
+            string user = WebApi.NewUserWithoutRights(), token = WebApi.Token(user);
+
+            _api.Get(token, "api/cap/wawi/savebuwkcolumnorder?nGridType=1&sBuWkColOrder=MENGE;ARTIKEL_NR;NETTO_PREIS");
+
+            Assert.Equal(new[] { "MENGE", "ARTIKEL_NR", "NETTO_PREIS" }, _api.Get(token, "api/cap/wawi/getbuwkcolumnorder?nGridType=1").Json["ResultObjectCollection"].Select(c => (string)c));
+            Answer wrongType = _api.Get(token, "api/cap/wawi/savebuwkcolumnorder?nGridType=99&sBuWkColOrder=X");
+            Assert.Equal(HttpStatusCode.InternalServerError, wrongType.Status);
+            Assert.Contains("GridType", wrongType.Body);
+        }
+
+        [Fact]
+        public void MobileScanAppGetsThePhotographedPageCutOutOnlyWithAConfirmedToken()
+        {
+            var photo = new { requestID = "r1", base64Image = "data:image/png;base64," + Convert.ToBase64String(WebApi.Png(200, 300)), dewarpImage = true, ceateOverlayImage = false, dewarpRect = new float[] { 20, 30, 180, 30, 180, 270, 20, 270 }, imageColorMode = 0 };
+
+            Answer cut = _api.Post(WebApi.Token("SU", WebApi.WebScanClient, "web_scan_app_confirmed"), "api/cap/WebScan/ExtractDataImage", photo);
+
+            Assert.Equal(HttpStatusCode.OK, cut.Status);
+            Size size = ImageSize((string)cut.Json["base64ResultImage"]);
+            Assert.True(size.Width < 200 && size.Height < 300, size.ToString());
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Post(_su, "api/cap/WebScan/ExtractDataImage", photo).Status);
+        }
+    }
+}
