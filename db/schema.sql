@@ -3222,3 +3222,11 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
   PRIMARY KEY (ESCALATIONID)
 );
 
+
+-- Web services (issue 27): columns the capture code reads as numbers. Stapel reads LO_ID and
+-- BUPERIODE of SYS_STAPEL as int; Document reads DOCFIX, SEPA_STATE, GMI_UID and RG_ART of
+-- SYS_DMS_HEFT as int, and the document the web upload inserts leaves the first three to the
+-- table's defaults.
+ALTER TABLE SYS_STAPEL MODIFY LO_ID INT NULL, MODIFY BUPERIODE INT NULL;
+ALTER TABLE SYS_DMS_HEFT MODIFY DOCFIX INT NOT NULL DEFAULT 0, MODIFY SEPA_STATE INT NOT NULL DEFAULT 0,
+  MODIFY GMI_UID INT NOT NULL DEFAULT 0, MODIFY RG_ART INT NULL;
