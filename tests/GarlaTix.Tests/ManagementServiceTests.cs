@@ -87,21 +87,21 @@ namespace GarlaTix.Tests
         [Fact]
         public void DeputyAddedIsListedAndAStartInThePastIsRefused()
         {
-            string deputy = WebApi.NewUserWithoutRights();
+            string absent = WebApi.NewUserWithoutRights(), deputy = WebApi.NewUserWithoutRights(), token = WebApi.Token(absent);
             var entry = new
             {
-                KUERZEL = "SU", KuerzelFullname = "Systemverwalter", Description = "Urlaub",
+                KUERZEL = absent, KuerzelFullname = "Ohne Rechte", Description = "Urlaub",
                 BeginDateTime = DateTime.Now.AddDays(1).ToString("s"), EndDateTime = DateTime.Now.AddDays(8).ToString("s"),
                 StellvertreterTyp = 0, StellvertreterIdentifier = deputy, StellvertreterFullname = "Ohne Rechte"
             };
-            string id = (string)_api.Post(_su, "api/man/SV/addstellvertreter", entry).Json["ResultObject"]["ID"];
+            string id = (string)_api.Post(token, "api/man/SV/addstellvertreter", entry).Json["ResultObject"]["ID"];
 
-            JArray all = (JArray)_api.Get(_su, "api/man/SV/getallstellvertreter").Json["ResultObjectCollection"];
+            JArray all = (JArray)_api.Get(token, "api/man/SV/getallstellvertreter").Json["ResultObjectCollection"];
             Assert.Contains(all, e => (string)e["ID"] == id && (string)e["StellvertreterIdentifier"] == deputy);
 
             var past = JObject.FromObject(entry);
             past["BeginDateTime"] = DateTime.Now.AddDays(-5).ToString("s");
-            Answer refused = _api.Post(_su, "api/man/SV/addstellvertreter", past);
+            Answer refused = _api.Post(token, "api/man/SV/addstellvertreter", past);
             Assert.Contains("Vergangenheit", (string)refused.Json["Error"]["ErrorMsg"]);
         }
 
