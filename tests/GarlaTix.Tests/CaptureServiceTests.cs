@@ -55,6 +55,9 @@ namespace GarlaTix.Tests
             Assert.Equal("1", _api.Get(_su, "api/cap/CapDocViewer/GetDocumentPageCount?docUID=" + doc.DocId).Body);
             Answer image = _api.Get(_su, "api/cap/CapDocViewer/GetDocumentImage?docUID=" + doc.DocId + "&pageUID=" + doc.PageId);
             Assert.Equal(new Size(40, 60), ImageSize((string)image.Json["DATA"]));
+            // the thumbnail the upload made, from the thumbnail store
+            Size thumb = ImageSize((string)_api.Get(_su, "api/cap/CapDocViewer/GetThumb?docUID=" + doc.DocId + "&pageUID=1").Json["DATA"]);
+            Assert.True(thumb.Width > 0 && thumb.Height > 0, thumb.ToString());
 
             _api.Put(_su, "api/cap/CapDocViewer/SetStdViewMode?zoomMode=2", "");
             Assert.Equal("2", _api.Get(_su, "api/cap/CapDocViewer/GetStdViewMode").Body);
