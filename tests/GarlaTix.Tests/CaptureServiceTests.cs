@@ -188,5 +188,38 @@ namespace GarlaTix.Tests
             Assert.True(size.Width < 200 && size.Height < 300, size.ToString());
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Post(_su, "api/cap/WebScan/ExtractDataImage", photo).Status);
         }
+
+        [Fact]
+        public void ArchivingReadsTheServiceHostsFromEnvJsonUnderProgramDataAndStopsAtTheLicence()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            string programData = Path.Combine(Path.GetTempPath(), "programdata-" + Guid.NewGuid().ToString("N"));
+            string envJson = Path.Combine(programData, "TORDALIO", "Dralalio", "GarlaTix", "env.json");
+            string before = Environment.GetEnvironmentVariable("ProgramData");
+            Environment.SetEnvironmentVariable("ProgramData", programData);
+            try
+            {
+                string path = "api/cap/stack/startarchivedocuments?nNodeType=1&sStackID=" + doc.StackId + "&nMandNr=1&nKanzlei=0&nBetriebsNr=0&nCompleteMessageType=5";
+                Answer missing = _api.Post(_su, path, new[] { doc.DocId });
+                Assert.Contains("Datei existiert nicht", missing.Body);
+                Assert.Contains(programData, missing.Body);
+                Assert.Contains("env.json", missing.Body);
+
+                Directory.CreateDirectory(Path.GetDirectoryName(envJson));
+                File.WriteAllText(envJson, "{ \"hostAuth\": \"" + _api.Url + "\" }");
+                // with the hosts known the archiving starts; its sign-in of the user ends at the
+                // licence refusal, so the documents are not archived
+                Answer refused = _api.Post(_su, path, new[] { doc.DocId });
+                Assert.Equal(HttpStatusCode.InternalServerError, refused.Status);
+                Assert.Contains("Bei der Archivierung trat ein unerwarteter Fehler auf!", refused.Body);
+                Assert.Equal(0, Convert.ToInt32(WebApi.Sql("select STAT_ARC from SYS_DMS_HEFT where ID = ?", doc.DocId)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ProgramData", before);
+                if (Directory.Exists(programData))
+                    Directory.Delete(programData, true);
+            }
+        }
     }
 }
