@@ -3226,7 +3226,9 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
 -- Web services (issue 27): columns the capture code reads as numbers. Stapel reads LO_ID and
 -- BUPERIODE of SYS_STAPEL as int; Document reads DOCFIX, SEPA_STATE, GMI_UID and RG_ART of
 -- SYS_DMS_HEFT as int, and the document the web upload inserts leaves the first three to the
--- table's defaults.
+-- table's defaults; Folder reads ERROR_FLAG of SYS_MAPPEN as int, which the folder the web
+-- creates leaves to its default.
 ALTER TABLE SYS_STAPEL MODIFY LO_ID INT NULL, MODIFY BUPERIODE INT NULL;
+ALTER TABLE SYS_MAPPEN MODIFY ERROR_FLAG INT NOT NULL DEFAULT 0;
 ALTER TABLE SYS_DMS_HEFT MODIFY DOCFIX INT NOT NULL DEFAULT 0, MODIFY SEPA_STATE INT NOT NULL DEFAULT 0,
   MODIFY GMI_UID INT NOT NULL DEFAULT 0, MODIFY RG_ART INT NULL;

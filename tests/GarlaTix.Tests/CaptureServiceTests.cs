@@ -43,8 +43,21 @@ namespace GarlaTix.Tests
             Assert.Equal("Rechnung", (string)page["HEFT"]);
             Assert.Equal(doc.FolderId, (string)page["MAPPE_ID"]);
 
+            // a second page into the document, then the document split into one a page, in its folder
+            _api.Upload(_su, "api/cap/stack/uploadfiles?sStapelID=" + doc.StackId + "&sDestID=" + doc.DocId + "&sARO=&addFileDestination=1", "seite2.png", WebApi.Png(40, 60));
+            Assert.Equal(2, Convert.ToInt32(WebApi.Sql("select count(*) from SYS_DMS_PAGES where HEFT_ID = ?", doc.DocId)));
+            Answer split = _api.Post(_su, "api/cap/stack/splitdocuments?sStackID=" + doc.StackId + "&nMandNr=1&nKanzlei=0", new[] { doc.DocId });
+            Assert.Equal(doc.FolderId, (string)split.Json["ResultObjectCollection"].Single());
+            Assert.Equal(2, Convert.ToInt32(WebApi.Sql("select count(*) from SYS_DMS_HEFT where MAPPEN_ID = ?", doc.FolderId)));
+
             string other = WebApi.Token(WebApi.NewUserWithoutRights());
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Get(other, "api/cap/stack/getdummystack?sStackID=" + doc.StackId).Status);
+
+            // the stack filter of a user is kept
+            _api.Post(other, "api/cap/stack/setstackfilter", new { ARCHIVING_STATE = 1, EXPORTING_STATE = 0, EDITING_STATE = -1, SIGNALLIGHT_STATE = 0 });
+            JToken filter = _api.Get(other, "api/cap/stack/getstackfilter").Json["ResultObject"];
+            Assert.Equal(1, (int)filter["ARCHIVING_STATE"]);
+            Assert.Equal(0, (int)filter["EXPORTING_STATE"]);
         }
 
         [Fact]

@@ -154,11 +154,13 @@ namespace common_cs
         UD_CAPTURE = 212,
         UD_Modul = 213,
         UD_MODULE = 214,
-        UDCAP = 215,
+        // the capture of Unides and of Unicapture: the stack filter is kept per module under
+        // these names (StackFilter), which the web capture saves and reads as module UD
+        UDCAP = UD,
         UDDATAUI = 216,
         UDDataUICtrl = 217,
         UDDatenUICtrl = 218,
-        UDMGR = 219,
+        UDMGR = UC,
         UM_DOCAKT = 220,
         UM_HEFTUNGSVIEWER = 221,
         UN_ADMIN = 222,
