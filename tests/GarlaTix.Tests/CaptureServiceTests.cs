@@ -234,5 +234,30 @@ namespace GarlaTix.Tests
                     Directory.Delete(programData, true);
             }
         }
+
+        [Fact]
+        public void PageRecognisedByOcrGivesTheTextOfAZone()
+        {
+            byte[] page;
+            using (var bmp = new Bitmap(1200, 400))
+            using (var ms = new MemoryStream())
+            {
+                using (var g = Graphics.FromImage(bmp))
+                using (var font = new Font(FontFamily.GenericSansSerif, 48))
+                {
+                    g.Clear(Color.White);
+                    g.DrawString("Rechnung 4711", font, Brushes.Black, 40, 120);
+                }
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                page = ms.ToArray();
+            }
+            CaptureDoc doc = _api.NewCaptureDocument(_su, page);
+            var zone = new { PageUID = doc.PageId, X = 0, Y = 0, Width = 1200, Height = 400 };
+            Assert.Equal(JTokenType.Null, _api.Post(_su, "api/cap/CapDocViewer/ExtractOCRTextFromPage", zone).Json.Type);
+
+            Assert.Equal(new[] { doc.PageId }, _api.Post(_su, "api/cap/stack/startocr?sStackID=" + doc.StackId, new[] { doc.PageId }).Json["ResultObjectCollection"].Select(p => (string)p));
+
+            Assert.Equal("Rechnung 4711", (string)_api.Post(_su, "api/cap/CapDocViewer/ExtractOCRTextFromPage", zone).Json["Text"]);
+        }
     }
 }
