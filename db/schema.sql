@@ -3223,6 +3223,10 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
 );
 
 
+-- Approval server (issue 25): the job store reads TRYCOUNT of a job as a number, and the start of
+-- an approval workflow (ApproveService.StartWorkflowFromId) does not set it.
+ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0;
+
 -- Web services (issue 27): columns the capture code reads as numbers. Stapel reads LO_ID and
 -- BUPERIODE of SYS_STAPEL as int; Document reads DOCFIX, SEPA_STATE, GMI_UID and RG_ART of
 -- SYS_DMS_HEFT as int, and the document the web upload inserts leaves the first three to the
