@@ -1,4 +1,7 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Net;
 using common_cs;
@@ -86,8 +89,7 @@ namespace GarlaTix.Tests
         [Fact]
         public void IndexOfAnArchivedDocumentIsReadInItsFolderOnly()
         {
-            string uid = Guid.NewGuid().ToString("N");
-            WebApi.Sql("insert into SYS_SUCHTAB (UID_THIS, UID_PARENT, UID_BASE, ARO, SYS_USER, A_NAME, BELEGNUMMER, LIEFERANT) values (?, '', ?, ?, 'SU', 'Rechnung', 'R-77', 'Muster GmbH')", uid, uid, Folder);
+            string uid = ArchiveDocument("R-77");
 
             JArray definition = (JArray)_api.Get(_su, "api/arc/ArcIndex/GetIndexFieldDefinition?docUID=" + uid).Json["ResultObject"];
             Assert.Contains(definition, f => (string)f["Name"] == "Belegnummer");
@@ -99,9 +101,48 @@ namespace GarlaTix.Tests
             Assert.Equal("Unauthorized", (string)_api.Get(WebApi.Token(OtherUser()), "api/arc/ArcIndex/GetIndexFieldDefinition?docUID=" + uid).Json["Error"]["ErrorMsg"]);
         }
 
-        [Fact]
-        public void ViewerKeepsThePdfOptionsOfTheUserAndKnowsNoUnknownDocument()
+        // A document of two pages archived into the folder by the archive store, as the programs
+        // archive (Archive.ArchiveNewDocument), signed in behind the gate.
+        static string ArchiveDocument(string value)
         {
+            Dralalio.Context.CSystemContext sc = BehindTheGate.SystemContext();
+            var archive = new Dralalio.Common.Archive(sc, BehindTheGate.UserContext(sc, LicenseModel.Professional));
+            string dir = Path.Combine(Path.GetTempPath(), "web-arc-" + Guid.NewGuid().ToString("N"), "_ocrin");
+            Directory.CreateDirectory(dir);
+            var index = new Dralalio.Common.UADocIndex { FolderNameIntern = Folder };
+            index.SetNewDocUID();
+            index.SetIndexField("A_NAME", "Rechnung");
+            index.SetIndexField("Belegnummer", value);
+            index.SetIndexField("Lieferant", "Muster GmbH");
+            var doc = new Dralalio.Common.UADocument();
+            doc.SetDocIndex(index);
+            for (int page = 1; page <= 2; page++)
+            {
+                string file = Path.Combine(dir, "Seite" + page + ".tif");
+                using (var bmp = new Bitmap(300, 200 * page))
+                {
+                    using (var g = Graphics.FromImage(bmp))
+                        g.Clear(Color.White);
+                    bmp.Save(file, ImageFormat.Tiff);
+                }
+                File.WriteAllText(Path.ChangeExtension(file, ".txt"), "Seite " + page);
+                Assert.True(doc.AddPage(file, Path.ChangeExtension(file, ".txt"), "", "", ""));
+            }
+            Assert.Equal(Dralalio.Common.Archive.ArchiveNewDocumentResult.OK, archive.ArchiveNewDocument(doc));
+            return doc.GetDocIndex().DocUID;
+        }
+
+        [Fact]
+        public void ViewerShowsThePagesOfAnArchivedDocumentAndKeepsThePdfOptionsOfTheUser()
+        {
+            string uid = ArchiveDocument("A-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+
+            Assert.Equal("2", _api.Get(_su, "api/arc/DocViewer/GetDocumentPageCount?docUID=" + uid).Body);
+            string image = (string)_api.Get(_su, "api/arc/DocViewer/GetDocumentImage?docUID=" + uid + "&pageIndex=2").Json["DATA"];
+            using (var img = Image.FromStream(new MemoryStream(Convert.FromBase64String(image.Substring(image.IndexOf(',') + 1)))))
+                Assert.Equal(new Size(300, 400), img.Size);
+            Assert.Equal("-1", _api.Get(WebApi.Token(OtherUser()), "api/arc/DocViewer/GetDocumentPageCount?docUID=" + uid).Body);
+
             string token = WebApi.Token(WebApi.NewUserWithoutRights());
 
             _api.Put(token, "api/arc/DocViewer/SetPdfPrintOptions", new { pdfPrintAnno = true, pdfPrintIndex = false, pdfPrintDMS = true });
