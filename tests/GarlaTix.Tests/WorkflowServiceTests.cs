@@ -8,8 +8,9 @@ namespace GarlaTix.Tests
     // The workflow service (/api/wf) through the host's pipeline, signed in behind the licence gate
     // (WebApi): one test per controller with a read and a write on data made here, then the error
     // paths the controllers check. The workflow inbox and document access go to the approval
-    // server, which this machine does not run: those actions answer with the code's message that
-    // the server is not available.
+    // server, which these tests do not start (its service does not serve the inbox operations the
+    // web calls, such as GetRunningWorkflows): those actions answer with the code's message that the
+    // server is not available.
     public sealed class WorkflowServiceTests : IClassFixture<WebApi>
     {
         readonly WebApi _api;
