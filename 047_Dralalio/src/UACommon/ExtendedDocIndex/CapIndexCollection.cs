@@ -2396,7 +2396,7 @@ namespace Dralalio.UACommon.ExtendedDocIndex
       bool bCounterIsBigerZero = false;
 
       using (OdbcCommand cmd = new OdbcCommand(@"select * from SYS_DMS_DOC right join  SYS_DMS_PAGES on SYS_DMS_PAGES.SYS_ID= SYS_DMS_DOC.PAGE_ID
-where HEFT_ID = ?", con))
+where SYS_DMS_PAGES.HEFT_ID = ?", con))
       {
         cmd.Parameters.AddWithValue("", sHeftId);
         using (var dr = cmd.ExecuteReader())
