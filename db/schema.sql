@@ -3222,3 +3222,7 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
   PRIMARY KEY (ESCALATIONID)
 );
 
+
+-- Approval server (issue 25): the job store reads TRYCOUNT of a job as a number, and the start of
+-- an approval workflow (ApproveService.StartWorkflowFromId) does not set it.
+ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0;
