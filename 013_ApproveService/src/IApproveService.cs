@@ -43,7 +43,7 @@ namespace ApproveService
     [ServiceKnownType(typeof(UAManagement.WorkflowManagment.WFPflichtfeldInfos.WFPflichtFeldInfo))]
     [ServiceKnownType(typeof(ImportWorkflowTemplateOption))]
 
-    public interface IApproveService : IUniarchServiceBase
+    public partial interface IApproveService : IUniarchServiceBase
     {        
         /// <summary>
         /// Operations returning UAManagement result types carry the outcome in the result object.
