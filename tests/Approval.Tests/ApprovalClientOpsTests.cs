@@ -1,0 +1,142 @@
+using System;
+using System.Data.Odbc;
+using System.Linq;
+using Dralalio;
+using Dralalio.ApproveService;
+using UAManagement.Server;
+using CJobInfo_ANG2 = Dralalio.ApproveService.CJobInfo_ANG2;
+using CWFCompletedInfo = Dralalio.ApproveService.CWFCompletedInfo;
+using Xunit;
+
+namespace Approval.Tests
+{
+    // The operations the clients call beyond starting and submitting, against the approval server
+    // of ApprovalServer, through the clients' own code: the workflow monitor's lists (047
+    // WorkflowManagerBase, as 049 CtrlWorkflowMonitor and the web monitor use it), the web
+    // client's submit and task list (as 043 WorkflowServiceController calls the service) and the
+    // document access of the web parts (041 through WorkflowManager).
+    public sealed class ApprovalClientOpsTests : IClassFixture<ApprovalServer>, IDisposable
+    {
+        const string Sender = "SU";
+
+        readonly ApprovalServer server;
+        readonly WorkflowManager client;
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        string document;
+
+        public ApprovalClientOpsTests(ApprovalServer server)
+        {
+            this.server = server;
+            client = new WorkflowManager(server.Context);
+            // Each test class has a server of its own, and with it a SQL Server stand-in: the
+            // connections the pool still holds to another class's stand-in, gone with it, would
+            // fail the persistence store. So the pool is emptied before and after each test.
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+        }
+
+        public void Dispose()
+        {
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+        }
+
+        string Approver { get { return "B" + tag.Substring(0, 6).ToUpperInvariant(); } }
+
+        // A workflow "one approver, then file to the sender" started for a capture document of a
+        // stack of its own; it waits for the approver.
+        string Start()
+        {
+            document = "do" + tag;
+            using (OdbcConnection con = server.Open())
+            {
+                ApprovalServer.Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), ?)", "st" + tag, "Eingang " + tag, Sender);
+                ApprovalServer.Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), ?)", "fo" + tag, "Mappe " + tag, "st" + tag, Sender);
+                ApprovalServer.Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), ?)", document, "Rechnung " + tag, "fo" + tag, "st" + tag, Sender);
+            }
+            Assert.Equal(0, client.BuildApproveWF(new[] { Approver }, "Freigabe " + tag, Sender, Sender, "Unides", 0, false));
+            string workflow = common_cs.CHelpers.GetLastRevisionIdFromWorkflowName("Freigabe " + tag, server.Context);
+            StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, Sender, "su@example.org", document, workflow, "Bitte freigeben", "", "");
+            Assert.Equal(StartWorkflowResult.WorkflowError.NONE, started.Error);
+            return started.WFID.ToString();
+        }
+
+        // The service as the web client reaches it: by the approval server's SYS_SERVER row.
+        IApproveService Service()
+        {
+            string sError;
+            using (OdbcConnection con = server.Open())
+            {
+                IApproveService service = WorkflowManager.GetApproveService(Server.GetByType(WCFServerType.WCFApproveServer, con), out sError);
+                Assert.True(service != null, sError);
+                return service;
+            }
+        }
+
+        [Fact]
+        public void MonitorListsTheSentWorkflowAndItsInfosInTheStateOfTheView()
+        {
+            string id = Start();
+            var monitor = new WorkflowManagerBase(server.Context.Data.GetBaseSystemContext());
+
+            CWFCompletedInfo sent = Assert.Single(monitor.GetRunningWorkflows(Sender), w => w.WF_ID == id);
+            Assert.Equal("Freigabe " + tag, sent.Workflowname);
+            Assert.Equal(common_cs.JobStatus.Sended, sent.ExecutionState);
+            Assert.Equal(Sender, sent.Absender);
+            Assert.Equal(Approver, Assert.Single(sent.InvitedUsers).User);
+            Assert.DoesNotContain(monitor.GetRunningWorkflows(Approver), w => w.WF_ID == id);
+
+            // the monitor hands each group of hits to its lookup, empty groups too
+            CWFCompletedInfo waiting = Assert.Single(monitor.GetWaitForActionWorkflowInfoFromIds(new[] { id, Guid.NewGuid().ToString() }));
+            Assert.Equal(id, waiting.WF_ID);
+            Assert.Equal(common_cs.JobStatus.WaitingForAction, waiting.ExecutionState);
+            Assert.Equal(common_cs.JobStatus.InProgess, Assert.Single(monitor.GetCompletedWorkflowInfoFromIds(new[] { id })).ExecutionState);
+            Assert.Empty(monitor.GetSendedWorkflowInfoFromIds(new string[0]));
+        }
+
+        [Fact]
+        public void WebSubmitOfARejectionFilesTheWorkflowAsRejectedWithTheDecision()
+        {
+            string id = Start();
+
+            UAManagement.BoolResult result = Service().SubmitApprovalExt2(new WFSubmit { InstanceId = new Guid(id), VendorId = Approver, Kuerzel = Approver, Value = false, WfDecisionTyp = WFDecisionType.Genehmigung });
+
+            Assert.True(result.Result, result.Error == null ? "" : result.Error.ErrorMsg);
+            using (OdbcConnection con = server.Open())
+            {
+                Assert.Equal(4, Convert.ToInt32(ApprovalServer.Scalar(con, "select STATUS from SYS_DMS_JOBS where ID=?", id)));
+                Assert.Equal("Abgelehnt", ApprovalServer.Scalar(con, "select WFCOMPLETEDSTATUS from SYS_DMS_JOBS where ID=?", id));
+                Assert.Equal(8, Convert.ToInt32(ApprovalServer.Scalar(con, "select WF_ACTION from SYS_WF_DECISIONS where WF_INSTANCEID=? and KUERZEL=?", id, Approver)));
+            }
+        }
+
+        [Fact]
+        public void WebTaskListPagesTheApproversTaskAndItsChecksumChangesWhenTheTaskIsDone()
+        {
+            string id = Start();
+            IApproveService service = Service();
+
+            CJobInfo_ANG2 task = Assert.Single(service.GetInvitedJobsWithFilterFromTo(Approver, 16, "", 0, 10, null));
+            Assert.Equal(id, task.WF_INSTANCEID);
+            Assert.Equal(Sender, task.ABSENDER);
+            Assert.Empty(service.GetInvitedJobsWithFilterFromTo(Approver, 16, "", 1, 10, null));
+            Assert.Equal(1, service.GetInvitedJobsCountFromFilter(Approver, 16, ""));
+            string before = service.GetInvitedJobsCountCheckSum(Approver, 16, "");
+            Assert.Equal(before, service.GetInvitedJobsCountCheckSum(Approver, 16, ""));
+
+            Assert.True(service.SubmitApprovalExt2(new WFSubmit { InstanceId = new Guid(id), VendorId = Approver, Kuerzel = Approver, Value = true, WfDecisionTyp = WFDecisionType.Genehmigung }).Result);
+
+            Assert.Equal(0, service.GetInvitedJobsCountFromFilter(Approver, 16, ""));
+            Assert.NotEqual(before, service.GetInvitedJobsCountCheckSum(Approver, 16, ""));
+        }
+
+        [Fact]
+        public void DocumentOfARunningWorkflowOpensForItsApproverAndForItsSenderOnlyWhenSendersCount()
+        {
+            Start();
+
+            Assert.True(client.GetDocAccessFromDocId(Approver, document).Result);
+            Assert.False(client.GetDocAccessFromDocId("XX" + tag.Substring(0, 4), document).Result);
+            Assert.False(client.GetDocAccessFromDocId(Sender, document).Result);
+            Assert.True(client.GetDocAccessFromDocId(Sender, document, true).Result);
+        }
+    }
+}
