@@ -5,8 +5,25 @@ namespace Dralalio
     /// <summary>
     /// Abstract, so every property must be implemented by a derived class.
     /// </summary>
+    [System.Runtime.Serialization.KnownType("GetKnownTypes")]
     public abstract class UAMember
     {
+        /// <summary>
+        /// The members the approval server derives (ArchivUser, ArchivGroup) travel where its
+        /// contract declares a UAMember. Mono's service host hands the contract's
+        /// ServiceKnownTypes to no serializer, so the type names them itself where the server is
+        /// loaded.
+        /// </summary>
+        private static System.Collections.Generic.IEnumerable<Type> GetKnownTypes()
+        {
+            foreach (string sName in new[] { "ApproveService.ArchivUser, ApproveService", "ApproveService.ArchivGroup, ApproveService" })
+            {
+                Type type = Type.GetType(sName, false);
+                if (type != null)
+                    yield return type;
+            }
+        }
+
         /// <summary>
         /// With Flags, BENUTZER | GRUPPE combines to 3.
         /// </summary>

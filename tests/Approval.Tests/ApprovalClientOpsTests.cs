@@ -138,5 +138,36 @@ namespace Approval.Tests
             Assert.False(client.GetDocAccessFromDocId(Sender, document).Result);
             Assert.True(client.GetDocAccessFromDocId(Sender, document, true).Result);
         }
+        [Fact]
+        public void WebRedirectHandsTheCheckedOutTaskToTheChosenUserWithTheNote()
+        {
+            string id = Start();
+            string other = "R" + tag.Substring(0, 6).ToUpperInvariant();
+            IApproveService service = Service();
+            Assert.Equal(LockedResult.LockStates.OK, service.SetLockedState(id, Approver, "Genehmigung", Approver, true, false, false).LockState);
+
+            Assert.Equal(0, service.CreateInvitedUserAliasFromId(id, Approver, new ArchivUser { Identity = other, Kuerzel = other }, "Bitte übernehmen"));
+
+            using (OdbcConnection con = server.Open())
+                Assert.Equal(other, ApprovalServer.Scalar(con, "select KUERZEL from WFINVITEDUSER where WF_INSTANCEID=?", id));
+            Assert.Contains(service.GetWFHistoryEntrysFromDocId(document), h => h.TEXT == "Bitte übernehmen" && h.KUERZEL == Approver);
+        }
+
+        [Fact]
+        public void WebUploadAddsTheFileAsPageOfTheWorkflowDocumentAndNotesIt()
+        {
+            string id = Start();
+            var png = new System.IO.MemoryStream();
+            using (var bitmap = new System.Drawing.Bitmap(20, 20))
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            png.Position = 0;
+
+            UploadBoolResult uploaded = Service().AddFile2WorkflowWithConvert(new UploadModulFileInfo { FileName = "Lieferschein.png", DocId = document, WorkflowId = id, Kuerzel = Sender, SourceModul = 1, FileByteStream = png });
+
+            Assert.True(uploaded.Res.Result, uploaded.Res.Error == null ? "" : uploaded.Res.Error.ErrorMsg);
+            using (OdbcConnection con = server.Open())
+                Assert.Equal(1, Convert.ToInt32(ApprovalServer.Scalar(con, "select count(*) from SYS_DMS_PAGES where HEFT_ID=?", document)));
+            Assert.StartsWith("Lieferschein.png wurde von", Service().GetLastWFHistoryEntryFromDocId(document, new[] { Dralalio.ApproveService.WorkflowProcessType.AddFile }).TEXT);
+        }
     }
 }

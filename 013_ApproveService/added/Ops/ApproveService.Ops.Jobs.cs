@@ -339,13 +339,34 @@ namespace ApproveService
                 using (FileStream fs = File.Create(sFile))
                     request.FileByteStream.CopyTo(fs);
 
-                var manager = new Dralalio.UACommonUD.CSystemStackManager(_sysContext, "<STACK_LICENSE_KEY>", UniarchModul.eWebClient);
-                Dralalio.UACommonUD.CStack stack = manager.GetWebSystemStack(_sysContext, "TORDALIO");
-                stack.Reload();
-                var document = stack.GetDocumentFromID(request.DocId) as Dralalio.UACommonUD.CCapUDDocument;
+                // the workflow's folder, loaded from the web system stack with the client of the workflow
+                string sFolderId = string.Empty;
+                int nMandNr = 0, nKanzlei = 0, nBetriebNr = 0;
+                using (OdbcConnection con = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD))
+                {
+                    con.Open();
+                    OdbcCommand cmd = new OdbcCommand("select FOLDERID, MANDNR, KANZLEI, BETRIEBNR from SYS_DMS_JOBS where ID=?", con);
+                    cmd.Parameters.AddWithValue("", request.WorkflowId ?? string.Empty);
+                    using (OdbcDataReader dr = cmd.ExecuteReader())
+                    {
+                        if (dr.Read())
+                        {
+                            sFolderId = dr["FOLDERID"].ToString();
+                            nMandNr = ToInt(dr["MANDNR"]);
+                            nKanzlei = ToInt(dr["KANZLEI"]);
+                            nBetriebNr = ToInt(dr["BETRIEBNR"]);
+                        }
+                    }
+                }
+                var manager = new Dralalio.UACommonUD.CSystemStackManager(_sysContext, "5973916284575656", (UniarchModul)request.SourceModul);
+                var mandant = new Dralalio.Context.CMandantContext();
+                mandant.BuildDataContext(_sysContext, manager.UserContext, nMandNr, nKanzlei, nBetriebNr);
+                Dralalio.UACommonUD.CStack stack = manager.GetSystemStack(_sysContext, manager.UserContext, mandant, "TORDALIO", (UniarchModul)request.SourceModul);
+                Dralalio.UACommonUD.CFolder folder = string.IsNullOrEmpty(sFolderId) || stack == null ? null : stack.ReloadFolderFromDB(sFolderId);
+                var document = folder == null ? null : folder.ItemCollection.OfType<Dralalio.UACommonUD.CCapUDDocument>().FirstOrDefault(d => d.Guid == request.DocId);
                 if (document == null)
                 {
-                    result.Res = new BoolResult(false, string.Format("Das Dokument {0} wurde nicht gefunden.", request.DocId));
+                    result.Res = new BoolResult(false, string.Format("Das Dokument {0} des Workflows {1} wurde nicht gefunden.", request.DocId, request.WorkflowId));
                     return result;
                 }
 

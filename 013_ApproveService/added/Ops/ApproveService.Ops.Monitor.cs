@@ -432,7 +432,7 @@ namespace ApproveService
             WorkflowProcessType[] types = processType ?? new WorkflowProcessType[0];
             List<CWFHistoryEntry> matching = entries.Where(e => types.Contains(e.WF_ProcessType)).ToList();
             if (matching.Count == 0)
-                return new CWFHistoryEntry { GUID = "EMPTY_HISTORY_ENTRIES", DOC_ID = sDocID, TIME_STAMP = new DateTime(1900, 1, 1) };
+                return new CWFHistoryEntry { GUID = "EMPTY_HISTORY_ENTRIES", DOC_ID = sDocID, EntryType = WFHistoryEntryType.System, TIME_STAMP = new DateTime(1900, 1, 1) };
             return matching[matching.Count - 1];
         }
 
