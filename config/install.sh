@@ -18,9 +18,9 @@ cp "$here/sn.ini" "$root/sn.ini"
 # The approval server's section of UAService.config, in the common application data folder
 # (Mono: /usr/share/TORDALIO): its persistence store is the SQL Server stand-in on this machine
 # (stubs/SqlServerStandIn, port UNIDES_SQL_PORT, default 14330), its workflows lie in ROOT/WF.
-# Other sections of the file are kept.
+# Other sections of the file are kept. The capture mail templates (*.vlg) lie in ROOT/DATA/Vorlagen.
 cfg=/usr/share/TORDALIO/UAService.config
-mkdir -p "$(dirname "$cfg")" "$root/WF/Templates"
+mkdir -p "$(dirname "$cfg")" "$root/WF/Templates" "$root/DATA/Vorlagen"
 { [ -f "$cfg" ] && awk '/^\[/{skip=($0=="[WCFApproveServer]")} !skip' "$cfg"
   printf '[WCFApproveServer]\nHostInstance=Initial Catalog=Persistence;127.0.0.1,%s\nUserPasswd=sa;sa\nWorkflow=%s\n' \
     "${UNIDES_SQL_PORT:-14330}" "$root/WF"; } > "$cfg.new" && mv "$cfg.new" "$cfg"

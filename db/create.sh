@@ -62,9 +62,12 @@ if ! odbcinst -q -d -n "MariaDB Unicode" >/dev/null 2>&1; then
   printf '[MariaDB Unicode]\nDriver=%s\nDescription=MariaDB Connector/ODBC(Unicode)\nThreading=0\n' "$lib" \
     | odbcinst -i -d -r >/dev/null
 fi
+# The code writes '' into DATETIME columns (e.g. a document's LOCK_TIME) as the MySQL of its time took it;
+# each connection leaves MariaDB's strict mode for that.
+init="SET SESSION sql_mode='NO_ENGINE_SUBSTITUTION'"
 for d in "$DB" "$DMS"; do
   odbcinst -u -s -l -n "$d" >/dev/null 2>&1 || true
-  printf '[%s]\nDriver=MariaDB Unicode\nSERVER=localhost\nSOCKET=%s\nDATABASE=%s\n' "$d" "$sock" "$d" \
+  printf '[%s]\nDriver=MariaDB Unicode\nSERVER=localhost\nSOCKET=%s\nDATABASE=%s\nINITSTMT=%s\n' "$d" "$sock" "$d" "$init" \
     | odbcinst -i -s -l -r >/dev/null
 done
 echo "databases $DB, $DMS ready; ODBC DSNs $DB, $DMS (login: OS account $OSUSER over $sock)"
