@@ -16,16 +16,18 @@ namespace GarlaTix.Tests
     // controller with a read and a write on data made here, then the error paths the controllers
     // check. The archive folder is the shipped one (ARCHIV:BELEGE:RECHNUNGEN, read and written by
     // the administrators).
-    public sealed class ArchiveServiceTests : IClassFixture<WebApi>
+    public sealed class ArchiveServiceTests : IClassFixture<WebApi>, IClassFixture<Services.Tests.JobServerFixture>
     {
         const string Folder = "ARCHIV:BELEGE:RECHNUNGEN";
 
         readonly WebApi _api;
+        readonly Services.Tests.JobServerFixture _js;
         readonly string _su = WebApi.Token("SU");
 
-        public ArchiveServiceTests(WebApi api)
+        public ArchiveServiceTests(WebApi api, Services.Tests.JobServerFixture js)
         {
             _api = api;
+            _js = js;
             BehindTheGate.UserContext(BehindTheGate.SystemContext(), LicenseModel.UNIDES);
         }
 
@@ -46,6 +48,28 @@ namespace GarlaTix.Tests
                 UAManagement.BoolResult added = UAManagement.Archiv.Feld.AddNewIndexField(field, Dralalio.Context.DBType.MYSQL, con);
                 Assert.True(added.Result, added.Error == null ? name : added.Error.ErrorMsg);
             }
+        }
+
+        // The CSV export goes to the job server (JobServerFixture) as a system job: the server
+        // enters the download for the user; it holds no workflow "SystemJob", so the job does not
+        // start, its folder is removed and the action answers with the code's message.
+        [Fact]
+        public void CsvExportIsEnteredAsADownloadOnTheJobServerAndNeedsItsSystemJob()
+        {
+            string name = "Export-" + Guid.NewGuid().ToString("N");
+
+            Answer export = _api.Get(_su, "api/arc/ArcSearch/ExportCSV?filename=" + name + "&ARO=" + Folder);
+
+            Assert.Equal(HttpStatusCode.InternalServerError, export.Status);
+            Assert.Equal("Fehler beim CSV-Export (Archivauszug)! Überprüfen Sie bitte die JobServer-Konfiguration!", (string)export.Json["ExceptionMessage"]);
+            Assert.Equal(_js.ServerId, WebApi.Sql("select JOB_SERVER_ID from SYS_DOWNLOADABLE_CONTENTS where DOWNLOAD_NAME = ? and RECEIVER_ID = 'SU'", name));
+            Assert.Null(WebApi.Sql("select ID from SYS_MAPPEN where NAME = 'SYS_JOB_CSV_ARCHIV_EXPORT'"));
+            // the download manager lists it from the job server and deletes it there
+            JToken entry = _api.Get(_su, "api/man/DownloadManager/GetDownloadableContentEntriesforUser").Json["ResultObjectCollection"]
+                .Single(e => (string)e["DOWNLOAD_NAME"] == name);
+            Assert.True((int)_api.Get(_su, "api/man/DownloadManager/CheckIfUnseenDownloadsExists").Json["ResultObject"] > 0);
+            Assert.True((bool)_api.Post(_su, "api/man/DownloadManager/DeleteContentEntries", new[] { entry }).Json["ResultObject"]);
+            Assert.Null(WebApi.Sql("select DOWNLOAD_NAME from SYS_DOWNLOADABLE_CONTENTS where DOWNLOAD_NAME = ?", name));
         }
 
         [Fact]

@@ -1,37 +1,127 @@
 using System;
 using System.Linq;
+using common_cs;
 using Newtonsoft.Json.Linq;
+using Services.Tests;
 using Xunit;
 
 namespace GarlaTix.Tests
 {
     // The job service (/api/job) through the host's pipeline, signed in behind the licence gate
-    // (WebApi). Sending, taking and starting jobs goes to the job server, which this machine does
-    // not run: those actions answer with the code's message that there is no connection to it.
-    public sealed class JobServiceTests : IClassFixture<WebApi>
+    // (WebApi), against the job server started from its program (JobServerFixture of
+    // Services.Tests). Its workflow folder holds no workflow (none is in the tree), so jobs that
+    // would run one do not start; the server's own stack manager signs in its system user, which
+    // ends at the licence refusal.
+    public sealed class JobServiceTests : IClassFixture<WebApi>, IClassFixture<JobServerFixture>
     {
         readonly WebApi _api;
+        readonly JobServerFixture _js;
         readonly string _su = WebApi.Token("SU");
 
-        public JobServiceTests(WebApi api)
+        public JobServiceTests(WebApi api, JobServerFixture js)
         {
             _api = api;
+            _js = js;
         }
 
+        JToken Get(string action) { return _api.Get(_su, "api/job/main/" + action).Json; }
+        JToken Post(string action, object body) { return _api.Post(_su, "api/job/main/" + action, body).Json; }
+
         [Fact]
-        public void DocumentsAtWorkInAJobAreListedForTheirStackAndJobsNeedTheJobServer()
+        public void JobListsOfTheUserComeFromTheJobServerByModule()
+        {
+            string invoice = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.Completed);
+            string capture = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.Completed);
+
+            Assert.True((bool)Get("testJobServerConnection")["ResultObject"]);
+            JToken sendable = Get("getsendablejobs?nJobModul=" + (int)WF_MODUL.Rechungswesen);
+            Assert.Null((string)sendable["Error"]);
+            Assert.Equal(JTokenType.Null, sendable["ResultObjectCollection"].Type);
+            JArray ud = (JArray)Get("getcompletedjobsbyuser?nUniarchModul=" + (int)UniarchModul.UARCHIV)["ResultObjectCollection"];
+            JToken job = ud.Single(j => (string)j["ID"] == invoice);
+            Assert.Equal((int)JobStatus.Completed, (int)job["Status"]);
+            Assert.Equal(_js.ServerId, (string)job["SERVER_ID"]);
+            Assert.DoesNotContain(ud, j => (string)j["ID"] == capture);
+            Assert.Contains(Get("getcompletedjobsbyuser?nUniarchModul=" + (int)UniarchModul.REBUDIWA)["ResultObjectCollection"], j => (string)j["ID"] == capture);
+        }
+
+        // Only completed or interrupted jobs may be deleted; deleting one removes its folder
+        // through the server's system stack, whose sign-in ends at the licence refusal.
+        [Fact]
+        public void DeletingJobsKeepsToTheirStatusAndEndsAtTheServersSystemStack()
+        {
+            string done = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.Completed);
+            string running = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.InProgess);
+
+            JToken res = Post("deleteJobs?nModul=" + (int)UniarchModul.UARCHIV, new[] { done, running });
+
+            Assert.False((bool)res["ResultObject"]);
+            string msg = (string)res["Error"]["ErrorMsg"];
+            Assert.Contains("Systemstapel konnte nicht geladen werden", msg);
+            Assert.Contains("Der Job mit der ID '" + running + "' konnte nicht gelöscht werden, da der Status dies nicht zugelassen hat.", msg);
+        }
+
+        // A finished job's folder goes into the stack and the job leaves the server; a job still at
+        // work stays.
+        [Fact]
+        public void PickingUpAFinishedJobMovesItsFolderIntoTheStack()
         {
             CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
-            string job = Guid.NewGuid().ToString("N");
+            string finished = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.Finished);
+            string running = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.InProgess);
+            WebApi.Sql("update SYS_DMS_JOBS set FOLDERID = ? where ID = ?", doc.FolderId, finished);
+            WebApi.Sql("update SYS_MAPPEN set STAPEL_ID = ? where ID = ?", "JOBSTAPEL", doc.FolderId);
+
+            JToken res = Post("pickUpJobs?nMandNr=1&nKanzlei=0&nFibu=0&sDestStackID=" + doc.StackId + "&nModul=" + (int)UniarchModul.REBUDIWA, new[] { finished, running })["ResultObject"];
+
+            Assert.True((bool)res["RESULT"]);
+            Assert.EndsWith("Grund: Der Job war weder fertiggestellt noch wurde er unterbrochen.", (string)res["ERROR"]["ErrorMsg"]);
+            Assert.Equal(doc.StackId, WebApi.Sql("select STAPEL_ID from SYS_MAPPEN where ID = ?", doc.FolderId));
+            Assert.Null(WebApi.Sql("select ID from SYS_DMS_JOBS where ID = ?", finished));
+            Assert.NotNull(WebApi.Sql("select ID from SYS_DMS_JOBS where ID = ?", running));
+        }
+
+        // Auto jobs take their job's name from the system parameters; with one named, the job
+        // server has no workflow of that name, so the job does not start and the documents stay.
+        [Fact]
+        public void JobsStartOnlyWithAJobNamedAndTheirWorkflowOnTheServer()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            string ocr = "startocrjobs?sStackID=" + doc.StackId + "&nMandNr=1&nKanzlei=0&nModul=0&nNodeType=1";
+
+            Assert.Equal("Es wurde noch kein Job hinterlegt!", (string)Post(ocr, new[] { doc.DocId })["ResultObjectCollection"][0]["Error"]["ErrorMsg"]);
+            WebApi.Sql("insert into SYSPARA_ (NAME, CHAR_WERT) values ('THUMB_JobName_OCR_UD', 'OCR')");
+            try
+            {
+                string name = (string)WebApi.Sql("select NAME from SYS_DMS_HEFT where ID = ?", doc.DocId);
+                Assert.Equal("Der Job für '" + name + "' konnte nicht gestartet werden.", (string)Post(ocr, new[] { doc.DocId })["ResultObjectCollection"][0]["Error"]["ErrorMsg"]);
+            }
+            finally
+            {
+                WebApi.Sql("delete from SYSPARA_ where NAME = 'THUMB_JobName_OCR_UD'");
+            }
+            Assert.Equal(doc.FolderId, WebApi.Sql("select MAPPEN_ID from SYS_DMS_HEFT where ID = ?", doc.DocId));
+
+            JToken sent = Post("sendjob", new { IS_FOLDER_JOB = true, FOLDER_ID = doc.FolderId, STAPEL_ID = doc.StackId, MANDNR = 1, ABSENDER_KUERZEL = "SU", ADDRESSAT = 0, ADDRESSAT_NAME = "SU", JOB_MODUL = 1, JOB_NAME = "Ablage" });
+            Assert.Equal("Der Job konnte nicht gestartet werden!", (string)sent["Error"]["ErrorMsg"]);
+            Assert.Equal(doc.StackId, WebApi.Sql("select STAPEL_ID from SYS_MAPPEN where ID = ?", doc.FolderId));
+        }
+
+        // Documents at work in a job are listed for their stack and refreshed from the job's state
+        // on the server: a completed job whose folder holds no document is reported.
+        [Fact]
+        public void DocumentsAtWorkAreRefreshedFromTheirJobOnTheServer()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            string job = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.Completed);
             WebApi.Sql("update SYS_DMS_HEFT set WORKING_JOB_ID = ? where ID = ?", job, doc.DocId);
 
-            JArray working = (JArray)_api.Get(_su, "api/job/main/getworkingautojobs?sStackID=" + doc.StackId).Json["ResultObjectCollection"];
-
+            JArray working = (JArray)Get("getworkingautojobs?sStackID=" + doc.StackId)["ResultObjectCollection"];
             Assert.Contains(working, j => (string)j["WORKING_JOB_ID"] == job && (int)j["NODE_TYPE"] == 1);
-            JToken test = _api.Get(_su, "api/job/main/testJobServerConnection").Json;
-            Assert.False((bool)test["ResultObject"]);
-            Assert.Equal("Keine Verbindung zum Job-Server!", (string)test["Error"]["ErrorMsg"]);
-            Assert.Equal("Keine Verbindung zum Job-Server!", (string)_api.Get(_su, "api/job/main/getsendablejobs?nJobModul=0").Json["Error"]["ErrorMsg"]);
+            JToken refreshed = Post("refreshworkingautojobs?sStackID=" + doc.StackId + "&nModul=0", working)["ResultObjectCollection"][0];
+
+            Assert.Equal("FEHLER", (string)refreshed["Key"]);
+            Assert.Equal("Der Job mit der ID '" + job + "' enthält keine Heftungen!", (string)refreshed["Value"]);
         }
     }
 }

@@ -39,6 +39,14 @@ namespace UAServiceDS
                 Col("UserId", typeof(string));
                 Col("WF_ID", typeof(string));
                 Col("WfModul", typeof(int));
+                Col("Info", typeof(string));
+                Col("CompanyId", typeof(string));
+                Col("ZielARO", typeof(string));
+                Col("Status", typeof(int));
+                Col("Betreff", typeof(string));
+                Col("SECURITYTOKEN", typeof(string));
+                Col("WFCOMPLETEDSTATUS", typeof(string));
+                Col("SERVER_ID", typeof(string));
             }
 
             public DataColumn AnColumn { get { return Columns["An"]; } }
