@@ -61,6 +61,18 @@ namespace GarlaTix.Tests
             Assert.Contains("Der Job mit der ID '" + running + "' konnte nicht gelöscht werden, da der Status dies nicht zugelassen hat.", msg);
         }
 
+        [Fact]
+        public void AbortingAJobCancelsItOnTheJobServer()
+        {
+            string running = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.InProgess);
+
+            Assert.True((bool)Post("abortJobs?nModul=" + (int)UniarchModul.UARCHIV, new[] { running })["ResultObject"]);
+
+            Dralalio.UAServiceLib.IServiceUA client = Dralalio.UACommonUD.UAWCF.GetJobServerClient(_js.Sys.Data.DBContext);
+            Assert.True(client.IsJobInstanceCanceld(running));
+            Dralalio.UACommonUD.UAWCF.Disconnect(client);
+        }
+
         // A finished job's folder goes into the stack and the job leaves the server; a job still at
         // work stays.
         [Fact]
@@ -90,15 +102,19 @@ namespace GarlaTix.Tests
             string ocr = "startocrjobs?sStackID=" + doc.StackId + "&nMandNr=1&nKanzlei=0&nModul=0&nNodeType=1";
 
             Assert.Equal("Es wurde noch kein Job hinterlegt!", (string)Post(ocr, new[] { doc.DocId })["ResultObjectCollection"][0]["Error"]["ErrorMsg"]);
-            WebApi.Sql("insert into SYSPARA_ (NAME, CHAR_WERT) values ('THUMB_JobName_OCR_UD', 'OCR')");
+            WebApi.Sql("insert into SYSPARA_ (NAME, CHAR_WERT) values ('THUMB_JobName_OCR_UD', 'OCR'), ('THUMB_JobName_AddFiles_UD', 'Hinzuladen')");
             try
             {
                 string name = (string)WebApi.Sql("select NAME from SYS_DMS_HEFT where ID = ?", doc.DocId);
                 Assert.Equal("Der Job für '" + name + "' konnte nicht gestartet werden.", (string)Post(ocr, new[] { doc.DocId })["ResultObjectCollection"][0]["Error"]["ErrorMsg"]);
+                // files uploaded into a folder go to its add-files job
+                string folder = (string)WebApi.Sql("select NAME from SYS_MAPPEN where ID = ?", doc.FolderId);
+                Answer upload = _api.Upload(_su, "api/job/main/addfilestostack?sDestStackID=" + doc.StackId + "&nMandNr=1&sDestContainerID=" + doc.FolderId + "&nDestNodeType=2", "seite.png", WebApi.Png(20, 20));
+                Assert.Equal("Der Job für '" + folder + "' konnte nicht gestartet werden.", (string)upload.Json["Error"]["ErrorMsg"]);
             }
             finally
             {
-                WebApi.Sql("delete from SYSPARA_ where NAME = 'THUMB_JobName_OCR_UD'");
+                WebApi.Sql("delete from SYSPARA_ where NAME in ('THUMB_JobName_OCR_UD', 'THUMB_JobName_AddFiles_UD')");
             }
             Assert.Equal(doc.FolderId, WebApi.Sql("select MAPPEN_ID from SYS_DMS_HEFT where ID = ?", doc.DocId));
 
