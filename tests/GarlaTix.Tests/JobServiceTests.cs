@@ -124,20 +124,31 @@ namespace GarlaTix.Tests
         }
 
         // Documents at work in a job are listed for their stack and refreshed from the job's state
-        // on the server: a completed job whose folder holds no document is reported.
+        // on the server: the document of a completed job's folder takes the place of the one at
+        // work, the job leaves the server; a completed job whose folder holds no document is
+        // reported.
         [Fact]
         public void DocumentsAtWorkAreRefreshedFromTheirJobOnTheServer()
         {
             CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            CaptureDoc result = _api.NewCaptureDocument(_su, WebApi.Png(60, 40));
             string job = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.Completed);
             WebApi.Sql("update SYS_DMS_HEFT set WORKING_JOB_ID = ? where ID = ?", job, doc.DocId);
+            WebApi.Sql("update SYS_DMS_JOBS set FOLDERID = ? where ID = ?", result.FolderId, job);
 
             JArray working = (JArray)Get("getworkingautojobs?sStackID=" + doc.StackId)["ResultObjectCollection"];
             Assert.Contains(working, j => (string)j["WORKING_JOB_ID"] == job && (int)j["NODE_TYPE"] == 1);
-            JToken refreshed = Post("refreshworkingautojobs?sStackID=" + doc.StackId + "&nModul=0", working)["ResultObjectCollection"][0];
+            JToken refreshed = Post("refreshworkingautojobs?sStackID=" + doc.StackId + "&nModul=0", working.Where(j => (string)j["WORKING_JOB_ID"] == job))["ResultObjectCollection"][0];
 
-            Assert.Equal("FEHLER", (string)refreshed["Key"]);
-            Assert.Equal("Der Job mit der ID '" + job + "' enthält keine Heftungen!", (string)refreshed["Value"]);
+            Assert.Equal(result.DocId, (string)refreshed["Key"]);
+            Assert.Equal(doc.FolderId, WebApi.Sql("select MAPPEN_ID from SYS_DMS_HEFT where ID = ?", result.DocId));
+            Assert.Null(WebApi.Sql("select ID from SYS_DMS_HEFT where ID = ?", doc.DocId));
+            Assert.Null(WebApi.Sql("select ID from SYS_DMS_JOBS where ID = ?", job));
+
+            string empty = _js.AddJob("SU", WF_MODUL.Allgemein, JobStatus.Completed);
+            WebApi.Sql("update SYS_DMS_HEFT set WORKING_JOB_ID = ? where ID = ?", empty, result.DocId);
+            refreshed = Post("refreshworkingautojobs?sStackID=" + doc.StackId + "&nModul=0", new[] { new { WORKING_JOB_ID = empty, NODE_TYPE = 1 } })["ResultObjectCollection"][0];
+            Assert.Equal("Der Job mit der ID '" + empty + "' enthält keine Heftungen!", (string)refreshed["Value"]);
         }
     }
 }
