@@ -43,6 +43,21 @@ namespace GarlaTix.Tests
             Assert.Equal(_js.ServerId, (string)job["SERVER_ID"]);
             Assert.DoesNotContain(ud, j => (string)j["ID"] == capture);
             Assert.Contains(Get("getcompletedjobsbyuser?nUniarchModul=" + (int)UniarchModul.REBUDIWA)["ResultObjectCollection"], j => (string)j["ID"] == capture);
+
+            // the server's row names a port where none listens
+            object port = WebApi.Sql("select PORT from SYS_SERVER where SERVER_ID = ?", _js.ServerId);
+            WebApi.Sql("update SYS_SERVER set PORT = 1 where SERVER_ID = ?", _js.ServerId);
+            try
+            {
+                JToken test = Get("testJobServerConnection");
+                Assert.False((bool)test["ResultObject"]);
+                Assert.Equal("Keine Verbindung zum Job-Server!", (string)test["Error"]["ErrorMsg"]);
+                Assert.Equal("Keine Verbindung zum Job-Server!", (string)Get("getcompletedjobsbyuser?nUniarchModul=" + (int)UniarchModul.UARCHIV)["Error"]["ErrorMsg"]);
+            }
+            finally
+            {
+                WebApi.Sql("update SYS_SERVER set PORT = ? where SERVER_ID = ?", port, _js.ServerId);
+            }
         }
 
         // Only completed or interrupted jobs may be deleted; deleting one removes its folder
