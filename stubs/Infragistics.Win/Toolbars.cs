@@ -138,7 +138,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal override ToolStripItem CreateItem(bool inMenu, RibbonToolSize size) { return new ToolStripLabel(); }
     }
 
-    public class StateButtonTool : ToolBase
+    public class StateButtonTool : ButtonTool
     {
         bool isChecked;
         public StateButtonTool(string key) : base(key) { }
