@@ -331,7 +331,7 @@ namespace UAView
 				case "Benutzer Manager":
 					StartProcess(_SystemContext.Data.DirectoryContext.Exe.UNIBM);
 					break;
-				case "Excel_":
+				case "Excel":
 					MessageBox.Show("Excel TrefLst");
 					break;
 				case "TrefLstSpeichern":

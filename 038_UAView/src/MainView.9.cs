@@ -113,13 +113,13 @@ namespace UAView
             // right says.
             if (this._SystemContext.Data.Fibu == FIBU.BriraVio)
             {
-                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["Bririvan Austauschdatei"]).SharedProps.Enabled = false;
-                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["BririvanExp"]).SharedProps.Enabled = false;
+                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["Unides Austauschdatei"]).SharedProps.Enabled = false;
+                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["UnidesExp"]).SharedProps.Enabled = false;
             }
             else
             {
-                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["Bririvan Austauschdatei"]).SharedProps.Enabled = canExport;
-                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["BririvanExp"]).SharedProps.Enabled = canExport;
+                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["Unides Austauschdatei"]).SharedProps.Enabled = canExport;
+                ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["UnidesExp"]).SharedProps.Enabled = canExport;
             }
 
             ((ButtonTool)ultraToolbarsManager1.Ribbon.Tabs["Datei"].Groups["Export"].Tools["Externer Datenträger"]).SharedProps.Visible = canExport;
