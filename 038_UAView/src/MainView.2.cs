@@ -190,6 +190,7 @@ namespace UAView
             this.m_StatusBar.Text = "Bereit";
 
             this.searchDialogCtrl.WorkflowSearchResults += this.SearchDialogCtrl_WorkflowSearchResults;
+            this.searchDialogCtrl.WorkflowHandleAction += this.SearchDialogCtrl_WorkflowHandleAction;
         }
 
         private void SetSEPAJournalActive()

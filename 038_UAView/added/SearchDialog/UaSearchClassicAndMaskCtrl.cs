@@ -11,7 +11,8 @@
 //   and hands a Mac to the SaveSearch handler, which fills and saves it and calls LoadQuerys.
 // - "Workflow": added by AddOrActivateWorkflowSearchTab; a full-text search in the running or
 //   archived workflows of the workflow service (WorkflowManager.SearchFulltextExt), whose results
-//   go out through WorkflowSearchResults; RefreshWorkflowView repeats the last one.
+//   go out through WorkflowSearchResults; RefreshWorkflowView repeats the last one. Choosing the
+//   running workflows asks the monitor to show them (WorkflowHandleAction, Reload).
 // SearchModeChanged tells whether archive results (OnlyActivityResults) or workflow results
 // (TerminationResults) are being searched; SearchReadyStateChanged whether a search can start.
 using System;
@@ -64,6 +65,7 @@ namespace Dralalio.Viewer.Controls.SearchDialogCtrl
         public event EventHandler<SearchModeEventArgs> SearchModeChanged;
         public event EventHandler SaveSearch;
         public event EventHandler<global::WorkflowMonitorCtrl.SearchResultsEventArgs> WorkflowSearchResults;
+        public event EventHandler<global::WorkflowMonitorCtrl.HandleActionEventArgs> WorkflowHandleAction;
 
         private readonly TabControl _tabs = new TabControl();
         private readonly TabPage _tabClassic = new TabPage("Archivsuche");
@@ -112,6 +114,11 @@ namespace Dralalio.Viewer.Controls.SearchDialogCtrl
             _rbRunning.Dock = DockStyle.Top;
             _rbArchived.Text = "Archivierte Workflows";
             _rbArchived.Dock = DockStyle.Top;
+            _rbRunning.CheckedChanged += (s, e) =>
+            {
+                if (_rbRunning.Checked && WorkflowHandleAction != null)
+                    WorkflowHandleAction(this, new global::WorkflowMonitorCtrl.HandleActionEventArgs(global::WorkflowMonitorCtrl.HandleActionEventArgs.ActionTypes.Reload));
+            };
             _tabWorkflow.Controls.Add(_rbArchived);
             _tabWorkflow.Controls.Add(_rbRunning);
             _tabWorkflow.Controls.Add(_tbWorkflowText);
