@@ -25,8 +25,10 @@ namespace Tests.Shared
             return desktop ? new CSystemContext() : new CSystemContext(false);
         }
 
+        // The licence's key data grants the model and the given editions, modules and functions
+        // (grants), which the controls' licence gate compares with its lists.
         public static CUserContext UserContext(CSystemContext sc, LicenseModel model,
-            string user = "SU", string password = "unides", string producer = Producer)
+            string user = "SU", string password = "unides", string producer = Producer, params LicenseModel[] grants)
         {
             var refused = new CUserContext();
             CUserContext.Result res = refused.Build(sc, producer, user, password, model);
@@ -42,6 +44,7 @@ namespace Tests.Shared
             licType.GetProperty("LicModel").SetValue(lic, model);
             licType.GetField("_UserKuerzel", Any).SetValue(lic, data.StrKuerzel);
             licType.GetField("_sConnStr", Any).SetValue(lic, sc.Data.DBContext.ConnStrUD);
+            licType.GetField("_KeyData", Any).SetValue(lic, new LicKeyData { LicModel = model, GrantedModels = new List<LicenseModel>(grants) });
 
             ucType.GetField("_HerstellerID", Any).SetValue(uc, producer);
             ucType.GetField("_Data", Any).SetValue(uc, data);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace common_cs
 {
     /// <summary>
@@ -14,6 +16,15 @@ namespace common_cs
         public int DayCount { get; set; }
         public bool IsServiceLicense { get; set; }
         public bool ManagedVersion { get; set; }
+
+        /// <summary>The editions, modules and functions the licence grants beside its model.</summary>
+        public List<LicenseModel> GrantedModels { get; set; } = new List<LicenseModel>();
+
+        /// <summary>True when the licence grants one of the models (its own model or a granted one).</summary>
+        public bool Grants(ICollection<LicenseModel> models)
+        {
+            return models.Contains(LicModel) || GrantedModels.Exists(models.Contains);
+        }
 
         /// <summary>Reads the data of serial number sSNKey with the system key; null when it cannot be read.</summary>
         public static LicKeyData ReadSNKeyData(string sSNKey, string sSysKey)

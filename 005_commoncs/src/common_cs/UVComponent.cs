@@ -14,8 +14,8 @@ namespace common_cs
     /// <summary>
     /// Base class of the product's controls. Each control names the licence models that allow it
     /// (constructor). SetContext stores the contexts and registers the control: it counts as
-    /// registered only when the licence model of the logged-in user is one of them; only then
-    /// Start runs.
+    /// registered only when the licence of the logged-in user grants one of them (its key data);
+    /// only then Start runs.
     /// </summary>
     public class UVComponent : UserControl
     {
@@ -45,7 +45,7 @@ namespace common_cs
         [Browsable(false)]
         public IList<LicenseModel> AllowedLicenseModels { get { return _allowedLicModels.AsReadOnly(); } }
 
-        /// <summary>True after SetContext when the user's licence allows the control.</summary>
+        /// <summary>True after SetContext when the user's licence grants the control.</summary>
         [Browsable(false)]
         public bool SuccessfullRegistered { get; private set; }
 
@@ -61,7 +61,7 @@ namespace common_cs
             _Context.UserContext = userContext;
             _Context.MandantContext = mandantContext;
 
-            SuccessfullRegistered = userContext != null && _allowedLicModels.Contains(userContext.LicModel);
+            SuccessfullRegistered = userContext != null && userContext.LicenseKeyData != null && userContext.LicenseKeyData.Grants(_allowedLicModels);
             if (SuccessfullRegistered)
                 Start();
         }

@@ -36,6 +36,7 @@ namespace Dralalio.Context
         #region private member values
         private LicenseModel _LicModel;
         private LicenseType _LicType;
+        private LicKeyData _KeyData;
         /// <summary>
         /// -1 means "no trial count known"; ShowDemoLicMessage then stays silent.
         /// </summary>
@@ -58,6 +59,9 @@ namespace Dralalio.Context
             get => _LicType;
             set => _LicType = value;
         }
+
+        /// <summary>The key data of the licence held (what it grants); null without one.</summary>
+        public LicKeyData KeyData => _KeyData;
 
         public int DemoDays => _DemoDays;
 
@@ -138,6 +142,7 @@ namespace Dralalio.Context
             {
                 _SN = lic.SN;
                 _LicType = lic.KeyData.LicType;
+                _KeyData = lic.KeyData;
             }
             Result retValue = Result.OK;
             if (LicResult != LicMan.AUTHORIZE_RESULT.OK)

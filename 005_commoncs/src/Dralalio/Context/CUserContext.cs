@@ -119,6 +119,9 @@ namespace Dralalio.Context
             }
         }
 
+        /// <summary>The key data of the user's licence (what it grants); null without a licence.</summary>
+        public LicKeyData LicenseKeyData { get { return License != null ? License.KeyData : null; } }
+
         #endregion Properties
 
         #region Events

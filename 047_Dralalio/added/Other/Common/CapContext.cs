@@ -1,7 +1,7 @@
 // Missing own type (survey D): common_cs.CapContext, the base class of Dralalio.Common.Archive (and
 // the context type that dialogs such as DlgSetArchiv and DlgStackSelectPersonenkonto take). A
 // module derived from it names the licence models that allow it; it counts as registered only when
-// a user context is given whose licence model is one of them, the same rule as UVComponent. The
+// a user context is given whose licence grants one of them (its key data), the same rule as UVComponent. The
 // contexts are kept in the protected fields the derived code uses (_SystemContext, _UserContext,
 // _MandantContext); the mandant context may be null, the derived module builds one when it needs
 // it. It derives from CHelpers so the derived code reaches its static helpers (IsPicture, CleanPath,
@@ -31,13 +31,13 @@ namespace common_cs
             _SystemContext = systemContext;
             _UserContext = userContext;
             _MandantContext = mandantContext;
-            SuccessfullRegistered = userContext != null && _allowedLicModels.Contains(userContext.LicModel);
+            SuccessfullRegistered = userContext != null && userContext.LicenseKeyData != null && userContext.LicenseKeyData.Grants(_allowedLicModels);
         }
 
         /// <summary>The module this context works for.</summary>
         public UniarchModul Modul { get; private set; }
 
-        /// <summary>True when the user's licence model is one of the models that allow the module.</summary>
+        /// <summary>True when the user's licence grants one of the models that allow the module.</summary>
         public bool SuccessfullRegistered { get; private set; }
 
         public CSystemContext SystemContext { get { return _SystemContext; } }
