@@ -163,8 +163,9 @@ namespace Dralalio
             // create dummy MandantenContext
             if (mandContextIn == null)
             {
-                // Always allow to GET the Default Mandant Object!
-                mandContextIn = CMandantContext.GetDefaultMandantObject(_SystemContext, _UserContext);
+                // Always allow to GET the Default Mandant Object! (it needs the user data: while the dummy
+                // UserContext is refused, the context stays empty until the login builds it)
+                mandContextIn = _UserContext.Data != null ? CMandantContext.GetDefaultMandantObject(_SystemContext, _UserContext) : new CMandantContext();
             }
 
             _MandantenContext = mandContextIn;    

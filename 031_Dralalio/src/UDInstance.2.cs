@@ -470,7 +470,7 @@ namespace Dralalio
                     _UADataUI.OnDocumentSelected(this, new DocumentSelectedEventArgs(this.StapelManager.ActiveDocumentUid));
                 }
                 if (this._ExternFibu != null && UADataUI.ExternFibu == null) { UADataUI.ExternFibu = _ExternFibu; }
-                if(this != null)
+                if(_StapelManager != null)
                 {
                     _StapelManager.BringInToViewKoSITTab += _StapelManager_BringInToViewKoSITTab;
                 }                
@@ -557,7 +557,7 @@ namespace Dralalio
                 UADataUI.ReviveMandant -= _UADataUI_ReviveMandant;
                 UADataUI.SearchNextVisible -= UDInstance_SearchNextVisible;
                 _UADataUI = null;
-                if(this != null)
+                if(_StapelManager != null)
                 {
                     _StapelManager.BringInToViewKoSITTab -= _StapelManager_BringInToViewKoSITTab;
                 }

@@ -30,7 +30,6 @@ namespace UADocManagerCtrl
             _TreeCtrl = tree;
             _Tree = (IUAThmbCtrl)tree;
             _TreeCtrl.Dock = DockStyle.Fill;
-            Controls.Add(_TreeCtrl);
         }
 
         public CStackManager StapelManager
@@ -57,10 +56,12 @@ namespace UADocManagerCtrl
             remove { _Tree.DocumentsSelected -= value; }
         }
 
-        /// <summary>Registered: the tree gets the same contexts and shows the current stack.</summary>
+        /// <summary>Registered: the tree gets the same contexts, is shown (its loading reads the user's
+        /// settings) and shows the current stack.</summary>
         protected override void Start()
         {
             _TreeCtrl.SetContext(Modul, Context.SystemContext, Context.UserContext, Context.MandantContext);
+            Controls.Add(_TreeCtrl);
             UpdateCurrentStapel();
         }
 
