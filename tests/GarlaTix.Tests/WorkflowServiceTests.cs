@@ -1,28 +1,27 @@
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using Approval.Tests;
 using Xunit;
 
 namespace GarlaTix.Tests
 {
     // The workflow service (/api/wf) through the host's pipeline, signed in behind the licence gate
     // (WebApi): one test per controller with a read and a write on data made here, then the error
-    // paths the controllers check. The workflow inbox and document access go to the approval
-    // server, which these tests do not start (its service does not serve the inbox operations the
-    // web calls, such as GetRunningWorkflows): those actions answer with the code's message that the
-    // server is not available.
-    public sealed class WorkflowServiceTests : IClassFixture<WebApi>
+    // paths the controllers check. The workflow inbox, the submits and document access go to the
+    // approval server, started here as Approval.Tests start it (ApprovalServer).
+    public sealed class WorkflowServiceTests : IClassFixture<WebApi>, IClassFixture<ApprovalServer>
     {
         readonly WebApi _api;
         readonly string _su = WebApi.Token("SU");
 
-        public WorkflowServiceTests(WebApi api)
+        public WorkflowServiceTests(WebApi api, ApprovalServer server)
         {
             _api = api;
         }
 
         [Fact]
-        public void WorkflowListsKeepTheirColumnsAndTheInboxNeedsTheApprovalServer()
+        public void WorkflowListsKeepTheirColumns()
         {
             string token = WebApi.Token(WebApi.NewUserWithoutRights());
 
@@ -34,8 +33,6 @@ namespace GarlaTix.Tests
             Assert.Equal("Lieferant", (string)column["key"]);
             Assert.Equal(4, (int)column["ext_art"]);
             Assert.False((bool)_api.Get(token, "api/wf/workflows/checkWorkflowIdExists?WFID=" + Guid.NewGuid().ToString("N")).Json["Result"]);
-            Assert.Equal("Der WorkflowServer steht nicht zur Verfügung oder hat die falsche Version.",
-                (string)_api.Get(token, "api/wf/workflows/getrunningworkflows").Json["Error"]["ErrorMsg"]);
         }
 
         [Fact]
@@ -51,6 +48,52 @@ namespace GarlaTix.Tests
             Assert.True((bool)options["pdfPrintIndex"]);
             Assert.False((bool)options["pdfPrintAnno"]);
             Assert.Equal("[]", _api.Get(token, "api/wf/WFDocViewer/GetCustomStampInfos").Body);
+        }
+
+        // ---- against the approval server (ApprovalServer of Approval.Tests)
+
+        // A workflow "one approver, then file to the sender" built through the web and started
+        // by SU for a capture document of SU; it waits for the approver (a user of its own).
+        sealed class Running
+        {
+            public string Approver, DocId, WfId;
+            public CaptureDoc Doc;
+        }
+
+        Running StartWorkflow()
+        {
+            var run = new Running { Approver = WebApi.NewUserWithoutRights() };
+            string name = "Freigabe " + run.Approver;
+            JToken built = _api.Post(_su, "api/wf/workflows/buildapprovewf", new { Users = new[] { new { Kuerzel = run.Approver, Identity = run.Approver } }, Groups = new object[0], Name = name, Receiver = "SU", UnReceiver = "SU", Modul = "Unicapture", Type = 0, Split = false }).Json;
+            Assert.True((bool)built["ResultObject"], built.ToString());
+            JToken sendable = _api.Get(_su, "api/wf/workflows/getsendableworkflows?nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=" + (int)common_cs.UniarchModul.Unicapture + "&nOEMType=0").Json;
+            string workflow = (string)sendable["ResultObjectCollection"].Single(w => ((string)w["Name"]).StartsWith(name))["WF_ID"];
+            run.Doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 30));
+            JToken started = _api.Post(_su, "api/wf/workflows/sendworkflowmulti?sKuerzel=SU&nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=1&sAbsenderMail=&sWorkflowID=" + workflow + "&sAnmerkung=Bitte", new[] { run.Doc.DocId }).Json;
+            Assert.True(started["ResultObjectCollection"][0]["Error"].Type == JTokenType.Null, started.ToString());
+            run.DocId = (string)started["ResultObjectCollection"][0]["DOCID"];
+            run.WfId = (string)WebApi.Sql("select WF_INSTANCEID from WFINVITEDUSER where KUERZEL = ?", run.Approver);
+            return run;
+        }
+
+        [Fact]
+        public void StartedWorkflowWaitsInTheApproversInboxAndTheApproversSubmitCompletesIt()
+        {
+            Running run = StartWorkflow();
+            string approver = WebApi.Token(run.Approver);
+
+            Assert.Contains(_api.Get(_su, "api/wf/workflows/getrunningworkflows").Json["ResultObject"], w => (string)w["WF_ID"] == run.WfId);
+            JToken chunk = _api.Post(approver, "api/wf/workflows/getrealchunk", new { modul = (int)common_cs.UniarchModul.WEB, filter = "", from = 0, to = 10 }).Json;
+            Assert.Equal(run.WfId, (string)chunk["ResultObject"]["Res"].Single()["WF_INSTANCEID"]);
+            Assert.Equal("1", _api.Get(approver, "api/wf/WFDocViewer/GetDocumentPageCount?docUID=" + run.DocId).Body);
+
+            JToken submitted = _api.Post(approver, "api/wf/workflows/submit/" + run.DocId, new { InstanceId = run.WfId, VendorId = run.Approver, Kuerzel = run.Approver, Value = true, WfDecisionTyp = 0 }).Json;
+
+            Assert.True((bool)submitted["ResultObject"]["Result"], submitted.ToString());
+            JToken info = _api.Get(_su, "api/wf/workflows/getwfinstanceinfo?WFID=" + run.WfId).Json["ResultObject"];
+            Assert.Equal(4, (int)info["ExecutionState"]);
+            Assert.Equal("Genehmigt", (string)info["Endablage"]["Status"]);
+            Assert.StartsWith("Freigabe " + run.Approver + " gestartet", (string)info["History"].Single()["TEXT"]);
         }
     }
 }

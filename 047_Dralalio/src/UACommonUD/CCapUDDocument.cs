@@ -143,7 +143,7 @@ namespace Dralalio.UACommonUD
         public CCapUDDocument(CDocumentData data, IStackItem parent, UniarchModul modul, bool bAutoOCR, bool bAutoAnalyse)
             : base(data, parent, modul, bAutoOCR, bAutoAnalyse)
         {
-            if (parent != null)
+            if (parent != null && parent.MandantContext != null)
                 _MandNr = parent.MandantContext.Data.MandantNr;
             else
                 _MandNr = -1;
