@@ -1048,7 +1048,8 @@ SELECT GRPBEN.BENKUERZEL AS KUERZEL,
 -- pages (UID_HEFT), version chain (UID_PARENT, UID_BASE, CHILD_COUNT), folder (ARO), the
 -- standard fields A_NAME, A_DATUM ('yyyy-MM-dd') and A_ZEIT ('HH:mm', both read as text by
 -- Archiv.GetDateTimeFromA_DatumA_Zeit), the full text (VOLLTEXT, searched with MATCH ... IN
--- BOOLEAN MODE) and the place in the archive store (SEG, OFFS). Each index field of a folder is
+-- BOOLEAN MODE), the place in the archive store (SEG, OFFS) and the archiving time (SYS_TSA, by
+-- which the search sorts). Each index field of a folder is
 -- one further column, named after the field (CDbFunctions.NormElementNameVorSql): the code adds
 -- it with ALTER TABLE when the field is created (Feld.AddNewIndexField), so only the columns of
 -- the folders that db/data.sql ships stand here.
@@ -1067,6 +1068,7 @@ CREATE TABLE IF NOT EXISTS SYS_SUCHTAB (
   A_ZEIT                       VARCHAR(8) NULL,
   VOLLTEXT                     MEDIUMTEXT NULL,
   HAS_ORIGIN                   INT NOT NULL DEFAULT 0,
+  SYS_TSA                      DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   PRIMARY KEY (UID_THIS),
   KEY idx_SYS_SUCHTAB_ARO (ARO),
   KEY idx_SYS_SUCHTAB_UID_BASE (UID_BASE),
@@ -1074,6 +1076,10 @@ CREATE TABLE IF NOT EXISTS SYS_SUCHTAB (
   KEY idx_SYS_SUCHTAB_A_DATUM_A_ZEIT (A_DATUM, A_ZEIT),
   FULLTEXT KEY IDX_VOLLTEXT (VOLLTEXT)
 );
+
+-- MSSQL's LEN (length without trailing blanks), which the archive search counts filled columns
+-- with (SuchTabTypedPaging).
+CREATE FUNCTION IF NOT EXISTS LEN(s LONGTEXT) RETURNS INT DETERMINISTIC RETURN CHAR_LENGTH(RTRIM(s));
 
 -- The files of an archived binder (HEFT_ID = SYS_SUCHTAB.UID_HEFT): one row per page (SEITE,
 -- from 1) and file kind (ART: 0 the page image, others its text, thumbnail, annotations, index),

@@ -386,7 +386,7 @@ namespace UAWebArchivService
                     {
                         continue;
                     }
-                    else if (!Array.Exists(new[] {"A_NAME", "A_DATUM", "A_ZEIT", "ARCHIVAR"}, i => i == fb.InternName) && (int)expandObj.SummeriesResult[$"AGR_count_{fb.InternName}"] < 1)
+                    else if (!Array.Exists(new[] {"A_NAME", "A_DATUM", "A_ZEIT", "ARCHIVAR"}, i => i == fb.InternName) && Convert.ToInt32(expandObj.SummeriesResult[$"AGR_count_{fb.InternName}"]) < 1)
                     {
                         continue;
                     }
@@ -863,7 +863,7 @@ order by NAME
                 _connection.Open();
 
 
-                if (Gruppe.GetByUser(base.User.Identity.Name, false, _connection).Result.Where(c => c.NAME.ToUpper() == "ADMINISTRATOREN").FirstOrDefault() == null)
+                if ((Gruppe.GetByUser(base.User.Identity.Name, false, _connection).Result ?? new GruppenInfo[0]).Where(c => c.NAME.ToUpper() == "ADMINISTRATOREN").FirstOrDefault() == null)
                 {
                     isAdmin = false;
                 }
@@ -915,7 +915,7 @@ order by NAME
             using (OdbcConnection _connection = new OdbcConnection(machineSettings.BaseSystemContext.ConContext.ConnStrUD))
             {
                 _connection.Open();
-                GruppenInfo group = Gruppe.GetByUser(base.User.Identity.Name, false, _connection).Result.Where(c => c.NAME.ToUpper() == "ADMINISTRATOREN").FirstOrDefault();
+                GruppenInfo group = (Gruppe.GetByUser(base.User.Identity.Name, false, _connection).Result ?? new GruppenInfo[0]).Where(c => c.NAME.ToUpper() == "ADMINISTRATOREN").FirstOrDefault();
                 bool isAdmin = false;
 
                 if (group == null)

@@ -20,6 +20,9 @@ namespace UAWebCommon.Helpers
         private static readonly object _lock = new object();
         private static MachineSettings _global;
 
+        [System.Runtime.InteropServices.DllImport("commonVALLERA.dll")]
+        private static extern void SetDSN(string sDSN);
+
         private MachineSettings(CBaseSystemContext baseSystemContext)
         {
             BaseSystemContext = baseSystemContext;
@@ -41,6 +44,8 @@ namespace UAWebCommon.Helpers
                     if (context.ConContext == null)
                         throw new InvalidOperationException("The directories of this machine could not be read: "
                             + (context.Error != null ? context.Error.ErrorMsg : ""));
+                    // the archive store (commonVALLERA) reads the database the system context names
+                    SetDSN(context.ConContext.ConnStrUD);
                     _global = new MachineSettings(context);
                 }
                 return _global;
