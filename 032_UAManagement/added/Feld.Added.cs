@@ -37,13 +37,14 @@ namespace UAManagement.Archiv
         }
 
         /// <summary>
-        /// The fields of a folder: standard fields have APPENDED_FLAG 0, appended fields
-        /// (Zusatzfelder) any other value.
+        /// The index fields of a folder (APPENDED_FLAG 0), with bWithAppendedFields also its
+        /// appended fields (Zusatzfelder, any other value); bWithStandardFields asks for the
+        /// standard fields A_NAME, A_DATUM, A_ZEIT, which the reader leaves out in any case.
         /// </summary>
         public static FeldInfo[] GetByOrdner(string sId, OdbcConnection conn, bool bWithStandardFields, bool bWithAppendedFields)
         {
-            FeldInfo[] all = GetByOrdner(sId, conn, false) ?? new FeldInfo[0];
-            return all.Where(f => f.APPENDED_FLAG == 0 ? bWithStandardFields : bWithAppendedFields).ToArray();
+            FeldInfo[] all = GetByOrdner(sId, conn, bWithStandardFields) ?? new FeldInfo[0];
+            return all.Where(f => f.APPENDED_FLAG == 0 || bWithAppendedFields).ToArray();
         }
 
         /// <summary>

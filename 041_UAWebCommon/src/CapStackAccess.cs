@@ -3655,9 +3655,9 @@ where  ID = ?
 
                     cmdMain.CommandText = "select COUNT(*) from SYS_DMS_HEFT where MAPPEN_ID = ?";
                     oTmpObj = cmdMain.ExecuteScalar();
-                    if (oTmpObj != null && oTmpObj is int)
+                    if (oTmpObj is int || oTmpObj is long)
                     {
-                        oReturnVal.DOC_COUNT = (int)oTmpObj;
+                        oReturnVal.DOC_COUNT = Convert.ToInt32(oTmpObj);
                     }
 
                     cmdMain.CommandText = @"
@@ -3666,9 +3666,9 @@ left join SYS_DMS_HEFT sdh on (sdh.ID = sdp.HEFT_ID)
 where sdh.MAPPEN_ID = ?;
 ";
                     oTmpObj = cmdMain.ExecuteScalar();
-                    if (oTmpObj != null && oTmpObj is int)
+                    if (oTmpObj is int || oTmpObj is long)
                     {
-                        oReturnVal.PAGE_COUNT = (int)oTmpObj;
+                        oReturnVal.PAGE_COUNT = Convert.ToInt32(oTmpObj);
                     }
                 }
 
@@ -3745,9 +3745,9 @@ select ID, ss.NAME, ERSTELLT, b.FULLNAME , ART
 select COUNT(*) 
  from SYS_MAPPEN where STAPEL_ID = ?;";
                     oTmpObj = cmdMain.ExecuteScalar();
-                    if (oTmpObj != null && oTmpObj is int)
+                    if (oTmpObj is int || oTmpObj is long)
                     {
-                        oReturnVal.FOLDER_COUNT = (int)oTmpObj;
+                        oReturnVal.FOLDER_COUNT = Convert.ToInt32(oTmpObj);
                     }
 
                     cmdMain.CommandText = @"
@@ -3755,9 +3755,9 @@ select COUNT(*)
 from SYS_DMS_HEFT sdh left join SYS_MAPPEN sm on sdh.MAPPEN_ID = sm.ID
 where sm.STAPEL_ID = ?;";
                     oTmpObj = cmdMain.ExecuteScalar();
-                    if (oTmpObj != null && oTmpObj is int)
+                    if (oTmpObj is int || oTmpObj is long)
                     {
-                        oReturnVal.DOC_COUNT = (int)oTmpObj;
+                        oReturnVal.DOC_COUNT = Convert.ToInt32(oTmpObj);
                     }
 
                     cmdMain.CommandText = @"
@@ -3767,9 +3767,9 @@ where sm.STAPEL_ID = ?;";
  left join SYS_MAPPEN sm on (sm.ID = sdh.MAPPEN_ID) 
  where  sm.STAPEL_ID = ?;";
                     oTmpObj = cmdMain.ExecuteScalar();
-                    if (oTmpObj != null && oTmpObj is int)
+                    if (oTmpObj is int || oTmpObj is long)
                     {
-                        oReturnVal.PAGE_COUNT = (int)oTmpObj;
+                        oReturnVal.PAGE_COUNT = Convert.ToInt32(oTmpObj);
                     }
                 }
 
