@@ -110,6 +110,40 @@ namespace GarlaTix.Tests
             Assert.DoesNotContain(_api.Get(_su, "api/arc/ArcSearch/GetSearchMaskFromUser?kuerzel=SU").Json["ResultObject"], m => (string)m["Name"] == mask);
         }
 
+        // The search sorts by the archiving time (SYS_TSA) and the full-text column profile counts
+        // the filled columns with LEN, as on SQL Server.
+        [Fact]
+        public void SearchFindsTheArchivedDocumentByItsIndexValueAndTheProfileShowsFilledColumnsOnly()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 6), value = "S-" + id;
+            AddField("Leer" + id, 4, 0);
+            string uid = ArchiveDocument(value);
+
+            string filter = Uri.EscapeDataString("[{\"DicKey\":\"Belegnummer\",\"DicValue\":\"" + value + "\"}]");
+            JToken found = _api.Get(_su, "api/arc/ArcSearch/GetData?pageIndex=0&pageSize=10&col_prof=Volltextsuche&ua_filter=" + filter).Json;
+            Assert.Equal(1, (int)found["recordsTotal"]);
+            Assert.Equal(uid, (string)found["data"][0]["UID_THIS"]);
+
+            JArray profile = (JArray)_api.Get(_su, "api/arc/ArcSearch/GetColumnProfil?maskName=Volltextsuche&filter=").Json["data"];
+            Assert.Contains(profile, c => (string)c["key"] == "BELEGNUMMER");
+            Assert.DoesNotContain(profile, c => ((string)c["key"]).StartsWith("LEER" + id.ToUpperInvariant()));
+        }
+
+        [Fact]
+        public void UserWithoutGroupsDeletesHisMaskAndPublishesNone()
+        {
+            string user = OtherUser(), token = WebApi.Token(user), mask = "Eigene " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var definition = new { MaskName = mask, Owner = user, SearchFields = new[] { new { Feldname = "Belegnummer", Pos = 1 } }, DisplayFields = new[] { new { Feldname = "Lieferant", Pos = 1 } } };
+            Assert.True((bool)_api.Post(token, "api/arc/ArcSearch/SaveSearchMask", definition).Json["ResultObject"]);
+
+            Answer published = _api.Post(token, "api/arc/ArcSearch/PublishMask?sNewName=" + Uri.EscapeDataString(mask + " alle"), new { Name = mask, Owner = user });
+            Assert.Equal(HttpStatusCode.OK, published.Status);
+            Assert.Equal(JTokenType.Null, published.Json["ResultObject"].Type);
+
+            Assert.Equal("true", _api.Get(token, "api/arc/ArcSearch/DeleteSearchMask?sMaskName=" + Uri.EscapeDataString(mask)).Body);
+            Assert.DoesNotContain(_api.Get(token, "api/arc/ArcSearch/GetSearchMaskFromUser?kuerzel=" + user).Json["ResultObject"], m => ((string)m["Name"]).StartsWith(mask));
+        }
+
         [Fact]
         public void IndexOfAnArchivedDocumentIsReadInItsFolderOnly()
         {

@@ -64,6 +64,33 @@ namespace GarlaTix.Tests
         }
 
         [Fact]
+        public void PairedScanAppAndItsSessionExchangeMessages()
+        {
+            string user = WebApi.NewUserWithoutRights(), browser = WebApi.Token(user);
+            InstanceService.StartNewInstance(user, WebApi.UnidesClient, "");
+            string app = WebApi.Token(user, WebApi.WebScanClient, "web_scan_app_confirmed");
+
+            Assert.Equal(HttpStatusCode.OK, _api.Get(app, "api/auth/FileTransfer/PutMessage?clientSession=handy-1&message=scan.pdf").Status);
+            JToken heard = _api.Get(browser, "api/auth/AppInstance/ListenMessagesQuery?lastMsgUID=&messageType=101").Json;
+            Assert.Equal("scan.pdf", (string)heard["customData"]["transferInfo"]);
+            Assert.Equal(10, (int)heard["customData"]["transferTaskStep"]);
+
+            _api.Put(browser, "api/auth/AppInstance/SendMessage", Message(Guid.NewGuid().ToString(), 100, new { mobileClientSession = "handy-1", transferTaskStep = 10, transferInfo = "erhalten" }));
+            Assert.Equal("erhalten", (string)_api.Get(app, "api/auth/FileTransfer/GetMessage?clientSession=handy-1&lastMsgUID=").Json["message"]);
+        }
+
+        [Fact]
+        public void SessionsOfTheUserAtTheClientsNamedAreEnded()
+        {
+            string user = WebApi.NewUserWithoutRights();
+            InstanceService.StartNewInstance(user, WebApi.UnidesClient, "");
+
+            Assert.Equal(HttpStatusCode.OK, _api.Post(WebApi.Token(user), "api/auth/RefreshTokens/DeleteAll", new[] { WebApi.UnidesClient }).Status);
+
+            Assert.Null(InstanceService.GetInstance(InstanceService.GetInstanceUID(WebApi.UnidesClient, user)));
+        }
+
+        [Fact]
         public void RefreshTokenDeletedEndsItsSessionAndAnUnknownOneIsRefused()
         {
             string user = WebApi.NewUserWithoutRights(), token = WebApi.Token(user);

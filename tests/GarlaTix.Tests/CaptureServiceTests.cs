@@ -146,6 +146,23 @@ namespace GarlaTix.Tests
             Assert.Contains(index, f => (string)f["DicKey"] == "Belegnummer" && (string)f["DicValue"] == "R-0815");
         }
 
+        // MariaDB counts as long; the fields of the document's target folder are its index fields.
+        [Fact]
+        public void FolderCountsItsDocumentsAndPagesAndTheIndexMaskIsTheTargetFoldersFields()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            _api.Upload(_su, "api/cap/stack/uploadfiles?sStapelID=" + doc.StackId + "&sDestID=" + doc.DocId + "&sARO=&addFileDestination=1", "seite2.png", WebApi.Png(40, 60));
+
+            JToken folder = _api.Get(_su, "api/cap/stack/getfolderdescriptions?sStackID=" + doc.StackId + "&sFolderID=" + doc.FolderId).Json["ResultObject"];
+            Assert.Equal(1, (int)folder["DOC_COUNT"]);
+            Assert.Equal(2, (int)folder["PAGE_COUNT"]);
+
+            WebApi.Sql("update SYS_DMS_HEFT set ZIELARO = 'ARCHIV:BELEGE:RECHNUNGEN' where ID = ?", doc.DocId);
+            JArray fields = (JArray)_api.Get(_su, "api/cap/CapIndex/GetIndexFieldDefinition/" + doc.DocId).Json["ResultObject"]["Fields"];
+            Assert.Contains(fields, f => (string)f["Name"] == "Belegnummer");
+            Assert.Contains("existiert nicht", _api.Get(_su, "api/cap/CapIndex/GetIndexFieldDefinition/unbekannt").Body);
+        }
+
         [Fact]
         public void MandantDataSavedIsReadBackAndOnlyMandantsOfTheUserAreListed()
         {
