@@ -214,6 +214,7 @@ namespace GarlaTix.Tests
             Answer cut = _api.Post(WebApi.Token("SU", WebApi.WebScanClient, "web_scan_app_confirmed"), "api/cap/WebScan/ExtractDataImage", photo);
 
             Assert.Equal(HttpStatusCode.OK, cut.Status);
+            Assert.StartsWith("data:image/png;base64,", (string)cut.Json["base64ResultImage"]);
             Size size = ImageSize((string)cut.Json["base64ResultImage"]);
             Assert.True(size.Width < 200 && size.Height < 300, size.ToString());
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Post(_su, "api/cap/WebScan/ExtractDataImage", photo).Status);

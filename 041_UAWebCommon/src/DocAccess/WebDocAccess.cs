@@ -1194,7 +1194,7 @@ namespace UAWebCommon.DocAccess
         /// <returns></returns>
         public static string ConvertFileToBase64(byte[] bytes, bool bIsPng)
         {
-            return ConvertFileToBase64(bytes, bIsPng ? "PNG" : "");
+            return ConvertFileToBase64(bytes, bIsPng ? ".PNG" : "");
         }
 
         /// <summary>
