@@ -146,6 +146,23 @@ namespace GarlaTix.Tests
             Assert.Contains(index, f => (string)f["DicKey"] == "Belegnummer" && (string)f["DicValue"] == "R-0815");
         }
 
+        // MariaDB counts as long; the fields of the document's target folder are its index fields.
+        [Fact]
+        public void FolderCountsItsDocumentsAndPagesAndTheIndexMaskIsTheTargetFoldersFields()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            _api.Upload(_su, "api/cap/stack/uploadfiles?sStapelID=" + doc.StackId + "&sDestID=" + doc.DocId + "&sARO=&addFileDestination=1", "seite2.png", WebApi.Png(40, 60));
+
+            JToken folder = _api.Get(_su, "api/cap/stack/getfolderdescriptions?sStackID=" + doc.StackId + "&sFolderID=" + doc.FolderId).Json["ResultObject"];
+            Assert.Equal(1, (int)folder["DOC_COUNT"]);
+            Assert.Equal(2, (int)folder["PAGE_COUNT"]);
+
+            WebApi.Sql("update SYS_DMS_HEFT set ZIELARO = 'ARCHIV:BELEGE:RECHNUNGEN' where ID = ?", doc.DocId);
+            JArray fields = (JArray)_api.Get(_su, "api/cap/CapIndex/GetIndexFieldDefinition/" + doc.DocId).Json["ResultObject"]["Fields"];
+            Assert.Contains(fields, f => (string)f["Name"] == "Belegnummer");
+            Assert.Contains("existiert nicht", _api.Get(_su, "api/cap/CapIndex/GetIndexFieldDefinition/unbekannt").Body);
+        }
+
         [Fact]
         public void MandantDataSavedIsReadBackAndOnlyMandantsOfTheUserAreListed()
         {
@@ -197,6 +214,7 @@ namespace GarlaTix.Tests
             Answer cut = _api.Post(WebApi.Token("SU", WebApi.WebScanClient, "web_scan_app_confirmed"), "api/cap/WebScan/ExtractDataImage", photo);
 
             Assert.Equal(HttpStatusCode.OK, cut.Status);
+            Assert.StartsWith("data:image/png;base64,", (string)cut.Json["base64ResultImage"]);
             Size size = ImageSize((string)cut.Json["base64ResultImage"]);
             Assert.True(size.Width < 200 && size.Height < 300, size.ToString());
             Assert.Equal(HttpStatusCode.Unauthorized, _api.Post(_su, "api/cap/WebScan/ExtractDataImage", photo).Status);
