@@ -566,14 +566,16 @@ namespace Dralalio.Viewer.Controls.SearchDialogCtrl
             try
             {
                 OdbcDataAdapter MyAdapter = new OdbcDataAdapter(string.Format("SELECT {0}.ARO, ARCHIVE.BESCHR AS AB, REGALE.BESCHR AS RB, {0}.BESCHR AS OB FROM (({0} inner join ARCHIVE on({0}.ANAME= ARCHIVE.ANAME)) inner join REGALE on ({0}.RNAME = REGALE.RNAME and {0}.ANAME = REGALE.ANAME)) order by ARO", m_strUserOrdner), DBConnection);
-                // Maps the adapter's default "Table" result to USER_ARCTREE; AddWithKey takes the
-                // key columns from the database schema.
+                // Maps the adapter's default "Table" result to USER_ARCTREE; its key is the folder
+                // (ARO), the key of the user's folder view. (The key is set here, not read from the
+                // schema: Mono's ODBC reader crashes reading it from the index statistics of the
+                // joined tables whose key the query does not select.)
                 MyAdapter.TableMappings.Add("Table", TAB_USER_ARCTREE);
-                MyAdapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
                 new OdbcCommandBuilder(MyAdapter);
 
                 m_dsArcTree = new DataSet();
                 MyAdapter.Fill(m_dsArcTree);
+                m_dsArcTree.Tables[TAB_USER_ARCTREE].PrimaryKey = new[] { m_dsArcTree.Tables[TAB_USER_ARCTREE].Columns["ARO"] };
                 // Fill leaves a connection closed if it found it closed, so it is opened again for
                 // the group query. The finally block closes it on every path.
                 CDbFunctions.OpenDatabaseConnectionIfClosed(DBConnection);
