@@ -98,7 +98,8 @@ namespace Infragistics.Win.UltraWinStatusBar
         public UltraStatusBar() { Items.Add(text); Panels = new StatusPanelsCollection { Strip = this }; }
         public override string Text { get { return text.Text; } set { text.Text = value; } }
         public StatusPanelsCollection Panels { get; private set; }
-        public AppearanceBase Appearance { get; set; }
+        AppearanceBase appearance;
+        public AppearanceBase Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
         public AppearanceBase PanelAppearance { get; set; }
         public bool UseAppStyling { get; set; } = true;
         public DefaultableBoolean UseOsThemes { get; set; }
