@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using common_cs;
+using common_cs.Reporter;
+using Dralalio.Common;
+using Dralalio.Context;
+using Dralalio.Viewer.Controls.SearchDialogCtrl;
+using Dralalio.Viewer.Controls.SearchReportCtrl;
+using Infragistics.Win.UltraWinToolbars;
+using Tests.Shared;
+using UAView;
+using Xunit;
+
+namespace UAView.Tests
+{
+    // The ribbon jobs of the archive viewer (UAView's MainView and the windows it opens), behind the
+    // licence gate (tests/Shared), under Xvfb: SU with a licence that grants the viewer's
+    // controls, on documents archived here into the shipped folder Archiv:Belege:Rechnungen.
+    public class UAViewTests : IDisposable
+    {
+        static readonly LicenseModel[] Grants =
+        {
+            LicenseModel.Search, LicenseModel.SearchAro, LicenseModel.UV, LicenseModel.Professional,
+            LicenseModel.Olymp, LicenseModel.Modul_Finanzbuchhaltung, LicenseModel.STANDARD, LicenseModel.UniDMS
+        };
+        const string Aro = "ARCHIV:BELEGE:RECHNUNGEN";
+
+        readonly CSystemContext _sc;
+        readonly CUserContext _uc;
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "uaview-tests-" + Guid.NewGuid().ToString("N"));
+        readonly List<Exception> _errors = new List<Exception>();
+        readonly List<string> _dialogs = new List<string>();
+        readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 300 };
+        readonly MainView _mv;
+
+        public UAViewTests()
+        {
+            _sc = BehindTheGate.SystemContext(desktop: true);
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Concurrent, grants: Grants);
+            CReport.LogfileFullName = _uc.Data.DEF_TMP + "\\View.trace";
+            Directory.CreateDirectory(_dir);
+            Application.ThreadException += OnError;
+            _closer.Tick += CloseDialogs;
+            _closer.Start();
+            _mv = new MainView(_sc, _uc);
+            _mv.Show();
+            Pump();
+        }
+
+        public void Dispose()
+        {
+            _closer.Stop();
+            _mv.Close();
+            _mv.Dispose();
+            Application.ThreadException -= OnError;
+            Directory.Delete(_dir, true);
+        }
+
+        void OnError(object sender, ThreadExceptionEventArgs e)
+        {
+            _errors.Add(e.Exception);
+        }
+
+        // A modal dialog (message box, settings dialog) is noted with its texts and closed, with
+        // the result Next gives it (null: cancel).
+        DialogResult? Next;
+        void CloseDialogs(object sender, EventArgs e)
+        {
+            foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!f.Modal || !f.Visible)
+                    continue;
+                _dialogs.Add(f.GetType().Name + ": " + f.Text + " | " + Texts(f));
+                Console.WriteLine("dialog " + _dialogs[_dialogs.Count - 1]);
+                f.DialogResult = Next ?? DialogResult.Cancel;
+                f.Close();
+            }
+        }
+
+        static string Texts(Control c)
+        {
+            FieldInfo msg = c.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            string t = msg == null ? "" : msg.GetValue(c) + " ";
+            foreach (Control child in c.Controls)
+                t += (string.IsNullOrEmpty(child.Text) ? "" : child.Text + " ") + Texts(child);
+            return t;
+        }
+
+        static void Pump()
+        {
+            for (int i = 0; i < 20; i++)
+                Application.DoEvents();
+        }
+
+        static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        // A ribbon tool clicked: the toolbars manager raises its ToolClick for the tool.
+        void Click(string key)
+        {
+            var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
+            typeof(UltraToolbarsManager).GetMethod("RaiseToolClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(tbm, new object[] { tbm.Tools[key], null });
+            Pump();
+        }
+
+        // A document of two drawn pages archived into the folder with Belegnummer = value.
+        string ArchiveDocument(string value)
+        {
+            var pages = new List<string>();
+            for (int p = 1; p <= 2; p++)
+            {
+                string path = Path.Combine(_dir, "in", value + "-" + p + ".tif");
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                using (var bmp = new Bitmap(400, 300))
+                using (var g = Graphics.FromImage(bmp))
+                using (var font = new Font(FontFamily.GenericSansSerif, 30))
+                {
+                    g.Clear(Color.White);
+                    g.DrawString(value + " Seite " + p, font, Brushes.Black, 10, 100);
+                    bmp.Save(path, ImageFormat.Tiff);
+                }
+                File.WriteAllText(Path.ChangeExtension(path, ".txt"), value + " Seite " + p + "\n");
+                pages.Add(path);
+            }
+            var idx = new UADocIndex { FolderNameIntern = Aro };
+            idx.SetNewDocUID();
+            idx.SetIndexField("A_NAME", "Rechnung " + value);
+            idx.SetIndexField("Belegnummer", value);
+            idx.SetIndexField("Lieferant", "Testlieferant");
+            idx.SetIndexField("Betrag", "119,00");
+            var doc = new UADocument();
+            doc.SetDocIndex(idx);
+            foreach (string p in pages)
+                Assert.True(doc.AddPage(p, Path.ChangeExtension(p, ".txt"), "", "", ""));
+            var arc = new Dralalio.Common.Archive(_sc, _uc);
+            Assert.Equal(Dralalio.Common.Archive.ArchiveNewDocumentResult.OK, arc.ArchiveNewDocument(doc));
+            return idx.DocUID;
+        }
+
+        // The search area filled with the folder and the Belegnummer, then the ribbon's "Suchen".
+        SearchReport Search(string value)
+        {
+            var dlg = Get<UaSearchClassicAndMaskCtrl>(_mv, "searchDialogCtrl");
+            dlg.SetSearchedIndexFromExtern(new SearchCreatedEventArgs(new List<string> { Aro }, new List<string> { "Belegnummer" }, new List<string> { value }));
+            Click("Suchen");
+            return Get<SearchReportWnd>(_mv, "searchReportWnd").searchReport;
+        }
+
+        [Fact]
+        public void MainWindowOpensWithRibbonAndPanels()
+        {
+            var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
+            Assert.True(_mv.Visible);
+            Assert.True(tbm.Ribbon.Tabs.Exists("Datei") && tbm.Ribbon.Tabs.Exists("Ansicht_") && tbm.Ribbon.Tabs.Exists("Einstellungen"));
+            Assert.True(Get<UaSearchClassicAndMaskCtrl>(_mv, "searchDialogCtrl").SuccessfullRegistered);
+            Assert.True(Get<SearchReportWnd>(_mv, "searchReportWnd").searchReport.SuccessfullRegistered);
+            Directory.CreateDirectory("/tmp/uaview");
+            using (var bmp = new Bitmap(_mv.Width, _mv.Height))
+            {
+                _mv.DrawToBitmap(bmp, new Rectangle(0, 0, _mv.Width, _mv.Height));
+                bmp.Save("/tmp/uaview/mainview.png", ImageFormat.Png);
+            }
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void ArchiveSearchByIndexValueFillsTheHitList()
+        {
+            string value = "R-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ArchiveDocument(value);
+            ArchiveDocument(value);
+            ArchiveDocument(value + "X");
+
+            SearchReport report = Search(value);
+
+            Assert.Equal(2, report.GetSearchResultCount());
+            Assert.Empty(_errors);
+        }
+    }
+}
