@@ -452,7 +452,7 @@ namespace UAManagement.Helpers
         Integerfeld = ARC_FELD_NUM,
         Volltext = ARC_FELD_VT_TXT,
         Numerisch_US = 5254,
-        Numerisch_DE = 5255,
+        Numerisch_DE = ARC_FELD_FLOAT,
         Ganzzahl = ARC_FELD_NUM,
         Datum_LEN4 = 5257,
         Datum_Zeit = UV_FIELD_DATE_TIME,
