@@ -246,8 +246,14 @@ namespace Infragistics.Win.UltraWinGrid
         public object DataSource
         {
             get { return dataSource; }
-            set { SetDataBinding(value, dataMember); }
+            set { bindFromSetter = true; try { SetDataBinding(value, dataMember); } finally { bindFromSetter = false; } }
         }
+
+        // Infragistics initializes the rows of a data source when they are first shown or on
+        // DataBind, not in the DataSource setter: a shown grid raises InitializeRow for a data
+        // source set there at its next message (or at DataBind), so the handlers find what the
+        // code sets up after the assignment (appearances, columns).
+        bool bindFromSetter, rowInitPending;
 
         public string DataMember
         {
@@ -352,7 +358,19 @@ namespace Infragistics.Win.UltraWinGrid
             }
             finally { binding = false; }
             ApplySort();
-            RaiseInitializeRowForAll(false);
+            if (bindFromSetter && IsHandleCreated)
+            {
+                if (!rowInitPending)
+                {
+                    rowInitPending = true;
+                    BeginInvoke((MethodInvoker)(() => { if (rowInitPending) { rowInitPending = false; RaiseInitializeRowForAll(false); } }));
+                }
+            }
+            else
+            {
+                rowInitPending = false;
+                RaiseInitializeRowForAll(false);
+            }
             ApplyFilters();
         }
 
