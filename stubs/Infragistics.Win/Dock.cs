@@ -369,7 +369,7 @@ namespace Infragistics.Win.UltraWinDock
                 if (p.Closed) { var h = PaneHidden; if (h != null) h(this, new PaneHiddenEventArgs(p)); }
                 else { var h = PaneDisplayed; if (h != null) h(this, new PaneDisplayedEventArgs(p)); }
             }
-            else { var h = AfterToggleDockState; if (h != null) h(this, new PaneEventArgs(p)); }
+            // pinning is no change of the docked state: Infragistics raises no AfterToggleDockState for it
             RefreshTabs();
         }
 
