@@ -70,7 +70,8 @@ namespace Infragistics.Shared
         public int IndexOf(string key) { for (int i = 0; i < List.Count; i++) if (string.Equals(KeyOf((T)List[i]), key, StringComparison.OrdinalIgnoreCase)) return i; return -1; }
         public bool Exists(string key) { return IndexOf(key) >= 0; }
         public T[] ToArray() { var a = new T[List.Count]; List.CopyTo(a); return a; }
-        public new IEnumerator<T> GetEnumerator() { foreach (T t in List) yield return t; }
+        // over the items as they were (the code removes items while it walks a collection)
+        public new IEnumerator<T> GetEnumerator() { foreach (T t in ToArray()) yield return t; }
         IEnumerator<T> IEnumerable<T>.GetEnumerator() { return GetEnumerator(); }
     }
 
