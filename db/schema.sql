@@ -1101,7 +1101,8 @@ CREATE TABLE IF NOT EXISTS SYS_DOKUMENTE (
 -- for all users), the technical search-table fields (SYS_ARC_FELDER; filled by the product's
 -- content script, which the tree lacks), projects (PROJEKTE), file links of a mandant's archive
 -- documents (ARCHIV_FILE_LINKS), external index values (SYS_EXT_DOC_INDEX), file passwords
--- (SYS_FILEPWDS), origins of a document's pages (SYS_ORIGINS), stamps (SYS_STAMPS: title and SVG).
+-- (SYS_FILEPWDS), origins of a document's pages (SYS_ORIGINS), stamps (SYS_STAMPS: title, SVG and
+-- the signal the annotation toolbar gives the stamp, ExtCustomStempProvider).
 CREATE TABLE IF NOT EXISTS SYS_SUCHMASKE (
   MASKNAME                     VARCHAR(255) NOT NULL,
   KUERZEL                      VARCHAR(12) NOT NULL,
@@ -1178,6 +1179,7 @@ CREATE TABLE IF NOT EXISTS SYS_ORIGINS (
 CREATE TABLE IF NOT EXISTS SYS_STAMPS (
   TITLE                        VARCHAR(255) NOT NULL,
   SVG                          LONGTEXT NULL,
+  STEMP_SIGNAL                 INT NOT NULL DEFAULT 0,
   PRIMARY KEY (TITLE)
 );
 
