@@ -3164,7 +3164,8 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                     if(! File.Exists(strThmbFullPath))
                         img = (new CHelpers()).GetThumbFromExtension(new System.IO.FileInfo(strFile),true, true);
                     else
-                        img = Image.FromFile(strThmbFullPath);
+                        // read through the file system (Mono's image loader takes the joined path as it is)
+                        img = Image.FromStream(new MemoryStream(File.ReadAllBytes(strThmbFullPath)));
                     myBMP = new System.Drawing.Bitmap(img, newSize);
                     HeftungsBar.Groups[0].Items[nIndex].Settings.AppearancesSmall.Appearance.Image = new Bitmap(myBMP);
                     myBMP.Dispose();
@@ -3830,7 +3831,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                     {
                         var indexData = cpmod.GetInfoData();
 
-                        if(!string.IsNullOrWhiteSpace(indexData.XMLData))
+                        if(indexData != null && !string.IsNullOrWhiteSpace(indexData.XMLData))
                         {
                             // GetTempFileName already returns a full path and creates an empty
                             // file, so Combine keeps that path, adds ".xml" and leaves the empty

@@ -91,6 +91,10 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 				if (m_PrintFilter != value)
 				{
 					m_PrintFilter = value;
+					// The window's designer sets the filter before SetContext gives the contexts;
+					// the user's setting is written once there is a user.
+					if (Context.UserContext == null)
+						return;
 					Context.UserContext.Data.UA_PrintModus = (int)m_PrintFilter;
 					if (Context.SystemContext.Data.OEM != OEM_TYPE.NONE)
 					{
@@ -1338,7 +1342,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 				if (archIM.TransferFromArchive(_DocUID))
 				{
 					Dralalio.UACommon.ZUGPFeRDIndexInfo archIF = archIM.GetInfoData();
-					if (!String.IsNullOrWhiteSpace(archIF.XMLData))
+					if (archIF != null && !String.IsNullOrWhiteSpace(archIF.XMLData))
 					{
 						strXMLHash = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetTempFileName() + ".xml");
 						System.IO.File.WriteAllText(strXMLHash, archIF.XMLData);
