@@ -58,6 +58,8 @@ namespace UAView.Tests
         public void Dispose()
         {
             _closer.Stop();
+            foreach (Form child in _mv.MdiChildren)
+                child.Dispose();
             _mv.Close();
             _mv.Dispose();
             Application.ThreadException -= OnError;
@@ -131,6 +133,9 @@ namespace UAView.Tests
                     bmp.Save(path, ImageFormat.Tiff);
                 }
                 File.WriteAllText(Path.ChangeExtension(path, ".txt"), value + " Seite " + p + "\n");
+                using (var img = Image.FromFile(path))
+                using (var thumb = new Bitmap(img, 40, 56))
+                    thumb.Save(Path.ChangeExtension(path, ".bmp"), ImageFormat.Bmp);
                 pages.Add(path);
             }
             var idx = new UADocIndex { FolderNameIntern = Aro };
@@ -142,7 +147,7 @@ namespace UAView.Tests
             var doc = new UADocument();
             doc.SetDocIndex(idx);
             foreach (string p in pages)
-                Assert.True(doc.AddPage(p, Path.ChangeExtension(p, ".txt"), "", "", ""));
+                Assert.True(doc.AddPage(p, Path.ChangeExtension(p, ".txt"), "", Path.ChangeExtension(p, ".bmp"), ""));
             var arc = new Dralalio.Common.Archive(_sc, _uc);
             Assert.Equal(Dralalio.Common.Archive.ArchiveNewDocumentResult.OK, arc.ArchiveNewDocument(doc));
             return idx.DocUID;
@@ -185,6 +190,37 @@ namespace UAView.Tests
             SearchReport report = Search(value);
 
             Assert.Equal(2, report.GetSearchResultCount());
+            Assert.Empty(_errors);
+        }
+
+        // A hit opened as the hit list opens it (its DocSelected handler): the binder's window.
+        Dralalio.Viewer.Controls.DocViewerCtrl.DocViewer Open(string uid)
+        {
+            typeof(MainView).GetMethod("GlobalEventHandler", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(_mv, new object[] { this, new DocSelectedEventArgs(uid, false) });
+            Pump();
+            var wnd = _mv.MdiChildren.OfType<HeftViewWnd>().Single();
+            return wnd.ucHeftungsViewer1;
+        }
+
+        [Fact]
+        public void HitOpensInTheViewerPagesAndRotates()
+        {
+            string value = "V-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string uid = ArchiveDocument(value);
+            Search(value);
+
+            var viewer = Open(uid);
+            Assert.Equal(2, viewer.GetPageList().Count);
+            var bar = Get<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(viewer, "HeftungsBar");
+            var view = Get<DocumentViewer.DocumentControl>(viewer, "documentControl1");
+            Assert.EndsWith(value + "-1.tif", view.CurrentFilename);
+            bar.ActiveItem = bar.Groups[0].Items[1];
+            Pump();
+            Assert.EndsWith(value + "-2.tif", view.CurrentFilename);
+            Assert.False(view.IsDirty);
+            Click("Drehen 90° rechts");
+            Assert.True(view.IsDirty);
             Assert.Empty(_errors);
         }
     }
