@@ -213,7 +213,8 @@ namespace Infragistics.Win.UltraWinGrid
             view.CurrentCellDirtyStateChanged += (s, e) => ViewCurrentCellDirtyStateChanged();
             view.CellValueChanged += (s, e) => ViewCellValueChanged(e);
             view.ColumnDisplayIndexChanged += (s, e) => RaiseColPos(PosChanged.Moved, e.Column);
-            view.ColumnWidthChanged += (s, e) => RaiseColPos(PosChanged.Sized, e.Column);
+            // a column sized by the user (the view's own fitting of the columns is no such change)
+            view.ColumnWidthChanged += (s, e) => { if (Control.MouseButtons != MouseButtons.None) RaiseColPos(PosChanged.Sized, e.Column); };
             view.Sorted += (s, e) => ViewSorted();
             view.DataError += (s, e) => { e.ThrowException = false; };
             view.CellMouseEnter += (s, e) => ViewCellMouseEnter(e);
@@ -246,8 +247,14 @@ namespace Infragistics.Win.UltraWinGrid
         public object DataSource
         {
             get { return dataSource; }
-            set { SetDataBinding(value, dataMember); }
+            set { bindFromSetter = true; try { SetDataBinding(value, dataMember); } finally { bindFromSetter = false; } }
         }
+
+        // Infragistics initializes the rows of a data source when they are first shown or on
+        // DataBind, not in the DataSource setter: a shown grid raises InitializeRow for a data
+        // source set there at its next message (or at DataBind), so the handlers find what the
+        // code sets up after the assignment (appearances, columns).
+        bool bindFromSetter, rowInitPending;
 
         public string DataMember
         {
@@ -352,7 +359,19 @@ namespace Infragistics.Win.UltraWinGrid
             }
             finally { binding = false; }
             ApplySort();
-            RaiseInitializeRowForAll(false);
+            if (bindFromSetter && IsHandleCreated)
+            {
+                if (!rowInitPending)
+                {
+                    rowInitPending = true;
+                    BeginInvoke((MethodInvoker)(() => { if (rowInitPending) { rowInitPending = false; RaiseInitializeRowForAll(false); } }));
+                }
+            }
+            else
+            {
+                rowInitPending = false;
+                RaiseInitializeRowForAll(false);
+            }
             ApplyFilters();
         }
 
