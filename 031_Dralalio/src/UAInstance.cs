@@ -982,6 +982,7 @@ namespace Dralalio
             switch (_SystemContext.Data.Fibu)
             {
                 case FIBU.NONE:
+                case FIBU.DATEV:
                 case FIBU.FWER:
                 case FIBU.DATEV_UO:
                 case FIBU.DVFLOW:

@@ -293,7 +293,12 @@ namespace Dralalio.UACommonUD
             if (!_collection.Contains(doc))
                 _collection.Add(doc);
             if (doc.Parent != this)
+            {
                 doc.Parent = this;
+                // a new document (built on its stack, CStack.AddFile) is stored in this folder
+                if (!bLoaded)
+                    doc.SaveToDB();
+            }
             doc.DocModified -= Doc_DocModified;
             doc.DocStateChanged -= Doc_DocStateChanged;
             doc.DocModified += Doc_DocModified;

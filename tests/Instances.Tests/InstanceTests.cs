@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using common_cs;
+using UAManagement;
+using Dralalio;
+using Dralalio.Bririvan.UDDataUICtrl;
+using Dralalio.Context;
+using Dralalio.UACommonUD;
+using Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl;
+using Tests.Shared;
+using Xunit;
+
+namespace Instances.Tests
+{
+    // The invoice-processing instance (031 UDInstance) as an embedding program uses it, behind the
+    // licence gate: built with the system context and the user context the sign-in would have
+    // built (the instance's licence model), started as LoginAsExtUser starts it after its licence
+    // step (registered, OnStart), its viewer in a window, then a new client chosen (SetMandant).
+    // (The thumbnail tree and the data UI name other licence models than the instance's, so they
+    // stay unregistered here and are left out.) The dialogs the jobs open are answered as a user
+    // would (Answer).
+    public class InstanceTests : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        protected readonly CSystemContext _sc;
+        protected readonly CUserContext _uc;
+        protected readonly UDInstance _ud;
+        protected readonly Form _form;
+        protected readonly string _dir = Path.Combine(Path.GetTempPath(), "inst-tests-" + Guid.NewGuid().ToString("N"));
+
+        public InstanceTests()
+        {
+            Directory.CreateDirectory(_dir);
+            _sc = BehindTheGate.SystemContext(true);
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.LM_DocsOfWork);
+            _ud = new UDInstance(_sc, _uc);
+            _form = new Form { Size = new Size(1200, 800) };
+            _ud.UAAnnDocViewer = new UAAnnDocViewer { Dock = DockStyle.Fill };
+            _form.Controls.Add(_ud.UAAnnDocViewer);
+            Start(_ud);
+            _form.Show();
+            Application.DoEvents();
+            // a client of its own (created by the switch, as the login's client sync does), so that
+            // its standard stack starts empty
+            Answer(() => { _ud.SetMandant(Mandant); return 0; }, Close);
+        }
+
+        protected readonly int Mandant = new Random().Next(10000, 99999999);
+
+        // What Login does once the user context is built: the instance is registered and started.
+        internal static void Start(UAInstance inst)
+        {
+            typeof(UAInstance).GetField("_bSuccessfullRegistered", Any).SetValue(inst, true);
+            inst.GetType().GetMethod("OnStart", Any).Invoke(inst, null);
+        }
+
+        public void Dispose()
+        {
+            _form.Close();
+            _form.Dispose();
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        // An invoice page drawn here: a white TIFF with its number in black.
+        protected string DrawPage(string name)
+        {
+            string path = Path.Combine(_dir, name + ".tif");
+            using (var bmp = new Bitmap(800, 1100))
+            using (var g = Graphics.FromImage(bmp))
+            using (var font = new Font(FontFamily.GenericSansSerif, 40))
+            {
+                g.Clear(Color.White);
+                g.DrawString("Rechnung " + name, font, Brushes.Black, 50, 100);
+                bmp.Save(path, ImageFormat.Tiff);
+            }
+            return path;
+        }
+
+        // Answers the dialogs the call opens (modal forms of WinForms' file dialogs, message boxes,
+        // the product's dialogs) with the given handler, while the call runs.
+        protected static T Answer<T>(Func<T> call, Func<Form, bool> answer)
+        {
+            var timer = new Timer { Interval = 200 };
+            var seen = new HashSet<Form>();
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    try
+                    {
+                        if (f.Modal && f.Visible && !seen.Contains(f) && answer(f))
+                            seen.Add(f);
+                    }
+                    catch (Exception ex) { Console.WriteLine("answer: " + ex); seen.Add(f); }
+                }
+            };
+            timer.Start();
+            try { return call(); }
+            finally { timer.Stop(); timer.Dispose(); }
+        }
+
+        // The file dialog (Mono's CommonDialog form) answered with the given files of its folder,
+        // once it has read the folder (an answer before that blocks Mono's dialog).
+        protected static bool ChooseFiles(Form f, params string[] files)
+        {
+            object owner = f.GetType().GetField("owner", Any)?.GetValue(f);
+            if (!(owner is FileDialog))
+                return false;
+            var t = new Timer { Interval = 2500 };
+            t.Tick += (s, e) =>
+            {
+                t.Stop();
+                f.BeginInvoke((System.Action)(() =>
+                {
+                    var names = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(owner);
+                    names.Text = string.Join(" ", files.Select(x => "\"" + Path.GetFileName(x) + "\""));
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(owner, new object[] { null, EventArgs.Empty });
+                }));
+            };
+            t.Start();
+            return true;
+        }
+
+        protected List<CCapUDDocument> Documents()
+        {
+            CStack stack = _ud.StapelManager.GetCurrentStack();
+            return stack.ItemCollection.OfType<CFolder>().SelectMany(f => f.ItemCollection.OfType<CCapUDDocument>()).ToList();
+        }
+
+        protected object Scalar(string sql, params object[] values)
+        {
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            using (var cmd = new OdbcCommand(sql, con))
+            {
+                con.Open();
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        // Two documents from image files into the user's stack of new client (the thumbnail tree's
+        // "Hinzuladen": AddFiles, the file dialog answered with two TIFF files).
+        [Fact]
+        public void AddFiles_TwoImageFiles_BecomeTwoDocumentsOfTheStack()
+        {
+            string a = DrawPage("A-1001"), b = DrawPage("B-1002");
+            _uc.Data.Dir_FileAdd = _dir;
+            FileOperationResult res = Answer(() => _ud.AddFiles(), f => ChooseFiles(f, a, b) || Close(f));
+            Assert.Equal(FileOperationResult.Addingfiles, res);
+            Assert.Equal(2, Documents().Count);
+        }
+
+        static string Texts(Control c)
+        {
+            return string.Join("|", c.Controls.Cast<Control>().Select(x => (x is Label || x is TextBox ? x.Text : "") + Texts(x)).Where(t => t != ""));
+        }
+
+        protected static bool Close(Form f)
+        {
+            Console.WriteLine("dialog: " + f.GetType().FullName + " '" + f.Text + "' " + Texts(f));
+            f.DialogResult = DialogResult.No;
+            return true;
+        }
+    }
+}
