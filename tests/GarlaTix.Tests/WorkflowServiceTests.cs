@@ -95,5 +95,37 @@ namespace GarlaTix.Tests
             Assert.Equal("Genehmigt", (string)info["Endablage"]["Status"]);
             Assert.StartsWith("Freigabe " + run.Approver + " gestartet", (string)info["History"].Single()["TEXT"]);
         }
+
+        JToken Tasks(string token)
+        {
+            return _api.Post(token, "api/wf/workflows/getrealchunk", new { modul = (int)common_cs.UniarchModul.WEB, filter = "", from = 0, to = 10 }).Json["ResultObject"]["Res"];
+        }
+
+        [Fact]
+        public void TaskCheckedOutAndRedirectedMovesToTheInboxOfTheOtherUser()
+        {
+            Running run = StartWorkflow();
+            string approver = WebApi.Token(run.Approver), other = WebApi.NewUserWithoutRights();
+            JToken task = Tasks(approver).Single();
+
+            Assert.Equal(1, (int)_api.Post(approver, "api/wf/workflows/lockout", task).Json["ResultObject"]["LockState"]);
+            JToken redirected = _api.Post(approver, "api/wf/workflows/redirect?isGroup=false&identity=" + other + "&anmerkung=Vertretung", task).Json;
+
+            Assert.Equal(0, (int)redirected["ResultObject"]);
+            Assert.Equal(run.WfId, (string)Tasks(WebApi.Token(other)).Single()["WF_INSTANCEID"]);
+            Assert.Empty(Tasks(approver));
+        }
+
+        [Fact]
+        public void FileUploadedIntoARunningWorkflowBecomesAPageOfItsDocument()
+        {
+            Running run = StartWorkflow();
+            string approver = WebApi.Token(run.Approver);
+
+            Answer up = _api.Upload(approver, "api/wf/workflows/addfile2workflow?sWfID=" + run.WfId + "&sDocID=" + run.DocId + "&sourceModul=1&sFileName=" + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("anlage.png")), "anlage.png", WebApi.Png(20, 20));
+
+            Assert.True((bool)up.Json["ResultObject"], up.ToString());
+            Assert.Equal("2", _api.Get(approver, "api/wf/WFDocViewer/GetDocumentPageCount?docUID=" + run.DocId).Body);
+        }
     }
 }
