@@ -169,5 +169,31 @@ namespace Approval.Tests
                 Assert.Equal(1, Convert.ToInt32(ApprovalServer.Scalar(con, "select count(*) from SYS_DMS_PAGES where HEFT_ID=?", document)));
             Assert.StartsWith("Lieferschein.png wurde von", Service().GetLastWFHistoryEntryFromDocId(document, new[] { Dralalio.ApproveService.WorkflowProcessType.AddFile }).TEXT);
         }
+
+        // The escalation service's check (020, as its start runs it once) finds the running
+        // workflow's escalation level due at once and fetches the workflow back to its sender
+        // through the approval server.
+        [Fact]
+        public void EscalationServiceFetchesTheDueWorkflowBackToItsSender()
+        {
+            string id = Start();
+            using (OdbcConnection con = server.Open())
+            {
+                string workflow = (string)ApprovalServer.Scalar(con, "select WF_ID from SYS_DMS_JOBS where ID=?", id);
+                var fetchBack = Types.Escalation.FetchBackEscalationAction.Create("Liegt zu lange", false, false, new Types.Escalation.FetchBackEscalationData { ReceiveTyp = 1 }, con);
+                new Types.Escalation.EscalationLevelCollection().AddNew(new Types.Escalation.EscalationlevelData { ID = Guid.NewGuid().ToString("N"), WFID = workflow, DESCRIPTION = "Stufe 1", ESCALATIONLEVEL = 1, ESCALATIONTICKS = 0 }, new Types.Escalation.EscalationAction[] { fetchBack }, con);
+            }
+
+            var escalations = new EscalationService.UAEscalationService(new System.Threading.AutoResetEvent(false));
+            escalations.StartServer();
+            escalations.StopServer();
+
+            using (OdbcConnection con = server.Open())
+            {
+                Assert.Equal(0, Convert.ToInt32(ApprovalServer.Scalar(con, "select WITHERROR from WFEXECUTED_ESCALATIONS where WFINSTANCEID=?", id)));
+                Assert.Equal(0, Convert.ToInt32(ApprovalServer.Scalar(con, "select count(*) from WFINVITEDUSER where WF_INSTANCEID=?", id)));
+            }
+            Assert.Contains(Service().GetWFHistoryEntrysFromDocId(document), h => h.TEXT == "Workflow durch die Eskalation \"Liegt zu lange\" zurückgeholt.");
+        }
     }
 }
