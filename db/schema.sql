@@ -1748,7 +1748,8 @@ CREATE TABLE IF NOT EXISTS SYS_WIADOK_DATA (
 -- splits of a document and archived (SYS_KOSTENSTELLENAUFTEILUNG*), country codes (SYS_LKZ), cash
 -- accounts of a mandant (SYS_MAND_KASSE), sub-account numbers of an account (SYS_UKNR), payment
 -- orders (SYS_ZV, archived SYS_ZV_ARC) and the journal views over capture and archive bookings
--- (V_JOURNAL_BU_MAIN, V_JOURNAL_BU_SPLIT, V_SYS_BU_MAIN_SUCHTAB, CL1_UID_Updater.20).
+-- (V_JOURNAL_BU_MAIN, V_JOURNAL_BU_SPLIT, V_SYS_BU_MAIN_SUCHTAB, CL1_UID_Updater.20; the last also
+-- with the performance date LEISTUNGSDATUM, which the archive journal UAJournalCtrl reads from it).
 CREATE TABLE IF NOT EXISTS ERPQUERYS (
   ID                           VARCHAR(64) NOT NULL,
   DSN                          VARCHAR(255) NULL,
@@ -2013,7 +2014,8 @@ SELECT sst.UID_THIS, sst.ARO, sst.A_NAME, sst.A_DATUM, sst.A_ZEIT,
        sbma.VERWENDUNGSZWECK, sbma.SK_FRIST, sbma.AUFTR_NR_, sbma.UKNR,
        sbma.SYS_STRING_01, sbma.SYS_STRING_02, sbma.SYS_STRING_03, sbma.SYS_STRING_04, sbma.SYS_STRING_05,
        sbma.SYS_STRING_06, sbma.SYS_STRING_07, sbma.SYS_STRING_08, sbma.SYS_STRING_09, sbma.SYS_STRING_10,
-       sbma.SYS_DATUM_01, sbma.SYS_DATUM_02, sbma.SYS_DATUM_03, sbma.SYS_DATUM_04, sbma.SYS_DATUM_05
+       sbma.SYS_DATUM_01, sbma.SYS_DATUM_02, sbma.SYS_DATUM_03, sbma.SYS_DATUM_04, sbma.SYS_DATUM_05,
+       sbma.LEISTUNGSDATUM
   FROM SYS_SUCHTAB sst INNER JOIN SYS_BU_MAIN_ARC sbma ON sst.UID_THIS = sbma.HEFT_ID;
 
 

@@ -234,13 +234,13 @@ namespace Dralalio.UACommonUD
 					STT_GLB_SETTINGS glbSettings = STT_GLB_SETTINGS.FromUserContext(_Context.UserContext);
 					UV_SYSFIELDS uvStdSettings = _Context.UserContext.Data.UVStandardFieldSettings;
 
-					// Both Docman fields are forced on for this query, whatever the user's own
-					// field setting says.
-					if (!uvStdSettings.HasFlag(UV_SYSFIELDS.mDocmanUID))
-						uvStdSettings |= UV_SYSFIELDS.mDocmanUID;
+					// The folder (AROEXT) and status (SYS_STATUS) columns the query below reads
+					// from the search are forced on, whatever the user's own field setting says.
+					if (!uvStdSettings.HasFlag(UV_SYSFIELDS.INDEXPATHINFO))
+						uvStdSettings |= UV_SYSFIELDS.INDEXPATHINFO;
 
-					if (!uvStdSettings.HasFlag(UV_SYSFIELDS.mDocmanGUID))
-						uvStdSettings |= UV_SYSFIELDS.mDocmanGUID;
+					if (!uvStdSettings.HasFlag(UV_SYSFIELDS.SYS_STATUS))
+						uvStdSettings |= UV_SYSFIELDS.SYS_STATUS;
 
 					glbSettings.UVStandardFieldSettings = uvStdSettings;
 

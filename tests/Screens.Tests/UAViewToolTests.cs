@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using common_cs;
+using common_cs.Reporter;
+using Dralalio.Context;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinToolbars;
+using Tests.Shared;
+using UAManagement.Archiv;
+using Xunit;
+
+namespace Screens.Tests
+{
+    // UAView's ribbon jobs of the journals, follow-ups and settings, behind the licence gate
+    // (tests/Shared), under Xvfb: the tool is clicked in MainView's ribbon, the window or dialog it
+    // opens works on rows this test makes in mandant 1 (DATEV) and removes afterwards.
+    public class UAViewToolTests : IDisposable
+    {
+        // The licence grants the journals and follow-ups (their controls' lists).
+        static readonly LicenseModel[] Grants = { LicenseModel.Olymp, LicenseModel.Modul_Finanzbuchhaltung, LicenseModel.STANDARD };
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        readonly OdbcConnection _con;
+        readonly List<KeyValuePair<string, object[]>> _undo = new List<KeyValuePair<string, object[]>>();
+        readonly List<Exception> _errors = new List<Exception>();
+        readonly List<string> _dialogs = new List<string>();
+        readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 200 };
+        readonly string _tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+        CSystemContext _sc;
+        CUserContext _uc;
+        UAView.MainView _mv;
+        // A modal dialog the test works in (true: handled); other dialogs are noted and cancelled.
+        Func<Form, bool> _onDialog = f => false;
+
+        public UAViewToolTests()
+        {
+            _con = new OdbcConnection(new CSystemContext(false).Data.DBContext.ConnStrUD);
+            _con.Open();
+            Application.ThreadException += OnError;
+            _closer.Tick += Dialogs;
+            _closer.Start();
+        }
+
+        public void Dispose()
+        {
+            _closer.Stop();
+            if (_mv != null)
+            {
+                _mv.Close();
+                _mv.Dispose();
+            }
+            Application.ThreadException -= OnError;
+            for (int i = _undo.Count - 1; i >= 0; i--)
+                Exec(_undo[i].Key, _undo[i].Value);
+            _con.Dispose();
+        }
+
+        void OnError(object sender, ThreadExceptionEventArgs e)
+        {
+            _errors.Add(e.Exception);
+        }
+
+        void Dialogs(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!f.Modal || !f.Visible || _onDialog(f))
+                    continue;
+                FieldInfo msg = f.GetType().GetField("msgbox_text", Any);
+                _dialogs.Add(f.Text + ": " + (msg == null ? f.GetType().Name : msg.GetValue(f)));
+                f.DialogResult = DialogResult.Cancel;
+                f.Close();
+            }
+        }
+
+        int Exec(string sql, params object[] values)
+        {
+            using (var cmd = new OdbcCommand(sql, _con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v ?? DBNull.Value);
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        object Scalar(string sql, params object[] values)
+        {
+            using (var cmd = new OdbcCommand(sql, _con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        // A row made for the test, removed again by the statement given.
+        void Make(string insert, object[] values, string delete, params object[] keys)
+        {
+            _undo.Add(new KeyValuePair<string, object[]>(delete, keys));
+            Exec(insert, values);
+        }
+
+        static void Pump()
+        {
+            for (int i = 0; i < 30; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        // The program's start after the login (UAView Program), behind the gate.
+        void Start(string user = "SU", string password = "unides")
+        {
+            _sc = BehindTheGate.SystemContext(desktop: true);
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Concurrent, user, password, grants: Grants);
+            CReport.LogfileFullName = _uc.Data.DEF_TMP + "\\View.trace";
+            _mv = new UAView.MainView(_sc, _uc);
+            _mv.Show();
+            Pump();
+        }
+
+        // A ribbon tool clicked: a state tool is switched on, a button raises its ToolClick.
+        void Click(string key)
+        {
+            var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
+            var state = tbm.Tools[key] as StateButtonTool;
+            if (state != null)
+                state.Checked = true;
+            else
+                typeof(UltraToolbarsManager).GetMethod("RaiseToolClick", Any).Invoke(tbm, new object[] { tbm.Tools[key], null });
+            Pump();
+        }
+
+        static List<T> Rows<T>(UltraGrid grid)
+        {
+            return grid.Rows.Cast<UltraGridRow>().Select(r => r.ListObject).OfType<T>().ToList();
+        }
+
+        static Dralalio.Controls.CtrlSelectionMandant MandantSelection(Control c)
+        {
+            return (Dralalio.Controls.CtrlSelectionMandant)c.GetType().GetField("ctrlSelectionMandant1", Any).GetValue(c);
+        }
+
+        [Fact]
+        public void InvoiceJournalListsTheMandantsArchivedBookings()
+        {
+            const string aro = "MANDANTEN:00000001:RECHNUNGEN";
+            Make("insert ignore into ARCHIVE (ANAME, BESCHR, PATH) values ('MANDANTEN', 'Mandanten', '')", new object[0],
+                "delete from ARCHIVE where ANAME = 'MANDANTEN' and not exists (select 1 from REGALE where ANAME = 'MANDANTEN')");
+            Make("insert ignore into REGALE (AR, ANAME, RNAME, BESCHR, PATH) values ('MANDANTEN:00000001', 'MANDANTEN', '00000001', 'Mandant 1', '')", new object[0],
+                "delete from REGALE where AR = 'MANDANTEN:00000001' and not exists (select 1 from ORDNER where RNAME = '00000001')");
+            Make("insert ignore into ORDNER (ARO, ONAME, RNAME, ANAME, BESCHR, PATH, ANZFELDER) values (?, 'RECHNUNGEN', '00000001', 'MANDANTEN', 'Rechnungen', '', 4)",
+                new object[] { aro }, "delete from ORDNER where ARO = ?", aro);
+            Make("insert ignore into GRUPPENRECHTE (NAME, ARO, SCHREIBEN, LESEN, LOESCHEN) values ('Administratoren', ?, 'J', 'J', 'J')",
+                new object[] { aro }, "delete from GRUPPENRECHTE where ARO = ?", aro);
+            var uids = new List<string>();
+            for (int i = 1; i <= 2; i++)
+            {
+                string uid = Guid.NewGuid().ToString("N");
+                uids.Add(uid);
+                Make("insert into SYS_SUCHTAB (UID_THIS, UID_BASE, UID_HEFT, ARO, SYS_USER, A_NAME, A_DATUM, A_ZEIT) values (?, ?, ?, ?, 'SU', ?, '19.12.2026', ?)",
+                    new object[] { uid, uid, uid, aro, "Rechnung " + _tag + i, "10:0" + i + ":00" }, "delete from SYS_SUCHTAB where UID_THIS = ?", uid);
+                Make("insert into SYS_BU_MAIN_ARC (HEFT_ID, BELEGFELD1, BELEGDATUM, BRUTTO, NETTO, KONTO, GKONTO, BUTEXT, WKZ) values (?, ?, '2026-12-01', ?, ?, 70001, 4400, ?, 'EUR')",
+                    new object[] { uid, "RE-" + _tag + i, 119.0 * i, 100.0 * i, "Buchung " + _tag }, "delete from SYS_BU_MAIN_ARC where HEFT_ID = ?", uid);
+            }
+            Start();
+
+            Click("JournalKey");
+            var wnd = Get<UAView.JournalWnd>(_mv, "_JournalWnd");
+            MandantSelection(wnd._uaJouralCtrl1).SetMandantSelected(1, 0, 0);
+            Pump();
+
+            var rows = Rows<UAJournalMainAddInfo>(Get<UltraGrid>(wnd._uaJouralCtrl1, "_ugMain"));
+            Assert.True(wnd.Visible);
+            Assert.Equal(uids.OrderBy(u => u), rows.Where(r => r.Text == "Buchung " + _tag).Select(r => r.HEFT_ID).OrderBy(u => u));
+            Assert.Contains(rows, r => r.Belegfeld_1 == "RE-" + _tag + "2" && r.Konto == 70001 && Math.Abs(r.Brutto.Value) == 238.0);
+            Assert.Empty(_dialogs);
+            Assert.Empty(_errors);
+        }
+    }
+}
