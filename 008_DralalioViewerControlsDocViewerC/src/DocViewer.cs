@@ -91,6 +91,9 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
 				if (m_PrintFilter != value)
 				{
 					m_PrintFilter = value;
+					// a designer sets it before SetContext; SetContext then reads the user's own setting
+					if (Context.UserContext == null)
+						return;
 					Context.UserContext.Data.UA_PrintModus = (int)m_PrintFilter;
 					if (Context.SystemContext.Data.OEM != OEM_TYPE.NONE)
 					{

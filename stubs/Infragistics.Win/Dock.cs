@@ -1,7 +1,8 @@
 // Stand-in for Infragistics.Win.UltraWinDock (UltraDockManager, dock areas, panes and their host controls).
 // The designer already places each pane's control in a DockableWindow inside a WindowDockingArea; the stand-in
 // works on those WinForms panels: closing hides the window, unpinning hides it and puts a button on the
-// UnpinnedTabArea of its side that flies the window out (AutoHideControl) on click. No floating or drag-docking.
+// UnpinnedTabArea of its side that flies the window out (AutoHideControl) on click. No floating or drag-docking,
+// so AfterToggleDockState (docked <-> floating, which pinning does not change) is never raised.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -369,7 +370,6 @@ namespace Infragistics.Win.UltraWinDock
                 if (p.Closed) { var h = PaneHidden; if (h != null) h(this, new PaneHiddenEventArgs(p)); }
                 else { var h = PaneDisplayed; if (h != null) h(this, new PaneDisplayedEventArgs(p)); }
             }
-            else { var h = AfterToggleDockState; if (h != null) h(this, new PaneEventArgs(p)); }
             RefreshTabs();
         }
 
