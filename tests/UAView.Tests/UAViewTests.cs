@@ -82,8 +82,25 @@ namespace UAView.Tests
                     continue;
                 _dialogs.Add(f.GetType().Name + ": " + f.Text + " | " + Texts(f));
                 Console.WriteLine("dialog " + _dialogs[_dialogs.Count - 1]);
+                Button ok = Next == DialogResult.OK ? Buttons(f).FirstOrDefault(b => b.Text == "Save" || b.Text == "OK") : null;
+                if (ok != null)
+                {
+                    ok.PerformClick();
+                    continue;
+                }
                 f.DialogResult = Next ?? DialogResult.Cancel;
                 f.Close();
+            }
+        }
+
+        static IEnumerable<Button> Buttons(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                if (child is Button)
+                    yield return (Button)child;
+                foreach (Button b in Buttons(child))
+                    yield return b;
             }
         }
 
@@ -221,6 +238,77 @@ namespace UAView.Tests
             Assert.False(view.IsDirty);
             Click("Drehen 90° rechts");
             Assert.True(view.IsDirty);
+            Assert.Empty(_errors);
+        }
+
+        void Toggle(string key)
+        {
+            var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
+            var t = (StateButtonTool)tbm.Tools[key];
+            t.Checked = !t.Checked;
+            Pump();
+        }
+
+        // The hit list's "Excel > alle" (its context menu) writes the hits into the file chosen.
+        [Fact]
+        public void HitListExportsToExcel()
+        {
+            string value = "X-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ArchiveDocument(value);
+            ArchiveDocument(value);
+            SearchReport report = Search(value);
+            typeof(SearchReport).GetField("m_PopupOwner", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(report, Get<Infragistics.Win.UltraWinGrid.UltraGrid>(report, "TrefferListe"));
+            string file = Path.Combine(_dir, "treffer.xls");
+            Get<SaveFileDialog>(report, "saveFileDialog1").FileName = file;
+            Next = DialogResult.OK;
+
+            typeof(SearchReport).GetMethod("excelAlleToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(report, new object[] { this, EventArgs.Empty });
+            Pump();
+
+            Assert.True(File.Exists(file));
+            Assert.True(new FileInfo(file).Length > 0);
+            Assert.Empty(_errors);
+        }
+
+        // State tools of the ribbon's "Ansicht" tab switched on.
+        void SwitchOn(string key)
+        {
+            var tool = (StateButtonTool)Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1").Tools[key];
+            if (!tool.Checked)
+                tool.Checked = true;
+            Pump();
+        }
+
+        [Fact]
+        public void InvoiceAndSepaJournalsOpen()
+        {
+            SwitchOn("JournalKey");
+            SwitchOn("SEPAJournalKey");
+
+            Assert.True(_mv.MdiChildren.OfType<JournalWnd>().Single()._uaJouralCtrl1.SuccessfullRegistered);
+            Assert.True(_mv.MdiChildren.OfType<SEPAJournalWnd>().Single()._uvSEPAJournalCtrl1.SuccessfullRegistered);
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void FollowUpsOpen()
+        {
+            SwitchOn("Wiedervorlagen");
+
+            Assert.True(_mv.MdiChildren.OfType<WiedervorlagenWnd>().Single().wiedervorlagenCtrl1.SuccessfullRegistered);
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void SettingsDialogsOpen()
+        {
+            Click("Standardfelder");
+            Click("LoadStyle");
+            Click("Passwort ändern");
+
+            Assert.Equal(new[] { "DlgUV_SysFieldsSettings", "UAStyleEx", "DlgChangePwd" }, _dialogs.Select(d => d.Substring(0, d.IndexOf(':'))));
             Assert.Empty(_errors);
         }
     }
