@@ -182,6 +182,8 @@ namespace UAView.Tests
         [Fact]
         public void MainWindowOpensWithRibbonAndPanels()
         {
+            _mv.WindowState = FormWindowState.Maximized;
+            Pump();
             var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
             Assert.True(_mv.Visible);
             Assert.True(tbm.Ribbon.Tabs.Exists("Datei") && tbm.Ribbon.Tabs.Exists("Ansicht_") && tbm.Ribbon.Tabs.Exists("Einstellungen"));
@@ -190,7 +192,8 @@ namespace UAView.Tests
             Directory.CreateDirectory("/tmp/uaview");
             using (var bmp = new Bitmap(_mv.Width, _mv.Height))
             {
-                _mv.DrawToBitmap(bmp, new Rectangle(0, 0, _mv.Width, _mv.Height));
+                using (var g = Graphics.FromImage(bmp))
+                    g.CopyFromScreen(_mv.Location, Point.Empty, _mv.Size);
                 bmp.Save("/tmp/uaview/mainview.png", ImageFormat.Png);
             }
             Assert.Empty(_errors);
