@@ -11,6 +11,7 @@ using common_cs;
 using UAManagement;
 using Dralalio;
 using Dralalio.Bririvan.UDDataUICtrl;
+using Dralalio.Common;
 using Dralalio.Context;
 using Dralalio.UACommonUD;
 using Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl;
@@ -144,6 +145,89 @@ namespace Instances.Tests
                     cmd.Parameters.AddWithValue("", v);
                 return cmd.ExecuteScalar();
             }
+        }
+
+        // The stack of this client with the two documents of AddFiles.
+        protected List<CCapUDDocument> AddTwoDocuments()
+        {
+            string a = DrawPage("A-1001"), b = DrawPage("B-1002");
+            _uc.Data.Dir_FileAdd = _dir;
+            _ud.StapelManager.GetCurrentStack().AutoOCR = true;
+            Answer(() => _ud.AddFiles(), f => ChooseFiles(f, a, b) || Close(f));
+            return Documents();
+        }
+
+        // The booking of a document as the entry mask saves it (its UDDocIndex: invoice number,
+        // date, gross amount, creditor and expense account), then the stack's mandatory-field check
+        // (PruefePflichtfelderCurrentStack) that sets the documents' signal lights.
+        protected void Enter(CCapUDDocument doc, string belegNr, DateTime datum, double brutto)
+        {
+            var idx = new UDDocIndex(_sc);
+            idx.LoadFromDB(_sc, doc.Guid);
+            idx.DocUID = doc.Guid;
+            // the fields of the DATEV mask under their tags, as its save writes them (SetIndexValues)
+            idx.SetIndexField("Belegfeld 1", belegNr);
+            idx.SetIndexField("Datum", datum.ToString("dd.MM.yyyy"));
+            idx.SetIndexField("Umsatz", brutto.ToString("0.00", new System.Globalization.CultureInfo("de-DE")));
+            idx.SetIndexField("Konto", "70001");
+            idx.SetIndexField("Gegenkonto", "4930");
+            idx.SetIndexField("BU", "9");
+            idx.SetIndexField("Buchungstext", "Büromaterial");
+            // and its booking row (SYS_BU_MAIN), which the exports and the duplicate check read
+            var row = idx.Sys_bu_MainRow;
+            row.BELEGFELD1 = belegNr;
+            row.BELEGDATUM = datum;
+            row.BRUTTO = brutto;
+            row.KONTO = 70001;
+            row.GKONTO = 4930;
+            row.SL_BU = "9";
+            row.BUTEXT = "Büromaterial";
+            idx.SetIndexField("HEFTNAME", "Beleg");
+            Assert.True(idx.SaveToDB(_sc));
+            // the page text the mandatory-field check asks for (the tree's OCR)
+            Assert.Equal(1, doc.CreateOCR());
+        }
+
+        // Both documents booked, with the mandatory-field check switched on (the system setting of
+        // the mandatory-field settings) and run over the stack.
+        protected List<CCapUDDocument> BookBoth()
+        {
+            List<CCapUDDocument> docs = AddTwoDocuments();
+            Enter(docs[0], "RE-1001", new DateTime(2026, 11, 3), 119.0);
+            Enter(docs[1], "RE-1002", new DateTime(2026, 11, 4), 238.0);
+            _sc.Data.SaveFieldValidationMode(true);
+            _ud.PruefePflichtfelderCurrentStack();
+            return docs;
+        }
+
+        [Fact]
+        public void Entry_BookingOfBothDocuments_MakesThemGreen()
+        {
+            List<CCapUDDocument> docs = BookBoth();
+            Assert.Equal("RE-1001", Scalar("SELECT BELEGFELD1 FROM SYS_BU_MAIN WHERE HEFT_ID = ?", docs[0].Guid));
+            Assert.All(docs, d => Assert.Equal(ThumbSLightState.GREEN, d.DocumentState.SignalLightState));
+        }
+
+        // The duplicate check (Check4Doublette) finds the document booked with the same number, date and amount.
+        [Fact]
+        public void DuplicateCheck_SameNumberDateAndAmount_FindsTheBookedDocument()
+        {
+            List<CCapUDDocument> docs = AddTwoDocuments();
+            Enter(docs[0], "RE-1001", new DateTime(2026, 11, 3), 119.0);
+            DOUBLETTE[] found = _ud.Check4Doublette("RE-1001", new DateTime(2026, 11, 3), 119.0);
+            Assert.Contains(found, d => d.id == docs[0].Guid);
+            Assert.Empty(_ud.Check4Doublette("RE-1001", new DateTime(2026, 11, 3), 120.0));
+        }
+
+        // Archiving the stack (Archive: the archive store of libcommonVALLERA).
+        [Fact]
+        public void Archive_TheStack_ArchivesItsDocuments()
+        {
+            List<CCapUDDocument> docs = BookBoth();
+            Answer(() => { _ud.Archive(); return 0; }, Close);
+            foreach (CCapUDDocument d in docs)
+                Console.WriteLine(d.Guid + " arc " + d.ArchivID + " state " + d.DocumentState.ArchivingState);
+            Assert.All(docs, d => Assert.False(string.IsNullOrEmpty(d.ArchivID)));
         }
 
         // Two documents from image files into the user's stack of new client (the thumbnail tree's
