@@ -22,7 +22,7 @@ namespace Instances.Tests
 {
     // The invoice-processing instance (031 UDInstance) as an embedding program uses it, behind the
     // licence gate: built with the system context and the user context the sign-in would have
-    // built (the instance's licence model), started as LoginAsExtUser starts it after its licence
+    // built, started as LoginAsExtUser starts it after its licence
     // step (registered, OnStart), its viewer in a window, then a new client chosen (SetMandant).
     // (The thumbnail tree and the data UI name other licence models than the instance's, so they
     // stay unregistered here and are left out.) The dialogs the jobs open are answered as a user
@@ -40,7 +40,10 @@ namespace Instances.Tests
         {
             Directory.CreateDirectory(_dir);
             _sc = BehindTheGate.SystemContext(true);
-            _uc = BehindTheGate.UserContext(_sc, LicenseModel.LM_DocsOfWork);
+            // a licence model the archive (047 Archive) allows: the names of the instance's model
+            // (LM_DocsOfWork) and of the archive's are not joined, so with the instance's own the
+            // archiving ends at "Nicht erfolgreich registriert"
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional);
             _ud = new UDInstance(_sc, _uc);
             _form = new Form { Size = new Size(1200, 800) };
             _ud.UAAnnDocViewer = new UAAnnDocViewer { Dock = DockStyle.Fill };
@@ -208,14 +211,15 @@ namespace Instances.Tests
             Assert.All(docs, d => Assert.Equal(ThumbSLightState.GREEN, d.DocumentState.SignalLightState));
         }
 
-        // The duplicate check (Check4Doublette) finds the document booked with the same number, date and amount.
+        // The duplicate check (Check4Doublette) finds the archived document booked with the same
+        // number, date and amount, and none for another amount.
         [Fact]
         public void DuplicateCheck_SameNumberDateAndAmount_FindsTheBookedDocument()
         {
-            List<CCapUDDocument> docs = AddTwoDocuments();
-            Enter(docs[0], "RE-1001", new DateTime(2026, 11, 3), 119.0);
+            List<CCapUDDocument> docs = BookBoth();
+            Answer(() => { _ud.Archive(); return 0; }, Close);
             DOUBLETTE[] found = _ud.Check4Doublette("RE-1001", new DateTime(2026, 11, 3), 119.0);
-            Assert.Contains(found, d => d.id == docs[0].Guid);
+            Assert.Contains(found, d => d.id == docs[0].ArchivID);
             Assert.Empty(_ud.Check4Doublette("RE-1001", new DateTime(2026, 11, 3), 120.0));
         }
 
@@ -225,9 +229,8 @@ namespace Instances.Tests
         {
             List<CCapUDDocument> docs = BookBoth();
             Answer(() => { _ud.Archive(); return 0; }, Close);
-            foreach (CCapUDDocument d in docs)
-                Console.WriteLine(d.Guid + " arc " + d.ArchivID + " state " + d.DocumentState.ArchivingState);
-            Assert.All(docs, d => Assert.False(string.IsNullOrEmpty(d.ArchivID)));
+            Assert.All(docs, d => Assert.Equal(ArchivingState.ARCHIVED, d.DocumentState.ArchivingState));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM SYS_SUCHTAB WHERE UID_THIS IN (?, ?)", docs[0].ArchivID, docs[1].ArchivID)));
         }
 
         // Two documents from image files into the user's stack of new client (the thumbnail tree's

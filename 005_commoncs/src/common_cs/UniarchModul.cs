@@ -194,7 +194,9 @@ namespace common_cs
         UNIFLOW = 250,
         unime = 251,
         unimeplus = 252,
-        Unitasks = 253,
+        // the invoice-processing module: the documents (CCapUDDocument) ask for it under this name,
+        // UDInstance sets it as UM_DOCAKT
+        Unitasks = UM_DOCAKT,
         UNITERMINE_MODUL = 254,
         UNITRANSFER = 255,
         UniView = 256,
