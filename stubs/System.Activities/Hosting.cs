@@ -344,6 +344,15 @@ namespace System.Activities
 
         #region persistence
 
+        // The commands go to the store outside any transaction of the calling thread: Mono's
+        // thread-pool threads can carry an ambient transaction left from an earlier store command,
+        // and a handle's next command would wait for that one to end (30 s, then TimeoutException).
+        InstanceView Execute(InstanceHandle handle, InstancePersistenceCommand command, TimeSpan timeout)
+        {
+            using (new System.Transactions.TransactionScope(System.Transactions.TransactionScopeOption.Suppress))
+                return InstanceStore.Execute(handle, command, timeout);
+        }
+
         InstanceOwner Owner
         {
             get
@@ -353,7 +362,7 @@ namespace System.Activities
                 if (temporaryOwner == null)
                 {
                     InstanceHandle h = InstanceStore.CreateInstanceHandle();
-                    temporaryOwner = InstanceStore.Execute(h, new CreateWorkflowOwnerCommand(), StoreTimeout).InstanceOwner;
+                    temporaryOwner = Execute(h, new CreateWorkflowOwnerCommand(), StoreTimeout).InstanceOwner;
                     h.Free();
                 }
                 return temporaryOwner;
@@ -375,7 +384,7 @@ namespace System.Activities
                 if (executor != null)
                     throw new InvalidOperationException("Die Workflow-Instanz ist schon gestartet oder geladen.");
                 InstanceHandle handle = InstanceStore.CreateInstanceHandle(Owner, instanceId);
-                InstanceView view = InstanceStore.Execute(handle, new LoadWorkflowCommand(), timeout);
+                InstanceView view = Execute(handle, new LoadWorkflowCommand(), timeout);
                 LoadFrom(handle, view);
             }
         }
@@ -395,7 +404,7 @@ namespace System.Activities
                 if (executor != null)
                     throw new InvalidOperationException("Die Workflow-Instanz ist schon gestartet oder geladen.");
                 InstanceHandle handle = InstanceStore.CreateInstanceHandle(Owner);
-                InstanceView view = InstanceStore.Execute(handle, new TryLoadRunnableWorkflowCommand(), timeout);
+                InstanceView view = Execute(handle, new TryLoadRunnableWorkflowCommand(), timeout);
                 if (!view.IsBoundToInstance)
                 {
                     handle.Free();
@@ -450,7 +459,7 @@ namespace System.Activities
             if (!persistedOnce)
                 foreach (KeyValuePair<XName, object> v in initialValues)
                     command.InstanceMetadataChanges[v.Key] = new InstanceValue(v.Value);
-            InstanceStore.Execute(instanceHandle, command, StoreTimeout);
+            Execute(instanceHandle, command, StoreTimeout);
             persistedOnce = true;
             executor.TrackWorkflow(complete ? WorkflowInstanceStates.Deleted : WorkflowInstanceStates.Persisted);
         }
@@ -467,7 +476,7 @@ namespace System.Activities
                 try
                 {
                     InstanceHandle h = InstanceStore.CreateInstanceHandle(temporaryOwner);
-                    InstanceStore.Execute(h, new DeleteWorkflowOwnerCommand(), StoreTimeout);
+                    Execute(h, new DeleteWorkflowOwnerCommand(), StoreTimeout);
                     h.Free();
                 }
                 catch (Exception) { }
