@@ -127,5 +127,22 @@ namespace GarlaTix.Tests
             Assert.True((bool)up.Json["ResultObject"], up.ToString());
             Assert.Equal("2", _api.Get(approver, "api/wf/WFDocViewer/GetDocumentPageCount?docUID=" + run.DocId).Body);
         }
+
+        [Fact]
+        public void PostponedTaskMovesToThePostbackListUntilThePostbackIsLifted()
+        {
+            Running run = StartWorkflow();
+            string approver = WebApi.Token(run.Approver);
+            var list = new { modul = (int)common_cs.UniarchModul.WEB, filter = "", from = 0, to = 10 };
+
+            JToken postponed = _api.Post(approver, "api/wf/workflows/postback", new { InstanceId = run.WfId, postbackType = 1, dtPostBackTime = DateTime.UtcNow.AddDays(3), sReason = "Warte auf Lieferschein", sTrigger = "" }).Json;
+
+            Assert.Equal(run.WfId, (string)postponed["ResultObject"]["Result"]);
+            Assert.Empty(Tasks(approver));
+            JToken postbacks = _api.Post(approver, "api/wf/workflows/getrealpostbackchunk", list).Json["ResultObject"]["Res"];
+            Assert.Equal("Warte auf Lieferschein", (string)postbacks.Single()["POSTBACK_REASON"]);
+            Assert.Null((string)_api.Delete(approver, "api/wf/workflows/deletepostback/" + run.WfId).Json["ResultObject"]["Error"]);
+            Assert.Equal(run.WfId, (string)Tasks(approver).Single()["WF_INSTANCEID"]);
+        }
     }
 }
