@@ -77,7 +77,7 @@ namespace GarlaTix.Tests
         }
 
         [Fact]
-        public void StartedWorkflowWaitsInTheApproversInboxAndTheApproversSubmitCompletesIt()
+        public void StartedWorkflowWaitsInTheApproversInboxAndOnlyTheApproversSubmitCompletesIt()
         {
             Running run = StartWorkflow();
             string approver = WebApi.Token(run.Approver);
@@ -87,7 +87,9 @@ namespace GarlaTix.Tests
             Assert.Equal(run.WfId, (string)chunk["ResultObject"]["Res"].Single()["WF_INSTANCEID"]);
             Assert.Equal("1", _api.Get(approver, "api/wf/WFDocViewer/GetDocumentPageCount?docUID=" + run.DocId).Body);
 
-            JToken submitted = _api.Post(approver, "api/wf/workflows/submit/" + run.DocId, new { InstanceId = run.WfId, VendorId = run.Approver, Kuerzel = run.Approver, Value = true, WfDecisionTyp = 0 }).Json;
+            var decision = new { InstanceId = run.WfId, VendorId = run.Approver, Kuerzel = run.Approver, Value = true, WfDecisionTyp = 0 };
+            Assert.Equal(System.Net.HttpStatusCode.Unauthorized, _api.Post(WebApi.Token(WebApi.NewUserWithoutRights()), "api/wf/workflows/submit/" + run.DocId, decision).Status);
+            JToken submitted = _api.Post(approver, "api/wf/workflows/submit/" + run.DocId, decision).Json;
 
             Assert.True((bool)submitted["ResultObject"]["Result"], submitted.ToString());
             JToken info = _api.Get(_su, "api/wf/workflows/getwfinstanceinfo?WFID=" + run.WfId).Json["ResultObject"];
