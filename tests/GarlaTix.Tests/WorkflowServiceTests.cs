@@ -77,7 +77,7 @@ namespace GarlaTix.Tests
         }
 
         [Fact]
-        public void StartedWorkflowWaitsInTheApproversInboxAndTheApproversSubmitCompletesIt()
+        public void StartedWorkflowWaitsInTheApproversInboxAndOnlyTheApproversSubmitCompletesIt()
         {
             Running run = StartWorkflow();
             string approver = WebApi.Token(run.Approver);
@@ -87,7 +87,9 @@ namespace GarlaTix.Tests
             Assert.Equal(run.WfId, (string)chunk["ResultObject"]["Res"].Single()["WF_INSTANCEID"]);
             Assert.Equal("1", _api.Get(approver, "api/wf/WFDocViewer/GetDocumentPageCount?docUID=" + run.DocId).Body);
 
-            JToken submitted = _api.Post(approver, "api/wf/workflows/submit/" + run.DocId, new { InstanceId = run.WfId, VendorId = run.Approver, Kuerzel = run.Approver, Value = true, WfDecisionTyp = 0 }).Json;
+            var decision = new { InstanceId = run.WfId, VendorId = run.Approver, Kuerzel = run.Approver, Value = true, WfDecisionTyp = 0 };
+            Assert.Equal(System.Net.HttpStatusCode.Unauthorized, _api.Post(WebApi.Token(WebApi.NewUserWithoutRights()), "api/wf/workflows/submit/" + run.DocId, decision).Status);
+            JToken submitted = _api.Post(approver, "api/wf/workflows/submit/" + run.DocId, decision).Json;
 
             Assert.True((bool)submitted["ResultObject"]["Result"], submitted.ToString());
             JToken info = _api.Get(_su, "api/wf/workflows/getwfinstanceinfo?WFID=" + run.WfId).Json["ResultObject"];
@@ -126,6 +128,23 @@ namespace GarlaTix.Tests
 
             Assert.True((bool)up.Json["ResultObject"], up.ToString());
             Assert.Equal("2", _api.Get(approver, "api/wf/WFDocViewer/GetDocumentPageCount?docUID=" + run.DocId).Body);
+        }
+
+        [Fact]
+        public void PostponedTaskMovesToThePostbackListUntilThePostbackIsLifted()
+        {
+            Running run = StartWorkflow();
+            string approver = WebApi.Token(run.Approver);
+            var list = new { modul = (int)common_cs.UniarchModul.WEB, filter = "", from = 0, to = 10 };
+
+            JToken postponed = _api.Post(approver, "api/wf/workflows/postback", new { InstanceId = run.WfId, postbackType = 1, dtPostBackTime = DateTime.UtcNow.AddDays(3), sReason = "Warte auf Lieferschein", sTrigger = "" }).Json;
+
+            Assert.Equal(run.WfId, (string)postponed["ResultObject"]["Result"]);
+            Assert.Empty(Tasks(approver));
+            JToken postbacks = _api.Post(approver, "api/wf/workflows/getrealpostbackchunk", list).Json["ResultObject"]["Res"];
+            Assert.Equal("Warte auf Lieferschein", (string)postbacks.Single()["POSTBACK_REASON"]);
+            Assert.Null((string)_api.Delete(approver, "api/wf/workflows/deletepostback/" + run.WfId).Json["ResultObject"]["Error"]);
+            Assert.Equal(run.WfId, (string)Tasks(approver).Single()["WF_INSTANCEID"]);
         }
     }
 }
