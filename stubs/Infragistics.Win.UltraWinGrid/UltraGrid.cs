@@ -213,7 +213,8 @@ namespace Infragistics.Win.UltraWinGrid
             view.CurrentCellDirtyStateChanged += (s, e) => ViewCurrentCellDirtyStateChanged();
             view.CellValueChanged += (s, e) => ViewCellValueChanged(e);
             view.ColumnDisplayIndexChanged += (s, e) => RaiseColPos(PosChanged.Moved, e.Column);
-            view.ColumnWidthChanged += (s, e) => RaiseColPos(PosChanged.Sized, e.Column);
+            // a column sized by the user (the view's own fitting of the columns is no such change)
+            view.ColumnWidthChanged += (s, e) => { if (Control.MouseButtons != MouseButtons.None) RaiseColPos(PosChanged.Sized, e.Column); };
             view.Sorted += (s, e) => ViewSorted();
             view.DataError += (s, e) => { e.ThrowException = false; };
             view.CellMouseEnter += (s, e) => ViewCellMouseEnter(e);

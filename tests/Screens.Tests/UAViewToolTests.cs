@@ -189,5 +189,58 @@ namespace Screens.Tests
             Assert.Empty(_dialogs);
             Assert.Empty(_errors);
         }
+        // The SEPA journal is a tool of the OEM RALTAVIA (MainView's Load removes it elsewhere).
+        [Fact]
+        public void SepaJournalListsTheMandantsArchivedPayments()
+        {
+            Make("insert into SYSPARA_ (NAME, INT_WERT, CHAR_WERT) values ('OEM', ?, 'RALTAVIA')", new object[] { (int)UAManagement.OEM_TYPE.RALTAVIA },
+                "delete from SYSPARA_ where NAME = 'OEM'");
+            var ids = new List<string>();
+            for (int i = 1; i <= 2; i++)
+            {
+                string id = Guid.NewGuid().ToString("N");
+                ids.Add(id);
+                Make("insert into SYS_ZV_ARC (ID, MANDNR, KANZLEI, BETRIEBNR, FIBU, HEFT_ID, ARCHIVID, BEZAHLT_AM, KREDITOR_NR, BELEGNR1, ZAHLUNGSBETRAG, EMPFAENGER_NAME, EMPFAENGER_IBAN, SEPA_STATE) " +
+                    "values (?, 1, 0, 0, 0, ?, ?, '2026-12-18', 70001, ?, ?, ?, 'DE02120300000000202051', 1)",
+                    new object[] { id, id, id, "RE-" + _tag + i, 119.0m * i, "Lieferant " + _tag }, "delete from SYS_ZV_ARC where ID = ?", id);
+            }
+            Start();
+            var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
+            Assert.True(tbm.Ribbon.Tabs["Ansicht_"].Groups["Fenster"].Tools.Exists("SEPAJournalKey"));
+
+            Click("SEPAJournalKey");
+            var wnd = Get<UAView.SEPAJournalWnd>(_mv, "_sepaJournalWnd");
+            MandantSelection(wnd._uvSEPAJournalCtrl1).SetMandantSelected(1, 0, 0);
+            Pump();
+
+            var rows = Rows<UAManagement.Fibu.ZV_ARCInfo>(Get<UltraGrid>(wnd._uvSEPAJournalCtrl1, "gridZV"));
+            Assert.True(wnd.Visible);
+            Assert.Equal(ids.OrderBy(u => u), rows.Where(r => r.EMPFAENGER_NAME == "Lieferant " + _tag).Select(r => r.ARCHIVID).OrderBy(u => u));
+            Assert.Contains(rows, r => r.BELEGNR1 == "RE-" + _tag + "2" && r.ZAHLUNGSBETRAG == 238m);
+            Assert.Empty(_dialogs);
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void FollowUpsListTheUsersFollowUp()
+        {
+            string uid = Guid.NewGuid().ToString("N"), doc = Guid.NewGuid().ToString("N");
+            Make("insert into SYS_WIEDERVORLAGE (UID, HEFT_ID, WV_DATUM, AN_WEN, EMPFAENGERART, BETREFF, VON_WEM, MANDANTNR, FIBU) values (?, ?, '2026-12-21 09:00:00', 'SU', 0, ?, '[SU] - Systemverwalter', 1, 0)",
+                new object[] { uid, doc, "Rechnung prüfen " + _tag }, "delete from SYS_WIEDERVORLAGE where UID = ?", uid);
+            Start();
+
+            Click("Wiedervorlagen");
+            var wnd = Get<UAView.WiedervorlagenWnd>(_mv, "_WiedervorlagenWnd");
+            Pump();
+
+            var rows = Rows<UAManagement.Wiedervorlage.SysWiedervorlageInfoExt>(Get<UltraGrid>(wnd.wiedervorlagenCtrl1, "wvGrid"));
+            Assert.True(wnd.Visible);
+            var row = Assert.Single(rows, r => r.UID == uid);
+            Assert.Equal(doc, row.HEFT_ID);
+            Assert.Equal("Rechnung prüfen " + _tag, row.BETREFF);
+            Assert.Equal(new DateTime(2026, 12, 21, 9, 0, 0), row.WV_DATUM);
+            Assert.Empty(_dialogs);
+            Assert.Empty(_errors);
+        }
     }
 }
