@@ -57,6 +57,7 @@ namespace Instances.Tests
         }
 
         protected readonly int Mandant = new Random().Next(10000, 99999999);
+        protected static readonly DateTime Datum = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
 
         // What Login does once the user context is built: the instance is registered and started.
         internal static void Start(UAInstance inst)
@@ -196,8 +197,9 @@ namespace Instances.Tests
         protected List<CCapUDDocument> BookBoth()
         {
             List<CCapUDDocument> docs = AddTwoDocuments();
-            Enter(docs[0], "RE-1001", new DateTime(2026, 11, 3), 119.0);
-            Enter(docs[1], "RE-1002", new DateTime(2026, 11, 4), 238.0);
+            // dated in the stack's booking period (the current month)
+            Enter(docs[0], "RE-1001", Datum, 119.0);
+            Enter(docs[1], "RE-1002", Datum, 238.0);
             _sc.Data.SaveFieldValidationMode(true);
             _ud.PruefePflichtfelderCurrentStack();
             return docs;
@@ -218,9 +220,9 @@ namespace Instances.Tests
         {
             List<CCapUDDocument> docs = BookBoth();
             Answer(() => { _ud.Archive(); return 0; }, Close);
-            DOUBLETTE[] found = _ud.Check4Doublette("RE-1001", new DateTime(2026, 11, 3), 119.0);
+            DOUBLETTE[] found = _ud.Check4Doublette("RE-1001", Datum, 119.0);
             Assert.Contains(found, d => d.id == docs[0].ArchivID);
-            Assert.Empty(_ud.Check4Doublette("RE-1001", new DateTime(2026, 11, 3), 120.0));
+            Assert.Empty(_ud.Check4Doublette("RE-1001", Datum, 120.0));
         }
 
         // Archiving the stack (Archive: the archive store of libcommonVALLERA).
@@ -231,6 +233,32 @@ namespace Instances.Tests
             Answer(() => { _ud.Archive(); return 0; }, Close);
             Assert.All(docs, d => Assert.Equal(ArchivingState.ARCHIVED, d.DocumentState.ArchivingState));
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM SYS_SUCHTAB WHERE UID_THIS IN (?, ?)", docs[0].ArchivID, docs[1].ArchivID)));
+        }
+
+        // DATEV XML export of the booked stack (ExportDatevXML: the export folder asked in its
+        // dialog): a zip with document.xml, an XML of each booking and the page images.
+        [Fact]
+        public void DatevXmlExport_TheBookedStack_WritesTheExportFiles()
+        {
+            BookBoth();
+            string outDir = Path.Combine(_dir, "datev");
+            Directory.CreateDirectory(outDir);
+            Answer(() => { _ud.ExportDatevXML(); return 0; }, f => f is global::UACommonDlg.DlgExportAsDatevXml ? Fill(f, outDir) : Close(f));
+            string zip = Directory.GetFiles(outDir, "*.zip").Single();
+            using (var z = System.IO.Compression.ZipFile.OpenRead(zip))
+            {
+                string xml = string.Concat(z.Entries.Where(e => e.FullName.EndsWith(".xml")).Select(e => new StreamReader(e.Open()).ReadToEnd()));
+                Assert.Contains("RE-1001", xml);
+                Assert.Contains("RE-1002", xml);
+            }
+        }
+
+        // A dialog with one text box: the text entered, then OK.
+        protected static bool Fill(Form f, string text)
+        {
+            f.Controls.OfType<TextBox>().First().Text = text;
+            f.DialogResult = DialogResult.OK;
+            return true;
         }
 
         // Two documents from image files into the user's stack of new client (the thumbnail tree's
@@ -245,7 +273,7 @@ namespace Instances.Tests
             Assert.Equal(2, Documents().Count);
         }
 
-        static string Texts(Control c)
+        protected static string Texts(Control c)
         {
             return string.Join("|", c.Controls.Cast<Control>().Select(x => (x is Label || x is TextBox ? x.Text : "") + Texts(x)).Where(t => t != ""));
         }
