@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Odbc;
 using System.Threading;
 using System.Windows.Forms;
 using common_cs;
 using common_cs.Reporter;
 using Dralalio.Context;
 using Tests.Shared;
-using UAManagement.FENSAREX;
 using Xunit;
 
 namespace Screens.Tests
@@ -61,44 +59,6 @@ namespace Screens.Tests
             CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.DMC_SERVER_WIN);
 
             Open(() => new UAServerManager.UAServerManMain(sc, uc));
-        }
-
-        // An administrator's monitor opens only while the job server or the workflow server answers;
-        // a user outside the administrators' group gets it, without the jobs tab, with neither. The
-        // user is a row of the test's own, removed afterwards with its folder views and sessions.
-        [Fact]
-        public void WorkflowMonitorMainWindowOpens()
-        {
-            CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
-            string user = "M" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
-            using (var con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
-            {
-                con.Open();
-                Exec(con, "insert into BENUTZER (KUERZEL, NAME, RECHTE, WIN_KTO_PASSWD) values (?, 'Workflow-Monitor', ?, MD5('monitor'))",
-                    user, new string('1', 20).PadRight(255, '0'));
-                try
-                {
-                    CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.Concurrent, user, "monitor");
-
-                    Open(() => new WorkflowMonitor.WorkflowMonitor(sc, uc));
-                }
-                finally
-                {
-                    User.DeleteUserOrdnerView(user, con, sc.Data.DBContext.DbType);
-                    Exec(con, "delete from SYS_SESSIONS where USER_ID = ?", user);
-                    Exec(con, "delete from BENUTZER where KUERZEL = ?", user);
-                }
-            }
-        }
-
-        static void Exec(OdbcConnection con, string sql, params object[] values)
-        {
-            using (var cmd = new OdbcCommand(sql, con))
-            {
-                foreach (object v in values)
-                    cmd.Parameters.AddWithValue("", v);
-                cmd.ExecuteNonQuery();
-            }
         }
     }
 }

@@ -1,0 +1,71 @@
+using System;
+using System.Data.Odbc;
+using System.Linq;
+using Approval.Tests;
+using common_cs;
+using Dralalio;
+using Dralalio.ApproveService;
+using Dralalio.Context;
+using Infragistics.Win.UltraWinGrid;
+using Services.Tests;
+using Tests.Shared;
+using Xunit;
+
+namespace Screens.Tests
+{
+    // The workflow monitor (017) behind the licence gate, for SU (an administrator), while the
+    // approval server (ApprovalServer) and a job server (JobServerFixture) run: it lists the
+    // running workflows and, on its jobs tab, the job server's jobs.
+    public sealed class WorkflowMonitorTests : IClassFixture<ApprovalServer>, IClassFixture<JobServerFixture>
+    {
+        readonly ApprovalServer approval;
+        readonly JobServerFixture js;
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public WorkflowMonitorTests(ApprovalServer approval, JobServerFixture js)
+        {
+            this.approval = approval;
+            this.js = js;
+        }
+
+        // A one-approver workflow from the seeded blank template, started by SU for a capture
+        // document of a stack of its own (as Approval.Tests start one).
+        string StartWorkflow()
+        {
+            string stack = "st" + tag, folder = "fo" + tag, doc = "do" + tag, name = "Freigabe " + tag;
+            using (OdbcConnection con = approval.Open())
+            {
+                ApprovalServer.Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), 'SU')", stack, "Eingang " + tag);
+                ApprovalServer.Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), 'SU')", folder, "Mappe " + tag, stack);
+                ApprovalServer.Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), 'SU')", doc, "Rechnung " + tag, folder, stack);
+            }
+            var client = new WorkflowManager(approval.Context);
+            Assert.Equal(0, client.BuildApproveWF(new[] { "A" + tag.Substring(0, 6).ToUpperInvariant() }, name, "SU", "SU", "Unides", 0, false));
+            string wf = CHelpers.GetLastRevisionIdFromWorkflowName(name, approval.Context);
+            StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, "SU", "su@example.org", doc, wf, "Bitte freigeben", "", "");
+            Assert.Equal(StartWorkflowResult.WorkflowError.NONE, started.Error);
+            return name;
+        }
+
+        [Fact]
+        public void MonitorListsTheRunningWorkflowAndTheJobServersJobs()
+        {
+            string workflow = StartWorkflow();
+            string job = js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.Idle);
+            CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.VIEWER);
+
+            WorkflowMonitor.WorkflowMonitor form = null;
+            Assert.Empty(Screen.Do(() => { form = new WorkflowMonitor.WorkflowMonitor(sc, uc); form.Show(); }));
+            using (form)
+            {
+                Screen.Shot(form, "WorkflowMonitor");
+                var view = Screen.Field<WorkflowMonitorCtrl.CtrlFullWorkflowMonitorView>(form, "ctrlWorkflowMonitor1");
+                UltraGrid workflows = Screen.Field<UltraGrid>(Screen.Field<WorkflowMonitorCtrl.CtrlWorkflowMonitor>(view, "_monitor"), "gridWorkflows");
+                Assert.Contains(workflows.Rows, r => (string)r.ListObject.GetType().GetProperty("Workflowname").GetValue(r.ListObject) == workflow);
+                Assert.Contains(Screen.Field<UltraGrid>(form, "gridJobOverview").Rows, r => r.Cells["ID"].Text == job);
+                form.Close();
+            }
+        }
+    }
+}
