@@ -27,7 +27,7 @@ namespace Screens.Tests
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
         readonly OdbcConnection _con;
-        readonly List<KeyValuePair<string, object[]>> _undo = new List<KeyValuePair<string, object[]>>();
+        readonly List<System.Action> _undo = new List<System.Action>();
         readonly List<Exception> _errors = new List<Exception>();
         readonly List<string> _dialogs = new List<string>();
         readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -57,7 +57,7 @@ namespace Screens.Tests
             }
             Application.ThreadException -= OnError;
             for (int i = _undo.Count - 1; i >= 0; i--)
-                Exec(_undo[i].Key, _undo[i].Value);
+                _undo[i]();
             _con.Dispose();
         }
 
@@ -102,7 +102,7 @@ namespace Screens.Tests
         // A row made for the test, removed again by the statement given.
         void Make(string insert, object[] values, string delete, params object[] keys)
         {
-            _undo.Add(new KeyValuePair<string, object[]>(delete, keys));
+            _undo.Add(() => Exec(delete, keys));
             Exec(insert, values);
         }
 
@@ -240,6 +240,114 @@ namespace Screens.Tests
             Assert.Equal("Rechnung prüfen " + _tag, row.BETREFF);
             Assert.Equal(new DateTime(2026, 12, 21, 9, 0, 0), row.WV_DATUM);
             Assert.Empty(_dialogs);
+            Assert.Empty(_errors);
+        }
+        // A user setting the test changes is set back afterwards.
+        void KeepSetting(string user, string key)
+        {
+            object old = Scalar("select WERT from SYS_USER_PREF where KUERZEL = ? and SCHLUESSEL = ?", user, key);
+            _undo.Add(() => Exec(old == null ? "delete from SYS_USER_PREF where KUERZEL = ? and SCHLUESSEL = ?"
+                : "update SYS_USER_PREF set WERT = ? where KUERZEL = ? and SCHLUESSEL = ?", old == null ? new object[] { user, key } : new[] { old, user, key }));
+        }
+
+        string Setting(string user, string key)
+        {
+            return (string)Scalar("select WERT from SYS_USER_PREF where KUERZEL = ? and SCHLUESSEL = ?", user, key);
+        }
+
+        // The dialog of type T is worked in once, from its message loop (its actions may open
+        // further dialogs, which the next ticks handle).
+        void OnDialog<T>(System.Action<T> act) where T : Form
+        {
+            _onDialog = f =>
+            {
+                if (!(f is T))
+                    return false;
+                bool busy = true;
+                _onDialog = x => x == f && busy;
+                f.BeginInvoke((MethodInvoker)(() => { act((T)f); busy = false; }));
+                return true;
+            };
+        }
+
+        static Control Find(Control c, Func<Control, bool> match)
+        {
+            return match(c) ? c : c.Controls.Cast<Control>().Select(x => Find(x, match)).FirstOrDefault(x => x != null);
+        }
+
+        [Fact]
+        public void StandardFieldsDialogSavesTheUsersFields()
+        {
+            KeepSetting("SU", "UVStandardFieldSettings");
+            Start();
+            OnDialog<Dralalio.UACommonDlg.DlgUV_SysFieldsSettings>(f =>
+            {
+                foreach (string box in new[] { "uchbARCHIVORDNER", "uchbLock_Mode", "uchbSYS_ORIGINALE", "uchbSYS_STATUS" })
+                    Get<CheckBox>(f, box).Checked = false;
+                Get<CheckBox>(f, "uchbARCHIVAR").Checked = true;
+                Get<CheckBox>(f, "uchbDOC_LINK").Checked = true;
+                Get<Button>(f, "ButOK").PerformClick();
+            });
+
+            Click("Standardfelder");
+
+            var saved = UV_SYSFIELDS.A_NAME | UV_SYSFIELDS.A_DATUM | UV_SYSFIELDS.A_ZEIT | UV_SYSFIELDS.FULLNAME | UV_SYSFIELDS.DOC_LINK;
+            Assert.Equal(((int)saved).ToString(), Setting("SU", "UVStandardFieldSettings"));
+            Assert.Equal(saved, _uc.Data.UVStandardFieldSettings);
+            Assert.Contains(_dialogs, d => d.Contains("erst bei dem erneuten Suchen wirksam"));
+            Assert.Empty(_errors);
+        }
+
+        // The styles of DEF_BIN\styles (a style library file made here): the one picked is the user's style.
+        [Fact]
+        public void StyleDialogSavesThePickedStyle()
+        {
+            KeepSetting("SU", "VIEW_UASTYLE");
+            Start();
+            string dir = Path.Combine(_sc.Data.DirectoryContext.DEF_BIN, "styles"), file = Path.Combine(dir, "Journal" + _tag + ".isl");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(file, "<?xml version=\"1.0\"?><styleLibrary />");
+            _undo.Add(() => File.Delete(file));
+            OnDialog<UAStyleBrowserExample.UAStyleEx>(f =>
+            {
+                var list = (ListBox)Find(f, c => c is ListBox);
+                list.SelectedItem = list.Items.Cast<UAStyleBrowse.StyleItem>().Single(i => i.Description == "Journal" + _tag);
+                ((Button)Find(f, c => c is Button && c.Text == "Stil übernehmen")).PerformClick();
+                f.Close();
+            });
+
+            Click("LoadStyle");
+
+            Assert.Equal("Journal" + _tag + ".isl", Setting("SU", "VIEW_UASTYLE"));
+            Assert.Equal(file, Infragistics.Win.AppStyling.StyleManager.LoadedFile);
+            Assert.Empty(_dialogs);
+            Assert.Empty(_errors);
+        }
+
+        // A user of the test's own changes its password; the new one is what the sign-in checks.
+        [Fact]
+        public void PasswordDialogStoresTheNewPassword()
+        {
+            string user = "P" + _tag;
+            Make("insert into BENUTZER (KUERZEL, NAME, RECHTE, WIN_KTO_PASSWD) values (?, 'Passwort-Test', ?, MD5('alt-2026'))",
+                new object[] { user, new string('1', 20).PadRight(255, '0') }, "delete from BENUTZER where KUERZEL = ?", user);
+            _undo.Add(() => Exec("delete from SYS_SESSIONS where USER_ID = ?", user));
+            _undo.Add(() => UAManagement.FENSAREX.User.DeleteUserOrdnerView(user, _con, _sc.Data.DBContext.DbType));
+            Start(user, "alt-2026");
+            OnDialog<DlgChangePwd>(f =>
+            {
+                Get<TextBox>(f, "tbCurPwd").Text = "alt-2026";
+                Get<TextBox>(f, "tbNewPwd").Text = "Neu-2026";
+                Get<TextBox>(f, "tbNewPwdRepeat").Text = "Neu-2026";
+                Get<Button>(f, "btnOK").PerformClick();
+            });
+
+            Click("Passwort ändern");
+
+            string clear = "";
+            new UAManagement.Helpers.Blowfish("<BLOWFISH_KEY>").DecryptStr(user, (string)Scalar("select PASSWORT from BENUTZER where KUERZEL = ?", user), ref clear);
+            Assert.Equal("Neu-2026", clear);
+            Assert.Equal(new[] { "Dralalio: Das Passwort wurde erfolgreich aktualisiert!" }, _dialogs);
             Assert.Empty(_errors);
         }
     }
