@@ -17,7 +17,9 @@ namespace Approval.Tests
     // registered in the approval server's SYS_SERVER row (moved to 127.0.0.1 and a free port for
     // the run, restored afterwards, or removed when the run made it) with its sign of life. Its
     // persistence store is the SQL Server stand-in that UAService.config [WCFApproveServer] names
-    // (started here if it is not running).
+    // (started here if it is not running). UAService.config is one file per machine
+    // (/usr/share/TORDALIO): runs on one machine take turns with config/install.sh and the tests
+    // under flock /tmp/tordalio.lock, since the port and workflow folder are read from it.
     // The workflow building blocks are seeded by the product's own updater step when missing.
     public sealed class ApprovalServer : IDisposable
     {

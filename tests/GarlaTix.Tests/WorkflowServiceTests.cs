@@ -57,7 +57,6 @@ namespace GarlaTix.Tests
         sealed class Running
         {
             public string Approver, DocId, WfId;
-            public CaptureDoc Doc;
         }
 
         Running StartWorkflow()
@@ -68,8 +67,8 @@ namespace GarlaTix.Tests
             Assert.True((bool)built["ResultObject"], built.ToString());
             JToken sendable = _api.Get(_su, "api/wf/workflows/getsendableworkflows?nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=" + (int)common_cs.UniarchModul.Unicapture + "&nOEMType=0").Json;
             string workflow = (string)sendable["ResultObjectCollection"].Single(w => ((string)w["Name"]).StartsWith(name))["WF_ID"];
-            run.Doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 30));
-            JToken started = _api.Post(_su, "api/wf/workflows/sendworkflowmulti?sKuerzel=SU&nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=1&sAbsenderMail=&sWorkflowID=" + workflow + "&sAnmerkung=Bitte", new[] { run.Doc.DocId }).Json;
+            string doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 30)).DocId;
+            JToken started = _api.Post(_su, "api/wf/workflows/sendworkflowmulti?sKuerzel=SU&nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=1&sAbsenderMail=&sWorkflowID=" + workflow + "&sAnmerkung=Bitte", new[] { doc }).Json;
             Assert.True(started["ResultObjectCollection"][0]["Error"].Type == JTokenType.Null, started.ToString());
             run.DocId = (string)started["ResultObjectCollection"][0]["DOCID"];
             run.WfId = (string)WebApi.Sql("select WF_INSTANCEID from WFINVITEDUSER where KUERZEL = ?", run.Approver);
