@@ -57,6 +57,14 @@ namespace UAView.Tests
 
         public void Dispose()
         {
+            // the panels switched on are switched off again (the user's settings keep them)
+            foreach (string key in new[] { "JournalKey", "SEPAJournalKey", "Wiedervorlagen" })
+            {
+                var tool = (StateButtonTool)Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1").Tools[key];
+                if (tool.Checked)
+                    tool.Checked = false;
+            }
+            Pump();
             _closer.Stop();
             foreach (Form child in _mv.MdiChildren)
                 child.Dispose();
