@@ -253,10 +253,57 @@ namespace Instances.Tests
             }
         }
 
+        // Personal-account CSV import (ImportPerskontenCSV: the import dialog with a file of two
+        // creditors, in the columns of the standard profile).
+        [Fact]
+        public void PersonalAccountCsvImport_TwoCreditors_AreStoredForTheClient()
+        {
+            string csv = Path.Combine(_dir, "konten.csv");
+            File.WriteAllText(csv, "Kontenkreis\tKontoNr\tFirmenbez\tKurzbez\tOrt\r\n" +
+                "2\t70001\tSchreibwaren Müller GmbH\tMüller\tKöln\r\n2\t70002\tBürobedarf Schmidt KG\tSchmidt\tBonn\r\n", System.Text.Encoding.Default);
+            // the import profile as the account-import settings keep it: the file's columns assigned
+            // to the account columns (ColumnSettings), stored for the user
+            var ef = _ud.ExternFibu;
+            var profile = Answer(() => (Dralalio.UACommonUD.CSVConnector.CSVImportSettings)Dralalio.UACommonUD.CSVConnector.CSVSettingsMan.GetProfile(_sc, _uc, _ud.MandantenContext,
+                false, ef.SettingsProvider.ProfileImp.ProfilePK.StdProfileName, Dralalio.UACommonUD.CSVConnector.SettingsProfile.ProfileType.PK_IMPORT,
+                typeof(Dralalio.UACommonUD.CSVConnector.CSVImportSettings)), ChooseProfile);
+            profile.ColumnSettings.Clear();
+            foreach (var col in new Dralalio.UACommonUD.CSVConnector.CSVImportPK(profile, ef.Konten.BuildPersonenkontenOldPkDataTable(), _ud.MandantenContext).GetSourceColDescription().Where(c => "Kontenkreis KontoNr Firmenbez Kurzbez Ort".Split(' ').Contains(c.ColCaption)))
+                profile.ColumnSettings.Add(new Dralalio.UACommonUD.CSVConnector.ColumnSetting { SystemColumnName = col.ColName, SystemColumnCaption = col.ColCaption, CSVColumnName = col.ColCaption });
+            Assert.True(profile.SaveAsProfile(_uc.Data.StrKuerzel, Mandant, 0));
+            Answer(() => { _ud.ImportPerskontenCSV(); return 0; }, f =>
+            {
+                if (ChooseProfile(f))
+                    return true;
+                if (!(f is Dralalio.UACommonUD.CSVConnector.CDlgCSVImport))
+                    return Close(f);
+                All<TextBox>(f).First().Text = csv;
+                Button import = All<Button>(f).First(b => b.Text == "Importieren");
+                f.BeginInvoke((System.Action)(() => { import.PerformClick(); f.Close(); }));
+                return true;
+            });
+            Assert.Equal("Schreibwaren Müller GmbH", Scalar("SELECT FIRMENBEZ FROM LIEFERANTEN WHERE MANDNR = ? AND NR = 70001", Mandant));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM LIEFERANTEN WHERE MANDNR = ?", Mandant)));
+        }
+
+        // The profile choice (CSVSettingsMan): the preselected standard profile.
+        static bool ChooseProfile(Form f)
+        {
+            if (!f.Text.StartsWith("Profil wählen"))
+                return false;
+            f.DialogResult = DialogResult.OK;
+            return true;
+        }
+
+        protected static IEnumerable<T> All<T>(Control c) where T : Control
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => (x is T ? new[] { (T)x } : new T[0]).Concat(All<T>(x)));
+        }
+
         // A dialog with one text box: the text entered, then OK.
         protected static bool Fill(Form f, string text)
         {
-            f.Controls.OfType<TextBox>().First().Text = text;
+            All<TextBox>(f).First().Text = text;
             f.DialogResult = DialogResult.OK;
             return true;
         }
@@ -280,7 +327,7 @@ namespace Instances.Tests
 
         protected static bool Close(Form f)
         {
-            Console.WriteLine("dialog: " + f.GetType().FullName + " '" + f.Text + "' " + Texts(f));
+            Console.WriteLine("dialog: " + f.GetType().FullName + " '" + f.Text + "' " + Texts(f) + f.GetType().GetField("msgbox_text", Any)?.GetValue(f));
             f.DialogResult = DialogResult.No;
             return true;
         }

@@ -323,7 +323,8 @@ namespace Dralalio.DB
             public int FIBU { get { return Get<int>("FIBU"); } set { Set("FIBU", value); } }
             public string FIRMENBEZ { get { return Get<string>("FIRMENBEZ"); } set { Set("FIRMENBEZ", value); } }
             public int KANZLEI { get { return Get<int>("KANZLEI"); } set { Set("KANZLEI", value); } }
-            public string KUNDENNR { get { return Get<string>("KUNDENNR"); } set { Set("KUNDENNR", value); } }
+            // null while unset: the CSV import (CSVImportPK) stores an empty one as ""
+            public string KUNDENNR { get { return IsNull("KUNDENNR") ? null : Get<string>("KUNDENNR"); } set { Set("KUNDENNR", value); } }
             public int MANDNR { get { return Get<int>("MANDNR"); } set { Set("MANDNR", value); } }
             public long NR { get { return Get<long>("NR"); } set { Set("NR", value); } }
             public int SA { get { return Get<int>("SA"); } set { Set("SA", value); } }

@@ -1,7 +1,7 @@
 // Missing own type (survey D): Dralalio.UACommonUD.ExternalFibu.IExternalFibuHelper.GetExternFibu,
 // with which the archive (Archive.11) and the system job actions get the connector of the Fibu the
 // installation is set up for. The choice is the one of SystemJobExecuteActions.CreateExternFibu:
-// SELF uses DATEV, DATEV Pro (FibuExtension "DATEVPRO") or Integra (FibuExtension "INTEGRA"), ADDON
+// DATEV (the installation's [MODUS] FIBU=DATEV) and SELF use DATEV, DATEV Pro (FibuExtension "DATEVPRO") or Integra (FibuExtension "INTEGRA"), ADDON
 // and ADATA their own connectors (CAddConnect, CAdataConnect), WACHS the WAC connector; FAV7, FAVW,
 // KANZLEI_RECHTSWESEN and all other Fibus have none. backendMode is handed to the DATEV connectors
 // (no dialogs in service jobs). bCreated tells whether a connector was made.
@@ -20,6 +20,7 @@ namespace Dralalio.UACommonUD.ExternalFibu
             IExternFibu ef = null;
             switch (sysContext.Data.Fibu)
             {
+                case FIBU.DATEV:
                 case FIBU.SELF:
                     string sExt = (sysContext.Data.FibuExtension ?? "").ToUpper();
                     if (sExt == "DATEVPRO")
