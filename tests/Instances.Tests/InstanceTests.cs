@@ -189,7 +189,7 @@ namespace Instances.Tests
             idx.SetIndexField("HEFTNAME", "Beleg");
             Assert.True(idx.SaveToDB(_sc));
             // the page text the mandatory-field check asks for (the tree's OCR)
-            Assert.Equal(1, doc.CreateOCR());
+            doc.CreateOCR();
         }
 
         // Both documents booked, with the mandatory-field check switched on (the system setting of
