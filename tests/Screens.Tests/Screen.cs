@@ -54,6 +54,7 @@ namespace Screens.Tests
         public static List<string> Do(Action action, params Action<Form>[] answers)
         {
             var shown = new List<string>();
+            Exception failed = null;
             var done = new HashSet<Form>();
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -64,7 +65,13 @@ namespace Screens.Tests
                     {
                         Action<Form> answer = shown.Count < answers.Length ? answers[shown.Count] : Result(DialogResult.Cancel);
                         shown.Add(Text(f));
-                        f.BeginInvoke(new MethodInvoker(() => { Pump(); Shot(f, f.GetType().Name); answer(f); }));
+                        f.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            Pump();
+                            Shot(f, f.GetType().Name);
+                            try { answer(f); }
+                            catch (Exception ex) { failed = ex; f.DialogResult = DialogResult.Cancel; }
+                        }));
                     }
             };
             timer.Start();
@@ -77,6 +84,8 @@ namespace Screens.Tests
             {
                 timer.Dispose();
             }
+            if (failed != null)
+                throw new InvalidOperationException("answering " + string.Join(", ", shown), failed);
             return shown;
         }
 

@@ -246,7 +246,7 @@ namespace Screens.Tests
                 int rows = -1;
                 Screen.Click(Button(c, "btnJobOverview"), d =>
                 {
-                    rows = Screen.Field<UltraGrid>(d, "gridJobOverview").Rows.Count(r => r.Cells["ID"].Text == job);
+                    rows = Screen.Field<UltraGrid>(d, "gridJobOverview").Rows.Count(r => r.Cells["InstanceID"].Text == job);
                     d.DialogResult = DialogResult.OK;
                 });
                 Assert.Equal(1, rows);

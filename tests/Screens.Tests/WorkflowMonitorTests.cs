@@ -63,7 +63,7 @@ namespace Screens.Tests
                 var view = Screen.Field<WorkflowMonitorCtrl.CtrlFullWorkflowMonitorView>(form, "ctrlWorkflowMonitor1");
                 UltraGrid workflows = Screen.Field<UltraGrid>(Screen.Field<WorkflowMonitorCtrl.CtrlWorkflowMonitor>(view, "_monitor"), "gridWorkflows");
                 Assert.Contains(workflows.Rows, r => (string)r.ListObject.GetType().GetProperty("Workflowname").GetValue(r.ListObject) == workflow);
-                Assert.Contains(Screen.Field<UltraGrid>(form, "gridJobOverview").Rows, r => r.Cells["ID"].Text == job);
+                Assert.Contains(Screen.Field<UltraGrid>(form, "gridJobOverview").Rows, r => r.Cells["InstanceID"].Text == job);
                 form.Close();
             }
         }
