@@ -175,6 +175,9 @@ namespace Screens.Tests
                 Make("insert into SYS_BU_MAIN_ARC (HEFT_ID, BELEGFELD1, BELEGDATUM, BRUTTO, NETTO, KONTO, GKONTO, BUTEXT, WKZ) values (?, ?, '2026-12-01', ?, ?, 70001, 4400, ?, 'EUR')",
                     new object[] { uid, "RE-" + _tag + i, 119.0 * i, 100.0 * i, "Buchung " + _tag }, "delete from SYS_BU_MAIN_ARC where HEFT_ID = ?", uid);
             }
+            string split = Guid.NewGuid().ToString("N");
+            Make("insert into SYS_BU_SPLIT_ARC (BU_SLPIT_GUID, HEFT_ID, GKONTO, BRUTTO, NETTO, BUTEXT) values (?, ?, 4400, 119, 100, ?)",
+                new object[] { split, uids[1], "Teilbuchung " + _tag }, "delete from SYS_BU_SPLIT_ARC where BU_SLPIT_GUID = ?", split);
             Start();
 
             Click("JournalKey");
@@ -186,6 +189,15 @@ namespace Screens.Tests
             Assert.True(wnd.Visible);
             Assert.Equal(uids.OrderBy(u => u), rows.Where(r => r.Text == "Buchung " + _tag).Select(r => r.HEFT_ID).OrderBy(u => u));
             Assert.Contains(rows, r => r.Belegfeld_1 == "RE-" + _tag + "2" && r.Konto == 70001 && Math.Abs(r.Brutto.Value) == 238.0);
+            // a booking activated: the archived split of the second in the lower grid
+            var main = Get<UltraGrid>(wnd._uaJouralCtrl1, "_ugMain");
+            foreach (string uid in uids)
+            {
+                main.ActiveRow = main.Rows.Cast<UltraGridRow>().Single(r => ((UAJournalMainAddInfo)r.ListObject).HEFT_ID == uid);
+                Pump();
+            }
+            var splits = Rows<UAJournalSplitAddInfo>(Get<UltraGrid>(wnd._uaJouralCtrl1, "_ugSplit"));
+            Assert.Equal("Teilbuchung " + _tag, Assert.Single(splits).Text);
             Assert.Empty(_dialogs);
             Assert.Empty(_errors);
         }
