@@ -30,6 +30,7 @@ namespace Screens.Tests
         readonly List<System.Action> _undo = new List<System.Action>();
         readonly List<Exception> _errors = new List<Exception>();
         readonly List<string> _dialogs = new List<string>();
+        readonly List<Form> _worked = new List<Form>();
         readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 200 };
         readonly string _tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         CSystemContext _sc;
@@ -50,6 +51,8 @@ namespace Screens.Tests
         public void Dispose()
         {
             _closer.Stop();
+            foreach (Form f in _worked)
+                f.Dispose();
             if (_mv != null)
             {
                 _mv.Close();
@@ -178,6 +181,7 @@ namespace Screens.Tests
             string split = Guid.NewGuid().ToString("N");
             Make("insert into SYS_BU_SPLIT_ARC (BU_SLPIT_GUID, HEFT_ID, GKONTO, BRUTTO, NETTO, BUTEXT) values (?, ?, 4400, 119, 100, ?)",
                 new object[] { split, uids[1], "Teilbuchung " + _tag }, "delete from SYS_BU_SPLIT_ARC where BU_SLPIT_GUID = ?", split);
+            KeepSetting("SU", "UAShowJournal");
             Start();
 
             Click("JournalKey");
@@ -216,6 +220,7 @@ namespace Screens.Tests
                     "values (?, 1, 0, 0, 0, ?, ?, '2026-12-18', 70001, ?, ?, ?, 'DE02120300000000202051', 1)",
                     new object[] { id, id, id, "RE-" + _tag + i, 119.0m * i, "Lieferant " + _tag }, "delete from SYS_ZV_ARC where ID = ?", id);
             }
+            KeepSetting("SU", "UAShowSEPAJournal");
             Start();
             var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
             Assert.True(tbm.Ribbon.Tabs["Ansicht_"].Groups["Fenster"].Tools.Exists("SEPAJournalKey"));
@@ -239,6 +244,7 @@ namespace Screens.Tests
             string uid = Guid.NewGuid().ToString("N"), doc = Guid.NewGuid().ToString("N");
             Make("insert into SYS_WIEDERVORLAGE (UID, HEFT_ID, WV_DATUM, AN_WEN, EMPFAENGERART, BETREFF, VON_WEM, MANDANTNR, FIBU) values (?, ?, '2026-12-21 09:00:00', 'SU', 0, ?, '[SU] - Systemverwalter', 1, 0)",
                 new object[] { uid, doc, "Rechnung prüfen " + _tag }, "delete from SYS_WIEDERVORLAGE where UID = ?", uid);
+            KeepSetting("SU", "UAShowWiedervorlagen");
             Start();
 
             Click("Wiedervorlagen");
@@ -277,6 +283,9 @@ namespace Screens.Tests
                     return false;
                 bool busy = true;
                 _onDialog = x => x == f && busy;
+                // disposed with the test (the program leaves it to the finalizer, which under Mono
+                // lays out its owner again, a disposed main window)
+                _worked.Add(f);
                 f.BeginInvoke((MethodInvoker)(() => { act((T)f); busy = false; }));
                 return true;
             };
