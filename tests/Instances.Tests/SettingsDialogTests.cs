@@ -1,0 +1,86 @@
+using System;
+using System.Data.Odbc;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dralalio;
+using LicenseModel = common_cs.LicenseModel;
+using Dralalio.Context;
+using Infragistics.Win.UltraWinEditors;
+using Tests.Shared;
+using Xunit;
+
+namespace Instances.Tests
+{
+    // The settings dialogs the instances open, behind the licence gate: each opened through the
+    // instance's own method (modal), a value edited and OK pressed as a user would, then the
+    // value read back from where the dialog's caller saves it.
+    public class SettingsDialogTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        readonly CSystemContext _sc = BehindTheGate.SystemContext(true);
+        readonly CUserContext _uc;
+        readonly UDInstance _ud;
+        readonly int _min = new Random().Next(2, 31);
+
+        public SettingsDialogTests()
+        {
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional);
+            _ud = new UDInstance(_sc, _uc);
+            InstanceTests.Start(_ud);
+        }
+
+        // Runs the instance's method; once its dialog is shown, edit sets its values and OK is pressed.
+        static void Ok(Action call, Action<Form> edit)
+        {
+            Exception err = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
+                if (f == null) return;
+                timer.Stop();
+                try { edit(f); f.AcceptButton.PerformClick(); }
+                catch (Exception ex) { err = ex; f.Close(); }
+            };
+            timer.Start();
+            try { call(); } finally { timer.Dispose(); }
+            if (err != null) throw err;
+        }
+
+        static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
+
+        string Pref(string key)
+        {
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            using (var cmd = new OdbcCommand("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", con))
+            {
+                con.Open();
+                cmd.Parameters.AddWithValue("k", _uc.Data.StrKuerzel);
+                cmd.Parameters.AddWithValue("s", key);
+                return cmd.ExecuteScalar()?.ToString();
+            }
+        }
+
+        [Fact]
+        public void JobSettings_SavesIntervalAndClientFilter()
+        {
+            bool filter = !_uc.Data.EnableJobCtrlMandFilter;
+            Ok(_ud.DlgJobSettings, f =>
+            {
+                Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1;
+                Field<UltraCheckEditor>(f, "uceEnableMandantFilter").Checked = filter;
+            });
+            Assert.Equal((_min * 60000).ToString(), Pref("UD_Job_RefreshInterval"));
+            Assert.Equal(filter ? "1" : "0", Pref("ENABLE_JOBCTRL_MANDFILTER"));
+        }
+
+        [Fact]
+        public void DMSSettings_SavesInterval()
+        {
+            _ud.UAVorgang = new Dralalio.UACommonDlg.UAVorgangCtrl(); // the process inbox the dialog sets
+            Ok(_ud.DlgDMSSettings, f => Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1);
+            Assert.Equal((_min * 60000).ToString(), Pref("UD_Vorgang_RefreshInterval"));
+        }
+    }
+}
