@@ -82,5 +82,20 @@ namespace Instances.Tests
             Ok(_ud.DlgDMSSettings, f => Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1);
             Assert.Equal((_min * 60000).ToString(), Pref("UD_Vorgang_RefreshInterval"));
         }
+
+        [Fact]
+        public void WorkflowOptions_SavesRedirectActionAndInterval()
+        {
+            object action = null;
+            Ok(_ud.WorkflowOptionsDlg, f =>
+            {
+                var os = Field<UltraOptionSet>(f, "osView");
+                os.CheckedItem = os.Items[_min % 2 * 2]; // "EMail senden" or "Keine Aktion"
+                action = os.CheckedItem.DataValue;
+                Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1;
+            });
+            Assert.Equal(action.ToString(), Pref("WORKFLOW_REDIRECT_ACTION"));
+            Assert.Equal((_min * 60000).ToString(), Pref("UD_WORKFLOW_RefreshInterval"));
+        }
     }
 }
