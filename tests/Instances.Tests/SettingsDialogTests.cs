@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dralalio;
 using LicenseModel = common_cs.LicenseModel;
+using Dralalio.Common.Dlg;
 using Dralalio.Context;
 using Infragistics.Win.UltraWinEditors;
 using Tests.Shared;
@@ -50,14 +52,16 @@ namespace Instances.Tests
 
         static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
 
-        string Pref(string key)
+        string Pref(string key) => Scalar("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", _uc.Data.StrKuerzel, key);
+
+        string Scalar(string sql, params object[] args)
         {
             using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
-            using (var cmd = new OdbcCommand("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", con))
+            using (var cmd = new OdbcCommand(sql, con))
             {
                 con.Open();
-                cmd.Parameters.AddWithValue("k", _uc.Data.StrKuerzel);
-                cmd.Parameters.AddWithValue("s", key);
+                foreach (object a in args)
+                    cmd.Parameters.AddWithValue("", a);
                 return cmd.ExecuteScalar()?.ToString();
             }
         }
@@ -96,6 +100,35 @@ namespace Instances.Tests
             });
             Assert.Equal(action.ToString(), Pref("WORKFLOW_REDIRECT_ACTION"));
             Assert.Equal((_min * 60000).ToString(), Pref("UD_WORKFLOW_RefreshInterval"));
+        }
+
+        [Fact]
+        public void KeyMapping_SavesTheBookingHotkeys()
+        {
+            string save = ((char)('A' + _min % 13)).ToString(), accept = ((char)('N' + _min % 13)).ToString();
+            Ok(_ud.BookingHotKeysSettings, f =>
+            {
+                Field<ComboBox>(f, "cbSave").SelectedItem = save;
+                Field<ComboBox>(f, "cbAccept").SelectedItem = accept;
+            });
+            Assert.Equal(save, Pref("HOTKEY_SAVE"));
+            Assert.Equal(accept, Pref("HOTKEY_ACCEPT"));
+        }
+
+        [Fact]
+        public void MandatoryFields_SavesTheTickedField()
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999)); // a client of its own
+            CUDFeldContext.ActiveField field = null;
+            Ok(_ud.MandatoryFieldSettings, f =>
+            {
+                var boxes = (List<KeyValuePair<CheckBox, CUDFeldContext.ActiveField>>)typeof(DlgFeldListe).GetField("_boxes", Any).GetValue(f);
+                var box = boxes.First(b => b.Key.Enabled);
+                box.Key.Checked = !box.Key.Checked;
+                field = box.Value;
+            });
+            Assert.Equal(field.Checked ? "J" : "N", Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?",
+                _ud.MandantenContext.Data.MandantNr, CUDFeldContext.PFLICHT_PREFIX + field.Name));
         }
     }
 }
