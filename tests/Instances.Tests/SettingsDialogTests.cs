@@ -33,7 +33,7 @@ namespace Instances.Tests
         }
 
         // Runs the instance's method; once its dialog is shown, edit sets its values and OK is pressed.
-        static void Ok(Action call, Action<Form> edit)
+        static void Ok(Action call, Action<Form> edit, string ok = null)
         {
             Exception err = null;
             var timer = new Timer { Interval = 200 };
@@ -42,7 +42,7 @@ namespace Instances.Tests
                 Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
                 if (f == null) return;
                 timer.Stop();
-                try { edit(f); f.AcceptButton.PerformClick(); }
+                try { edit(f); (ok == null ? f.AcceptButton : Field<IButtonControl>(f, ok)).PerformClick(); }
                 catch (Exception ex) { err = ex; f.Close(); }
             };
             timer.Start();
@@ -116,11 +116,18 @@ namespace Instances.Tests
         }
 
         [Fact]
-        public void MandatoryFields_SavesTheTickedField()
+        public void MandatoryFields_SavesTheTickedField() => FieldList(_ud.MandatoryFieldSettings, CUDFeldContext.PFLICHT_PREFIX);
+
+        [Fact]
+        public void ActiveFields_SavesTheTickedField() => FieldList(_ud.ActiveFieldsSettings, CUDFeldContext.ACTIV_PREFIX);
+
+        // The field-list dialogs of a client of its own: the first field that can be changed is
+        // ticked over, then its row in the client settings is read.
+        void FieldList(Action call, string prefix)
         {
-            _ud.SetMandant(new Random().Next(10000, 99999999)); // a client of its own
+            _ud.SetMandant(new Random().Next(10000, 99999999));
             CUDFeldContext.ActiveField field = null;
-            Ok(_ud.MandatoryFieldSettings, f =>
+            Ok(call, f =>
             {
                 var boxes = (List<KeyValuePair<CheckBox, CUDFeldContext.ActiveField>>)typeof(DlgFeldListe).GetField("_boxes", Any).GetValue(f);
                 var box = boxes.First(b => b.Key.Enabled);
@@ -128,7 +135,36 @@ namespace Instances.Tests
                 field = box.Value;
             });
             Assert.Equal(field.Checked ? "J" : "N", Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?",
-                _ud.MandantenContext.Data.MandantNr, CUDFeldContext.PFLICHT_PREFIX + field.Name));
+                _ud.MandantenContext.Data.MandantNr, prefix + field.Name));
+        }
+
+        [Fact]
+        public void ParallelOcr_WritesTheStartInfoFile()
+        {
+            int n = 0;
+            Ok(_ud.ParallelOCRSettingsDlg, f =>
+            {
+                var nud = Field<NumericUpDown>(f, "_nudParallel");
+                nud.Value = nud.Value == nud.Minimum ? nud.Maximum : nud.Minimum;
+                n = (int)nud.Value;
+            });
+            Assert.Equal(n.ToString(), UAManagement.Helpers.CHelpFunctions.GetValueFromUnidesIni("OCR", "OCR_PARALLEL", "", UAManagement.Helpers.CHelpFunctions.GetStartInfoPath()));
+        }
+
+        [Fact]
+        public void AnalyseSettings_SavesAutoAnalyse()
+        {
+            bool on = !_uc.Data.UD_AutoAnalyse;
+            Ok(_ud.ShowAnalyseSettings, f => Field<UltraCheckEditor>(f, "chkEinladen").Checked = on, "btnApoplay");
+            Assert.Equal(on ? "1" : "0", Pref("UD_AutoAnalyse"));
+        }
+
+        [Fact]
+        public void DocAutosave_SavesTheOption()
+        {
+            int option = _min % 3;
+            Ok(_ud.ShowDlgDocAutosaveSetting, f => Field<RadioButton[]>(f, "_options")[option].Checked = true);
+            Assert.Equal(option.ToString(), Pref("DocAutoSave_UD"));
         }
     }
 }
