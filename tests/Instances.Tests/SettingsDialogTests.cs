@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dralalio;
+using LicenseModel = common_cs.LicenseModel;
+using Dralalio.Common.Dlg;
+using Dralalio.Context;
+using Infragistics.Win.UltraWinEditors;
+using Tests.Shared;
+using Xunit;
+
+namespace Instances.Tests
+{
+    // The settings dialogs the instances open, behind the licence gate: each opened through the
+    // instance's own method (modal), a value edited and OK pressed as a user would, then the
+    // value read back from where the dialog's caller saves it.
+    public class SettingsDialogTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        readonly CSystemContext _sc = BehindTheGate.SystemContext(true);
+        readonly CUserContext _uc;
+        readonly UDInstance _ud;
+        readonly int _min = new Random().Next(2, 31);
+
+        public SettingsDialogTests()
+        {
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional);
+            _ud = new UDInstance(_sc, _uc);
+            InstanceTests.Start(_ud);
+        }
+
+        // Runs the instance's method; once its dialog is shown, edit sets its values and OK is pressed.
+        static void Ok(Action call, Action<Form> edit, string ok = null)
+        {
+            Exception err = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
+                if (f == null) return;
+                timer.Stop();
+                try { edit(f); (ok == null ? f.AcceptButton : Field<IButtonControl>(f, ok)).PerformClick(); }
+                catch (Exception ex) { err = ex; f.Close(); }
+            };
+            timer.Start();
+            try { call(); } finally { timer.Dispose(); }
+            if (err != null) throw err;
+        }
+
+        static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
+
+        string Pref(string key) => Scalar("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", _uc.Data.StrKuerzel, key);
+
+        string Scalar(string sql, params object[] args)
+        {
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            using (var cmd = new OdbcCommand(sql, con))
+            {
+                con.Open();
+                foreach (object a in args)
+                    cmd.Parameters.AddWithValue("", a);
+                return cmd.ExecuteScalar()?.ToString();
+            }
+        }
+
+        [Fact]
+        public void JobSettings_SavesIntervalAndClientFilter()
+        {
+            bool filter = !_uc.Data.EnableJobCtrlMandFilter;
+            Ok(_ud.DlgJobSettings, f =>
+            {
+                Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1;
+                Field<UltraCheckEditor>(f, "uceEnableMandantFilter").Checked = filter;
+            });
+            Assert.Equal((_min * 60000).ToString(), Pref("UD_Job_RefreshInterval"));
+            Assert.Equal(filter ? "1" : "0", Pref("ENABLE_JOBCTRL_MANDFILTER"));
+        }
+
+        [Fact]
+        public void DMSSettings_SavesInterval()
+        {
+            _ud.UAVorgang = new Dralalio.UACommonDlg.UAVorgangCtrl(); // the process inbox the dialog sets
+            Ok(_ud.DlgDMSSettings, f => Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1);
+            Assert.Equal((_min * 60000).ToString(), Pref("UD_Vorgang_RefreshInterval"));
+        }
+
+        [Fact]
+        public void WorkflowOptions_SavesRedirectActionAndInterval()
+        {
+            object action = null;
+            Ok(_ud.WorkflowOptionsDlg, f =>
+            {
+                var os = Field<UltraOptionSet>(f, "osView");
+                os.CheckedItem = os.Items[_min % 2 * 2]; // "EMail senden" or "Keine Aktion"
+                action = os.CheckedItem.DataValue;
+                Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1;
+            });
+            Assert.Equal(action.ToString(), Pref("WORKFLOW_REDIRECT_ACTION"));
+            Assert.Equal((_min * 60000).ToString(), Pref("UD_WORKFLOW_RefreshInterval"));
+        }
+
+        [Fact]
+        public void KeyMapping_SavesTheBookingHotkeys()
+        {
+            string save = ((char)('A' + _min % 13)).ToString(), accept = ((char)('N' + _min % 13)).ToString();
+            Ok(_ud.BookingHotKeysSettings, f =>
+            {
+                Field<ComboBox>(f, "cbSave").SelectedItem = save;
+                Field<ComboBox>(f, "cbAccept").SelectedItem = accept;
+            });
+            Assert.Equal(save, Pref("HOTKEY_SAVE"));
+            Assert.Equal(accept, Pref("HOTKEY_ACCEPT"));
+        }
+
+        [Fact]
+        public void MandatoryFields_SavesTheTickedField() => FieldList(_ud.MandatoryFieldSettings, CUDFeldContext.PFLICHT_PREFIX);
+
+        [Fact]
+        public void ActiveFields_SavesTheTickedField() => FieldList(_ud.ActiveFieldsSettings, CUDFeldContext.ACTIV_PREFIX);
+
+        // The field-list dialogs of a client of its own: the first field that can be changed is
+        // ticked over, then its row in the client settings is read.
+        void FieldList(Action call, string prefix)
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999));
+            CUDFeldContext.ActiveField field = null;
+            Ok(call, f =>
+            {
+                var boxes = (List<KeyValuePair<CheckBox, CUDFeldContext.ActiveField>>)typeof(DlgFeldListe).GetField("_boxes", Any).GetValue(f);
+                var box = boxes.First(b => b.Key.Enabled);
+                box.Key.Checked = !box.Key.Checked;
+                field = box.Value;
+            });
+            Assert.Equal(field.Checked ? "J" : "N", Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?",
+                _ud.MandantenContext.Data.MandantNr, prefix + field.Name));
+        }
+
+        [Fact]
+        public void ParallelOcr_WritesTheStartInfoFile()
+        {
+            int n = 0;
+            Ok(_ud.ParallelOCRSettingsDlg, f =>
+            {
+                var nud = Field<NumericUpDown>(f, "_nudParallel");
+                nud.Value = nud.Value == nud.Minimum ? nud.Maximum : nud.Minimum;
+                n = (int)nud.Value;
+            });
+            Assert.Equal(n.ToString(), UAManagement.Helpers.CHelpFunctions.GetValueFromUnidesIni("OCR", "OCR_PARALLEL", "", UAManagement.Helpers.CHelpFunctions.GetStartInfoPath()));
+        }
+
+        [Fact]
+        public void AnalyseSettings_SavesAutoAnalyse()
+        {
+            bool on = !_uc.Data.UD_AutoAnalyse;
+            Ok(_ud.ShowAnalyseSettings, f => Field<UltraCheckEditor>(f, "chkEinladen").Checked = on, "btnApoplay");
+            Assert.Equal(on ? "1" : "0", Pref("UD_AutoAnalyse"));
+        }
+
+        [Fact]
+        public void DocAutosave_SavesTheOption()
+        {
+            int option = _min % 3;
+            Ok(_ud.ShowDlgDocAutosaveSetting, f => Field<RadioButton[]>(f, "_options")[option].Checked = true);
+            Assert.Equal(option.ToString(), Pref("DocAutoSave_UD"));
+        }
+    }
+}
