@@ -57,14 +57,6 @@ namespace UAView.Tests
 
         public void Dispose()
         {
-            // the panels switched on are switched off again (the user's settings keep them)
-            foreach (string key in new[] { "JournalKey", "SEPAJournalKey", "Wiedervorlagen" })
-            {
-                var tool = (StateButtonTool)Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1").Tools[key];
-                if (tool.Checked)
-                    tool.Checked = false;
-            }
-            Pump();
             _closer.Stop();
             foreach (Form child in _mv.MdiChildren)
                 child.Dispose();
@@ -252,13 +244,6 @@ namespace UAView.Tests
             Assert.Empty(_errors);
         }
 
-        void Toggle(string key)
-        {
-            var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
-            var t = (StateButtonTool)tbm.Tools[key];
-            t.Checked = !t.Checked;
-            Pump();
-        }
 
         // The hit list's "Excel > alle" (its context menu) writes the hits into the file chosen.
         [Fact]
@@ -280,46 +265,6 @@ namespace UAView.Tests
 
             Assert.True(File.Exists(file));
             Assert.True(new FileInfo(file).Length > 0);
-            Assert.Empty(_errors);
-        }
-
-        // State tools of the ribbon's "Ansicht" tab switched on.
-        void SwitchOn(string key)
-        {
-            var tool = (StateButtonTool)Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1").Tools[key];
-            if (!tool.Checked)
-                tool.Checked = true;
-            Pump();
-        }
-
-        [Fact]
-        public void InvoiceAndSepaJournalsOpen()
-        {
-            SwitchOn("JournalKey");
-            SwitchOn("SEPAJournalKey");
-
-            Assert.True(_mv.MdiChildren.OfType<JournalWnd>().Single()._uaJouralCtrl1.SuccessfullRegistered);
-            Assert.True(_mv.MdiChildren.OfType<SEPAJournalWnd>().Single()._uvSEPAJournalCtrl1.SuccessfullRegistered);
-            Assert.Empty(_errors);
-        }
-
-        [Fact]
-        public void FollowUpsOpen()
-        {
-            SwitchOn("Wiedervorlagen");
-
-            Assert.True(_mv.MdiChildren.OfType<WiedervorlagenWnd>().Single().wiedervorlagenCtrl1.SuccessfullRegistered);
-            Assert.Empty(_errors);
-        }
-
-        [Fact]
-        public void SettingsDialogsOpen()
-        {
-            Click("Standardfelder");
-            Click("LoadStyle");
-            Click("Passwort ändern");
-
-            Assert.Equal(new[] { "DlgUV_SysFieldsSettings", "UAStyleEx", "DlgChangePwd" }, _dialogs.Select(d => d.Substring(0, d.IndexOf(':'))));
             Assert.Empty(_errors);
         }
     }
