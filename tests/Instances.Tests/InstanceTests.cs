@@ -286,6 +286,106 @@ namespace Instances.Tests
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM LIEFERANTEN WHERE MANDNR = ?", Mandant)));
         }
 
+        // A settings dialog edited as a user does (edit), then confirmed with its OK button.
+        protected static bool Confirm(Form f, System.Action<Form> edit)
+        {
+            edit(f);
+            Button ok = All<Button>(f).First(b => b.Text == "OK");
+            f.BeginInvoke((System.Action)(() => { ok.PerformClick(); if (f.Visible) f.DialogResult = DialogResult.OK; }));
+            return true;
+        }
+
+        protected static T Named<T>(Form f, string name) where T : Control
+        {
+            return All<T>(f).First(c => c.Name == name);
+        }
+
+        // The user's settings as the next sign-in reads them.
+        protected CUserContextData Reloaded()
+        {
+            return BehindTheGate.UserContext(_sc, LicenseModel.Professional).Data;
+        }
+
+        // Job settings (DlgJobSettings): refresh interval, jobs on start, client filter.
+        [Fact]
+        public void JobSettings_Edited_AreSavedForTheUser()
+        {
+            bool onStart = !_uc.Data.UD_JOBS_ONSTART;
+            int interval = 0;
+            Answer(() => { _ud.DlgJobSettings(); return 0; }, f => Confirm(f, d =>
+            {
+                var combo = Named<Infragistics.Win.UltraWinEditors.UltraComboEditor>(d, "ultraComboEditor1");
+                combo.SelectedIndex = combo.Items.Count - 1;
+                interval = (int)combo.SelectedItem.DataValue;
+                Named<CheckBox>(d, "uceJobsOnStart").Checked = onStart;
+            }));
+            Assert.Equal(interval, Reloaded().UD_Job_RefreshInterval);
+            Assert.Equal(onStart, Reloaded().UD_JOBS_ONSTART);
+        }
+
+        // Process (DMS) settings (DlgDMSSettings) of the process list: refresh interval, processes on start.
+        [Fact]
+        public void DmsSettings_Edited_AreSavedForTheUser()
+        {
+            _ud.UAVorgang = new Dralalio.UACommonDlg.UAVorgangCtrl();   // the process list whose timer the dialog sets
+            bool onStart = !_uc.Data.UD_VORGAENGE_ONSTART;
+            int interval = 0;
+            Answer(() => { _ud.DlgDMSSettings(); return 0; }, f => Confirm(f, d =>
+            {
+                var combo = Named<Infragistics.Win.UltraWinEditors.UltraComboEditor>(d, "ultraComboEditor1");
+                combo.SelectedIndex = combo.Items.Count - 1;
+                interval = (int)combo.SelectedItem.DataValue;
+                Named<CheckBox>(d, "uceVorgaengeOnStart").Checked = onStart;
+            }));
+            Assert.Equal(interval, Reloaded().UD_Vorgang_RefreshInterval);
+            Assert.Equal(onStart, Reloaded().UD_VORGAENGE_ONSTART);
+        }
+
+        // Workflow options (WorkflowOptionsDlg): refresh interval and client filter.
+        [Fact]
+        public void WorkflowOptions_Edited_AreSavedForTheUser()
+        {
+            bool filter = !_uc.Data.EnableWorkflowCtrlMandFilter;
+            int interval = 0;
+            Answer(() => { _ud.WorkflowOptionsDlg(); return 0; }, f => Confirm(f, d =>
+            {
+                var combo = Named<Infragistics.Win.UltraWinEditors.UltraComboEditor>(d, "ultraComboEditor1");
+                combo.SelectedIndex = combo.Items.Count - 1;
+                interval = (int)combo.SelectedItem.DataValue;
+                Named<CheckBox>(d, "uceEnableMandantFilter").Checked = filter;
+            }));
+            Assert.Equal(interval, Reloaded().UD_Workflow_RefreshInterval);
+            Assert.Equal(filter, Reloaded().EnableWorkflowCtrlMandFilter);
+        }
+
+        // Mandatory-field settings (MandatoryFieldSettings): "Text" made mandatory for the client.
+        [Fact]
+        public void MandatoryFieldSettings_Edited_AreSavedForTheClient()
+        {
+            Answer(() => { _ud.MandatoryFieldSettings(); return 0; }, f => Confirm(f, d => All<CheckBox>(d).First(c => c.Text == "Text").Checked = true));
+            var reloaded = new CMandantContext();
+            reloaded.BuildDataContext(_sc, _uc, Mandant, 0, 0);
+            Assert.Contains("Text", reloaded.Data.PflichtFelder.GetPublicDicEnabledItems().Keys);
+        }
+
+        // Booking hot keys (KeyMappingSettings): the keys chosen in its two lists.
+        [Fact]
+        public void KeyMappingSettings_Edited_AreSavedForTheUser()
+        {
+            string[] chosen = null;
+            Answer(() => { _ud.KeyMappingSettings(); return 0; }, f => Confirm(f, d =>
+            {
+                List<ComboBox> lists = All<ComboBox>(d).ToList();
+                foreach (ComboBox c in lists)
+                    c.SelectedIndex = c.Items.Count - 1 - lists.IndexOf(c);
+                chosen = lists.Select(c => c.Text).ToArray();
+            }));
+            string[] again = null;
+            Answer(() => { new Dralalio.Common.Dlg.DlgSchnellBuch(BehindTheGate.UserContext(_sc, LicenseModel.Professional)).ShowDialog(); return 0; },
+                f => { again = All<ComboBox>(f).Select(c => c.Text).ToArray(); f.DialogResult = DialogResult.Cancel; return true; });
+            Assert.Equal(chosen, again);
+        }
+
         // The profile choice (CSVSettingsMan): the preselected standard profile.
         static bool ChooseProfile(Form f)
         {
