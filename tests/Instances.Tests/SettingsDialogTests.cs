@@ -10,6 +10,7 @@ using Dralalio.Common.Dlg;
 using Dralalio.Context;
 using Infragistics.Win.UltraWinEditors;
 using Tests.Shared;
+using UAManagement.FENSAREX;
 using Xunit;
 
 namespace Instances.Tests
@@ -42,7 +43,13 @@ namespace Instances.Tests
                 Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
                 if (f == null) return;
                 timer.Stop();
-                try { edit(f); (ok == null ? f.AcceptButton : Field<IButtonControl>(f, ok)).PerformClick(); }
+                try
+                {
+                    edit(f);
+                    (ok == null ? f.AcceptButton : Field<IButtonControl>(f, ok)).PerformClick();
+                    if (f.DialogResult != DialogResult.OK)
+                        throw new InvalidOperationException(f.Text + ": OK did not close the dialog");
+                }
                 catch (Exception ex) { err = ex; f.Close(); }
             };
             timer.Start();
@@ -53,6 +60,8 @@ namespace Instances.Tests
         static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
 
         string Pref(string key) => Scalar("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", _uc.Data.StrKuerzel, key);
+
+        string MandPref(string key) => Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?", _ud.MandantenContext.Data.MandantNr, key);
 
         string Scalar(string sql, params object[] args)
         {
@@ -134,8 +143,7 @@ namespace Instances.Tests
                 box.Key.Checked = !box.Key.Checked;
                 field = box.Value;
             });
-            Assert.Equal(field.Checked ? "J" : "N", Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?",
-                _ud.MandantenContext.Data.MandantNr, prefix + field.Name));
+            Assert.Equal(field.Checked ? "J" : "N", MandPref(prefix + field.Name));
         }
 
         [Fact]
@@ -165,6 +173,57 @@ namespace Instances.Tests
             int option = _min % 3;
             Ok(_ud.ShowDlgDocAutosaveSetting, f => Field<RadioButton[]>(f, "_options")[option].Checked = true);
             Assert.Equal(option.ToString(), Pref("DocAutoSave_UD"));
+        }
+
+        [Fact]
+        public void TextField_SavesTheFixedEntry()
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999));
+            Ok(_ud.TextFieldSettings, f =>
+            {
+                Field<RadioButton[]>(f, "_art")[3].Checked = true; // "Fester Eintrag:"
+                Field<TextBox>(f, "txtEintrag").Text = "Wareneinkauf " + _min;
+            });
+            Assert.Equal("B", MandPref("UDTEXT_ART"));
+            Assert.Equal("Wareneinkauf " + _min, MandPref("UDTEXT_EINTRAG"));
+        }
+
+        [Fact]
+        public void ExternDms_SavesExportFolderAndXmlOnly()
+        {
+            // the administrators are given the right to change the DMS settings, as the user
+            // manager gives it, and the instance is built with the user's new rights
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                GlobaleRechteInfo rights = CGlobaleRechte.GetByGroup("Administratoren", con, false);
+                rights.CanChangeDmsSettings = true;
+                Assert.Null(CGlobaleRechte.UpdateGlobaleRechte("Administratoren", rights, con));
+            }
+            var ud = new UDInstance(_sc, BehindTheGate.UserContext(_sc, LicenseModel.Professional));
+            InstanceTests.Start(ud);
+            string dir = "/tmp/instdlg-dms-" + _min;
+            bool xmlOnly = !_sc.Data.ExtDmsExportXmlOnly;
+            Ok(ud.ExternDMS, f =>
+            {
+                Field<TextBox>(f, "txtPath").Text = dir;
+                Field<CheckBox>(f, "chkXmlOnly").Checked = xmlOnly;
+            });
+            CSystemContext reread = BehindTheGate.SystemContext(true);
+            Assert.Equal(dir, reread.Data.DirectoryContext.ExtDMSPath);
+            Assert.Equal(xmlOnly, reread.Data.ExtDmsExportXmlOnly);
+        }
+
+        [Fact]
+        public void CaptureInstance_JobAndProcessSettings_SaveTheirIntervals()
+        {
+            var uci = new UCInstance(_sc, _uc);
+            InstanceTests.Start(uci);
+            uci.UAVorgang = new Dralalio.UACommonDlg.UAVorgangCtrl();
+            Ok(uci.DlgJobSettings, f => Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = _min - 1);
+            Ok(uci.DlgDMSSettings, f => Field<UltraComboEditor>(f, "ultraComboEditor1").SelectedIndex = 31 - _min);
+            Assert.Equal((_min * 60000).ToString(), Pref("UC_Job_RefreshInterval"));
+            Assert.Equal(((32 - _min) * 60000).ToString(), Pref("UC_Vorgang_RefreshInterval"));
         }
     }
 }
