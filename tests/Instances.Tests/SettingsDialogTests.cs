@@ -225,5 +225,20 @@ namespace Instances.Tests
             Assert.Equal((_min * 60000).ToString(), Pref("UC_Job_RefreshInterval"));
             Assert.Equal(((32 - _min) * 60000).ToString(), Pref("UC_Vorgang_RefreshInterval"));
         }
+
+        [Fact]
+        public void FibuSettings_SavesTheAutomaticAccountImport()
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999));
+            bool on = !_ud.AutoSachkontenImport;
+            Ok(_ud.DlgFibuSettings, f =>
+            {
+                // the property grid's row "Automatischer Kontenimport / Sachkonten", set as the grid sets it
+                var view = Field<common_cs.AppSettings.AppSettingsCtrl>(f, "appSettingsCtrl1").MainSettingView;
+                System.ComponentModel.TypeDescriptor.GetProperties(view).Cast<System.ComponentModel.PropertyDescriptor>()
+                    .First(p => p.Category.Trim() == "Automatischer Kontenimport" && p.DisplayName == "Sachkonten").SetValue(view, on);
+            }, "ubOK");
+            Assert.Equal(on ? "1" : "0", MandPref("UD_KontenImportSachkonten"));
+        }
     }
 }

@@ -112,7 +112,10 @@ namespace Dralalio.UACommonUD.FibuSettingsCtrl
         public CImportProfiles ProfileImp { get; set; } = new CImportProfiles();
     }
 
-    /// <summary>Settings of the CSV bookkeeping: besides the import profiles the export profiles.</summary>
+    /// <summary>
+    /// Besides the import profiles the CSV export profiles: the settings every connector's
+    /// SettingsProvider is read as (UDInstance's Fibu settings dialog and CSV exports cast to it).
+    /// </summary>
     public class CSVProfileSettingsViewBuilder : CFibuSettingsViewBuilder
     {
         public CSVProfileSettingsViewBuilder()
@@ -129,7 +132,7 @@ namespace Dralalio.UACommonUD.FibuSettingsCtrl
     }
 
     /// <summary>Settings of the Dorrinex/WAC bookkeeping; it has no settings beyond the common ones.</summary>
-    public class CDorrinexSettingsViewBuilder : CFibuSettingsViewBuilder
+    public class CDorrinexSettingsViewBuilder : CSVProfileSettingsViewBuilder
     {
         public CDorrinexSettingsViewBuilder()
         {
@@ -146,7 +149,7 @@ namespace Dralalio.UACommonUD.FibuSettingsCtrl
     /// advisor number and whether accounts are imported directly. Path, advisor and direct import
     /// are the user's settings in the user context.
     /// </summary>
-    public class CDatevSettingsViewBuilder : CFibuSettingsViewBuilder
+    public class CDatevSettingsViewBuilder : CSVProfileSettingsViewBuilder
     {
         public CDatevSettingsViewBuilder()
         {

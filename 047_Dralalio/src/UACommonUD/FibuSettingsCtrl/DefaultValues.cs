@@ -5,10 +5,10 @@ namespace Dralalio.UACommonUD.FibuSettingsCtrl
 {
 	#region Enum INT_CONVERT_OPTIONS_IMP
 	/// <summary>
-	/// The DefaultValue attribute names a member by its string, so renaming ASK_USER breaks it
-	/// without a compile error.
+	/// The DefaultValue attribute names the member itself: Mono's DefaultValueAttribute(Type, string)
+	/// converts the string through the type's own attributes and recursed into itself.
 	/// </summary>
-	[DefaultValue( typeof( INT_CONVERT_OPTIONS_IMP_NR ), "ASK_USER" )]
+	[DefaultValue( INT_CONVERT_OPTIONS_IMP_NR.ASK_USER )]
 	public enum INT_CONVERT_OPTIONS_IMP_NR
 	{
 		/// <summary>
@@ -23,7 +23,7 @@ namespace Dralalio.UACommonUD.FibuSettingsCtrl
 	/// <summary>
 	/// Shares the numbers of INT_CONVERT_OPTIONS, so the settings can map onto it one to one.
 	/// </summary>
-	[DefaultValue(typeof (INT_CONVERT_OPTIONS_IMP_OTHERS), "ASK_USER")]
+	[DefaultValue(INT_CONVERT_OPTIONS_IMP_OTHERS.ASK_USER)]
 	public enum INT_CONVERT_OPTIONS_IMP_OTHERS
 	{
 		[Description("Benutzer fragen")]
