@@ -57,6 +57,14 @@ namespace Instances.Tests
             if (err != null) throw err;
         }
 
+        // A row of the settings dialog's property grid (DlgAppSettings), set as the grid sets it.
+        static void SetRow(Form f, string category, string name, object value)
+        {
+            var view = Field<common_cs.AppSettings.AppSettingsCtrl>(f, "appSettingsCtrl1").MainSettingView;
+            System.ComponentModel.TypeDescriptor.GetProperties(view).Cast<System.ComponentModel.PropertyDescriptor>()
+                .First(p => p.Category.Trim() == category && p.DisplayName == name).SetValue(view, value);
+        }
+
         static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
 
         string Pref(string key) => Scalar("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", _uc.Data.StrKuerzel, key);
@@ -231,14 +239,18 @@ namespace Instances.Tests
         {
             _ud.SetMandant(new Random().Next(10000, 99999999));
             bool on = !_ud.AutoSachkontenImport;
-            Ok(_ud.DlgFibuSettings, f =>
-            {
-                // the property grid's row "Automatischer Kontenimport / Sachkonten", set as the grid sets it
-                var view = Field<common_cs.AppSettings.AppSettingsCtrl>(f, "appSettingsCtrl1").MainSettingView;
-                System.ComponentModel.TypeDescriptor.GetProperties(view).Cast<System.ComponentModel.PropertyDescriptor>()
-                    .First(p => p.Category.Trim() == "Automatischer Kontenimport" && p.DisplayName == "Sachkonten").SetValue(view, on);
-            }, "ubOK");
+            Ok(_ud.DlgFibuSettings, f => SetRow(f, "Automatischer Kontenimport", "Sachkonten", on), "ubOK");
             Assert.Equal(on ? "1" : "0", MandPref("UD_KontenImportSachkonten"));
+        }
+
+        [Fact]
+        public void CaptureInstance_ProcessingOptions_SaveClassifierTraining()
+        {
+            var uci = new UCInstance(_sc, _uc);
+            InstanceTests.Start(uci);
+            bool on = !_sc.Data.ClassifierSettings.ClassificTrainingEnabled;
+            Ok(uci.DlgVerarbeitungsOptionen, f => SetRow(f, "Klassifikation", "Lernen beim Archivieren", on), "ubOK");
+            Assert.Equal(on, BehindTheGate.SystemContext(true).Data.ClassifierSettings.ClassificTrainingEnabled);
         }
     }
 }
