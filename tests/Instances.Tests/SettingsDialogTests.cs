@@ -57,12 +57,18 @@ namespace Instances.Tests
             if (err != null) throw err;
         }
 
-        // A row of the settings dialog's property grid (DlgAppSettings), set as the grid sets it.
-        static void SetRow(Form f, string category, string name, object value)
+        // A row of the settings dialog's property grid (DlgAppSettings), set as the grid sets it;
+        // the rows before the last name open the nested settings they hold.
+        static void SetRow(Form f, string category, object value, params string[] names)
         {
-            var view = Field<common_cs.AppSettings.AppSettingsCtrl>(f, "appSettingsCtrl1").MainSettingView;
-            System.ComponentModel.TypeDescriptor.GetProperties(view).Cast<System.ComponentModel.PropertyDescriptor>()
-                .First(p => p.Category.Trim() == category && p.DisplayName == name).SetValue(view, value);
+            object view = Field<common_cs.AppSettings.AppSettingsCtrl>(f, "appSettingsCtrl1").MainSettingView;
+            for (int i = 0; ; i++)
+            {
+                var row = System.ComponentModel.TypeDescriptor.GetProperties(view).Cast<System.ComponentModel.PropertyDescriptor>()
+                    .First(p => (i > 0 || p.Category.Trim() == category) && p.DisplayName == names[i]);
+                if (i == names.Length - 1) { row.SetValue(view, value); return; }
+                view = row.GetValue(view);
+            }
         }
 
         static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
@@ -239,7 +245,7 @@ namespace Instances.Tests
         {
             _ud.SetMandant(new Random().Next(10000, 99999999));
             bool on = !_ud.AutoSachkontenImport;
-            Ok(_ud.DlgFibuSettings, f => SetRow(f, "Automatischer Kontenimport", "Sachkonten", on), "ubOK");
+            Ok(_ud.DlgFibuSettings, f => SetRow(f, "Automatischer Kontenimport", on, "Sachkonten"), "ubOK");
             Assert.Equal(on ? "1" : "0", MandPref("UD_KontenImportSachkonten"));
         }
 
@@ -249,8 +255,16 @@ namespace Instances.Tests
             var uci = new UCInstance(_sc, _uc);
             InstanceTests.Start(uci);
             bool on = !_sc.Data.ClassifierSettings.ClassificTrainingEnabled;
-            Ok(uci.DlgVerarbeitungsOptionen, f => SetRow(f, "Klassifikation", "Lernen beim Archivieren", on), "ubOK");
+            Ok(uci.DlgVerarbeitungsOptionen, f => SetRow(f, "Klassifikation", on, "Lernen beim Archivieren"), "ubOK");
             Assert.Equal(on, BehindTheGate.SystemContext(true).Data.ClassifierSettings.ClassificTrainingEnabled);
+        }
+
+        [Fact]
+        public void DocManSettings_SaveTheActiveElementsFont()
+        {
+            bool bold = !_uc.Data.DocManLayoutUD.TordalioNodeAppreanceUD.FontBold_DMAE;
+            Ok(_ud.EditDocManSettings, f => SetRow(f, "Aktives Element", bold, "Standard", "Fettschrift"), "ubOK");
+            Assert.Equal(bold, BehindTheGate.UserContext(_sc, LicenseModel.Professional).Data.DocManLayoutUD.TordalioNodeAppreanceUD.FontBold_DMAE);
         }
     }
 }
