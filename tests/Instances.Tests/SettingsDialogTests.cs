@@ -71,7 +71,8 @@ namespace Instances.Tests
             }
         }
 
-        static T Field<T>(Form f, string name) => (T)f.GetType().GetField(name, Any).GetValue(f);
+        static T Field<T>(Form f, string name) => Field<T>(f.GetType(), f, name);
+        static T Field<T>(Type t, Form f, string name) => (T)t.GetField(name, Any).GetValue(f);
 
         string Pref(string key) => Scalar("SELECT WERT FROM SYS_USER_PREF WHERE KUERZEL = ? AND SCHLUESSEL = ?", _uc.Data.StrKuerzel, key);
 
@@ -265,6 +266,29 @@ namespace Instances.Tests
             bool bold = !_uc.Data.DocManLayoutUD.TordalioNodeAppreanceUD.FontBold_DMAE;
             Ok(_ud.EditDocManSettings, f => SetRow(f, "Aktives Element", bold, "Standard", "Fettschrift"), "ubOK");
             Assert.Equal(bold, BehindTheGate.UserContext(_sc, LicenseModel.Professional).Data.DocManLayoutUD.TordalioNodeAppreanceUD.FontBold_DMAE);
+        }
+
+        [Fact]
+        public void ERechnungValidationOptions_SaveTheSystemSwitch()
+        {
+            bool allow = !_sc.Data.AllowE_RechnungWithoutBaseData;
+            Ok(_ud.ShowERechnungValidationOptions, f => Field<CheckBox>(f, "_chkAllowWithoutBaseData").Checked = allow);
+            Assert.Equal(allow, BehindTheGate.SystemContext(true).Data.AllowE_RechnungWithoutBaseData);
+        }
+
+        [Fact]
+        public void CaptureInstance_TextField_SavesTheFixedEntry()
+        {
+            var uci = new UCInstance(_sc, _uc);
+            InstanceTests.Start(uci);
+            int mandant = new Random().Next(10000, 99999999);
+            Assert.Equal(0, uci.SetMandant(mandant, 0, 0, -1));
+            Ok(uci.TextFieldSettings, f =>
+            {
+                Field<RadioButton[]>(typeof(DlgTextFeld), f, "_art")[3].Checked = true;
+                Field<TextBox>(typeof(DlgTextFeld), f, "txtEintrag").Text = "Eingang " + _min;
+            });
+            Assert.Equal("Eingang " + _min, Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?", mandant, "UCTEXT_EINTRAG"));
         }
     }
 }
