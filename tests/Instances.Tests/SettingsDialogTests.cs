@@ -290,5 +290,19 @@ namespace Instances.Tests
             });
             Assert.Equal("Eingang " + _min, Scalar("SELECT WERT FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?", mandant, "UCTEXT_EINTRAG"));
         }
+
+        [Fact]
+        public void WorkflowStorage_SavesTheStacksPerOutcome()
+        {
+            Ok(_ud.WorkflowAblageDlg, f =>
+            {
+                Field<RadioButton>(f, "rbStack").Checked = true;
+                foreach (ComboBox name in Field<ComboBox[]>(f, "_names").Concat(Field<ComboBox[]>(f, "_xrNames")))
+                    name.Text = "Ablage " + _min;
+            });
+            var saved = BehindTheGate.UserContext(_sc, LicenseModel.Professional).Data.WorkflowStorageOptionTypUD;
+            Assert.Equal(UAManagement.Jobs.WorkflowStorageOption.WorkflowStorageTypes.Stack, saved.WorkflowStorageType);
+            Assert.Equal("Ablage " + _min, saved.ApprovedContainerName);
+        }
     }
 }
