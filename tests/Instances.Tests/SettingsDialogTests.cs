@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -303,6 +304,18 @@ namespace Instances.Tests
             var saved = BehindTheGate.UserContext(_sc, LicenseModel.Professional).Data.WorkflowStorageOptionTypUD;
             Assert.Equal(UAManagement.Jobs.WorkflowStorageOption.WorkflowStorageTypes.Stack, saved.WorkflowStorageType);
             Assert.Equal("Ablage " + _min, saved.ApprovedContainerName);
+        }
+
+        [Fact]
+        public void DatevProExportSettings_SaveTheDocumentLink()
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999));
+            Ok(_ud.ShowDatevProExportBD_SettingsDlg, f =>
+            {
+                Field<UltraTextEditor>(f, "uteDIMP_ExpDir").Text = Path.GetTempPath();
+                Field<UltraCheckEditor>(f, "uchbDIMP_Beleg").Checked = true;
+            }, "btnApply");
+            Assert.Equal("1", MandPref("DTVBD_EXP_DIMP_BELEG"));
         }
     }
 }
