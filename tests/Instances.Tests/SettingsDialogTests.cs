@@ -34,20 +34,22 @@ namespace Instances.Tests
             InstanceTests.Start(_ud);
         }
 
-        // Runs the instance's method; once its dialog is shown, edit sets its values and OK is pressed.
+        // Runs the instance's method; once its dialog is shown, edit sets its values and OK is pressed
+        // (ok: the OK button's field; else the form's accept button, else its closing button).
         static void Ok(Action call, Action<Form> edit, string ok = null)
         {
             Exception err = null;
+            var open = Application.OpenForms.Cast<Form>().ToList();
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible);
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible && !open.Contains(x));
                 if (f == null) return;
                 timer.Stop();
                 try
                 {
                     edit(f);
-                    (ok == null ? f.AcceptButton : Field<IButtonControl>(f, ok)).PerformClick();
+                    (ok == null ? f.AcceptButton ?? f.CancelButton : Field<IButtonControl>(f, ok)).PerformClick();
                     if (f.DialogResult != DialogResult.OK)
                         throw new InvalidOperationException(f.Text + ": OK did not close the dialog");
                 }
@@ -316,6 +318,22 @@ namespace Instances.Tests
                 Field<UltraCheckEditor>(f, "uchbDIMP_Beleg").Checked = true;
             }, "btnApply");
             Assert.Equal("1", MandPref("DTVBD_EXP_DIMP_BELEG"));
+        }
+
+        [Fact]
+        public void ZUGFeRDSettings_SaveANewBookingSuggestion()
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999));
+            Ok(_ud.DlgZUGFeRDKontierungsVorschlag, f => Ok(f.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().First(b => b.Text == "Neu").PerformClick, g =>
+            {
+                Field<UltraComboEditor>(g, "cbSTEUERART").SelectedIndex = 0;
+                Field<UltraComboEditor>(g, "cbSTEUERKATEGORIE").SelectedIndex = 0;
+                Field<UltraComboEditor>(g, "cbMWST").Text = "19";
+                Field<TextBox>(g, "txtGKonto").Text = "4400";
+            }, "btnOK"));
+            var m = _ud.MandantenContext.Data;
+            var saved = Dralalio.UACommonUD.CZUGFerd.GetKontierungsInfos(m.MandantNr, m.Kanzlei, m.GlbBetriebNr, (int)_sc.Data.Fibu, _sc).Result;
+            Assert.Equal(4400, saved.Single().GKONTO);
         }
     }
 }
