@@ -335,5 +335,18 @@ namespace Instances.Tests
             var saved = Dralalio.UACommonUD.CZUGFerd.GetKontierungsInfos(m.MandantNr, m.Kanzlei, m.GlbBetriebNr, (int)_sc.Data.Fibu, _sc).Result;
             Assert.Equal(4400, saved.Single().GKONTO);
         }
+
+        [Fact]
+        public void ExternUsers_SaveANewExternalUser()
+        {
+            _ud.SetMandant(new Random().Next(10000, 99999999));
+            Ok(_ud.ExternUsersSettingsDlg, f => Ok(Field<Button>(f, "btnAdd").PerformClick, g =>
+            {
+                Field<TextBox>(g, "txtExternUsername").Text = "Prüfer " + _min;
+                Field<TextBox>(g, "txtEMail").Text = "pruefer@example.org";
+            }));
+            Assert.Equal("pruefer@example.org", Scalar("SELECT EXT_EMAIL FROM EXTERN_WORKFLOW_USER WHERE MANDNR = ? AND EXT_USERNAME = ?",
+                _ud.MandantenContext.Data.MandantNr, "Prüfer " + _min));
+        }
     }
 }
