@@ -267,5 +267,29 @@ namespace UAView.Tests
             Assert.True(new FileInfo(file).Length > 0);
             Assert.Empty(_errors);
         }
+
+        // The ribbon's "Versenden" with a hit selected, DlgExportAs confirmed (mail mode): the hit's
+        // pages exported and handed to the mail program as a .eml draft (its file-backed outbox).
+        [Fact]
+        public void HitIsSentAsMail()
+        {
+            string value = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ArchiveDocument(value);
+            SearchReport report = Search(value);
+            var grid = Get<Infragistics.Win.UltraWinGrid.UltraGrid>(report, "TrefferListe");
+            grid.Selected.Rows.Add(grid.Rows[0]);
+            BehindTheGate.SystemUser(_sc);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            Next = DialogResult.OK;
+
+            Click("Versenden");
+
+            Assert.Contains(_dialogs, d => d.StartsWith("DlgExportAs"));
+            var eml = new DirectoryInfo(Path.GetTempPath()).GetFiles("Mail_*.eml").Where(f => f.LastWriteTime >= start).Single();
+            var msg = MimeKit.MimeMessage.Load(eml.FullName);
+            Console.WriteLine(eml.FullName + ": " + string.Join(", ", msg.Attachments.Select(a => ((MimeKit.MimePart)a).FileName)));
+            Assert.NotEmpty(msg.Attachments);
+            Assert.Empty(_errors);
+        }
     }
 }

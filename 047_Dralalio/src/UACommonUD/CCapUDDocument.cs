@@ -134,7 +134,7 @@ namespace Dralalio.UACommonUD
         public CCapUDDocument(string guid, string name, IStackItem parent, UniarchModul modul, int pos)
             : base(guid, name, parent, modul, pos, modul == UniarchModul.CAPTURE ? "MANDANTEN:" + parent.MandantContext.Data.MandantNr.ToString("00000000") + ":RECHNUNGEN" : "")
         {
-            if (parent != null)
+            if (parent != null && parent.MandantContext != null)
                 _MandNr = parent.MandantContext.Data.MandantNr;
             else
                 _MandNr = -1;
