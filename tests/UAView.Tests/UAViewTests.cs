@@ -44,6 +44,7 @@ namespace UAView.Tests
         public UAViewTests()
         {
             _sc = BehindTheGate.SystemContext(desktop: true);
+            BehindTheGate.SystemUser(_sc);
             _uc = BehindTheGate.UserContext(_sc, LicenseModel.Concurrent, grants: Grants);
             CReport.LogfileFullName = _uc.Data.DEF_TMP + "\\View.trace";
             Directory.CreateDirectory(_dir);
@@ -74,6 +75,7 @@ namespace UAView.Tests
         // A modal dialog (message box, settings dialog) is noted with its texts and closed, with
         // the result Next gives it (null: cancel).
         DialogResult? Next;
+        Action<Form> Fill;
         void CloseDialogs(object sender, EventArgs e)
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
@@ -82,6 +84,8 @@ namespace UAView.Tests
                     continue;
                 _dialogs.Add(f.GetType().Name + ": " + f.Text + " | " + Texts(f));
                 Console.WriteLine("dialog " + _dialogs[_dialogs.Count - 1]);
+                if (Fill != null)
+                    Fill(f);
                 Button ok = Next == DialogResult.OK ? Buttons(f).FirstOrDefault(b => b.Text == "Save" || b.Text == "OK") : null;
                 if (ok != null)
                 {
@@ -278,7 +282,6 @@ namespace UAView.Tests
             SearchReport report = Search(value);
             var grid = Get<Infragistics.Win.UltraWinGrid.UltraGrid>(report, "TrefferListe");
             grid.Selected.Rows.Add(grid.Rows[0]);
-            BehindTheGate.SystemUser(_sc);
             DateTime start = DateTime.Now.AddSeconds(-1);
             Next = DialogResult.OK;
 
@@ -289,6 +292,37 @@ namespace UAView.Tests
             var msg = MimeKit.MimeMessage.Load(eml.FullName);
             Console.WriteLine(eml.FullName + ": " + string.Join(", ", msg.Attachments.Select(a => ((MimeKit.MimePart)a).FileName)));
             Assert.NotEmpty(msg.Attachments);
+            Assert.Empty(_errors);
+        }
+
+        // The ribbon's "Unides Austauschdatei" with a hit selected: DlgExportUD with a target folder
+        // and a profile stored as its profile dialog stores a new one; the exchange file written.
+        [Fact]
+        public void HitIsExportedAsExchangeFile()
+        {
+            string value = "U-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ArchiveDocument(value);
+            SearchReport report = Search(value);
+            var grid = Get<Infragistics.Win.UltraWinGrid.UltraGrid>(report, "TrefferListe");
+            grid.Selected.Rows.Add(grid.Rows[0]);
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                Dralalio.UACommonDlg.XMLExport_Setting_Profile.Delete(value, con);
+                Assert.Null(Dralalio.UACommonDlg.XMLExport_Setting_Profile.Create(value, new Dralalio.UACommonUD.ArcExportUDD2.ArcExportUDSettings(), con));
+            }
+            string dir = Path.Combine(_dir, "udd");
+            Directory.CreateDirectory(dir);
+            Fill = f => { if (f is Dralalio.Common.DlgExportUD) Get<TextBox>(f, "_txtDir").Text = dir; };
+            Next = DialogResult.OK;
+
+            Click("Unides Austauschdatei");
+
+            Assert.Contains(_dialogs, d => d.StartsWith("DlgExportUD"));
+            string udd = Directory.GetFiles(dir, "*.UDD3").Single();
+            Console.WriteLine(udd + " " + new FileInfo(udd).Length);
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(udd))
+                Assert.Contains(zip.Entries, e => e.Name == "Export.xml");
             Assert.Empty(_errors);
         }
     }

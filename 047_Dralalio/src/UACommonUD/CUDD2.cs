@@ -1076,6 +1076,8 @@ order by ARO;";
 
             foreach (DsXMLExportVALLERA.FILESRow enumerable in dsFilePathTOimport.FILES.Rows)
                 {
+                // The files' full names here carry the separator of the platform ('/' under Mono).
+                enumerable.DATEINAME = enumerable.DATEINAME.Replace('/', '\\');
                 int locIdx = enumerable.DATEINAME.LastIndexOf(@"\Exportfiles\",
                                                               StringComparison.CurrentCultureIgnoreCase);
                 enumerable.DATEINAME = @"." + enumerable.DATEINAME.Substring(locIdx);
