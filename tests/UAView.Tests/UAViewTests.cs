@@ -325,5 +325,27 @@ namespace UAView.Tests
                 Assert.Contains(zip.Entries, e => e.Name == "Export.xml");
             Assert.Empty(_errors);
         }
+        // The viewer's "Dokumentprint" of the open hit, its print dialog confirmed with the default
+        // printer: a CUPS printer whose device is a file (README); the page printed into that file.
+        [Fact]
+        public void HitIsPrintedToAFile()
+        {
+            string value = "P-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string uid = ArchiveDocument(value);
+            Search(value);
+            Open(uid);
+            var lpstat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lpstat", "-v " + new System.Drawing.Printing.PrinterSettings().PrinterName) { RedirectStandardOutput = true, UseShellExecute = false });
+            string file = lpstat.StandardOutput.ReadToEnd().Trim().Split(':').Last().Trim().TrimStart('/').Insert(0, "/");
+            File.Delete(file);
+            Next = DialogResult.OK;
+
+            Click("Dokumentprint");
+
+            for (int i = 0; i < 60 && !(File.Exists(file) && File.ReadAllText(file).Contains("%%EOF")); i++)
+                Thread.Sleep(500);
+            Assert.Contains(_dialogs, d => d.StartsWith("DialogForm: Print"));
+            Assert.Contains("/Image", File.ReadAllText(file));
+            Assert.Empty(_errors);
+        }
     }
 }

@@ -34,8 +34,12 @@ namespace Dralalio.UACommonUD.UADocPrinter
         /// </summary>
         protected static void DrawImage(System.Drawing.Printing.PrintPageEventArgs args, System.Drawing.Bitmap bmpOut, bool bFitToImage)
         {
+            // Mono's printer graphics report an empty visible clip: the page's bounds are the area.
+            System.Drawing.RectangleF clip = args.Graphics.VisibleClipBounds;
+            if (clip.IsEmpty)
+                clip = args.PageBounds;
             // Rotate Page if image is wider than higher and view area as well
-            if (bmpOut.Size.Width > bmpOut.Size.Height && args.Graphics.VisibleClipBounds.Width < bmpOut.Size.Width)
+            if (bmpOut.Size.Width > bmpOut.Size.Height && clip.Width < bmpOut.Size.Width)
                 bmpOut.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
 
             //Draw image
@@ -44,22 +48,22 @@ namespace Dralalio.UACommonUD.UADocPrinter
                 // One factor for both axes keeps the aspect ratio. A 2480 x 3508 image in a 782 x
                 // 1211 area gives min(0.315, 0.345) = 0.315, which draws it at 782 x 1106. An
                 // image smaller than the area is enlarged.
-                double dm = Math.Min(args.Graphics.VisibleClipBounds.Width / bmpOut.Size.Width,
-                  args.Graphics.VisibleClipBounds.Height / bmpOut.Size.Height);
+                double dm = Math.Min(clip.Width / bmpOut.Size.Width,
+                  clip.Height / bmpOut.Size.Height);
                 System.Drawing.Size newSize = new System.Drawing.Size((int)(bmpOut.Size.Width * dm),
                   (int)(bmpOut.Size.Height * dm));
                 // Bild an die kleinste Gr??der Printing Area angepast derstellen
                 args.Graphics.DrawImage(bmpOut,
-                   args.Graphics.VisibleClipBounds.X,
-                   args.Graphics.VisibleClipBounds.Y,
+                   clip.X,
+                   clip.Y,
                    newSize.Width, newSize.Height);
             }
             else
             {
                 // Drawn unscaled, so anything beyond the clip is cut off.
                 args.Graphics.DrawImage(bmpOut,
-                    args.Graphics.VisibleClipBounds.X,
-                    args.Graphics.VisibleClipBounds.Y);
+                    clip.X,
+                    clip.Y);
             }
         }
     }
