@@ -44,6 +44,7 @@ namespace UAView.Tests
         public UAViewTests()
         {
             _sc = BehindTheGate.SystemContext(desktop: true);
+            BehindTheGate.SystemUser(_sc);
             _uc = BehindTheGate.UserContext(_sc, LicenseModel.Concurrent, grants: Grants);
             CReport.LogfileFullName = _uc.Data.DEF_TMP + "\\View.trace";
             Directory.CreateDirectory(_dir);
@@ -74,6 +75,7 @@ namespace UAView.Tests
         // A modal dialog (message box, settings dialog) is noted with its texts and closed, with
         // the result Next gives it (null: cancel).
         DialogResult? Next;
+        Action<Form> Fill;
         void CloseDialogs(object sender, EventArgs e)
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
@@ -82,6 +84,8 @@ namespace UAView.Tests
                     continue;
                 _dialogs.Add(f.GetType().Name + ": " + f.Text + " | " + Texts(f));
                 Console.WriteLine("dialog " + _dialogs[_dialogs.Count - 1]);
+                if (Fill != null)
+                    Fill(f);
                 Button ok = Next == DialogResult.OK ? Buttons(f).FirstOrDefault(b => b.Text == "Save" || b.Text == "OK") : null;
                 if (ok != null)
                 {
@@ -265,6 +269,111 @@ namespace UAView.Tests
 
             Assert.True(File.Exists(file));
             Assert.True(new FileInfo(file).Length > 0);
+            Assert.Empty(_errors);
+        }
+
+        // The ribbon's "Versenden" with a hit selected, DlgExportAs confirmed (mail mode): the hit's
+        // pages exported and handed to the mail program as a .eml draft (its file-backed outbox).
+        [Fact]
+        public void HitIsSentAsMail()
+        {
+            string value = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ArchiveDocument(value);
+            SearchReport report = Search(value);
+            var grid = Get<Infragistics.Win.UltraWinGrid.UltraGrid>(report, "TrefferListe");
+            grid.Selected.Rows.Add(grid.Rows[0]);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            Next = DialogResult.OK;
+
+            Click("Versenden");
+
+            Assert.Contains(_dialogs, d => d.StartsWith("DlgExportAs"));
+            var eml = new DirectoryInfo(Path.GetTempPath()).GetFiles("Mail_*.eml").Where(f => f.LastWriteTime >= start).Single();
+            var msg = MimeKit.MimeMessage.Load(eml.FullName);
+            Console.WriteLine(eml.FullName + ": " + string.Join(", ", msg.Attachments.Select(a => ((MimeKit.MimePart)a).FileName)));
+            Assert.NotEmpty(msg.Attachments);
+            Assert.Empty(_errors);
+        }
+
+        // The ribbon's "Unides Austauschdatei" with a hit selected: DlgExportUD with a target folder
+        // and a profile stored as its profile dialog stores a new one; the exchange file written.
+        [Fact]
+        public void HitIsExportedAsExchangeFile()
+        {
+            string value = "U-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ArchiveDocument(value);
+            SearchReport report = Search(value);
+            var grid = Get<Infragistics.Win.UltraWinGrid.UltraGrid>(report, "TrefferListe");
+            grid.Selected.Rows.Add(grid.Rows[0]);
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                Dralalio.UACommonDlg.XMLExport_Setting_Profile.Delete(value, con);
+                Assert.Null(Dralalio.UACommonDlg.XMLExport_Setting_Profile.Create(value, new Dralalio.UACommonUD.ArcExportUDD2.ArcExportUDSettings(), con));
+            }
+            string dir = Path.Combine(_dir, "udd");
+            Directory.CreateDirectory(dir);
+            Fill = f => { if (f is Dralalio.Common.DlgExportUD) Get<TextBox>(f, "_txtDir").Text = dir; };
+            Next = DialogResult.OK;
+
+            Click("Unides Austauschdatei");
+
+            Assert.Contains(_dialogs, d => d.StartsWith("DlgExportUD"));
+            string udd = Directory.GetFiles(dir, "*.UDD3").Single();
+            Console.WriteLine(udd + " " + new FileInfo(udd).Length);
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(udd))
+                Assert.Contains(zip.Entries, e => e.Name == "Export.xml");
+            Assert.Empty(_errors);
+        }
+        // The viewer's "Dokumentprint" of the open hit, its print dialog confirmed with the default
+        // printer: a CUPS printer whose device is a file (README); the page printed into that file.
+        [Fact]
+        public void HitIsPrintedToAFile()
+        {
+            string value = "P-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string uid = ArchiveDocument(value);
+            Search(value);
+            Open(uid);
+            var lpstat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lpstat", "-v " + new System.Drawing.Printing.PrinterSettings().PrinterName) { RedirectStandardOutput = true, UseShellExecute = false });
+            string file = lpstat.StandardOutput.ReadToEnd().Trim().Split(':').Last().Trim().TrimStart('/').Insert(0, "/");
+            File.Delete(file);
+            Next = DialogResult.OK;
+
+            Click("Dokumentprint");
+
+            for (int i = 0; i < 60 && !(File.Exists(file) && File.ReadAllText(file).Contains("%%EOF")); i++)
+                Thread.Sleep(500);
+            Assert.Contains(_dialogs, d => d.StartsWith("DialogForm: Print"));
+            Assert.Contains("/Image", File.ReadAllText(file));
+            Assert.Empty(_errors);
+        }
+        // The viewer's annotation toolbar: "Hervorheben" pressed, a frame drawn on the page with the
+        // mouse, the ribbon's "Speichern": the page's annotation file holds the highlight.
+        [Fact]
+        public void PageIsAnnotatedAndSaved()
+        {
+            string value = "A-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string uid = ArchiveDocument(value);
+            Search(value);
+            var viewer = Open(uid);
+            var bar = Get<ToolStrip>(viewer, "AnnoToolBar");
+            ToolStripItem hilite = bar.Items.Cast<ToolStripItem>().Single(i => i.ToolTipText == "Hervorheben");
+            typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(hilite, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            var layers = viewer.AnnoManagement.Manager;
+            Control view = Get<DocumentViewer.DocumentControl>(viewer, "documentControl1").Viewer;
+            int x = layers.DocumentPosX + (int)(20 * layers.Zoom), y = layers.DocumentPosY + (int)(20 * layers.Zoom);
+            int x2 = x + (int)(150 * layers.Zoom), y2 = y + (int)(60 * layers.Zoom);
+            layers.Control_MouseDown(view, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            typeof(Dralalio.UAAnnotations.LayerManager).GetMethod("Control_MouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(layers, new object[] { view, new MouseEventArgs(MouseButtons.Left, 0, x2, y2, 0) });
+            layers.Control_MouseUp(view, new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
+            Assert.Equal(1, layers.Notes.Count);
+
+            Click("Speichern");
+
+            string ann = Path.Combine(viewer.StrAnnPath, Path.ChangeExtension(Path.GetFileName(viewer.CurrentFilename), ".ann"));
+            Assert.Contains("AnnObjectHilite", File.ReadAllText(ann));
             Assert.Empty(_errors);
         }
     }
