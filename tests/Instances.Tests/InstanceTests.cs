@@ -431,5 +431,40 @@ namespace Instances.Tests
             f.DialogResult = DialogResult.No;
             return true;
         }
+
+        // SEPA transfer (SEPATransfer) of a SEPA stack of the client (its row as Stapel.Create
+        // writes it; nothing in the tree creates one) with two documents from image files and their
+        // payment records (SYS_ZV): the folder asked in its dialog gets one pain.001 file paying both.
+        [Fact]
+        public void SepaTransfer_PaymentRecordsOfTheStack_WritesTheTransferFile()
+        {
+            string stack = Guid.NewGuid().ToString("N").ToUpper();
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+                Assert.Null(UAManagement.Capture.Stapel.Create(stack, _uc.Data.StrKuerzel, "SEPA", "", (int)UniarchModul.UD, 0, Mandant,
+                    UAManagement.Capture.Stapel.StackTypes.SEPA, Datum.Month.ToString() + Datum.Year, 0, 0, "", "", 0, con).Error);
+            _ud.StapelManager.ReloadStack(stack);
+            _ud.StapelManager.ActiveStackUid = stack;
+            List<CCapUDDocument> docs = AddTwoDocuments();
+            for (int i = 0; i < 2; i++)
+                Scalar("INSERT INTO SYS_ZV (ID, MANDNR, HEFT_ID, ZAHLBAR_AM, ZAHLER_IBAN, ZAHLER_BIC, BELEGNR1, ZAHLUNGSBETRAG, TEXT, ZAHLER_KONTOINHABER, EMPFAENGER_NAME, EMPFAENGER_BIC, EMPFAENGER_IBAN) " +
+                    "VALUES (?, ?, ?, ?, 'DE02120300000000202051', 'GENODEF1XYZ', ?, ?, 'Rechnung', 'Muster GmbH', 'Lieferant', 'COBADEFFXXX', 'DE89370400440532013000')",
+                    Guid.NewGuid().ToString("N"), Mandant, docs[i].Guid, DateTime.Today.AddDays(5), "RE-100" + i, 100m + i);
+            string outDir = Path.Combine(_dir, "sepa");
+            Directory.CreateDirectory(outDir);
+            bool res = Answer(() => _ud.SEPATransfer(), f =>
+            {
+                var fbd = f.GetType().GetField("owner", Any)?.GetValue(f) as FolderBrowserDialog;
+                if (fbd == null)
+                    return Close(f);
+                fbd.SelectedPath = outDir;
+                f.DialogResult = DialogResult.OK;
+                return true;
+            });
+            Assert.True(res);
+            string xml = File.ReadAllText(Directory.GetFiles(outDir, "SEPA_*.xml").Single());
+            Assert.Contains("<NbOfTxs>2</NbOfTxs>", xml);
+            Assert.Contains("<CtrlSum>201.00</CtrlSum>", xml);
+            Assert.All(docs, d => Assert.Equal(SEPA_State.EXPORTED, d.SepaStatus));
+        }
     }
 }
