@@ -54,17 +54,27 @@ namespace Screens.Tests
             string job = js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.Idle);
             CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
             CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.VIEWER);
-
-            WorkflowMonitor.WorkflowMonitor form = null;
-            Assert.Empty(Screen.Do(() => { form = new WorkflowMonitor.WorkflowMonitor(sc, uc); form.Show(); }));
-            using (form)
+            // the monitor's setting which running workflows it shows (shipped: those to pick up)
+            // includes those the user sent
+            UAManagement.WorlflowMonitorViewTypes views = sc.Data.WorkflowMonitorRunningViewType;
+            sc.Data.WorkflowMonitorRunningViewType = views | UAManagement.WorlflowMonitorViewTypes.Sended;
+            try
             {
-                Screen.Shot(form, "WorkflowMonitor");
-                var view = Screen.Field<WorkflowMonitorCtrl.CtrlFullWorkflowMonitorView>(form, "ctrlWorkflowMonitor1");
-                UltraGrid workflows = Screen.Field<UltraGrid>(Screen.Field<WorkflowMonitorCtrl.CtrlWorkflowMonitor>(view, "_monitor"), "gridWorkflows");
-                Assert.Contains(workflows.Rows, r => (string)r.ListObject.GetType().GetProperty("Workflowname").GetValue(r.ListObject) == workflow);
-                Assert.Contains(Screen.Field<UltraGrid>(form, "gridJobOverview").Rows, r => r.Cells["InstanceID"].Text == job);
-                form.Close();
+                WorkflowMonitor.WorkflowMonitor form = null;
+                Assert.Empty(Screen.Do(() => { form = new WorkflowMonitor.WorkflowMonitor(sc, uc); form.Show(); }));
+                using (form)
+                {
+                    Screen.Shot(form, "WorkflowMonitor");
+                    var view = Screen.Field<WorkflowMonitorCtrl.CtrlFullWorkflowMonitorView>(form, "ctrlWorkflowMonitor1");
+                    UltraGrid workflows = Screen.Field<UltraGrid>(Screen.Field<WorkflowMonitorCtrl.CtrlWorkflowMonitor>(view, "_monitor"), "gridWorkflows");
+                    Assert.Contains(workflows.Rows, r => (string)r.ListObject.GetType().GetProperty("Workflowname").GetValue(r.ListObject) == workflow);
+                    Assert.Contains(Screen.Field<UltraGrid>(form, "gridJobOverview").Rows, r => r.Cells["InstanceID"].Text == job);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                sc.Data.WorkflowMonitorRunningViewType = views;
             }
         }
     }
