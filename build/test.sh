@@ -6,6 +6,7 @@ export MONO_IOMAP=all
 make -s -C native || exit 1
 dotnet build All.sln -nologo -v:q -clp:NoSummary || exit 1
 db/create.sh >/dev/null && config/install.sh >/dev/null || exit 1
+source tests/UAView.Tests/printer.sh  # the file-backed default printer of the print test
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 pass=0; fail=0
 for dll in tests/*/bin/Debug/*.Tests.dll; do
