@@ -60,7 +60,10 @@ namespace UADocManagerCtrl
         /// settings) and shows the current stack.</summary>
         protected override void Start()
         {
-            _TreeCtrl.SetContext(Modul, Context.SystemContext, Context.UserContext, Context.MandantContext);
+            // the tree knows the capture (UC) and the invoice stacks (UD; UDInstance registers it as UM_DOCAKT)
+            _TreeCtrl.SetContext(Modul == UniarchModul.UC ? UniarchModul.UC : UniarchModul.UD, Context.SystemContext, Context.UserContext, Context.MandantContext);
+            // the tree's loading reads its stack's type
+            _Tree.Stapel = StapelManager?.GetCurrentStack();
             Controls.Add(_TreeCtrl);
             UpdateCurrentStapel();
         }
