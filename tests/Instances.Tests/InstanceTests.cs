@@ -43,7 +43,7 @@ namespace Instances.Tests
             // a licence model the archive (047 Archive) allows: the names of the instance's model
             // (LM_DocsOfWork) and of the archive's are not joined, so with the instance's own the
             // archiving ends at "Nicht erfolgreich registriert"
-            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional);
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional, grants: LicenseModel.TormelinPortal);
             _ud = new UDInstance(_sc, _uc);
             _form = new Form { Size = new Size(1200, 800) };
             _ud.UAAnnDocViewer = new UAAnnDocViewer { Dock = DockStyle.Fill };
@@ -465,6 +465,25 @@ namespace Instances.Tests
             Assert.Contains("<NbOfTxs>2</NbOfTxs>", xml);
             Assert.Contains("<CtrlSum>201.00</CtrlSum>", xml);
             Assert.All(docs, d => Assert.Equal(SEPA_State.EXPORTED, d.SepaStatus));
+        }
+
+        // Job start (JobStarten) of a document of the stack through the thumbnail tree (037, its
+        // model granted by the licence) up to the job server's answer (JobServerFixture): the
+        // per-client job-server licence check (CanMandantSendJobs) refuses.
+        [Fact]
+        public void JobStart_ADocumentOfTheStack_JobServerRefusesWithoutClientLicence()
+        {
+            using (new Services.Tests.JobServerFixture())
+            {
+                var tree = new UADocManagerCtrl.UADocManager { Dock = DockStyle.Left };
+                _form.Controls.Add(tree);
+                Answer(() => _ud.UADocManager = tree, Close);
+                List<CCapUDDocument> docs = AddTwoDocuments();
+                _ud.StapelManager.ActiveDocumentUid = docs[0].Guid;
+                string seen = "";
+                Answer(() => { _ud.JobStarten(); return 0; }, f => { seen += f.Text + ": " + f.GetType().GetField("msgbox_text", Any)?.GetValue(f); return Close(f); });
+                Assert.Equal("Job starten: Für diesen Mandanten ist keine JobServer Lizenz zugeordnet.", seen);
+            }
         }
     }
 }
