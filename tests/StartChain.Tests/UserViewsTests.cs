@@ -8,7 +8,7 @@ namespace StartChain.Tests
 {
     // Behind the licence gate the sign-in creates the user's folder views (<user>_ORDNER and
     // V_<user>_ORDNER_EXT over ORDNER, REGALE, ARCHIVE and V_BENUTZERRECHTE); every later sign-in
-    // finds them there.
+    // finds them there. (Other tests add client folders; the shipped archive's folders are checked.)
     public class UserViewsTests
     {
         [Fact]
@@ -23,7 +23,7 @@ namespace StartChain.Tests
             using (var con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
             {
                 con.Open();
-                var cmd = new OdbcCommand("select ARO, AROEXT from SU_ORDNER order by ARO", con);
+                var cmd = new OdbcCommand("select ARO, AROEXT from SU_ORDNER where ARO like 'ARCHIV:%' order by ARO", con);
                 using (OdbcDataReader r = cmd.ExecuteReader())
                 {
                     Assert.True(r.Read());
@@ -31,7 +31,7 @@ namespace StartChain.Tests
                     Assert.Equal("Archiv:Belege:Rechnungen", r.GetString(1));
                     Assert.False(r.Read());
                 }
-                Assert.Equal("1", new OdbcCommand("select count(*) from V_SU_ORDNER_EXT", con).ExecuteScalar().ToString());
+                Assert.Equal("1", new OdbcCommand("select count(*) from V_SU_ORDNER_EXT where ARO like 'ARCHIV:%'", con).ExecuteScalar().ToString());
             }
         }
     }
