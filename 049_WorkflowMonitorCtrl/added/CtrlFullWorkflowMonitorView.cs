@@ -52,10 +52,16 @@ namespace WorkflowMonitorCtrl
         /// <summary>Repeats the last search, so the monitor shows the current state.</summary>
         public override void Refresh()
         {
-            if (_usrContext != null && _lastSearchText != null)
-                Search(_lastSearchText, _lastSearchType);
+            // WinForms also calls Refresh when a message box of the search closes (Enabled changes): no second search then
+            if (_usrContext != null && _lastSearchText != null && !_searching)
+            {
+                _searching = true;
+                try { Search(_lastSearchText, _lastSearchType); }
+                finally { _searching = false; }
+            }
             base.Refresh();
         }
+        private bool _searching;
 
         private void Search(string sText, FullTextSearchSearchTypes type)
         {

@@ -380,6 +380,10 @@ namespace Instances.Tests
                 Answer(() => _ud.UADocManager = tree, Close);
                 List<CCapUDDocument> docs = AddTwoDocuments();
                 _ud.StapelManager.ActiveDocumentUid = docs[0].Guid;
+                // the tree lets the job through when the server gives no answer: wait for its first one
+                var srv = UAWCF.GetServerInfo(_sc.Data.DBContext.ConnStrUD, UAManagement.Server.WCFServerType.WCFJobServer, _sc.Data.DBContext.DbType);
+                for (int i = 0; i < 20 && new UAWCF(srv).CanMandantSendJobs(0, 0)?.Error != null; i++)
+                    System.Threading.Thread.Sleep(500);
                 string seen = "";
                 Answer(() => { _ud.JobStarten(); return 0; }, f => { seen += f.Text + ": " + f.GetType().GetField("msgbox_text", Any)?.GetValue(f); return Close(f); });
                 Assert.Equal("Job starten: Für diesen Mandanten ist keine JobServer Lizenz zugeordnet.", seen);

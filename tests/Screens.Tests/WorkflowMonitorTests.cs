@@ -61,7 +61,8 @@ namespace Screens.Tests
             try
             {
                 WorkflowMonitor.WorkflowMonitor form = null;
-                Assert.Empty(Screen.Do(() => { form = new WorkflowMonitor.WorkflowMonitor(sc, uc); form.Show(); }));
+                // the test's document has no pages: selecting its workflow may say so, nothing else is shown
+                Assert.All(Screen.Do(() => { form = new WorkflowMonitor.WorkflowMonitor(sc, uc); form.Show(); }), m => Assert.StartsWith("Heftung", m));
                 using (form)
                 {
                     Screen.Shot(form, "WorkflowMonitor");
