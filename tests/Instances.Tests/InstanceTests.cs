@@ -253,6 +253,36 @@ namespace Instances.Tests
             }
         }
 
+        // CSV export of the booked stack (ExportCSV): the client's Fibu settings (the connector's
+        // SettingsProvider, saved as the Fibu settings dialog saves them) name the user's stored
+        // bookings export profile; its dialog writes the file entered there.
+        [Fact]
+        public void CsvExport_TheBookedStack_WritesItsBookings()
+        {
+            List<CCapUDDocument> docs = BookBoth();
+            var fibu = (Dralalio.UACommonUD.FibuSettingsCtrl.CSVProfileSettingsViewBuilder)_ud.ExternFibu.SettingsProvider;
+            fibu.ProfileExp.ProfileBW.Ask = false;
+            fibu.ProfileExp.ProfileBW.StdProfileName = "Buchungen";
+            fibu.SaveToDB();
+            Assert.Contains("<StdProfileName>Buchungen</StdProfileName>", (string)Scalar("SELECT XML_SETTINGS FROM SYS_MAND_PREF WHERE MANDANT = ? AND SCHLUESSEL = ?", Mandant, fibu.CompoundName));
+            var profile = new Dralalio.UACommonUD.CSVConnector.Exporter.CSVExpBWSettings(_sc.Data, _uc.Data, _ud.MandantenContext.Data, "Buchungen") { SeparateChar = ";" };
+            foreach (string col in "BELEGFELD1 BRUTTO KONTO GKONTO".Split(' '))
+                profile.ColumnSettings.Add(new Dralalio.UACommonUD.CSVConnector.ColumnSetting { SystemColumnName = col, CSVColumnName = col });
+            Assert.True(profile.SaveAsProfile(_uc.Data.StrKuerzel, Mandant, 0));
+            string csv = Path.Combine(_dir, "buchungen.csv");
+            Answer(() => { _ud.ExportCSV(); return 0; }, f =>
+            {
+                if (!(f is Dralalio.UACommonUD.CSVConnector.CDlgCSVExport))
+                    return Close(f);
+                All<TextBox>(f).First().Text = csv;
+                Button export = All<Button>(f).First(b => b.Text == "Exportieren");
+                f.BeginInvoke((System.Action)export.PerformClick);
+                return true;
+            });
+            Assert.Equal(new[] { "BELEGFELD1;BRUTTO;KONTO;GKONTO", "\"RE-1001\";\"119,00\";\"70001\";\"4930\"", "\"RE-1002\";\"238,00\";\"70001\";\"4930\"" }, File.ReadAllLines(csv));
+            Assert.All(docs, d => Assert.True(d.ExportStatus.HasFlag(ExportingState.FIBU_EXPORTED)));
+        }
+
         // Personal-account CSV import (ImportPerskontenCSV: the import dialog with a file of two
         // creditors, in the columns of the standard profile).
         [Fact]

@@ -158,6 +158,9 @@ namespace Dralalio.UACommonUD.FibuSettingsCtrl
         public CDatevSettingsViewBuilder(CSystemContextData systemContext, CUserContextData userContext, CMandantContext mandantenContext)
             : base(systemContext, userContext, mandantenContext != null ? mandantenContext.Data : null)
         {
+            // stored for the client chosen now: a client switch builds a new data object of it
+            if (mandantenContext != null)
+                mandantenContext.MandantChanged += (s, e) => _MandantenContext = mandantenContext.Data;
         }
 
         [Category("DATEV"), DisplayName("Pfad krexport"), Description("Pfad des DATEV-Programms für den Export der Konten (krexport.exe).")]
