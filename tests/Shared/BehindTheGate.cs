@@ -20,8 +20,13 @@ namespace Tests.Shared
 
         // The system context as the programs build it: the desktop programs with the dialog
         // resources (new CSystemContext()), the services and web parts without them.
+        // The windows of a desktop test keep the test's synchronization context: under Mono, the
+        // HTTP transport of WCF posts its completions there, and with WinForms' context a server
+        // call made on the window's thread waits for a completion queued behind itself (timeout).
         public static CSystemContext SystemContext(bool desktop = false)
         {
+            if (desktop)
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
             return desktop ? new CSystemContext() : new CSystemContext(false);
         }
 
