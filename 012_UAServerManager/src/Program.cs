@@ -16,6 +16,10 @@ namespace UAServerManager
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Under Mono, WCF's HTTP transport posts its completions to the thread's synchronization
+            // context: with WinForms' context, a server call made on the window's thread waits for its timeout.
+            if (Type.GetType("Mono.Runtime") != null)
+                WindowsFormsSynchronizationContext.AutoInstall = false;
             CSystemContext SystemContext = null;
             CUserContext UserContext;
 

@@ -27,6 +27,10 @@ namespace UAView
             // otherwise it throws.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Under Mono, WCF's HTTP transport posts its completions to the thread's synchronization
+            // context: with WinForms' context, a server call made on the window's thread waits for its timeout.
+            if (Type.GetType("Mono.Runtime") != null)
+                WindowsFormsSynchronizationContext.AutoInstall = false;
             
             // kulturspezifisches Format-Provider Objekt laden, und als StdCulture deklarieren
             // damit stimmen alle Formatierungen (Double / Datum / ...)
