@@ -298,15 +298,15 @@ namespace UAServiceLib
                 switch (ablageTyp)
                 {
                     case AblageTyp.Unides:
-                        daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)DBJobStoreBase.CWorkflow.WorkflowModul.MANDANT,
+                        daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)WCFServerType.WCFJobServer,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     case AblageTyp.Rechnungseingangsbuch:
-                        daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)DBJobStoreBase.CWorkflow.WorkflowModul.MANDANT,
+                        daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)WCFServerType.WCFJobServer,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     case AblageTyp.Unicapture:
-                        daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS, (int)DBJobStoreBase.CWorkflow.WorkflowModul.BUCHHALTUNG,
+                        daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS, (int)WCFServerType.WCFJobServer,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     default:

@@ -95,6 +95,8 @@ namespace GarlaTix.Tests
             Assert.Equal(4, (int)info["ExecutionState"]);
             Assert.Equal("Genehmigt", (string)info["Endablage"]["Status"]);
             Assert.StartsWith("Freigabe " + run.Approver + " gestartet", (string)info["History"].Single()["TEXT"]);
+            JToken done = _api.Get(_su, "api/wf/workflows/getcompletedworkflowsbyuser?nUniarchModul=" + (int)common_cs.UniarchModul.Unicapture).Json;
+            Assert.Contains(done["ResultObjectCollection"], j => (string)j["ID"] == run.WfId && (int)j["Status"] == 4);
         }
 
         JToken Tasks(string token)

@@ -191,7 +191,9 @@ namespace common_cs
         UniDocs = 247,
         UniDocu = 248,
         UNIFI = 249,
-        UNIFLOW = 250,
+        // the workflow server: the approval service reads it as the SERVERTYP of its job rows
+        // (WCFServerType.WCFApproveServer, the 4 the workflow manager hands the job list)
+        UNIFLOW = 4,
         unime = 251,
         unimeplus = 252,
         // the invoice-processing module: the documents (CCapUDDocument) ask for it under this name,

@@ -128,10 +128,11 @@ namespace UAServiceDS.DsJobsTableAdapters
         public SYS_DMS_JOBSTableAdapter() : base("SYS_DMS_JOBS") { }
 
         // The job list of a user with his deputies, the query of UAWebCommon JobAccess: jobs of
-        // the module addressed to the user (1), to a group of his (2), to a user he deputises
-        // for (3) or to a group that deputises (4) within the deputy period, or to a group whose
-        // member he deputises for (5). The FIBU-bound forms keep to the mandants the user may
-        // see (MANDANTENRECHTE).
+        // the method's module (WFMODUL as the filing steps write the storage type: UD 0, UC 1,
+        // REB 2) and of the server type the caller gives (SERVERTYP) addressed to the user (1),
+        // to a group of his (2), to a user he deputises for (3) or to a group that deputises (4)
+        // within the deputy period, or to a group whose member he deputises for (5). The
+        // FIBU-bound forms keep to the mandants the user may see (MANDANTENRECHTE).
         private const string Joins =
             " LEFT JOIN SYS_BENUTZER_STELLVERTRETER SB ON SB.KUERZEL = J.AN" +
             " LEFT JOIN GRPBEN SG ON SG.GRPNAME = SB.NAME" +
@@ -140,28 +141,28 @@ namespace UAServiceDS.DsJobsTableAdapters
             " LEFT JOIN GRPBEN GDSG ON GDSG.GRPNAME = GDS.NAME";
 
         private const string Addressed =
-            " J.WFMODUL = ? AND (J.AN = ? OR GD.BENKUERZEL = ?" +
+            " AND J.SERVERTYP = ? AND (J.AN = ? OR GD.BENKUERZEL = ?" +
             " OR ((SB.NAME = ? OR SG.BENKUERZEL = ?) AND SB.BEGINDATE <= ? AND SB.ENDDATE >= ?)" +
             " OR ((GDS.NAME = ? OR GDSG.BENKUERZEL = ?) AND GDS.BEGINDATE <= ? AND GDS.ENDDATE >= ?))";
 
         private const string WithRights =
             "SELECT DISTINCT J.* FROM SYS_DMS_JOBS J" +
             " INNER JOIN MANDANTENRECHTE MR ON J.MANDNR = MR.MANDANT AND J.KANZLEI = MR.KANZLEI AND MR.FIBU = ? AND MR.KUERZEL = ?" +
-            Joins + " WHERE MR.KUERZEL = ? AND" + Addressed;
+            Joins + " WHERE MR.KUERZEL = ? AND J.WFMODUL = ";
 
         public virtual int FillByStellvertreterResultModulUD(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int fibu, string kuerzelRights, string kuerzel, int modul, string an, string grpBenKuerzel, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
         {
-            return FillSql(dataTable, WithRights, fibu, kuerzelRights, kuerzel, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
+            return FillSql(dataTable, WithRights + "0" + Addressed, fibu, kuerzelRights, kuerzel, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
         }
 
         public virtual int FillByStellvertreterModulREB(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int fibu, string kuerzelRights, string kuerzel, int modul, string an, string grpBenKuerzel, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
         {
-            return FillSql(dataTable, WithRights, fibu, kuerzelRights, kuerzel, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
+            return FillSql(dataTable, WithRights + "2" + Addressed, fibu, kuerzelRights, kuerzel, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
         }
 
         public virtual int FillByStellvertreterModulUC(UAServiceDS.DsJobs.SYS_DMS_JOBSDataTable dataTable, int modul, string an, string grpBenKuerzel, string name1, string benKuerzel1, System.DateTime begin1, System.DateTime end1, string name2, string benKuerzel2, System.DateTime begin2, System.DateTime end2)
         {
-            return FillSql(dataTable, "SELECT DISTINCT J.* FROM SYS_DMS_JOBS J" + Joins + " WHERE" + Addressed, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
+            return FillSql(dataTable, "SELECT DISTINCT J.* FROM SYS_DMS_JOBS J" + Joins + " WHERE J.WFMODUL = 1" + Addressed, modul, an, grpBenKuerzel, name1, benKuerzel1, begin1, end1, name2, benKuerzel2, begin2, end2);
         }
     }
 }
