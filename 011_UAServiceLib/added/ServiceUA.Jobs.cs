@@ -283,9 +283,9 @@ namespace UAServiceLib
         }
 
         /// <summary>
-        /// This server's jobs of the module the storage type belongs to (UD and the invoice book:
-        /// Rechnungswesen, UC: Allgemein; stored as the job store writes them, one less than
-        /// WF_MODUL) addressed to the user, his groups or those he deputises for; null for other
+        /// This server's jobs of the module the storage type belongs to (the job-list query's
+        /// WFMODUL: UD 0 and UC 1, as the job store writes Rechnungswesen and Allgemein; the invoice
+        /// book 2) addressed to the user, his groups or those he deputises for; null for other
         /// storage types.
         /// </summary>
         private DataTable ReadJobsWithDeputies(AblageTyp ablageTyp, string sKuerzel, FIBU fibu)
