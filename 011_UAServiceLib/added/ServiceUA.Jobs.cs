@@ -283,9 +283,9 @@ namespace UAServiceLib
         }
 
         /// <summary>
-        /// This server's jobs of the module the storage type belongs to (UD and the invoice book:
-        /// Rechnungswesen, UC: Allgemein; stored as the job store writes them, one less than
-        /// WF_MODUL) addressed to the user, his groups or those he deputises for; null for other
+        /// This server's jobs of the module the storage type belongs to (the job-list query's
+        /// WFMODUL: UD 0 and UC 1, as the job store writes Rechnungswesen and Allgemein; the invoice
+        /// book 2) addressed to the user, his groups or those he deputises for; null for other
         /// storage types.
         /// </summary>
         private DataTable ReadJobsWithDeputies(AblageTyp ablageTyp, string sKuerzel, FIBU fibu)
@@ -298,15 +298,15 @@ namespace UAServiceLib
                 switch (ablageTyp)
                 {
                     case AblageTyp.Unides:
-                        daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)DBJobStoreBase.CWorkflow.WorkflowModul.MANDANT,
+                        daTmp.FillByStellvertreterResultModulUD(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)WCFServerType.WCFJobServer,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     case AblageTyp.Rechnungseingangsbuch:
-                        daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)DBJobStoreBase.CWorkflow.WorkflowModul.MANDANT,
+                        daTmp.FillByStellvertreterModulREB(dsTmp.SYS_DMS_JOBS, (int)fibu, sKuerzel, sKuerzel, (int)WCFServerType.WCFJobServer,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     case AblageTyp.Unicapture:
-                        daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS, (int)DBJobStoreBase.CWorkflow.WorkflowModul.BUCHHALTUNG,
+                        daTmp.FillByStellvertreterModulUC(dsTmp.SYS_DMS_JOBS, (int)WCFServerType.WCFJobServer,
                             sKuerzel, sKuerzel, sKuerzel, sKuerzel, now, now, sKuerzel, sKuerzel, now, now);
                         break;
                     default:
