@@ -1,7 +1,8 @@
 // Own code missing from the source: the highlight (marker) layer. Written from its callers in
 // this assembly (AnnotationHighlight, LayerManager, UAAnnoManagement) and in 035 (RuleDesigner),
-// 041 (UAAnnoJSONConverter, WebDocAccess) and 047 (UACommonUD's OCR selection): a translucent
-// area in HighlightColor over the document, and GetImageFromRect, with which LayerManager captures
+// 041 (UAAnnoJSONConverter, WebDocAccess) and 047 (UACommonUD's OCR selection): a text layer (041
+// keeps the web highlight's text, font and text colour in it) drawn as a translucent area in
+// HighlightColor over the document, and GetImageFromRect, with which LayerManager captures
 // what is drawn so far under a paint (through GDI on Windows; elsewhere it throws and the manager
 // goes on without the capture).
 using System;
@@ -10,19 +11,19 @@ using System.Runtime.InteropServices;
 
 namespace Dralalio.UAAnnotations
 {
-    public class HighlightLayer : AutorLayer
+    public class HighlightLayer : TextLayer
     {
         /// <summary>Opacity of the marker colour, so the document stays readable under it.</summary>
         private const int MarkerAlpha = 96;
 
         private Color _HighlightColor = Color.Yellow;
 
-        public HighlightLayer()
+        public HighlightLayer() : base("")
         {
             InitHighlight();
         }
 
-        public HighlightLayer(LayerManager manager, Rectangle bounds) : base(manager, bounds)
+        public HighlightLayer(LayerManager manager, Rectangle bounds) : base(manager, bounds, "")
         {
             InitHighlight();
         }

@@ -1236,8 +1236,9 @@ namespace Dralalio.UAAnnotations
 					}
 				}
 					// This must use the same Encoding.Default as the writer settings, or non-ASCII
-					// text would change between writing and hashing.
-					strAnnotationxmlString = System.Text.Encoding.Default.GetString(ms.ToArray());
+					// text would change between writing and hashing. The reader leaves out the
+					// writer's byte order mark (Mono's default UTF-8 writes one; WriteXML adds its own).
+					strAnnotationxmlString = new StreamReader(new MemoryStream(ms.ToArray()), System.Text.Encoding.Default).ReadToEnd();
 			}
 
 			return strAnnotationxmlString;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using Newtonsoft.Json.Linq;
+using UAManagement.Interfaces;
 using UAWebCommon.Helpers;
 using Xunit;
 
@@ -276,6 +277,23 @@ namespace GarlaTix.Tests
             Assert.Equal(new[] { doc.PageId }, _api.Post(_su, "api/cap/stack/startocr?sStackID=" + doc.StackId, new[] { doc.PageId }).Json["ResultObjectCollection"].Select(p => (string)p));
 
             Assert.Equal("Rechnung 4711", (string)_api.Post(_su, "api/cap/CapDocViewer/ExtractOCRTextFromPage", zone).Json["Text"]);
+        }
+
+        // The web viewer's highlight (its type name HIGHLIGHT, made for "highlite") saved on a page as
+        // the client sends it is read back as the annotation library's highlight (Hilite, written as
+        // AnnObjectHilite): the page's read loads the stored annotation file with the library's loader.
+        [Fact]
+        public void PageAnnotationSavedIsReadBackAsTheLibrarysHighlight()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(400, 600));
+            Func<string, ANNENUM> type = json => (ANNENUM)Enum.Parse(typeof(ANNENUM), System.Text.RegularExpressions.Regex.Match(json, "TYPE:(\\w+)").Groups[1].Value);
+            Assert.Equal(ANNENUM.Hilite, type((string)_api.Get(_su, "api/cap/CapDocViewer/GetNewAnnotationByPageUid?pageUID=" + doc.PageId + "&annoType=highlite&posX=20&posY=30&width=150&height=60").Json));
+            string highlight = "[\"Layer\",{\"name\":\"ANNO_ITEMS_GROUP\",\"children\":[[\"Layer\",{\"name\":\"TYPE:HIGHLIGHT\",\"children\":[[\"Path\",{\"name\":\"BASE_BOX\",\"segments\":[[20,90],[20,30],[170,30],[170,90]],\"closed\":true,\"fillColor\":[1,1,0]}],[\"PointText\",{\"name\":\"HIDDEN_TEXT\",\"content\":\"\"}]]}]]}]";
+
+            Assert.Equal(HttpStatusCode.OK, _api.Put(_su, "api/cap/CapDocViewer/SaveNewAnnotationByPageUid", new { pageUid = doc.PageId, jsonAnnotations = highlight }).Status);
+
+            string read = (string)_api.Get(_su, "api/cap/CapDocViewer/GetPageByPageUid?pageUid=" + doc.PageId).Json["ANNOTATION"]["DATA"];
+            Assert.Equal(ANNENUM.Hilite, type(Encoding.UTF8.GetString(Convert.FromBase64String(read.Substring(read.IndexOf(',') + 1)))));
         }
     }
 }

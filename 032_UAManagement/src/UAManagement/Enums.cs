@@ -396,7 +396,7 @@ namespace UAManagement
         THUMB_VIEW = 7,
         ORIGIN = 8,
         // Added for callers that use these names.
-        NOTES = 10,
+        NOTES = ANNO,
         RDATAIDX = 14,
         DOC_PROTOCOL = 15,
         DOC_FILE_DEBUG = 16,

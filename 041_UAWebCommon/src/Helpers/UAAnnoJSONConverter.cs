@@ -614,7 +614,7 @@ namespace UAWebCommon.Helpers
         public static ClientLayer[] ConvertToClientLayers(string sJson)
         {
             System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-            dynamic json = serializer.Deserialize<dynamic>(sJson);
+            dynamic json = serializer.DeserializeObject(sJson);
 
             var result = new List<ClientLayer>();
             if (json[0] == "Layer")
