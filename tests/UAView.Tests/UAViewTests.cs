@@ -296,7 +296,8 @@ namespace UAView.Tests
         }
 
         // The ribbon's "Unides Austauschdatei" with a hit selected: DlgExportUD with a target folder
-        // and a profile stored as its profile dialog stores a new one; the exchange file written.
+        // and a profile stored as its profile dialog stores a new one; the exchange file written with
+        // the hit's index, its report counting the hit as exported.
         [Fact]
         public void HitIsExportedAsExchangeFile()
         {
@@ -322,7 +323,9 @@ namespace UAView.Tests
             string udd = Directory.GetFiles(dir, "*.UDD3").Single();
             Console.WriteLine(udd + " " + new FileInfo(udd).Length);
             using (var zip = System.IO.Compression.ZipFile.OpenRead(udd))
-                Assert.Contains(zip.Entries, e => e.Name == "Export.xml");
+            using (var xml = new StreamReader(zip.Entries.Single(e => e.Name == "Export.xml").Open()))
+                Assert.Contains("<WERT>" + value + "</WERT>", xml.ReadToEnd());
+            Assert.Contains(_dialogs, d => d.StartsWith("DlgExportReport") && d.Contains("Es wurden 1 von 1 Heftungen exportiert."));
             Assert.Empty(_errors);
         }
         // The viewer's "Dokumentprint" of the open hit, its print dialog confirmed with the default

@@ -891,7 +891,7 @@ namespace Dralalio.UACommonUD
 
         public CCapUDDocument GetAsCCapUDDocument(UDDocument udDoc, string sName)
         {
-            return GetAsCCapUDDocument(udDoc, sName, false);
+            return GetAsCCapUDDocument(udDoc, sName, true);
         }
 
         /// <summary>
@@ -984,8 +984,11 @@ namespace Dralalio.UACommonUD
                 UDDocIndex idx = udDoc.GetDocIndex();
                 if (idx != null)
                 {
+                    // Stored under the new document; the given document keeps its UID (callers read it after).
+                    string sUid = idx.DocUID;
                     idx.DocUID = doc.Guid;
                     idx.SaveToDB(_SystemContext);
+                    idx.DocUID = sUid;
                 }
             }
             doc.SaveToDB();

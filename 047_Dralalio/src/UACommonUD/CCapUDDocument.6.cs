@@ -87,7 +87,7 @@ namespace Dralalio.UACommonUD
             return "[" + Guid + "] " + Name + ": " + sResult;
         }
 
-        private void SetNewArchivIDIdx(string strArchivID)
+        internal void SetNewArchivIDIdx(string strArchivID)
         {
             using (OdbcConnection con = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
             {

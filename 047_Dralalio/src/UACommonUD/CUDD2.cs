@@ -699,6 +699,7 @@ order by ARO;";
                                             {
                                             cDocument.SignalLightState = ThumbSLightState.GREEN;
                                             cDocument.SetNewArchivID(udDoc.GetDocIndex().DocUID);
+                                            cDocument.SetNewArchivIDIdx(udDoc.GetDocIndex().DocUID);
                                             cDocument.SaveToDB();
 
                                             packageFolder.AddDocument(cDocument , -1);
