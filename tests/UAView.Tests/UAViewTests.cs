@@ -33,13 +33,13 @@ namespace UAView.Tests
         };
         const string Aro = "ARCHIV:BELEGE:RECHNUNGEN";
 
-        readonly CSystemContext _sc;
-        readonly CUserContext _uc;
+        internal readonly CSystemContext _sc;
+        internal readonly CUserContext _uc;
         readonly string _dir = Path.Combine(Path.GetTempPath(), "uaview-tests-" + Guid.NewGuid().ToString("N"));
-        readonly List<Exception> _errors = new List<Exception>();
+        internal readonly List<Exception> _errors = new List<Exception>();
         readonly List<string> _dialogs = new List<string>();
         readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 300 };
-        readonly MainView _mv;
+        internal readonly MainView _mv;
 
         public UAViewTests()
         {
@@ -117,23 +117,28 @@ namespace UAView.Tests
             return t;
         }
 
-        static void Pump()
+        internal static void Pump()
         {
             for (int i = 0; i < 20; i++)
                 Application.DoEvents();
         }
 
-        static T Get<T>(object o, string name)
+        internal static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
 
-        // A ribbon tool clicked: the toolbars manager raises its ToolClick for the tool.
-        void Click(string key)
+        // A ribbon tool clicked: a state tool is switched on, for a button the toolbars manager
+        // raises its ToolClick.
+        internal void Click(string key)
         {
             var tbm = Get<UltraToolbarsManager>(_mv, "ultraToolbarsManager1");
-            typeof(UltraToolbarsManager).GetMethod("RaiseToolClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(tbm, new object[] { tbm.Tools[key], null });
+            var state = tbm.Tools[key] as StateButtonTool;
+            if (state != null)
+                state.Checked = true;
+            else
+                typeof(UltraToolbarsManager).GetMethod("RaiseToolClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tbm, new object[] { tbm.Tools[key], null });
             Pump();
         }
 
