@@ -279,21 +279,29 @@ namespace GarlaTix.Tests
             Assert.Equal("Rechnung 4711", (string)_api.Post(_su, "api/cap/CapDocViewer/ExtractOCRTextFromPage", zone).Json["Text"]);
         }
 
-        // The web viewer's highlight (its type name HIGHLIGHT, made for "highlite") saved on a page as
-        // the client sends it is read back as the annotation library's highlight (Hilite, written as
-        // AnnObjectHilite): the page's read loads the stored annotation file with the library's loader.
+        // The web viewer's annotations (highlite, notiz, textNote, freedraw) are created and, saved on a
+        // page as the client sends them, read back as the annotation library's types (the text note
+        // with its text): the page's read loads the stored annotation file with the library's loader.
         [Fact]
-        public void PageAnnotationSavedIsReadBackAsTheLibrarysHighlight()
+        public void PageAnnotationsSavedAreReadBackAsTheLibrarysTypes()
         {
             CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(400, 600));
-            Func<string, ANNENUM> type = json => (ANNENUM)Enum.Parse(typeof(ANNENUM), System.Text.RegularExpressions.Regex.Match(json, "TYPE:(\\w+)").Groups[1].Value);
-            Assert.Equal(ANNENUM.Hilite, type((string)_api.Get(_su, "api/cap/CapDocViewer/GetNewAnnotationByPageUid?pageUID=" + doc.PageId + "&annoType=highlite&posX=20&posY=30&width=150&height=60").Json));
-            string highlight = "[\"Layer\",{\"name\":\"ANNO_ITEMS_GROUP\",\"children\":[[\"Layer\",{\"name\":\"TYPE:HIGHLIGHT\",\"children\":[[\"Path\",{\"name\":\"BASE_BOX\",\"segments\":[[20,90],[20,30],[170,30],[170,90]],\"closed\":true,\"fillColor\":[1,1,0]}],[\"PointText\",{\"name\":\"HIDDEN_TEXT\",\"content\":\"\"}]]}]]}]";
+            Func<string, ANNENUM[]> type = json => System.Text.RegularExpressions.Regex.Matches(json, "TYPE:(\\w+)").Cast<System.Text.RegularExpressions.Match>().Select(m => (ANNENUM)Enum.Parse(typeof(ANNENUM), m.Groups[1].Value)).OrderBy(t => t).ToArray();
+            var kinds = new[] { "highlite", "notiz", "textNote", "freedraw" };
+            var expected = new[] { ANNENUM.Hilite, ANNENUM.Notiz, ANNENUM.Text, ANNENUM.FreeDraw };
+            string layers = "";
+            for (int i = 0; i < kinds.Length; i++)
+            {
+                Assert.Equal(new[] { expected[i] }, type((string)_api.Get(_su, "api/cap/CapDocViewer/GetNewAnnotationByPageUid?pageUID=" + doc.PageId + "&annoType=" + kinds[i] + "&posX=20&posY=30&width=150&height=60").Json));
+                layers += ",[\"Layer\",{\"name\":\"TYPE:" + expected[i] + "\",\"children\":[[\"Path\",{\"name\":\"BASE_BOX\",\"segments\":[[20,90],[20,30],[170,30],[170,90]],\"closed\":true,\"fillColor\":[1,1,0]}],[\"PointText\",{\"name\":\"HIDDEN_TEXT\",\"content\":\"" + (i == 2 ? "Rechnung 4711" : "") + "\",\"font\":\"Arial\",\"fontSize\":\"18\"}]]}]";
+            }
 
-            Assert.Equal(HttpStatusCode.OK, _api.Put(_su, "api/cap/CapDocViewer/SaveNewAnnotationByPageUid", new { pageUid = doc.PageId, jsonAnnotations = highlight }).Status);
+            Assert.Equal(HttpStatusCode.OK, _api.Put(_su, "api/cap/CapDocViewer/SaveNewAnnotationByPageUid", new { pageUid = doc.PageId, jsonAnnotations = "[\"Layer\",{\"name\":\"ANNO_ITEMS_GROUP\",\"children\":[" + layers.Substring(1) + "]}]" }).Status);
 
             string read = (string)_api.Get(_su, "api/cap/CapDocViewer/GetPageByPageUid?pageUid=" + doc.PageId).Json["ANNOTATION"]["DATA"];
-            Assert.Equal(ANNENUM.Hilite, type(Encoding.UTF8.GetString(Convert.FromBase64String(read.Substring(read.IndexOf(',') + 1)))));
+            read = Encoding.UTF8.GetString(Convert.FromBase64String(read.Substring(read.IndexOf(',') + 1)));
+            Assert.Equal(expected.OrderBy(t => t).ToArray(), type(read));
+            Assert.Contains("Rechnung 4711", read);
         }
     }
 }
