@@ -365,23 +365,30 @@ namespace UAView.Tests
             Search(value);
             var viewer = Open(uid);
             var bar = Get<ToolStrip>(viewer, "AnnoToolBar");
-            ToolStripItem hilite = bar.Items.Cast<ToolStripItem>().Single(i => i.ToolTipText == "Hervorheben");
-            typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(hilite, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
             var layers = viewer.AnnoManagement.Manager;
             Control view = Get<DocumentViewer.DocumentControl>(viewer, "documentControl1").Viewer;
-            int x = layers.DocumentPosX + (int)(20 * layers.Zoom), y = layers.DocumentPosY + (int)(20 * layers.Zoom);
-            int x2 = x + (int)(150 * layers.Zoom), y2 = y + (int)(60 * layers.Zoom);
-            layers.Control_MouseDown(view, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
-            typeof(Dralalio.UAAnnotations.LayerManager).GetMethod("Control_MouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(layers, new object[] { view, new MouseEventArgs(MouseButtons.Left, 0, x2, y2, 0) });
-            layers.Control_MouseUp(view, new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
-            Assert.Equal(1, layers.Notes.Count);
+            // a tool of the annotation toolbar drawn on the page from (20, top) to (170, top + 60)
+            Action<string, int> draw = (tool, top) =>
+            {
+                ToolStripItem item = bar.Items.Cast<ToolStripItem>().Single(i => i.ToolTipText == tool);
+                typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(item, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                int x = layers.DocumentPosX + (int)(20 * layers.Zoom), y = layers.DocumentPosY + (int)(top * layers.Zoom);
+                int x2 = x + (int)(150 * layers.Zoom), y2 = y + (int)(60 * layers.Zoom);
+                layers.Control_MouseDown(view, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                typeof(Dralalio.UAAnnotations.LayerManager).GetMethod("Control_MouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(layers, new object[] { view, new MouseEventArgs(MouseButtons.Left, 0, x2, y2, 0) });
+                layers.Control_MouseUp(view, new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
+            };
+            draw("Hervorheben", 20);
+            draw("Text", 120);
+            Assert.Equal(2, layers.Notes.Count);
 
             Click("Speichern");
 
             string ann = Path.Combine(viewer.StrAnnPath, Path.ChangeExtension(Path.GetFileName(viewer.CurrentFilename), ".ann"));
             Assert.Contains("AnnObjectHilite", File.ReadAllText(ann));
+            Assert.Contains("AnnObjectText", File.ReadAllText(ann));
             Assert.Empty(_errors);
         }
     }

@@ -179,7 +179,7 @@ namespace UAManagement.Interfaces
         ANNO_rulepart = 136,
         UA_ANNO_SELECTION = 137,
         UA_ANNO_NOTE = 138,
-        UA_ANNO_TEXT = 139,
+        UA_ANNO_TEXT = TEXT,
         UA_ANNO_HIGHLIGHT = HIGHLIGHT,
         SPLIT_STAMPS = 141,
         UA_STAMP_ACCEPTED = 142,
