@@ -41,22 +41,12 @@ namespace Approval.Tests
 
         string Approver { get { return "B" + tag.Substring(0, 6).ToUpperInvariant(); } }
 
-        // A workflow "one approver, then file to the sender" started for a capture document of a
-        // stack of its own; it waits for the approver.
+        // A workflow "one approver, then file to the sender" for a capture document of a stack of
+        // its own; it waits for the approver.
         string Start()
         {
             document = "do" + tag;
-            using (OdbcConnection con = server.Open())
-            {
-                ApprovalServer.Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), ?)", "st" + tag, "Eingang " + tag, Sender);
-                ApprovalServer.Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), ?)", "fo" + tag, "Mappe " + tag, "st" + tag, Sender);
-                ApprovalServer.Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), ?)", document, "Rechnung " + tag, "fo" + tag, "st" + tag, Sender);
-            }
-            Assert.Equal(0, client.BuildApproveWF(new[] { Approver }, "Freigabe " + tag, Sender, Sender, "Unides", 0, false));
-            string workflow = common_cs.CHelpers.GetLastRevisionIdFromWorkflowName("Freigabe " + tag, server.Context);
-            StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, Sender, "su@example.org", document, workflow, "Bitte freigeben", "", "");
-            Assert.Equal(StartWorkflowResult.WorkflowError.NONE, started.Error);
-            return started.WFID.ToString();
+            return server.StartWorkflow(tag, Sender, Approver).ToString();
         }
 
         // The service as the web client reaches it: by the approval server's SYS_SERVER row.

@@ -26,32 +26,9 @@ namespace Approval.Tests
 
         string Approver { get { return "A" + tag.Substring(0, 6).ToUpperInvariant(); } }
 
-        // A capture document in a folder of a stack of its own.
-        string Document()
-        {
-            string stack = "st" + tag, folder = "fo" + tag, doc = "do" + tag;
-            using (OdbcConnection con = server.Open())
-            {
-                ApprovalServer.Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), ?)", stack, "Eingang " + tag, Sender);
-                ApprovalServer.Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), ?)", folder, "Mappe " + tag, stack, Sender);
-                ApprovalServer.Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), ?)", doc, "Rechnung " + tag, folder, stack, Sender);
-            }
-            return doc;
-        }
-
-        // The workflow "one approver, then file to the sender" from the seeded blank template.
-        string Workflow()
-        {
-            string name = "Freigabe " + tag;
-            Assert.Equal(0, client.BuildApproveWF(new[] { Approver }, name, Sender, Sender, "Unides", 0, false));
-            return common_cs.CHelpers.GetLastRevisionIdFromWorkflowName(name, server.Context);
-        }
-
         Guid Start()
         {
-            StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, Sender, "su@example.org", Document(), Workflow(), "Bitte freigeben", "", "");
-            Assert.Equal(StartWorkflowResult.WorkflowError.NONE, started.Error);
-            return started.WFID;
+            return server.StartWorkflow(tag, Sender, Approver);
         }
 
         WFSubmit Submit(Guid instance, string user, bool value)

@@ -81,6 +81,26 @@ namespace Approval.Tests
                 sql.Dispose();
         }
 
+        // A workflow "one approver, then file to the sender" from the seeded blank template
+        // ("Freigabe " + tag), started by the sender for a capture document ("do" + tag) in a folder
+        // of a stack of its own; it waits for the approver.
+        public Guid StartWorkflow(string tag, string sender, string approver)
+        {
+            string stack = "st" + tag, folder = "fo" + tag, doc = "do" + tag, name = "Freigabe " + tag;
+            using (OdbcConnection con = Open())
+            {
+                Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), ?)", stack, "Eingang " + tag, sender);
+                Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), ?)", folder, "Mappe " + tag, stack, sender);
+                Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), ?)", doc, "Rechnung " + tag, folder, stack, sender);
+            }
+            var client = new Dralalio.WorkflowManager(Context);
+            Xunit.Assert.Equal(0, client.BuildApproveWF(new[] { approver }, name, sender, sender, "Unides", 0, false));
+            Dralalio.ApproveService.StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, sender, "su@example.org", doc,
+                CHelpers.GetLastRevisionIdFromWorkflowName(name, Context), "Bitte freigeben", "", "");
+            Xunit.Assert.Equal(Dralalio.ApproveService.StartWorkflowResult.WorkflowError.NONE, started.Error);
+            return started.WFID;
+        }
+
         public OdbcConnection Open()
         {
             var con = new OdbcConnection(Context.Data.DBContext.ConnStrUD);

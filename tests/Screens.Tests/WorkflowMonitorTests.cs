@@ -28,29 +28,11 @@ namespace Screens.Tests
             this.js = js;
         }
 
-        // A one-approver workflow from the seeded blank template, started by SU for a capture
-        // document of a stack of its own (as Approval.Tests start one).
-        string StartWorkflow()
-        {
-            string stack = "st" + tag, folder = "fo" + tag, doc = "do" + tag, name = "Freigabe " + tag;
-            using (OdbcConnection con = approval.Open())
-            {
-                ApprovalServer.Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), 'SU')", stack, "Eingang " + tag);
-                ApprovalServer.Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), 'SU')", folder, "Mappe " + tag, stack);
-                ApprovalServer.Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), 'SU')", doc, "Rechnung " + tag, folder, stack);
-            }
-            var client = new WorkflowManager(approval.Context);
-            Assert.Equal(0, client.BuildApproveWF(new[] { "A" + tag.Substring(0, 6).ToUpperInvariant() }, name, "SU", "SU", "Unides", 0, false));
-            string wf = CHelpers.GetLastRevisionIdFromWorkflowName(name, approval.Context);
-            StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, "SU", "su@example.org", doc, wf, "Bitte freigeben", "", "");
-            Assert.Equal(StartWorkflowResult.WorkflowError.NONE, started.Error);
-            return name;
-        }
-
         [Fact]
         public void MonitorListsTheRunningWorkflowAndTheJobServersJobs()
         {
-            string workflow = StartWorkflow();
+            approval.StartWorkflow(tag, "SU", "A" + tag.Substring(0, 6).ToUpperInvariant());
+            string workflow = "Freigabe " + tag;
             string job = js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.Idle);
             CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
             CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.VIEWER);

@@ -68,18 +68,8 @@ namespace UAView.Tests
         [Fact]
         public void WorkflowMonitorPanelListsTheRunningWorkflow()
         {
-            string stack = "st" + tag, folder = "fo" + tag, doc = "do" + tag, name = "Freigabe " + tag;
-            using (OdbcConnection con = approval.Open())
-            {
-                ApprovalServer.Exec(con, "insert into SYS_STAPEL (ID, NAME, MODUL, ERSTELLT, ERSTELLER) values (?, ?, 1, now(), 'SU')", stack, "Eingang " + tag);
-                ApprovalServer.Exec(con, "insert into SYS_MAPPEN (ID, NAME, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, 1, now(), 'SU')", folder, "Mappe " + tag, stack);
-                ApprovalServer.Exec(con, "insert into SYS_DMS_HEFT (ID, NAME, MAPPEN_ID, STAPEL_ID, POS, ERSTELLT, ERSTELLER) values (?, ?, ?, ?, 1, now(), 'SU')", doc, "Rechnung " + tag, folder, stack);
-            }
-            var client = new WorkflowManager(approval.Context);
-            Assert.Equal(0, client.BuildApproveWF(new[] { "A" + tag.Substring(0, 6).ToUpperInvariant() }, name, "SU", "SU", "Unides", 0, false));
-            StartWorkflowResult started = client.GetApproveService().StartWorkflowFromId(-1, 0, 0, 1, "SU", "su@example.org", doc,
-                CHelpers.GetLastRevisionIdFromWorkflowName(name, approval.Context), "Bitte freigeben", "", "");
-            Assert.Equal(StartWorkflowResult.WorkflowError.NONE, started.Error);
+            approval.StartWorkflow(tag, "SU", "A" + tag.Substring(0, 6).ToUpperInvariant());
+            string name = "Freigabe " + tag;
             // the setting which running workflows are shown (shipped: those to pick up) includes those the user sent
             UAManagement.WorlflowMonitorViewTypes views = approval.Context.Data.WorkflowMonitorRunningViewType;
             approval.Context.Data.WorkflowMonitorRunningViewType = views | UAManagement.WorlflowMonitorViewTypes.Sended;
