@@ -61,7 +61,7 @@ namespace common_cs
             _Context.UserContext = userContext;
             _Context.MandantContext = mandantContext;
 
-            SuccessfullRegistered = userContext != null && userContext.LicenseKeyData != null && userContext.LicenseKeyData.Grants(_allowedLicModels);
+            SuccessfullRegistered = userContext != null && userContext.LicenseGrants(_allowedLicModels);
             if (SuccessfullRegistered)
                 Start();
         }

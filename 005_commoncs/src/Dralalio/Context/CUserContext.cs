@@ -119,8 +119,11 @@ namespace Dralalio.Context
             }
         }
 
-        /// <summary>The key data of the user's licence (what it grants); null without a licence.</summary>
-        public LicKeyData LicenseKeyData { get { return License != null ? License.KeyData : null; } }
+        /// <summary>True when the user's licence grants one of the models (its key data); false without a licence.</summary>
+        public bool LicenseGrants(ICollection<LicenseModel> models)
+        {
+            return License != null && License.KeyData != null && License.KeyData.Grants(models);
+        }
 
         #endregion Properties
 

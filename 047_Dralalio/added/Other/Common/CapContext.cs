@@ -31,7 +31,7 @@ namespace common_cs
             _SystemContext = systemContext;
             _UserContext = userContext;
             _MandantContext = mandantContext;
-            SuccessfullRegistered = userContext != null && userContext.LicenseKeyData != null && userContext.LicenseKeyData.Grants(_allowedLicModels);
+            SuccessfullRegistered = userContext != null && userContext.LicenseGrants(_allowedLicModels);
         }
 
         /// <summary>The module this context works for.</summary>
