@@ -699,17 +699,17 @@ namespace Dralalio.UAAnnotations
                 stampPfadRess = datastampPath;
             }
             // If the configured stamp folder is missing or empty, the folder next to the
-            // executable is used instead.
+            // program (its application base, also when a host runs the library) is used instead.
             if (String.IsNullOrWhiteSpace(stampPfadRess) || !Directory.Exists(stampPfadRess) || Directory.GetFiles(stampPfadRess).Length == 0)
             {
-                var stampPathInRess = Path.Combine(System.Windows.Forms.Application.StartupPath, "RES", "stamp");
+                var stampPathInRess = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RES", "stamp");
                 int intStemp = (int)enStemp;
                 String retName = "";
                 if (intStemp > 2 && intStemp < 29)
                 {
                     _dictStampPath.TryGetValue(intStemp, out retName);
                 }
-                retPath = String.Format(@"{0}\{1}", stampPathInRess, retName);
+                retPath = Path.Combine(stampPathInRess, retName);
             }
             return retPath;
         }

@@ -279,16 +279,17 @@ namespace GarlaTix.Tests
             Assert.Equal("Rechnung 4711", (string)_api.Post(_su, "api/cap/CapDocViewer/ExtractOCRTextFromPage", zone).Json["Text"]);
         }
 
-        // The web viewer's annotations (highlite, notiz, textNote, freedraw) are created and, saved on a
-        // page as the client sends them, read back as the annotation library's types (the text note
-        // with its text): the page's read loads the stored annotation file with the library's loader.
+        // The web viewer's annotations (highlite, notiz, textNote, freedraw and stamp 3, approved, whose
+        // picture is the library's RES/stamp file) are created and, saved on a page as the client sends
+        // them, read back as the annotation library's types (the text note with its text): the page's
+        // read loads the stored annotation file with the library's loader.
         [Fact]
         public void PageAnnotationsSavedAreReadBackAsTheLibrarysTypes()
         {
             CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(400, 600));
             Func<string, ANNENUM[]> type = json => System.Text.RegularExpressions.Regex.Matches(json, "TYPE:(\\w+)").Cast<System.Text.RegularExpressions.Match>().Select(m => (ANNENUM)Enum.Parse(typeof(ANNENUM), m.Groups[1].Value)).OrderBy(t => t).ToArray();
-            var kinds = new[] { "highlite", "notiz", "textNote", "freedraw" };
-            var expected = new[] { ANNENUM.Hilite, ANNENUM.Notiz, ANNENUM.Text, ANNENUM.FreeDraw };
+            var kinds = new[] { "highlite", "notiz", "textNote", "freedraw", "3" };
+            var expected = new[] { ANNENUM.Hilite, ANNENUM.Notiz, ANNENUM.Text, ANNENUM.FreeDraw, ANNENUM.StGenehmigt };
             string layers = "";
             for (int i = 0; i < kinds.Length; i++)
             {
