@@ -24,5 +24,10 @@ mkdir -p "$(dirname "$cfg")" "$root/WF/Templates" "$root/DATA/Vorlagen"
 { [ -f "$cfg" ] && awk '/^\[/{skip=($0=="[WCFApproveServer]")} !skip' "$cfg"
   printf '[WCFApproveServer]\nHostInstance=Initial Catalog=Persistence;127.0.0.1,%s\nUserPasswd=sa;sa\nWorkflow=%s\n' \
     "${UNIDES_SQL_PORT:-14330}" "$root/WF"; } > "$cfg.new" && mv "$cfg.new" "$cfg"
+# The hot-folder service's metadata importer (stand-in stubs/MetaDataImport, once built) in
+# BIN/Custom, where the service loads its importers through MEF.
+mkdir -p "$root/bin/Custom"
+imp="$here/../stubs/MetaDataImport/bin/Debug/MetaDataImport.dll"
+[ ! -f "$imp" ] || cp "$imp" "$root/bin/Custom/"
 chown -R "$osuser" "$root" 2>/dev/null || true
-echo "configuration: $windir/Unides.ini (= Bririvan.ini), $root/sn.ini, $cfg [WCFApproveServer]"
+echo "configuration: $windir/Unides.ini (= Bririvan.ini), $root/sn.ini, $cfg [WCFApproveServer], $root/bin/Custom"

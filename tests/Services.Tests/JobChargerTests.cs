@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -10,20 +9,11 @@ using Xunit;
 
 namespace Services.Tests
 {
-    // A metadata importer for PDF files, as the job charger loads its importers: through MEF from
-    // the folder Custom below the programs' BIN folder.
-    [Export(typeof(IMetaDataImport))]
-    public class PdfImport : IMetaDataImport
-    {
-        public string Description { get { return "PDF"; } }
-        public string Extension { get { return "pdf"; } }
-        public UniarchModul SupportedModule { get { return UniarchModul.UniDocs; } }
-    }
-
     // The job-charger service (019 JCService) started as its host starts it, on this machine's
-    // database, with a configuration of its own: this machine's Unides.ini with BIN and TMP in a
-    // temporary folder (WINDIR, read by the kernel32 stand-in), the importer above in BIN\Custom,
-    // and JCService.config next to the program with two watched folders: "in" (files lie in the
+    // database, with a configuration of its own: this machine's Unides.ini with TMP in a temporary
+    // folder (WINDIR, read by the kernel32 stand-in), its BIN, where config/install.sh put the
+    // importer stand-in PlainImport (stubs/MetaDataImport, PDF and TIFF files) into Custom, and
+    // JCService.config next to the program with two watched folders: "in" (files lie in the
     // folder) and "mand" (subfolders named by client number). Files must rest an hour before they
     // become jobs, so every file found stays a waiting job while the tests run.
     public sealed class JobChargerFixture : IDisposable
@@ -49,29 +39,25 @@ namespace Services.Tests
 
             UseConfiguration(Dir, withImporter: true);
             var data = new JCData { MinimumAgeForFiles = 3600 };
-            data.DataEntrys.Add(new JCDataEntry { ID = "jc-in-" + Guid.NewGuid().ToString("N"), UsedDirectory = In, Modul = UniarchModul.UniDocs, MetaDataImporter = "PdfImport" });
-            data.DataEntrys.Add(new JCDataEntry { ID = "jc-mand-" + Guid.NewGuid().ToString("N"), UsedDirectory = Mand, Modul = UniarchModul.UniDocs, MetaDataImporter = "PdfImport", SubDirsAsMandant = true });
+            data.DataEntrys.Add(new JCDataEntry { ID = "jc-in-" + Guid.NewGuid().ToString("N"), UsedDirectory = In, Modul = UniarchModul.UniDocs, MetaDataImporter = "PlainImport" });
+            data.DataEntrys.Add(new JCDataEntry { ID = "jc-mand-" + Guid.NewGuid().ToString("N"), UsedDirectory = Mand, Modul = UniarchModul.UniDocs, MetaDataImporter = "PlainImport", SubDirsAsMandant = true });
             data.Save();
 
             Service = new JCService();
         }
 
-        // Unides.ini of this machine with [DIR] BIN and TMP below root; with the importer, BIN\Custom
-        // holds this assembly.
+        // Unides.ini of this machine with [DIR] TMP below root; without the importer, BIN too (with
+        // no Custom folder).
         public void UseConfiguration(string root, bool withImporter)
         {
             string win = Path.Combine(root, "win");
             Directory.CreateDirectory(win);
             Directory.CreateDirectory(Path.Combine(root, "tmp"));
             Directory.CreateDirectory(Path.Combine(root, "bin"));
-            if (withImporter)
-            {
-                Directory.CreateDirectory(Path.Combine(root, "bin", "Custom"));
-                File.Copy(typeof(PdfImport).Assembly.Location, Path.Combine(root, "bin", "Custom", "Services.Tests.dll"));
-            }
             string ini = Path.Combine(_oldWinDir ?? "/etc/unides", "Unides.ini");
-            var lines = File.ReadAllLines(ini).Where(l => !l.StartsWith("TMP=") && !l.StartsWith("BIN=")).ToList();
-            lines.Insert(lines.IndexOf("[DIR]") + 1, "BIN=" + Path.Combine(root, "bin"));
+            var lines = File.ReadAllLines(ini).Where(l => !l.StartsWith("TMP=") && (withImporter || !l.StartsWith("BIN="))).ToList();
+            if (!withImporter)
+                lines.Insert(lines.IndexOf("[DIR]") + 1, "BIN=" + Path.Combine(root, "bin"));
             lines.Insert(lines.IndexOf("[DIR]") + 1, "TMP=" + Path.Combine(root, "tmp"));
             File.WriteAllLines(Path.Combine(win, "Unides.ini"), lines);
             File.WriteAllLines(Path.Combine(win, "Bririvan.ini"), lines);
