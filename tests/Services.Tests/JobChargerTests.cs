@@ -53,11 +53,13 @@ namespace Services.Tests
             string win = Path.Combine(root, "win");
             Directory.CreateDirectory(win);
             Directory.CreateDirectory(Path.Combine(root, "tmp"));
-            Directory.CreateDirectory(Path.Combine(root, "bin"));
             string ini = Path.Combine(_oldWinDir ?? "/etc/unides", "Unides.ini");
             var lines = File.ReadAllLines(ini).Where(l => !l.StartsWith("TMP=") && (withImporter || !l.StartsWith("BIN="))).ToList();
             if (!withImporter)
+            {
+                Directory.CreateDirectory(Path.Combine(root, "bin"));
                 lines.Insert(lines.IndexOf("[DIR]") + 1, "BIN=" + Path.Combine(root, "bin"));
+            }
             lines.Insert(lines.IndexOf("[DIR]") + 1, "TMP=" + Path.Combine(root, "tmp"));
             File.WriteAllLines(Path.Combine(win, "Unides.ini"), lines);
             File.WriteAllLines(Path.Combine(win, "Bririvan.ini"), lines);
