@@ -144,6 +144,10 @@ namespace Dorrinex.App.ReWe.BescheinigungUSt1TG
                                 {
                                     (childCtrl as TextEdit).Enabled = true;
                                 }
+                                else if (childCtrl is TextEdit)
+                                {
+                                    (childCtrl as TextEdit).Enabled = false;
+                                }
                             }
 
                             if (childCtrl is ButtonEdit)
@@ -661,15 +665,21 @@ namespace Dorrinex.App.ReWe.BescheinigungUSt1TG
             {
                 if (MessageBox.Show("Wollen Sie die in der Übersicht markierten USt1 TG Bescheinigung wirklich löschen?", "DORRINEX", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
+                    List<KeyValuePair<ulong, string>> keys = new List<KeyValuePair<ulong, string>>();
                     foreach (int row in rows)
                     {
-                        DataRow dataRow = BescheinigungGridView.GetDataRow(Convert.ToInt32(rows[0]));
+                        DataRow dataRow = BescheinigungGridView.GetDataRow(Convert.ToInt32(row));
                         if (dataRow != null)
                         {
                             // A certificate is identified by its account number together with the
                             // ID in column 8.
-                            _BescheinigungBO.DeleteBescheinigung(Convert.ToUInt64(dataRow[0]), Convert.ToString(dataRow[8]));
+                            keys.Add(new KeyValuePair<ulong, string>(Convert.ToUInt64(dataRow[0]), Convert.ToString(dataRow[8])));
                         }
+                    }
+
+                    foreach (KeyValuePair<ulong, string> key in keys)
+                    {
+                        _BescheinigungBO.DeleteBescheinigung(key.Key, key.Value);
                     }
                 }
             }
