@@ -107,6 +107,11 @@ namespace Dorrinex.App.ReWe.FreistellungBauabzugsteuer
                                         }
                                                
                                     }
+                                    else
+                                    {
+                                        MessageBox.Show("Das Fibu-Projekt konnte nicht geladen werden.", "DORRINEX", MessageBoxButtons.OK);
+                                        loaded = false;
+                                    }
                                 }
                                 else
                                 {
