@@ -225,6 +225,7 @@ namespace Dralalio.Context
                 {
                     dr.Close();
                     AddSYS_AKT_LO_ART(con);
+                    nAktLoArt = 3;
                 }
 
                 // The reader is already closed on the else branch, so it is only closed here when
@@ -269,7 +270,7 @@ namespace Dralalio.Context
             {
                 odbcCmd.Parameters.Clear();
 
-                odbcCmd.CommandText = "SELECT SYS_ID, PATH FROM SYS_LO_ART WHERE TYP = ?";
+                odbcCmd.CommandText = "SELECT SYS_ID, PATH, IP, PORT FROM SYS_LO_ART WHERE TYP = ?";
 
                 odbcCmd.Parameters.AddWithValue(String.Empty, nAktLoArt);
 
@@ -279,6 +280,8 @@ namespace Dralalio.Context
                 {
                     loArtID = dr["SYS_ID"].ToString();
                     sPath = dr["PATH"].ToString();
+                    wcfHost = dr["IP"].ToString();
+                    int.TryParse(dr["PORT"].ToString(), out nWCFPort);
 
                     nLoID = 0;
 
@@ -303,9 +306,6 @@ namespace Dralalio.Context
                     switch (nAktLoArt)
                     {
                         case 1:
-                            wcfHost = dr["IP"].ToString();
-                            int.TryParse(dr["PORT"].ToString(), out nWCFPort);
-                            loArtID = dr["SYS_ID"].ToString();
                             _lstLO.Add(new CLOWCF(nLoID, loArtID, wcfHost, nWCFPort));
                             break;
 
@@ -372,17 +372,17 @@ namespace Dralalio.Context
                         break;
                 }
 
-                dr.Close();
+                OdbcCommand loCmd = new OdbcCommand(String.Empty, con);
 
-                odbcCmd.Parameters.Clear();
+                loCmd.CommandText = "SELECT * FROM SYS_LAGERORTE WHERE LO_ART_ID = ?";
+                loCmd.Parameters.AddWithValue(String.Empty, sLOArtID);
 
-                odbcCmd.CommandText = "SELECT * FROM SYS_LAGERORTE WHERE LO_ART_ID = ?";
-                odbcCmd.Parameters.AddWithValue(String.Empty, sLOArtID);
+                OdbcDataReader loDr = loCmd.ExecuteReader();
 
-                dr = odbcCmd.ExecuteReader();
+                if (loDr.Read())
+                    int.TryParse(loDr["LO_ID"].ToString(), out nLoID);
 
-                if (dr.Read())
-                    int.TryParse(dr["LO_ID"].ToString(), out nLoID);
+                loDr.Close();
 
                 CBaseLO LO = null;
 
