@@ -195,7 +195,8 @@ namespace Dralalio.Context
             if (kanzleiNr > 0 && String.IsNullOrEmpty(mandantBeschr))
                 mandantBeschr = "Kanzlei";
 
-            OdbcConnection con = new OdbcConnection(CSC.Data.DBContext.ConnStrUD);
+            using (OdbcConnection con = new OdbcConnection(CSC.Data.DBContext.ConnStrUD))
+            {
             con.Open();
 
             Blowfish Blwfsh = new Blowfish("BLOWFISH_KEY_PLACEHOLDER");
@@ -318,6 +319,7 @@ namespace Dralalio.Context
                 res = SetNewMandant(strInternKuerzel, strUserName, mandantNr, kanzleiNr, 0, mandantBeschr, con, userContext, out mandantContext, maxKontoLenght, syncMandant, autoUserRights);
 
             return res;
+            }
             
         }
 
