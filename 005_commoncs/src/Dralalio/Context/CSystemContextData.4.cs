@@ -1023,9 +1023,9 @@ namespace Dralalio.Context
 
                 {
 
-                    // If _smtpSettingsInfo was null before a failed create, this line throws
-                    // NullReferenceException.
-                    _smtpSettingsInfo.Error = new UAManagement.CManageError("Fehler beim Update der SMTPInfo Eigenschaft");
+                    // The error is recorded only when settings were loaded before the failed call.
+                    if (_smtpSettingsInfo != null)
+                        _smtpSettingsInfo.Error = new UAManagement.CManageError("Fehler beim Update der SMTPInfo Eigenschaft");
 
                 }
 
