@@ -23,6 +23,7 @@ namespace Dralalio.Context
         private UAManagement.Context.CBaseSystemContext _baseContext;
         private FIBU _eFibu;
         private bool _bIsInUpdate;
+        private bool _bLoadError;
         /// <summary>
         /// Field suffixes in list order. INDEX_FIELD_KEYS holds the display label for each suffix
         /// at the same position, and InitDicPuffer cuts the list at fixed indices. Any insertion or
@@ -202,6 +203,7 @@ namespace Dralalio.Context
                 }
             }
 
+            _bLoadError = false;
             for (int iIndex = 0; iIndex < PFLICHT_AKTIV_SUFFIX.Count; iIndex++)
             {
                 var suffix = PFLICHT_AKTIV_SUFFIX[iIndex];
@@ -246,10 +248,10 @@ namespace Dralalio.Context
             if (_eFibu == FIBU.ADATA && _dicPuffer.Count != 0 && !_dicPuffer.ContainsKey(sKeyBelegdatum))
                 _dicPuffer.Add(sKeyBelegdatum, true);
 
-            // An empty buffer after loading means nothing is stored for this prefix, so the
-            // defaults are applied and saved. Any stored key makes this step skip, even if other
-            // keys are still missing.
-            if (_dicPuffer.Count == 0) SetDefault();
+            // An empty buffer after loading without read errors means nothing is stored for this
+            // prefix, so the defaults are applied and saved. Any stored key makes this step skip,
+            // even if other keys are still missing.
+            if (_dicPuffer.Count == 0 && !_bLoadError) SetDefault();
         }
         #region SetPflichtFields
         /// <summary>
@@ -423,7 +425,7 @@ namespace Dralalio.Context
                 Label = "Beleg/2",
                 Checked = BELEGFELD2,
                 Enabled = true,
-                Name = "RNR2"
+                Name = "BELEGFELD2"
             };
             lActiveFields.Add(a13);
             ActiveField a14 = new ActiveField()
@@ -676,7 +678,7 @@ namespace Dralalio.Context
                 Label = "Beleg/2",
                 Checked = BELEGFELD2,
                 Enabled = udfeld_context.BELEGFELD2,
-                Name = "RNR2"
+                Name = "BELEGFELD2"
             };
             lActiveFields.Add(a13);
             ActiveField a14 = new ActiveField()
@@ -1489,6 +1491,7 @@ namespace Dralalio.Context
             }
             catch (Exception)
             {
+                _bLoadError = true;
                 return false;
             }
             finally
