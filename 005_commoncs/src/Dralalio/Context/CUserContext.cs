@@ -193,7 +193,7 @@ namespace Dralalio.Context
             if (ident == null || ident.IsAnonymous || ident.IsGuest)
             {
                 if (HttpContext.Current.User?.Identity != null)
-                    ident = (WindowsIdentity)HttpContext.Current.User.Identity;
+                    ident = HttpContext.Current.User.Identity as WindowsIdentity;
             }
             if (ident == null || ident.IsAnonymous || ident.IsGuest) return null;
             return GetUserByWindowsIdentity(ident, false, systemContext.Data.DBContext.ConnStrUD);
@@ -475,6 +475,10 @@ namespace Dralalio.Context
             catch (Exception)
             {
                 throw new Exception("Fehler bei der Passwortüberprüfung");
+            }
+            finally
+            {
+                oConn.Dispose();
             }
             return Ret;
         }
