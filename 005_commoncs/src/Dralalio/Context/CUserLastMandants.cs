@@ -199,6 +199,9 @@ namespace Dralalio.Context
                     {
                         cmd = mandData.GetUpdateLastUseDateScalarCommand(lastMandantsConn);
                         cmd.ExecuteNonQuery();
+                        // Eintrag mit neuem Datum ans Ende der Queue verschieben
+                        _LastUserMandsQueue = new Queue<CUserLastMandantData>(_LastUserMandsQueue.Where(m => !(m.Mandant == mandData.Mandant && m.Kanzlei == mandData.Kanzlei)));
+                        _LastUserMandsQueue.Enqueue(mandData);
                     }
                     else
                     {
