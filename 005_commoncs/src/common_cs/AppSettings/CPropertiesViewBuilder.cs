@@ -41,6 +41,8 @@ namespace common_cs.AppSettings
         /// </summary>
         private string _sCompoundName;
 
+        private static readonly Dictionary<string, XmlSerializer> _serializerCache = new Dictionary<string, XmlSerializer>();
+
         /// <summary>
         /// These contexts are plain fields, so the XmlSerializer never writes them. After
         /// deserializing, LoadAsCompoundFromXML sets them again by hand.
@@ -679,16 +681,29 @@ namespace common_cs.AppSettings
             XmlAttributes xmlIgnore = new XmlAttributes();
             xmlIgnore.XmlIgnore = true;
             Type objectType = type;
+            StringBuilder cacheKey = new StringBuilder(objectType.AssemblyQualifiedName);
             foreach (PropertyInfo prop in objectType.GetProperties())
             {
                 if (!visibleProps.Contains(prop))
+                {
                     xmlAttributeOverride.Add(prop.DeclaringType, prop.Name, xmlIgnore);
+                    cacheKey.Append('|').Append(prop.DeclaringType.FullName).Append('.').Append(prop.Name);
+                }
             }
 
             XmlSerializer xmlSerializer = null;
+            lock (_serializerCache)
+            {
+                if (_serializerCache.TryGetValue(cacheKey.ToString(), out xmlSerializer))
+                    return xmlSerializer;
+            }
             try
             {
                 xmlSerializer = new XmlSerializer(objectType, xmlAttributeOverride);
+                lock (_serializerCache)
+                {
+                    _serializerCache[cacheKey.ToString()] = xmlSerializer;
+                }
             }
             catch (Exception e)
             {
@@ -793,7 +808,7 @@ namespace common_cs.AppSettings
                 return;
             }
 
-            if (oPropValue.GetType().ToString() == "System.Int32")
+            if (oPropValue is int)
             {
                 iSrcValue = (int)oPropValue;
                 return;
@@ -814,6 +829,12 @@ namespace common_cs.AppSettings
             {
                 int value = (int)oPropValue;
                 sSrcValue = value.ToString();
+                return;
+            }
+
+            if (oPropValue == null)
+            {
+                sSrcValue = "";
                 return;
             }
 
@@ -907,8 +928,9 @@ namespace common_cs.AppSettings
                 command.Parameters.AddWithValue("", sKey);
                 command.ExecuteNonQuery();
 
-                OdbcCommand command2 = new OdbcCommand("INSERT INTO SYS_MAND_PREF (MANDANT,SCHLUESSEL,WERT,XML_SETTINGS) VALUES (?,?,?,?);", myODBCCon);
+                OdbcCommand command2 = new OdbcCommand("INSERT INTO SYS_MAND_PREF (MANDANT,KANZLEI,SCHLUESSEL,WERT,XML_SETTINGS) VALUES (?,?,?,?,?);", myODBCCon);
                 command2.Parameters.AddWithValue("", mandantenContext.MandantNr);
+                command2.Parameters.AddWithValue("", mandantenContext.Kanzlei);
                 command2.Parameters.AddWithValue("", sKey);
                 command2.Parameters.AddWithValue("", sValue);
                 command2.Parameters.AddWithValue("", sTextValue);
