@@ -141,7 +141,7 @@ namespace common_cs.AppSettings
             {
                 // Non-short-circuit OR; with bInhiritProps true every property is taken, otherwise
                 // only those declared directly on tCategoryType.
-                if (pi.DeclaringType == tCategoryType | bInhiritProps == true)
+                if ((pi.DeclaringType == tCategoryType | bInhiritProps == true) && pi.GetIndexParameters().Length == 0)
                 {
                     string sPropID = string.Format("{0}:{1}", sCategoryID, pi.Name);
                     AddProperty(oDataClass, sCategoryName, sPropID, pi, bReadOnly, bUpdatePropertyOnChange);
@@ -542,9 +542,16 @@ namespace common_cs.AppSettings
             PropertyProcessingEventArgs ppArgs = new PropertyProcessingEventArgs(propSet, this);
 
             // A handler setting Handled suppresses both the immediate write and the edited mark.
+            bool bWasEdited = _lstEditedProperties.Contains(propSet);
+            if (!bWasEdited)
+                _lstEditedProperties.Add(propSet);
             OnBeforePropertyChanged(this, ppArgs);
             if (ppArgs.Handled == true)
+            {
+                if (!bWasEdited)
+                    _lstEditedProperties.Remove(propSet);
                 return;
+            }
 
             // Immediate mode writes the value through now; the set is still recorded and written
             // again on ApplyChanges.
@@ -605,7 +612,7 @@ namespace common_cs.AppSettings
                     ps.PropertyInfo.SetValue(ps.DataClass, oValue, null);
                     break;
                 default:
-                    if (ps.PropertyInfo != null)
+                    if (ps.PropertyInfo != null && ps.PropertyInfo.CanWrite)
                         ps.PropertyInfo.SetValue(ps.DataClass, ps.CustomProperty.Value, null);
                     break;
             }
