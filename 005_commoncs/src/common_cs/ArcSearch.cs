@@ -67,14 +67,14 @@ namespace common_cs
 
 		public SuchTabTypedPaging BuildDataTable(int limitFrom, int limitTo, string sCustomFilter, string customPagingOrderSQL, NameValueCollection igSummeries = null, bool showRevision = true, bool bFillDataRows = true, bool bFillSummeryRows = true)
 		{
-			_ResultDataTable = new SuchTabTypedPaging(_ResultColumns, _FieldsFilter, sCustomFilter, _Limit, showRevision, _sttSettings, true, limitFrom, limitTo, customPagingOrderSQL, igSummeries, bFillDataRows = true, bFillSummeryRows = true);
+			_ResultDataTable = new SuchTabTypedPaging(_ResultColumns, _FieldsFilter, sCustomFilter, _Limit, showRevision, _sttSettings, true, limitFrom, limitTo, customPagingOrderSQL, igSummeries, bFillDataRows, bFillSummeryRows);
 			_SQLQuery = _ResultDataTable.SQLQuery;
 			return ResultDataTable;
 		}
 		
 		private void BuildResultColumns(List<string> colNames)
 		{
-			if (colNames.Count > 1)
+			if (colNames.Count > 0)
 			{
 				List<FelderbeschrBase> newResultColumns = new List<FelderbeschrBase>();
 
@@ -118,7 +118,7 @@ namespace common_cs
 				else		
 					resultCol = Array.Find(_FieldsDescription, f => f._externName == kvp.Item1);
 				if (resultCol == null)
-					return;
+					throw new ArgumentException("Unbekanntes Filterfeld: " + kvp.Item1);
 				fieldsFilter2.Add(new Tuple<FelderbeschrBase, string>(resultCol, kvp.Item2));
 			}
 			_FieldsFilter = fieldsFilter2.ToArray();
@@ -401,7 +401,8 @@ namespace common_cs
 
 			FelderbeschrBase[] resultFelder, visibleFelder;
 			Tuple<FelderbeschrBase, string>[] dataFilter;
-			GetResultColumns(sttSettings.ConnStrUD, ua_searchMask, sttSettings.StrKuerzel, colFilter, resultColNames.ToArray(), out resultFelder, out dataFilter, out visibleFelder);
+			if (!GetResultColumns(sttSettings.ConnStrUD, ua_searchMask, sttSettings.StrKuerzel, colFilter, resultColNames.ToArray(), out resultFelder, out dataFilter, out visibleFelder))
+				throw new InvalidOperationException("Suchfelder konnten nicht ermittelt werden.");
 			sttSettings.ShowFibuDeleted = true;
 			ArcSearch _arcSearcher = new ArcSearch(sttSettings, resultFelder, true, resultFelder, dataFilter);
 			_arcSearcher._AllNotEmptyColumnsMode = ua_searchMask == "Volltextsuche" || visibleFelder.Length == 0;
