@@ -164,15 +164,17 @@ namespace common_cs.Classification
             _iTotalCount = 0;
             _bAbort = false;
 
+            OdbcConnection conn = null;
+            OdbcConnection conn2 = null;
             try
             {
-                OdbcConnection conn = new OdbcConnection(_sConn);
+                conn = new OdbcConnection(_sConn);
                 conn.Open();
                 
 
                 // A second connection is used for the inserts while the reader streams over the
                 // first one.
-                OdbcConnection conn2 = new OdbcConnection(_sConn);
+                conn2 = new OdbcConnection(_sConn);
                 conn2.Open();
 
                 // Rechnungen
@@ -303,6 +305,13 @@ namespace common_cs.Classification
             catch (Exception e)
             {
                 MessageBox.Show(String.Format("Systemfehler: {0}", e.Message), String.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (conn2 != null)
+                    conn2.Dispose();
+                if (conn != null)
+                    conn.Dispose();
             }
 
             // Raised in every case, after success, abort or an error.
