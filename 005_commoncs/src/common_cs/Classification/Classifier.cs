@@ -152,9 +152,9 @@ namespace common_cs.Classification {
                                 var instanceTerm = CreateCatDataInstanceTerm(cat, termIndex);
                                 double dSupport = ComputeClassSupportOdds(index, dLaplaceConst, cat, instanceTerm);
                                 // Here dSupport is already a log value (a non-positive log of
-                                // odds/(odds+1) plus the attribute term), so 1 - dSupport is at
-                                // least 1 and its log is never negative.
-                                dP_Cat_Terms += Math.Log(1 - dSupport);
+                                // odds/(odds+1) plus the attribute term), so it is turned back
+                                // into a probability before the complement is taken.
+                                dP_Cat_Terms += Math.Log(1 - Math.Exp(dSupport));
                             }
                         }
                     }
