@@ -194,10 +194,12 @@ namespace common_cs.Classification
                 List<string> newTerms = new List<string>();
                 foreach (var term in _Source.GetTerms(sTermClass))
                 {
-                    AddNewTermToDic(term);
+                    if (_Terms.ContainsKey(term.T_NAME) == false)
+                        AddNewTermToDic(term);
                     newTerms.Add(term.T_NAME);
                 }
                 terms = newTerms.ToArray();
+                _TermsClasses[sTermClass] = terms;
             }
             
             if (terms != null)
@@ -604,8 +606,9 @@ namespace common_cs.Classification
 
             category.SupportTerms.Clear();
             // Threshold is the reciprocal of the support-term limit, e.g. 10 gives 0.1; a limit of
-            // 0 or -1 makes this infinite or negative.
-            double dSTSortThreshold_P_Term_Cat = 1.0 / iMaxSaveSupportTermsCount;
+            // -1 uses the category's own limit, and 0 makes this infinite.
+            int iThresholdMax = iMaxSaveSupportTermsCount == -1 ? category.MaxSupportTCount : iMaxSaveSupportTermsCount;
+            double dSTSortThreshold_P_Term_Cat = 1.0 / iThresholdMax;
             double dMinST_P_Term_Cat = dSTSortThreshold_P_Term_Cat;
             foreach (ClassifierTermIndex curTermIndex in termIndexes)
             {                
