@@ -41,6 +41,8 @@ namespace common_cs.Classification
 		/// </summary>
 		public double GetSupportVectorCumulativeDistribution(ClassifierTermIndex[] docTerms, ClassifierIndex tIndex, bool bCombineTerms)
 		{
+			if (!(_dSupportVectorDocCount > 0))
+				return 0;
 			double dTermsCorrelation = ComputeSupportTermCorrelation(docTerms, tIndex, bCombineTerms);
 			double dStatisticSupportVectorMean = _SupportVectorRunningVarianceState.Mean();
 			double dStatisticSupportVectorStdDev = _SupportVectorRunningVarianceState.StandardDeviation();
@@ -59,8 +61,10 @@ namespace common_cs.Classification
 			foreach (var t in _SupportTerm)
 			{
 				// FindTerm may return null for a support term unknown to the index;
-				// ComputeMatchedSupportVectorCount then throws when it reads the Name.
-				terms.Add(tIndex.FindTerm(t.Name, false));
+				// such terms are skipped.
+				var term = tIndex.FindTerm(t.Name, false);
+				if (term != null)
+					terms.Add(term);
 			}
 			_dSupportVectorDocCount = ComputeMatchedSupportVectorCount(terms.ToArray(), tIndex, bCombineTerms);
 		}
@@ -90,8 +94,8 @@ namespace common_cs.Classification
 		{
             double dMatchedSupportVectorCount = ComputeMatchedSupportVectorCount(docTerms, tIndex, bCombineTerms);
             // Division by SupportVectorDocCount yields NaN or infinity when it is 0;
-            // UpdateSupportTermStatistic guards this, GetSupportVectorCumulativeDistribution does
-            // not.
+            // UpdateSupportTermStatistic and GetSupportVectorCumulativeDistribution both guard
+            // this.
             return dMatchedSupportVectorCount / SupportVectorDocCount;
 		}
 
@@ -303,13 +307,14 @@ namespace common_cs.Classification
                 if (sSplit.Length == 2)
                 {
                     sTermClass = sSplit[1];
+                    sS = sSplit[0];
                 }
 
                 double dSupport, dPCatTerm;
                 if (Double.TryParse(sTerms[t + 1], out dSupport) &&
                     Double.TryParse(sTerms[t + 2], out dPCatTerm))
                 {
-                    // The name is kept with its "_+_CLASS:" suffix, and the parsed P_Term_Cat
+                    // The name is stored without its "_+_CLASS:" suffix, and the parsed P_Term_Cat
                     // value is not stored.
                     var supportTerm = new SupportTermIndex(sS, sTermClass, dSupport);
                     terms.Add(supportTerm);
