@@ -430,10 +430,11 @@ namespace common_cs.Classification
             cmd.Parameters.AddWithValue("@PARAMETER", cat.SupportVectorRunningVarianceState.GetDataAsString() ?? String.Empty);
             cmd.ExecuteScalar();
 
-            // The new ID is read back by name alone. This assumes category names are unique across
-            // all domains; if not, ExecuteScalar returns the first match.
-            cmd = new OdbcCommand("SELECT ID FROM SYS_KI_CATEGORIES WHERE NAME=?", this._ConnectionStd);
+            // The new ID is read back by name and domain. This assumes category names are unique
+            // within a domain; if not, ExecuteScalar returns the first match.
+            cmd = new OdbcCommand("SELECT ID FROM SYS_KI_CATEGORIES WHERE NAME=? and DOMAIN_ID=?", this._ConnectionStd);
             cmd.Parameters.AddWithValue("@NAME", cat.Name ?? String.Empty);
+            cmd.Parameters.AddWithValue("@DOMAIN_ID", cat.DomainID);
 
             cat.ID = (int)(cmd.ExecuteScalar());
 
