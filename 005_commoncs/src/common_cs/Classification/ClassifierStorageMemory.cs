@@ -24,6 +24,7 @@ namespace common_cs.Classification {
         Dictionary<string, string> _Terme = new Dictionary<string, string>();
         Dictionary<int, ClassIndex> _Categories = new Dictionary<int, ClassIndex>();
         List<Domain> _Domains = new List<Domain>();
+        int _NextDomainID = 0;
 
         /// <summary>Term class of each term (TERM_DATA.T_CLASS), beside its statistic string.</summary>
         Dictionary<string, string> _TermClasses = new Dictionary<string, string>();
@@ -91,12 +92,11 @@ namespace common_cs.Classification {
         }
 
         /// <summary>
-        /// A new ID is given from the current count only when the incoming ID is not a key yet.
-        /// After a deletion the count can equal an existing ID, which makes Add throw.
+        /// A new ID, one above the highest existing key, is given only when the incoming ID is not a key yet.
         /// </summary>
         public void AddNewCategory(ClassIndex cat) {
             if (!_Categories.ContainsKey(cat.ID)) {
-                cat.ID = _Categories.Count;
+                cat.ID = _Categories.Count == 0 ? 0 : _Categories.Keys.Max() + 1;
                 _Categories.Add(cat.ID, cat);
             }
         }        
@@ -107,9 +107,8 @@ namespace common_cs.Classification {
 
         public void AddNewDomain(string sDomainName) {
             if (_Domains.Find(d => d.Name == sDomainName) == null) {
-                // Domain IDs come from the list count, so a domain added after a deletion can
-                // reuse an ID that is still in use.
-                _Domains.Add(new Domain(sDomainName, _Domains.Count));
+                // Domain IDs come from a running counter, so an ID is never given twice.
+                _Domains.Add(new Domain(sDomainName, _NextDomainID++));
             }
         }
 
