@@ -137,13 +137,19 @@ namespace common_cs.Company
             if (OpenDB())
             {
                 OdbcCommand cmd = new OdbcCommand("SELECT ID FROM SYS_COMPANYS", _con);
-                OdbcDataReader reader = cmd.ExecuteReader();
-                while (reader.Read())
+                try
                 {
-                    ids.Add(reader["ID"].ToString());
+                    OdbcDataReader reader = cmd.ExecuteReader();
+                    while (reader.Read())
+                    {
+                        ids.Add(reader["ID"].ToString());
+                    }
+                    reader.Close();
                 }
-                reader.Close();
-                CloseDB();
+                finally
+                {
+                    CloseDB();
+                }
             }
             return ids.ToArray();
         }
@@ -164,13 +170,20 @@ namespace common_cs.Company
             {
                 OdbcCommand cmd = new OdbcCommand("SELECT ID, NAME, BESCHREIBUNG, KONTAKTPERSON, EMAIL FROM SYS_COMPANYS WHERE ID = ?", _con);
                 cmd.Parameters.AddWithValue("", gCompany.ToString());
-                OdbcDataReader reader = cmd.ExecuteReader();
-                if (reader.Read())
+                try
                 {
-                    ret = new CCompany(reader["ID"].ToString(), reader["NAME"].ToString(), reader["BESCHREIBUNG"].ToString(),
-                        reader["KONTAKTPERSON"].ToString(), reader["EMAIL"].ToString());
+                    OdbcDataReader reader = cmd.ExecuteReader();
+                    if (reader.Read())
+                    {
+                        ret = new CCompany(reader["ID"].ToString(), reader["NAME"].ToString(), reader["BESCHREIBUNG"].ToString(),
+                            reader["KONTAKTPERSON"].ToString(), reader["EMAIL"].ToString());
+                    }
+                    reader.Close();
                 }
-                CloseDB();
+                finally
+                {
+                    CloseDB();
+                }
             }
             return ret;
         }
