@@ -42,7 +42,7 @@ namespace common_cs
             public string sUAK_ID = "";         // GUID des Administrator-Kontingents (nur gesetzt bei Mandanten 000 "Alle")
             public string sUAK_USR = "";
             public string sUAK_PWD = "";
-            public string sUAK_DESCRIPTION;
+            public string sUAK_DESCRIPTION = string.Empty;
             public string sKuerzel = string.Empty;
             public string sEmailFrom = string.Empty;
             public string sEmailTo = string.Empty;
@@ -179,6 +179,7 @@ namespace common_cs
             else
                 c.SetData("CNAME", keydata.sCNAME);
 
+            c.SetData("N_TYP", keydata.nTyp);
             switch (keydata.nTyp)
             {
                 case 0:
@@ -210,7 +211,7 @@ namespace common_cs
 
             c.SetData("CNAME", keydata.sCNAME);
 
-            c.SetData("S_EMAIL_FROM", keydata.sEmailTo);
+            c.SetData("S_EMAIL_FROM", keydata.sEmailFrom);
             c.SetData("S_EMAIL_SERVER", keydata.sEmailServer);
             c.SetData("N_EMAIL_PORT", keydata.nEmailPort);
             c.SetData("S_EMAIL_USERNAME", keydata.sEmailUsername);
@@ -218,7 +219,7 @@ namespace common_cs
 
             c.SetData("CNAME", keydata.sCNAME);
 
-            c.SetData("N_EMAIL_SSL", keydata.nEmailSPA);
+            c.SetData("N_EMAIL_SSL", keydata.nEmailSSL);
 
             c.SetData("S_ZIEL_EMPFAENGER", keydata.sEmpfaenger);
             c.SetData("N_EMPFAENGER_ART", keydata.nArt);
@@ -437,6 +438,7 @@ namespace common_cs
                     }
                     break;
                 case "System.DateTime":
+                case "DateTime":
                     DateRow = (IniData.IniDateRow[])ds.IniDate.Select(sFilter);
                     if (DateRow != null && DateRow.Length == 1)
                     {
