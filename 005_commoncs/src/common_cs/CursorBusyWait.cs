@@ -41,6 +41,7 @@ namespace common_cs
             _OldCursor = control.Cursor;			// save cursor
 
             _Control = control;
+            _Control.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
 
         #endregion //
