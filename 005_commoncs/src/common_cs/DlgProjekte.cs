@@ -130,7 +130,7 @@ namespace common_cs {
 
 
             } catch (Exception eX) {
-
+                MessageBox.Show(eX.Message, Application.ProductName);
             } finally {
                 if (dreader != null) {
                     dreader.Close();
@@ -269,7 +269,7 @@ namespace common_cs {
 
 
             } catch (Exception ex) {
-
+                MessageBox.Show(ex.Message, Application.ProductName);
             } finally {
                 if (cn.State == ConnectionState.Open) {
                     cn.Close();
@@ -282,8 +282,8 @@ namespace common_cs {
             if (ulvProjekte.SelectedItems.Count > 0) {
                 if (ulvProjekte.SelectedItems.Count > 0) {
 
-                    // The position is remembered so the row at that position can be selected again
-                    // after the list is rebuilt.
+                    // The position of the selected row is read here; the edited project is
+                    // selected again by its key after the list is rebuilt.
                     int intIndex = ulvProjekte.SelectedItems[0].Index;
 
 
@@ -312,15 +312,22 @@ namespace common_cs {
                                 cmd.ExecuteNonQuery();
                                 buildDictionary();
                                 buildListViewFromStrDictionary(m_dictProjects);
-                                ulvProjekte.BeginUpdate();
-                                ulvProjekte.Items[intIndex].Activate();
-                                ulvProjekte.SelectedItems.Add(ulvProjekte.Items[intIndex], true);
-                                ulvProjekte.EndUpdate();
+                                uteFilter_ValueChanged(uteFilter, EventArgs.Empty);
+                                string strNewKey = string.Format("{0}{1}{2}", splitKey[0], DELIM, dlg.Bezeichnung);
+                                foreach (UltraListViewItem item in ulvProjekte.Items) {
+                                    if (item.Key == strNewKey) {
+                                        ulvProjekte.BeginUpdate();
+                                        item.Activate();
+                                        ulvProjekte.SelectedItems.Add(item, true);
+                                        ulvProjekte.EndUpdate();
+                                        break;
+                                    }
+                                }
                             }
 
 
                         } catch (Exception ex) {
-
+                            MessageBox.Show(ex.Message, Application.ProductName);
                         } finally {
                             if (cn.State == ConnectionState.Open) {
                                 cn.Close();
