@@ -127,11 +127,12 @@ namespace common_cs
 					row[COL_ENTRY] = drItem.ColEntry;
 					row[COL_PATH] = drItem.ColPath;
 					row[COL_SELCTED] = false;
+					m_dtTreeOrig.Rows.Add(row);
 					if (drItem.State == DataRowState.Deleted)
 					{
+						row.AcceptChanges();
 						row.Delete();
 					}
-					m_dtTreeOrig.Rows.Add(row);
 				}
 
 				BuildTreeFromDataset("", -1);
