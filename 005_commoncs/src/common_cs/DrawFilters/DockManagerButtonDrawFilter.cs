@@ -79,9 +79,8 @@ namespace common_cs.DrawFilters
                     {
                         // Setting the correct location for help button
                         CBitmapButton button = drawParams.Element.Control.Controls[strButtonName] as CBitmapButton;
-                        // On every redraw the tag is replaced with the main form's tag, not the
-                        // one from the pane's first child.
-                        button.Tag = _mainForm.Tag;
+                        // On every redraw the tag is refreshed from the pane's first child.
+                        button.Tag = drawParams.Element.Control.Controls[0].Tag;
                         button.Location = new System.Drawing.Point(rectTitle.Right - this.nAbstandVomRand - size.Width,
                             (rectTitle.Height + button.Height - 2 - size.Height) / 2);
                     }
