@@ -436,7 +436,7 @@ namespace common_cs
                 bool bIsNot_Null = !bIsNull && (sVALUE2 == sVALUE.ToUpper());
 
                 if (bWrap_VALUE_WithQuotes)
-                    sVALUE2 = "'"+sVALUE2+"'" ;
+                    sVALUE2 = "'"+sVALUE2.Replace("'", "''")+"'" ;
 
                 if (bIsNot_Null)
                     sUAConstrain = sUAConstrain.Replace(m_UAConstrain.Value, string.Format("({0} {1} {2} OR {0} is NULL)", sFIELD, sUAOperator, sVALUE2));
