@@ -126,8 +126,9 @@ namespace common_cs.GUIControls
                     this.dsControlTables1.Projekte.AddProjekteRow(newRow);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, this.Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
