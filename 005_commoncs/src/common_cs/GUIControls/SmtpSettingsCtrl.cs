@@ -22,6 +22,7 @@ namespace common_cs.GUIControls
     {
         SMTPSettingsInfo _smtpSettingsInfo; 
         bool _bIsDirty;
+        bool _bLoading;
         /// <summary>
         /// Hash of the settings as last loaded through SettingsInfo. ComputeDirtyFlag compares
         /// against it.
@@ -60,6 +61,7 @@ namespace common_cs.GUIControls
                 _smtpSettingsInfo = value;
                 if (_smtpSettingsInfo != null)
                 {
+                    _bLoading = true;
                     uteSMTPHost.Text = _smtpSettingsInfo.SMTPHOST;
                     umePort.Value = _smtpSettingsInfo.SMTPPORT;
                     foreach (Infragistics.Win.ValueListItem item in cbAuth.Items)
@@ -77,6 +79,12 @@ namespace common_cs.GUIControls
                     _sMD5SumVromSetted = SMTPSettings.GetMdD5(_smtpSettingsInfo);
                     txtAbsenderEMail.Text = _smtpSettingsInfo.SMTPEMAILFROM;
                     btnSave.Enabled = false;
+                    _bLoading = false;
+                    if (_bIsDirty)
+                    {
+                        _bIsDirty = false;
+                        FireDirtyFlagChanged();
+                    }
                 }                
             }
         }
@@ -129,8 +137,8 @@ namespace common_cs.GUIControls
         }
 
         /// <summary>
-        /// True once any change has differed from the loaded hash. Nothing in this control sets it
-        /// back to false.
+        /// True once any change has differed from the loaded hash. Loading settings through
+        /// SettingsInfo sets it back to false.
         /// </summary>
         public bool IsDirty
         {
@@ -171,6 +179,8 @@ namespace common_cs.GUIControls
         /// </summary>
         private void ComputeDirtyFlag()
         {
+            if (_bLoading)
+                return;
             bool bIsDirty = _sMD5SumVromSetted != SMTPSettings.GetMdD5(GetSmtpInfo());
             if (bIsDirty)
             {
