@@ -225,7 +225,8 @@ namespace common_cs
                         expr = sign + CHelpers.NormUmsatz(expr);
                     }
 
-                    if (isDateField && !string.IsNullOrEmpty(expr))
+                    if (isDateField && !string.IsNullOrEmpty(expr)
+                        && !new[] { "on", "noton", "before", "after" }.Contains(condition.ToLower()))
                     {
                         try
                         {
@@ -350,29 +351,27 @@ namespace common_cs
                             break;
                         case "thismonth":
                             date = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-                            // The month and year conditions only set a lower bound, so later dates
-                            // match as well.
-                            sbWhere.Append(colKey + " >= '" + date.ToString("yyyy-MM-dd") + "'");
+                            sbWhere.Append("(" + colKey + " >= '" + date.ToString("yyyy-MM-dd") + "' AND " + colKey + " < '" + date.AddMonths(1).ToString("yyyy-MM-dd") + "')");
                             break;
                         case "lastmonth":
                             date = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(-1);
-                            sbWhere.Append(colKey + " >= '" + date.ToString("yyyy-MM-dd") + "'");
+                            sbWhere.Append("(" + colKey + " >= '" + date.ToString("yyyy-MM-dd") + "' AND " + colKey + " < '" + date.AddMonths(1).ToString("yyyy-MM-dd") + "')");
                             break;
                         case "nextmonth":
                             date = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1);
-                            sbWhere.Append(colKey + " >= '" + date.ToString("yyyy-MM-dd") + "'");
+                            sbWhere.Append("(" + colKey + " >= '" + date.ToString("yyyy-MM-dd") + "' AND " + colKey + " < '" + date.AddMonths(1).ToString("yyyy-MM-dd") + "')");
                             break;
                         case "thisyear":
                             date = new DateTime(DateTime.Now.Year, 1, 1);
-                            sbWhere.Append(colKey + " >= '" + date.ToString("yyyy-MM-dd") + "'");
+                            sbWhere.Append("(" + colKey + " >= '" + date.ToString("yyyy-MM-dd") + "' AND " + colKey + " < '" + date.AddYears(1).ToString("yyyy-MM-dd") + "')");
                             break;
                         case "lastyear":
                             date = new DateTime(DateTime.Now.Year, 1, 1).AddYears(-1);
-                            sbWhere.Append(colKey + " >= '" + date.ToString("yyyy-MM-dd") + "'");
+                            sbWhere.Append("(" + colKey + " >= '" + date.ToString("yyyy-MM-dd") + "' AND " + colKey + " < '" + date.AddYears(1).ToString("yyyy-MM-dd") + "')");
                             break;
                         case "nextyear":
                             date = new DateTime(DateTime.Now.Year, 1, 1).AddYears(1);
-                            sbWhere.Append(colKey + " >= '" + date.ToString("yyyy-MM-dd") + "'");
+                            sbWhere.Append("(" + colKey + " >= '" + date.ToString("yyyy-MM-dd") + "' AND " + colKey + " < '" + date.AddYears(1).ToString("yyyy-MM-dd") + "')");
                             break;
                         // Unknown conditions add nothing, yet the connector before them is already
                         // written, which can leave a dangling AND/OR.
