@@ -213,15 +213,16 @@ namespace common_cs
                         neuMac.m_bOnlyMask = false;
                         break;
                     default:
-                        // Assigning a new Mac only replaces the local parameter; the caller's
-                        // object keeps whatever was parsed so far, and the mode set by read stays
-                        // in place.
+                        // Assigning a new Mac only replaces the local parameter; the mode is reset
+                        // first so that read discards whatever was parsed so far.
+                        neuMac.m_enumModus = MacModus.NONE;
                         neuMac = new Mac();
                         return;
                 }
             }
             else
             {
+                neuMac.m_enumModus = MacModus.NONE;
                 neuMac = new Mac();
                 return;
             }
@@ -240,6 +241,7 @@ namespace common_cs
             }
             else
             {
+                neuMac.m_enumModus = MacModus.NONE;
                 neuMac = new Mac();
                 return;
             }
@@ -258,6 +260,7 @@ namespace common_cs
                 }
                 else
                 {
+                    neuMac.m_enumModus = MacModus.NONE;
                     neuMac = new Mac();
                     return;
                 }
@@ -287,12 +290,14 @@ namespace common_cs
                 }
                 else
                 {
+                    neuMac.m_enumModus = MacModus.NONE;
                     neuMac = new Mac();
                     return;
                 }
             }
             else
             {
+                neuMac.m_enumModus = MacModus.NONE;
                 neuMac = new Mac();
                 return;
             }
@@ -319,7 +324,7 @@ namespace common_cs
                         @"[ ]*=[ ]*(?<serchKey>[^\s]+[ ]*[^\s]+)\s*$", RegexOptions.Multiline);
 
                     Regex findSUCHEnSUCHERegex = new Regex(@"^" + strSUCHE +
-                        @"[ ]*=[ ]*(?<searchValue>[^\s]*(([ ]*[^\s]+)|[ ])*)\s{0,1}$", RegexOptions.Multiline);
+                        @"[ ]*=[ ]*(?<searchValue>[ \S]*)\s{0,1}$", RegexOptions.Multiline);
 
                     // The value match is not checked, so a missing SUCHEnn line stores an empty
                     // value for that name.
