@@ -162,7 +162,7 @@ namespace common_cs
 
         private static bool StartOcrExeTess401(FileInfo OcrExe, string InFile, string OutFile, string Language, string TessDataDir, int nHLS = -1)
         {
-            if (OcrExe.Exists)
+            if (OcrExe != null && OcrExe.Exists)
             {
                 Process proc = new Process();
                 proc.StartInfo.FileName = OcrExe.FullName;
@@ -193,7 +193,7 @@ namespace common_cs
 
         private static bool StartOcrExeTess3xx(FileInfo OcrExe, string InFile, string OutFile, string Language, string TessDataDir, int nHLS = -1)
         {
-            if (OcrExe.Exists)
+            if (OcrExe != null && OcrExe.Exists)
             {
                 Process proc = new Process();
                 proc.StartInfo.FileName = OcrExe.FullName;
@@ -257,9 +257,9 @@ namespace common_cs
                             try
                             {
                                 string tmpFile = string.Format(@"{0}\{1}.{2}", tmpDir, filenameRaw, ext.ToLower());
-                                // File.Copy throws when a file with this name is already in
-                                // tmpDir. The catch below then produces an empty output.
-                                File.Copy(filename, tmpFile);
+                                // File.Copy replaces a file with this name already in tmpDir.
+                                // If the copy fails, the catch below produces an empty output.
+                                File.Copy(filename, tmpFile, true);
                                 if (File.Exists(tmpFile))
                                 {
                                     FilterReader reader = new FilterReader(tmpFile);
