@@ -55,8 +55,8 @@ namespace common_cs
 		static object _LockDataSource = new object();
 
 		/// <summary>
-		/// Both timers are System.Timers.Timer and fire on pool threads: the countdown every 2 s
-		/// and the reload every 5 s. They start before LoadData supplies _sysContex.
+		/// Both timers are System.Timers.Timer: the countdown every 2 s, raised on the control's
+		/// thread, and the reload every 5 s on a pool thread. They start before LoadData supplies _sysContex.
 		/// </summary>
 		public SessionMngViewerCtrl()
         {
@@ -67,6 +67,7 @@ namespace common_cs
             _RefreshContdownColumn = new System.Timers.Timer();
             _RefreshContdownColumn.Interval = 2000;
             _RefreshContdownColumn.Elapsed += _Refresh_Elapsed;
+            _RefreshContdownColumn.SynchronizingObject = this;
             _RefreshContdownColumn.Start();
 
 			_SesionsRefresh = new System.Timers.Timer();
