@@ -84,8 +84,12 @@ namespace common_cs
             ByteResult br = new ByteResult();
 
             // An absolute file name, such as one returned by the listing, replaces DEF_DATA in
-            // Path.Combine and is read as is.
-            string sFilePath = Path.Combine(_sysContext.Data.DirectoryContext.DEF_DATA, sFileContentName);
+            // Path.Combine and is read only if it lies within DEF_DATA.
+            string sFilePath = Path.GetFullPath(Path.Combine(_sysContext.Data.DirectoryContext.DEF_DATA, sFileContentName));
+            string sDataRoot = Path.GetFullPath(_sysContext.Data.DirectoryContext.DEF_DATA).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+
+            if (!sFilePath.StartsWith(sDataRoot, StringComparison.OrdinalIgnoreCase))
+                return br;
 
             if (File.Exists(sFilePath))
             {
