@@ -113,10 +113,10 @@ namespace common_cs
             switch (storagelocation)
             {
                 case WF_MODUL.Rechungswesen:
-                    sStorageLocationDir = Path.Combine(_sDestDir, "WF", "Rechnungswesen", sJobName);
+                    sStorageLocationDir = Path.Combine(_sDestDir, "WF", "Rechnungswesen", Path.GetFileName(sJobName));
                     break;
                 case WF_MODUL.Allgemein:
-                    sStorageLocationDir = Path.Combine(_sDestDir, "WF", "Allgemein", sJobName);
+                    sStorageLocationDir = Path.Combine(_sDestDir, "WF", "Allgemein", Path.GetFileName(sJobName));
                     break;
                 default:
                     break;
