@@ -128,7 +128,7 @@ namespace common_cs
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(result))
+                    if (!string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(sFilterCondition))
                         result += " AND ";
                     result += sFilterCondition;
                 }
@@ -406,7 +406,7 @@ LEFT JOIN (SELECT DISTINCT DOC_ID from SYS_DMS_HISTORY) as DMS_HISTORY on DMS_HI
                     {
                         try
                         {
-                            dataRow[jCol] = ConvertFieldValue(odr[field._internName], field._art);
+                            dataRow[j] = ConvertFieldValue(odr[field._internName], field._art);
                         }
                         catch (Exception)
                         {
@@ -422,9 +422,9 @@ LEFT JOIN (SELECT DISTINCT DOC_ID from SYS_DMS_HISTORY) as DMS_HISTORY on DMS_HI
                             dataRow[j] = DBNull.Value;
                         }
 
-                        if (Columns[jCol].Caption == "") jCol++;
-                        if (_EmptyFields[jCol] && dataRow[jCol] != DBNull.Value)
-                            _EmptyFields[jCol] = false;
+                        if (Columns[j].Caption == "") jCol++;
+                        if (_EmptyFields[j] && dataRow[j] != DBNull.Value)
+                            _EmptyFields[j] = false;
                     }
                     j++;
                     jCol++;
