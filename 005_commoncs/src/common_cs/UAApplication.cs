@@ -34,15 +34,15 @@ public class UAApplication
     }
 
     /// <summary>
-    /// Stores ClientSize, while LoadSizesAndPositions2 applies the values to Size, so the restored
-    /// outer size is the saved client size.
+    /// Stores the outer Size, which LoadSizesAndPositions2 applies to Size, so the restored
+    /// outer size is the saved outer size.
     /// </summary>
     public static bool SaveSizesAndPositions2(Form form, UniarchModul modul, CUserContext userContext,
         bool bIsMaximized)
     {
         string configFilePath = GetConfigFilePath(modul, userContext);
         return UAManagement.Serializer.CXmlSerializer.Serialize<UAAppSettings>(
-            new UAAppSettings(form.Location.X, form.Location.Y, form.ClientSize.Width, form.ClientSize.Height,
+            new UAAppSettings(form.Location.X, form.Location.Y, form.Size.Width, form.Size.Height,
                 bIsMaximized), configFilePath);
     }
 
