@@ -215,6 +215,7 @@ namespace common_cs
             if (!Directory.Exists(sJobDocsFolderPath))
                 Directory.CreateDirectory(sJobDocsFolderPath);
 
+            string[] srcTxtFiles = null;
             if (!string.IsNullOrEmpty(sExternJobDescriptionFilePath))
             {
                 StringBuilder sb = new StringBuilder(255);
@@ -230,7 +231,7 @@ namespace common_cs
                 // Full-text entries are read by zero-padded keys, so ANZAHL 3 reads keys 00000000,
                 // 00000001 and 00000002. An empty entry still gets an empty slot, keeping TxtFiles
                 // aligned with srcTxtFiles by index.
-                string[] srcTxtFiles = new string[iAnzFields];
+                srcTxtFiles = new string[iAnzFields];
                 for (int i = 0; i < iAnzFields; i++)
                 {
                     CHelpers.GetPrivateProfileString("VOLLTEXT", i.ToString("00000000"), "", sb, 255, sExternJobDescriptionFilePath);
@@ -270,9 +271,6 @@ namespace common_cs
                     if (!string.IsNullOrEmpty(srcTxtFiles[i]) && !string.IsNullOrEmpty(uapRet.TxtFiles[i]))
                         File.Copy(srcTxtFiles[i], sJobDocsFolderPath + "\\" + uapRet.TxtFiles[i], true);
                 }
-                // The descriptor and its source text files are removed only after all copies
-                // succeeded; an exception before this leaves them in place.
-                Delete(sExternJobDescriptionFilePath, srcTxtFiles);
             }
             for (int i = 0; i < srcDocFiles.Length; i++)
             {
@@ -280,6 +278,10 @@ namespace common_cs
                 // name overwrite each other in the job folder.
                 File.Copy(srcDocFiles[i], sJobDocsFolderPath + "\\" + uapRet.DocFiles[i], true);
             }
+            // The descriptor and its source text files are removed only after all copies
+            // succeeded; an exception before this leaves them in place.
+            if (!string.IsNullOrEmpty(sExternJobDescriptionFilePath))
+                Delete(sExternJobDescriptionFilePath, srcTxtFiles);
 
             return uapRet;
         }
