@@ -473,9 +473,9 @@ namespace common_cs.WFItemManager
                                 }
                             }
 
-                            // Each flag resets GUI visibility, so only the last flag decides it.
-                            // "TORDALIOGuiInvisible|X" ends up visible.
-                            if (sAttrib.Equals("TORDALIOGuiInvisible"))
+                            // Once the invisible flag has been seen, the workflow stays hidden
+                            // from the GUI regardless of later flags.
+                            if (sAttrib.Equals("TORDALIOGuiInvisible") || !wfitem.TORDALIOGuiVisible)
                             {
                                 wfitem.SetTORDALIOGuiVisible(false);
                             }
@@ -574,7 +574,7 @@ namespace common_cs.WFItemManager
         /// <summary>
         /// A new name is copied without a revision. An existing name gives ALREADY_EXISTS, unless
         /// ADD_REVISION is set, which copies it as the highest known revision + 1 and rescans the
-        /// module. A copy failure from CopyFiles is not passed on: a new entry returns NONE.
+        /// module. A copy failure of a new entry returns FILE_COPY_ERROR; otherwise a new entry returns NONE.
         /// </summary>
         public WfItemManagerStatus AddWorkflow(string sWF, WF_MODUL wfmodul, WfAddOption wfAddOption)
         {
@@ -601,7 +601,11 @@ namespace common_cs.WFItemManager
             if (nIndex == -1)
             {
                 //New Entry without version -> Standard Behaviour
-                CopyFiles(sWF, wfitemTemp);
+                WfItemManagerStatus copyStatus = CopyFiles(sWF, wfitemTemp);
+                if (copyStatus != WfItemManagerStatus.OK)
+                {
+                    return copyStatus;
+                }
                 _workflows.Add(wfitemTemp);
             }
             else
@@ -612,10 +616,10 @@ namespace common_cs.WFItemManager
                     case WfAddOption.ADD_REVISION:
                         WFItem wfitemKey = _workflows[nIndex];
                         int nLastRevision = GetLastRevision(wfitemKey, wfitemKey.WfModul);
-                        // sWF is used here, not the target path, so the new item's path comes from
-                        // the source directory. Example: last revision -1 gives revision 0,
+                        // The new item's path is the module folder with the file name of sWF.
+                        // Example: last revision -1 gives revision 0,
                         // "Name(0).dll".
-                        WFItem itmNew = new WFItem(sWF, wfitemKey.WfModul, nLastRevision + 1);
+                        WFItem itmNew = new WFItem(targetPath + Path.GetFileName(sWF), wfitemKey.WfModul, nLastRevision + 1);
                         _workflows.Add(itmNew);
 
                         CopyFiles(sWF, itmNew);
@@ -649,7 +653,9 @@ namespace common_cs.WFItemManager
 
             try
             {
-                CHelpers.CreateJobPoolProvider(_sysContext).CopyJob(sFile, item.WFFullName, item.WfModul);
+                UAManagement.BoolResult br = CHelpers.CreateJobPoolProvider(_sysContext).CopyJob(sFile, item.WFFullName, item.WfModul);
+                if (br == null || !br.Result)
+                    status = WfItemManagerStatus.FILE_COPY_ERROR;
             }
             catch (Exception ex)
             {
