@@ -317,6 +317,10 @@ namespace common_cs.WFJobManagment
                     return JobStoreResult.QUERY_ERROR;
                 }
             }
+            if (!dataReader.IsClosed)
+            {
+                dataReader.Close();
+            }
             return JobStoreResult.OK;
         }
 
@@ -374,6 +378,11 @@ namespace common_cs.WFJobManagment
                     LogPool.Get(ProductName.DOC_PS, "").WriteLogEntry(LogEntryType.ERROR, string.Format("Fehler beim Löschen des Jobs: {0} - Details : {1}", sID, exi.ToString()));
                     return JobStoreResult.QUERY_ERROR;
                 }
+            }
+
+            if (!dataReader.IsClosed)
+            {
+                dataReader.Close();
             }
 
             return JobStoreResult.OK;
@@ -632,11 +641,12 @@ namespace common_cs.WFJobManagment
                     CSysJobStartOptionInfo foundJsoInfo = null;
                     if (allSysJobStartArr != null)
                     {
-                        // Unlike GetJobsWithTimeLine, this does not compare the module. A
-                        // TimeLineTable option with the same display name under any module removes
-                        // the job from this list.
+                        // As in GetJobsWithTimeLine, the module is compared too. A TimeLineTable
+                        // option with the same display name under the same module removes the job
+                        // from this list.
                         foundJsoInfo = allSysJobStartArr.Where(c => c.JobDisplayName == wfItem.WFDisplayName
                             && c.StartOption == JobStartOption.TimeLineTable
+                            && (int)c.Modul == row.WFModul
                         ).FirstOrDefault();
                     }
 
