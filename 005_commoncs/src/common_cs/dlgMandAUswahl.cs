@@ -49,6 +49,11 @@ namespace common_cs
         private void btnOK_Click(object sender, EventArgs e)
             {
             // Enter also lands here through AcceptButton.
+            if (listMandanten.SelectedItems.Count == 0)
+                {
+                this.DialogResult = DialogResult.None;
+                return;
+                }
             bOK = true;
             }
 
