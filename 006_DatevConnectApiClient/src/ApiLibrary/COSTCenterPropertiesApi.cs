@@ -182,6 +182,12 @@ namespace DatevConnectApiClient.ApiLibrary
 				Method.GET, localVarQueryParams, localVarPostBody, localVarHeaderParams, localVarFormParams, localVarFileParams,
 				localVarPathParams, localVarHttpContentType);
 
+			if (ExceptionFactory != null)
+			{
+				Exception exception = ExceptionFactory("ClientsClientIdFiscalYearsFiscalYearIdCostSystemsCostSystemIdCostCenterPropertiesCostCenterPropertyIdGet", localVarResponse);
+				if (exception != null) throw exception;
+			}
+
 			// The status code is copied into the result as it is. This method does not compare it
 			// with any success range.
 			int localVarStatusCode = (int) localVarResponse.StatusCode;
