@@ -142,7 +142,7 @@ namespace DatevConnectApiClient.Controller
             ServicePointManager.ServerCertificateValidationCallback =
                 (sender, certificate, chain, sslPolicyErrors) =>
                         sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors
-                                ? bAcceptUntrustedCert
+                                ? bAcceptUntrustedCert && IsDatevServerRequest(sender)
                                 : sslPolicyErrors == SslPolicyErrors.None ? true : false;
         }
 
@@ -155,7 +155,7 @@ namespace DatevConnectApiClient.Controller
             ServicePointManager.ServerCertificateValidationCallback =
                                             (sender, certificate, chain, sslPolicyErrors) =>
                                 sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors
-                                            ? bAcceptUntrustedCert 
+                                            ? bAcceptUntrustedCert && IsDatevServerRequest(sender)
                                             : sslPolicyErrors == SslPolicyErrors.None ? true : false;
         }
 
@@ -404,6 +404,14 @@ namespace DatevConnectApiClient.Controller
 
 
         #region Hilfsmethoden
+
+        private bool IsDatevServerRequest(object sender)
+        {
+            HttpWebRequest request = sender as HttpWebRequest;
+            return request != null && _datevAuthSettings != null && request.RequestUri != null
+                   && request.RequestUri.Port == _datevAuthSettings.PORT
+                   && string.Equals(request.RequestUri.Host, _datevAuthSettings.IP_ADDRESS, StringComparison.OrdinalIgnoreCase);
+        }
 
         private void InitApis()
         {
