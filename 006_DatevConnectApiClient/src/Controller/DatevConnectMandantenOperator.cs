@@ -150,6 +150,7 @@ namespace DatevConnectApiClient.Controller
                             // client is not picked up here. If the service returns the same Id
                             // twice, the second occurrence no longer finds the row and is written
                             // again as new.
+                            allCompanies.Add(searchAccountingClientInCommorg);
                             listExisitingCompInfos.Remove(searchAccountingClientInCommorg);
                         }
                     }
@@ -162,7 +163,6 @@ namespace DatevConnectApiClient.Controller
                         DatevCompany.DeleteEntry(oldCompanyToDelete.DATEV_COMPANY_ID, _OdbcCon);
                     }
 
-                    allCompanies.AddRange(listExisitingCompInfos);
                     datevCompanyInfos = allCompanies.ToArray();
 
                     // Per-client errors make Result false, but datevCompanyInfos is still filled.
