@@ -951,6 +951,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                     HeftungsBar.Groups[0].Items[i].Settings.AppearancesSmall.Appearance.Image = img;
                 }
                 HeftungsBar.EndUpdate();
+            }
                 if (disposing && (components != null))
                 {
                     components.Dispose();
@@ -967,7 +968,6 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 catch (Exception)
                 {
                 }
-            }
         }
         #endregion
         #region methods
@@ -1018,11 +1018,12 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             this.Context.SystemContext.Resources.ProgressInfo.Start(0, lstFiles.Count, "PDF wird erstellt", true);
             for (int i = 0; i < lstFiles.Count; i++)
             {
-                if (File.Exists(lstFiles[i].ToString()))
+                if (File.Exists(lstFiles[i]))
                 {
                     int gImg = Imaging.CreateGdPictureImageFromFile(lstFiles[i].ToString());
                     Imaging.SaveAsTIFF(gImg, lstFiles[i].ToString(), GdPicture.TiffCompression.TiffCompressionCCITT4);
                     GdPicturePDF.AddImageFromGdPictureImage(gImg, false, true);
+                    Imaging.ReleaseGdPictureImage(gImg);
                     this.Context.SystemContext.Resources.ProgressInfo.Step(-1, System.IO.Path.GetFileName(lstFiles[i].ToString()));
                     nCountPages++;
                     // Keeps the UI and the progress display responsive while pages are converted
@@ -1032,6 +1033,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             }
             GdPicturePDF.SaveToFile(strPDFName);
             GdPicturePDF.CloseDocument();
+            Imaging.Dispose();
             this.Context.SystemContext.Resources.ProgressInfo.Stop();
         }
 
@@ -1287,9 +1289,8 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             Dralalio.Common.UADocument doc = new Dralalio.Common.UADocument();
             foreach (UltraExplorerBarItem i in HeftungsBar.Groups[0].Items)
             {
-                // StrDokPath is used without a separator, so it must end with a backslash for this
-                // path to be valid.
-                String item = StrDokPath + i.Text.ToString();
+                // Path.Combine adds a separator when StrDokPath has none.
+                String item = Path.Combine(StrDokPath, i.Text.ToString());
                 if (!File.Exists(item))
                     GetFileFromName(i.ToString());
                 String itemTXT = StrTxtPath + "\\" + Path.ChangeExtension(i.Text.ToString(), ".TXT");
@@ -2476,8 +2477,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
         }
 
         /// <summary>
-        /// Values below 0 are clamped to 0. The check allows nIndex equal to Count, which then
-        /// throws on the item access below.
+        /// Values below 0 are clamped to 0. An index outside the bar loads nothing.
         /// </summary>
         public void SetActiveFile(int nIndex)
         {
@@ -2486,7 +2486,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             HeftungsBar.Groups[0].Expanded = true;
             if (nIndex < 0)
                 nIndex = 0;
-            if (HeftungsBar.Groups[0].Items.Count >= nIndex)
+            if (HeftungsBar.Groups[0].Items.Count > nIndex)
             {
                 HeftungsBar.Groups[0].Items[nIndex].Checked = true;
                 nSelectedItem = HeftungsBar.Groups[0].Items[nIndex].Index;
@@ -2495,7 +2495,6 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 String strANNO = StrAnnPath + "\\" + Path.ChangeExtension(HeftungsBar.Groups[0].Items[nIndex].Text, ".ann");
                 LoadAnnotations(strANNO, documentControl1.Viewer);
 
-            }
 
             var pathToTxt = Path.ChangeExtension(StrHeftRootDir + "\\_ocrout\\" + HeftungsBar.Groups[0].Items[nIndex].Text, ".txt");
             if (new System.IO.FileInfo(pathToTxt).Exists)
@@ -2505,6 +2504,7 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             }
             else
                 documentControl1.FullTextTabVisible = false;
+            }
 
             HeftungsBar.EndUpdate();
             ultraDockManager1.EndUpdate();
@@ -2804,9 +2804,9 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
             if (Context.SystemContext != null)
             {
                 if (bOpenExtern)
-                    strFilename = Path.Combine(StrDokPath, StrHeftID, "_ocrin");
+                    strFilename = Path.Combine(StrHeftRootDir, "_ocrin");
                 else
-                    strFilename = String.Format("{0}{1}\\{2}\\", StrDokPath, StrHeftID, "_ocrin");
+                    strFilename = Path.Combine(StrHeftRootDir, "_ocrin");
             }
             else
             {
@@ -4165,9 +4165,9 @@ namespace Dralalio.Viewer.Controls.DocViewerCtrl
                 HeftungsBar.Groups[0].Items.Remove(item);
             }
             HeftungsBar.EndUpdate();
-            // HeftCount is not reduced for removed pages, so this check uses the count from before
+            // HeftCount is not reduced for removed pages, so this check uses the item count after
             // removal.
-            if (HeftCount > 0)
+            if (GetHeftungsBarDocCount() > 0)
             {
                 SetActiveFile(0);
                 return;
