@@ -109,6 +109,8 @@ namespace ErfassungControlUltra
                     // dialog, not only a duplicate ENTRY key.
                     if (!CanAdd(dlgNewItem.strSelItem, dlgNewItem.strSelItemDescription))
 						{
+							this._strSelItem = dlgNewItem.strSelItem;
+							this._strSelItemDescription = dlgNewItem.strSelItemDescription;
 							MessageBox.Show(this, String.Format("Der Eintrag \"{0}\" ist in der Liste schon vorhanden.",this._strSelItem), dlgNewItem.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							dlgNewItem.strSelItem = this._strSelItem;
                             dlgNewItem.strSelItemDescription = this._strSelItemDescription;
