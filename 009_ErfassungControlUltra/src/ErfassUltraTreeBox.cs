@@ -135,12 +135,13 @@ namespace ErfassungControlUltra
       if (dlgTn.ShowDialog() == System.Windows.Forms.DialogResult.OK)
       {
         // Between BeginUpdate and EndUpdate the ValueChanged handler sees IsUpdating and does not
-        // raise ValueChanged for this selection.
+        // raise ValueChanged; it is raised once after EndUpdate for this selection.
         this.m_uteTreePath.BeginUpdate();
         this.m_uteTreePath.Text = dlgTn.FieldValue;
         this.Text = dlgTn.FieldValue;
         this.m_uteTreePath.Focus();
         this.m_uteTreePath.EndUpdate();
+        this.m_uteTreePath_ValueChanged(this.m_uteTreePath, System.EventArgs.Empty);
       }
     }
 
@@ -152,8 +153,8 @@ namespace ErfassungControlUltra
       {
         this.Text = this.m_uteTreePath.Text;
 
-        // Changes made inside BeginUpdate/EndUpdate (picker, Backspace) are not reported to
-        // subscribers.
+        // Changes made inside BeginUpdate/EndUpdate are not reported here; picker and Backspace
+        // report once after EndUpdate.
         if (!this.m_uteTreePath.IsUpdating)
         {
           this.ValueChanged(this, e);
@@ -171,6 +172,7 @@ namespace ErfassungControlUltra
         this.m_uteTreePath.Text = "";
         this.Text = "";
         this.m_uteTreePath.EndUpdate();
+        this.m_uteTreePath_ValueChanged(this.m_uteTreePath, System.EventArgs.Empty);
       }
       if (e.KeyChar == (char)13)
       {
