@@ -832,11 +832,10 @@ namespace ErfassungControlUltra
                                 string sLableNameBez = fe.Name.ToUpper() + "_BEZ_";
                                 if (dinamicPanel.Controls[sLableNameBez] is Infragistics.Win.Misc.UltraLabel)
                                 {
-                                    Control cLablenameMultiline = dinamicPanel.Controls[sLableName] as Control;
+                                    Control cLablenameMultiline = dinamicPanel.Controls[sLableNameBez] as Control;
                                     cLablenameMultiline.Visible = true;
                                     cLablenameMultiline.Location = new Point(fe.XA, fe.YE);
                                     cLablenameMultiline.Size = new Size(fe.XE - fe.XA + XaBezExtra + 1, YaBezExtra);//problem get auto height of control
-                                    cLablenameMultiline.Text = fe.Label;
                                     if (fe.YE > nMaxYE + YaBezExtra)
                                     {
                                         nMaxYE = fe.YE + YaBezExtra;
@@ -2361,7 +2360,7 @@ namespace ErfassungControlUltra
                     controlsParentPanel = this.dinamicPanel;
                 }
 
-                if (ofieldDescrp.art != 0)
+                if (ofieldDescrp.art != 0 && controlsParentPanel.Controls.Find(ofieldDescrp.szName, false).Length > 0)
                 {
                    
                     string controlvalue = controlsParentPanel.Controls.Find(ofieldDescrp.szName, false)[0].Text.ToString();                    
