@@ -70,9 +70,10 @@ namespace UAServiceLib.Extensions
                 using (OdbcCommand dbCmd = new OdbcCommand("", dbConn))
                 {
 
-                    dbCmd.CommandText = "update TraceWF set EndTime=? where WF_ID=?";
+                    dbCmd.CommandText = "update TraceWF set EndTime=?, Persisted=? where WF_ID=?";
                
                     dbCmd.Parameters.AddWithValue("", endTime);
+                    dbCmd.Parameters.AddWithValue("", nPersistet);
                     dbCmd.Parameters.AddWithValue("", sInstanceId);
 
                     if (dbCmd.ExecuteNonQuery() == 0)
