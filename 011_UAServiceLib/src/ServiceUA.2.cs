@@ -138,6 +138,13 @@ namespace UAServiceLib
                     {
                         CPage page = CPage.AddNew(_SystemContext.Data.GetBaseSystemContext(), sFolderId, nCount, con);
                         string[] sPngAndXml = strPage.Split(':');
+                        foreach (string sPart in sPngAndXml)
+                        {
+                            if (!string.IsNullOrEmpty(sPart) && !IsPathInsideDirectory(sPath + "\\_ocrin", sPath + "\\_ocrin\\" + sPart))
+                            {
+                                throw new Exception("Ungültiger Dateiname in der Seitenliste.");
+                            }
+                        }
                         FileInfo orgininPath = new FileInfo(sPath + "\\_ocrin\\" + sPngAndXml[0]);
                         page.AddFileItem(orgininPath, DOK_ART.ORIGINAL, jobby.StrAbsender, con);
                         if (sPngAndXml.Length > 1 && !string.IsNullOrEmpty(sPngAndXml[1]))
