@@ -401,7 +401,16 @@ namespace UAServiceLib
 
             // Job data comes first because the folder to delete is taken from jobInfos.FolderID,
             // not passed in by the caller.
-            UAManagement.Jobs.JSJobInfo jobInfos = jobStore.GetJobInfo( sJobID, openCon );
+            UAManagement.Jobs.JSJobInfo jobInfos = null;
+            try
+            {
+                jobInfos = jobStore.GetJobInfo( sJobID, openCon );
+            }
+            finally
+            {
+                if ( jobInfos == null )
+                    openCon.Close();
+            }
             if ( jobInfos == null )
             {                
                 result.Result = false;
