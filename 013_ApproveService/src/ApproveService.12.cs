@@ -357,6 +357,12 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc", top, CDbFunctions.GetDBTimeFunctionAsStr
                 }
                 catch (Exception e)
                 {
+                    throw;
+                }
+                finally
+                {
+                    if (reader != null)
+                        reader.Close();
                 }
 
                 foreach (var wfid in wfids)
@@ -588,6 +594,7 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc", CDbFunctions.GetDBTimeFunctionAsString(_
                 }
                 catch(Exception e)
                 {
+                    throw;
                 }
             }
             return wfids.Count;
