@@ -637,6 +637,7 @@ right join
                                 // workflow to signal. The loop then stops, and later submitters
                                 // are not processed.
                                 readyToProceed.WaitOne((new TimeSpan(0, 0, 55)));
+                                FreeStore(workfowInstance.InstanceStore, instanceHandle);
                                 break;
                             }
                             FreeStore(workfowInstance.InstanceStore, instanceHandle);
