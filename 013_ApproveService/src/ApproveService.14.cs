@@ -807,6 +807,9 @@ namespace ApproveService
                         {
                             Console.WriteLine("instance.GetBookmarks().Count == 0");
                         
+                            instance.Unload();
+                            waitForUnloaded.WaitOne();
+                            FreeStore(instance.InstanceStore, outHandle);
                             throw new Exception("Keine Benutzereingabe für diesen Workflow mehr möglich.");
                         }
 
