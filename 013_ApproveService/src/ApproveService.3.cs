@@ -99,7 +99,7 @@ namespace ApproveService
 
                 string sWFAssemblyCode = File.ReadAllText(
                    Path.Combine(_serverConfig.WorkflowDir,
-                           workflowfileInfo.PoolItem.XAML));
+                           Path.GetFileName(workflowfileInfo.PoolItem.XAML)));
 
                 const string REGEX_EXTERNUSER_ACTIVITY_PATTERN = @"((<).*(:ExternUser).*(Body=))";
                 bool hasExternUser = ContainsAblage(REGEX_EXTERNUSER_ACTIVITY_PATTERN, sWFAssemblyCode);
@@ -326,7 +326,7 @@ order by WFPOOL.NAME";
         {
             BoolResult result = new BoolResult();
 
-            string sWFAssemblyFilePath = Path.Combine(_serverConfig.WorkflowDir, poolItem.XAML);
+            string sWFAssemblyFilePath = Path.Combine(_serverConfig.WorkflowDir, Path.GetFileName(poolItem.XAML));
             PrintInfo(new StackTrace(),
                 "\n\tWFPool.ID : " + poolItem.SYS_ID,
                 "\n\tWFName : " + poolItem.WFNAME,
@@ -527,6 +527,10 @@ order by WFPOOL.NAME";
                             "\nDetails : {1}", sLogText, ex.Message));
                     }
                 }
+            }
+            if (_conn.State == ConnectionState.Open)
+            {
+                _conn.Close();
             }
            
             return result;
