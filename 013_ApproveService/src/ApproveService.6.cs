@@ -674,7 +674,7 @@ namespace ApproveService
 
                     odbcCommand2.ExecuteNonQuery();
                 }
-            });
+            }).ContinueWith(t => ReportCriticalError($"Fehler beim Löschen der Daten für MandNr {nMandNr}, Kanzlei {nKanzlei}.\nDetails : {t.Exception}"), TaskContinuationOptions.OnlyOnFaulted);
 
 
 
