@@ -27,7 +27,7 @@ namespace ApproveService
 {
     public partial class ApproveService : IApproveService, WELTADOR.ServiceBase.IUniarchServiceBase, System.IDisposable
     {
-        private string connectionString = "Initial Catalog=Persistence;Data Source=localhost\\SQL2008R2;user id=sa;password=<PASSWORD>;";
+        private string connectionString = string.Empty;
         private readonly object _timerLock = new object();
 
         private Dictionary<string, Task> _waitForEventsTasks = new Dictionary<string, Task>();
@@ -539,12 +539,13 @@ where SERVERTYP=4 and STATUS=1 and WFPOOL.HAS_EXTERNUSER=1";
                         var store = new SqlWorkflowInstanceStore(connectionString);
                         var ownerHandle = store.CreateInstanceHandle();
                         // The host type name is built from the definition id, so each task's store
-                        // owner only sees runnable instances of that one workflow definition; this
-                        // field is shared with ReloadWorkflow, which reads it when it creates the
-                        // instance values.
-                        wfHostTypeName = XName.Get("Dralalio_Worklow_" + sWorkflowDefinitionId, typeof(DynamicActivity).FullName);
+                        // owner only sees runnable instances of that one workflow definition; the
+                        // owner uses this task's own value, and ReloadWorkflow builds the same name
+                        // from the definition id.
+                        var hostTypeName = XName.Get("Dralalio_Worklow_" + sWorkflowDefinitionId, typeof(DynamicActivity).FullName);
+                        wfHostTypeName = hostTypeName;
                         var owner = new CreateWorkflowOwnerCommand();
-                        owner.InstanceOwnerMetadata.Add(WorkflowHostTypePropertyName, new InstanceValue(wfHostTypeName));
+                        owner.InstanceOwnerMetadata.Add(WorkflowHostTypePropertyName, new InstanceValue(hostTypeName));
                         store.DefaultInstanceOwner = store.Execute(ownerHandle, owner, TimeSpan.FromSeconds(30)).InstanceOwner;
 
                         // Blocks with no timeout until the store reports a runnable instance for
@@ -677,12 +678,15 @@ where runnables.[SurrogateInstanceId]
 
             WorkflowApplication wrapper = new WorkflowApplication(workflowDefinition);
 
+            // The store owner and the instance values use this definition's host type, so the
+            // runnable instance loaded below belongs to this definition.
+            XName hostTypeName = XName.Get("Dralalio_Worklow_" + sWorkflowDefinitionId, typeof(DynamicActivity).FullName);
             InstanceHandle handle = null;
-            wrapper.InstanceStore = SetStore(out handle);
+            wrapper.InstanceStore = SetStore(out handle, hostTypeName);
 
             var initialValues = new Dictionary<XName, object>
 			{
-				{WorkflowHostTypePropertyName, wfHostTypeName}
+				{WorkflowHostTypePropertyName, hostTypeName}
 			};
 
             var participant = BuildTrackingParticipant();
@@ -693,12 +697,8 @@ where runnables.[SurrogateInstanceId]
             wrapper.Extensions.Add(eventExtensionTrigger);
 
             wrapper.AddInitialInstanceValues(initialValues);
-            // Loads whichever runnable instance the store holds for the owner's host type, so the
-            // host type value must be added before this call.
-            wrapper.LoadRunnableInstance();
-            wrapper.Run();
-            // These handlers are set only after Run; an instance that goes idle or unloads very
-            // quickly may raise its events before the handlers are attached.
+            // These handlers are set before Run, so an instance that goes idle or unloads very
+            // quickly cannot raise its events before the handlers are attached.
             wrapper.PersistableIdle = (e) =>
             {
                 Console.WriteLine("PersistableIdle    ....." + e.InstanceId);
@@ -725,6 +725,11 @@ where runnables.[SurrogateInstanceId]
                 Console.WriteLine("Unloaded....." + e.InstanceId);
                 resetEvent.Set();
             };
+
+            // Loads whichever runnable instance the store holds for the owner's host type, so the
+            // host type value must be added before this call.
+            wrapper.LoadRunnableInstance();
+            wrapper.Run();
 
             var id = wrapper.Id;
 

@@ -577,7 +577,7 @@ namespace ApproveService
         /// Creates a store with a new instance owner registered under the host type name; returns
         /// null when registration fails, and ih may then hold an unregistered handle.
         /// </summary>
-        private SqlWorkflowInstanceStore SetStore(out InstanceHandle ih)
+        private SqlWorkflowInstanceStore SetStore(out InstanceHandle ih, XName hostTypeName = null)
         {
             PrintInfo(new System.Diagnostics.StackTrace());
 
@@ -597,7 +597,7 @@ namespace ApproveService
                         // Associate metadata with the store
                         InstanceOwnerMetadata =
                         {
-                    {WorkflowHostTypePropertyName, new InstanceValue(wfHostTypeName)}
+                    {WorkflowHostTypePropertyName, new InstanceValue(hostTypeName ?? wfHostTypeName)}
                     }
                     };
 
