@@ -408,6 +408,8 @@ namespace ApproveService
 
             Console.WriteLine("{0, 5}", deleteResult.ToString());
 
+            ucon.Close();
+
             return deleteResult;
         }
 
@@ -612,6 +614,8 @@ namespace ApproveService
 
                 }
             }
+
+            ucon.Close();
 
             return bResult;
         }
