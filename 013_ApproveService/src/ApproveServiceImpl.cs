@@ -95,10 +95,11 @@ namespace ApproveService
         private void WfEventExtension_ExternJobData(object sender, ExternJobEventArgs e)
         {
             // Runs on a pool thread so the raising workflow extension is not blocked; exceptions
-            // thrown inside this task are not observed by the caller, so a failure before any
-            // ResumeBookmark leaves the bookmark unresumed.
+            // thrown inside this task are logged and resume the bookmark with false.
             Task.Factory.StartNew(() =>
             {
+                try
+                {
 
                 // The critical-section guard is held for the whole job build so shutdown can wait
                 // for it to finish.
@@ -159,7 +160,7 @@ namespace ApproveService
                         Dralalio.WorkflowManager wfm = new Dralalio.WorkflowManager(_sysContext);  //Man benötigt einen neuen Kontext
 
                         // Without the system stack no folder can be loaded, so this aborts the
-                        // task before any bookmark is resumed.
+                        // job build and the bookmark is resumed with false.
                         if (systemStack == null)
                             throw new Exception("ExternJobThread : SYSTEM Stapel nicht Initialisiert.");
 
@@ -170,7 +171,8 @@ namespace ApproveService
                         jobSM.Add(systemStack, true);
                         jobSM.ActiveStackUid = systemStack.Guid;
 
-                        // If the folder is missing, nothing is sent and no bookmark is resumed.
+                        // If the folder is missing, nothing is sent and the bookmark is resumed
+                        // with false.
                         Dralalio.UACommonUD.CFolder jobFolder = systemStack.ReloadFolderFromDB(jobInfo.FolderID);
 
                         if (jobFolder != null)
@@ -374,20 +376,32 @@ namespace ApproveService
 
                             jobManager.Disconnect();
 
-                            // A non-empty result signals a send error, yet both branches resume
-                            // the bookmark with true.
+                            // DoJob answers the new job's id, or an empty string when the job
+                            // could not be sent; a failed send resumes the bookmark with false.
                             if (!string.IsNullOrWhiteSpace(sResult))
-                            {
-                                //Fehler beim abschickend es Jobs
-                                ResumeBookmark(e, true);
-                            }
-                            else
                             {
                                 //Abgeschickt
                                 ResumeBookmark(e, true);
                             }
+                            else
+                            {
+                                //Fehler beim abschickend es Jobs
+                                ResumeBookmark(e, false);
+                            }
+                        }
+                        else
+                        {
+                            SetErrorOnWorkflow(e.WF_InstanceId, oData, jobInfo.UserId, e.nModul, connection, wfm, string.Format("Mappe {0} konnte nicht geladen werden.", jobInfo.FolderID));
+
+                            ResumeBookmark(e, false);
                         }
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogPool.Get(ProductName.WorkflowService).WriteLogEntry(LogEntryType.Hinweis, string.Format("Fehler beim Job der Instanz : {0}  Beschreibung:{1}", e.WF_InstanceId, ex.Message));
+                    ResumeBookmark(e, false);
                 }
             }
                                         );
