@@ -371,7 +371,7 @@ namespace ApproveService
                         {
 
                             BoolResult result = MatchIndexToFilter(dr["WF_INSTANCEID"].ToString(),
-                                (int)dr["SOURCEMODUL"], (int)dr["MandNr"], (int)dr["Kanzlei"], (int)dr["BetriebNr"],
+                                (dr["SOURCEMODUL"] as int?) ?? 0, (dr["MandNr"] as int?) ?? -1, (dr["Kanzlei"] as int?) ?? 0, (dr["BetriebNr"] as int?) ?? 0,
                                 dr["DOCID"].ToString(),
                                 sFilter);
 
@@ -405,9 +405,9 @@ namespace ApproveService
                             jobInfo.Header = dr["HEADER"].ToString();
                             jobInfo.IsGruppe = (dr["KUERZEL"].ToString().Contains("G:"));
                             jobInfo.IsLocked = (int)dr["LOCKED"] == 0 ? false : true;
-                            jobInfo.WEPruefung = (int)dr["WE_PRUEFUNG"] == 0 ? false : true;
+                            jobInfo.WEPruefung = ((dr["WE_PRUEFUNG"] as int?) ?? 0) == 0 ? false : true;
                             jobInfo.Bearbeiter = dr["EDITOR"].ToString();
-                            jobInfo.SourceModul = (int)dr["SOURCEMODUL"];
+                            jobInfo.SourceModul = (dr["SOURCEMODUL"] as int?) ?? 0;
                             returnJobs.Add(jobInfo);
                         }
                         UnfilteredCount++;
