@@ -19,6 +19,7 @@ using System.Activities.DurableInstancing;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Xsl;
+using System.Security;
 using WELTADOR.ServiceBase;
 using System.ServiceModel;
 using System.Text.RegularExpressions;
@@ -480,23 +481,23 @@ namespace ApproveService
 							if( sApprovedReceiver.Equals( "*" ) )
 							{
 								// erste dabnken ablage Genehmigt
-								sb.AppendLine( string.Format( sDbStore,sModul,"SYSTEMVAR.ABSENDER","Genehmigt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),"SYSTEMVAR.ABSENDER","Genehmigt" ) );
 							}
 							else
 							{
 								// erste dabnken ablage Genehmigt
-								sb.AppendLine( string.Format( sDbStore,sModul,sApprovedReceiver,"Genehmigt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),SecurityElement.Escape( sApprovedReceiver.ToString() ),"Genehmigt" ) );
 							}
 						}
 						else // nicht genehmigt
 						{
 							if( sUnApprovedUser.Equals( "*" ) )
 							{
-								sb.AppendLine( string.Format( sDbStore,sModul,"SYSTEMVAR.ABSENDER","Abgelehnt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),"SYSTEMVAR.ABSENDER","Abgelehnt" ) );
 							}
 							else
 							{
-								sb.AppendLine( string.Format( sDbStore,sModul,sUnApprovedUser,"Abgelehnt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),SecurityElement.Escape( sUnApprovedUser.ToString() ),"Abgelehnt" ) );
 							}
 						}
 					}
@@ -512,6 +513,9 @@ namespace ApproveService
 				catch( Exception e )
 				{
 					Console.WriteLine( string.Format( "Fehler beim schreiben der Datei : {0}:\nException : {1}",sFilename,e.ToString() ) );
+					res.Result = -1;
+					res.Error = new CManageError( string.Format( "Fehler beim schreiben der Datei : {0}",sFilename ) );
+					return res;
 				}
 				string sTemplateId = string.Empty;
 				if( bGenerateSplit )
@@ -544,6 +548,8 @@ namespace ApproveService
 			catch( Exception e )
 			{
 				Console.WriteLine( string.Format( "Fehler : {0}",e.ToString() ) );
+				res.Result = -1;
+				res.Error = new CManageError( string.Format( "Fehler : {0}",e.Message ) );
 			}
 			return res;
 		}
@@ -809,6 +815,7 @@ namespace ApproveService
 			catch( Exception e )
 			{
 				Console.WriteLine( string.Format( "Fehler : {0}",e.ToString() ) );
+				return -1;
 			}
 			return 0;
 		}
