@@ -543,10 +543,12 @@ namespace ApproveService
             //--------------------------------------------------------------
             //  Create zip package
             //--------------------------------------------------------------
-            packetInfo.PackageInfoError = ExportPackageInfoError.NONE;
-            // The error code is reset to NONE before zipping, so a directory or copy failure that
-            // did not return early is dropped and the zip is built from whatever reached the temp
-            // directory.
+            if (packetInfo.PackageInfoError != ExportPackageInfoError.NONE)
+            {
+                return packetInfo;
+            }
+            // A directory or copy failure ends the build here with its error code, so no zip is
+            // built from a partly filled temp directory.
             Zipper newZip = new Zipper();
             newZip.AddDirectory(_sBuildPackageTmp);
             try
