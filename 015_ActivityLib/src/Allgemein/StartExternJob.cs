@@ -93,7 +93,8 @@ namespace ActivityLib.Allgemein
     {
       // A new id on every execution, so each run gets its own bookmark name and a rerun never
       // resumes an older one.
-      this.BOOKMARK_ID = System.Guid.NewGuid().ToString("N").ToUpper();
+      String bookmarkId = System.Guid.NewGuid().ToString("N").ToUpper();
+      this.BOOKMARK_ID = bookmarkId;
 
       CWFData wfData = CWFDataHelper.GetSystemVar(context);
       using (OdbcConnection con = new OdbcConnection(new CSystemContext(false).Data.DBContext.ConnStrUD))
@@ -116,7 +117,7 @@ namespace ActivityLib.Allgemein
       
       // The bookmark must exist before SetData hands the job out, because the external side
       // resumes it by the same "ExternJob_" name as e.BookMarkId.
-      context.CreateBookmark("ExternJob_" + this.BOOKMARK_ID, new BookmarkCallback(OnReadComplete));
+      context.CreateBookmark("ExternJob_" + bookmarkId, new BookmarkCallback(OnReadComplete));
 
       IExternJobEventExtension externJob = context.GetExtension<IExternJobEventExtension>();
 
@@ -148,7 +149,7 @@ namespace ActivityLib.Allgemein
 
       ExternJobEventArgs e = new ExternJobEventArgs();
       e.WF_InstanceId = context.WorkflowInstanceId.ToString();
-      e.BookMarkId = "ExternJob_" + this.BOOKMARK_ID;
+      e.BookMarkId = "ExternJob_" + bookmarkId;
       e.JobDescription = this.JobDescription;
       e.UAK_DATA = this.UAK_DATA;
       e.BetriebNr = data.nBetriebNr;
