@@ -54,7 +54,10 @@ namespace ActivityLib.Externe
             oCmd.Parameters.AddWithValue(string.Empty, systemVar.DocumentGuid);
             oCmd.Parameters.AddWithValue(string.Empty, ext);
 
-            System.Data.Odbc.OdbcDataReader odr = oCmd.ExecuteReader();
+            System.Data.Odbc.OdbcDataReader odr = null;
+            try
+            {
+            odr = oCmd.ExecuteReader();
 
             while (odr.Read())
             {
@@ -143,15 +146,19 @@ namespace ActivityLib.Externe
                     }
                 }
             }
-            // Cleanup runs only on the normal path; an exception above leaves reader and
-            // connections open.
-            if (!odr.IsClosed)
+            }
+            finally
+            {
+            // Cleanup runs on every path, so reader and connections are closed even after an
+            // exception.
+            if (odr != null && !odr.IsClosed)
             {
                 odr.Close();
             }
 
             if (Con.State == System.Data.ConnectionState.Open) Con.Close();
             if (Con2.State == System.Data.ConnectionState.Open) Con2.Close();
+            }
         }
     }
 }
