@@ -186,10 +186,10 @@ namespace ActivityLib
             foreach (DynamicActivityProperty p in myActivityBuilder.Properties) //Dynamische Properties holen
             {
                 Console.WriteLine("Type : {0}", p.Type);
-                Console.WriteLine("InArgument.Type : {0}", p.Type.GetGenericArguments()[0]);
-                // Assumes each property type is generic, such as InArgument<T>, and takes T as the
-                // value type.
-                Type myType = p.Type.GetGenericArguments()[0];
+                Console.WriteLine("InArgument.Type : {0}", p.Type.IsGenericType ? p.Type.GetGenericArguments()[0] : p.Type);
+                // For a generic property type, such as InArgument<T>, takes T as the value type;
+                // otherwise the property type itself.
+                Type myType = p.Type.IsGenericType ? p.Type.GetGenericArguments()[0] : p.Type;
 
                 if (!myType.Equals(typeof(Types.SplitField)) && !myType.Equals(typeof(Types.CustomSplitField)) && !myType.Equals(typeof(Types.CWFData))) // Nur Felder hinzufügen danach tauchen keine Fehler mehr auf.
                 {
