@@ -85,9 +85,8 @@ namespace ActivityLib
             foreach (DynamicActivityProperty pro in test.Properties)
             {
                 Console.WriteLine("Type : {0}", pro.Type);
-                Console.WriteLine("InArgument.Type : {0}", pro.Type.GetGenericArguments()[0]);
-
-                Type tTest = pro.Type.GetGenericArguments()[0];
+                Type tTest = pro.Type.IsGenericType ? pro.Type.GetGenericArguments()[0] : pro.Type;
+                Console.WriteLine("InArgument.Type : {0}", tTest);
 
                 if (!tTest.Equals(typeof(SplitField)) &&
                     !tTest.Equals(typeof(CustomSplitField)) &&
