@@ -611,6 +611,8 @@ namespace ActivityLib
                         {
                             foreach (string cc in lstCC)
                             {
+                                if (string.IsNullOrWhiteSpace(cc))
+                                    continue;
                                 msg.CC.Add(cc);
                             }
                         }
