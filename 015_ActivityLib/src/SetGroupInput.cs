@@ -89,7 +89,7 @@ namespace ActivityLib
                             case "9":
                             case "10":
                                 pd.SetValue(context.DataContext, dr0["DF_VALUE"].ToString());
-                                customRecord.Data.Add(pd.Name, dr0["DF_VALUE"].ToString());
+                                customRecord.Data[pd.Name] = dr0["DF_VALUE"].ToString();
 
                                 OdbcCommand command1 = new OdbcCommand("", conn2);
                                 // The delete filters on WF_ID, DF_ID and KUERZEL but not on
@@ -107,7 +107,7 @@ namespace ActivityLib
                                 // A value that cannot be parsed becomes 0.
                                 int.TryParse(dr0["DF_VALUE"].ToString(), out df_int);
                                 pd.SetValue(context.DataContext, df_int);
-                                customRecord.Data.Add(pd.Name, df_int);
+                                customRecord.Data[pd.Name] = df_int;
 
                                 OdbcCommand command11 = new OdbcCommand("", conn2);
                                 command11.CommandText = "delete from  WFSTEPS  WHERE WF_ID = ?  AND DF_ID =  ? AND KUERZEL = ?";
@@ -126,7 +126,7 @@ namespace ActivityLib
                                 // replacing the initial Now.
                                 DateTime.TryParse(dr0["DF_VALUE"].ToString(), out df_date);
                                 pd.SetValue(context.DataContext, df_date);
-                                customRecord.Data.Add(pd.Name, df_date);
+                                customRecord.Data[pd.Name] = df_date;
 
                                 OdbcCommand command20 = new OdbcCommand("", conn2);
                                 command20.CommandText = "delete from  WFSTEPS  WHERE WF_ID = ?  AND DF_ID =  ? AND KUERZEL = ?";
@@ -143,7 +143,7 @@ namespace ActivityLib
                                 // depends on the machine; a failure gives 0.
                                 float.TryParse(dr0["DF_VALUE"].ToString(), out df_decimal);
                                 pd.SetValue(context.DataContext, df_decimal);
-                                customRecord.Data.Add(pd.Name, df_decimal);
+                                customRecord.Data[pd.Name] = df_decimal;
 
                                 OdbcCommand command2 = new OdbcCommand("", conn2);
                                 command2.CommandText = "delete from  WFSTEPS  WHERE WF_ID = ?  AND DF_ID =  ? AND KUERZEL = ?";
