@@ -200,6 +200,9 @@ namespace ActivityLib
                 isSetWFMainValue = true;
                 strWFMView = reader3["DF_VALUE"].ToString();
             }
+
+            if (reader3.IsClosed == false)
+                reader3.Close();
             #endregion
 
             #region WFMainValues an das Workflow 
