@@ -50,6 +50,7 @@ namespace Dralalio.Workflow.Designer
             catch (Exception error) {
                 System.Windows.Forms.MessageBox.Show(error.Message);
                 // Returning here means the main window is never shown.
+                Shutdown();
                 return;
             }
 
