@@ -243,7 +243,18 @@ namespace Dralalio.Workflow.Designer.Escalation
                 elData.ESCALATIONLEVEL = m_escalationLevel.Data.ESCALATIONLEVEL;
                 elData.ESCALATIONTICKS = ts.Ticks;
                 elData.WFID = m_escalationLevel.Data.WFID;
-                _uas.WFD_EscalationLevel_Edit(elData, m_ea.ToArray());
+                try
+                {
+                    _uas.WFD_EscalationLevel_Edit(elData, m_ea.ToArray());
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show(Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE,
+                                    "TORDALIO WorkflowServer",
+                                    MessageBoxButton.OK,
+                                    MessageBoxImage.Warning);
+                    return;
+                }
             }
 
             // IsCanceled is cleared only after a successful save. An error message or early return
