@@ -55,9 +55,9 @@ namespace Dralalio.Workflow.Designer.Escalation
 				}
 			}
 
-            // Reached with levelcollection still null when the service check fails, since only the
-            // failed fetch returns early; the dialog is then left without its XAML initialized.
-            m_elCollection = new ObservableCollection<Escalationlevel>(levelcollection.Escalationlevels);
+            // levelcollection stays null when the service check fails, so an empty list is used then;
+            // only the failed fetch returns early, leaving the dialog without its XAML initialized.
+            m_elCollection = levelcollection != null ? new ObservableCollection<Escalationlevel>(levelcollection.Escalationlevels) : new ObservableCollection<Escalationlevel>();
 
             // The collection is built before InitializeComponent so the ELevelCollection binding
             // finds data when the list first binds.
@@ -187,9 +187,16 @@ namespace Dralalio.Workflow.Designer.Escalation
 						return;
 					}
 
-					// This reload sits outside the try, so a service failure right after a
-					// successful delete is not caught here.
-					levelcollection = _uas.WFD_EscalationLevelCollection_Get(m_sWFId);
+					// The reload after a successful delete reports a service failure the same way.
+					try
+					{
+						levelcollection = _uas.WFD_EscalationLevelCollection_Get(m_sWFId);
+					}
+					catch (Exception)
+					{
+						MessageBox.Show(Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+						return;
+					}
 					m_elCollection = new ObservableCollection<Escalationlevel>(levelcollection.Escalationlevels);
 					lvLevels.ItemsSource = m_elCollection;
 
