@@ -92,8 +92,11 @@ namespace Dralalio.Workflow.Designer.ParseWorkflow
         {
             BoolResult Result = new BoolResult();
 
-            // GetFlowchart can return null here, which would throw when Nodes is read.
-            foreach (FlowStep flowStep in GetFlowchart().Nodes)
+            // GetFlowchart can return null here, in which case nothing is parsed.
+            Flowchart flowChart = GetFlowchart();
+            if (flowChart == null)
+                return Result;
+            foreach (FlowStep flowStep in flowChart.Nodes.OfType<FlowStep>())
             {
                 Console.WriteLine("flowStep : {0}", flowStep.Action.ToString());
 
