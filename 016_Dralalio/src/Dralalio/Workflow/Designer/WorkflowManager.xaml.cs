@@ -435,8 +435,8 @@ namespace Dralalio.Workflow.Designer
         }
 
         /// <summary>
-        /// Returns false only when the dialog is cancelled or the service is unreachable. With no
-        /// TemplateId it returns true without uploading anything.
+        /// Returns false when the dialog is cancelled, the service is unreachable or the upload
+        /// fails. With no TemplateId it returns true without uploading anything.
         /// </summary>
         private bool SaveWorkflowFromView(WFDView wfdview)
         {
@@ -471,6 +471,7 @@ namespace Dralalio.Workflow.Designer
                 // uploaded below and is deleted afterwards.
                 wfdview.WfDesigner.Save(diag.Filename);
                 WFPoolItemInfoExt lastVersion = null;
+                bool bUploaded = false;
 
                 using (System.IO.FileStream fStream = new System.IO.FileStream(diag.Filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
@@ -534,6 +535,7 @@ namespace Dralalio.Workflow.Designer
                         // connection, -4 insert failed and 0 success. Any other value is ignored
                         // silently.
                         int Result = _uas.WFD_UploadWorkflow470(wffi).ResultValue;
+                        bUploaded = Result >= 0;
                         switch (Result)
                         {
                             case -1:
@@ -572,9 +574,11 @@ namespace Dralalio.Workflow.Designer
                     }
                     catch (Exception exp)
                     {
-                        // Upload exceptions only reach the console. The method goes on with
-                        // escalations and still returns true.
+                        // Upload exceptions are logged and shown. Without a completed upload the
+                        // method returns false below.
                         Console.WriteLine("Fehler : {0}", exp.ToString());
+                        MessageBox.Show(string.Format("Es ist ein Fehler beim speichern des Worflows aufgetreten.\n\nDetails : {0}", exp.Message),
+                            "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
 
@@ -588,6 +592,9 @@ namespace Dralalio.Workflow.Designer
                     }
                     catch (Exception) { }
                 }
+
+                if (!bUploaded)
+                    return false;
 
                 //
                 // Bearbeiter festlegen 
@@ -739,6 +746,7 @@ namespace Dralalio.Workflow.Designer
                             }
                             catch (Exception exp)
                             {
+                                e.Cancel = true;
                                 MessageBox.Show(string.Format("Es ist ein Fehler beim speichern des Worflows aufgetreten.\n\nDetails : {0}", exp.Message.ToString()),
                                     "Workflow speichern", MessageBoxButton.OK, MessageBoxImage.Warning);
                             }
