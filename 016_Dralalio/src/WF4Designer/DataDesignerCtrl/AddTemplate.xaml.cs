@@ -159,6 +159,12 @@ namespace WF4Designer.DataDesignerCtrl
                             return;
                         }
                     }
+                    else
+                    {
+                        MessageBox.Show(Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        _bIsAccepted = false;
+                        return;
+                    }
                 }
             }
             else
