@@ -85,8 +85,7 @@ namespace WF4Designer
                 return;
             }
 
-            // When the service check fails, all name checks are skipped and the dialog still
-            // accepts with Filename left empty.
+            // When the service check fails, the dialog stays open with Accepted false.
             if (WorkflowManager.CheckWorkflowService(_serverInfo))
             {
                 _uas = WorkflowManager.GetApproveService(_serverInfo);
@@ -154,6 +153,11 @@ namespace WF4Designer
                         return;
                     }
                 }
+            }
+            else
+            {
+                System.Windows.MessageBox.Show(Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
             }
 
             _bAccepted = true;
