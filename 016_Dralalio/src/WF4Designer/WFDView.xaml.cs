@@ -173,10 +173,10 @@ namespace WF4Designer
                 foreach (DynamicActivityProperty p in ab.Properties)
                 {
                     Console.WriteLine("Type : {0}", p.Type);
-                    // Assumes every property is a generic argument type such as InArgument<T>; a
-                    // non-generic type makes index 0 throw.
-                    Console.WriteLine("InArgument.Type : {0}", p.Type.GetGenericArguments()[0]);
-                    Type tt = p.Type.GetGenericArguments()[0];
+                    // For a generic argument type such as InArgument<T> the type argument is used; a
+                    // non-generic type is used as it is.
+                    Type tt = p.Type.IsGenericType ? p.Type.GetGenericArguments()[0] : p.Type;
+                    Console.WriteLine("InArgument.Type : {0}", tt);
                     TreeViewItem item = new TreeViewItem();
                     item.Header = p.Name;
 
