@@ -196,6 +196,7 @@ namespace WF4Designer
                 }
                 catch (Exception)
                 {
+                    this.IsEnabled = true;
                     System.Windows.MessageBox.Show(Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }
@@ -378,6 +379,7 @@ namespace WF4Designer
                                 this.IsEnabled = false;
                                 dlgTemplateProps.Owner = this;
                                 dlgTemplateProps.ShowDialog();
+                                this.IsEnabled = true;
 
                                 if (dlgTemplateProps.IsAccepted)
                                 {
@@ -388,7 +390,10 @@ namespace WF4Designer
                                     {
                                         service.WFD_DataTemplate_InsertField(dlgTemplateProps.DataTemplate.Guid, item.Guid);
                                     }
+                                    template = service.WFD_GetDataTemplates().FirstOrDefault(c => c.Guid == dlgTemplateProps.DataTemplate.Guid);
                                 }
+                                else
+                                    return;
 
                                 
                             }
@@ -410,8 +415,8 @@ namespace WF4Designer
                         return;
 
                 }
-                // If the copy branch ran, template still refers to the original here, because the
-                // loop above does not replace it.
+                // If the copy branch ran, template refers to the copy here, found again by its Guid
+                // after the fields were inserted.
                 DataDesignerCtrl.TemplateDataFieldDesigner dlgFieldDesinger = null;
                 try
                 {
