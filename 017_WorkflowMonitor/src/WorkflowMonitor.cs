@@ -37,10 +37,10 @@ namespace WorkflowMonitor
                 conn.Open();
 
                 BoolResult br = UAManagement.FENSAREX.Gruppe.IsUserInGroup(userContext.Data.StrKuerzel, "Administratoren", conn);
-                // Only a confirmed "not in group" hides the Jobs tab (index 1, second in the
-                // designer order). If the group check returns an error, the user falls through to
-                // the else branch and gets full rights.
-                if (br.Error == null && br.Result == false)
+                // Only a confirmed membership shows the Jobs tab (index 1, second in the
+                // designer order). If the group check returns an error, the tab is hidden and
+                // the user does not get full rights.
+                if (br.Error != null || br.Result == false)
                 {
                     tabViews.Tabs[1].Visible = false;
                     hasAllRights = false;
@@ -223,9 +223,12 @@ namespace WorkflowMonitor
                     if (!_dicCombinedUsername.ContainsKey(e.Row.Cells["An"].Text))
                     {
                         UserInfo ui = User.GetById(e.Row.Cells["An"].Text, conn);
-                        e.Row.Cells["UnboundAn"].Value = ui.CombinedUserString;
                         e.Row.Cells["UnboundEmpfaengerArt"].Value = "Benutzer";
-                        _dicCombinedUsername.Add(e.Row.Cells["An"].Text, ui.CombinedUserString);
+                        if (ui != null && ui.Error == null)
+                        {
+                            e.Row.Cells["UnboundAn"].Value = ui.CombinedUserString;
+                            _dicCombinedUsername.Add(e.Row.Cells["An"].Text, ui.CombinedUserString);
+                        }
                     }
                     else
                     {
