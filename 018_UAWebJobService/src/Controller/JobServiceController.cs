@@ -59,14 +59,19 @@ namespace UAWebJobService.Controller
                     retVal.Error = null;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // Any exception at all is reported as 401 here, unlike the other actions, which
-                // give 401 only for "NOT_AUTHORIZED".
-                return Unauthorized(new AuthenticationHeaderValue[]
+                // Like the other actions, only "NOT_AUTHORIZED" gives 401; every other exception
+                // gives 500.
+                if (ex.Message == "NOT_AUTHORIZED")
                 {
-                    Request.Headers.Authorization
-                });
+                    return Unauthorized(new AuthenticationHeaderValue[]
+                    {
+                        Request.Headers.Authorization
+                    });
+                }
+
+                return InternalServerError(ex);
             }
 
 
