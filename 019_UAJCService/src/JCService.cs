@@ -1674,9 +1674,12 @@ namespace UAJCService
                 CHelpFunctions.LogIfNotRunAsService(string.Format("(JCService DoJob) Error (Global) : {0}", ex), ConsoleColor.Red);
                 TrySendInfoEmail(entry, part, string.Format("Fehler bei der Verarbeitung : {0}\n", ex.ToString()));
             }
-
-            // If the JobManager constructor failed, jobManager is still null here.
-            jobManager.Disconnect();
+            finally
+            {
+                // If the JobManager constructor failed, jobManager is still null here.
+                if (jobManager != null)
+                    jobManager.Disconnect();
+            }
             return 0;
         }
 
