@@ -80,6 +80,9 @@ namespace EscalationService
         {
             RequestAdditionalTime(30000);
 
+            if (_es == null)
+                return;
+
             // This is set before Processing is checked, so a running pass stops at its next
             // WantStop check and then signals the handle.
             _es.WantStop = true;
@@ -147,6 +150,8 @@ namespace EscalationService
 
         private UAManagement.Context.CBaseSystemContext _baseSystemContext;
 
+        private readonly object _passLock = new object();
+
 
         public UAEscalationService(AutoResetEvent waithandler)
         {
@@ -172,6 +177,7 @@ namespace EscalationService
 
                 ToEventLog(new Exception(msg), EventLogEntryType.Error);
                 OnError(this, msg);
+                return;
             }
 
             if (_baseSystemContext.Error != null)
@@ -257,7 +263,16 @@ namespace EscalationService
 
         void _timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            CheckEscalations();
+            if (!Monitor.TryEnter(_passLock))
+                return;
+            try
+            {
+                CheckEscalations();
+            }
+            finally
+            {
+                Monitor.Exit(_passLock);
+            }
         }
 
         public void StopServer()
@@ -272,18 +287,19 @@ namespace EscalationService
             // every exit from this method.
             Processing = true;
 
-            // A context that reported an error is rebuilt on each pass, so the service can recover
-            // once the database is reachable again.
-            if (_baseSystemContext.Error != null)
-            {
-                _baseSystemContext = new CBaseSystemContext();
-            }
-
-            System.Data.Odbc.OdbcConnection conn = new System.Data.Odbc.OdbcConnection(_baseSystemContext.ConContext.UnidesConnectionString);
-
+            System.Data.Odbc.OdbcConnection conn = null;
 
             try
             {
+                // A context that reported an error is rebuilt on each pass, so the service can recover
+                // once the database is reachable again.
+                if (_baseSystemContext.Error != null)
+                {
+                    _baseSystemContext = new CBaseSystemContext();
+                }
+
+                conn = new System.Data.Odbc.OdbcConnection(_baseSystemContext.ConContext.UnidesConnectionString);
+
                 //DSN
                 try
                 {
