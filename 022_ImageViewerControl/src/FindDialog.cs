@@ -16,7 +16,7 @@ namespace ImageViewerControl {
         /// <summary>
         /// Form has been opened once so the state has been stored
         /// </summary>
-        private System.IO.Stream formRestoreData;
+        private static System.IO.Stream formRestoreData;
 
         /// <summary>
         /// Searchoptions of richtextbox
@@ -124,6 +124,9 @@ namespace ImageViewerControl {
             if (!ExternSearchMode) {
                 formRestoreData = new System.IO.MemoryStream();
                 SerializeList(formRestoreData, cbxSearchString.Items);
+                var textWriter = new System.IO.BinaryWriter(formRestoreData, Encoding.UTF8, true);
+                textWriter.Write(cbxSearchString.Text ?? string.Empty);
+                textWriter.Flush();
                 if (_ResetOnClose) {
                     RichTextbox.SelectionStart = 0;
                     RichTextbox.SelectionLength = 0;
@@ -289,11 +292,10 @@ namespace ImageViewerControl {
         public static void SearchAndSelectBetween(string text1, string text2, RichTextBoxFinds options, RichTextBox richTextBox, bool scrollAllwaysonTop = false) {
             // Setzt damit man die Elemente, die vor der aktuellen Selektion sind nicht mehr findet
             int offset = 0;
-            // Reverse counts here only when it is the sole flag. Reverse combined with MatchCase
-            // takes the forward branches, while SearchMain still searches backwards. The offset
+            // Reverse counts here whenever the flag is set, as in SearchMain. The offset
             // widens the range so text1 can be found again next to the current selection. Example
             // forward: selection 100..150 and a 5-char text1 give a start of 145.
-            if (options == RichTextBoxFinds.Reverse) {
+            if ((options & RichTextBoxFinds.Reverse) == RichTextBoxFinds.Reverse) {
                 //Damit man den Text nochmal findet
                 offset = text2.Length;
             }
@@ -313,7 +315,7 @@ namespace ImageViewerControl {
                 //falls der 2. Text vorhanden ist
                 if (pos2 != -1) {
                     //falls Reverse muss der Text zwischen pos 2 und pos1 _+ Länge des Textes ausgewählt werden
-                    if (options == RichTextBoxFinds.Reverse) {
+                    if ((options & RichTextBoxFinds.Reverse) == RichTextBoxFinds.Reverse) {
                         // Reverse: text2 lies before text1, so the selection runs from text2 to
                         // the end of text1.
                         richTextBox.Select(pos2, (pos1 + text1.Length) - pos2);
@@ -324,7 +326,7 @@ namespace ImageViewerControl {
                 }
                 else {
                     //falls der 2. Text nicht da ist
-                    if (options == RichTextBoxFinds.Reverse) {
+                    if ((options & RichTextBoxFinds.Reverse) == RichTextBoxFinds.Reverse) {
                         richTextBox.Select(pos1, text1.Length);
                     }
                     else {
@@ -333,7 +335,7 @@ namespace ImageViewerControl {
                     }
                 }
                 //falls Reverse ist muss zu pos2 gegangen werden falls dieser über der obersten Zeile liegt
-                if (options == RichTextBoxFinds.Reverse) {
+                if ((options & RichTextBoxFinds.Reverse) == RichTextBoxFinds.Reverse) {
                     // Scrolls only when the start of the selection is above the first visible
                     // character.
                     if (pos2 < richTextBox.GetCharIndexFromPosition(new Point(0, 0))) {
@@ -362,7 +364,7 @@ namespace ImageViewerControl {
                 endIndex = Math.Min(richTextBox.SelectionStart+offset, richTextBox.Text.Length);
             } else {
                 // Set the location to begin finding from.  
-                startIndex = richTextBox.SelectionStart + offset + richTextBox.SelectionLength; //damit man den Text nochmal findet
+                startIndex = Math.Max(0, richTextBox.SelectionStart + offset + richTextBox.SelectionLength); //damit man den Text nochmal findet
                 // Set the locaton to stop finding.
                 endIndex = richTextBox.Text.Length;
             }
