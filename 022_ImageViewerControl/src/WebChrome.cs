@@ -65,7 +65,7 @@ namespace ImageViewerControl
             {
                 if (!Cef.IsInitialized)
                 {
-                    CefSettings cefSettings = (CefSettings)null;
+                    CefSettings cefSettings = new CefSettings();
                     if (this.directoryContextStatus == DirectoryContextStatus.Ok)
                     {
                         cefSettings = new CefSettings()
@@ -93,8 +93,8 @@ namespace ImageViewerControl
                     DownloadHandler = downloadHandler,
                     BrowserSettings = new BrowserSettings()
                     {
-                        FileAccessFromFileUrls = CefState.Enabled,
-                        UniversalAccessFromFileUrls = CefState.Enabled,
+                        FileAccessFromFileUrls = CefState.Disabled,
+                        UniversalAccessFromFileUrls = CefState.Disabled,
                         Javascript = CefState.Enabled
                     }
                 };
