@@ -1990,8 +1990,8 @@ namespace Dralalio.L1
                         sWhereClause += "HEFT_ID=?";
                     }
 
-                    // A HEFT_ID with several ART=3 documents appears several times in the list and
-                    // keeps the UID_PARENT of its last position.
+                    // A HEFT_ID with several ART=3 documents is listed only once, at the position of
+                    // its first document.
                     string sCmdHeftID = String.Format("SELECT HEFT_ID FROM SYS_DOKUMENTE WHERE ({0}) AND ART=3 ORDER BY SEG ASC, OFFS ASC", sWhereClause);
                     OdbcCommand cmdHeftID = new OdbcCommand(sCmdHeftID, conUnides);
                     foreach (String sUidHeft in aryRevUidHefts)
@@ -2002,7 +2002,11 @@ namespace Dralalio.L1
 
                     while (r.Read())
                     {
-                        aryRevisions.Add(r["HEFT_ID"].ToString());
+                        String sHeftId = r["HEFT_ID"].ToString();
+                        if (aryRevisions.Contains(sHeftId) == false)
+                        {
+                            aryRevisions.Add(sHeftId);
+                        }
                     }
                     r.Close();
                 }
