@@ -113,12 +113,12 @@ namespace Dralalio.L1
                                 "xmlns:st=\"clr-namespace:System.Text;assembly=mscorlib\" " +
                                 "xmlns:t=\"clr-namespace:Types;assembly=Types\" " +
                                 "xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\"> \r\n" +
-                                "  < x:Members > \r\n" +
-                                "     < x:Property Name = \"SystemVar\" Type = \"InArgument(t:CWFData)\" />    \r\n" +
-                                "        < x:Property Name = \"SplitErfassung\" Type = \"InArgument(t:SplitField)\" />       \r\n" +
-                                "         </ x:Members >\r\n" +
-                                "          < sap:VirtualizedContainerService.HintSize > 654,676 </ sap:VirtualizedContainerService.HintSize >\r\n" +
-                                "               < mva:VisualBasic.Settings > Assembly references and imported namespaces for internal implementation</mva:VisualBasic.Settings>\r\n" +
+                                "  <x:Members>\r\n" +
+                                "    <x:Property Name=\"SystemVar\" Type=\"InArgument(t:CWFData)\" />\r\n" +
+                                "    <x:Property Name=\"SplitErfassung\" Type=\"InArgument(t:SplitField)\" />\r\n" +
+                                "  </x:Members>\r\n" +
+                                "  <sap:VirtualizedContainerService.HintSize>654,676</sap:VirtualizedContainerService.HintSize>\r\n" +
+                                "  <mva:VisualBasic.Settings>Assembly references and imported namespaces for internal implementation</mva:VisualBasic.Settings>\r\n" +
                                 "  <Flowchart sap:VirtualizedContainerService.HintSize=\"634,636\" >\r\n" +
                                 "    <Flowchart.Variables>     \r\n" +
                                 "    </Flowchart.Variables>\r\n" +
@@ -277,7 +277,7 @@ namespace Dralalio.L1
 
                 // Stored under BLANKTEMPLATE. It has the same flowchart layout as RECHTEMPLATE,
                 // but declares only SystemVar and has no SplitErfassung property. Unlike
-                // RECHTEMPLATE, its tags have no spaces inside the angle brackets.
+                // RECHTEMPLATE, its attributes have no spaces around the equals signs.
                 sSQLCommand = "<Activity mc:Ignorable=\"sap\" x:Class=\"Start\" xmlns=\"http://schemas.microsoft.com/netfx/2009/xaml/activities\" " +
                                 
                                 "xmlns:a=\"clr-namespace:ActivityLib;assembly=ActivityLib\" " +
