@@ -21,7 +21,7 @@ namespace Dralalio.L1
         {
             // A command returning -1 sets this to -1 and throws, and only then does the catch log,
             // report and rethrow. Any other exception, such as one thrown inside RunCommandUD
-            // before it returns, is swallowed and the step ends normally.
+            // before it returns, is rethrown as it is without being logged or reported.
             int miResult = 0;
             try
             {
@@ -46,6 +46,10 @@ namespace Dralalio.L1
                     CLogger.WriteLogEntry(LogEntryType.Error, sError);
                     l1.FireStausMessage(sError, _sCategory, false);
                     throw new Exception(sError);
+                }
+                else
+                {
+                    throw;
                 }
             }
         }
