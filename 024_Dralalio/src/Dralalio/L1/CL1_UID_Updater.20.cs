@@ -611,9 +611,9 @@ FROM         SYS_SUCHTAB sst INNER JOIN
                 bool bFound = false;
                 using (OdbcCommand command = new OdbcCommand("", con))
                 {
-                    // The lookup filters on table and column name only, not on schema. A column of
-                    // that name in a same-named table anywhere on the server counts as found.
-                    command.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_NAME = ? and COLUMN_NAME = ?";
+                    // The lookup filters on table and column name within the current database
+                    // only, so same-named tables in other databases on the server do not count.
+                    command.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_SCHEMA = DATABASE() and TABLE_NAME = ? and COLUMN_NAME = ?";
                     // ODBC binds "?" markers by position, so the parameter names are ignored.
                     // Table then column must be added in the same order as in the query.
                     command.Parameters.AddWithValue("", sTableName);
