@@ -62,9 +62,8 @@ namespace Dralalio.L1
                
                 using (OdbcCommand cmd = new OdbcCommand("", con))
                 { 
-                    // This check does not filter on TABLE_SCHEMA. A table with the same name in
-                    // another schema that has this column makes the step skip the add.
-                    cmd.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_NAME = ? and COLUMN_NAME = ?";
+                    // The check is limited to the current database through TABLE_SCHEMA.
+                    cmd.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_SCHEMA = DATABASE() and TABLE_NAME = ? and COLUMN_NAME = ?";
                     cmd.Parameters.AddWithValue("", sTableName);
                     cmd.Parameters.AddWithValue("", strColumArr[i]);
                     using (OdbcDataReader r = cmd.ExecuteReader())
@@ -188,7 +187,8 @@ namespace Dralalio.L1
                                     lstFileds.Add(rd["FELDNAME"].ToString());
                         }
                         // delete the old mask entry
-                        using (OdbcCommand cmdDelMask = new OdbcCommand(sDeleteStatementMaske, con))
+                        OdbcTransaction tx = con.BeginTransaction();
+                        using (OdbcCommand cmdDelMask = new OdbcCommand(sDeleteStatementMaske, con, tx))
                         {
                             cmdDelMask.Parameters.AddWithValue("", lstMaskenMitPlaceholder[i][0]);
                             cmdDelMask.Parameters.AddWithValue("", lstMaskenMitPlaceholder[i][1]);
@@ -197,7 +197,7 @@ namespace Dralalio.L1
                         // insert the new mask entry
                         for (int j = 0; j< lstFileds.Count;j++)
                         {
-                            using (OdbcCommand cmdInstMask= new OdbcCommand(sInsertStatementMaske, con))
+                            using (OdbcCommand cmdInstMask= new OdbcCommand(sInsertStatementMaske, con, tx))
                             {
                                 cmdInstMask.Parameters.AddWithValue("", lstMaskenMitPlaceholder[i][0]);
                                 cmdInstMask.Parameters.AddWithValue("", lstMaskenMitPlaceholder[i][1]);
@@ -206,6 +206,7 @@ namespace Dralalio.L1
                                 cmdInstMask.ExecuteNonQuery();
                             }
                         }
+                        tx.Commit();
 
                     }
                 }
