@@ -648,7 +648,7 @@ exec ('alter table {0} add {1} varchar(255)');", sTableName, strColumArr[i]);
         /// <summary>
         /// This is the MySQL form of the same check. The existence query runs on the caller's open
         /// connection, while the ALTER goes through RunCommandUD. The match is on table and column
-        /// name only, not on the schema.
+        /// name within the connection's current database.
         /// </summary>
         private void AddVarchar255ColumnsToTableMySql(CL1 l1, string[] strColumArr, OdbcConnection con, string sTableName)
         {
@@ -657,7 +657,7 @@ exec ('alter table {0} add {1} varchar(255)');", sTableName, strColumArr[i]);
                 bool bColumExists = false;
                 using (OdbcCommand colum = new OdbcCommand("", con))
                 {
-                    colum.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_NAME = ? and COLUMN_NAME = ?";
+                    colum.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_SCHEMA = DATABASE() and TABLE_NAME = ? and COLUMN_NAME = ?";
                     colum.Parameters.AddWithValue("", sTableName);
                     colum.Parameters.AddWithValue("", strColumArr[i]);
                     using (OdbcDataReader r = colum.ExecuteReader())
