@@ -283,7 +283,7 @@ PRIMARY KEY (UID_THIS),	KEY IDX_SYS_ARC_DOC_DELETED (UID_THIS))
 
 					// "create or replace" lets this view step be rerun.
 					if ((res = l1.RunCommandUD(@"
-create or replace view V_SYS_ARC_DOC_WITHOUT_DELETED as select a.UID_THIS from SYS_SUCHTAB a left join SYS_ARC_DOC_DELETED b on (b.UID_THIS = a.UID_THIS)
+create or replace view V_SYS_ARC_DOC_WITHOUT_DELETED as select a.UID_THIS as UID_THIS_VSADWD from SYS_SUCHTAB a left join SYS_ARC_DOC_DELETED b on (b.UID_THIS = a.UID_THIS)
 where b.UID_THIS is NULL",
 						 "Create Table SYS_ARC_DOC_DELETED",
 						 _sCategory, 600)) == -1)
