@@ -226,7 +226,8 @@ namespace Dralalio.L1
                     else
                     {
                         oError = L1CGlobaleRechte.UpdateDefautGlobRechteAtPosition(new int[] { 13, 14, 15 }, true, connUnides);
-                        oError = L1CGlobaleRechte.UpdateDefautGlobRechteAtPosition(new int[] { 11, 12 }, false, connUnides);
+                        if (oError == null)
+                            oError = L1CGlobaleRechte.UpdateDefautGlobRechteAtPosition(new int[] { 11, 12 }, false, connUnides);
                     }
                 }
                 catch (Exception ex)
