@@ -34,6 +34,7 @@ namespace Dralalio.L1
                 string sMsg = "Fehler beim Updatevorgang: AC1F416F-0AA5-49E9-98E9-E7CD9E616BAA";
                 l1.FireStausMessage(sMsg, _sCategory, false);
                 CLogger.WriteLogEntry(LogEntryType.ERROR, sMsg);
+                throw new Exception(sMsg);
             }
         }
 
@@ -61,7 +62,7 @@ namespace Dralalio.L1
                 string sMsg = "Fehler beim Updatevorgang: 1C4B3018-DD75-4E77-95E8-0FD8AC894A10";
                 l1.FireStausMessage(sMsg, _sCategory, false);
                 CLogger.WriteLogEntry(LogEntryType.ERROR, sMsg);
-                // Unlike the step before it, this step throws, so the caller sees the failure and
+                // Like the step before it, this step throws, so the caller sees the failure and
                 // not only the log.
                 throw new Exception(sMsg);
             }
