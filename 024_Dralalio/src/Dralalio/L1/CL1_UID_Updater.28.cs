@@ -77,7 +77,7 @@ namespace Dralalio.L1
             }
             else if( l1.ConnectionContext.Fibu == Dralalio.Context.FIBU.CSV)
             {
-                list.Add(new CArcFieldHelper(){ARCFIELD="Währung",ART=5,FIELDTYPE=2,LABEL="Währung", NAME="WKZ"});
+                list.Add(new CArcFieldHelper(){ARCFIELD="Währung",ART=4,FIELDTYPE=2,LABEL="Währung", NAME="WKZ"});
                 list.Add(new CArcFieldHelper(){ARCFIELD="Umsatz",ART=5,FIELDTYPE=2,LABEL="Umsatz", NAME="Umsatz"});
                 list.Add(new CArcFieldHelper(){ARCFIELD="BU",ART=4,FIELDTYPE=2,LABEL="BU", NAME="BU"});
                 list.Add(new CArcFieldHelper(){ARCFIELD="Gegenkonto",ART=4,FIELDTYPE=2,LABEL="Gegenkonto", NAME="Gegenkonto"});
