@@ -60,7 +60,7 @@ namespace Dralalio.L1
                 if (l1.ConnectionContext.DbType == DBType.MSSQL)
                 {
                     // SQL Server form of the new TRANSITIV column.
-                    int changes = l1.RunCommandUD("ALTER TABLE SYS_BENUTZER_STELLVERTRETER ADD TRANSITIV INT NOT NULL", "Alter Table SYS_BENUTZER_STELLVERTRETER", _sCategory, 600);
+                    int changes = l1.RunCommandUD("ALTER TABLE SYS_BENUTZER_STELLVERTRETER ADD TRANSITIV INT NOT NULL DEFAULT 0", "Alter Table SYS_BENUTZER_STELLVERTRETER", _sCategory, 600);
                     if (changes == -1)
                     {
                         throw new Exception();
