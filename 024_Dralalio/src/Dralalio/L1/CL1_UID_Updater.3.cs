@@ -559,7 +559,8 @@ namespace Dralalio.L1
                 // The insert must run before the delete, so the archive receives the rows before
                 // they can be removed.
                 iRes = l1.RunCommandUD(sMssqlInsert, "insert into SYS_CHAIN_DOCUMENTS_ARC", _sCategory);
-                iRes = l1.RunCommandUD(sMssqlDelete, "delete from SYS_CHAIN_DOCUMENTS", _sCategory);
+                if (iRes != -1)
+                    iRes = l1.RunCommandUD(sMssqlDelete, "delete from SYS_CHAIN_DOCUMENTS", _sCategory);
             }
 
             if (iRes == -1)
