@@ -355,7 +355,7 @@ namespace Dralalio.L1
 					// The reader must be closed before the same command runs again on this
 					// connection.
 					odbcDataReader.Close();
-					odbcCommand.CommandText = "select distinct SCHLUESSEL, WERT       \r\n  FROM SYS_USER_PREF\r\n  where SCHLUESSEL = 'UC_WCFServerPort'";
+					odbcCommand.CommandText = "select distinct SCHLUESSEL, WERT       \r\n  FROM SYS_USER_PREF\r\n  where SCHLUESSEL = 'UD_WCFServerPort'";
 					odbcDataReader = odbcCommand.ExecuteReader();
 					if (odbcDataReader.Read())
 					{
