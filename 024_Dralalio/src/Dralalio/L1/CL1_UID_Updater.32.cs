@@ -402,9 +402,9 @@ CREATE TABLE IF NOT EXISTS SYS_UPDATETAB (
         {
             if (l1.ConnectionContext.DbType == global::Dralalio.Context.DBType.SQLSERVER)
             {
-                // In SQL Server, adding a NOT NULL column without a default succeeds only while
-                // the table has no rows.
-                string sSql = "ALTER TABLE WFINVITEDUSER Add VON nvarchar(64) NOT NULL;";
+                // In SQL Server, adding a NOT NULL column needs a default once the table has
+                // rows; the rows already there get an empty string.
+                string sSql = "ALTER TABLE WFINVITEDUSER Add VON nvarchar(64) NOT NULL DEFAULT '';";
 
                 if (l1.RunCommandUD(sSql, "Alter Table WFInvitedUser", _sCategory) == -1)
                 {
