@@ -368,6 +368,7 @@ CREATE INDEX idx_SYS_KONTEN_VORSCHLAG_KONTO ON SYS_KONTEN_VORSCHLAG (KONTO) WITH
                     con.Open();
 
                     List<string> lDeletePLZEntries = new List<string>();
+                    List<string> lDeleteORTEntries = new List<string>();
 
                     OdbcCommand cmdSel = new OdbcCommand("select * from SYS_PLZORT", con);
                     using (OdbcDataReader Reader = cmdSel.ExecuteReader())
@@ -389,6 +390,7 @@ CREATE INDEX idx_SYS_KONTEN_VORSCHLAG_KONTO ON SYS_KONTEN_VORSCHLAG (KONTO) WITH
                             if (sORT == sCheckORT && sORT == sCheckShortORT)
                             {
                                 lDeletePLZEntries.Add(sCheckPLZ);
+                                lDeleteORTEntries.Add(sCheckORT);
                             }
 
                             // The window shifts after the check, so sCheckShortORT holds the ORT
@@ -400,12 +402,13 @@ CREATE INDEX idx_SYS_KONTEN_VORSCHLAG_KONTO ON SYS_KONTEN_VORSCHLAG (KONTO) WITH
                     }
 
                     // Deleting waits until the reader is closed, because the same connection
-                    // cannot run a command while the reader is open. Each delete removes every row
-                    // with that PLZ, not just one row.
-                    foreach (string s in lDeletePLZEntries)
+                    // cannot run a command while the reader is open. Each delete removes the rows
+                    // with that PLZ and that ORT.
+                    for (int i = 0; i < lDeletePLZEntries.Count; i++)
                     {
-                        OdbcCommand c = new OdbcCommand("delete from SYS_PLZORT where PLZ = ?", con);
-                        c.Parameters.AddWithValue("", s);
+                        OdbcCommand c = new OdbcCommand("delete from SYS_PLZORT where PLZ = ? and ORT = ?", con);
+                        c.Parameters.AddWithValue("", lDeletePLZEntries[i]);
+                        c.Parameters.AddWithValue("", lDeleteORTEntries[i]);
                         c.ExecuteNonQuery();
                     }
                 }
@@ -449,7 +452,7 @@ CREATE INDEX idx_SYS_KONTEN_VORSCHLAG_KONTO ON SYS_KONTEN_VORSCHLAG (KONTO) WITH
 
                 // The indexes are created one after another, and the first -1 stops the rest. The
                 // indexes before it stay in place.
-                if ((iResult = l1.RunCommandUD(string.Format(sSQL, "VORSCHLAG_UID"), "Create Index", _sCategory, 1800)) == -1) throw new Exception("Fehler bei der Indexerzeugung (idx_LIEFERANTEN_VORSCHLAG_UID)");
+                if (l1.ConnectionContext.DbType == DBType.MSSQL && (iResult = l1.RunCommandUD(string.Format(sSQL, "VORSCHLAG_UID"), "Create Index", _sCategory, 1800)) == -1) throw new Exception("Fehler bei der Indexerzeugung (idx_LIEFERANTEN_VORSCHLAG_UID)");
 
                 if ((iResult = l1.RunCommandUD(string.Format(sSQL, "MANDNR"), "Create Index", _sCategory, 1800)) == -1) throw new Exception("Fehler bei der Indexerzeugung (idx_LIEFERANTEN_MANDNR)");
 
