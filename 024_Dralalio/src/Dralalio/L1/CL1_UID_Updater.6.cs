@@ -496,11 +496,14 @@ from WF_SPLITS", "DataUpdate_SYS_BU_SPLIT_from_WF_Splits insert entitys from WF_
             // without the parentheses used for SQL Server.
             if (l1.ConnectionContext.DbType == DBType.MYSQL)
             {
-                retVal = l1.RunCommandUD("alter table SYS_BU_SPLIT_ARC add column WF_ID varchar(64) default '';", "AlterTable_SYS_BU_SPLIT_ARC WF-Spalten aufnehmen WF_ID", _sCategory, 600);
-
-                if (retVal == -1)
+                if (retVal != -1)
                 {
-                    iErrorCodes = 2;
+                    retVal = l1.RunCommandUD("alter table SYS_BU_SPLIT_ARC add column WF_ID varchar(64) default '';", "AlterTable_SYS_BU_SPLIT_ARC WF-Spalten aufnehmen WF_ID", _sCategory, 600);
+
+                    if (retVal == -1)
+                    {
+                        iErrorCodes = 2;
+                    }
                 }
 
                 if (retVal != -1)
@@ -580,11 +583,14 @@ from WF_SPLITS", "DataUpdate_SYS_BU_SPLIT_from_WF_Splits insert entitys from WF_
 
             if (l1.ConnectionContext.DbType == DBType.MSSQL)
             {
-                retVal = l1.RunCommandUD("alter table SYS_BU_SPLIT add WF_ID varchar(64) default '';", "AlterTable_SYS_BU_SPLIT WF-Spalten aufnehmen WF_ID", _sCategory, 600);
-
-                if (retVal == -1)
+                if (retVal != -1)
                 {
-                    iErrorCodes = 2;
+                    retVal = l1.RunCommandUD("alter table SYS_BU_SPLIT add WF_ID varchar(64) default '';", "AlterTable_SYS_BU_SPLIT WF-Spalten aufnehmen WF_ID", _sCategory, 600);
+
+                    if (retVal == -1)
+                    {
+                        iErrorCodes = 2;
+                    }
                 }
 
                 if (retVal != -1)
@@ -635,11 +641,14 @@ from WF_SPLITS", "DataUpdate_SYS_BU_SPLIT_from_WF_Splits insert entitys from WF_
 
             if (l1.ConnectionContext.DbType == DBType.MYSQL)
             {
-                retVal = l1.RunCommandUD("alter table SYS_BU_SPLIT add column WF_ID varchar(64) default '';", "AlterTable_SYS_BU_SPLIT WF-Spalten aufnehmen WF_ID", _sCategory, 600);
-
-                if (retVal == -1)
+                if (retVal != -1)
                 {
-                    iErrorCodes = 2;
+                    retVal = l1.RunCommandUD("alter table SYS_BU_SPLIT add column WF_ID varchar(64) default '';", "AlterTable_SYS_BU_SPLIT WF-Spalten aufnehmen WF_ID", _sCategory, 600);
+
+                    if (retVal == -1)
+                    {
+                        iErrorCodes = 2;
+                    }
                 }
 
                 if (retVal != -1)
