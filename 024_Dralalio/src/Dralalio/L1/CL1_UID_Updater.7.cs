@@ -173,10 +173,14 @@ namespace Dralalio.L1
         {
           value[ "Gegenkonto" ] = "";
         }
+        if ( value.ContainsKey( "G-Konto" ) )
+        {
+          value[ "G-Konto" ] = "";
+        }
       }
       else
       {
-        // G-Konto is only ever set here. It is not cleared in the other branch.
+        // G-Konto is set together with Gegenkonto here and blanked with it in the other branch.
         value[ "Gegenkonto" ] = GKonto.ToString();
         value[ "G-Konto" ] = GKonto.ToString();
       }
@@ -549,11 +553,13 @@ namespace Dralalio.L1
         // A second connection is used because the first one was already disposed after reading the
         // old index.
         cn.Open();
+        OdbcTransaction tx = cn.BeginTransaction();
         // All rows for this HEFT_ID are deleted first and then rewritten from the dictionary. Any
         // name removed above is therefore gone from the table.
         string
           sSql = "DELETE FROM SYS_INDEX WHERE HEFT_ID = ?;";
         OdbcCommand cmd = new OdbcCommand( sSql, cn );
+        cmd.Transaction = tx;
         cmd.Parameters.AddWithValue( "", sHEFT_ID );
         cmd.ExecuteNonQuery();
 
@@ -565,6 +571,7 @@ namespace Dralalio.L1
         foreach ( KeyValuePair< string, string > kvp in  value )
         {         
           OdbcCommand cmdceo = new OdbcCommand( sSql, cn );
+          cmdceo.Transaction = tx;
           cmdceo.Parameters.AddWithValue( "", sHEFT_ID );
           cmdceo.Parameters.AddWithValue( "", kvp.Key );
           cmdceo.Parameters.AddWithValue( "", kvp.Value );
@@ -575,11 +582,13 @@ namespace Dralalio.L1
         if ( !value.ContainsKey( "SYS_ARO" ) )
         {
           OdbcCommand cmdARO = new OdbcCommand( sSql, cn );
+          cmdARO.Transaction = tx;
           cmdARO.Parameters.AddWithValue( "", sHEFT_ID );
           cmdARO.Parameters.AddWithValue( "", "SYS_ARO" );
           cmdARO.Parameters.AddWithValue( "", DBNull.Value );
           cmdARO.ExecuteNonQuery();
         }
+        tx.Commit();
       }
     }
 
