@@ -303,8 +303,7 @@ namespace Dralalio.L1
 
         /// <summary>
         /// Positions up to 15 are read, but IsValidGlobaleRechte requires only 10 characters. A
-        /// string of 10 to 15 characters passes the check and then throws IndexOutOfRangeException
-        /// here.
+        /// shorter valid string is read as if padded with '0', so its missing positions are false.
         /// </summary>
         static public GlobaleRechteInfo GetObjectFromString(string sGlobRechte)
         {
@@ -314,6 +313,7 @@ namespace Dralalio.L1
                 glbRI.Error = new L1CManageError(string.Format("Das GlobaleRechteInfo-Object konnte nicht erstellt werden. Rechtezechenkette ist ungültig."));
                 return glbRI;
             }
+            sGlobRechte = sGlobRechte.PadRight((int)L1RechtePosition.FlagPosStartWebWorkflow + 1, '0');
 
             glbRI.CanStartUnides = (sGlobRechte[(int)L1RechtePosition.FlagPosStartUnides] == '1') ? true : false;
             glbRI.CanStartUnicapture = (sGlobRechte[(int)L1RechtePosition.FlagPosStartUnicaptute] == '1') ? true : false;
