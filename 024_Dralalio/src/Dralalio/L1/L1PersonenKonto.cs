@@ -429,7 +429,7 @@ namespace Dralalio.L1
             lstParaCreate.Add(new CDbFunctions.SQL_PARA("UKNR", nUKNR));
 
             // The reference column is written only when a suggestion is given. The suggestion row
-            // itself is created after the account insert.
+            // itself is created before the account insert.
             if (kontenVorschlagInfo != null)
             {
                 result.KontenVorschlag = kontenVorschlagInfo;
@@ -502,14 +502,17 @@ namespace Dralalio.L1
                         cmd.Parameters.AddWithValue("", sql_para.Wert);
                     }
 
-                    cmd.ExecuteNonQuery();
-
                     if (kontenVorschlagInfo != null)
                     {
-                        // The return value of the suggestion Create is not checked. A failure here
-                        // is reported only by the exception path, which returns null.
-                        L1Sys_Konten_Vorschlag.Create(kontenVorschlagInfo, con);
+                        // A failed suggestion Create returns null before the account row is
+                        // written, the same as the exception path.
+                        if (L1Sys_Konten_Vorschlag.Create(kontenVorschlagInfo, con) == null)
+                        {
+                            return null;
+                        }
                     }
+
+                    cmd.ExecuteNonQuery();
                 }
                 catch (Exception)
                 {
@@ -1111,20 +1114,7 @@ from LIEFERANTEN");
                 }
             }
 
-            // The old suggestion is deleted first whenever its UID changed or the new account has
-            // none. A delete failure throws, and the account row has not been changed at that
-            // point.
-            if (bDeleteVorschlagAndUpdateRef)
-            {
-                var boolResult = L1Sys_Konten_Vorschlag.Delete(oldPkInfo.KontenVorschlag.UID, con);
-
-                if (!boolResult.Result && boolResult.Error != null)
-                {
-                    throw new Exception($"Fehler beim Löschen des Kontenvorschlags");
-                }
-
-            }
-            else if (bUpdateVorschlag)
+            if (bUpdateVorschlag)
             {
                 var boolResult = L1Sys_Konten_Vorschlag.Update(newPK.KontenVorschlag, con);
                 // Only -2 from Update counts as a failure here. Other return values are taken as
@@ -1141,7 +1131,9 @@ from LIEFERANTEN");
 
                 if (kvInfo == null)
                 {
-                    throw new Exception("Fehler beim Erstellen des Kontenvorschlags");
+                    result.Result = false;
+                    result.Error = new L1CManageError("Fehler beim Erstellen des Kontenvorschlags");
+                    return result;
                 }
             }
 
@@ -1158,6 +1150,7 @@ from LIEFERANTEN");
 
 
             var lstChanges = lstParaChange.ToArray();
+            result.Result = true;
 
             if (lstChanges.Length > 0)
             {
@@ -1178,9 +1171,17 @@ from LIEFERANTEN");
                 result.Result = CDbFunctions.InsertOrUpdateTable("LIEFERANTEN", lstKeyCriteria, lstChanges, con);
             }
 
-            // Result is set to true whenever this point is reached. This overwrites the value
-            // returned by InsertOrUpdateTable.
-            result.Result = true;
+            // The old suggestion is deleted only after the account row has been updated, whenever
+            // its UID changed or the new account has none. A delete failure throws.
+            if (bDeleteVorschlagAndUpdateRef && result.Result)
+            {
+                var boolResult = L1Sys_Konten_Vorschlag.Delete(oldPkInfo.KontenVorschlag.UID, con);
+
+                if (!boolResult.Result && boolResult.Error != null)
+                {
+                    throw new Exception($"Fehler beim Löschen des Kontenvorschlags");
+                }
+            }
 
             return result;
         }
