@@ -173,7 +173,25 @@ namespace Dralalio.L1
                 return ret;
             // Only the first matching row counts; with no matching supplier or account row the
             // result is an empty string.
-            ret = GetDescriptionByID(kvInfo, con);
+            using (OdbcCommand com = new OdbcCommand("", con))
+            {
+                com.CommandText = @"select KONTEN.BESCHREIBUNG from KONTEN, LIEFERANTEN, SYS_KONTEN_VORSCHLAG
+ where SYS_KONTEN_VORSCHLAG.UID=? and LIEFERANTEN.VORSCHLAG_UID=SYS_KONTEN_VORSCHLAG.UID 
+and (KONTEN.NR=SYS_KONTEN_VORSCHLAG.KONTO and LIEFERANTEN.FIBU=KONTEN.FIBU and KONTEN.MANDNR=LIEFERANTEN.MANDNR and KONTEN.KANZLEI=LIEFERANTEN.KANZLEI and 
+KONTEN.BETRIEBNR=LIEFERANTEN.BETRIEBNR) and KONTEN.MANDNR=? and KONTEN.KANZLEI=? and KONTEN.BETRIEBNR=? and KONTEN.FIBU=?";
+                com.Parameters.AddWithValue("", kvInfo.UID);
+                com.Parameters.AddWithValue("", nMandNr);
+                com.Parameters.AddWithValue("", nKanzlei);
+                com.Parameters.AddWithValue("", nBetriebNr);
+                com.Parameters.AddWithValue("", nFibu);
+                using (OdbcDataReader dr = com.ExecuteReader())
+                {
+                    if (dr.Read())
+                    {
+                        ret = dr["BESCHREIBUNG"].ToString();
+                    }
+                }
+            }
             return ret;
         }
         /// <summary>
