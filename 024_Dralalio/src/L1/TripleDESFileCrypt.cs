@@ -108,7 +108,7 @@ namespace L1
         public bool IsEncrypted(string sPath)
         {
             //Intentionally using yet another way for straight reading bytes.
-            using (FileStream fs = new FileStream(sPath, FileMode.Open))
+            using (FileStream fs = new FileStream(sPath, FileMode.Open, FileAccess.Read))
             using (BinaryReader br = new BinaryReader(fs))
             {
                 Byte[] bytes = br.ReadBytes(_byteMarker.Length);
