@@ -248,6 +248,8 @@ namespace Dralalio.Viewer.Controls.SearchDialogCtrl
                 {
                     SetSelectedARO(node);
                 }
+                // The checkbox redraw above raises AfterCheck; no user change is pending.
+                ClickNode = null;
             }
         }
 
@@ -364,7 +366,14 @@ namespace Dralalio.Viewer.Controls.SearchDialogCtrl
             }
             // Reloads from the database and builds from the full user table, so the tree shows all
             // folders again and earlier checks are gone.
-            FillArcDataset();
+            if (!FillArcDataset())
+            {
+                if (CReport.bLogging)
+                {
+                    CReport.ReportStatus(string.Format("ArcTreeCtrl::buildTree() FillArcDataset failed"));
+                }
+                return;
+            }
             DataTable dtArcTreeNode = m_dsArcTree.Tables[TAB_USER_ARCTREE];
             BuildTreeWhithDataset(dtArcTreeNode);
 
@@ -610,8 +619,12 @@ namespace Dralalio.Viewer.Controls.SearchDialogCtrl
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (CReport.bLogging)
+                {
+                    CReport.ReportStatus(string.Format("ArcTreeCtrl::FillArcDataset() error: {0}", ex.Message));
+                }
                 // On any error the method returns false before the AROBESCHR column and the filter
                 // table are added.
                 return false;
