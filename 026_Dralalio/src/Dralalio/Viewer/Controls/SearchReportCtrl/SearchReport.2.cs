@@ -193,8 +193,7 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
             bool bHasRight = false;
 
-            // This is the same rights check as in ExportToXLS. The export-selected path below has
-            // no such check.
+            // This is the same rights check as in ExportToXLS and the export-selected path below.
             OdbcCommand cmd = new OdbcCommand("SELECT * FROM BENUTZER WHERE KUERZEL=?", conn);
             cmd.Parameters.AddWithValue("KUERZEL", Context.UserContext.Data.StrKuerzel ?? "");
             OdbcDataReader reader = cmd.ExecuteReader();
@@ -252,6 +251,37 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 
         private void excelMarkierteToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (conn != null)
+            {
+                if (conn.State != ConnectionState.Open)
+                    conn.Open();
+            }
+            else
+            {
+
+                conn = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD);
+                conn.Open();
+            }
+
+            bool bHasRight = false;
+
+            OdbcCommand cmd = new OdbcCommand("SELECT * FROM BENUTZER WHERE KUERZEL=?", conn);
+            cmd.Parameters.AddWithValue("KUERZEL", Context.UserContext.Data.StrKuerzel ?? "");
+            OdbcDataReader reader = cmd.ExecuteReader();
+
+            if (reader.Read())
+            {
+                bHasRight = (reader["RECHTE"].ToString()[5] == '1');
+            }
+            reader.Close();
+            conn.Close();
+
+            if (bHasRight == false)
+            {
+                MessageBox.Show("Unzureichende Rechte!\n Bitte wenden Sie sich an Ihren Systemandministrator.", "Benutzerrechte");
+                return;
+            }
+
             saveFileDialog1.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             saveFileDialog1.Title = "Excel-Export";
             saveFileDialog1.Filter = "Excel (*.xls)|*.xls";
