@@ -595,8 +595,9 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
                         dChild_Count, myReader["STARO"].ToString());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Projektsuche", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
