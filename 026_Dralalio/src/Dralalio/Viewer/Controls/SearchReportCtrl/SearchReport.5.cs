@@ -42,11 +42,10 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
         {
             get
             {
-                // Uses the first column of band 0 instead of UID_THIS, so the value depends on the
-                // column order.
+                // Reads the UID_THIS column of band 0, independent of the column order.
                 if (TrefferListe.DisplayLayout.Bands[0].Columns.Count != 0 && TrefferListe.Selected != null)
                 {
-                    var col = TrefferListe.DisplayLayout.Bands[0].Columns[0];
+                    var col = TrefferListe.DisplayLayout.Bands[0].Columns["UID_THIS"];
                     if (TrefferListe.Selected.Rows.Count > 0)
                     {
                         return TrefferListe.Selected.Rows[0].GetCellText(col);
