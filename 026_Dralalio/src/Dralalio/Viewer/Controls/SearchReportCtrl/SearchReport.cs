@@ -409,12 +409,18 @@ namespace Dralalio.Viewer.Controls.SearchReportCtrl
 				// A profile can have more entries than the current grid has captioned columns. An
 				// index outside the allowed list rejects the profile.
 				if(realVisPos >= allowedCols.Count)
+				{
+					grid.EndUpdate();
 					return false;
+				}
 
 				int realIndex = allowedCols[realVisPos].realIndex;
 
 				if(realIndex >= grid.DisplayLayout.Bands[0].Columns.Count)
+				{
+					grid.EndUpdate();
 					return false;
+				}
 				
 				grid.DisplayLayout.Bands[0].Columns[realIndex].Header.VisiblePosition = y;
 				grid.DisplayLayout.Bands[0].Columns[realIndex].Header.Column.Width = Convert.ToInt16(posWidth[realVisPos]);
