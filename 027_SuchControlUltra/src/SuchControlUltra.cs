@@ -703,7 +703,7 @@ namespace SuchControlUltra
 						m_indexFieldValues.Add(strVonDateControl + "|" + strBisDateControl);
 					}
 				}
-				else
+				else if (getFieldEnum2FieldDescription(feldInfo) != enumMaskenElemente.Statischertext)
 				{
 					string s = this.panel1.Controls.Find(feldInfo.szName, false)[0].Text.ToString();
 					s = s.Trim();
@@ -974,18 +974,29 @@ namespace SuchControlUltra
 						// as indexFieldNames.
 						for (int i = 0; i < indexFieldNames.Count; i++)
 						{
+							if (indexFieldNames[i] == "VOLLTEXT")
+							{
+								this.uteVolltextSuche.Text = indexFieldValues[i];
+								continue;
+							}
 							var searchValueWithFieldName = m_lFieldDescriptions.FirstOrDefault(f => f.szName.ToUpper() == indexFieldNames[i].ToUpper());
 							if (searchValueWithFieldName != null)
 							{
 								enumMaskenElemente enumMyfeldArt = getFieldEnum2FieldDescription(searchValueWithFieldName);
 								if (enumMyfeldArt == enumMaskenElemente.Datum || enumMyfeldArt == enumMaskenElemente.DatumEingabe)
 								{
+									var vals = indexFieldValues[i].Split('|');
 									string widgetName = "VON_" + searchValueWithFieldName.szName;
 									if (panel1.Controls.ContainsKey(widgetName))
 									{
-										// A date value goes whole into the "von" picker and is not
-										// split at "|". "bis" stays as ResetFields left it.
-										panel1.Controls.Find(widgetName, false)[0].Text = indexFieldValues[i];
+										// A "von|bis" value is split at "|". A single value fills
+										// only "von", and "bis" stays as ResetFields left it.
+										panel1.Controls.Find(widgetName, false)[0].Text = vals[0];
+									}
+									widgetName = "BIS_" + searchValueWithFieldName.szName;
+									if (vals.Length == 2 && panel1.Controls.ContainsKey(widgetName))
+									{
+										panel1.Controls.Find(widgetName, false)[0].Text = vals[1];
 									}
 								}
 								else
