@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xaml;
 using UAManagement.Server;
 
@@ -190,9 +191,12 @@ namespace Types
 
             }
 
-            // The result of this save is ignored and true is returned anyway; the output path is
+            // A failed save returns false; the output path is
             // fixed and does not depend on sXAML.
-            SaveXAML(@"C:\Dralalio\WF\DefaultGenehmigung_updated.xaml");
+            if (!SaveXAML(@"C:\Dralalio\WF\DefaultGenehmigung_updated.xaml"))
+            {
+                return false;
+            }
 
 
             return true;
@@ -303,7 +307,8 @@ namespace Types
         {
             try
             {
-                StreamWriter w = File.CreateText(sXAMLName);
+                MemoryStream ms = new MemoryStream();
+                StreamWriter w = new StreamWriter(ms, new UTF8Encoding(false));
 
                 XamlServices.Save(
                     ActivityXamlServices.CreateBuilderWriter(
@@ -311,6 +316,7 @@ namespace Types
                     ab);
 
                 w.Close();
+                File.WriteAllBytes(sXAMLName, ms.ToArray());
             }
             catch (Exception)
             {
