@@ -108,11 +108,13 @@ namespace Types {
                         cmd.Parameters.AddWithValue("", sStackId);
                         cmd.Parameters.AddWithValue("", (int)executionType);
 
-                        // A failed insert is swallowed, so the caller cannot tell whether the step
-                        // was recorded. The delete above is not guarded and can still throw.
+                        // A failed insert is logged and passed on to the caller. The delete above
+                        // is not guarded and can still throw.
                         try {
                             cmd.ExecuteNonQuery();
-                        } catch (Exception) {
+                        } catch (Exception ex) {
+                            LogPool.Get(ProductName.Dralalio, String.Empty).WriteLogEntry(LogEntryType.Error, string.Format("SetWorkflowStep\n\tFeld : {0}\n\tKuerzel : {1}\n", sFeldName, sKuerzel) + ex.ToString());
+                            throw;
                         }
 
                         break;
