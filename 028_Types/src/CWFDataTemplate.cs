@@ -56,7 +56,7 @@ namespace Types
         public CWFDataField[] DataFields
         {
             get { return _fields.ToArray(); }
-            set { _fields.AddRange(value); }
+            set { if (_fields == null) _fields = new List<CWFDataField>(); _fields.AddRange(value); }
         }
 
 
@@ -646,9 +646,9 @@ FROM WFDATAFIELDS
             CWFDataField f2 = GetFieldByKey(field2.Name);
             if (f1 == null || f2 == null) { return false; }
 
-            // The indexes are looked up by the passed references, not by the name lookups above.
-            int nIndex1 = _fields.IndexOf(field1);
-            int nIndex2 = _fields.IndexOf(field2);
+            // The indexes are looked up by the fields found by name above.
+            int nIndex1 = _fields.IndexOf(f1);
+            int nIndex2 = _fields.IndexOf(f2);
 
             if (UpdateFieldPos(f1, con, nIndex2) && UpdateFieldPos(f2, con, nIndex1))
             {
@@ -865,8 +865,8 @@ FROM WFDATAFIELDS
             {
                 return Result.CONNECTION_ERROR;
             }
-            Delete(con);
-            return Result.OK;
+            Result result = Delete(con);
+            return result;
         }
 
         /// <summary>
@@ -984,7 +984,9 @@ FROM WFDATAFIELDS
                 return Result.NO_FIELDS;
             }
 
-            foreach (CWFDataField field in _fields)
+            List<CWFDataField> fields = new List<CWFDataField>(_fields);
+            _fields.Clear();
+            foreach (CWFDataField field in fields)
             {
                 InsertField(field, con);
             }
