@@ -151,6 +151,7 @@ namespace Types.Escalation
         {
             BoolResult br = new BoolResult();
             int pos = 0;
+            bool allOk = true;
             foreach (EscalationAction action in eaCollection)
             {
                 CDbFunctions.SQL_PARA[] paraExist = new CDbFunctions.SQL_PARA[]
@@ -168,6 +169,7 @@ namespace Types.Escalation
                 br.Result = CDbFunctions.InsertOrUpdateTable("WFUSED_ESCALATIONS", paraExist, paraInsert, con);
                 if (!br.Result)
                 {
+                    allOk = false;
                     br.Error = new CManageError("Problem beim aktualisieren des Datensatzes.");
                 }
                 pos++;
@@ -180,7 +182,7 @@ namespace Types.Escalation
             {
                 AssignedCollection.Add(action);
             }
-            br.Result = true;
+            br.Result = allOk;
             return br;
         }
 
