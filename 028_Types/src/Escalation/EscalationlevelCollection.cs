@@ -101,6 +101,7 @@ namespace Types.Escalation
             if (con.State != ConnectionState.Open)
                 con.Open();
             EscalationlevelData data = new EscalationlevelData();
+            br.Result = true;
 
             OdbcCommand cmd = new OdbcCommand("", con);
             cmd.CommandText = "delete from WFESCALATIONLEVELS where ID=?";
@@ -201,9 +202,9 @@ namespace Types.Escalation
             OdbcCommand cmdDelUsed = new OdbcCommand("", con);
             cmdDelUsed.CommandText = "delete from WFUSED_ESCALATIONS where ESCALATIONLEVELID=?";
             cmdDelUsed.Parameters.AddWithValue("", data.ID);
-            // Zero deleted rows is reported as an error even when the level had no assignments
-            // before.
-            if (cmdDelUsed.ExecuteNonQuery() == 0)
+            // Zero deleted rows is an error only when the loaded level had assignments, as in
+            // Delete.
+            if (cmdDelUsed.ExecuteNonQuery() == 0 && m_escalationlevels.Any(c => c.Data.ID.Equals(data.ID) && c.AssignedCollection.Count > 0))
             {
                 br.Result = false;
                 br.Error = new CManageError("Fehler beim Löschen des Datensatzes.");
@@ -215,7 +216,9 @@ namespace Types.Escalation
                 {
                     // The loaded level takes the passed data object itself, not a copy.
                     escLvl.Data = data;
-                    br = escLvl.AssignEscalations(eaCollection, con);
+                    BoolResult brAssign = escLvl.AssignEscalations(eaCollection, con);
+                    if (br.Result)
+                        br = brAssign;
                     break;
                 }
             }
