@@ -462,7 +462,10 @@ namespace Types.Escalation
                             {
                                 foreach (string sCCMail in ccEmails)
                                 {
-                                    mailMessage.CC.Add(sCCMail);
+                                    if (!String.IsNullOrEmpty(sCCMail))
+                                    {
+                                        mailMessage.CC.Add(sCCMail);
+                                    }
                                 }
                             }
 
