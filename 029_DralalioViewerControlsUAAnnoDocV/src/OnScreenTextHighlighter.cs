@@ -318,7 +318,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                 {
                     syear = CHelpers.NormalizeYear(Convert.ToInt32(syear)).ToString();
                 }
-                text = string.Format("{2}-{1}-{0}", syear, dates[0].Groups["month"], dates[0].Groups["day"]);
+                text = string.Format("{0}-{1}-{2}", syear, dates[0].Groups["month"], dates[0].Groups["day"]);
                 type = 6; // Special
             }
 
