@@ -477,8 +477,8 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 		#region Code of the Viewer
 		/// <summary>
 		/// Coordinate edits are refused while notes exist, because the notes would no longer line
-		/// up with the page. The flag is still set even when the edit is cancelled, so the next
-		/// save deletes the full text.
+		/// up with the page. The flag is set only when the edit goes ahead, so the next save
+		/// deletes the full text.
 		/// </summary>
 		void documentControl1_BeforeCoordinatesManipulated(object sender, CancelEventArgs e)
 		{
@@ -488,6 +488,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
 				string text = "Der Vorgang kann nicht für ein Bild mit Anmerkungen durchgeführt werden.";
 
 				MessageBox.Show(this, text, "Bild bearbeiten", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
 			}
 			_CoordinatesManipulated = true;
 
@@ -892,8 +893,8 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                     if (document != null)
                     {
                         // BeginUpdate and EndUpdate bracket all file-item changes. The early
-                        // returns below leave the method before EndUpdate, and PageModified is
-                        // then not raised.
+                        // returns below call EndUpdate first, and PageModified is then not
+                        // raised.
                         document.BeginUpdate();
                         if (docFile.Exists)
                         {
@@ -904,6 +905,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                                 {
                                     string text = "Das Dokument konnte nicht gespeichert werden.";
                                     MessageBox.Show(this, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    document.EndUpdate();
                                     return;
                                 }
                                 pageModifiedArgs = new PageModifiedEventArgs(_cpage.Data.SYS_ID, new Dralalio.UACommonUD.PageChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, PAGE_ACTION.IMAGE_CHANGED, _cpage.Data.SYS_ID, _cpage.DocFile.Data.SYS_ID));
@@ -918,6 +920,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                             FileInfo annoFile = annoWindow.AnnoManagement.Save(annoPath);
                             if (annoFile == null)
                             {
+                                document.EndUpdate();
                                 return;
                             }
                             if (annoFile.Exists)
@@ -1172,6 +1175,7 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                 annoWindow.AnnoManagement.RecalcDirtyFlag();
             }
             string xmlFile = "";
+            string tempFile = "";
             try
             {
                 ZUGPFeRDIndex zugferdIndex = new ZUGPFeRDIndex(base.Context.SystemContext.Data.GetBaseSystemContext(), page_union.Data.HEFT_ID);
@@ -1183,9 +1187,10 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                     {
                         // Path.GetTempFileName already creates a file in the temp folder.
                         // Combining it with the temp path again gives back that full path, and the
-                        // name here gets ".xml" added. The finally block deletes only this .xml
-                        // file.
-                        xmlFile = Path.Combine(Path.GetTempPath(), Path.GetTempFileName() + ".xml");
+                        // name here gets ".xml" added. The finally block deletes both that
+                        // file and this .xml file.
+                        tempFile = Path.GetTempFileName();
+                        xmlFile = Path.Combine(Path.GetTempPath(), tempFile + ".xml");
                         File.WriteAllText(xmlFile, zugferdInfo.XMLData);
                         xRechnungSetting = new XRechnungViewSetting(xmlFile,
                             Dralalio.Context.CUserContext.GetSecondaryViewPosFromSettings(base.Context.UserContext.Data.StrKuerzel, base.Context.Modul, base.Context.SystemContext.Data.DBContext.ConnStrUD),
@@ -1211,6 +1216,10 @@ namespace Dralalio.Viewer.Controls.UAAnnoDocViewerCtrl
                     if (File.Exists(xmlFile))
                     {
                         File.Delete(xmlFile);
+                    }
+                    if (File.Exists(tempFile))
+                    {
+                        File.Delete(tempFile);
                     }
                 }
                 catch (Exception)
