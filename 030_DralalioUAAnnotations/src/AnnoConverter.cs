@@ -485,10 +485,9 @@ namespace Dralalio.UAAnnotations
                         }
                         if (child.Name.Equals("Font"))
                         {
-                            // The dot is swapped for a comma, so the parse depends on a culture
-                            // that uses a comma as its decimal separator. Under a dot culture the
-                            // comma is read as a group separator, and "12.5" becomes 125.
-                            Single size = Single.Parse(child.Attributes["Size"].Value.ToString().Replace('.',','));
+                            // A comma is swapped for a dot and the value is parsed with the
+                            // invariant culture, so "12.5" and "12,5" both give 12.5.
+                            Single size = Single.Parse(child.Attributes["Size"].Value.ToString().Replace(',','.'), System.Globalization.CultureInfo.InvariantCulture);
                             
                             if (!isNewVersionObject)
                             {
@@ -723,9 +722,9 @@ namespace Dralalio.UAAnnotations
         /// <returns></returns>
         public int DoubleStringToInt(String strValue)
         {
-            // The parse depends on the current culture, in the same way as the font size parse;
+            // The parse uses the invariant culture, in the same way as the font size parse;
             // ties are rounded to even, so 2.5 becomes 2 and 3.5 becomes 4.
-            return Convert.ToInt32(Math.Round(Double.Parse(strValue.Replace('.', ',')), 0));
+            return Convert.ToInt32(Math.Round(Double.Parse(strValue.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture), 0));
         }
 
 
