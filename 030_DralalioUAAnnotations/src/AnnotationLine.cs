@@ -11,8 +11,7 @@ namespace Dralalio.UAAnnotations
     {
         public AnnotationLine(UAAnnObject obj,LayerManager manager)
         {
-            LineLayer anno = new LineLayer(manager, Object.RectangleAnn);
-            Initialize(obj);
+            Initialize(obj, new LineLayer(manager, obj.RectangleAnn));
         }
 
         public AnnotationLine(UAAnnObject obj)
@@ -22,12 +21,16 @@ namespace Dralalio.UAAnnotations
 
         /// <summary>
         /// Shared setup for both constructors. The object's BackColor is used as the line colour,
-        /// and UaAnno is always the layer built here.
+        /// and UaAnno is the layer passed in, or one built here.
         /// </summary>
         private void Initialize(UAAnnObject obj)
         {
+            Initialize(obj, new LineLayer());
+        }
+
+        private void Initialize(UAAnnObject obj, LineLayer anno)
+        {
             Object = obj;
-            LineLayer anno = new LineLayer();
             anno.LayerGUID = Object.GUID;
             anno.AutorText = Object.Author;
             anno.VisibleAutorByMenue = Object.ShowName;
