@@ -143,7 +143,7 @@ namespace Dralalio.UAAnnotations
 
         /// <summary>
         /// Works on a clone and returns it, leaving the input unchanged. The kernel is 9 at the
-        /// centre and −1 around it, scaled by factor 3.
+        /// centre and −1 around it, scaled by factor 1.
         /// </summary>
         public static Bitmap Sharpen(Bitmap image)
         {
@@ -158,7 +158,7 @@ namespace Dralalio.UAAnnotations
             filter[0, 0] = filter[0, 1] = filter[0, 2] = filter[1, 0] = filter[1, 2] = filter[2, 0] = filter[2, 1] = filter[2, 2] = -1;
             filter[1, 1] = 9;
             
-            double factor = 3;
+            double factor = 1.0;
             double bias = 0.0;
             Color[,] result = new Color[image.Width, image.Height];
             BitmapData sharpenImageData = sharpenImage.LockBits(new Rectangle(0,
