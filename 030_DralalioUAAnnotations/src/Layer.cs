@@ -770,6 +770,7 @@ namespace Dralalio.UAAnnotations
             if (this.Visible == false) return;
 
             UpdateCursor(e);
+            Point mouseLocation = e.Location;
 
             if (this._Moving == true)
             {
@@ -816,8 +817,12 @@ namespace Dralalio.UAAnnotations
                 }
                 else
                 {
-                    newPoint.X += Convert.ToInt32(((e.X) - this._LastMouseLocation.X) / this._Scale);
-                    newPoint.Y += Convert.ToInt32(((e.Y) - this._LastMouseLocation.Y) / this._Scale);
+                    int dX = Convert.ToInt32(((e.X) - this._LastMouseLocation.X) / this._Scale);
+                    int dY = Convert.ToInt32(((e.Y) - this._LastMouseLocation.Y) / this._Scale);
+                    newPoint.X += dX;
+                    newPoint.Y += dY;
+                    // The part of the mouse offset that has not moved the layer yet is kept for the next step.
+                    mouseLocation = new Point(this._LastMouseLocation.X + Convert.ToInt32(dX * this._Scale), this._LastMouseLocation.Y + Convert.ToInt32(dY * this._Scale));
                 }
                 // The position is clamped so the layer stays on the page. The right and bottom
                 // edges are checked first and 0 last, so a layer wider than the page ends up at 0.
@@ -844,7 +849,7 @@ namespace Dralalio.UAAnnotations
                 // starts from the press point.
                 this._LastMouseLocationGrid = e.Location;
             }
-            this._LastMouseLocation = e.Location;
+            this._LastMouseLocation = mouseLocation;
         }
 
         public virtual void ctrl_MouseUp(object sender, MouseEventArgs e)
