@@ -1226,6 +1226,7 @@ namespace Dralalio.UAAnnotations
         public void AbortLayerCreation()
         {
             _NewLayer = null;
+            _LayerCreationMode = false;
             CtrlCursor = Cursors.Default;
         }
 
