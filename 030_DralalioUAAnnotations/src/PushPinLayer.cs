@@ -92,8 +92,8 @@ namespace Dralalio.UAAnnotations
       base.Apply();
       _pathPushPinOrigin.Reset();
       // Pin is a 100 by 100 square in origin coordinates, placed 90 units above the layer top. Its
-      // X is (left + width) / 2 - 50, so for X 200 and width 100 the pin starts at X 100.
-      RectangleF PinRect = new RectangleF((PathLayerOrigin.GetBounds().X + PathLayerOrigin.GetBounds().Width) / 2 - 50, PathLayerOrigin.GetBounds().Y - 90, 100, 100);
+      // X is left + width / 2 - 50, so for X 200 and width 100 the pin starts at X 200.
+      RectangleF PinRect = new RectangleF(PathLayerOrigin.GetBounds().X + PathLayerOrigin.GetBounds().Width / 2 - 50, PathLayerOrigin.GetBounds().Y - 90, 100, 100);
       _pathPushPinOrigin.AddRectangle(PinRect);
     }
 
