@@ -173,9 +173,11 @@ namespace Dralalio.UAAnnotations
 			// iteriere alle Buttons
 			foreach (ToolStripItem but in Items)
 			{
-				// Stops at the first icon button, so split buttons placed after it are never
+				// Stops at the first matching icon button, so split buttons placed after it are never
 				// unchecked here.
 				ANNENUM tp = (but.Tag as UAAnnObject).ObjectType;
+				if (tp != type)
+					continue;
 
 				switch (tp)
 				{
