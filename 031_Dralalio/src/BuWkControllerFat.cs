@@ -49,7 +49,7 @@ namespace Dralalio
                 var index = new Common.UDDocIndex(mandContext.Data.SystemContext);
                 index.LoadFromDB(mandContext.Data.SystemContext, strDocumentUID);
 
-                _WkModul.BuWkViewAll.Kreditor = index.Sys_bu_MainRow.KONTO;
+                _WkModul.BuWkViewAll.Kreditor = index.Sys_bu_MainRow != null ? index.Sys_bu_MainRow.KONTO : 0;
             } else
             {
                 // Zero clears the supplier filter when no document is open.
