@@ -371,6 +371,9 @@ namespace Dralalio
             int maxKontoLenght = -1, bool syncUser = true, bool syncMandant = true,
             FENSAREX.GlobaleRechteInfo autoUserRights = null, bool bUsrIsMandant = false)
         {
+            OdbcConnection conn = null;
+            OdbcCommand oCmd = null;
+            OdbcDataReader odr = null;
             try
             {
                 if (SuccessfullRegistered)
@@ -394,7 +397,7 @@ namespace Dralalio
                     return CUserContext.Result.UNVALID_MD5_FORMAT;
 
 
-                OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD);
+                conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD);
                 conn.Open();
                 UAManagement.Helpers.Blowfish blw = new UAManagement.Helpers.Blowfish("<BLOWFISH_KEY>");
                 extUserName = extUserName.Replace("'", "\\'");
@@ -407,10 +410,10 @@ namespace Dralalio
                 string currFibuUser = "";
                 string currFibuPwd = "";
                 string currWinKtoPasswd = "";
-                OdbcCommand oCmd = new OdbcCommand(
+                oCmd = new OdbcCommand(
                     "SELECT * FROM BENUTZER WHERE WIN_KTO_NAME=?", conn);
                 oCmd.Parameters.AddWithValue("", extUserName);
-                OdbcDataReader odr = oCmd.ExecuteReader();
+                odr = oCmd.ExecuteReader();
                 bool bIsUserInSASys = false;
                 if (odr.Read())
                 {
@@ -562,6 +565,9 @@ namespace Dralalio
             }
             finally
             {
+                odr?.Dispose();
+                oCmd?.Dispose();
+                conn?.Dispose();
                 if (UAManagement.Logging.FirstChanceExceptionLogger.IncludeLoginProcess)
                 {
                     UAManagement.Logging.FirstChanceExceptionLogger.Log(LogLoginParams(
@@ -1262,6 +1268,7 @@ namespace Dralalio
                         switch (_SystemContext.Resources.MessageBox.Show("Die Verbindung zum DokumentenServer schlug fehl.\nBitte überprüfen Sie den Status des Servers und versuchen Sie es erneut.", "DokumentenServer", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand))
                         {
                             case DialogResult.Cancel:
+                                StopServerAccessTimer();
                                 _bSuccessfullRegistered = false;
                                 return;
                             case DialogResult.Retry:
@@ -1332,10 +1339,11 @@ namespace Dralalio
             {
                 try
                 {
+                    WorkflowManager wMan = new WorkflowManager(_SystemContext);
+                    bool bAccessible = wMan.CheckWorkflowService();
                     op.Post((o) =>
                     {
-                        WorkflowManager wMan = new WorkflowManager(_SystemContext);
-                        _SystemContext.Data.WFSrvAccessible = wMan.CheckWorkflowService();
+                        _SystemContext.Data.WFSrvAccessible = bAccessible;
                     }, null);
                 }
                 catch (Exception)
@@ -1362,20 +1370,21 @@ namespace Dralalio
             {
                 try
                 {
+                    JobManager jMan = new JobManager(SystemContext.Data.DBContext);
+                    bool bAlive = jMan.IsAlive;
+                    try
+                    {
+                        jMan.Disconnect();
+                    }
+                    catch (Exception)
+                    {
+                    }
                     op.Post((o) =>
                     {
-                        JobManager jMan = new JobManager(SystemContext.Data.DBContext);
-                        if (!jMan.IsAlive)
+                        if (!bAlive)
                             _SystemContext.Data.JobSrvAccessible = false;
                         else
                             _SystemContext.Data.JobSrvAccessible = true;
-                        try
-                        {
-                            jMan.Disconnect();
-                        }
-                        catch (Exception)
-                        {
-                        }
                     }, null);
                 }
                 catch (Exception)
