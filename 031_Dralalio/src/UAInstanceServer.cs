@@ -94,9 +94,9 @@ namespace Dralalio
                 settings.EnablePrintPreview();
                 settings.WindowlessRenderingEnabled = true;
 
-                // Automatic shutdown at process exit is turned off; Cef.Shutdown is called from
-                // this class's finalizer instead.
-                CefSharp.CefSharpSettings.ShutdownOnExit = false;
+                // Automatic shutdown at application exit is turned on, so Cef.Shutdown runs on the
+                // UI thread when the application exits.
+                CefSharp.CefSharpSettings.ShutdownOnExit = true;
                 Cef.Initialize(settings, false);
             }
         }
