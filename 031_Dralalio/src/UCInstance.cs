@@ -915,7 +915,7 @@ namespace Dralalio
                                                   _MandantenContext.Data.MandantNr, 
                                                   Stapel.StackTypes.LIEFERSCHEIN, 
                                                   DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(),
-                                                  0, 0, 
+                                                  _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, 
                                                   string.Empty, 
                                                   string.Empty, 
                                                   -1, 
@@ -1251,7 +1251,7 @@ namespace Dralalio
         {
           if (MessageBox.Show("Zum Abholen dieses Vorganges muss der Mandant gewechselt werden.\n\nWollen Sie den Mandanten wechseln ?", "Vorgang", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
           {
-            if (RequireMandantChange(e.MandNr, _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, CMandantChangeRequiredEventArgs.VersandArt.Vorgang))
+            if (RequireMandantChange(e.MandNr, e.Kanzlei, _MandantenContext.Data.GlbBetriebNr, CMandantChangeRequiredEventArgs.VersandArt.Vorgang))
               return;
 
             // The target stack is read after the Mandant switch, so it belongs to the new Mandant.
