@@ -122,7 +122,10 @@ namespace Dralalio
 				if (value == null)
 				{
 					if (_BuWkViewer != null)
+					{
 						UnregisterBuWkViewer();
+						_BuWkViewer = null;
+					}
 				}
 				else
 				{
@@ -243,7 +246,8 @@ namespace Dralalio
 
         /// <summary>
         /// Detaches every viewer event and clears the data panel's image viewer. It then drops the
-        /// posting viewer, whose controller depends on this annotation viewer. ToolActivated is
+        /// posting viewer's controller, which depends on this annotation viewer; the posting viewer
+        /// stays assigned and gets a new controller in RegisterDocViewer. ToolActivated is
         /// subscribed in RegisterDocViewer but is not removed here.
         /// </summary>
         private void UnregisterDocViewer()
@@ -262,11 +266,13 @@ namespace Dralalio
                 if (_UADataUI != null)
                 {
                     _UADataUI.Viewer = null;
+                    _UADataUI.DesignToolActivated -= new EventHandler(RuleManager_DesignToolActivated);
+                    _UADataUI.DesignToolDeactivated -= new EventHandler<EventArgs>(RuleManager_DesignToolDeactivated);
                 }
 
-                if (BuWkViewer != null)
+                if (_BuWkViewer != null)
                 {
-                    BuWkViewer = null;
+                    UnregisterBuWkViewer();
                 }
 
                 // The stack manager is cleared before the field is nulled, so the detached viewer
