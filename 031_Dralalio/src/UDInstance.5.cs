@@ -361,7 +361,8 @@ namespace Dralalio
         }
         private void _StapelManager_StackCreated(object sender, StackChangedEventArgs e)
         {
-            this._UADocManager.OnStackCreated(e.UID);
+            if (this._UADocManager != null)
+                this._UADocManager.OnStackCreated(e.UID);
         }
         /// <summary>
         /// Sets _bActiveChanging for the whole active-object update. The finally block clears it
@@ -762,7 +763,8 @@ namespace Dralalio
             {
                 // The account sync runs only when the booking period of the current stack can be
                 // set for the new Mandant. OnMandantChanged is called either way.
-                if (ExternFibu.SetBuPeriode(nMandantNr, this._StapelManager.GetCurrentStack().StrBuPeriode))
+                CStack curStack = this._StapelManager.GetCurrentStack();
+                if (curStack != null && ExternFibu.SetBuPeriode(nMandantNr, curStack.StrBuPeriode))
                 {
                     if (_SystemContext.Data.Fibu == FIBU.SELECT_FIBU_DATEV_ASCII
                         && _SystemContext.Data.DATEV_CONNECT_ISACTIVE)
