@@ -208,8 +208,8 @@ namespace Dralalio
                     num2 = ds_UDD.INDEX.Where(p => p.NAME == "SYS_ARO" && p.WERT.ToUpper() != sAro.ToUpper()).ToArray().Length;
                 }
 
-                // More than one deviating SYS_ARO entry aborts the import before any client check.
-                if (num2 > 1)
+                // Any deviating SYS_ARO entry aborts the import before any client check.
+                if (num2 > 0)
                     throw new System.Exception(string.Format("{0} Die Importdatei enthält Dokumente mit unterschiedlichen Archivierungszielordnern.", str1));
                 if (!string.IsNullOrEmpty(sAro))
                 {
@@ -340,7 +340,7 @@ namespace Dralalio
                     throw new Exception(string.Format("{0} Der Dokumentenindex enthält kein 'SYS_ARO' Eintrag.", msgString));
                 }
                 sAro = sysAro.WERT;
-                if (dSet.INDEX.Where(p => p.NAME == "SYS_ARO" && p.WERT.ToUpper() != sAro.ToUpper()).ToArray().Length > 1)
+                if (dSet.INDEX.Where(p => p.NAME == "SYS_ARO" && p.WERT.ToUpper() != sAro.ToUpper()).ToArray().Length > 0)
                     throw new Exception(string.Format("{0} Die Importdatei enthält Dokumente mit unterschiedlichen Archivierungszielordnern.", errorMessage));
 
                 // Only a non-empty SYS_ARO value triggers the invoice and client checks. An empty
