@@ -330,6 +330,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                     if (null != _ExternFibu)
                     {
                         UnregisterExternFibu();
+                        _ExternFibu = null;
                     }
                 }
                 else
@@ -419,7 +420,7 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                     _buWkController.UpdateWECheckState();
                     // Mandatory fields are re-checked only when the input mask reports that it
                     // cannot cancel.
-                    if (!(_InputMask as ICancebleInputMask).CanCancel())
+                    if (_InputMask is ICancebleInputMask && !(_InputMask as ICancebleInputMask).CanCancel())
                     {
                         document.PruefePflichtfelderUD();
                     }
@@ -445,7 +446,10 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
         public static UnboundFolder AnalyzeDocFromArc(CMandantContext mandContext, string docUID)
         {
             UnboundFolder folder = CreateUnboundDocFromArc(mandContext, docUID);
-            folder.Document.AnalyseUD(false, 0);
+            if (folder.Document != null)
+            {
+                folder.Document.AnalyseUD(false, 0);
+            }
             return folder;
         }
 
@@ -1020,7 +1024,8 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
                 }                
             }           
 
-            ExternFibu.SetBuPeriode(_MandantenContext.Data.MandantNr, strBUPeriode);
+            if (ExternFibu != null)
+                ExternFibu.SetBuPeriode(_MandantenContext.Data.MandantNr, strBUPeriode);
         }
 
         /// <summary>
@@ -1030,7 +1035,8 @@ where SYS_DMS_HEFT.ID = ? and SYS_STAPEL.USER_ID = ? and SYS_STAPEL.MANDNR=? and
         {
             base.SetBUPeriode(month, year);
             // Formatted as MMYYYY; for example, month 3 and year 2024 give "032024".
-            ExternFibu.SetBuPeriode(_MandantenContext.Data.MandantNr, String.Format("{0:00}{1:0000}", month, year));
+            if (ExternFibu != null)
+                ExternFibu.SetBuPeriode(_MandantenContext.Data.MandantNr, String.Format("{0:00}{1:0000}", month, year));
         }
     }
 }
