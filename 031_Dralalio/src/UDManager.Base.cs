@@ -136,7 +136,7 @@ namespace Dralalio
                 // A blank approved e-invoice container name counts as "not configured". In that
                 // case all four e-invoice outcomes (approved, rejected, interrupted, error) get
                 // the same container name, so every e-invoice job ends up in one shared stack.
-                if (string.IsNullOrWhiteSpace(workflowStorageOption.XRApprovedContainerName))
+                if (workflowStorageOption != null && string.IsNullOrWhiteSpace(workflowStorageOption.XRApprovedContainerName))
                 {
                     workflowStorageOption.XRApprovedContainerName = "E-Rechnung";
                     workflowStorageOption.XRRejectedContainerName = "E-Rechnung";
@@ -202,7 +202,7 @@ namespace Dralalio
                                     {
                                         errorList.Add($"Job: { Path.GetFileNameWithoutExtension(jOBInfo.NEXTWORKFLOW)}\r\nAbsender: {jOBInfo.UserId}\r\nGrund: Job beinhaltet E-Rechnungen und kann nur in einen E-Rechnung Stapel abgeholt werden.");
                                         isXR = true;
-                                        break;
+                                        continue;
                                     }
                                     else if (!isXR && currentEventArgsToStack.Stack.StackType == StackTypes.XR)
                                     {
@@ -470,12 +470,21 @@ namespace Dralalio
                                         if (tmpStack.StackType == StackTypes.XR)
                                         {
                                             var tmpStackName = WorkflowStorageContainer.GetWorkflowContainer((common_cs.JobStatus)jOBInfo.Status, jOBInfo.WFCOMPLETEDSTATUS, workflowStorageOption, isSingleXR, _UserContext.Data.XRechnungInSeperateStack);
-                                            currentEventArgsToStack.Stack = _StapelManager.GetStandardStackFromCurrentMandant();
+                                            jobExistEventArgsToStack.AllowCount4DirtyFlag = false;
+                                            jobExistEventArgsToStack.Stack = _StapelManager.GetStandardStackFromCurrentMandant();
+                                            jobExistEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
+                                            if (string.IsNullOrWhiteSpace(firstFolderId))
+                                            {
+                                                firstFolderId = dicJob.Value;
+                                                fetchJobEntryStack = jobExistEventArgsToStack.Stack;
+                                            }
                                         }
                                         else
+                                        {
                                             currentEventArgsToStack.Stack = tmpStack;
 
-                                        currentEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
+                                            currentEventArgsToStack.JobArgs.Add(dicJob.Key, dicJob.Value);
+                                        }
                                     }
 
                                     // When the e-invoice path ran above, firstFolderId is normally
@@ -1011,8 +1020,7 @@ namespace Dralalio
                                 return null;
                         }
                     }
-                    // Original capture jobs and single-storage jobs go into the current stack, or
-                    // into the standard stack from the Single fallback.
+                    // Original capture jobs and single-storage jobs go into the current stack.
                     if (currentEventArgsToStack.Stack != null
                           && currentEventArgsToStack.JobArgs.Count > 0)
                     {
@@ -1046,7 +1054,7 @@ namespace Dralalio
                         }
                     }
 
-                    // Standard-stack bucket, filled only by the Multi storage type.
+                    // Standard-stack bucket, filled by the Multi storage type and the Single fallback.
                     if (jobExistEventArgsToStack.Stack != null
                         && jobExistEventArgsToStack.JobArgs.Count > 0)
                     {
