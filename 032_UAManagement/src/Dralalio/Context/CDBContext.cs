@@ -61,10 +61,8 @@ namespace Dralalio.Context
         public UAManagement.Status Initialize(UAManagement.CConnectionContext conContext)
         {
             ConnectionContext = conContext;
-            // Always reports OK; the result of Init is not checked.
-            ConnectionContext.Init(null, null);
-
-            return UAManagement.Status.OK;
+            // Reports the result of Init.
+            return ConnectionContext.Init(null, null);
         }
 
         /// <summary>
