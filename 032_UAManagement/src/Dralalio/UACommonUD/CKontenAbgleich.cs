@@ -35,21 +35,20 @@ namespace Dralalio.UACommonUD
             {
                 cn.Open();
                 OdbcCommand cmd = new OdbcCommand(sSql, cn);
-                // MANDANT is bound as a string here but as an int in the insert below. The insert
-                // also writes no KANZLEI column, so it only fills whatever value the database
-                // gives that column by default.
+                // MANDANT is bound as a string here but as an int in the insert below.
                 cmd.Parameters.AddWithValue("", MandNr.ToString());
                 cmd.Parameters.AddWithValue("", nKanzlei);
                 cmd.Parameters.AddWithValue("", Key);
                 cmd.ExecuteNonQuery();
                 // Null Value and textValue were turned into empty strings above, so the insert
                 // never binds a null.
-                sSql = $"INSERT INTO SYS_MAND_PREF (MANDANT,SCHLUESSEL,WERT,XML_SETTINGS) VALUES (?,?,?,?);";
+                sSql = $"INSERT INTO SYS_MAND_PREF (MANDANT,SCHLUESSEL,WERT,XML_SETTINGS,KANZLEI) VALUES (?,?,?,?,?);";
                 cmd = new OdbcCommand(sSql, cn);
                 cmd.Parameters.AddWithValue("", MandNr);
                 cmd.Parameters.AddWithValue("", Key);
                 cmd.Parameters.AddWithValue("", Value);
                 cmd.Parameters.AddWithValue("", textValue);
+                cmd.Parameters.AddWithValue("", nKanzlei);
                 cmd.ExecuteNonQuery();
             }
             catch (Exception)
