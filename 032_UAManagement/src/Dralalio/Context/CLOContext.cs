@@ -363,7 +363,10 @@ namespace Dralalio.Context
 
                 // Stores the Local type number as the active type for later starts.
                 if (nAktLoArt == 0)
+                {
                     CHelpFunctions.WriteValuesToSysPara("SYS_AKT_LO_ART", (int)LocListItem.Local, ((int)LocListItem.Local).ToString(), "", con);
+                    nAktLoArt = (int)LocListItem.Local;
+                }
 
                 SetLo(con, nAktLoArt);
             }
@@ -490,19 +493,18 @@ namespace Dralalio.Context
                         break;
                 }
 
-                reader.Close();
-
-                command.Parameters.Clear();
-                command.CommandText = @"SELECT * FROM SYS_LAGERORTE
-                    WHERE LO_ART_ID = ?";
+                OdbcCommand loCommand = new OdbcCommand(@"SELECT * FROM SYS_LAGERORTE
+                    WHERE LO_ART_ID = ?", con);
 
                 // sID stays empty for unknown types, so the lookup matches on an empty LO_ART_ID.
-                command.Parameters.AddWithValue("", sID);
+                loCommand.Parameters.AddWithValue("", sID);
 
-                reader = command.ExecuteReader();
+                OdbcDataReader loReader = loCommand.ExecuteReader();
 
-                if (reader.Read())
-                    int.TryParse(reader["LO_ID"].ToString(), out nLOID);
+                if (loReader.Read())
+                    int.TryParse(loReader["LO_ID"].ToString(), out nLOID);
+
+                loReader.Close();
 
                 // Unknown types leave this null, and the null is still added to the list.
                 CBaseLO lagerort = null;
