@@ -116,6 +116,11 @@ namespace Dorrinex.App.ReWe.BescheinigungUSt1TG
 											retVal = false;
 										}
 									}
+									else
+									{
+										MessageBox.Show("Das Fibu-Projekt konnte nicht geladen werden.", "DORRINEX", MessageBoxButtons.OK);
+										retVal = false;
+									}
 								}
 								else
 								{
