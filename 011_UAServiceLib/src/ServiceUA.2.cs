@@ -262,6 +262,10 @@ namespace UAServiceLib
                 {
                     if (!string.IsNullOrEmpty(page))
                     {
+                        if (!IsPathInsideDirectory(sPath + "\\_ocrin", sPath + "\\_ocrin\\" + page))
+                        {
+                            throw new Exception("Ungültiger Dateiname in der Seitenliste.");
+                        }
                         string sPngOrJpg = sPath + "\\_ocrin\\" + page;
                             AddPage(sFolderId, sPngOrJpg, nCount, sPath, jobby);
                         nCount++;
