@@ -753,23 +753,23 @@ namespace ApproveService
 							if( sApprovedReceiver.Equals( "*" ) )
 							{
 								// erste dabnken ablage Genehmigt
-								sb.AppendLine( string.Format( sDbStore,sModul,"SYSTEMVAR.ABSENDER","Genehmigt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),"SYSTEMVAR.ABSENDER","Genehmigt" ) );
 							}
 							else
 							{
 								// erste dabnken ablage Genehmigt
-								sb.AppendLine( string.Format( sDbStore,sModul,sApprovedReceiver,"Genehmigt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),SecurityElement.Escape( sApprovedReceiver ),"Genehmigt" ) );
 							}
 						}
 						else // nicht genehmigt
 						{
 							if( sUnApprovedUser.Equals( "*" ) )
 							{
-								sb.AppendLine( string.Format( sDbStore,sModul,"SYSTEMVAR.ABSENDER","Abgelehnt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),"SYSTEMVAR.ABSENDER","Abgelehnt" ) );
 							}
 							else
 							{
-								sb.AppendLine( string.Format( sDbStore,sModul,sUnApprovedUser,"Abgelehnt" ) );
+								sb.AppendLine( string.Format( sDbStore,SecurityElement.Escape( sModul ),SecurityElement.Escape( sUnApprovedUser ),"Abgelehnt" ) );
 							}
 						}
 					}
@@ -785,6 +785,7 @@ namespace ApproveService
 				catch( Exception e )
 				{
 					Console.WriteLine( string.Format( "Fehler beim schreiben der Datei : {0}:\nException : {1}",sFilename,e.ToString() ) );
+					return -1;
 				}
 				string sTemplateId = string.Empty;
 				if( bGenerateSplit )
