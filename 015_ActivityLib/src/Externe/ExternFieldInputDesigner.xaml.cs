@@ -41,10 +41,10 @@ namespace ActivityLib.Externe
             foreach (DynamicActivityProperty prop in builder.Properties)
             {
                 Console.WriteLine("Type : {0}", prop.Type);
-                // Assumes every argument type is generic, such as InArgument<T>; a non-generic
-                // type has no element 0 and throws here.
-                Console.WriteLine("InArgument.Type : {0}", prop.Type.GetGenericArguments()[0]);
-                Type t = prop.Type.GetGenericArguments()[0];
+                // For a generic argument type such as InArgument<T> the type argument is used; a
+                // non-generic type is used as it is.
+                Type t = prop.Type.IsGenericType ? prop.Type.GetGenericArguments()[0] : prop.Type;
+                Console.WriteLine("InArgument.Type : {0}", t);
                 if ((t.Equals(typeof(Types.SplitField))) ||
                     (t.Equals(typeof(Types.CustomSplitField))) ||
                     (t.Equals(typeof(Types.CWFData))))
