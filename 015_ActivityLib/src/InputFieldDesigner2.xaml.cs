@@ -57,11 +57,10 @@ namespace ActivityLib
             foreach (System.Activities.DynamicActivityProperty prop in builder.Properties)
             {
                 Console.WriteLine("Type : {0}", prop.Type);
-                // Assumes every property type is generic with at least one argument, such as
-                // InArgument<T>; a non-generic type makes the index throw.
-                Console.WriteLine("InArgument.Type : {0}", prop.Type.GetGenericArguments()[0]);
-                
-                Type t = prop.Type.GetGenericArguments()[0];
+                // For a generic property type such as InArgument<T> the type argument is used; a
+                // non-generic type is used as it is.
+                Type t = prop.Type.IsGenericType ? prop.Type.GetGenericArguments()[0] : prop.Type;
+                Console.WriteLine("InArgument.Type : {0}", t);
 
                 // Split fields and system data are not offered as input fields.
                 if (!t.Equals(typeof(SplitField)) && !t.Equals(typeof(CustomSplitField)) && !t.Equals(typeof(CWFData)))
