@@ -191,8 +191,8 @@ namespace UAManagement.FENSAREX
         }
         /// <summary>
         /// Accepts any string of at least 10 characters. That is shorter than the 21 positions
-        /// GetObjectFromString and MakeSumGlobRechte index, so a string passing this check can
-        /// still throw there.
+        /// MakeSumGlobRechte indexes, so a string passing this check can still throw there;
+        /// GetObjectFromString reads the missing positions as '0'.
         /// </summary>
         public static bool IsValidGlobaleRechte(string sGlobRechte)
         {
@@ -460,6 +460,7 @@ namespace UAManagement.FENSAREX
                         "Rechtezechenkette ist ungültig."));
                 return glbRI;
             }
+            sGlobRechte = sGlobRechte.PadRight((int)RechtePosition.FlagPosCanChangeDmsSettings + 1, '0');
 
             glbRI.CanStartUnides = sGlobRechte[((int)RechtePosition.FlagPosStartUnides)] == '1';
             glbRI.CanStartUnicapture = sGlobRechte[((int)RechtePosition.FlagPosStartUnicaptute)] == '1';
