@@ -421,7 +421,7 @@ CREATE TABLE IF NOT EXISTS SYS_UPDATETAB (
         {
             if (l1.ConnectionContext.DbType == global::Dralalio.Context.DBType.SQLSERVER)
             {
-                string sSql = "ALTER TABLE WFINVITEDUSER Add DOCID nvarchar(64) NOT NULL;";
+                string sSql = "ALTER TABLE WFINVITEDUSER Add DOCID nvarchar(64) NOT NULL DEFAULT '';";
 
                 if (l1.RunCommandUD(sSql, "Alter Table WFInvitedUser", _sCategory) == -1)
                 {
