@@ -522,7 +522,7 @@ STATE int(11) NOT NULL
                     connUnides.Open();
 
                     OdbcCommand selectCommand = new OdbcCommand("", connUnides);
-                    selectCommand.CommandText = "SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'SYS_KI_DOMAIN'";
+                    selectCommand.CommandText = "SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_SCHEMA = DATABASE() and TABLE_NAME = 'SYS_KI_DOMAIN'";
                     using (OdbcDataReader reader = selectCommand.ExecuteReader())
                     {
                         if (reader.Read())
@@ -547,7 +547,7 @@ STATE int(11) NOT NULL
                         bool colExist = false;
 
                         OdbcCommand selectColCommand = new OdbcCommand("", connUnides);
-                        selectColCommand.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_NAME = 'SYS_KI_DOMAIN' and COLUMN_NAME = 'NAME'";
+                        selectColCommand.CommandText = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS where TABLE_SCHEMA = DATABASE() and TABLE_NAME = 'SYS_KI_DOMAIN' and COLUMN_NAME = 'NAME'";
                         using (OdbcDataReader reader = selectColCommand.ExecuteReader())
                         {
                             if (reader.Read())
