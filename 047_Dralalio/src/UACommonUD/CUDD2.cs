@@ -1951,7 +1951,7 @@ order by ARO;";
                 }
 
                 var lstARO = ds.INDEX.Where(p => p.NAME == "SYS_ARO" && p.WERT.ToUpper() != sARO.ToUpper());
-                if (lstARO.ToArray().Length > 1)
+                if (lstARO.ToArray().Length > 0)
                     {
                     sARO = "Undefiniert";
                     }
