@@ -183,15 +183,31 @@ namespace UAManagement.Fibu
 
 
         /// <summary>
-        /// The Mandant, Kanzlei, Betrieb and Fibu arguments are not used; the lookup goes by UID
-        /// only. An empty string means no row was found or the lookup failed.
+        /// The account is looked up for the given Mandant, Kanzlei, Betrieb and Fibu. An empty
+        /// string means no row was found or the lookup failed.
         /// </summary>
         public static string GetDescriptionByID(string sUID, int nMandNr, int nKanzlei, int nBetriebNr, int nFibu, System.Data.Odbc.OdbcConnection con)
         {
             string sKontoDesc = string.Empty;
             Sys_Konten_VorschlagInfo kvInfo = GetByID(sUID, con);
-            if (kvInfo != null && kvInfo.Error == null)
-                return GetDescriptionByID(kvInfo, con);
+            if (kvInfo == null || kvInfo.Error != null)
+                return sKontoDesc;
+            using (System.Data.Odbc.OdbcCommand cmd = new OdbcCommand("", con))
+            {
+                cmd.CommandText = "select KONTEN.BESCHREIBUNG from KONTEN, LIEFERANTEN, SYS_KONTEN_VORSCHLAG\r\n where SYS_KONTEN_VORSCHLAG.UID=? and LIEFERANTEN.VORSCHLAG_UID=SYS_KONTEN_VORSCHLAG.UID \r\nand (KONTEN.NR=SYS_KONTEN_VORSCHLAG.KONTO and LIEFERANTEN.FIBU=KONTEN.FIBU and KONTEN.MANDNR=LIEFERANTEN.MANDNR and KONTEN.KANZLEI=LIEFERANTEN.KANZLEI and \r\nKONTEN.BETRIEBNR=LIEFERANTEN.BETRIEBNR) and KONTEN.MANDNR=? and KONTEN.KANZLEI=? and KONTEN.BETRIEBNR=? and KONTEN.FIBU=?";
+                cmd.Parameters.AddWithValue("", kvInfo.UID);
+                cmd.Parameters.AddWithValue("", nMandNr);
+                cmd.Parameters.AddWithValue("", nKanzlei);
+                cmd.Parameters.AddWithValue("", nBetriebNr);
+                cmd.Parameters.AddWithValue("", nFibu);
+                using (System.Data.Odbc.OdbcDataReader rd = cmd.ExecuteReader())
+                {
+                    if (rd.Read())
+                    {
+                        sKontoDesc = rd["BESCHREIBUNG"].ToString();
+                    }
+                }
+            }
             return sKontoDesc;
         }
 
