@@ -262,11 +262,11 @@ namespace UAServiceLib
                 {
                     if (!string.IsNullOrEmpty(page))
                     {
-                        if (!IsPathInsideDirectory(sPath + "\\_ocrin", sPath + "\\_ocrin\\" + page))
+                        string sPngOrJpg = sPath + "\\_ocrin\\" + page;
+                        if (!IsPathInsideDirectory(sPath + "\\_ocrin", sPngOrJpg))
                         {
                             throw new Exception("Ungültiger Dateiname in der Seitenliste.");
                         }
-                        string sPngOrJpg = sPath + "\\_ocrin\\" + page;
                             AddPage(sFolderId, sPngOrJpg, nCount, sPath, jobby);
                         nCount++;
                     }
