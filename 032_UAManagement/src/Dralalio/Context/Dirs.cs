@@ -456,6 +456,8 @@ namespace Dralalio.Context
 
             // DIR TMP
             _sDEF_TMP = CHelpFunctions.GetValueFromUnidesIni("DIR", "TMP", @"c:\Dralalio\tmp", _sUnidesIniPath);
+            if (!DirectoryExists(_sDEF_TMP))
+                Directory.CreateDirectory(_sDEF_TMP);
 
             // DIR ARC
             _sDEF_ARC = CHelpFunctions.GetValueFromUnidesIni("DIR", "ARC", @"c:\Dralalio\arc", _sUnidesIniPath);
