@@ -152,7 +152,7 @@ namespace PoppyLib
                 {
                     // POP3 also matches by substring and deletes only the first hit; a message
                     // without a Message-ID header may make the indexer return null.
-                    if (client.GetMessageHeaders(i)[HeaderId.MessageId].Contains(messageId))
+                    if (client.GetMessageHeaders(i)[HeaderId.MessageId]?.Contains(messageId) == true)
                     {
                         client.DeleteMessage(i);
                         break;
@@ -199,7 +199,7 @@ namespace PoppyLib
                 int count = GetMessageCount();
                 for (int i = 0; i < count; i++)
                 {
-                    if (client.GetMessageHeaders(i)[HeaderId.MessageId].Contains(messageId))
+                    if (client.GetMessageHeaders(i)[HeaderId.MessageId]?.Contains(messageId) == true)
                     {
                         MimeMessage message = client.GetMessage(i);
                         this.RemoveSignatureFromMessage(message);
