@@ -487,8 +487,9 @@ namespace UAManagement.Capture
         public static FolderInfo Move(FolderInfo folderInfo, string sDestStackID, OdbcConnection odbcCon)
         {
             // Target position is one past the current highest position in the target stack; an
-            // empty stack yields 0 + 1 = 1.
-            return Move(folderInfo, sDestStackID, GetMappenPos(sDestStackID, odbcCon) + 1, odbcCon);
+            // empty stack yields 0 + 1 = 1. Within the same stack the folder already holds a
+            // position there, so the current highest position is the last one.
+            return Move(folderInfo, sDestStackID, GetMappenPos(sDestStackID, odbcCon) + (sDestStackID == folderInfo.STAPEL_ID ? 0 : 1), odbcCon);
         }
 
         /// <summary>
@@ -500,10 +501,19 @@ namespace UAManagement.Capture
         public static FolderInfo Move(FolderInfo folderInfo, string sDestStackID, int nDestPos, OdbcConnection odbcCon)
         {
 
-            // Opens a gap at nDestPos in the target stack first, so the moved folder never shares
+            // Closes the gap left in the source stack first, using the folder's old stack and
+            // position, which are still held in folderInfo because the fields are only updated
+            // below. Only folders after the old position move, so the moved folder stays put.
+            OdbcCommand cmd = new OdbcCommand("UPDATE SYS_MAPPEN SET POS = POS-1 WHERE STAPEL_ID = ? AND POS > ?", odbcCon);
+            cmd.Parameters.AddWithValue("", folderInfo.STAPEL_ID);
+            cmd.Parameters.AddWithValue("", folderInfo.POS);
+            cmd.ExecuteNonQuery();
+
+            // Opens a gap at nDestPos in the target stack, so the moved folder never shares
             // a position with another folder there; every folder at or after the target position
             // moves back by one.
-            OdbcCommand cmd = new OdbcCommand("UPDATE SYS_MAPPEN SET POS = POS+1 WHERE STAPEL_ID = ? AND POS >= ?", odbcCon);
+            cmd.CommandText = "UPDATE SYS_MAPPEN SET POS = POS+1 WHERE STAPEL_ID = ? AND POS >= ?";
+            cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("", sDestStackID);
             cmd.Parameters.AddWithValue("", nDestPos);
             cmd.ExecuteNonQuery();
@@ -513,16 +523,6 @@ namespace UAManagement.Capture
             cmd.Parameters.AddWithValue("", sDestStackID);
             cmd.Parameters.AddWithValue("", nDestPos);
             cmd.Parameters.AddWithValue("", folderInfo.ID);
-            cmd.ExecuteNonQuery();
-
-            // Closes the gap left in the source stack, using the folder's old stack and position,
-            // which are still held in folderInfo because the fields are only updated below. If
-            // source and target stack are the same, this runs after the first two updates and can
-            // shift folders that were just renumbered.
-            cmd.CommandText = "UPDATE SYS_MAPPEN SET POS = POS-1 WHERE STAPEL_ID = ? AND POS > ?";
-            cmd.Parameters.Clear();
-            cmd.Parameters.AddWithValue("", folderInfo.STAPEL_ID);
-            cmd.Parameters.AddWithValue("", folderInfo.POS);
             cmd.ExecuteNonQuery();
 
             // The in-memory object is updated only after all three statements ran, so the old
@@ -546,10 +546,14 @@ namespace UAManagement.Capture
                 return fi;
             }
 
-            // GetById returns null when no row exists, so fi.Error would then be read on a null
-            // reference.
+            // GetById returns null when no row exists; that case is reported as an error.
             fi = Folder.GetById(sID, con);
-            if (fi.Error == null)
+            if (fi == null)
+            {
+                fi = new FolderInfo();
+                fi.Error = new CManageError("Der Datensatz mit der MappenId ist nicht vorhanden.");
+            }
+            else if (fi.Error == null)
             {
                 fi.NAME = CHelpFunctions.TruncateString(sNewName, 63);
                 fi = Folder.Modify(fi, con);
@@ -801,6 +805,13 @@ namespace UAManagement.Capture
             {
                 return null;
             }
+            finally
+            {
+                if (odr != null && !odr.IsClosed)
+                {
+                    odr.Close();
+                }
+            }
             if (lId.Count > 0)
             {
                 asReturn = lId.ToArray();
@@ -946,8 +957,8 @@ namespace UAManagement.Capture
             try
             {
                 odr = cmd.ExecuteReader();
-                // Only the first matching row is read, so at most one folder is returned.
-                if (odr.Read())
+                // All matching rows are read, so every matching folder is returned.
+                while (odr.Read())
                 {
                     aFolderInfo.Add(new FolderInfo()
                     {
