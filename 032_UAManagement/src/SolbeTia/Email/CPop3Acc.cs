@@ -90,11 +90,11 @@ namespace UAManagement.Email {
 				cmd.Parameters.AddWithValue("", info.PORT);
 				cmd.Parameters.AddWithValue("", info.SSL);
 				cmd.Parameters.AddWithValue("", (info.USER_NAME ?? ""));
-				// Unlike the insert, this value and IMAP_FOLDER are passed without a fallback to
+				// As in the insert, this value and IMAP_FOLDER fall back to
 				// an empty string.
-				cmd.Parameters.AddWithValue("", info.USER_PASSWD);
+				cmd.Parameters.AddWithValue("", (info.USER_PASSWD ?? ""));
 				cmd.Parameters.AddWithValue("", info.IS_IMAP);
-				cmd.Parameters.AddWithValue("", info.IMAP_FOLDER);
+				cmd.Parameters.AddWithValue("", (info.IMAP_FOLDER ?? ""));
 				cmd.Parameters.AddWithValue("", info.IMAP_FOLDER_MOVING_ACTIVE);
 				cmd.Parameters.AddWithValue("", (info.IMAP_FOLDER_OK ?? ""));
 				cmd.Parameters.AddWithValue("", (info.IMAP_FOLDER_ERROR ?? ""));
