@@ -591,7 +591,7 @@ namespace UAManagement.Fibu
                         + "MANDNR,KANZLEI,FIBU,BETRIEBNR,"
                         + "KOSTENSTELLE,BESCHREIBUNG,ART, kst.ID, ssw.SCHLAGWORT, ssw.ID as SW_ID"
                         + " from SYS_KOSTENSTELLEN_460 as kst left join SYS_SCHLAGWOERTER as ssw on (kst.ID = ssw.ID_GRUPPE) "
-                        +"where MANDNR =? and KANZLEI =? and FIBU =? and BETRIEBNR =? ";
+                        +"where MANDNR =? and KANZLEI =? and FIBU =? and BETRIEBNR =? order by KOSTENSTELLE, ART";
             List<KostenStelleInfo> kStis = new List<KostenStelleInfo>();
             // The connection is opened outside the try, so a failure to open is thrown to the
             // caller and does not become an Error.
@@ -753,13 +753,13 @@ namespace UAManagement.Fibu
             Guid id;
 
             // Picks the ID to store. A different, parseable new ID replaces the old one. When
-            // neither ID is a GUID, the old one is kept. Otherwise a fresh 32-character upper-case
-            // GUID is made.
+            // the new ID is not a GUID or equals the old one, the old one is kept. Otherwise a
+            // fresh 32-character upper-case GUID is made.
             if (newKStI.ID != oldKSt.ID && Guid.TryParse(newKStI.ID, out id))
             {
                 sID = newKStI.ID;
             }
-            else if (!Guid.TryParse(newKStI.ID, out id) && !Guid.TryParse(oldKSt.ID, out id))
+            else if (!Guid.TryParse(newKStI.ID, out id) || newKStI.ID == oldKSt.ID)
             {
                 sID = oldKSt.ID;
             }
