@@ -1176,9 +1176,10 @@ order by NR ASC";
                 // The cash register set is loaded once per process and kept in a static field, so
                 // rows added to SYS_MAND_KASSE later are not seen until a load error clears the
                 // cache.
-                if (s_hsKassen == null)
+                HashSet<SysMandKasseHK> hsKassen = s_hsKassen;
+                if (hsKassen == null)
                 {
-                    s_hsKassen = new HashSet<SysMandKasseHK>();
+                    hsKassen = new HashSet<SysMandKasseHK>();
 
                     string sql = $"select * from SYS_MAND_KASSE";
 
@@ -1231,9 +1232,9 @@ order by NR ASC";
                                     }
                                     if (tmpKasse.lKassenNr != -1 && tmpKasse.nBetriebNr != -1 && tmpKasse.nFibu != -1 && tmpKasse.nKanzNr != -1 && tmpKasse.nMandNr != -1)
                                     {
-                                        if (!s_hsKassen.Contains(tmpKasse))
+                                        if (!hsKassen.Contains(tmpKasse))
                                         {
-                                            s_hsKassen.Add(tmpKasse);
+                                            hsKassen.Add(tmpKasse);
                                         }
                                     }
                                 }
@@ -1241,9 +1242,10 @@ order by NR ASC";
                         }
                     }
 
+                    s_hsKassen = hsKassen;
                 }
                 // The lookup depends on SysMandKasseHK comparing by value across all five fields.
-                retVal.Result = s_hsKassen.Contains(new SysMandKasseHK()
+                retVal.Result = hsKassen.Contains(new SysMandKasseHK()
                 {
                     lKassenNr = nlKassenNr2Check,
                     nMandNr = nMandNr,
