@@ -12,8 +12,8 @@ namespace UAManagement.Fibu
     {
         /// <summary>
         /// Builds an in-memory SysBuMainInfo for a batch and writes nothing to the database. The
-        /// returned object is filled only when the existence check below reports zero or fewer
-        /// rows; otherwise the method returns null. Callers must handle null.
+        /// returned object is filled only when the existence check below finds no row for the
+        /// batch; otherwise the method returns null. Callers must handle null.
         /// </summary>
         public static SysBuMainInfo Create(
             string sHEFT_ID,
@@ -94,10 +94,10 @@ namespace UAManagement.Fibu
             if (_OdbcCon.State != System.Data.ConnectionState.Open)
                 _OdbcCon.Open();
 
-            // The object is built only when this call reports no more than zero rows. Any positive
-            // count takes the else branch and returns null, so the count reported for this SELECT
-            // decides whether a caller gets an entry at all.
-            if (oSqlCommand.ExecuteNonQuery() <= 0)
+            // The object is built only when this call finds no row. Any matching row yields a
+            // non-null value (DBNull at least) and takes the else branch, which returns null, so
+            // the result of this SELECT decides whether a caller gets an entry at all.
+            if (oSqlCommand.ExecuteScalar() == null)
             {
                 try
                 {
