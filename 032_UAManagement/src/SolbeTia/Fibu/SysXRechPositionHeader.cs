@@ -147,13 +147,15 @@ namespace UAManagement.Fibu
             }
 
             BoolResult retValue = new BoolResult(true, string.Empty);
+            OdbcTransaction trans = null;
             try
             {
                 // Delete-then-insert makes saving idempotent per ID: a second save for the same
                 // document replaces the row instead of adding a duplicate. The two commands run
-                // without a transaction, so if the insert fails the old row is already gone and
-                // the method returns false with no row left.
-                OdbcCommand delCmd = new OdbcCommand("DELETE FROM SYS_XRECH_POSITIONHEADER WHERE ID=?", con);
+                // in one transaction, so if the insert fails the delete is rolled back and the
+                // method returns false with the old row kept.
+                trans = con.BeginTransaction();
+                OdbcCommand delCmd = new OdbcCommand("DELETE FROM SYS_XRECH_POSITIONHEADER WHERE ID=?", con, trans);
                 delCmd.Parameters.AddWithValue("HEFT_ID", docUID);
                 delCmd.ExecuteNonQuery();
                 OdbcCommand cmd = new OdbcCommand(@"INSERT INTO SYS_XRECH_POSITIONHEADER (
@@ -222,10 +224,16 @@ namespace UAManagement.Fibu
                 {
                     cmd.Parameters.AddWithValue("", DBNull.Value);
                 }
+                cmd.Transaction = trans;
                 cmd.ExecuteNonQuery();
+                trans.Commit();
             }
             catch (Exception ex)
             {
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch (Exception) { }
+                }
                 retValue.Error = new CManageError(ex.ToString());
                 retValue.Result = false;
             }
