@@ -320,7 +320,7 @@ namespace UAManagement.Fibu {
 
         /// <summary>
         /// Copies the QR lines of the source document to the target document within the same table.
-        /// No row is written when the source has no entry in SYS_EXT_DOC_INDEX. Unlike the other
+        /// No row is written when the source has no QR lines in the table. Unlike the other
         /// methods, a null connection is not caught here and open or count failures escape as
         /// exceptions.
         /// </summary>
@@ -333,9 +333,9 @@ namespace UAManagement.Fibu {
             }
 
             string strSQL;
-            // The count comes from the index table, not from the QR table, and it also serves as
+            // The count comes from the QR table of the source document, and it also serves as
             // the number of rows the insert is expected to copy.
-            using (OdbcCommand cmd = new OdbcCommand("select count(DOC_UID) from SYS_EXT_DOC_INDEX where DOC_UID =?", conn)) {
+            using (OdbcCommand cmd = new OdbcCommand("select count(HEFT_ID) from " + GetTableName(bArchiv) + " where HEFT_ID =?", conn)) {
                 cmd.Parameters.AddWithValue("", sQulleID);
                 // If the scalar does not parse as an int, the count is treated as 0, which ends
                 // the method with success and nothing copied.
@@ -355,7 +355,7 @@ namespace UAManagement.Fibu {
                 "from " + GetTableName(bArchiv) + " where HEFT_ID = ?";
 
             // From here on the result counts as a failure unless the copied row count matches the
-            // index count. Copying 2 rows against a count of 1, or 0 rows against 1, both return
+            // source count. Copying 2 rows against a count of 1, or 0 rows against 1, both return
             // false.
             retVal.Result = false;
             try {
