@@ -51,10 +51,9 @@ namespace UAManagement.Wawi
                                 commIdx.Parameters.AddWithValue("ID_CSV2ORDER", sID_CSV2ORDER);
                                 commIdx.Parameters.AddWithValue("INT_FIELDTYPE", KVP.Key);
                                 var x = commIdx.ExecuteScalar();
-                                // A mapping row whose EXT_FIELD_IDX is null also returns DBNull
-                                // here, and the cast to int then throws, making the whole method
-                                // return null.
-                                if (x != null)
+                                // A mapping row whose EXT_FIELD_IDX is null returns DBNull here
+                                // and is treated like a missing row.
+                                if (x != null && x != DBNull.Value)
                                     dicReturn.Add(KVP.Value, (int)x);
                                 else
                                     dicReturn.Add(KVP.Value, -1);
@@ -219,9 +218,9 @@ namespace UAManagement.Wawi
                     comm.ExecuteNonQuery();
                 }
 
-                // STD_VALUE is not part of the insert, so a default value present on the object is
-                // not stored.
-                using (OdbcCommand comm = new OdbcCommand("INSERT INTO SYS_CSV2ORDER_FIELDIDX (ID, ID_CSV2ORDER, INT_FIELDTYPE, INT_FIELD_NAME, EXT_FIELD_IDX, EXT_FIELD_NAME) VALUES (?,?,?,?,?,?)", odbcCon))
+                // STD_VALUE is part of the insert, so a default value present on the object is
+                // stored.
+                using (OdbcCommand comm = new OdbcCommand("INSERT INTO SYS_CSV2ORDER_FIELDIDX (ID, ID_CSV2ORDER, INT_FIELDTYPE, INT_FIELD_NAME, EXT_FIELD_IDX, EXT_FIELD_NAME, STD_VALUE) VALUES (?,?,?,?,?,?,?)", odbcCon))
                 {
                     comm.Parameters.AddWithValue("ID", _NewIdxInfo.ID);
                     comm.Parameters.AddWithValue("ID_CSV2ORDER", _NewIdxInfo.ID_CSV2ORDER);
@@ -229,6 +228,7 @@ namespace UAManagement.Wawi
                     comm.Parameters.AddWithValue("INT_FIELD_NAME", _NewIdxInfo.INT_FIELD_NAME);
                     comm.Parameters.AddWithValue("EXT_FIELD_IDX", _NewIdxInfo.EXT_FIELD_IDX);
                     comm.Parameters.AddWithValue("EXT_FIELD_NAME", _NewIdxInfo.EXT_FIELD_NAME);
+                    comm.Parameters.AddWithValue("STD_VALUE", (object)_NewIdxInfo.STD_VALUE ?? DBNull.Value);
                     comm.ExecuteNonQuery();
                 }
             }
