@@ -275,17 +275,19 @@ string sVERWENDUNGSZWECK, DateTime dtSK_FRIST, string sAUFTR_NR_, string sKONTO_
         {
             CDbFunctions.OpenDatabaseConnectionIfClosed(_OdbcCon);
             BoolResult res = new BoolResult(true, string.Empty) ;
+            OdbcTransaction tx = null;
 
             try
             {
+                tx = _OdbcCon.BeginTransaction();
                
 
 
                 // Deleting any row with the same ID before the insert makes this a replace rather
                 // than a duplicate insert. For a freshly generated ID the delete simply matches no
-                // rows. If the insert then fails, the old row stays deleted, because both
-                // statements run on their own without a shared transaction.
-                OdbcCommand upd = new OdbcCommand("DELETE FROM WF_MAIN WHERE ID=?", _OdbcCon);
+                // rows. Both statements share one transaction, so if the insert fails the delete
+                // is rolled back and the old row is kept.
+                OdbcCommand upd = new OdbcCommand("DELETE FROM WF_MAIN WHERE ID=?", _OdbcCon, tx);
                 upd.Parameters.AddWithValue("ID", WFMainInfo.ID);
                 upd.ExecuteNonQuery();
                 // ODBC binds "?" placeholders by position, not by name. The parameter names below
@@ -356,6 +358,7 @@ string sVERWENDUNGSZWECK, DateTime dtSK_FRIST, string sAUFTR_NR_, string sKONTO_
                     SYS_DATUM_04, 
                     SYS_DATUM_05 
                     ) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)", _OdbcCon);
+                cmd.Transaction = tx;
                 cmd.Parameters.AddWithValue("ID", WFMainInfo.ID);
                 // The HEFT_ID column comes from the argument, not from WFMainInfo.HEFT_ID.
                 cmd.Parameters.AddWithValue("HEFT_ID", sHEFT_ID);
@@ -430,6 +433,7 @@ string sVERWENDUNGSZWECK, DateTime dtSK_FRIST, string sAUFTR_NR_, string sKONTO_
                 cmd.Parameters.AddWithValue("SYS_DATUM_05", WFMainInfo.SYS_DATUM_05 ?? Convert.ToDateTime("01.01.1900"));
 
                 cmd.ExecuteNonQuery();
+                tx.Commit();
 
                 
 
@@ -440,6 +444,10 @@ string sVERWENDUNGSZWECK, DateTime dtSK_FRIST, string sAUFTR_NR_, string sKONTO_
                 // text.
                 res.Error = new CManageError(ex.ToString());
                 res.Result = false;
+                if (tx != null)
+                {
+                    try { tx.Rollback(); } catch (Exception) { }
+                }
             }
             return res;
         }
@@ -581,11 +589,11 @@ string sVERWENDUNGSZWECK, DateTime dtSK_FRIST, string sAUFTR_NR_, string sKONTO_
                             SYS_STRING_08 = dr["SYS_STRING_08"].ToString(),
                             SYS_STRING_09 = dr["SYS_STRING_09"].ToString(),
                             SYS_STRING_10 = dr["SYS_STRING_10"].ToString(),
-                            SYS_DATUM_01 = object.Equals(dr["SYS_DATUM_01"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_01"],
-                            SYS_DATUM_02 = object.Equals(dr["SYS_DATUM_02"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_02"],
-                            SYS_DATUM_03 = object.Equals(dr["SYS_DATUM_03"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_03"],
-                            SYS_DATUM_04 = object.Equals(dr["SYS_DATUM_04"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_04"],
-                            SYS_DATUM_05 = object.Equals(dr["SYS_DATUM_05"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_05"]
+                            SYS_DATUM_01 = Convert.IsDBNull(dr["SYS_DATUM_01"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_01"],
+                            SYS_DATUM_02 = Convert.IsDBNull(dr["SYS_DATUM_02"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_02"],
+                            SYS_DATUM_03 = Convert.IsDBNull(dr["SYS_DATUM_03"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_03"],
+                            SYS_DATUM_04 = Convert.IsDBNull(dr["SYS_DATUM_04"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_04"],
+                            SYS_DATUM_05 = Convert.IsDBNull(dr["SYS_DATUM_05"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_05"]
                         };
                         
                       
@@ -743,11 +751,11 @@ string sVERWENDUNGSZWECK, DateTime dtSK_FRIST, string sAUFTR_NR_, string sKONTO_
                         info.SYS_STRING_08 = dr["SYS_STRING_08"].ToString();
                         info.SYS_STRING_09 = dr["SYS_STRING_09"].ToString();
                         info.SYS_STRING_10 = dr["SYS_STRING_10"].ToString();
-                        info.SYS_DATUM_01 = object.Equals(dr["SYS_DATUM_01"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_01"];
-                        info.SYS_DATUM_02 = object.Equals(dr["SYS_DATUM_02"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_02"];
-                        info.SYS_DATUM_03 = object.Equals(dr["SYS_DATUM_03"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_03"];
-                        info.SYS_DATUM_04 = object.Equals(dr["SYS_DATUM_04"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_04"];
-                        info.SYS_DATUM_05 = object.Equals(dr["SYS_DATUM_05"], null) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_05"];
+                        info.SYS_DATUM_01 = Convert.IsDBNull(dr["SYS_DATUM_01"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_01"];
+                        info.SYS_DATUM_02 = Convert.IsDBNull(dr["SYS_DATUM_02"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_02"];
+                        info.SYS_DATUM_03 = Convert.IsDBNull(dr["SYS_DATUM_03"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_03"];
+                        info.SYS_DATUM_04 = Convert.IsDBNull(dr["SYS_DATUM_04"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_04"];
+                        info.SYS_DATUM_05 = Convert.IsDBNull(dr["SYS_DATUM_05"]) ? (DateTime?)null : (DateTime?)dr["SYS_DATUM_05"];
                     }
                 }
 
