@@ -95,24 +95,28 @@ namespace UADocSrv
                 
                 if (docInfo.DocEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientDokPath, docInfo.DocEntry.Entrys, ArcContainerType._OCRIN, _client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientDokPath, docInfo.DocEntry.Entrys, ArcContainerType._OCRIN, _client);
+                    if (bResult.Result == false) { return bResult; }
                 }
 
                
                 if (docInfo.FullTextEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientTxtPath, docInfo.FullTextEntry.Entrys, ArcContainerType._OCROUT, _client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientTxtPath, docInfo.FullTextEntry.Entrys, ArcContainerType._OCROUT, _client);
+                    if (bResult.Result == false) { return bResult; }
                 }
                 
 
                 if (docInfo.RdataEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientIdxPath, docInfo.RdataEntry.Entrys, ArcContainerType.RDATA, _client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientIdxPath, docInfo.RdataEntry.Entrys, ArcContainerType.RDATA, _client);
+                    if (bResult.Result == false) { return bResult; }
                 }
 
                 if (docInfo.ThmbEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientThmbPath, docInfo.ThmbEntry.Entrys, ArcContainerType.THMB, _client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientThmbPath, docInfo.ThmbEntry.Entrys, ArcContainerType.THMB, _client);
+                    if (bResult.Result == false) { return bResult; }
                 }
 
 
@@ -162,7 +166,7 @@ namespace UADocSrv
 
 
                 _client.Service.DeleteArcDocInfo(docInfo.UID_THIS, _client.ClientId);
-                using (FileStream transferFs = new FileStream(Path.Combine(sClientDokPath, docEntry.Filename), FileMode.Append))
+                using (FileStream transferFs = new FileStream(Path.Combine(sClientDokPath, docEntry.Filename), FileMode.Create))
                 {
                     int nStart = 0;
                     int nLength = 1024 * 1024;
@@ -177,7 +181,7 @@ namespace UADocSrv
                             nStart += br.Result.Length;
                         } while (br.Result.Length >= nLength && br.Result.Length == nLength);
                     }
-                    catch (FaultException) { }
+                    catch (FaultException fEx) { bResult.Error = new CManageError(fEx.ToString()); return bResult; }
                 }
 
                 _client.Service.DeleteArcTransferDoc(sUID_THIS, _client.ClientId);
@@ -213,7 +217,7 @@ namespace UADocSrv
                             nStart += br.Result.Length;
                         } while (br.Result.Length >= nLength && br.Result.Length == nLength);
                     }
-                    catch (FaultException) { }
+                    catch (FaultException fEx) { bResult.Error = new CManageError(fEx.ToString()); return bResult; }
                 }
 
                 _client.Service.DeleteArcTransferDoc(sUID_THIS, _client.ClientId);
@@ -1120,6 +1124,7 @@ namespace UADocSrv
             }
 
             ByteResult result = GetGeneralFileItem(sFilename);
+            if (result.Error != null) { return null; }
             File.WriteAllBytes(outFile, result.Result);
 
             return new FileInfo(outFile);
