@@ -882,12 +882,17 @@ order by ANAME, AR, ARO";
                 }
 
 
+                if (ai.Error != null)
+                {
+                    return ai.Error;
+                }
+
                 //archiv löschen
                 if (bError == false)
                 {
 
-                    // The archive row is deleted before its shelves, and the results of
-                    // Regal.Delete are ignored.
+                    // The archive row is deleted before its shelves, and the first error from
+                    // Regal.Delete is returned.
                     cmd.CommandText = "delete from ARCHIVE where ANAME = ?";
                     cmd.Parameters.AddWithValue("", ai.Id ?? string.Empty);
                     cmd.ExecuteNonQuery();
@@ -896,7 +901,11 @@ order by ANAME, AR, ARO";
                     {
                         foreach (RegalInfo r in ai.Regale)
                         {
-                            Regal.Delete(r, type, fibu, con);
+                            CManageError regalError = Regal.Delete(r, type, fibu, con);
+                            if (regalError != null && result == null)
+                            {
+                                result = regalError;
+                            }
                         }
                     }
                 }
