@@ -224,7 +224,7 @@ namespace UAManagement.Archiv
             
             using (OdbcDataReader rdr = cmd.ExecuteReader())
             {
-                if (rdr.Read())
+                while (rdr.Read())
                 {
                     lArchivFilelinks.Add(new ArchivFileLinkInfo(rdr["ID"].ToString(),nMandNr,rdr["ARCHIV_ID"].ToString(),rdr["DATEINAME"].ToString()));
                 }
