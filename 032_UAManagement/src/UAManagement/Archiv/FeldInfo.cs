@@ -623,6 +623,7 @@ namespace UAManagement.Archiv
             this.IsListeEditierbar = f.IsListeEditierbar;
             this.Label = f.Label;
             this.LIST_ENTRIES = f.LIST_ENTRIES;
+            this.MASKEN_MUSTER = f.MASKEN_MUSTER;
             this.Name = f.Name;
             this.Path = f.Path;
             this.TAB = f.TAB;
