@@ -581,6 +581,7 @@ namespace UAManagement.Archiv
             RetVal.m_strlItems = new List<string>(this.m_strlItems);
             RetVal.m_strlDependants = new List<string>(this.m_strlDependants);
             RetVal.m_strlDependentOn = new List<string>(this.m_strlDependentOn);
+            RetVal.m_dataRowItems = this.m_dataRowItems == null ? null : new List<DataRowItem>(this.m_dataRowItems);
             if (this.m_arrDescriptionListItems.Length > 0)
             {
                 RetVal.m_arrDescriptionListItems = this.m_arrDescriptionListItems.Clone() as DescriptionListItem[];
