@@ -1220,13 +1220,17 @@ ORDNER.ARO=MAND_REGAL.ARO";
                 // bisherige Felder löschen
                 foreach (FeldInfo fi in Feld.GetByOrdner(sTargetARO, conn, false, true))
                 {
-                    Feld.DeleteIndexField(fi, dbType, fibu, conn,true);
+                    BoolResult delResult = Feld.DeleteIndexField(fi, dbType, fibu, conn,true);
+                    if (!delResult.Result)
+                        return delResult;
                 }
 
                 foreach (FeldInfo fi in rgFi)
                 {
                     fi.ARO = sTargetARO;
-                    Feld.AddNewIndexField(fi, dbType, conn, true, true);
+                    BoolResult addResult = Feld.AddNewIndexField(fi, dbType, conn, true, true);
+                    if (!addResult.Result)
+                        return addResult;
                 }
 
                 if(bSyncBasisOrdnerWithMandantenOrdner && IsBasisordner(sTargetARO))
@@ -1591,8 +1595,8 @@ SELECT 'Administratoren' as NAME, CONCAT(AR ,':',?) as ARO, 'J' as SCHREIBEN, 'J
                 OdbcDataReader reader = cmd.ExecuteReader();
                 if (reader.Read())
                 {
-                    sExternFolderName = Convert.ToString(reader[0])+
-                                        Convert.ToString(reader[1]) + 
+                    sExternFolderName = Convert.ToString(reader[0]) + ":" +
+                                        Convert.ToString(reader[1]) + ":" +
                                         Convert.ToString(reader[2]);
                 }
                 reader.Close();
