@@ -560,8 +560,13 @@ namespace UAManagement.Archiv
 
 		public static CManageError Delete(string ID, DBType type, FIBU fibu, OdbcConnection con)
 		{
-			// GetById can return null for an unknown ID, and the overload below dereferences it.
-			return Delete(GetById(ID,con,true,true), type, fibu, con);
+			// GetById can return null for an unknown ID, which is reported as an error here.
+			RegalInfo ri = GetById(ID,con,true,true);
+			if(ri == null)
+			{
+				return new CManageError(string.Format("RegalInfo konnte nicht gelöscht werden.\nRegal mit der ID '{0}' existiert nicht.",ID));
+			}
+			return Delete(ri, type, fibu, con);
 		}
 
 		public static CManageError Delete(RegalInfo ri, DBType type, FIBU fibu, OdbcConnection con)
