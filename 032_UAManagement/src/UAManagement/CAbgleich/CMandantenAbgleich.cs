@@ -643,8 +643,8 @@ namespace UAManagement.CAbgleich
 
             }
 
-            // Only a file write failure reaches the caller; per-client errors in colErrors are not
-            // returned.
+            // A file write failure is returned; otherwise the per-client errors in colErrors are
+            // returned joined.
             CManageError eRes = null;
             try
             {
@@ -653,6 +653,15 @@ namespace UAManagement.CAbgleich
             catch (Exception ex)
             {
                 eRes = new CManageError(string.Format("Fehler beim Schreiben der Datei '{0}'!\n\nFehlerbeschreibung:\n\n{1}", sXMLFilePath, ex.ToString()));
+            }
+            if (eRes == null && colErrors.Count > 0)
+            {
+                string sSummedErrormsg = "";
+                foreach (var err in colErrors)
+                {
+                    sSummedErrormsg = sSummedErrormsg + err.ErrorMsg + Environment.NewLine;
+                }
+                eRes = new CManageError(sSummedErrormsg);
             }
             return eRes;
         }
@@ -732,6 +741,15 @@ namespace UAManagement.CAbgleich
             catch (Exception ex)
             {
                 eRes = new CManageError(string.Format("Fehler beim Schreiben der Datei '{0}'!\n\nFehlerbeschreibung:\n\n{1}", sXMLFilePath, ex.ToString()));
+            }
+            if (eRes == null && colErrors.Count > 0)
+            {
+                string sSummedErrormsg = "";
+                foreach (var err in colErrors)
+                {
+                    sSummedErrormsg = sSummedErrormsg + err.ErrorMsg + Environment.NewLine;
+                }
+                eRes = new CManageError(sSummedErrormsg);
             }
             return eRes;
         }
