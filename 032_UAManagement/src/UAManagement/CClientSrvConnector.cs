@@ -91,7 +91,17 @@ namespace UAManagement
 				wsFileBinding.ReaderQuotas.MaxStringContentLength = 150000000;
 
 				cFactory = new System.ServiceModel.ChannelFactory<T>(wsFileBinding, remoteAddress);
-				cFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+				// As the job server's clients do (UAWCF): the certificate is validated when the server's
+				// entry asks for it (ValidateClientWithChainTrust), else not.
+				if (info.ValidateClientWithChainTrust == 1)
+				{
+					cFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.PeerOrChainTrust;
+					cFactory.Credentials.ServiceCertificate.Authentication.RevocationMode = System.Security.Cryptography.X509Certificates.X509RevocationMode.NoCheck;
+				}
+				else
+				{
+					cFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+				}
 
 				cFactory.Credentials.UserName.UserName = "dralalio";
 				cFactory.Credentials.UserName.Password = "<PASSWORD>";
@@ -148,7 +158,10 @@ namespace UAManagement
 			{
 				if (((System.ServiceModel.IClientChannel)Service).State == System.ServiceModel.CommunicationState.Opened)
 					((UADocSrv.IUADocSrvTransfer)Service).ClearArcClientDirectory(_ClientId);
-				((System.ServiceModel.IClientChannel)Service).Close();
+				if (((System.ServiceModel.IClientChannel)Service).State == System.ServiceModel.CommunicationState.Faulted)
+					((System.ServiceModel.IClientChannel)Service).Abort();
+				else
+					((System.ServiceModel.IClientChannel)Service).Close();
 			}
 		}
 	}
