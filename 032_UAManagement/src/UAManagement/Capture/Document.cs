@@ -343,6 +343,7 @@ namespace UAManagement.Capture
 						heftungData.STAT_GESP = reader["STAT_GESP"] == DBNull.Value ? 0 : (int)reader["STAT_GESP"];
 						heftungData.ZIELARO = reader["ZIELARO"] == DBNull.Value ? "" : reader["ZIELARO"].ToString();
 						heftungData.LOCKED = reader["LOCKED"] == DBNull.Value ? "" : reader["LOCKED"].ToString();
+						heftungData.PROJEKTNR = reader["PROJEKTNR"] == DBNull.Value ? "" : reader["PROJEKTNR"].ToString();
 						// Unlike GetById, a NULL LOCK_TIME becomes a non-null DateTime.MinValue
 						// here. HasValue is therefore always true for bundles loaded this way.
 						heftungData.LOCK_TIME = new DateTime?(reader["LOCK_TIME"] == DBNull.Value ? DateTime.MinValue : (DateTime)reader["LOCK_TIME"]);
@@ -436,6 +437,7 @@ namespace UAManagement.Capture
 						heftungData.STAT_GESP = reader["STAT_GESP"] == DBNull.Value ? 0 : (int)reader["STAT_GESP"];
 						heftungData.ZIELARO = reader["ZIELARO"] == DBNull.Value ? "" : reader["ZIELARO"].ToString();
 						heftungData.LOCKED = reader["LOCKED"] == DBNull.Value ? "" : reader["LOCKED"].ToString();
+						heftungData.PROJEKTNR = reader["PROJEKTNR"] == DBNull.Value ? "" : reader["PROJEKTNR"].ToString();
 						heftungData.LOCK_TIME = new DateTime?(reader["LOCK_TIME"] == DBNull.Value ? DateTime.MinValue : (DateTime)reader["LOCK_TIME"]);
 						heftungData.SEPA_STATE = reader["SEPA_STATE"] == DBNull.Value ? 0 : (int)reader["SEPA_STATE"];
 						heftungData.WF_BEGIN_ARCHIVID = reader["WF_BEGIN_ARCHIVID"] == DBNull.Value ? "" : reader["WF_BEGIN_ARCHIVID"].ToString();
@@ -981,6 +983,7 @@ left join (SELECT DISTINCT SYS_XRECH_POSITIONS.UID AS DOC_UID FROM SYS_XRECH_ANN
 					result.STAT_GESP = (int)r["STAT_GESP"];
 					result.ZIELARO = r["ZIELARO"].ToString();
 					result.LOCKED = r["LOCKED"].ToString();
+					result.PROJEKTNR = r["PROJEKTNR"].ToString();
 					if (r["LOCK_TIME"] is DBNull)
 					{
 						// Unlike GetByStack and GetByWorkingJobId, a NULL LOCK_TIME stays null
@@ -1102,6 +1105,7 @@ left join (SELECT DISTINCT SYS_XRECH_POSITIONS.UID AS DOC_UID FROM SYS_XRECH_ANN
 					result.STAT_GESP = (int)r["STAT_GESP"];
 					result.ZIELARO = r["ZIELARO"].ToString();
 					result.LOCKED = r["LOCKED"].ToString();
+					result.PROJEKTNR = r["PROJEKTNR"].ToString();
 					if (r["LOCK_TIME"] is DBNull)
 					{
 						result.LOCK_TIME = null;
@@ -1226,6 +1230,7 @@ left join (SELECT DISTINCT SYS_XRECH_POSITIONS.UID AS DOC_UID FROM SYS_XRECH_ANN
 				tmp_HeftInfo.STAT_EXP_FIBU = (int)sqlReader["STAT_EXP_FIBU"];
 				tmp_HeftInfo.STAT_GESP = (int)sqlReader["STAT_GESP"];
 				tmp_HeftInfo.ZIELARO = sqlReader["ZIELARO"].ToString();
+				tmp_HeftInfo.PROJEKTNR = sqlReader["PROJEKTNR"].ToString();
 				tmp_HeftInfo.LOCKED = sqlReader["LOCKED"].ToString();
 				if (sqlReader["LOCK_TIME"] is DBNull)
 				{
@@ -3076,6 +3081,7 @@ order by SYS_DMS_PAGES.POS asc", builder);
 						doc.DUPL_ID = r["DUPL_ID"] == DBNull.Value ? "" : r["DUPL_ID"].ToString();
 						doc.GMI_UID = (int)r["GMI_UID"];
             doc.WF_HAS_USERNOTE = r["WF_HAS_USERNOTE"] != DBNull.Value && (int)r["WF_HAS_USERNOTE"] == 1;
+						doc.PROJEKTNR = r["PROJEKTNR"].ToString();
 						doc.Error = null;
 						result = doc;
 					}
@@ -3187,6 +3193,7 @@ order by SYS_DMS_PAGES.POS asc", builder);
 						doc.WORKING_JOB_ID = r["WORKING_JOB_ID"].ToString();
 						doc.DUPL_ID = r["DUPL_ID"] == DBNull.Value ? "" : r["DUPL_ID"].ToString();
 						doc.GMI_UID = (int)r["GMI_UID"];
+						doc.PROJEKTNR = r["PROJEKTNR"].ToString();
 						result = doc;
 					}
 					else
@@ -3332,6 +3339,7 @@ order by SYS_DMS_PAGES.POS asc", builder);
             ZIELARO = r["ZIELARO"].ToString(),
             LOCKED = r["LOCKED"].ToString(),
             WORKING_JOB_ID = r["WORKING_JOB_ID"] == DBNull.Value ? "" : r["WORKING_JOB_ID"].ToString(),
+            PROJEKTNR = r["PROJEKTNR"].ToString(),
             DUPL_ID = r["DUPL_ID"] == DBNull.Value ? "" : r["DUPL_ID"].ToString()
           };
 
@@ -3410,6 +3418,7 @@ where ID = ? ";
             STAT_GESP = (int)r["STAT_GESP"],
             ZIELARO = r["ZIELARO"].ToString(),
             LOCKED = r["LOCKED"].ToString(),
+            PROJEKTNR = r["PROJEKTNR"].ToString(),
             WF_HAS_USERNOTE = r["WF_HAS_USERNOTE"] != DBNull.Value && (int)r["WF_HAS_USERNOTE"] == 1
           };
 
