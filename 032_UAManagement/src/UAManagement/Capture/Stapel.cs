@@ -275,7 +275,7 @@ from SYS_MAPPEN as m2 )";
             {
                 error = new CManageError(string.Format("Zustand nicht zulässig :\nModul : {0}\nMandantennummer : {1}", sInfo.MODUL.ToString(), sInfo.MANDNR));
             }
-            error = CheckCon(con);
+            if (error == null) error = CheckCon(con);
             if (error != null)
             {
                 sInfo.Error = error;
@@ -359,7 +359,7 @@ from SYS_MAPPEN as m2 )";
             {
                 error = new CManageError(string.Format("Zustand nicht zulässig :\nModul : {0}\nMandantennummer : {1}", modul, nMandNr));
             }
-            error = CheckCon(con);
+            if (error == null) error = CheckCon(con);
             StapelInfo info = new StapelInfo();
             if (error != null)
             {
