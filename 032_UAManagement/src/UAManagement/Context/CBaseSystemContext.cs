@@ -345,7 +345,7 @@ namespace UAManagement.Context
 				break;
 			case DBType.DB2:
 			case DBType.INFORMIX:
-				guidGenerator = "GENERATE_UNIQUE();";
+				guidGenerator = "GENERATE_UNIQUE()";
 				break;
 			case DBType.NONE:
 			default:
