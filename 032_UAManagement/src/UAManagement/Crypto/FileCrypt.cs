@@ -114,7 +114,7 @@ namespace UAManagement.Crypto
 
         public bool IsEncrypted(string sPath)
         {
-            using (FileStream fileStream = new FileStream(sPath, FileMode.Open))
+            using (FileStream fileStream = new FileStream(sPath, FileMode.Open, FileAccess.Read))
             using (var binReader = new BinaryReader(fileStream))
             {
                 var bytesMarker = binReader.ReadBytes(this._byteMarker.Length);
