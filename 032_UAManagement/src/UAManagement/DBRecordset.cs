@@ -239,6 +239,7 @@ namespace UAManagement
 		{
 			try
 			{
+				if (con.State != ConnectionState.Open) con.Open();
 				// This branch only runs when PKey is null, which a key created in the IDBRecord
 				// constructor never is until it is set to null.
 				if (info.PKey == null)
