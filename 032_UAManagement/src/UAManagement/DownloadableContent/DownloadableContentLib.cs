@@ -382,7 +382,7 @@ namespace UAManagement.DownloadableContent
                 // If the folder is missing, neither the folder nor the database row is touched and
                 // the result stays true.
                 string sFolderPath = GetDownloadableContentFolderPath(infoToDelete.FOLDER_REFERENCE_ID);
-                if (sFolderPath != null)
+                if (sFolderPath != null && !string.IsNullOrWhiteSpace(infoToDelete.FOLDER_REFERENCE_ID))
                 {
                     // The folder is removed before the row. If the database delete then fails, the
                     // row remains but points to a folder that no longer exists.
