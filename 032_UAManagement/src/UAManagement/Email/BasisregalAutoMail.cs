@@ -46,9 +46,8 @@ namespace UAManagement.Email
         }
 
         /// <summary>
-        /// Does nothing if MANDANTEN:BASISREGAL:MAILS already exists. Otherwise it creates the
-        /// folder and its five index fields first, then copies them to every client, because the
-        /// sync reads the template's fields.
+        /// Creates MANDANTEN:BASISREGAL:MAILS and any of its five index fields that are missing
+        /// first, then copies them to every client, because the sync reads the template's fields.
         /// </summary>
         private static void UpdateBasisregalAndMandanten(OdbcConnection conn, DBType dbType, FIBU fibu)
         {
@@ -65,19 +64,33 @@ namespace UAManagement.Email
                 {
                     throw new Exception("Fehler beim Anlegen von MANDANTEN:BASISREGAL:MAILS!");
                 }
+            }
 
-                int feldArtEmpfaenger = 4;
-                int feldArtAbsender = 4;
-                int feldArtDatum = 14;
-                int feldArtCC = 11;
-                int feldArtBetreff = 11;
+            int feldArtEmpfaenger = 4;
+            int feldArtAbsender = 4;
+            int feldArtDatum = 14;
+            int feldArtCC = 11;
+            int feldArtBetreff = 11;
 
+            if (!BasisFeldExists(conn, "Empfänger"))
                 UAManagement.Archiv.Feld.AddNewIndexField("Empfänger", feldArtEmpfaenger, 10, 10, 255, 30, basisMailsFolderInfo.Id, dbType, conn);
+            if (!BasisFeldExists(conn, "Absender Name"))
                 UAManagement.Archiv.Feld.AddNewIndexField("Absender Name", feldArtAbsender, 10, 50, 255, 70, basisMailsFolderInfo.Id, dbType, conn);
+            if (!BasisFeldExists(conn, "Datum"))
                 UAManagement.Archiv.Feld.AddNewIndexField("Datum", feldArtDatum, 10, 130, 100, 150, basisMailsFolderInfo.Id, dbType, conn);
+            if (!BasisFeldExists(conn, "CC"))
                 UAManagement.Archiv.Feld.AddNewIndexField("CC", feldArtCC, 10, 170, 255, 270, basisMailsFolderInfo.Id, dbType, conn);
+            if (!BasisFeldExists(conn, "Betreff"))
                 UAManagement.Archiv.Feld.AddNewIndexField("Betreff", feldArtBetreff, 10, 290, 255, 350, basisMailsFolderInfo.Id, dbType, conn);
-                SyncBasisOrdnerMailsWithMandanten(conn, dbType, fibu, null);
+            SyncBasisOrdnerMailsWithMandanten(conn, dbType, fibu, null);
+        }
+
+        private static bool BasisFeldExists(OdbcConnection conn, string sName)
+        {
+            using (var cmd = new OdbcCommand("SELECT count(1) FROM FELDER WHERE ARO = 'MANDANTEN:BASISREGAL:MAILS' AND NAME = ?", conn))
+            {
+                cmd.Parameters.AddWithValue("", sName);
+                return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
             }
         }
 
