@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
+using System.Linq;
 using UAManagement.Jobs;
 
 namespace UAManagement.Email
@@ -129,7 +130,7 @@ namespace UAManagement.Email
                                 // The row is loaded first so the keys of its account and job
                                 // definition are known before anything is deleted.
                                 res = GetByKey(key, con);
-                                if (res.Error)
+                                if (res.Error || res.Data.FirstOrDefault() == null)
                                 {
                                         throw new Exception("Fehler beim Löschen des Datensatzes");
                                 }
@@ -164,7 +165,7 @@ namespace UAManagement.Email
                         }
                         catch(Exception ex)
                         {
-                                return new Result(true, ex.Message, res.Data[0]);
+                                return new Result(true, ex.Message, res == null ? null : res.Data.FirstOrDefault());
                         }
                         return new Result(false, "", res.Data[0]);
                 }
