@@ -141,7 +141,8 @@ namespace UAManagement.Email
                 _messageSmtpClient.CC.Clear();
                 Array.ForEach(CC, sCC =>
                 {
-                    _messageSmtpClient.CC.Add(sCC);
+                    if (!string.IsNullOrWhiteSpace(sCC))
+                        _messageSmtpClient.CC.Add(sCC);
                 });
             }
         }
@@ -191,7 +192,8 @@ namespace UAManagement.Email
 
                 Array.ForEach(BCC, sBCC =>
                 {
-                    _messageSmtpClient.Bcc.Add(sBCC);
+                    if (!string.IsNullOrWhiteSpace(sBCC))
+                        _messageSmtpClient.Bcc.Add(sBCC);
                 });
             }
         }
