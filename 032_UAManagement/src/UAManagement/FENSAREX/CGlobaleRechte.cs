@@ -317,6 +317,7 @@ namespace UAManagement.FENSAREX
                         tmpGlobaleRechteInfo.CanStartArchivManager = false;
                         tmpGlobaleRechteInfo.CanStartBenutzerManager = false;
                         tmpGlobaleRechteInfo.CanStartJobManager = false;
+                        tmpGlobaleRechteInfo.CanStartWorkflowManager = false;
                         tmpGlobaleRechteInfo.CanStartWebVerwaltung = false;
                         tmpGlobaleRechteInfo.CanStartWebWorkflow = false;
 
