@@ -359,8 +359,8 @@ namespace UAManagement.FENSAREX
         #region Update
 
         /// <summary>
-        /// Stops early if a row with the same KUERZEL, NAME and dates already exists with TRANSITIV
-        /// 0. That includes the unchanged row itself, so saving an unchanged row is rejected.
+        /// Stops early if another row with the same KUERZEL, NAME and dates already exists with
+        /// TRANSITIV 0. The row being updated is not counted.
         /// </summary>
         public static CManageError Update(CStellvertreterInfo svi, OdbcConnection con)
         {
@@ -902,9 +902,9 @@ where ALLE_BENUTZER_IN_EINGELADENE_GRUPPE.GRPNAME=?  and GRUPPEN_IN_DENEN_STELLV
                 BuildStellvertreterInfoFromReader(odbcReader, stellvertreterInfo);
                 
                 stellvertreterInfo.StellvertreterFullname = GetStellvertreterFullName(stellvertreterInfo.StellvertreterIdentifier, stellvertreterInfo.StellvertreterTyp, odbcCon);
-                // The name is resolved from StellvertreterIdentifier here, while
-                // GetStellvertreterForUser uses KUERZEL for the same field.
-                stellvertreterInfo.KuerzelFullname        = GetKuerzelFullName(stellvertreterInfo.StellvertreterIdentifier, odbcCon);
+                // The name is resolved from KUERZEL here, as GetStellvertreterForUser does for
+                // the same field.
+                stellvertreterInfo.KuerzelFullname        = GetKuerzelFullName(stellvertreterInfo.KUERZEL, odbcCon);
                 
                 // Only the first matching row is used.
                 break;
@@ -1567,13 +1567,14 @@ where ALLE_BENUTZER_IN_EINGELADENE_GRUPPE.GRPNAME=?  and GRUPPEN_IN_DENEN_STELLV
             bool bExists = false;
             OdbcCommand cmd = new OdbcCommand("", con)
             {
-                CommandText = "select ID from SYS_BENUTZER_STELLVERTRETER where KUERZEL=? and NAME=? and BEGINDATE=? and ENDDATE=? and TRANSITIV=?"
+                CommandText = "select ID from SYS_BENUTZER_STELLVERTRETER where KUERZEL=? and NAME=? and BEGINDATE=? and ENDDATE=? and TRANSITIV=? and ID<>?"
             };
             cmd.Parameters.AddWithValue("", info.KUERZEL);
             cmd.Parameters.AddWithValue("", info.StellvertreterIdentifier);
             cmd.Parameters.AddWithValue("", info.BeginDateTime);
             cmd.Parameters.AddWithValue("", info.EndDateTime);
             cmd.Parameters.AddWithValue("", nTransitiv);
+            cmd.Parameters.AddWithValue("", info.ID ?? string.Empty);
             OdbcDataReader read = cmd.ExecuteReader();
             if (read.Read())
             {
