@@ -456,10 +456,10 @@ namespace UAManagement.FENSAREX
                     reader = null;
 
                     cmd.Parameters.Clear();
-                    // The placeholder inside quotes is a literal '?', not a parameter, and this
-                    // command is not executed anywhere in this method.
-                    cmd.CommandText = "delete from GRPBEN where GRPNAME = '?'";
+                    // The memberships are removed before the rights of the members are recalculated.
+                    cmd.CommandText = "delete from GRPBEN where GRPNAME = ?";
                     cmd.Parameters.AddWithValue("", sName);
+                    cmd.ExecuteNonQuery();
 
                     int i = 0;
                     // i stays outside the loop so that, after a break, it points to the first
@@ -487,6 +487,7 @@ namespace UAManagement.FENSAREX
                             cmd.CommandText = "insert into GRPBEN (GRPNAME, BENKUERZEL) VALUES (?,?)";
                             cmd.Parameters.AddWithValue("", sName);
                             cmd.Parameters.AddWithValue("", vBenKuerzel[ii]);
+                            cmd.ExecuteNonQuery();
                         }
                     }
                     // The group rights are only deleted when all recalculations succeeded, and the
@@ -560,6 +561,11 @@ namespace UAManagement.FENSAREX
                     reader.Close();
                     reader = null;
 
+                    cmd.Parameters.Clear();
+                    cmd.CommandText = "update GRUPPE SET INAKTIV = 1 where NAME = ?";
+                    cmd.Parameters.AddWithValue("", gi.NAME);
+                    cmd.ExecuteNonQuery();
+
                     for (int i = 0; i < vBenKuerzel.Count; i++)
                     {
                         CManageError error = CGlobaleRechte.CalcAndSafeGlobaleBenRechte(vBenKuerzel[i], con, false);
@@ -575,10 +581,10 @@ namespace UAManagement.FENSAREX
                             break;
                         }
                     }
-                    if (result == null)
+                    if (result != null)
                     {
                         cmd.Parameters.Clear();
-                        cmd.CommandText = "update GRUPPE SET INAKTIV = 1 where NAME = ?";
+                        cmd.CommandText = "update GRUPPE SET INAKTIV = 0 where NAME = ?";
                         cmd.Parameters.AddWithValue("", gi.NAME);
 
                         cmd.ExecuteNonQuery();
@@ -952,15 +958,14 @@ namespace UAManagement.FENSAREX
                     cmd.ExecuteNonQuery();
 
                 }
+                bool bRemoved = result == null;
                 CManageError calcError = CGlobaleRechte.CalcAndSafeGlobaleBenRechte(sBenKuerzel, con, false);
                 if (calcError != null)
                 {
                     result = new CManageError(String.Format("Der Benutzer '{0}' konnte aus Gruppe '{1}' nicht enfernt werden. {2}{3}", sBenKuerzel, sGruppenName, Environment.NewLine, calcError.ErrorMsg));
                 }
-                // The reinsert also runs when the group, the user or the link did not exist. In
-                // that case it creates a link that was not there before, or fails with an
-                // exception.
-                if (result != null)
+                // The reinsert only runs when the link was deleted in this call.
+                if (result != null && bRemoved)
                 {
                     cmd.Parameters.Clear();
                     cmd.CommandText = "insert into GRPBEN (BENKUERZEL, GRPNAME) values(?,?)";
