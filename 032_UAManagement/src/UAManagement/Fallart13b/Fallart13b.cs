@@ -33,14 +33,13 @@ namespace UAManagement.Fallart13b
             keztab.Add(new CFallart13bEntry() { nAblKezi = 73, nFallart13b = 4 });
             keztab.Add(new CFallart13bEntry() { nAblKezi = 84, nFallart13b = 5 });
 
-            // A BU that does not parse as an int is stored under key 0. Dictionary.Add throws on a
-            // duplicate key, which fails the type initializer, so CFallart13b becomes unusable for
-            // the rest of the process.
+            // A BU that does not parse as an int is stored under key 0. A duplicate key keeps a
+            // single entry holding the default table.
             foreach (var bu in bus)
             {
                 int nbu = 0;
                 int.TryParse(bu, out nbu);
-                _dicFallart13b_New.Add(nbu,keztab );
+                _dicFallart13b_New[nbu] = keztab.Select(e => new CFallart13bEntry() { nAblKezi = e.nAblKezi, nFallart13b = e.nFallart13b }).ToList();
             }
         }
 
