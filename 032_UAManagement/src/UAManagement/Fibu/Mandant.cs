@@ -36,7 +36,7 @@ inner join sys_mappen on SYS_MAPPEN.STAPEL_ID = SYS_STAPEL.ID
 inner join sys_dms_heft on sys_dms_heft.MAPPEN_ID = SYS_MAPPEN.ID
 inner join sys_dms_pages on sys_dms_pages.HEFT_ID = SYS_DMS_HEFT.ID
 
-where SYS_STAPEL.MANDNR=? and SYS_STAPEL.KANZLEI=? and SYS_STAPEL.BETRIEBNR=? and SYS_STAPEL.MODUL=? and (ART<>2  or ART<>4)";
+where SYS_STAPEL.MANDNR=? and SYS_STAPEL.KANZLEI=? and SYS_STAPEL.BETRIEBNR=? and SYS_STAPEL.MODUL=? and (ART<>2  and ART<>4)";
                 com.Parameters.AddWithValue("", nMandNr);
                 com.Parameters.AddWithValue("", nKanzlei);
                 com.Parameters.AddWithValue("", nBetriebNr);
@@ -74,7 +74,7 @@ inner join sys_mappen on SYS_MAPPEN.STAPEL_ID = SYS_STAPEL.ID
 inner join sys_dms_heft on sys_dms_heft.MAPPEN_ID = SYS_MAPPEN.ID
 inner join sys_dms_pages on sys_dms_pages.HEFT_ID = SYS_DMS_HEFT.ID
 
-where SYS_STAPEL.MANDNR=? and SYS_STAPEL.KANZLEI=? and SYS_STAPEL.BETRIEBNR=? and SYS_STAPEL.MODUL=? and (ART<>2  or ART<>4) and SYS_STAPEL.USER_ID=?";
+where SYS_STAPEL.MANDNR=? and SYS_STAPEL.KANZLEI=? and SYS_STAPEL.BETRIEBNR=? and SYS_STAPEL.MODUL=? and (ART<>2  and ART<>4) and SYS_STAPEL.USER_ID=?";
                 com.Parameters.AddWithValue("", nMandNr);
                 com.Parameters.AddWithValue("", nKanzlei);
                 com.Parameters.AddWithValue("", nBetriebNr);
@@ -586,9 +586,8 @@ SELECT MANDANTENNR, m.KANZLEI, m.FIBU, BESCHR
 
                 com.Parameters.AddWithValue("", iFibu);
                 com.Parameters.AddWithValue("", sUserKuerzel);
-                // This reader is never closed, so the connection stays busy until the reader is
-                // collected.
-                OdbcDataReader dr = com.ExecuteReader();
+                // The reader is closed when the loop ends, so the connection is free again.
+                using (OdbcDataReader dr = com.ExecuteReader())
                 while (dr.Read())
                 {
                     MandatBasisInfo mbInfo = new MandatBasisInfo();
