@@ -311,9 +311,9 @@ namespace UAManagement.Fibu
             if (sMND_STRASSE != null)
                 paras.Add(new CDbFunctions.SQL_PARA("MND_STRASSE", sMND_STRASSE, false));
             result.MND_PLZ = sMND_PLZ;
-            // MND_PLZ is written even when it is null. AddWithValue with null gives a parameter
-            // without a value, unlike the optional columns above, which are skipped.
-            paras.Add(new CDbFunctions.SQL_PARA("MND_PLZ", sMND_PLZ, false));
+            // Like the optional columns above, MND_PLZ is skipped when it is null.
+            if (sMND_PLZ != null)
+                paras.Add(new CDbFunctions.SQL_PARA("MND_PLZ", sMND_PLZ, false));
             result.MND_ORT = sMND_ORT;
             if (sMND_ORT != null)
                 paras.Add(new CDbFunctions.SQL_PARA("MND_ORT", sMND_ORT, false));
@@ -769,13 +769,12 @@ order by SA, NR
 
                 if (nSA == 2)
                 {
-                    // Here HAS_LEARNINGDATA is based on DOKID, and the join matches all five key
-                    // columns. The subquery is distinct per document, so an account with several
-                    // tagged documents appears once per document.
-                    string hasLearningInfoSql = "(case when(skit.DOKID is not null) THEN 1 else 0 end) as HAS_LEARNINGDATA";
+                    // Here the join matches all five key columns. The subquery is distinct per
+                    // account, so an account with several tagged documents appears only once.
+                    string hasLearningInfoSql = "(case when(skit.NR is not null) THEN 1 else 0 end) as HAS_LEARNINGDATA";
                     sSqlcmd = string.Format(@"select l.*, {0}  
 from LIEFERANTEN l
-left  join (select distinct MANDNR, KANZLEI, FIBU, BETRIEBNR, NR, DOKID 
+left  join (select distinct MANDNR, KANZLEI, FIBU, BETRIEBNR, NR 
             from SYS_KI_TAGS 
             where  MANDNR = {1} and KANZLEI = {2} and FIBU = {3} and BETRIEBNR = {4} ) 
             as skit
@@ -1564,11 +1563,11 @@ from LIEFERANTEN");
             }
             else if (bUpdateKV)
             {
-                // The update writes both parts under the account suggestion's UID. The booking
+                // The update writes both parts under the shared suggestion UID. The booking
                 // items are cloned so that the stored object does not share item instances with
                 // newPK.
                 SysVorschlagInfo kontovorschlag = new SysVorschlagInfo();
-                kontovorschlag.UID = newPK.KontenVorschlag.UID;
+                kontovorschlag.UID = newKVUID;
                 if (bNewBuVorschlaege)
                 {
                     // Booking items are only attached when the new list has items. Otherwise
@@ -1587,9 +1586,9 @@ from LIEFERANTEN");
             if (bCreateKV)
             {
                 SysVorschlagInfo kontovorschlag = new SysVorschlagInfo();
-                // Create also takes the UID from newPK.KontenVorschlag. If only the booking list
-                // carried content, that object must still be non-null here.
-                kontovorschlag.UID = newPK.KontenVorschlag.UID;
+                // Create also takes the shared suggestion UID, so a booking list without an
+                // account suggestion object is created under its own UID.
+                kontovorschlag.UID = newKVUID;
                 if (bNewBuVorschlaege)
                 {
                     kontovorschlag.Buchungsvorschlaege = newPK.KontenVorschlaege.Items.Select(info => info.Clone()).ToArray();
@@ -1607,7 +1606,7 @@ from LIEFERANTEN");
             // link. On delete the column is set to SQL NULL through DBNull.Value.
             if (bCreateKV)
             {
-                paras.Add(new CDbFunctions.SQL_PARA("VORSCHLAG_UID", newPK.KontenVorschlag.UID, false));
+                paras.Add(new CDbFunctions.SQL_PARA("VORSCHLAG_UID", newKVUID, false));
             }
             else if (bDeleteKV)
             {
@@ -1630,8 +1629,11 @@ from LIEFERANTEN");
                 };
                 result.Result = CDbFunctions.InsertOrUpdateTable("LIEFERANTEN", whereParas, parasNew, con);
             }
-            // The method reports true whenever it gets past the suggestion steps.
-            result.Result = true;
+            else
+            {
+                // Nothing to write, so the method reports true once past the suggestion steps.
+                result.Result = true;
+            }
             return result;
         }
 
@@ -1872,8 +1874,11 @@ from LIEFERANTEN");
                 };
                 result.Result = CDbFunctions.InsertOrUpdateTable("LIEFERANTEN", whereParas, parasNew, con);
             }
-            // As in Update, the reported result is true once the suggestion steps pass.
-            result.Result = true;
+            else
+            {
+                // As in Update, with nothing to write the result is true once the suggestion steps pass.
+                result.Result = true;
+            }
             return result;
         }
 
@@ -2416,9 +2421,8 @@ order by WFPOOL.NAME";
                     sqlCmd2.Parameters.AddWithValue("", nSA);
 
                     dr = sqlCmd2.ExecuteReader();
-                    // The scan starts from the MAX+1 value, not from nStartNumber. Only stored
-                    // numbers above both of these can open a gap.
-                    long lTMP = result;
+                    // The scan starts from nStartNumber, so a gap right above it is found as well.
+                    long lTMP = nStartNumber;
                     while (dr.Read())
                     {
                         long lCurrent = 0;
