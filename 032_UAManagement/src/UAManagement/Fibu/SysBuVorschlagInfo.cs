@@ -6,6 +6,16 @@ namespace UAManagement.Fibu
     public class SysBuVorschlagInfo
     {
         /// <summary>
+        /// Setzt die Startwerte auf die per DefaultValue deklarierten Werte.
+        /// </summary>
+        public SysBuVorschlagInfo()
+        {
+            POS = -1;
+            GKONTO = -1;
+            ART = VorschlagsArt.NICHT_GESETZT;
+        }
+
+        /// <summary>
         /// Die Position in der Liste der Buchungsvorschläge [sys_bu_vorschl].
         /// Dies kann erwendet werden, um z.B. den Buchungsvorschlag zu löschen.
         /// </summary>
