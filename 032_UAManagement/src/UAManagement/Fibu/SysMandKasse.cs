@@ -151,9 +151,8 @@ namespace UAManagement.Fibu
         }
 
         /// <summary>
-        /// The join here matches on the account number alone, so an account number used by several
-        /// clients can return several rows; the last row read wins. When nothing matches, an empty
-        /// object with a null ID is returned.
+        /// The join matches the account on client, firm, bookkeeping and business unit as well as
+        /// the account number. When nothing matches, an empty object with a null ID is returned.
         /// </summary>
         public static SysMandKasseInfo GetByID(string ID, OdbcConnection odbcCon)
         {
@@ -166,7 +165,8 @@ namespace UAManagement.Fibu
 
             OdbcCommand odbcCmd = new OdbcCommand("SELECT SMK.ID AS ID, SMK.KASSENNR AS KASSENNR, K.BESCHREIBUNG AS DESCR, SMK.MANDANTENNR AS MANDNR "
                                                 + "FROM SYS_MAND_KASSE AS SMK "
-                                                + "INNER JOIN KONTEN AS K ON SMK.KASSENNR = K.NR "
+                                                + "INNER JOIN KONTEN AS K ON SMK.KASSENNR = K.NR AND SMK.MANDANTENNR = K.MANDNR "
+                                                + "AND SMK.FIBU = K.FIBU AND SMK.KANZLEI = K.KANZLEI AND SMK.BETRIEBNR = K.BETRIEBNR "
                                                 + "WHERE SMK.ID = ?", odbcCon);
             odbcCmd.Parameters.AddWithValue("", ID);
 
@@ -199,7 +199,7 @@ namespace UAManagement.Fibu
 
         /// <summary>
         /// Upsert by ID: the old row is deleted, then the new row inserted. The two steps run
-        /// without a transaction, so a failed insert leaves the row deleted. Returns false on any
+        /// in one transaction, so a failed insert keeps the old row. Returns false on any
         /// error.
         /// </summary>
         public static bool Write(SysMandKasseInfo MandKassenInfo, OdbcConnection odbcCon)
@@ -209,14 +209,16 @@ namespace UAManagement.Fibu
                 odbcCon.Open();
             }
 
+            OdbcTransaction odbcTrans = null;
             try
             {
-                OdbcCommand odbcDelCmd = new OdbcCommand("DELETE FROM SYS_MAND_KASSE WHERE ID = ?", odbcCon);
+                odbcTrans = odbcCon.BeginTransaction();
+                OdbcCommand odbcDelCmd = new OdbcCommand("DELETE FROM SYS_MAND_KASSE WHERE ID = ?", odbcCon, odbcTrans);
                 odbcDelCmd.Parameters.AddWithValue("", MandKassenInfo.ID);
 
                 odbcDelCmd.ExecuteNonQuery();
 
-                OdbcCommand odbcCmd = new OdbcCommand("INSERT INTO SYS_MAND_KASSE(ID, MANDANTENNR, KANZLEI, FIBU, BETRIEBNR, KASSENNR) VALUES (?,?,?,?,?,?)", odbcCon);
+                OdbcCommand odbcCmd = new OdbcCommand("INSERT INTO SYS_MAND_KASSE(ID, MANDANTENNR, KANZLEI, FIBU, BETRIEBNR, KASSENNR) VALUES (?,?,?,?,?,?)", odbcCon, odbcTrans);
                 odbcCmd.Parameters.AddWithValue("", MandKassenInfo.ID);
                 odbcCmd.Parameters.AddWithValue("", MandKassenInfo.MANDANTENNR);
                 odbcCmd.Parameters.AddWithValue("", MandKassenInfo.KANZLEI);
@@ -226,10 +228,22 @@ namespace UAManagement.Fibu
 
                 odbcCmd.ExecuteNonQuery();
 
+                odbcTrans.Commit();
+
                 return true;
             }
             catch (Exception)
             {
+                if (odbcTrans != null)
+                {
+                    try
+                    {
+                        odbcTrans.Rollback();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
                 return false;
             }
 
