@@ -512,6 +512,7 @@ namespace UAManagement.Fibu
                 DateTime? datetime = CDbFunctions.GetDBTime(dbtype, con);
                 if (!datetime.HasValue)
                 {
+                    result.Result = false;
                     result.Error = new CManageError("Datenbankzeit konnte nicht ermittelt werden: SaveToDB");
                     return result;
                 }
