@@ -259,7 +259,13 @@ values (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
             // The archive flag switches both the positions table and the notes table to their _ARC
             // variants.
             var task = GetByIdAsync(sUID, con, true);
-            task.Wait();
+            try
+            {
+                task.Wait();
+            }
+            catch (AggregateException)
+            {
+            }
             if (task.IsFaulted)
             {
                 pRes.Results = new InvoicePositionDataViewModelInfo[0];
