@@ -110,7 +110,7 @@ namespace UAManagement.Fibu
                 // sFilter is inserted verbatim into the SQL, so callers must escape quotes
                 // themselves as SelectByKey and GetByGroupId do.
                 System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand(string.Format("SELECT * from SYS_SCHLAGWOERTER WHERE {0}", sFilter), con);
-                System.Data.Odbc.OdbcDataReader rd = cmd.ExecuteReader();
+                using (System.Data.Odbc.OdbcDataReader rd = cmd.ExecuteReader())
                 while (rd.Read())
                 {
                     CSys_SchlagwortInfo info = new CSys_SchlagwortInfo();
