@@ -143,12 +143,12 @@ namespace UAManagement.Fibu
         }
 
         /// <summary>
-        /// The starting value of Result is true, and only a found row or an exception changes it.
+        /// The starting value of Result is false, and only a found row or an exception changes it.
         /// Callers should treat Result together with Error.
         /// </summary>
         public static BoolResult IsInUseFromWorkflowId(string sWorkflowId, OdbcConnection con)
         {
-            BoolResult result = new BoolResult(true, null);
+            BoolResult result = new BoolResult(false, null);
 
             if (!CheckConnection(con))
             {
@@ -889,8 +889,8 @@ namespace UAManagement.Fibu
         }
         
         /// <summary>
-        /// The order matters: rows are copied to the archive first, then the publish ID is read
-        /// from the still-existing active row, and only then is the link removed. Reversing these
+        /// The order matters: rows are copied to the archive first, then the publish IDs are read
+        /// from the still-existing active rows, and only then are the links removed. Reversing these
         /// steps would leave nothing to copy or look up.
         /// </summary>
         public static BoolResult ArchiveDeepLinkData(string sInstanceId, OdbcConnection con)
@@ -928,21 +928,27 @@ namespace UAManagement.Fibu
 
             cmd.Parameters.AddWithValue("", sInstanceId);
 
+            List<string> publishIds = new List<string>();
+
             using (OdbcDataReader rdr = cmd.ExecuteReader())
             {
-                // Only the first row's publish ID is read.
-                if (rdr.Read())
+                // Every row's publish ID is read.
+                while (rdr.Read())
                 {
-                    sPublishId = rdr["PUBLISH_ID"].ToString();
+                    publishIds.Add(rdr["PUBLISH_ID"].ToString());
                 }
             }
 
+            foreach (string sId in publishIds)
+            {
+                sPublishId = sId;
 
-            // The shared link is removed before its mapping row, while sPublishId still identifies
-            // both.
-            Viewer.DeepLinkMng.DeleteDeepLink(sPublishId, con);
+                // The shared link is removed before its mapping row, while sPublishId still identifies
+                // both.
+                Viewer.DeepLinkMng.DeleteDeepLink(sPublishId, con);
 
-            DeleteDeepLinkID2Workflow(sPublishId, con);
+                DeleteDeepLinkID2Workflow(sPublishId, con);
+            }
 
             result.Result = true;
 
