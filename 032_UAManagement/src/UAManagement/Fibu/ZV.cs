@@ -12,7 +12,6 @@ namespace UAManagement.Fibu
         {
             OdbcCommand cmd = null;
             string strSQL;
-            float fFloat;
 
             try
             {
@@ -142,29 +141,16 @@ VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
                 cmd.Parameters.AddWithValue("", info.BELEGNR1);
                 cmd.Parameters.AddWithValue("", info.BELEGNR2);
 
-                fFloat = 0;
-                // The amount is turned into text and parsed back as a float. Both steps use the
-                // current culture, so they agree with each other. If parsing fails, the value
-                // stays 0. A float holds about 7 significant digits, so 12345.67 survives but
-                // 1234567.89 is rounded.
-                float.TryParse(info.RECHNUNGSBETRAG.ToString(), out fFloat);
-                cmd.Parameters.AddWithValue("", fFloat);
+                // The amounts are passed as decimals, as in Modify, so no digits are lost.
+                cmd.Parameters.AddWithValue("", info.RECHNUNGSBETRAG);
 
-                fFloat = 0;
-                float.TryParse(info.ZAHLUNGSBETRAG.ToString(), out fFloat);
-                cmd.Parameters.AddWithValue("", fFloat);
+                cmd.Parameters.AddWithValue("", info.ZAHLUNGSBETRAG);
 
-                fFloat = 0;
-                float.TryParse(info.RESTBETRAG.ToString(), out fFloat);
-                cmd.Parameters.AddWithValue("", fFloat);
+                cmd.Parameters.AddWithValue("", info.RESTBETRAG);
 
-                fFloat = 0;
-                float.TryParse(info.SKONTO_BETRAG.ToString(), out fFloat);
-                cmd.Parameters.AddWithValue("", fFloat);
+                cmd.Parameters.AddWithValue("", info.SKONTO_BETRAG);
 
-                fFloat = 0;
-                float.TryParse(info.SKONTO_PRZ.ToString(), out fFloat);
-                cmd.Parameters.AddWithValue("", fFloat);
+                cmd.Parameters.AddWithValue("", info.SKONTO_PRZ);
 
                 if (info.SKONTO_BIS != null && info.SKONTO_BIS != null && info.SKONTO_BIS != DateTime.MinValue)
                 {
@@ -316,6 +302,11 @@ VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
                     decimal.TryParse(reader["ZAHLUNGSBETRAG"].ToString(), out decimalTmp);
                     info.ZAHLUNGSBETRAG = decimalTmp;
 
+                    info.ERR_MSG = reader["ERR_MSG"] == DBNull.Value ? null : reader["ERR_MSG"].ToString();
+                    int nErrState = 0;
+                    int.TryParse(reader["ERR_STATE"].ToString(), out nErrState);
+                    info.ERR_STATE = nErrState;
+
                     info.SEPA_STATE = (int)reader["SEPA_STATE"];
 
                     info.MANDNR = (int)reader["MANDNR"];
@@ -412,7 +403,7 @@ VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
 
                     cmd.Parameters.AddWithValue("", zvInfo.BELEGNR1);
                     cmd.Parameters.AddWithValue("", zvInfo.BELEGNR2);
-                    // Unlike Create, the amounts are passed as decimals without going through a
+                    // As in Create, the amounts are passed as decimals without going through a
                     // float.
                     cmd.Parameters.AddWithValue("", zvInfo.RECHNUNGSBETRAG);
                     cmd.Parameters.AddWithValue("", zvInfo.ZAHLUNGSBETRAG);
@@ -455,13 +446,14 @@ VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
                     try
                     {
 
-                        // The return value does not show whether the update succeeded. Callers get
+                        // A failed update is reported through Error. Callers get
                         // the same object back in every case.
                         cmd.ExecuteNonQuery();
 
                     }
                     catch (Exception)
                     {
+                        zvInfo.Error = new CManageError("Fehler beim Ändern des Zahlungsvorschlags in der Datenbank.");
                     }
                 }
 
