@@ -50,7 +50,7 @@ namespace UAManagement.Jobs
             cmd.CommandText = "insert into SYS_JOB_START_OPTION(JobDisplayName, StartOption, StartTime, Modul) values (?,?,?,?)";
             cmd.Parameters.AddWithValue("", sJobName);
             cmd.Parameters.AddWithValue("", (int)option);
-            cmd.Parameters.AddWithValue("", sStartTime);
+            cmd.Parameters.AddWithValue("", (sStartTime == null) ? "" : sStartTime);
             cmd.Parameters.AddWithValue("", nModul);
 
             // A result of zero affected rows is reported as a failure, not thrown as an exception.
@@ -71,7 +71,7 @@ namespace UAManagement.Jobs
             // module returns false.
             cmd.CommandText = "update SYS_JOB_START_OPTION set StartOption=? ,StartTime=? where JobDisplayName=? and Modul=?";
             cmd.Parameters.AddWithValue("", (int)option);
-            // A null start time is stored as an empty string, but Create passes null on.
+            // A null start time is stored as an empty string, as in Create.
             cmd.Parameters.AddWithValue("", (sStartTime == null) ? "" : sStartTime);            
             cmd.Parameters.AddWithValue("", sJobName);
             cmd.Parameters.AddWithValue("", nModul);
