@@ -162,7 +162,9 @@ namespace UAManagement.Logging
                 if (_IsFirstChanceActive == true)
                 {
 
+                    bool loggerWasActive = _LoggerIsActive;
                     UnregisterFCTracer();
+                    _LoggerIsActive = loggerWasActive;
                     RegisterFCTracer(sODBCConn, forceActivation);
                     return;
                 }
@@ -270,6 +272,8 @@ namespace UAManagement.Logging
             // Each flag is removed from the string once read, so only the filter selector stays
             // behind. For example, "R_NO_TRACE_" becomes "R" with full trace off.
             if (LogFirstChanceMode == null) LogFirstChanceMode = "";
+
+            _FullTraceMode = true;
 
 
             if (LogFirstChanceMode != null && LogFirstChanceMode.Contains("_NO_TRACE_"))
