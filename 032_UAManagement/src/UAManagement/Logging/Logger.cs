@@ -456,6 +456,10 @@ namespace UAManagement.Logging
         /// </summary>
         public void CloseDBLogger()
         {
+            if (_dbLogger == null)
+            {
+                return;
+            }
             lock (_dbLogger)
             {
                 if (_dbLogger != null)
