@@ -874,7 +874,12 @@ values (?,?,?,?,?,?,?,?)";
                 return;
             }
 
-            _con.Open();
+            bool bOpened = false;
+            if (_con.State != ConnectionState.Open)
+            {
+                _con.Open();
+                bOpened = true;
+            }
 
             switch (e.Action)
             {
@@ -931,7 +936,10 @@ values (?,?,?,?,?,?,?,?)";
                     break;
             }
 
-            _con.Close();
+            if (bOpened)
+            {
+                _con.Close();
+            }
         }
 
         public bool IsDbActionAllowed
