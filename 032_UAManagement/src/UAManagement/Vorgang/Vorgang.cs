@@ -71,19 +71,18 @@ namespace UAManagement.Vorgang
                     // WHERE clause.
                     OdbcCommand cmdUpdate = new OdbcCommand(strUpdate.ToString(), odbcCon);
 
-                    // Null strings are stored as empty strings here, but the dates are written
-                    // unchanged, so an unset FAELLIG or LETZTE_AENDERUNG is sent as
-                    // DateTime.MinValue rather than NULL as the insert does.
+                    // Null strings are stored as empty strings here, and an unset FAELLIG or
+                    // LETZTE_AENDERUNG (DateTime.MinValue) is sent as NULL, as the insert does.
                     cmdUpdate.Parameters.AddWithValue("MANDANTENNR", newSysDmsInfo.MANDANTENNR);
                     cmdUpdate.Parameters.AddWithValue("MANDANTNAME", newSysDmsInfo.MANDANTNAME ?? "");
                     cmdUpdate.Parameters.AddWithValue("BETREFF", newSysDmsInfo.BETREFF ?? "");
                     cmdUpdate.Parameters.AddWithValue("EMPFAENGER_ART", newSysDmsInfo.EMPFAENGER_ART);
                     cmdUpdate.Parameters.AddWithValue("ERSTELLER", newSysDmsInfo.ERSTELLER ?? "");
                     cmdUpdate.Parameters.AddWithValue("ERSTELLT", newSysDmsInfo.ERSTELLT);
-                    cmdUpdate.Parameters.AddWithValue("FAELLIG", newSysDmsInfo.FAELLIG);
+                    cmdUpdate.Parameters.AddWithValue("FAELLIG", newSysDmsInfo.FAELLIG != DateTime.MinValue ? (object)newSysDmsInfo.FAELLIG : DBNull.Value);
                     cmdUpdate.Parameters.AddWithValue("AN", newSysDmsInfo.AN ?? "");
                     cmdUpdate.Parameters.AddWithValue("BEARBEITER", newSysDmsInfo.BEARBEITER ?? "");
-                    cmdUpdate.Parameters.AddWithValue("LETZTE_AENDERUNG", newSysDmsInfo.LETZTE_AENDERUNG);
+                    cmdUpdate.Parameters.AddWithValue("LETZTE_AENDERUNG", newSysDmsInfo.LETZTE_AENDERUNG != DateTime.MinValue ? (object)newSysDmsInfo.LETZTE_AENDERUNG : DBNull.Value);
                     cmdUpdate.Parameters.AddWithValue("FOLDER_ID", newSysDmsInfo.FOLDER_ID ?? "");
                     cmdUpdate.Parameters.AddWithValue("INFO", newSysDmsInfo.INFO ?? "");
                     cmdUpdate.Parameters.AddWithValue("WICHTIGKEIT", newSysDmsInfo.WICHTIGKEIT);
@@ -169,9 +168,8 @@ namespace UAManagement.Vorgang
                     cmdInsert.Parameters.AddWithValue("INFO", newSysDmsInfo.INFO ?? "");
                     cmdInsert.Parameters.AddWithValue("WICHTIGKEIT", newSysDmsInfo.WICHTIGKEIT);
                     cmdInsert.Parameters.AddWithValue("ARO", newSysDmsInfo.ARO ?? "");
-                    // Unlike the update branch, FIX has no empty-string fallback, so a null value
-                    // is passed to the parameter unchanged.
-                    cmdInsert.Parameters.AddWithValue("FIX", newSysDmsInfo.FIX);
+                    // As in the update branch, a null FIX is stored as an empty string.
+                    cmdInsert.Parameters.AddWithValue("FIX", newSysDmsInfo.FIX ?? "");
                     cmdInsert.Parameters.AddWithValue("VERLAUF", newSysDmsInfo.VERLAUF ?? "");
                     cmdInsert.Parameters.AddWithValue("ART", newSysDmsInfo.ART);
                     cmdInsert.Parameters.AddWithValue("MODUL", newSysDmsInfo.MODUL);
