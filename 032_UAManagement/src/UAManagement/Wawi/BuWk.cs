@@ -151,6 +151,7 @@ namespace UAManagement.Wawi
                         "DELETE FROM SYS_SPLIT_MARK WHERE ID_SPLIT_MARK = ?";
                     #endregion
 
+                    List<string> lstSplitMarkIDs = new List<string>();
                     using (OdbcCommand command = new OdbcCommand(sSelectSplitMarks, conn))
                     {
                         command.Parameters.AddWithValue("WK_UID", buWkUID);
@@ -158,9 +159,16 @@ namespace UAManagement.Wawi
                         {
                             while (reader.Read())
                             {
-                                var command1 = new OdbcCommand(sDeleteSplitMarksByGUID, conn);
-                                command1.Parameters.AddWithValue("ID_SPLIT_MARK", reader["ID_SPLIT_MARK"].ToString());
+                                lstSplitMarkIDs.Add(reader["ID_SPLIT_MARK"].ToString());
                             }
+                        }
+                    }
+                    foreach (var sSplitMarkID in lstSplitMarkIDs)
+                    {
+                        using (var command1 = new OdbcCommand(sDeleteSplitMarksByGUID, conn))
+                        {
+                            command1.Parameters.AddWithValue("ID_SPLIT_MARK", sSplitMarkID);
+                            command1.ExecuteNonQuery();
                         }
                     }
                     // The item row is removed after the split marks have been looked up, because
@@ -428,14 +436,14 @@ namespace UAManagement.Wawi
                     if (wkInfo.KORREKTUR_MENGE == null)
                     {
                         dMwst = Convert.ToDouble(wkInfo.KORREKTUR_NETTO_PREIS) * wkInfo.MENGE;
-                        dBrutto = dMwst * (wkInfo.MWST + 1);
+                        dBrutto = dMwst * ((wkInfo.KORREKTUR_MWST ?? wkInfo.MWST) + 1);
                     }
                     else
                     {
-                        // With a corrected quantity, this branch multiplies the original
-                        // NETTO_PREIS by KORREKTUR_MENGE.
-                        dMwst = Convert.ToDouble(wkInfo.NETTO_PREIS) * Convert.ToDouble(wkInfo.KORREKTUR_MENGE);
-                        dBrutto = dMwst * (Convert.ToDouble(wkInfo.MWST) + 1);
+                        // With a corrected quantity, this branch multiplies the corrected
+                        // net price by KORREKTUR_MENGE.
+                        dMwst = Convert.ToDouble(wkInfo.KORREKTUR_NETTO_PREIS) * Convert.ToDouble(wkInfo.KORREKTUR_MENGE);
+                        dBrutto = dMwst * ((wkInfo.KORREKTUR_MWST ?? wkInfo.MWST) + 1);
                     }
                 }
                 else
@@ -1023,8 +1031,8 @@ namespace UAManagement.Wawi
                 command.Parameters.AddWithValue("KANZLEI", buWk.KANZLEI);
                 command.Parameters.AddWithValue("BETRIEBNR", buWk.BETRIEBNR);
                 command.Parameters.AddWithValue("FIBU", buWk.FIBU);
-                // This overload passes WE_DATUM as it is, including DateTime.MinValue.
-                command.Parameters.AddWithValue("WE_DATUM", buWk.WE_DATUM);
+                // A missing goods-receipt date (MinValue) becomes NULL, like the other dates above.
+                command.Parameters.AddWithValue("WE_DATUM", buWk.WE_DATUM == DateTime.MinValue ? DBNull.Value : (object)buWk.WE_DATUM);
                 command.Parameters.AddWithValue("KORREKTUR_MENGE", buWk.KORREKTUR_MENGE == null ? DBNull.Value : (object)Convert.ToDouble(buWk.KORREKTUR_MENGE));
                 command.Parameters.AddWithValue("KORREKTUR_MENGE_ART", buWk.KORREKTUR_MENGE_ART == null ? DBNull.Value : (object)buWk.KORREKTUR_MENGE_ART);
                 command.Parameters.AddWithValue("KORREKTUR_BRUTTO_PREIS", buWk.KORREKTUR_BRUTTO_PREIS == null ? DBNull.Value : (object)Math.Round(Convert.ToDouble(buWk.KORREKTUR_BRUTTO_PREIS), 2));
