@@ -140,10 +140,15 @@ namespace UAManagement.Wawi
 
                 // The two writes are separate statements. If the second one fails, the first part
                 // is already stored and the result still reports the failure.
-                WriteToDB(parentInfo, _OdbcCon);
-                // WriteToDB returns false instead of throwing. Its return value is not read here,
-                // so a failed insert does not set Result to false.
-                WriteToDB(sisterInfo, _OdbcCon);
+                bool bParentWritten = WriteToDB(parentInfo, _OdbcCon);
+                // WriteToDB returns false instead of throwing, so its return value decides whether
+                // Result is set to false.
+                bool bSisterWritten = WriteToDB(sisterInfo, _OdbcCon);
+                if (!bParentWritten || !bSisterWritten)
+                {
+                    boolResult.Result = false;
+                    boolResult.Error = new CManageError("Fehler beim Speichern der geteilten Wareneingänge.");
+                }
 
             }
             catch (Exception ex)
@@ -342,9 +347,9 @@ namespace UAManagement.Wawi
             if (_OdbcCon.State != ConnectionState.Open) _OdbcCon.Open();
             try
             {
+                // A line that was never split has an empty PARENT_UID and no parts to remove.
+                if (string.IsNullOrEmpty(_SelectedExtWeInfo.PARENT_UID)) return boolResult;
                 OdbcCommand odbcCmd = new OdbcCommand("DELETE FROM SYS_EXT_WE WHERE PARENT_UID = ?", _OdbcCon);
-                // If PARENT_UID is empty, this deletes all rows with an empty PARENT_UID.
-                // WriteToDB stores that value for lines that were never split.
                 odbcCmd.Parameters.AddWithValue("PARENT_UID", _SelectedExtWeInfo.PARENT_UID);
                 odbcCmd.ExecuteNonQuery();
             }
@@ -1119,8 +1124,8 @@ namespace UAManagement.Wawi
             }
             catch (Exception)
             {
-                // The catch sets only Error, and Result stays true. Callers therefore have to
-                // check Error to notice a failure.
+                // The catch sets Result to false and fills Error.
+                bResult.Result = false;
                 bResult.Error = new CManageError("Fehler beim Aktualisieren der ");
             }
             return bResult;
@@ -1208,7 +1213,7 @@ namespace UAManagement.Wawi
             List<SysExtWeInfo> retValue = new List<SysExtWeInfo>();
             // The command can be built before the connection is opened. Only ExecuteReader needs
             // it open.
-            OdbcCommand odbcCmd = new OdbcCommand(@"SELECT * FROM SYS_ORDER_ARC WHERE DOC_UID_ARC = ?", OdbcCon);
+            OdbcCommand odbcCmd = new OdbcCommand(@"SELECT * FROM SYS_EXT_WE_ARC WHERE DOC_UID_ARC = ?", OdbcCon);
             odbcCmd.Parameters.AddWithValue("", sArcUID);
             Result = true;
             if (OdbcCon.State != ConnectionState.Open) OdbcCon.Open();
@@ -1220,7 +1225,11 @@ namespace UAManagement.Wawi
                     try
                     {
                         SysExtWeInfo sysExtWeInfo = new SysExtWeInfo();
-                        SetOrderInfoPropsFromReader(odbcReader, sysExtWeInfo);
+                        // The archive table stores DOC_UID where the live table has LIEF_HEFT_ID.
+                        sysExtWeInfo.EXT_WE_ID = odbcReader["EXT_WE_ID"] == DBNull.Value ? string.Empty : odbcReader["EXT_WE_ID"].ToString();
+                        sysExtWeInfo.LIEF_HEFT_ID = odbcReader["DOC_UID"] == DBNull.Value ? string.Empty : odbcReader["DOC_UID"].ToString();
+                        sysExtWeInfo.PROCESSED_BY_WFSERVER = odbcReader["PROCESSED_BY_WFSERVER"] == DBNull.Value ? 0 : (int)odbcReader["PROCESSED_BY_WFSERVER"];
+                        SetOrderInfoBasePropsFromReader(odbcReader, sysExtWeInfo);
                         retValue.Add(sysExtWeInfo);
                     }
                     catch (Exception)
