@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UAManagement.Helpers;
 using System.Data.Odbc;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using UAManagement.Email;
 using Dralalio.Context;
@@ -112,13 +113,15 @@ namespace UAManagement.Wawi
 
             BoolResult bSave = new BoolResult();
             bSave.Result = true;
+            OdbcTransaction trans = null;
 
             try
             {
+                trans = conn.BeginTransaction();
                 // Deleting the row with the same id first makes Save act as an insert-or-replace;
-                // the delete and insert are not in one transaction, so a failed insert leaves the
-                // old row removed.
-                OdbcCommand cmdDel = new OdbcCommand("DELETE FROM SYS_WARENEINGANG WHERE ID=?", conn);
+                // the delete and insert run in one transaction, so a failed insert keeps the
+                // old row.
+                OdbcCommand cmdDel = new OdbcCommand("DELETE FROM SYS_WARENEINGANG WHERE ID=?", conn, trans);
                 cmdDel.Parameters.AddWithValue("ID", wareneingangInfo.WK_ID);
                 
                 cmdDel.ExecuteNonQuery();
@@ -168,6 +171,7 @@ namespace UAManagement.Wawi
 ) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)", conn);
 
 
+                cmd.Transaction = trans;
                 cmd.Parameters.AddWithValue("ID", wareneingangInfo.WK_ID);
                 // Null or empty strings are written as empty strings, never as database NULL.
                 cmd.Parameters.AddWithValue("ID_CSV2ORDER", string.IsNullOrEmpty(wareneingangInfo.ID_CSV2ORDER) ? "" : wareneingangInfo.ID_CSV2ORDER);
@@ -240,10 +244,15 @@ namespace UAManagement.Wawi
                 
 
                 cmd.ExecuteNonQuery();
+                trans.Commit();
             }
             catch
             {
                 bSave.Result = false;
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch { }
+                }
                
             }
             return bSave;
@@ -406,12 +415,12 @@ namespace UAManagement.Wawi
             wareneingangInfo.INT_ARTIKEL_BEZ = odbcReader["INT_ARTIKEL_BEZ"] == DBNull.Value ? "" : odbcReader["INT_ARTIKEL_BEZ"].ToString();
             wareneingangInfo.MENGE = odbcReader["MENGE"] == DBNull.Value ? 0 : Convert.ToDouble(odbcReader["MENGE"]);
             wareneingangInfo.MENGE_ART = odbcReader["MENGE_ART"] == DBNull.Value ? "" : odbcReader["MENGE_ART"].ToString();
-            // The text form has its dot swapped for a comma before conversion, so parsing relies
-            // on a culture whose decimal separator is a comma; "12.50" becomes "12,50" and then
+            // The text form has its comma swapped for a dot before conversion and is parsed with
+            // the invariant culture; "12,50" becomes "12.50" and then
             // 12.5.
-            wareneingangInfo.NETTO_PREIS = (double)Convert.ToDecimal(odbcReader["NETTO_PREIS"].ToString().Replace(".", ","));
-            wareneingangInfo.BRUTTO_PREIS = (double)Convert.ToDecimal(odbcReader["BRUTTO_PREIS"].ToString().Replace(".", ","));
-            wareneingangInfo.MWST = (double)Convert.ToDecimal(odbcReader["MWST"].ToString().Replace(".", ","));
+            wareneingangInfo.NETTO_PREIS = (double)Convert.ToDecimal(odbcReader["NETTO_PREIS"].ToString().Replace(",", "."), CultureInfo.InvariantCulture);
+            wareneingangInfo.BRUTTO_PREIS = (double)Convert.ToDecimal(odbcReader["BRUTTO_PREIS"].ToString().Replace(",", "."), CultureInfo.InvariantCulture);
+            wareneingangInfo.MWST = (double)Convert.ToDecimal(odbcReader["MWST"].ToString().Replace(",", "."), CultureInfo.InvariantCulture);
             wareneingangInfo.EAN = odbcReader["EAN"].ToString();
             wareneingangInfo.PZN = odbcReader["PZN"].ToString();
             wareneingangInfo.EXT_ARTIKEL_BEZ = odbcReader["EXT_ARTIKEL_BEZ"].ToString();
