@@ -69,7 +69,7 @@ namespace UAManagement.WorkflowManagment
 
                 OdbcCommand odCommand = new OdbcCommand("SELECT INT_WERT, CHAR_WERT, XML_SETTINGS FROM SYSPARA_ WHERE NAME = ?;", con);
                 odCommand.Parameters.AddWithValue("", sName);
-                OdbcDataReader odReader = odCommand.ExecuteReader();
+                using (OdbcDataReader odReader = odCommand.ExecuteReader())
 
                 if (odReader.Read())
                 {
