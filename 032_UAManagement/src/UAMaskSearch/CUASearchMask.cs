@@ -499,6 +499,7 @@ select ?, ?,FELDNAME,POS from SYS_ANZEIGEMASKE  where MASKNAME = ? and KUERZEL =
             OdbcCommand cmd = new OdbcCommand(string.Format(strSQL, "SYS_SUCHMASKE"), conn);
             #endregion
 
+            OdbcTransaction tx = null;
             #region insert SQLs
             string strSQLInsert = "INSERT INTO SYS_SUCHMASKE (MASKNAME,KUERZEL,FELDNAME,POS,VALUE,IST_DATUM,IST_COMBOBOX, IST_BAUM) values(?,?,?,?,?,?,?,?);";
             string strSQLInsert1 = "INSERT INTO SYS_ANZEIGEMASKE (MASKNAME,KUERZEL,FELDNAME,POS) values(?,?,?,?)"; 
@@ -507,6 +508,8 @@ select ?, ?,FELDNAME,POS from SYS_ANZEIGEMASKE  where MASKNAME = ? and KUERZEL =
             try
             {
                 conn.Open();
+                tx = conn.BeginTransaction();
+                cmd.Transaction = tx;
                 #region SYS_SUCHMASKE
                 // Clear the parameters before each use because one command object is reused for
                 // every statement in this method.
@@ -547,7 +550,6 @@ select ?, ?,FELDNAME,POS from SYS_ANZEIGEMASKE  where MASKNAME = ? and KUERZEL =
                     cmd.Parameters.AddWithValue("", (sf.IstDatum) ? 1 : 0);
                     cmd.Parameters.AddWithValue("", (sf.IstComboBox) ? 1 : 0);
                     cmd.Parameters.AddWithValue("", (sf.IstBaum) ? 1 : 0);
-                    cmd.Parameters.AddWithValue("", sf.ART);
                     
                     cmd.ExecuteNonQuery();
                 }
@@ -570,10 +572,16 @@ select ?, ?,FELDNAME,POS from SYS_ANZEIGEMASKE  where MASKNAME = ? and KUERZEL =
                 #endregion
 
                 
+                tx.Commit();
             }
             catch (Exception)
             {
                 isSaveOk = false;
+                if (tx != null)
+                {
+                    try { tx.Rollback(); }
+                    catch (Exception) { }
+                }
             }
             finally
             {
