@@ -489,7 +489,7 @@ WHERE V_BENUTZERRECHTE.KUERZEL=? {0}", sSql);
                     // Only the archive row is read, without shelves, folders or fields; archives
                     // that fail to load are skipped.
                     ArchivInfo ai = GetById(sName, con, false, false, false);
-                    if (ai.Error == null)
+                    if (ai != null && ai.Error == null)
                     {
                         items.Add(ai);
                     }
@@ -689,6 +689,7 @@ on (REGALE.ANAME=tAll.ANAME AND REGALE.RNAME=tAll.RNAME)  order by ANAME, AR, AR
             // If no archive has this ID, GetById returns null and the private Delete is called
             // with null.
             ArchivInfo ai = Archiv.GetById(ID, con, true, true, true);
+            if (ai != null && ai.Error != null) return ai.Error;
             return Archiv.Delete(ai, type, fibu, con);
         }
         private static CManageError Delete(ArchivInfo ai, DBType type, FIBU fibu, OdbcConnection con)
