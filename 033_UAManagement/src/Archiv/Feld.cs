@@ -55,19 +55,20 @@ namespace UAManagement.Archiv
 		/// </summary>
 		/// <param name="sId">The ID</param>
 		/// <param name="conn">The connection</param>
-		public static FeldInfo[] GetByOrdner(string sId, OdbcConnection conn, bool bWithSysFields, int nAppendedFlag = 0)
+		public static FeldInfo[] GetByOrdner(string sId, OdbcConnection conn, bool bWithSysFields, int nAppendedFlag = -1)
 		{
             string addtext = string.Empty;
             if (!bWithSysFields)
             {
                  addtext = " and FELDER.NAME <> 'A_ZEIT' and FELDER.NAME <> 'A_DATUM' and FELDER.NAME <> 'A_NAME' and FELDER.NAME <> 'VOLLTEXT'";
             }
-			string sQuery = string.Format("select * from FELDER where FELDER.ARO = '{0}' and " +
-				"APPENDED_FLAG = {2} {1}", sId, addtext, nAppendedFlag);
+			// A negative nAppendedFlag (the default) reads the fields of every APPENDED_FLAG.
+			string sQuery = string.Format("select * from FELDER where FELDER.ARO = ? {0}{1}",
+				nAppendedFlag < 0 ? "" : "and APPENDED_FLAG = " + nAppendedFlag + " ", addtext);
 			List<FeldInfo> feldInfos = new List<FeldInfo>();
 			try
 			{
-				OdbcCommand odbcIndexCommand = new OdbcCommand("select * from FELDER where ARO=?",conn);
+				OdbcCommand odbcIndexCommand = new OdbcCommand(sQuery,conn);
 				odbcIndexCommand.Parameters.AddWithValue("",sId);
 				OdbcDataReader odbcindexRs = odbcIndexCommand.ExecuteReader();
 				while (odbcindexRs.Read())
@@ -298,9 +299,10 @@ namespace UAManagement.Archiv
                 }
                 else
                 {
-                    // On this path the column is redefined as VARCHAR(255), whatever type it had
-                    // before.
-                    szSQL = string.Format("ALTER TABLE SYS_SUCHTAB CHANGE COLUMN {0} {1} VARCHAR(255)", sData, sIndex);
+                    // On this path the column is redefined with the type that AddNewIndexField
+                    // gives a field of this ART.
+                    string sColType = art == (int)DocField.Type.MEMO ? "MEDIUMTEXT" : (art == (int)DocField.Type.OCR ? "TEXT" : "VARCHAR(255)");
+                    szSQL = string.Format("ALTER TABLE SYS_SUCHTAB CHANGE COLUMN {0} {1} {2}", sData, sIndex, sColType);
                 }
 
                 if (!SQLSend(szSQL, conn, false))
@@ -509,9 +511,13 @@ namespace UAManagement.Archiv
 							if (!int.TryParse(o.ToString(), out count) || count > 0)
 								return new BoolResult(true, "");
 							string szSQL = "";
-							if(type == Dralalio.Context.DBType.MYSQL)
+							if(type == Dralalio.Context.DBType.MYSQL || type == Dralalio.Context.DBType.ORACLE)
 							{
 								szSQL = string.Format("alter table SYS_SUCHTAB drop column {0}", szFieldName);
+							}
+							else if(type == Dralalio.Context.DBType.INFORMIX)
+							{
+								szSQL = string.Format("alter table SYS_SUCHTAB drop {0}", szFieldName);
 							}
 							else
 							{
@@ -664,12 +670,12 @@ namespace UAManagement.Archiv
 								szSQL = string.Format("ALTER TABLE {0} ADD {1} CLOB", szTableName, sFeldName2);
 								if(!SQLSend(szSQL, conn, bShowError: true))
 									break;
-								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT PARALLEL;", szIdxName, szTableName, sFeldName2);
+								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT PARALLEL", szIdxName, szTableName, sFeldName2);
 								SQLSend(szSQL, conn, bShowError: true);
 								// INDEX_BEZ keeps the generated index name per folder and field.
 								// This lets the index be found again later, because its name
 								// contains a random part.
-								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?;";
+								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?";
 								SQLSend(szSQL, conn, true, szIdxName, szArchiv, szFieldName);
 							}
 							break;
@@ -679,9 +685,9 @@ namespace UAManagement.Archiv
 								szSQL = string.Format("ALTER TABLE {0} ADD {1} VARCHAR(2000)", szTableName, sFeldName2);
                                 if (!SQLSend(szSQL, conn, true))
 									break;
-								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT PARALLEL;", szIdxName, szTableName, sFeldName2);
+								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT PARALLEL", szIdxName, szTableName, sFeldName2);
 								SQLSend(szSQL, conn, true);
-								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?;";
+								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?";
 								SQLSend(szSQL, conn, true, szIdxName, szArchiv, szFieldName);
 							}
 							break;
@@ -694,9 +700,9 @@ namespace UAManagement.Archiv
                                 if (!SQLSend(szSQL, conn, true))
 									break;
 								// Making columns searchable directly
-								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT;", szIdxName, szTableName, sFeldName2);
+								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT", szIdxName, szTableName, sFeldName2);
 								SQLSend(szSQL, conn, false);
-								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?;";
+								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?";
 								SQLSend(szSQL, conn, true, szIdxName, szArchiv, szFieldName);
 
 								// Create list table
@@ -714,9 +720,9 @@ namespace UAManagement.Archiv
 								if(!SQLSend(szSQL, conn, bShowError: true))
 									break;
 								// Making columns searchable directly
-								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT;", szIdxName, szTableName, sFeldName2);
+								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT", szIdxName, szTableName, sFeldName2);
 								SQLSend(szSQL, conn, false);
-								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?;";
+								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?";
 								SQLSend(szSQL, conn, true, szIdxName, szArchiv, szFieldName);
 
 								// Create tree table
@@ -735,9 +741,9 @@ namespace UAManagement.Archiv
 									break;
 
 								// Making columns searchable directly
-								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT PARALLEL;", szIdxName, szTableName, sFeldName2);
+								szSQL = string.Format("CREATE INDEX {0} ON {1}({2}) INDEXTYPE IS CTXSYS.CONTEXT PARALLEL", szIdxName, szTableName, sFeldName2);
 								SQLSend(szSQL, conn, false);
-								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?;";
+								szSQL = "UPDATE FELDER SET INDEX_BEZ=? WHERE ARO=? AND NAME=?";
 								SQLSend(szSQL, conn, true, szIdxName, szArchiv, szFieldName);
 								break;
 							}
@@ -917,7 +923,7 @@ namespace UAManagement.Archiv
 									break;
 								szSQL = string.Format("IF EXISTS (SELECT * FROM sysobjects WHERE type = 'U' AND name ='{0}') EXEC sp_fulltext_table '{1}','CREATE','{2}','{3}';",szTableName,szTableName,szFullTextCatalogName,szIdxName);
 								SQLSend(szSQL, conn, bShowError: false);
-								szSQL = string.Format("IF EXISTS (SELECT * FROM sysobjects WHERE type = 'U' AND name ='{0}') EXEC sp_fulltext_column '{1}','VOLLTEXT','add';",szTableName,szTableName);
+								szSQL = string.Format("IF EXISTS (SELECT * FROM sysobjects WHERE type = 'U' AND name ='{0}') EXEC sp_fulltext_column '{1}','{2}','add';",szTableName,szTableName,sFeldName2);
 								SQLSend(szSQL, conn, bShowError: false);
 								szSQL = string.Format("IF EXISTS (SELECT * FROM sysobjects WHERE type = 'U' AND name ='{0}') EXEC sp_fulltext_table '{1}','ACTIVATE';",szTableName,szTableName);
 								SQLSend(szSQL, conn, bShowError: false);
@@ -1116,9 +1122,10 @@ namespace UAManagement.Archiv
 				if(conn.State != ConnectionState.Open)
 					conn.Open();		
 				OdbcCommand odbcCommand = new OdbcCommand(string.Format("drop table {0}",sTableName), conn);
-				// Success depends on a non-zero row count from DROP TABLE. Some drivers report 0
-				// for DDL, which would make the delete count as failed.
-				bRes = (odbcCommand.ExecuteNonQuery() != 0);
+				// Success means DROP TABLE ran without an exception. The row count reported for
+				// DDL differs between drivers and is not used.
+				odbcCommand.ExecuteNonQuery();
+				bRes = true;
 			}
 			catch (Exception)
 			{
