@@ -497,8 +497,10 @@ WHERE ANAME = ?";
         public static CManageError Delete(String ID, DBType type, FIBU fibu, OdbcConnection con)
         {
             // Loads the shelf with folders and fields so that Delete can also remove the folders.
-            // An unknown ID gives null from GetById, which Delete then dereferences.
+            // An unknown ID gives null from GetById, which is returned as an error.
             RegalInfo rInfo = GetById(ID, con, true, true);
+            if (rInfo == null)
+                return new CManageError(String.Format("RegalInfo konnte nicht gelöscht werden.\nRegal mit der ID '{0}' existiert nicht.", ID));
             return Delete(rInfo, type, fibu, con);
         }
 
