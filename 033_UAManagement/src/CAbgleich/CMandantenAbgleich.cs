@@ -422,57 +422,82 @@ namespace UAManagement.CAbgleich
 								throw new Exception(string.Format("Das Attribut mit der Bezeichnung 'SKTOLEN' darf nur Werte zwischen 1 und 8 aufnehmen!", IDB.StrCRLF));
 							}
 
-							// Unlike the update branch, these fields are copied without null
-							// checks.
-							mand.BESCHR = row.BESCHR;
+							// Unlike the update branch, a missing attribute here leaves the
+							// field at its default value.
+							if (!row.IsBESCHRNull())
+								mand.BESCHR = row.BESCHR;
 
-							mand.WIRT_JAHR = row.WIRT_JAHR;
+							if (!row.IsWIRT_JAHRNull())
+								mand.WIRT_JAHR = row.WIRT_JAHR;
 
-							mand.BUCHUNGSMONAT = row.BUCHUNGSMONAT;
+							if (!row.IsBUCHUNGSMONATNull())
+								mand.BUCHUNGSMONAT = row.BUCHUNGSMONAT;
 
-							mand.DEBIVON = row.DEBIVON;
+							if (!row.IsDEBIVONNull())
+								mand.DEBIVON = row.DEBIVON;
 
-							mand.DEBIBIS = row.DEBIBIS;
+							if (!row.IsDEBIBISNull())
+								mand.DEBIBIS = row.DEBIBIS;
 
-							mand.KREDIVON = row.KREDIVON;
+							if (!row.IsKREDIVONNull())
+								mand.KREDIVON = row.KREDIVON;
 
-							mand.KREDIBIS = row.KREDIBIS;
+							if (!row.IsKREDIBISNull())
+								mand.KREDIBIS = row.KREDIBIS;
 
-							mand.USTID = row.USTID;
+							if (!row.IsUSTIDNull())
+								mand.USTID = row.USTID;
 
-							mand.BANKKONTO = row.BANKKONTO;
+							if (!row.IsBANKKONTONull())
+								mand.BANKKONTO = row.BANKKONTO;
 
-							mand.BANKKONTO2 = row.BANKKONTO2;
+							if (!row.IsBANKKONTO2Null())
+								mand.BANKKONTO2 = row.BANKKONTO2;
 
-							mand.BLZ = row.BLZ;
+							if (!row.IsBLZNull())
+								mand.BLZ = row.BLZ;
 
-							mand.BLZ2 = row.BLZ2;
+							if (!row.IsBLZ2Null())
+								mand.BLZ2 = row.BLZ2;
 
-							mand.IBAN = row.IBAN;
+							if (!row.IsIBANNull())
+								mand.IBAN = row.IBAN;
 
-							mand.IBAN2 = row.IBAN2;
+							if (!row.IsIBAN2Null())
+								mand.IBAN2 = row.IBAN2;
 
-							mand.FIRMENBEZ = row.FIRMENBEZ;
+							if (!row.IsFIRMENBEZNull())
+								mand.FIRMENBEZ = row.FIRMENBEZ;
 
-							mand.STRASSE = row.STRASSE;
+							if (!row.IsSTRASSENull())
+								mand.STRASSE = row.STRASSE;
 
-							mand.PLZ = row.PLZ;
+							if (!row.IsPLZNull())
+								mand.PLZ = row.PLZ;
 
-							mand.ORT = row.ORT;
+							if (!row.IsORTNull())
+								mand.ORT = row.ORT;
 
-							mand.LAND = row.LAND;
+							if (!row.IsLANDNull())
+								mand.LAND = row.LAND;
 
-							mand.TEL1 = row.TEL1;
+							if (!row.IsTEL1Null())
+								mand.TEL1 = row.TEL1;
 
-							mand.TEL2 = row.TEL2;
+							if (!row.IsTEL2Null())
+								mand.TEL2 = row.TEL2;
 
-							mand.FAX = row.FAX;
+							if (!row.IsFAXNull())
+								mand.FAX = row.FAX;
 
-							mand.EMAIL = row.EMAIL;
+							if (!row.IsEMAILNull())
+								mand.EMAIL = row.EMAIL;
 
-							mand.WEB = row.WEB;
+							if (!row.IsWEBNull())
+								mand.WEB = row.WEB;
 
-							mand.POSTFACH = row.POSTFACH;
+							if (!row.IsPOSTFACHNull())
+								mand.POSTFACH = row.POSTFACH;
 
 						}
 
