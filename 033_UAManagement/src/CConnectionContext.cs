@@ -148,7 +148,7 @@ namespace UAManagement
             }
 
             // An empty argument falls back to the LOGIN section of the Unides ini, with defaults
-            // "unides" for the archive DSN and "DSNDMS" for the DMS DSN.
+            // "unides" for both the archive DSN and the DMS DSN.
             if (string.IsNullOrEmpty(_sUnidesDSN))
             {
                 _sUnidesDSN = UAManagement.Helpers.CHelpFunctions.GetValueFromUnidesIni("LOGIN", "DSN", "unides");
@@ -170,11 +170,11 @@ namespace UAManagement
 
             sDSNName = _sUnidesDSN;
 
-            // If the DSN already starts with "ODBC;DSN=", the built string is discarded and the
-            // connection string stays empty. CheckDSN is then called with an empty string.
+            // If the DSN already starts with "ODBC;DSN=", it is used as given and only the
+            // credentials are appended.
             if (_sUnidesDSN.StartsWith("ODBC;DSN="))
             {
-                string sttt = string.Format("{0};UID={1};PWD={2}", _sUnidesDSN, sUID, sPWD);
+                _sUnidesConnectionString = string.Format("{0};UID={1};PWD={2}", _sUnidesDSN, sUID, sPWD);
             }
             else
             {
@@ -186,7 +186,7 @@ namespace UAManagement
 
             if (_sUADMSDSN.StartsWith("ODBC;DSN="))
             {
-                string sttt = string.Format("{0};UID={1};PWD={2}", _sUADMSDSN, sUIDUADMS, sPWDUADMS);
+                _sUADMSConnectionString = string.Format("{0};UID={1};PWD={2}", _sUADMSDSN, sUIDUADMS, sPWDUADMS);
             }
             else
             {
