@@ -225,19 +225,21 @@ namespace UAManagement.Email.Pop3
 
         private static List<Pop3ServerLoginInfo> GetByCmd(List<Pop3ServerLoginInfo> li, OdbcCommand cmd)
         {
-            OdbcDataReader r = cmd.ExecuteReader();
-            if (li == null)
-                li = new List<Pop3ServerLoginInfo>();
-            while (r.Read())
+            using (OdbcDataReader r = cmd.ExecuteReader())
             {
-                Pop3ServerLoginInfo pop3 = new Pop3ServerLoginInfo();
-                pop3.ID = r["ID"].ToString();
-                pop3.ADRESSE = r["ADRESSE"].ToString();
-                pop3.PORT = (Int32)r["PORT"];
-                pop3.SSL = (Int32)r["SSL"];
-                pop3.BENUTZER = r["BENUTZER"].ToString();
-                pop3.PASSWORT = r["PASSWORT"].ToString();
-                li.Add(pop3);
+                if (li == null)
+                    li = new List<Pop3ServerLoginInfo>();
+                while (r.Read())
+                {
+                    Pop3ServerLoginInfo pop3 = new Pop3ServerLoginInfo();
+                    pop3.ID = r["ID"].ToString();
+                    pop3.ADRESSE = r["ADRESSE"].ToString();
+                    pop3.PORT = (Int32)r["PORT"];
+                    pop3.SSL = (Int32)r["SSL"];
+                    pop3.BENUTZER = r["BENUTZER"].ToString();
+                    pop3.PASSWORT = r["PASSWORT"].ToString();
+                    li.Add(pop3);
+                }
             }
             return li;
         }
