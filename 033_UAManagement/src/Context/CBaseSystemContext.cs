@@ -33,7 +33,7 @@ namespace UAManagement.Context
         {
             this._dirs = new Dralalio.Context.Dirs();
             DirectoryContextStatus dirStatus = this._dirs.Initialize();
-            if (dirStatus != DirectoryContextStatus.NoError)
+            if (dirStatus != DirectoryContextStatus.OK)
             {
                 this._manageError = new CManageError(dirStatus.ToString());
                 return;
