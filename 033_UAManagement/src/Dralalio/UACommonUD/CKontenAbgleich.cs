@@ -53,9 +53,10 @@ namespace Dralalio.UACommonUD
                 iMandCommandTMP.ExecuteNonQuery();
 
 
-                commandString = "INSERT INTO SYS_MAND_PREF (MANDANT,SCHLUESSEL,WERT,XML_SETTINGS) VALUES (?,?,?,?);";
+                commandString = "INSERT INTO SYS_MAND_PREF (MANDANT,KANZLEI,SCHLUESSEL,WERT,XML_SETTINGS) VALUES (?,?,?,?,?);";
                 iMandCommandTMP = new OdbcCommand(commandString, iDBConnectionMand);
                 iMandCommandTMP.Parameters.AddWithValue("", MandNr);
+                iMandCommandTMP.Parameters.AddWithValue("", nKanzlei);
                 iMandCommandTMP.Parameters.AddWithValue("", Key);
                 iMandCommandTMP.Parameters.AddWithValue("", Value);
                 iMandCommandTMP.Parameters.AddWithValue("", textValue);
