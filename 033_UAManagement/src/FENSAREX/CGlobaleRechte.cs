@@ -52,7 +52,7 @@ namespace UAManagement.FENSAREX
             {
                 // Only the first 20 characters of each group string are merged; positions from 20
                 // up keep the default '0' in the result.
-                for (i = 0; i < 20; i++)
+                for (i = 0; i < 20 && i < item.Length; i++)
                 {
                     // A position becomes '1' if any group has '1' there, so the merge is a logical
                     // OR. Example: "1000..." and "0100..." give "1100...". Any character other
@@ -544,7 +544,7 @@ namespace UAManagement.FENSAREX
                     {
                         // The comparison is case-insensitive by converting to upper case, so
                         // "auto_anlage" is skipped too.
-                        if (rdr["NAME"].ToString().ToUpper() == "AUTO_ANLAGE")
+                        if (rdr["NAME"].ToString().ToUpper() == "AUTO_ANLAGE" || rdr.IsDBNull(rdr.GetOrdinal("RECHTE")))
                         {
                             continue;
                         }
