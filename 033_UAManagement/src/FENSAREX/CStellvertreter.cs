@@ -367,7 +367,8 @@ namespace UAManagement.FENSAREX
             GetVertreterRecursive(vertreter, ref allVertreter, con);
             for (int i = 0; i < allVertreter.Count; i++)
             {
-                TraverseDown(allVertreter[i], ref vertretende, con);
+                List<CStellvertreterInfo> lstVertretende = new List<CStellvertreterInfo>();
+                TraverseDown(allVertreter[i], ref lstVertretende, con);
             }
         }
         /// <summary>
