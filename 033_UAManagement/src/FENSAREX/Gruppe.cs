@@ -311,8 +311,8 @@ namespace UAManagement.FENSAREX
         }
 
         /// <summary>
-        /// Deleting a group first recalculates the global rights of every member, then removes the
-        /// group's folder rights, then the group row. Returns null on success.
+        /// Deleting a group first removes its membership rows and recalculates the global rights of
+        /// every member, then removes the group's folder rights, then the group row. Returns null on success.
         /// </summary>
         public static CManageError Delete(string sName, OdbcConnection con)
         {
@@ -350,11 +350,10 @@ namespace UAManagement.FENSAREX
 
                     string delMsg = string.Empty;
                     mycmd.Parameters.Clear();
-                    // The quotes around the placeholder make it a string literal rather than a
-                    // parameter, and this command is never executed; the membership rows remain
-                    // while the rights are recalculated.
-                    mycmd.CommandText = "delete from GRPBEN where GRPNAME = '?'";
+                    // The membership rows are removed before the rights are recalculated.
+                    mycmd.CommandText = "delete from GRPBEN where GRPNAME = ?";
                     mycmd.Parameters.AddWithValue("", sName);
+                    mycmd.ExecuteNonQuery();
 
                     int i = 0;
                     // The index i is declared outside the loop because the rollback block below
@@ -383,13 +382,14 @@ namespace UAManagement.FENSAREX
                     // rollback if an error occured
                     if (cme != null)
                     {
-                        // These insert commands are prepared but never executed.
+                        // The links of the failing member and of every member after it are restored.
                         for (int j = i; j < sUpdatedBenKKuerzel.Count; j++)
                         {
                            mycmd.Parameters.Clear();
                            mycmd.CommandText = "insert into GRPBEN (GRPNAME, BENKUERZEL) VALUES (?,?)";
                            mycmd.Parameters.AddWithValue("", sName);
                            mycmd.Parameters.AddWithValue("", sUpdatedBenKKuerzel[j]);
+                           mycmd.ExecuteNonQuery();
                         }
                     }
 
@@ -442,9 +442,9 @@ namespace UAManagement.FENSAREX
         }
 
         /// <summary>
-        /// Deactivation recalculates each member's rights first and sets INAKTIV = 1 only if all
-        /// recalculations succeeded. Members already processed keep their new rights if a later one
-        /// fails.
+        /// Deactivation sets INAKTIV = 1 first, then recalculates each member's rights, and resets
+        /// INAKTIV = 0 if a recalculation fails. Members already processed keep their new rights if
+        /// a later one fails.
         /// </summary>
         public static CManageError SetInaktiv(string sName, OdbcConnection con)
         {
@@ -477,6 +477,11 @@ namespace UAManagement.FENSAREX
                     myReader.Close();
                     myReader = null;
 
+                    mycmd.Parameters.Clear();
+                    mycmd.CommandText = "update GRUPPE SET INAKTIV = 1 where NAME = ?";
+                    mycmd.Parameters.AddWithValue("", gIToSetInaktiv.NAME);
+                    mycmd.ExecuteNonQuery();
+
                     for (int i = 0; i < sUpdatedBenKKuerzel.Count; i++)
                     {
                         CManageError cmeTemp = CGlobaleRechte.CalcAndSafeGlobaleBenRechte(sUpdatedBenKKuerzel[i], con, false);
@@ -496,11 +501,11 @@ namespace UAManagement.FENSAREX
 
                     }
 
-                    if (cme == null)
+                    if (cme != null)
                     {
                         mycmd.Parameters.Clear();
-                        // The group row is kept; only the flag changes, and SetActive reverses it.
-                        mycmd.CommandText = "update GRUPPE SET INAKTIV = 1 where NAME = ?";
+                        // The group row is kept; only the flag changes back to active.
+                        mycmd.CommandText = "update GRUPPE SET INAKTIV = 0 where NAME = ?";
                         mycmd.Parameters.AddWithValue("", gIToSetInaktiv.NAME);
                         mycmd.ExecuteNonQuery();
                     }
@@ -775,15 +780,15 @@ namespace UAManagement.FENSAREX
                 }
 
                 // The recalculation runs even when a check above failed.
+                bool bLinkDeleted = (cme == null);
                 CManageError cmeTemp = CGlobaleRechte.CalcAndSafeGlobaleBenRechte(sBenKuerzel, con, false);
                 if (cmeTemp != null)
                 {
                     cme = new CManageError(string.Format("Der Benutzer '{0}' konnte aus Gruppe '{1}' nicht enfernt werden. {2}{3}", sBenKuerzel, sGruppenName, Environment.NewLine, cmeTemp.ErrorMsg));
                 }
 
-                // When a check failed instead of the recalculation, this inserts a link that did
-                // not exist before this call.
-                if (cme != null)
+                // The link is re-inserted only when this call deleted it.
+                if (cme != null && bLinkDeleted)
                 {
                     mycmd.Parameters.Clear();
                     mycmd.CommandText = "insert into GRPBEN (BENKUERZEL, GRPNAME) values(?,?)";
@@ -930,7 +935,7 @@ namespace UAManagement.FENSAREX
                 // off.
                 if (bAutoGroupExists)
                 {
-                    tempRight = giTemp.RECHTE;
+                    tempRight = CGlobaleRechte.GetObjectFromString(CGlobaleRechte.GetStringFromObject(giTemp.RECHTE));
                 }
                 else
                 {
