@@ -146,9 +146,8 @@ namespace UAManagement.Fibu
             }
             try
             {
-                // This count omits ART from its WHERE clause while six parameters are bound; the
-                // delete below filters on ART as well.
-                string sql = "select count(MANDNR) from SYS_KOSTENSTELLEN2 where MANDNR =? and KANZLEI =? and FIBU =? and BETRIEBNR =? and KOSTENSTELLE = ?";
+                // This count uses the same six-part key, including ART, as the delete below.
+                string sql = "select count(MANDNR) from SYS_KOSTENSTELLEN2 where MANDNR =? and KANZLEI =? and FIBU =? and BETRIEBNR =? and KOSTENSTELLE = ? and ART = ? ";
 
                 if (con.State != ConnectionState.Open)
                 {
