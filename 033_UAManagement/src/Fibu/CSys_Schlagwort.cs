@@ -82,7 +82,7 @@ namespace UAManagement.Fibu
             try
             {
                 OdbcCommand selectCommand = new OdbcCommand(string.Format("SELECT * from SYS_SCHLAGWOERTER WHERE {0}", sFilter), con);
-                OdbcDataReader selectReader = selectCommand.ExecuteReader();
+                using (OdbcDataReader selectReader = selectCommand.ExecuteReader())
                 while (selectReader.Read())
                 {
                      CSys_SchlagwortInfo info = new CSys_SchlagwortInfo();
