@@ -422,7 +422,7 @@ namespace UAManagement.Fibu
 
           // A failed row conversion ends the loop, sets Error and leaves Mandanten without the
           // rows read so far.
-          OdbcDataReader dr = cmd.ExecuteReader();
+          using (OdbcDataReader dr = cmd.ExecuteReader())
           while (dr.Read())
               {
               // GetMandInfoFromReader always creates its own object, so null is passed.
@@ -621,7 +621,7 @@ SELECT MANDANTENNR, m.KANZLEI, m.FIBU, BESCHR
             // the user code.
             cmd.Parameters.AddWithValue("", iFibu);
             cmd.Parameters.AddWithValue("", sUserKuerzel);
-            OdbcDataReader dr = cmd.ExecuteReader();
+            using (OdbcDataReader dr = cmd.ExecuteReader())
             while (dr.Read())
                 {
                 MandatBasisInfo mandInf = new MandatBasisInfo();
