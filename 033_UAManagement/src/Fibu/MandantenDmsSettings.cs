@@ -131,6 +131,12 @@ namespace UAManagement.Fibu
                 return info;
             }
 
+            if (mandInfo.Error != null)
+            {
+                info.Error = new CManageError(string.Format("{0}{1}{2}", strErrorMsg, Environment.NewLine, mandInfo.Error.ErrorMsg));
+                return info;
+            }
+
             // info auf mandant übertragen
 
             mandInfo.DMS_OVERWRITEGLOBAL_ALLOWED = mandDmsSettingsInf.AllowOverwriteGlobalSettings ? 1 : 0;
