@@ -498,7 +498,18 @@ namespace UAManagement.Fibu
                     // the account insert throws, no suggestion row is created.
                     if (kontenVorschlagInfo != null)
                     {
-                        Sys_Konten_Vorschlag.Create(kontenVorschlagInfo, con);
+                        if (Sys_Konten_Vorschlag.Create(kontenVorschlagInfo, con) == null)
+                        {
+                            cmd = new OdbcCommand("delete from LIEFERANTEN where MANDNR =? and KANZLEI =? and FIBU =? and BETRIEBNR =? and NR = ? and  SA=?", con);
+                            cmd.Parameters.AddWithValue("", retVal.MANDNR);
+                            cmd.Parameters.AddWithValue("", retVal.KANZLEI);
+                            cmd.Parameters.AddWithValue("", retVal.FIBU);
+                            cmd.Parameters.AddWithValue("", retVal.BETRIEBNR);
+                            cmd.Parameters.AddWithValue("", retVal.NR);
+                            cmd.Parameters.AddWithValue("", retVal.SA);
+                            cmd.ExecuteNonQuery();
+                            return null;
+                        }
                     }
                 }
                 catch (Exception)
@@ -1319,9 +1330,9 @@ from LIEFERANTEN");
 
                 retVal.Result = CDbFunctions.InsertOrUpdateTable("LIEFERANTEN", arrKeys, arrSqlPara, con);
             }
-            // Result ends up true whenever execution reaches this point, whatever the earlier
-            // assignment returned.
-            retVal.Result = true;
+            // Result is true when nothing needed writing; otherwise it keeps the value the table
+            // update returned.
+            retVal.Result = retVal.Result || arrSqlPara.Length == 0;
             return retVal;
         }
 
