@@ -663,12 +663,15 @@ order by NR ASC", nStepBase);
                                 }
                             }
                         }
+                        // A batch shorter than nStepBase without a gap ends the used numbers, so
+                        // the number after its last row is free.
+                        if (nFreeNumber < 0 && i < nStepBase)
+                            nFreeNumber = nStart + i + 1;
                     }
                     else // kann keine freie Nummer ermittelt werden
                     {
-                        // With no row above nStart, the result is nBusyNumber + 1, not nStart + 1.
-                        // In later passes this can return a number that is already used.
-                        nFreeNumber = nBusyNumber + 1;
+                        // With no row above nStart, the result is nStart + 1.
+                        nFreeNumber = nStart + 1;
                     }
                 }
                 catch (Exception)
