@@ -838,8 +838,8 @@ from SYS_BU_MAIN where HEFT_ID = ?
                 {
                     // The value list always starts with the key column, so a count equal to the
                     // key list means no column differs from the stored row. In that case nothing
-                    // is written and splits are left untouched, even when bWhithSplits is true.
-                    if (sbmiValue.Count <= sbmiPara.Count)
+                    // is written, unless bWhithSplits asks for the splits to be replaced.
+                    if (sbmiValue.Count <= sbmiPara.Count && !bWhithSplits)
                     {
                         result.Result = true;
                         return result;
@@ -850,7 +850,7 @@ from SYS_BU_MAIN where HEFT_ID = ?
                 // When the record exists, only HEFT_ID plus the changed columns are passed; when
                 // it does not, every column is passed, so the helper can insert the full row. The
                 // final false argument is passed through to InsertOrUpdateTable as it stands.
-                if (!CDbFunctions.InsertOrUpdateTable("SYS_BU_MAIN", sbmiPara.ToArray(), sbmiValue.ToArray(), con, false))
+                if (sbmiValue.Count > sbmiPara.Count && !CDbFunctions.InsertOrUpdateTable("SYS_BU_MAIN", sbmiPara.ToArray(), sbmiValue.ToArray(), con, false))
                 {
                     throw new Exception("Fehler beim Ausführen einer Datenbankoperation!");
                 }
