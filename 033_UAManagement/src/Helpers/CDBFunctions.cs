@@ -149,8 +149,8 @@ namespace UAManagement.Helpers
                     // the flag.
                     if (!paras[i].IsDefaultValue)
                     {
+                        if (command.Parameters.Count > 0) command.CommandText += ",";
                         command.CommandText += string.Format("{0} = ?", paras[i].Name);
-                        if (i != paras.Length - 1) command.CommandText += ",";
                         object Value = paras[i].Wert;
 
                         //Verhindert ,dass <see langword="null"/> Defaultvalues fälschlicher Weise auf Defaultvalues gesetzt werden.
