@@ -30,8 +30,7 @@ namespace UAManagement.Server
         /// <returns></returns>
         public static ServerInfo Create(string sName,string sBeschreibung,string sHost,int nPort,int nArt, string sFingerAbdruck, bool bSecurity,OdbcConnection con)
         {
-            // Passes a null ID, but CheckParametr rejects a null or empty ID, so this overload
-            // always returns an error and never inserts a row.
+            // Passes a null ID, so the called overload generates a GUID for the new server.
             return Create(null, sName, sBeschreibung, sHost, nPort, nArt, sFingerAbdruck, bSecurity, con);
         }
 
@@ -54,6 +53,10 @@ namespace UAManagement.Server
 
             // CheckParametr may set an ID error and still go on to check the other parameters, so
             // later checks can replace that message.
+            if (string.IsNullOrEmpty(sGUID))
+            {
+                sGUID = Guid.NewGuid().ToString("N");
+            }
             ServerInfo info = CheckParametr(sGUID, sName, sBeschreibung, sHost, sFingerAbdruck, con);
             if (info.Error == null)
             {
@@ -867,7 +870,7 @@ namespace UAManagement.Server
             }
 
             // null keeps the empty, unconnected collection on error or with no rows; with a value,
-            // the rows read so far are returned even after an error, and the error is dropped.
+            // the rows read so far are returned even after an error, together with the error.
             if (!bAllowDbAction.HasValue)
             {
                 if (infos.Error == null && sys_server.Count > 0)
@@ -877,6 +880,7 @@ namespace UAManagement.Server
             }
             else
             {
+                CManageError readError = infos.Error;
                 if (bAllowDbAction.Value)
                 {
                     infos = new ServerInfos(sys_server, con);
@@ -885,6 +889,7 @@ namespace UAManagement.Server
                 {
                     infos = new ServerInfos(sys_server, null);
                 }
+                infos.Error = readError;
             }
             return infos;
         }
