@@ -717,14 +717,14 @@ order by WV_DATUM";
 
         /// <summary>
         /// Serialises a reminder list to XML. It returns an empty string for a null list, an
-        /// errored list, or one with no rows. A list without Error but with a null Result throws on
-        /// the Length check.
+        /// errored list, or one with no rows. A list without Error but with a null Result also
+        /// gives an empty string.
         /// </summary>
         public static StringResult GetXML(SysWiedervorlageInfos infos)
         {
             StringResult sr = new StringResult() { Result = "" };
 
-            if (infos != null && infos.Error == null && infos.Result.Length > 0)
+            if (infos != null && infos.Error == null && infos.Result != null && infos.Result.Length > 0)
             {
                 try
                 {
@@ -814,7 +814,7 @@ order by WV_DATUM";
 
       string sqlCmd = @"select 
 UID,HEFT_ID,WV_DATUM,AN_WEN
-,EMPFAENGERART,BETREFF, VON_WEM, MANDANTNR, KANZLEI, BETRIEBNR, FIBU, MODUL, LOCKED_STATE
+,EMPFAENGERART,BETREFF, VON_WEM, MANDANTNR, KANZLEI, BETRIEBNR, FIBU, MODUL, STATE
 from SYS_WIEDERVORLAGE where AN_WEN = ? and EMPFAENGERART= ? 
 order by WV_DATUM";
 
@@ -826,9 +826,9 @@ order by WV_DATUM";
                     {
                         // The filter keeps reminders whose date falls before the start of the day
                         // after dateTime. For example, with dateTime 10 March 14:00, the cutoff is
-                        // 11 March 14:00, so the cutoff keeps the time of day from dateTime.
+                        // 11 March 00:00, so the time of day in dateTime is ignored.
                         var lst = from item in wvis.Result.Cast<SysWiedervorlageInfo>()
-                                  where item.WV_DATUM < dateTime.AddDays(1)
+                                  where item.WV_DATUM < dateTime.Date.AddDays(1)
                                   select item;
 
                         wvis = new SysWiedervorlageInfos()
