@@ -161,7 +161,7 @@ namespace UAMaskSearch
                                 break;
                             }// switch
                         }
-                    uTE.Value = s;
+                    uTE.Value = string.IsNullOrEmpty(s) ? null : s;
                     } // if
                 //second round: move data to the corresponding control to enable a quick beginning the search
                 if ((sender as Infragistics.Win.UltraWinEditors.UltraTextEditor).Name == "edFloatNumVon")
