@@ -89,7 +89,7 @@ namespace UAMaskSearch
         {
             _windowTitle = sWindowTitle;
             _labelText = sLabelText;
-            _oldName = sLabelText;
+            _oldName = sOldName;
 
             _nnNameMaxLenght = nnNameMaxLenght;
 
