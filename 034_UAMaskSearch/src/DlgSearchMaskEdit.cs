@@ -443,9 +443,8 @@ order by NAME";
                             {
                                 if (!string.IsNullOrEmpty(sf.Value))
                                 {
-                                    _sAroIntern = sf.Value;
                                     // For example, "10|20" is shown as "10 - 20".
-                                    sf.Value = _sAroIntern.Replace("|", " - ");
+                                    sf.Value = sf.Value.Replace("|", " - ");
                                 }
                             }
                         }
@@ -1482,6 +1481,10 @@ order by NAME";
                         if (lbMaske.SelectedIndices.Count > 0)
                         {
                             _nlDisplayMaskSelctedIndex = lbMaske.SelectedIndices.Cast<int>().Select(f => f).ToList();
+                        }
+                        else
+                        {
+                            _nlDisplayMaskSelctedIndex.Clear();
                         }
 
                         // This wraps rather than copies. The display list keeps the storage that
