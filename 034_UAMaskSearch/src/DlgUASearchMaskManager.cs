@@ -169,7 +169,7 @@ namespace UAMaskSearch
         private void OpenMaskEditDlg(CUASearchMaskHeaderInfo selectedMask, CUASearchMaskHeaderInfo[] lMaskHeaders)
         {
             // The edit dialog receives the names of all masks, not just those shown by the filter.
-            List<string> maskNames = lMaskHeaders.Select(f => f.Name).ToList();
+            List<string> maskNames = (lMaskHeaders != null) ? lMaskHeaders.Select(f => f.Name).ToList() : new List<string>();
             DlgSearchMaskEdit dlg = new DlgSearchMaskEdit(selectedMask, maskNames, _sUserKuerzel, _sConnString, _fibu, _staticMaskConfig);
             if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
@@ -256,7 +256,7 @@ namespace UAMaskSearch
                 var dlg = sender as DlgCopy;
                 // Names are checked against all loaded masks, not only the filtered ones, and
                 // ignoring case. Setting Cancel to true reports that the name is taken.
-                CUASearchMaskHeaderInfo existsMask = _AllMasksHeaders.SingleOrDefault(f => f.Name.ToUpper() == dlg.NewName.ToUpper());
+                CUASearchMaskHeaderInfo existsMask = _AllMasksHeaders.FirstOrDefault(f => f.Name.ToUpper() == dlg.NewName.ToUpper());
                 e.Cancel = (existsMask != null);
             }
         }
