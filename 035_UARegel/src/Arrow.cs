@@ -147,10 +147,10 @@ namespace UARegel {
     // -- read Only Properties --
     public int Length {
       get {
-        int x1 = System.Math.Abs( startPoint.X );
-        int y1 = System.Math.Abs( startPoint.Y );
-        int x2 = System.Math.Abs( endPoint.X );
-        int y2 = System.Math.Abs( endPoint.Y );
+        int x1 = startPoint.X;
+        int y1 = startPoint.Y;
+        int x2 = endPoint.X;
+        int y2 = endPoint.Y;
         int dx = x2 - x1;
         int dy = y2 - y1;
 
