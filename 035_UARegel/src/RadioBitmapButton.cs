@@ -110,7 +110,7 @@ namespace UARegel
             {
                 _ButtonState = value;
                 // For example, AnchorArea (1) in the Selected state (1) gives index 1*2+1 = 3.
-                this.Image = _ImageList.Images[((int) _Type * 2) + ((int) _ButtonState)];
+                this.Image = _ImageList.Images[((int) _Type * 2) + ((int) _ButtonState % 2)];
             }
         }
         #endregion
