@@ -569,6 +569,8 @@ namespace UARegel
                     // For barcodes the pattern text holds the barcode type, not a text pattern.
                     _TextPattern = xbc.sType; // hier bedeutet die Typbenennung den Barcode-Typ
                 }
+                else
+                    _TextAnchor = null;
             }
             else
                 _TextAnchor = ImageTextRipper.GetTextFromLayer(_OCRFileName, null, _AnchorArea, 1024, PageSize.Value.Width, PageSize.Value.Height);
