@@ -722,7 +722,11 @@ namespace UARegel.RuleItemViews
                 }
                 else
                 {
-                    return float.Parse(cmbMWST.Text, _ci);
+                    float stSatz;
+                    // Non-numeric text reads as 0, like BU and UKNR.
+                    if (!float.TryParse(cmbMWST.Text, NumberStyles.Float | NumberStyles.AllowThousands, _ci, out stSatz))
+                        stSatz = 0;
+                    return stSatz;
                 }
             }
             set
