@@ -624,7 +624,7 @@ namespace UARegel
             "GRD",
             "HUF",
             "HKD",
-            "JPY ",
+            "JPY",
             "NOK",
             "PLZ",
             "SEK",
