@@ -181,6 +181,9 @@ namespace UAStyleBrowse
 			ExplorerThumbnail = obj.ExplorerThumbnail;
 			PreviewThumbnail_4x3 = obj.m_PreviewThumbnail_4x3;
 			PreviewThumbnail_16x9 = obj.m_PreviewThumbnail_16x9;
+			Format = obj.Format;
+			StrPreview4x3Filename = obj.StrPreview4x3Filename;
+			StrPreview16x9Filename = obj.StrPreview16x9Filename;
 		}
 
 		/// <summary>
