@@ -695,6 +695,7 @@ namespace Dralalio.Thmb
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Dokumenteigenschaften";
             this.Load += new System.EventHandler(this.DlgProperties_Load);
+            this.KeyPreview = true;
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DlgPropertiesDoc_KeyDown);
             this.DlgProperties_Fill_Panel.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.uaFormManager1)).EndInit();
@@ -709,7 +710,7 @@ namespace Dralalio.Thmb
             // A button click carries no modifier keys, so the live keyboard state is read. The
             // high bit (0x8000) is set while Shift is physically down. Shift-click copies all
             // values, a plain click only the page UID.
-            if ((GetAsyncKeyState((int)Keys.Shift) & 0x8000) != 0)
+            if ((GetAsyncKeyState((int)Keys.ShiftKey) & 0x8000) != 0)
             {
                 CopyToClipboard();
             }
