@@ -111,7 +111,8 @@ namespace Dralalio.Thmb
 		{
 			// Copies the label text, so the clipboard gets exactly the UID shown.
 			// Clipboard.SetText throws on an empty string.
-			Clipboard.SetText(ulUIdValue.Text);
+			if (!string.IsNullOrEmpty(ulUIdValue.Text))
+				Clipboard.SetText(ulUIdValue.Text);
 		}
 
 		private void DlgPropertiesStapel_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
