@@ -11,6 +11,7 @@ namespace Dralalio.Thmb
         public DlgZoomFactor()
         {
             InitializeComponent();
+            this.ZoomFactor = _nMinValue;
             this.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
         }
 
