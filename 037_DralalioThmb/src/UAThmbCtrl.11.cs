@@ -407,6 +407,7 @@ namespace Dralalio.Thmb
 						toolStripMenuItem.Enabled = true;
 					}
 				}
+				tsmiJobServerFunctions_Doc.Enabled = flag;
 			}
 			// Fixed documents block structural edits whether or not the selection is locked. This
 			// must run after the lock block so it overrides the enabling done there.
