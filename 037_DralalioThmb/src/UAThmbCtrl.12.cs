@@ -93,12 +93,12 @@ namespace Dralalio.Thmb
             foreach (UltraTreeNode utn in m_dicSelectedFolderExtra.Values)
             {
                 CFolder cFolder = _StackManager.GetFolderFromID(utn.Key);
-                // The folder's item count is read before the null check that follows, so a folder
-                // ID that cannot be resolved throws here.
-                counter += cFolder.ItemCollection.Count;
-
+                // The folder's item count is read only for folders that can be resolved.
                 if (cFolder != null)
+                {
+                    counter += cFolder.ItemCollection.Count;
                     selFolder.Add(cFolder);
+                }
             }
             exportKVK.ExpFolders(selFolder.ToArray());
             Application.UseWaitCursor = false;
@@ -263,6 +263,7 @@ namespace Dralalio.Thmb
                     catch (Exception ex)
                     {
                         this.Context.SystemContext.Resources.MessageBox.ShowError(ex.ToString(), "SEPA-Transfer");
+                        return;
                     }
                 }
                 // Removal happens after the loop because the list cannot be changed while it is
@@ -400,8 +401,9 @@ namespace Dralalio.Thmb
                 dlgCSVExport.ShowDialog();
 
             }
-            catch
+            catch (Exception ex)
             {
+                this.Context.SystemContext.Resources.MessageBox.ShowError(ex.ToString(), "CSV-Export");
             }
 
         }
