@@ -725,7 +725,7 @@ namespace Dralalio.Thmb
                 // ignoring case.
                 regexPattern = @"^\.(xml)";
             }
-            foreach( var file in arr )
+            foreach( var file in arr ?? new string[0] )
             {
                 var sExtension = System.IO.Path.GetExtension( file );
                 var matchRes = System.Text.RegularExpressions.Regex.Match( sExtension, regexPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase );
