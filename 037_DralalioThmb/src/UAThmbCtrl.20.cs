@@ -329,11 +329,35 @@ namespace Dralalio.Thmb
 			{
 				// Fehler in DB
 				MessageBox.Show(dbEx.Reason.ToString(), "Job starten : DatabaseFault", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+
+				// Kopf zurück in Ordner
+				newFolder.Edit
+						(_stapel.Guid,
+						strJobName,
+						_stapel.ItemCollection.Count + 1,
+						lastMode);
+
+				_stapel.Reload();
+
+				// Aktueller Ordner
+				_StackManager.ActiveFolderUid = newFolder.Guid;
 			}
 			catch (FaultException<common_cs.WFFaults.XMLFault> xmlEx)
 			{
 				// Fehler in XML
 				MessageBox.Show(xmlEx.Reason.ToString(), "Job starten : XMLFault", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+
+				// Kopf zurück in Ordner
+				newFolder.Edit
+						(_stapel.Guid,
+						strJobName,
+						_stapel.ItemCollection.Count + 1,
+						lastMode);
+
+				_stapel.Reload();
+
+				// Aktueller Ordner
+				_StackManager.ActiveFolderUid = newFolder.Guid;
 			}
 			catch (Exception ex)
 			{
