@@ -104,9 +104,17 @@ namespace Dralalio.Thmb
                             if (DropHightLightNode.Key != DropHightLightNode.GetSibling(NodePosition.First).Key)
                             {
                                 // GetSibling(Next) returns null when the highlighted node is the
-                                // last sibling, and reading its Key would then throw.
-                                DropHightLightNode = DropHightLightNode.GetSibling(NodePosition.Next);
-                                this._StackManager.Move(arrMoveSource.ToArray(), DropHightLightNode.Key, -1);
+                                // last sibling; the node itself is then used with offset 1.
+                                UltraTreeNode nextSibling = DropHightLightNode.GetSibling(NodePosition.Next);
+                                if (nextSibling != null)
+                                {
+                                    DropHightLightNode = nextSibling;
+                                    this._StackManager.Move(arrMoveSource.ToArray(), DropHightLightNode.Key, -1);
+                                }
+                                else
+                                {
+                                    this._StackManager.Move(arrMoveSource.ToArray(), DropHightLightNode.Key, 1);
+                                }
                             }
                             else
                             {
@@ -491,6 +499,7 @@ namespace Dralalio.Thmb
                 }
 
                 IEventNode selectedEventNode = m_cmsTreeOpenningNode as IEventNode;
+                List<string> importedFiles = new List<string>();
 
                 // The node is cast with as and used without a null check, so the context-menu node
                 // must implement IEventNode.
@@ -504,7 +513,10 @@ namespace Dralalio.Thmb
                             // BeginUpdate and EndUpdate; the error dialog is shown while the
                             // update is still open.
                             _stapel.BeginUpdate();
-                            _stapel.AddFile(filenamesList, ref errorFilenamesListT, colorType: colorType);
+                            // A false result means the load stopped part way; files it never
+                            // reached are in no error list, so none counts as loaded.
+                            if (_stapel.AddFile(filenamesList, ref errorFilenamesListT, colorType: colorType))
+                                importedFiles = GetImportedFiles(filenamesList, errorFilenamesListT);
                             if (errorFilenamesListT.Count > 0 || exceptions.Count > 0)
                             {
                                 DetailMessageBox.Show(string.Format("Es sind Fehler beim Hinzufügen {0} aufgetreten.", filenamesList.Count > 1 || exceptions.Count > 1 ? "der Dateien" : "der Datei"), //Meldung anpassen
@@ -518,7 +530,8 @@ namespace Dralalio.Thmb
                         {
                             CFolder openedFolder = _stapel.GetFolderFromID(selectedEventNode.DBUId);
                             List<string> errorFilenamesListF = new List<string>();
-                            _stapel.AddFile(filenamesList, openedFolder, ref errorFilenamesListF, colorType: colorType);
+                            if (_stapel.AddFile(filenamesList, openedFolder, ref errorFilenamesListF, colorType: colorType))
+                                importedFiles = GetImportedFiles(filenamesList, errorFilenamesListF);
 
                             if (errorFilenamesListF.Count > 0 || exceptions.Count > 0)
                             {
@@ -540,6 +553,7 @@ namespace Dralalio.Thmb
                             Cursor = Cursors.WaitCursor;
                             List<string> errorFilenamesListC = new List<string>();
                             capVDoc.AddFile(filenamesList, true, ref errorFilenamesListC, Context.SystemContext.Resources.UAPasswdDialog, colorType: colorType);
+                            importedFiles = GetImportedFiles(filenamesList, errorFilenamesListC);
                             if (errorFilenamesListC.Count > 0 || exceptions.Count > 0)
                             {
                                 DetailMessageBox.Show(string.Format("Es sind Fehler beim Hinzufügen {0} aufgetreten.", filenamesList.Count > 1 || exceptions.Count > 1 ? "der Dateien" : "der Datei"),
@@ -583,16 +597,15 @@ namespace Dralalio.Thmb
 
                             break;
                         }
-                    // Adding files under a page is not supported, so nothing is loaded, but the
-                    // deletion prompt below can still appear.
+                    // Adding files under a page is not supported, so nothing is loaded and no
+                    // deletion prompt appears.
                     case UAContainerType.Page:
                     default:
                         break;
                 }
 
-                // Deletion covers every file chosen in the dialog, including ones rejected as
-                // invalid e-invoices or ones that failed to load.
-                if (ofd.FileNames.Length > 0 & deleteSourceFilesRequested)
+                // Deletion covers only the files that were loaded without error.
+                if (importedFiles.Count > 0 & deleteSourceFilesRequested)
                 {
                     string Msg = "Sollen die Ursprungsdateien gelöscht werden?";
                     string Title = "Ursprungsdateien löschen";
@@ -603,7 +616,7 @@ namespace Dralalio.Thmb
 
                         // A file that cannot be deleted does not stop the loop; failures are
                         // gathered into a single warning at the end.
-                        foreach (var item in ofd.FileNames)
+                        foreach (var item in importedFiles)
                         {
                             try
                             {
@@ -622,6 +635,11 @@ namespace Dralalio.Thmb
                     }
                 }
             }
+        }
+
+        private static List<string> GetImportedFiles(List<string> filenames, List<string> errors)
+        {
+            return filenames.Where(f => !errors.Any(err => err != null && err.Contains(Path.GetFileName(f)))).ToList();
         }
 
         private void tsbAddMappe_Click(object sender, EventArgs e)
