@@ -298,7 +298,7 @@ namespace Dralalio.Thmb
                         //Bei Parallelisierung wird aus der Parallelschleife heraus auf die Fortschrittsanzeige zugegriffen, dies sollte hier aber unterbleiben.
                         if (Context.SystemContext.Data.OCR_PARALLEL < 2 || !Context.SystemContext.Data.IsOcrExtern)
                         {
-                            Context.SystemContext.Resources.ProgressInfo.Step(progressId, -1, pg.DocFile.Data.DATEINAME, true);
+                            Context.SystemContext.Resources.ProgressInfo.Step(progressId, -1, pg != null ? pg.DocFile.Data.DATEINAME : node.Text, true);
                         }
                     }
 
@@ -324,13 +324,17 @@ namespace Dralalio.Thmb
                                 try
                                 {
                                     //Gewähltes Objekt wird Frontend gemäß verarbeitet
-                                    if (!curPage.CreateOCRText(Context.UserContext.Data.StrKuerzel, con, 0, true))
+                                    using (OdbcConnection pageCon = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
                                     {
-                                        using (OdbcConnection inCon = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
+                                        pageCon.Open();
+                                        if (!curPage.CreateOCRText(Context.UserContext.Data.StrKuerzel, pageCon, 0, true))
                                         {
-                                            inCon.Open();
-                                            curPage.CreateOCRText(Context.UserContext.Data.StrKuerzel, inCon, 0, true);
+                                            using (OdbcConnection inCon = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD))
+                                            {
+                                                inCon.Open();
+                                                curPage.CreateOCRText(Context.UserContext.Data.StrKuerzel, inCon, 0, true);
 
+                                            }
                                         }
                                     }
                                 }
@@ -560,7 +564,8 @@ namespace Dralalio.Thmb
             if (!CheckBeforDocProcessing(nodeType)) return;
             this.Cursor = Cursors.WaitCursor;
             _StackManager.BeginUpdate();
-
+            try
+            {
             if (ThmbTree.SelectedNodes.Count > 0)
             {
                 switch (nodeType)
@@ -680,6 +685,10 @@ namespace Dralalio.Thmb
                         break;
                 }
 
+            }
+            }
+            finally
+            {
                 _StackManager.EndUpdate();
                 this.Cursor = Cursors.Default;
             }
