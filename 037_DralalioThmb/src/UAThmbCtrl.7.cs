@@ -134,6 +134,7 @@ namespace Dralalio.Thmb
 			tsmi_FilterExportedFibu.Checked = false;
 			tsmi_FilterExportedDMS.Checked = false;
 			tsmi_FilterLocked.Checked = false;
+			tsmi_FilterReadOnly.Checked = false;
 			tsmi_FilterStateRed.Checked = false;
 			tsmi_FilterStateGreen.Checked = false;
 			tsmi_FilterStateYellow.Checked = false;
@@ -306,6 +307,7 @@ namespace Dralalio.Thmb
 			// differs from the one in use.
 			if (!UACommonUD.StackFilter.Equals(docfilter, _DocFilter))
 			{
+				this._DocFilter = docfilter;
 				buildTree();
 			}
 			ShowCustomFilter();
