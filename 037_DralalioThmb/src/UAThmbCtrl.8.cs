@@ -113,16 +113,14 @@ namespace Dralalio.Thmb
             // Nothing happens unless at least one page is selected.
             if (m_dicSelectedPagesExtra.Count > 0)
             {
-                List<string> seitenuids = new List<string>();
-                CCapUDDocument doc = null;
-                foreach (UltraTreeNode utn in m_dicSelectedPagesExtra.Values)
+                // The selected page uids are grouped by their parent document, and each document
+                // receives only its own pages.
+                foreach (IGrouping<string, UltraTreeNode> grp in m_dicSelectedPagesExtra.Values.GroupBy(n => n.Parent.Key))
                 {
-                    seitenuids.Add(utn.Key);
-                    // doc ends up as the parent document of the last page in the loop, and every
-                    // selected page uid is passed to that one document.
-                    doc = _StackManager.GetDocumentFromID(utn.Parent.Key);
+                    List<string> seitenuids = grp.Select(n => n.Key).ToList();
+                    CCapUDDocument doc = _StackManager.GetDocumentFromID(grp.Key);
+                    if (doc != null) doc.DrehenLinksUndSpeichern(seitenuids.ToArray());
                 }
-                if (doc != null) doc.DrehenLinksUndSpeichern(seitenuids.ToArray());
             }
         }
 
@@ -158,14 +156,12 @@ namespace Dralalio.Thmb
         {
             if (m_dicSelectedPagesExtra.Count > 0)
             {
-                List<string> seitenuids = new List<string>();
-                CCapUDDocument doc = null;
-                foreach (UltraTreeNode utn in m_dicSelectedPagesExtra.Values)
+                foreach (IGrouping<string, UltraTreeNode> grp in m_dicSelectedPagesExtra.Values.GroupBy(n => n.Parent.Key))
                 {
-                    seitenuids.Add(utn.Key);
-                    doc = _StackManager.GetDocumentFromID(utn.Parent.Key);
+                    List<string> seitenuids = grp.Select(n => n.Key).ToList();
+                    CCapUDDocument doc = _StackManager.GetDocumentFromID(grp.Key);
+                    if (doc != null) doc.DrehenRechtsUndSpeichern(seitenuids.ToArray());
                 }
-                if (doc != null) doc.DrehenRechtsUndSpeichern(seitenuids.ToArray());
             }
         }
         private void tsmi_AktiveMappeAnalysieren_Click(object sender, EventArgs e)
