@@ -286,27 +286,35 @@ namespace Dralalio.Thmb
                                     List<string> lstDelFolders = new List<string>();
                                     bool foundDocsThatAreNotFix = false;
 
-                                    // foundDocsThatAreNotFix is set once and never reset. After
-                                    // the first folder with a document that may not be deleted,
-                                    // none of the later folders are added to lstDelFolders either;
-                                    // only their deletable documents are collected.
+                                    // foundDocsThatAreNotFix records whether any folder holds a
+                                    // document that may not be deleted. Each folder is judged on
+                                    // its own: folders without such documents are added to
+                                    // lstDelFolders, and for the others only their deletable
+                                    // documents are collected.
                                     foreach (string folderUid in arr)
                                     {
+                                        bool folderHasFixDoc = false;
+                                        List<string> lstFolderDocs = new List<string>();
                                         foreach (CCapUDDocument doc in StapelManager.GetFolderFromID(folderUid).ItemCollection)
                                         {
                                             if (!doc.AllowDelete())
                                             { //Ordner auf keinen Fall loeschen, darunter liegender Doc kann nicht geloescht werden
+                                                folderHasFixDoc = true;
                                                 foundDocsThatAreNotFix = true;
                                             }
                                             else
                                             {
-                                                lstAllFolderDocs.Add(doc.Guid);
+                                                lstFolderDocs.Add(doc.Guid);
                                             }
                                         }
 
-                                        if (!foundDocsThatAreNotFix)
+                                        if (!folderHasFixDoc)
                                         {
                                             lstDelFolders.Add(folderUid);
+                                        }
+                                        else
+                                        {
+                                            lstAllFolderDocs.AddRange(lstFolderDocs);
                                         }
                                     }
                                     if (lstDelFolders.Count > 0)
@@ -321,6 +329,9 @@ namespace Dralalio.Thmb
                                     {
                                         //manuell Docs loeschen, da der Ordner selbst nicht geloescht werden darf
                                         StapelManager.DeleteDocumentFromID(lstAllFolderDocs.ToArray());
+                                    }
+                                    if (foundDocsThatAreNotFix)
+                                    {
                                         MessageBox.Show("In Ihrer Auswahl befanden sich Dokumente mit dem mit dem Status 'Fix'.\r\n\r\nDiese konnten nicht gelöscht werden.", "Löschen", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                     }
                                     break;
