@@ -64,7 +64,10 @@ namespace UAView
 
 			MdiTabGroup newgroup=null;
 			bool bFirst=true;
-			foreach (MdiTabGroup tabGroup in this.MdiManager.TabGroups)
+			MdiTabGroup[] groups = new MdiTabGroup[this.MdiManager.TabGroups.Count];
+			for (int g = 0; g < groups.Length; g++)
+				groups[g] = this.MdiManager.TabGroups[g];
+			foreach (MdiTabGroup tabGroup in groups)
 			{
 				// The tab loop runs backward so that moving a tab out of its group does not shift
 				// the indexes still to be visited.
