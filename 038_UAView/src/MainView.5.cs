@@ -241,7 +241,7 @@ namespace UAView
                                     // group 0.
                                     if (tabgroup != null && heftansichttab != null)
                                     {
-                                        ultraTabbedMdiManager1.TabGroups[tabgroup.Index].Tabs[heftansichttab.Index].MoveToGroup(tabgroup, 0);
+                                        heftansichttab.MoveToGroup(tabgroup, 0);
                                     }
                                     else
                                     {
