@@ -137,7 +137,7 @@ namespace UAView
     {
       int maxtreffer;
       // Non-numeric text falls back to 1000, e.g. "abc" stores 1000.
-      if (!int.TryParse((this.ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Fenster"].Tools["Max. Treffer"] as ComboBoxTool).Value.ToString(), out maxtreffer))
+      if (!int.TryParse(Convert.ToString((this.ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Fenster"].Tools["Max. Treffer"] as ComboBoxTool).Value), out maxtreffer))
         maxtreffer = 1000;
 
       _UserContext.Data.VIEW_MAXTREFFER = maxtreffer;
