@@ -217,12 +217,14 @@ namespace UAView
 				case("Versionen anzeigen"):
 					if((e.Tool as StateButtonTool).Checked)
 					{
-						this.searchReportWnd.searchReport.EnableVersionReport = true;
+						if(this.searchReportWnd != null)
+							this.searchReportWnd.searchReport.EnableVersionReport = true;
 						_UserContext.Data.VIEW_SHOWVERSIONS = true;
 					}
 					else
 					{
-						this.searchReportWnd.searchReport.EnableVersionReport = false;
+						if(this.searchReportWnd != null)
+							this.searchReportWnd.searchReport.EnableVersionReport = false;
 						_UserContext.Data.VIEW_SHOWVERSIONS = false;
 					}
 					break;
