@@ -294,7 +294,7 @@ namespace UAView
 
                     SearchCreatedEventArgs args = new SearchCreatedEventArgs(mac1.SearchedFolders, listStrFieldName, listStrFieldValue);
                     // This makes up to 20 attempts to hand the search to the dialog. A failure is
-                    // logged and waits 5 s on the window's own thread, so at worst about 100 s
+                    // logged and the next attempt runs 5 s later from a timer, so at worst about 100 s
                     // pass before giving up. After 20 failures there is only the log, with no
                     // message to the user.
                     for (int i = 0; i < 20; i++)
@@ -316,8 +316,9 @@ namespace UAView
                         {
                             UAManagement.Logging.LogPool.Get(UAManagement.Logging.ProductName.ManagementCtrl).WriteLogEntry(UAManagement.Logging.LogEntryType.Error, ex.ToString());
 
-                            // The window does not process messages during this wait.
-                            System.Threading.Thread.Sleep(5000);
+                            // The window keeps processing messages while waiting for the next attempt.
+                            ScheduleExternSearchRetry(args, i + 1);
+                            break;
                         }
                     }
                 }
@@ -339,6 +340,36 @@ namespace UAView
         {
             // Raises the search as if the search dialog itself had created it.
             this.searchDialogCtrl_SearchCreated(this, args);
+        }
+
+        private void ScheduleExternSearchRetry(SearchCreatedEventArgs args, int attempt)
+        {
+            if (attempt >= 20)
+            {
+                return;
+            }
+            System.Windows.Forms.Timer retryTimer = new System.Windows.Forms.Timer();
+            retryTimer.Interval = 5000;
+            retryTimer.Tick += delegate(object sender, EventArgs e)
+            {
+                retryTimer.Stop();
+                retryTimer.Dispose();
+                if (this.IsDisposed)
+                {
+                    return;
+                }
+                try
+                {
+                    this.searchDialogCtrl.SetSearchedIndexFromExtern(args);
+                    this.On_SearchCreated(args);
+                }
+                catch (Exception ex)
+                {
+                    UAManagement.Logging.LogPool.Get(UAManagement.Logging.ProductName.ManagementCtrl).WriteLogEntry(UAManagement.Logging.LogEntryType.Error, ex.ToString());
+                    ScheduleExternSearchRetry(args, attempt + 1);
+                }
+            };
+            retryTimer.Start();
         }
 
         private void ultraTabbedMdiManager1_TabActivated(object sender, MdiTabEventArgs e)
@@ -482,10 +513,16 @@ namespace UAView
                 }
                 catch (Exception ex)
                 {
+                    MessageBox.Show("Fehler beim Starten des Exportprogramms.\n\n" + ex.Message.ToString(), "Export", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             catch (Exception ex)
             {
+                MessageBox.Show("Fehler beim Export in das externe Archiv.\n\n" + ex.Message.ToString(), "Export", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                pConUD.Dispose();
             }
         }
         #endregion
