@@ -190,7 +190,7 @@ namespace UAView
 								}
 								if (this.GetTabOrientation(out orientation, out flag) != "I")
 								{
-									if (this.ultraTabbedMdiManager1.TabGroups[1].Tabs.Contains(mdiTab))
+									if (this.ultraTabbedMdiManager1.TabGroups.Count > 1 && this.ultraTabbedMdiManager1.TabGroups[1].Tabs.Contains(mdiTab))
 									{
 										this.ultraTabbedMdiManager1.TabGroups[1].SelectedTab = mdiTab;
 									}
