@@ -308,7 +308,7 @@ namespace UAView
                 {
                   newTab.MoveToGroup(group);
 
-                  if (dicOffeneHeftungen.ContainsKey(ucHeftungsViewer1.StrHeftID) == true)
+                  if (dicOffeneHeftungen.ContainsKey(ucHeftungsViewer1.StrHeftID) == true && dicOffeneHeftungen[ucHeftungsViewer1.StrHeftID] != newheftungswnd)
                   {
                     dicOffeneHeftungen.Remove(ucHeftungsViewer1.StrHeftID);
                   }
@@ -324,7 +324,7 @@ namespace UAView
                 {
                   newTab.MoveToGroup(group);
 
-                  if (dicOffeneHeftungen.ContainsKey(ucHeftungsViewer1.StrHeftID) == true)
+                  if (dicOffeneHeftungen.ContainsKey(ucHeftungsViewer1.StrHeftID) == true && dicOffeneHeftungen[ucHeftungsViewer1.StrHeftID] != newheftungswnd)
                   {
                     dicOffeneHeftungen.Remove(ucHeftungsViewer1.StrHeftID);
                   }
@@ -333,7 +333,7 @@ namespace UAView
               else if (strViewTree == "I")
               {
                 newTab.MoveToGroup(MdiTabGroupPosition.Last);
-                if (dicOffeneHeftungen.ContainsKey(ucHeftungsViewer1.StrHeftID) == true)
+                if (dicOffeneHeftungen.ContainsKey(ucHeftungsViewer1.StrHeftID) == true && dicOffeneHeftungen[ucHeftungsViewer1.StrHeftID] != newheftungswnd)
                   dicOffeneHeftungen.Remove(ucHeftungsViewer1.StrHeftID);
               }
             }
