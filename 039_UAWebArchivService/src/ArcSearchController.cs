@@ -353,6 +353,7 @@ namespace UAWebArchivService
             {
                 
                 addiFields = common_cs.ArcSearch.GetSystemFields();               
+                fieldDefiniton = addiFields;
             }
             else
             {
@@ -874,7 +875,7 @@ order by NAME
 
                 UAMaskSearch.CUASearchMaskHeaderInfo mask = CUASearchMask.GetMaskByName(sMaskName, machineSettings.BaseSystemContext.ConContext.ConnStrUD);
 
-                if (mask != null)
+                if (mask != null && (isAdmin || string.Equals(mask.Owner, username, StringComparison.OrdinalIgnoreCase)))
                 {
                     username = mask.Owner;
                 }
