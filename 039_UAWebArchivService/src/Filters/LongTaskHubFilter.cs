@@ -118,6 +118,11 @@ namespace UAWebArchivService.Filters
             // Sent on failure too; after an exception the response may be null.
             await this.Hub.Clients.Group(groupName).AsyncCompleted(executedContext.Response);
 
+            if (executedContext.Exception != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(executedContext.Exception).Throw();
+            }
+
 
             return executedContext.Response;
         }
