@@ -623,6 +623,11 @@ namespace UAWebCaptureService.Controller
         public IHttpActionResult GetKontoFromIndex(string sHeftID)
         {
             MachineSettings settings = MachineSettings.GetGlobalSettings();
+
+            if (!WebIndexAccess.GetCapIndexAccess(settings.BaseSystemContext).Authorize(User, sHeftID, OAuthSettings.GetSecretIDBase64()))
+            {
+                return Unauthorized(new AuthenticationHeaderValue[0]);
+            }
             ObservableResult<int> ret = new ObservableResult<int>(true);
 
             try
@@ -725,7 +730,7 @@ namespace UAWebCaptureService.Controller
                     dNetto = dBrutto / dmwst;
                     dNetto = (int)(dNetto * 100 + 0.5) / 100d;
 
-                    if (!double.TryParse(dNetto.ToString("F02", ci), out dNetto))
+                    if (!double.TryParse(dNetto.ToString("F02", ci), NumberStyles.Float, ci, out dNetto))
                     {
                         dNetto = 0;
                     }
@@ -948,7 +953,7 @@ namespace UAWebCaptureService.Controller
                     }
                     else
                     {
-                        retObjects.Add(new KeyValuePair<string, bool>("Sk-%", true));
+                        retObjects.Add(new KeyValuePair<string, bool>("Sk-%", false));
                     }
 
                     // SK-T Existiert
