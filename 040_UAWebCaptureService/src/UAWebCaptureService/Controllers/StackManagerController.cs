@@ -534,11 +534,10 @@ namespace UAWebCaptureService.Controllers
                         resObs.Error = null;
                         break;
                     default:
+                        resObs.ResultObject = false;
+                        resObs.Error = null;
                         break;
                 }
-
-                resObs.ResultObject = true;
-                resObs.Error = null;
 
             }
             catch (Exception ex)
@@ -1450,9 +1449,13 @@ namespace UAWebCaptureService.Controllers
                     }
                 }
 
+                bool bAllMoved = true;
                 foreach (MovingParameters mp in movingMultiRequest.MovingParameters)
                 {
-                    c.MoveNode(mp, movingMultiRequest.NodeType);
+                    if (!c.MoveNode(mp, movingMultiRequest.NodeType))
+                    {
+                        bAllMoved = false;
+                    }
                 }
 
                 if (movingMultiRequest.NodeType == NodeType.SEITE)
@@ -1492,7 +1495,7 @@ namespace UAWebCaptureService.Controllers
                     }
                 }
 
-                resObs.ResultObject = true;
+                resObs.ResultObject = bAllMoved;
                 resObs.Error = null;
                 return Ok(resObs);
             }
