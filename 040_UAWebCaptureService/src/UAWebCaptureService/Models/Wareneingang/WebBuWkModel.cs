@@ -110,12 +110,14 @@ namespace UAWebCaptureService.Models.Wareneingang
     public class WebBoolResult
     {
         /// <summary>
-        /// The class is marked DataContract but no member has DataMember, so DataContractSerializer
-        /// writes neither property, and Newtonsoft.Json, which honours DataContract as opt-in,
-        /// omits them as well.
+        /// The class is marked DataContract and both properties carry DataMember, so DataContractSerializer
+        /// writes both properties, and Newtonsoft.Json, which honours DataContract as opt-in,
+        /// writes them as well.
         /// </summary>
+        [DataMember]
         public bool Result { get; set; }
 
+        [DataMember]
         public string ErrorMsg { get; set; }
 
         /// <summary>
