@@ -160,9 +160,10 @@ namespace UAWebCommon.AuthModels
             tokenDictionary.TryGetValue("refresh_token", out sGetRefreshTokenVal);
             // Throws KeyNotFoundException when the response has no access_token.
             AccessToken = tokenDictionary["access_token"];//saving token for later use
-            // If the response has no refresh_token, TryGetValue leaves null, so the stored refresh
-            // token is overwritten with null.
-            _sRefreshToken = sGetRefreshTokenVal;
+            // If the response has no refresh_token, TryGetValue leaves null, and the stored refresh
+            // token is kept.
+            if (sGetRefreshTokenVal != null)
+                _sRefreshToken = sGetRefreshTokenVal;
         }
 
         /// <summary>
