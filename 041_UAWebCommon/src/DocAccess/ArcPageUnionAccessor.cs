@@ -131,12 +131,27 @@ namespace UAWebCommon.DocAccess
                     {
                         // The native call runs on its own thread with a 4 MB stack (4194304
                         // bytes), and Join keeps the call blocking while the lock is held.
+                        bool fetchFailed = false;
                         Thread getDocThread = new Thread(delegate () {
-                            v0HoleDokSilent(_DocHeftUID, _PageIndex, sDocDir, sVTDir, sThmbDir, sAnnoDir, sIdxDir, (int)1);
+                            try
+                            {
+                                if (v0HoleDokSilent(_DocHeftUID, _PageIndex, sDocDir, sVTDir, sThmbDir, sAnnoDir, sIdxDir, (int)1) != 0)
+                                {
+                                    fetchFailed = true;
+                                }
+                            }
+                            catch (Exception)
+                            {
+                                fetchFailed = true;
+                            }
                         }, 4194304);
                         getDocThread.Start();
 
                         getDocThread.Join();
+                        if (fetchFailed)
+                        {
+                            return ReadDocPageResult.SEG_ACCESS_ERROR;
+                        }
                     }
                     
                 }
@@ -212,12 +227,11 @@ namespace UAWebCommon.DocAccess
                             int nSeite = Convert.ToInt16(res["SEITE"].ToString());
 
                             #region Ein weiterer Treffer?
-                            // When all pages are fetched, a new entry is started as the page
-                            // number rises by exactly one. A gap in the numbering merges pages
-                            // into one entry.
-                            if (_PageIndex == 0 && nLastSeite + 1 == nSeite)
+                            // When all pages are fetched, a new entry is started whenever the page
+                            // number rises, so gaps in the numbering still give separate entries.
+                            if (_PageIndex == 0 && nLastSeite < nSeite)
                             {
-                                nLastSeite++;
+                                nLastSeite = nSeite;
                                 unionPagesByArchivFileSytem.Add(pagUnion);
                                 pagUnion = new PAGE_UNION_EXT();
                             }
