@@ -56,6 +56,10 @@ namespace UAWebCommon.DocAccess
                     {
                         // These fields are set only on success, so a failed check leaves any
                         // earlier document and user in place.
+                        if (_sDocUID != docUID || _sKuerzel != sKuerzel)
+                        {
+                            _sPageUID = "";
+                        }
                         _sDocUID = docUID;
                         _sKuerzel = sKuerzel;
                         return true;
