@@ -383,7 +383,9 @@ namespace UAWebCommon.DocAccess
                                     if (!ImageHelperAnnoSupport.ConvertBase(PageUnion, sAnnotatedFileName, true, default(SINGLE_FILE_FORMAT), CBaseSystemContext))
                                     {
                                         // Fehler..
-                                        break;
+                                        ReturnResult.Error = new CManageError("Die Annotationen konnten nicht in die Seite eingezeichnet werden.");
+                                        ReturnResult.Result = string.Empty;
+                                        return ReturnResult;
                                     }
                                     Exported.Add(new FileInfo(sAnnotatedFileName));
                                 }
