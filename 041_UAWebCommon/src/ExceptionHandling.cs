@@ -92,8 +92,8 @@ namespace UAWebCommon
         }
 
         /// <summary>
-        /// Exceptions from later middleware are caught here and not rethrown, so the request ends
-        /// without the error reaching the host.
+        /// Exceptions from later middleware are logged here and rethrown, so the host can end the
+        /// request with an error status.
         /// </summary>
         public async override Task Invoke(IOwinContext context)
         {
@@ -101,9 +101,12 @@ namespace UAWebCommon
             {
                 await Next.Invoke(context);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                LogPool
+                    .Get(ProductName.FIX_GarlaTix, "")
+                    .WriteLogEntry(LogEntryType.Error, "Unhandled-Owin-Exception: " + ex.ToString(), null);
+                throw;
             }
         }
     }
