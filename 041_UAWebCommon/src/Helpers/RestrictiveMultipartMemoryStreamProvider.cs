@@ -24,6 +24,12 @@ namespace UAWebCommon.Helpers
 		{
 			string[] allowedExtension = new string[] { "pdf", "doc", "tif", "jpg", "jpeg", "png" };
 
+			// Parts without a file name are ordinary form fields and are kept as they are.
+			if (headers.ContentDisposition.FileName == null)
+			{
+				return base.GetStream(parent, headers);
+			}
+
 			// The file name may arrive quoted in the header; the quotes are stripped so they do
 			// not end up in the extension.
 			string filename = headers.ContentDisposition.FileName.Replace("\"", string.Empty);
