@@ -123,22 +123,20 @@ namespace UAWebCommon.Helpers
         }
 
         /// <summary>
-        /// The delete matches NAME, but the insert writes the key into SCHLUESSEL and leaves NAME
-        /// unset, so the row found by GetXML_WERTFromKey is not the one written here. The steps are
-        /// not in a transaction; if the insert fails, the old row is already gone. Returns true
+        /// The delete and the insert match NAME, the key of SYSPARA_, so GetXML_WERTFromKey finds
+        /// the row written here; SYSPARA_ has no user column, so sKuerzel is not stored. The steps
+        /// are not in a transaction; if the insert fails, the old row is already gone. Returns true
         /// only when exactly one row is inserted.
         /// </summary>
         public static bool SetXML_WERTFromKey(string sKuerzel, string sKey, string value, OdbcConnection con)
         {
             OdbcCommand odbcCmdDelete = new OdbcCommand("", con);
-            odbcCmdDelete.CommandText = "delete from SYSPARA_ where KUERZEL=? and NAME= ?";
-            odbcCmdDelete.Parameters.AddWithValue("", sKuerzel);
+            odbcCmdDelete.CommandText = "delete from SYSPARA_ where NAME= ?";
             odbcCmdDelete.Parameters.AddWithValue("", sKey);
             odbcCmdDelete.ExecuteNonQuery();
 
             OdbcCommand odbcCmd = new OdbcCommand("", con);
-            odbcCmd.CommandText = "insert into SYSPARA_(KUERZEL, SCHLUESSEL, XML_SETTINGS) values (?,?,?)";
-            odbcCmd.Parameters.AddWithValue("", sKuerzel);
+            odbcCmd.CommandText = "insert into SYSPARA_(NAME, XML_SETTINGS) values (?,?)";
             odbcCmd.Parameters.AddWithValue("", sKey);
             odbcCmd.Parameters.AddWithValue("", value);
 
