@@ -767,7 +767,7 @@ namespace UAWebCommon.Helpers
             }
             else if (color.Length == 4)
             {
-                return Color.FromArgb((int)(color[0] * 255), (int)(color[1] * 255), (int)(color[2] * 255), (int)(color[3] * 255));
+                return Color.FromArgb((int)(color[3] * 255), (int)(color[0] * 255), (int)(color[1] * 255), (int)(color[2] * 255));
             }
 
             return Color.Black;
