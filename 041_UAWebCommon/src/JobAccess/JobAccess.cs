@@ -348,6 +348,7 @@ namespace UAWebCommon.JobAccess
 
 
 
+                    HashSet<string> readJobIDs = new HashSet<string>();
                     using (OdbcDataReader odbcReader = cmd.ExecuteReader())
                     {
                         while (odbcReader.Read())
@@ -359,20 +360,16 @@ namespace UAWebCommon.JobAccess
                             }
                             else
                             {
-                                bool bJobIDIsValid = false;
-                                foreach (string jobID in sArrJobID)
-                                {
-                                    if (jobID == sReadJobID)
-                                    {
-                                        bJobIDIsValid = true;
-                                    }
-                                }
-                                if (!bJobIDIsValid)
-                                {
-                                    retVal.Result = false;
-                                    this._bIsAuthorized = false;
-                                }
+                                readJobIDs.Add(sReadJobID);
                             }
+                        }
+                    }
+                    foreach (string jobID in sArrJobID)
+                    {
+                        if (!readJobIDs.Contains(jobID))
+                        {
+                            retVal.Result = false;
+                            this._bIsAuthorized = false;
                         }
                     }
                 }
