@@ -270,6 +270,12 @@ namespace UAWebManagementService.Controller
                                 length -= bytesRead;
                             }
                         }
+                        // The server entries are deleted only after the file has been copied to the
+                        // response, so a failed download can be retried with the same entries.
+                        foreach (var item in downloadableContentInfos)
+                        {
+                            var res = jobAccess.DeleteDownloadableContentEntryFromServer(item);
+                        }
                     }
                     finally
                     {
@@ -302,17 +308,6 @@ namespace UAWebManagementService.Controller
                     result.Content = new StringContent(ex.Message.ToString());
                 }
                 return result;
-            }
-            finally
-            {
-                // The server entries are always deleted, even if the download fails, so a failed
-                // download cannot be retried with the same entries.
-                foreach(var item in downloadableContentInfos)
-                {
-                    // This runs when the method returns, which can be before the streaming lambda
-                    // has read the file.
-                    var res = jobAccess.DeleteDownloadableContentEntryFromServer(item);
-                }
             }
         }
     }
