@@ -89,7 +89,7 @@ namespace UAWebManagementService.Controller
             }
             catch (Exception ex)
             {
-                sachkonten.Error = new CManageError(ex.ToString());
+                result.Error = new CManageError(ex.ToString());
             }
             return Ok(result);
         }
@@ -240,14 +240,20 @@ sortAndPagingExpression);
                             personenKontenPaging.PersonenKonten = list.ToArray();
                             personenKontenPaging.TotalRecordsCount = recordsCount;
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            personenKontenPaging.Error = new CManageError(ex.ToString());
                         }
+                    }
+                    else
+                    {
+                        personenKontenPaging.Error = new CManageError(mand == null ? "Der Mandant existiert nicht oder die Zugriffsrechte sind unzureichend." : mand.Error.ErrorMsg);
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                personenKontenPaging.Error = new CManageError(ex.ToString());
             }
             return personenKontenPaging;
         }
@@ -579,6 +585,10 @@ where res.RowNum>{1} and res.RowNum<{2}
                     }
                     unterkonto.BEZEICHNUNG = beschreibung;
                     var resUpdate = UKNR.Update(unterkonto, TconInd);
+                    if (resUpdate.Error != null)
+                    {
+                        return InternalServerError(new Exception("Fehler beim Aktualisieren des Unterkonto: " + resUpdate.Error.ErrorMsg));
+                    }
                     result.ResultObject = unterkonto;
                     return Ok(result);
                 }
@@ -1030,9 +1040,9 @@ where res.RowNum>{1} and res.RowNum<{2}
                             sachKontenPaging.SachKonten = list.ToArray();
                             sachKontenPaging.TotalRecordsCount = recordsCount;
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-
+                            sachKontenPaging.Error = new CManageError(ex.ToString());
                         }
                     }
                 }
