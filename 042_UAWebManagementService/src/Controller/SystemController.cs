@@ -178,6 +178,7 @@ namespace UAWebManagementService.Controller
         // POST: api/man/system/updatesmtp
         [HttpPost]
         [Route("updatesmtp")]
+        [Authorize(Roles = "members")]
         public IHttpActionResult UpdateSMTP(SMTPSettingsInfo smtpInfo)
         {
             ObservableResult<SMTPSettingsInfo> obsRes = new ObservableResult<SMTPSettingsInfo>(true);
@@ -481,7 +482,7 @@ namespace UAWebManagementService.Controller
                 }
                 
                 //DataStream des aktuellen Requests
-                var provider = new UAWebCommon.Helpers.CustomMultipartFormDataStreamProvider(sDestPath);
+                var provider = new UAWebCommon.Helpers.CustomMultipartFormDataStreamProvider(Path.GetTempPath());
                 await Request.Content.ReadAsMultipartAsync(provider);
                 
                 List<FileInfo> StreamFileInfos = new List<FileInfo>();
@@ -495,6 +496,10 @@ namespace UAWebManagementService.Controller
                     return InternalServerError(new Exception("Fehler beim Übertragen der Datei!"));
                 } else if(StreamFileInfos.Count > 1)
                 {
+                    foreach (FileInfo fi in StreamFileInfos)
+                    {
+                        fi.Delete();
+                    }
                     return InternalServerError(new Exception("Es wurden zu viele Dateien übertragen!\nEs darf maximal eine Datei übertragen werden!"));
                 } else
                 {
