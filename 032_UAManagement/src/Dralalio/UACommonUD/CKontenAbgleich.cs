@@ -457,10 +457,9 @@ namespace Dralalio.UACommonUD
         /// <returns>number of changed rows</returns>
         public int SetProblemLieferantFlag(CKAPersonenkonto k, bool bFlag)
         {   
-            // SA is cast to KontoTyp and NR to int. A boxed long in NR makes this throw, while the
-            // VALLERA overload of GetProblemLieferantFlag casts NR to long. FIBU and BETRIEBNR from k
-            // are ignored here.
-            return SetProblemLieferantFlag((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"], (int)k.Data["NR"], (KontoTyp)k.Data["SA"], bFlag); 
+            // SA is cast to KontoTyp and NR to long, as in GetProblemLieferantFlag. FIBU and
+            // BETRIEBNR from k are ignored here.
+            return SetProblemLieferantFlagVALLERA((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"], (long)k.Data["NR"], (KontoTyp)k.Data["SA"], bFlag); 
         }
 
 
