@@ -842,8 +842,8 @@ namespace Dralalio
                 if (bOK)
                 {
                     // 1. hier das Flag auf ein OL-Konto setzen
-                    nErrCode = abgleich.SetProblemLieferantFlag((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"],
-                                                                    (int)k.Data["NR"], (CAbgleich.KontoTyp)k.Data["SA"],bFlag);
+                    nErrCode = abgleich.SetProblemLieferantFlagVALLERA((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"],
+                                                                    (long)k.Data["NR"], (CAbgleich.KontoTyp)k.Data["SA"],bFlag);
                 }
                 abgleich.Close();
             }
@@ -876,8 +876,8 @@ namespace Dralalio
                 bOK = abgleich.Open();
                 if (bOK)
                 {
-                    bProblem = abgleich.GetProblemLieferantFlag((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"],
-                                                                    (int)k.Data["NR"], (CAbgleich.KontoTyp)k.Data["SA"]);
+                    bProblem = abgleich.GetProblemLieferantFlagVALLERA((int)k.Data["MANDNR"], (int)k.Data["KANZLEI"],
+                                                                    (long)k.Data["NR"], (CAbgleich.KontoTyp)k.Data["SA"]);
                 }
                 abgleich.Close();
             }
