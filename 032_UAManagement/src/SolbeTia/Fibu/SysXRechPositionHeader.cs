@@ -249,11 +249,13 @@ namespace UAManagement.Fibu
             }
 
             BoolResult retValue = new BoolResult(true, string.Empty);
+            OdbcTransaction trans = null;
             try
             {
-                // Same replace-by-ID pattern as SaveToDB, against the archive table; a failed
-                // insert leaves no archive row for this ID.
-                OdbcCommand delCmd = new OdbcCommand("DELETE FROM SYS_XRECH_POSITIONHEADER_ARC WHERE ID=?", con);
+                // Same replace-by-ID pattern as SaveToDB, against the archive table, in one
+                // transaction; a failed insert keeps the old archive row for this ID.
+                trans = con.BeginTransaction();
+                OdbcCommand delCmd = new OdbcCommand("DELETE FROM SYS_XRECH_POSITIONHEADER_ARC WHERE ID=?", con, trans);
                 delCmd.Parameters.AddWithValue("", archiveDocUID);
                 delCmd.ExecuteNonQuery();
                 OdbcCommand cmd = new OdbcCommand(@"INSERT INTO SYS_XRECH_POSITIONHEADER_ARC (
@@ -328,10 +330,16 @@ namespace UAManagement.Fibu
                 {
                     cmd.Parameters.AddWithValue("", DBNull.Value);
                 }
+                cmd.Transaction = trans;
                 cmd.ExecuteNonQuery();
+                trans.Commit();
             }
             catch (Exception ex)
             {
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch (Exception) { }
+                }
                 retValue.Error = new CManageError(ex.ToString());
                 retValue.Result = false;
             }
