@@ -399,13 +399,15 @@ namespace UAManagement.Fibu
                 _OdbcCon.Open();
 
             BoolResult oReturn = new BoolResult(true, string.Empty);
+            OdbcTransaction trans = null;
             try
             {
 
                 // The delete runs first so that a repeated save leaves a single row per HEFT_ID.
-                // The delete and the insert are separate commands with no transaction here. If the
-                // insert then throws, the old row is already gone, and the method returns false.
-                OdbcCommand oSqlCommand1 = new OdbcCommand("DELETE FROM SYS_BU_MAIN WHERE HEFT_ID=?", _OdbcCon);
+                // The delete and the insert share one transaction. If the insert then throws, the
+                // delete is rolled back, the old row is kept, and the method returns false.
+                trans = _OdbcCon.BeginTransaction();
+                OdbcCommand oSqlCommand1 = new OdbcCommand("DELETE FROM SYS_BU_MAIN WHERE HEFT_ID=?", _OdbcCon, trans);
                 oSqlCommand1.Parameters.AddWithValue("HEFT_ID", sHEFT_ID);
                 oSqlCommand1.ExecuteNonQuery();
 
@@ -644,10 +646,16 @@ namespace UAManagement.Fibu
                 }
                 // The affected-row count is not checked. The result is true whenever no exception
                 // was raised.
+                oSqlCommand.Transaction = trans;
                 oSqlCommand.ExecuteNonQuery();
+                trans.Commit();
             }
             catch (Exception ex)
             {
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch (Exception) { }
+                }
                 // The full exception text, including the stack trace, is handed to CManageError,
                 // and the exception is not rethrown.
                 oReturn.Error = new CManageError(ex.ToString());
@@ -828,13 +836,15 @@ namespace UAManagement.Fibu
                 _OdbcCon.Open();
 
             BoolResult oReturn = new BoolResult(true, string.Empty);
+            OdbcTransaction trans = null;
             try
             {
 
-                // Deleting first keeps one archive row per HEFT_ID. The delete and the insert are
-                // not wrapped in a transaction here, so a failing insert leaves no archive row and
-                // a false result.
-                OdbcCommand oSqlCommand1 = new OdbcCommand("DELETE FROM SYS_BU_MAIN_ARC WHERE HEFT_ID=?", _OdbcCon);
+                // Deleting first keeps one archive row per HEFT_ID. The delete and the insert share
+                // one transaction, so a failing insert keeps the old archive row and gives a false
+                // result.
+                trans = _OdbcCon.BeginTransaction();
+                OdbcCommand oSqlCommand1 = new OdbcCommand("DELETE FROM SYS_BU_MAIN_ARC WHERE HEFT_ID=?", _OdbcCon, trans);
                 oSqlCommand1.Parameters.AddWithValue("HEFT_ID", sHEFT_ID);
                 oSqlCommand1.ExecuteNonQuery();
 
@@ -1041,10 +1051,16 @@ namespace UAManagement.Fibu
                 {
                     oSqlCommand.Parameters.AddWithValue("RG_ART", System.DBNull.Value);
                 }
+                oSqlCommand.Transaction = trans;
                 oSqlCommand.ExecuteNonQuery();
+                trans.Commit();
             }
             catch (Exception ex)
             {
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch (Exception) { }
+                }
                 // The exception is recorded with its full text and not rethrown, so callers must
                 // check Result.
                 oReturn.Error = new CManageError(ex.ToString());
