@@ -149,17 +149,20 @@ namespace UADocSrv
 
                 if (docInfo.FullTextEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientTxtPath, docInfo.FullTextEntry.Entrys, ArcContainerType._OCROUT, _client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientTxtPath, docInfo.FullTextEntry.Entrys, ArcContainerType._OCROUT, _client);
+                    if (bResult.Result == false) { return bResult; }
                 }
 
                 if (docInfo.RdataEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientIdxPath, docInfo.RdataEntry.Entrys, ArcContainerType.RDATA,_client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientIdxPath, docInfo.RdataEntry.Entrys, ArcContainerType.RDATA,_client);
+                    if (bResult.Result == false) { return bResult; }
                 }
 
                 if (docInfo.ThmbEntry != null)
                 {
-                    GetFilesFromArcObject(docInfo.UID_THIS, sClientThmbPath, docInfo.ThmbEntry.Entrys, ArcContainerType.THMB, _client);
+                    bResult = GetFilesFromArcObject(docInfo.UID_THIS, sClientThmbPath, docInfo.ThmbEntry.Entrys, ArcContainerType.THMB, _client);
+                    if (bResult.Result == false) { return bResult; }
                 }
 
                 ArcDocEntry docEntry = _client.Service.PrepareForTransfer(sUID_THIS, nSeite, _client.ClientId);
@@ -181,7 +184,7 @@ namespace UADocSrv
                             nStart += br.Result.Length;
                         } while (br.Result.Length >= nLength && br.Result.Length == nLength);
                     }
-                    catch (FaultException fEx) { bResult.Error = new CManageError(fEx.ToString()); return bResult; }
+                    catch (FaultException fEx) { bResult.Result = false; bResult.Error = new CManageError(fEx.ToString()); return bResult; }
                 }
 
                 _client.Service.DeleteArcTransferDoc(sUID_THIS, _client.ClientId);
