@@ -428,12 +428,15 @@ select ?, ?,FELDNAME,POS from SYS_ANZEIGEMASKE  where MASKNAME = ? and KUERZEL =
                 String INSDispMask = "INSERT INTO SYS_ANZEIGEMASKE (MASKNAME,KUERZEL,FELDNAME,POS) values(?,?,?,?)";
 
                 // Saving is delete-then-insert: all rows of this mask and user are removed from
-                // both tables and rewritten. There is no transaction, so a failure partway leaves
-                // the mask partly deleted or partly rewritten, and the method returns false.
+                // both tables and rewritten. All of it runs in one transaction, so a failure partway
+                // keeps the saved mask as it was, and the method returns false.
                 OdbcCommand myCmd = new OdbcCommand(string.Format(DELSearchMask, "SYS_SUCHMASKE"), myConn);
+                OdbcTransaction tx = null;
                 try
                 {
                     myConn.Open();
+                    tx = myConn.BeginTransaction();
+                    myCmd.Transaction = tx;
                     myCmd.Parameters.Clear();
                     myCmd.Parameters.AddWithValue("", sMaskName);
                     myCmd.Parameters.AddWithValue("", sUserKuerzel);
@@ -475,10 +478,16 @@ select ?, ?,FELDNAME,POS from SYS_ANZEIGEMASKE  where MASKNAME = ? and KUERZEL =
                         myCmd.ExecuteNonQuery();
                     }
 
+                    tx.Commit();
                 }
                 catch (Exception)
                 {
                     bOK = false;
+                    if (tx != null)
+                    {
+                        try { tx.Rollback(); }
+                        catch (Exception) { }
+                    }
                 }
                 finally
                 {
