@@ -128,8 +128,7 @@ namespace UAManagement.Wawi
                         fieldIDX.ID = Guid.NewGuid().ToString("N");
 
                         // The bool result is not checked, so single rows can fail while the method
-                        // still reports success; STD_VALUE is not copied, since WriteToDB does not
-                        // write it.
+                        // still reports success; STD_VALUE is copied along with the row.
                         CSV2OrderFieldidx.WriteToDB(fieldIDX, odbcCon);
                     }
                 }
