@@ -178,19 +178,19 @@ namespace UAManagement.Capture
                     _Doc = new SysDmsDocsInfo
                     {
                         ARO = reader["ARO"] == null ? "" : reader["ARO"].ToString(),
-                        ART = reader["ART"] == null ? 0 : (int)reader["ART"],
-                        OFFS = reader["OFFS"] == null ? 0 : (int)reader["OFFS"],
+                        ART = reader["ART"] is DBNull ? 0 : (int)reader["ART"],
+                        OFFS = reader["OFFS"] is DBNull ? 0 : (int)reader["OFFS"],
                         EXTENSION = reader["EXTENSION"] == null ? "" : reader["EXTENSION"].ToString(),
                         ERSTELLER = reader["ERSTELLER"] == null ? "" : reader["ERSTELLER"].ToString(),
                         ERSTELLT = reader["ERSTELLT"] == null ? "" : reader["ERSTELLT"].ToString(),
                         DATEINAME = reader["DATEINAME"] == null ? "" : reader["DATEINAME"].ToString(),
-                        LO_ID = reader["LO_ID"] == null ? 0 : (int)reader["LO_ID"],
-                        FILESIZE = reader["FILESIZE"] == null ? 0 : (long)reader["FILESIZE"],
-                        SEG = reader["SEG"] == null ? 0 : (int)reader["SEG"],
+                        LO_ID = reader["LO_ID"] is DBNull ? 0 : (int)reader["LO_ID"],
+                        FILESIZE = reader["FILESIZE"] is DBNull ? 0 : (long)reader["FILESIZE"],
+                        SEG = reader["SEG"] is DBNull ? 0 : (int)reader["SEG"],
                         MD5 = reader["MD5"] == null ? "" : reader["MD5"].ToString(),
                         SYS_ID = reader["SYS_ID"] == null ? "" : reader["SYS_ID"].ToString(),
                         PAGE_ID = reader["PAGE_ID"] == null ? "" : reader["PAGE_ID"].ToString(),
-                        VERSION = reader["VERSION"] == null ? 0 : (int)reader["VERSION"]
+                        VERSION = reader["VERSION"] is DBNull ? 0 : (int)reader["VERSION"]
                     };
                 }
                 return _Doc;
