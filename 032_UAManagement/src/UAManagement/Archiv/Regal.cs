@@ -597,9 +597,13 @@ namespace UAManagement.Archiv
 						{
 							foreach (OrdnerInfo oi in ri.Ordner)
 							{
-                                // Folder delete results are ignored. The shelf row is already gone
-                                // when they run.
-                                Ordner.Delete(oi, type, fibu, con);
+                                // The first error of the folder deletes is returned. The shelf row is
+                                // already gone when they run.
+                                CManageError ordnerError = Ordner.Delete(oi, type, fibu, con);
+                                if (ordnerError != null && ce == null)
+                                {
+                                    ce = ordnerError;
+                                }
 							}
 						}
 					}
