@@ -45,12 +45,19 @@ namespace UAManagement.Fibu
             }
 
             // GetByIdAsync throws if the connection cannot be opened, and ends up faulted on query
-            // errors. Wait() rethrows an AggregateException when the task is faulted, so the
-            // IsFaulted branch below is not reached for those failures.
+            // errors. The AggregateException that Wait() rethrows is caught, so those failures
+            // reach the IsFaulted branch below.
             var task = SysXRechPositions.GetByIdAsync(sUID, con);
-            task.Wait();
+            try
+            {
+                task.Wait();
+            }
+            catch (AggregateException)
+            {
+            }
             if(task.IsFaulted)
             {
+                pRes.Results = new InvoicePositionDataViewModelInfo[0];
                 pRes.Error = new CManageError("Fehler beim Abrufen der Positionen: GetByID", task.Exception);
                 return pRes;
             }
