@@ -1360,7 +1360,7 @@ namespace UAManagement.Wawi
                 command1.Parameters.AddWithValue("KANZLEI", buWk.KANZLEI);
                 command1.Parameters.AddWithValue("BETRIEBNR", buWk.BETRIEBNR);
                 command1.Parameters.AddWithValue("FIBU", buWk.FIBU);
-                command1.Parameters.AddWithValue("WE_DATUM", buWk.WE_DATUM);
+                command1.Parameters.AddWithValue("WE_DATUM", buWk.WE_DATUM == DateTime.MinValue ? DBNull.Value : (object)buWk.WE_DATUM);
                 command1.Parameters.AddWithValue("KORREKTUR_MENGE", (buWk.KORREKTUR_MENGE == null) ? DBNull.Value : (object)Convert.ToDouble(buWk.KORREKTUR_MENGE));
                 command1.Parameters.AddWithValue("KORREKTUR_MENGE_ART", (buWk.KORREKTUR_MENGE_ART == null) ? DBNull.Value : (object)buWk.KORREKTUR_MENGE_ART);
                 command1.Parameters.AddWithValue("KORREKTUR_BRUTTO_PREIS", (buWk.KORREKTUR_BRUTTO_PREIS == null) ? DBNull.Value : (object)Math.Round(Convert.ToDouble(buWk.KORREKTUR_BRUTTO_PREIS), 2));
