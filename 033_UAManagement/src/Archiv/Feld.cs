@@ -1152,7 +1152,8 @@ namespace UAManagement.Archiv
 				if(conn.State != ConnectionState.Open)
 					conn.Open();		
 				OdbcCommand odbcCommand = new OdbcCommand(string.Format("drop table {0}",sTableName), conn);
-                bRes = (odbcCommand.ExecuteNonQuery() != 0);
+                odbcCommand.ExecuteNonQuery();
+                bRes = true;
 			}
 			catch (Exception)
 			{
