@@ -179,6 +179,12 @@ namespace UAManagement.Fibu
                 return brRes;
             }
 
+            if (mandInf.Error != null)
+            {
+                brRes.Error = new CManageError($"{sErrMsg}{Environment.NewLine}{mandInf.Error.ErrorMsg}");
+                return brRes;
+            }
+
             // Booleans are stored as 1 or 0 to match the "== 1" tests in Get.
             mandInf.DMS_OVERWRITEGLOBAL_ALLOWED = mandDmsSettingsInf.AllowOverwriteGlobalSettings ? 1 : 0;
             mandInf.DMS_EXPORT_ALLOWED = mandDmsSettingsInf.AllowExport ? 1 : 0;
