@@ -875,7 +875,7 @@ order by WV_DATUM", EscapeSqlValue(sHeftID));
         {
             StringResult erg = new StringResult() { Result = "" };
             // A null, failed or empty collection gives an empty string, not an error.
-            if (infos != null && infos.Error == null && infos.Result.Length != 0)
+            if (infos != null && infos.Error == null && infos.Result != null && infos.Result.Length != 0)
             {
                 try
                 {
@@ -965,9 +965,8 @@ order by WV_DATUM", sEmpfaenger == null ? "" : EscapeSqlValue(sEmpfaenger), nEmp
                     {
                         // Keeps entries before the start of the next day. With dateTime = 10.03.
                         // 00:00 the cutoff is 11.03. 00:00, so all of the 10th and everything
-                        // earlier is included. If dateTime carries a time of day, the cutoff moves
-                        // by the same amount.
-                        SysWiedervorlageInfo[] WVInountil = (from m in WVIS.Result.Cast<SysWiedervorlageInfo>() where (m.WV_DATUM < dateTime.AddDays(1)) select m).ToArray();
+                        // earlier is included. A time of day in dateTime does not move the cutoff.
+                        SysWiedervorlageInfo[] WVInountil = (from m in WVIS.Result.Cast<SysWiedervorlageInfo>() where (m.WV_DATUM < dateTime.Date.AddDays(1)) select m).ToArray();
                         WVIS = new SysWiedervorlageInfos() { Result = WVInountil };
                     }
                     return WVIS;
