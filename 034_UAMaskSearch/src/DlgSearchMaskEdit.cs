@@ -1518,6 +1518,10 @@ order by NAME";
                         {
                             _nlSearchMaskSelectedIndex = dataGridView1.SelectedRows.Cast<DataGridViewRow>().Select(f => f.Index).ToList();
                         }
+                        else
+                        {
+                            _nlSearchMaskSelectedIndex.Clear();
+                        }
 
                         // Same swap in the other direction: the edited search list is kept as
                         // _SearchMaskFieldsList, and the stored display list becomes the one being
