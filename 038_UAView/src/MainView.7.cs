@@ -287,7 +287,7 @@ namespace UAView
 						(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Fenster"].Tools["Horizontale Anzeige"] as StateButtonTool).InitializeChecked(false);
 						(ultraToolbarsManager1.Ribbon.Tabs["Ansicht_"].Groups["Fenster"].Tools["Überlappende Anzeige"] as StateButtonTool).InitializeChecked(true);
 
-						foreach(MdiTabGroup group in this.ultraTabbedMdiManager1.TabGroups)
+						foreach(MdiTabGroup group in new System.Collections.ArrayList(this.ultraTabbedMdiManager1.TabGroups))
 						{
 							for(int i = group .Tabs.Count - 1; i >= 0; i--)
 							{
