@@ -592,9 +592,8 @@ order by ARO
                 {
                     ArchivInfo ai = GetById(sAName, con, false, false, false);
 
-                    // Archives that fail to load are skipped, and a null from GetById would throw
-                    // here and empty the whole result.
-                    if (ai.Error == null)
+                    // Archives that fail to load or are not found are skipped.
+                    if (ai != null && ai.Error == null)
                     {
                         lstResult.Add(ai);
                     }
