@@ -487,34 +487,57 @@ namespace UAManagement.CAbgleich
                                     throw new Exception(string.Format("Das Attribut mit der Bezeichnung 'SKTOLEN' darf nur Werte zwischen 1 und 8 aufnehmen!"));
                                 }
                             }
-                            // On insert every field is copied straight from the row with no null
-                            // check, so a missing attribute may throw from the typed row accessor
-                            // and make the row fail.
-                            oMergeMandantinfo.BESCHR = oMandant.BESCHR;
-                            oMergeMandantinfo.WIRT_JAHR = oMandant.WIRT_JAHR;
-                            oMergeMandantinfo.BUCHUNGSMONAT = oMandant.BUCHUNGSMONAT;
-                            oMergeMandantinfo.DEBIVON = oMandant.DEBIVON;
-                            oMergeMandantinfo.DEBIBIS = oMandant.DEBIBIS;
-                            oMergeMandantinfo.KREDIVON = oMandant.KREDIVON;
-                            oMergeMandantinfo.KREDIBIS = oMandant.KREDIBIS;
-                            oMergeMandantinfo.USTID = oMandant.USTID;
-                            oMergeMandantinfo.BANKKONTO = oMandant.BANKKONTO;
-                            oMergeMandantinfo.BANKKONTO2 = oMandant.BANKKONTO2;
-                            oMergeMandantinfo.BLZ = oMandant.BLZ;
-                            oMergeMandantinfo.BLZ2 = oMandant.BLZ2;
-                            oMergeMandantinfo.IBAN = oMandant.IBAN;
-                            oMergeMandantinfo.IBAN2 = oMandant.IBAN2;
-                            oMergeMandantinfo.FIRMENBEZ = oMandant.FIRMENBEZ;
-                            oMergeMandantinfo.STRASSE = oMandant.STRASSE;
-                            oMergeMandantinfo.PLZ = oMandant.PLZ.ToString();
-                            oMergeMandantinfo.ORT = oMandant.ORT;
-                            oMergeMandantinfo.LAND = oMandant.LAND;
-                            oMergeMandantinfo.TEL1 = oMandant.TEL1;
-                            oMergeMandantinfo.TEL2 = oMandant.TEL2;
-                            oMergeMandantinfo.FAX = oMandant.FAX;
-                            oMergeMandantinfo.EMAIL = oMandant.EMAIL;
-                            oMergeMandantinfo.WEB = oMandant.WEB;
-                            oMergeMandantinfo.POSTFACH = oMandant.POSTFACH;
+                            // On insert a missing attribute leaves the field at its default value.
+                            if (!oMandant.IsBESCHRNull())
+                                oMergeMandantinfo.BESCHR = oMandant.BESCHR;
+                            if (!oMandant.IsWIRT_JAHRNull())
+                                oMergeMandantinfo.WIRT_JAHR = oMandant.WIRT_JAHR;
+                            if (!oMandant.IsBUCHUNGSMONATNull())
+                                oMergeMandantinfo.BUCHUNGSMONAT = oMandant.BUCHUNGSMONAT;
+                            if (!oMandant.IsDEBIVONNull())
+                                oMergeMandantinfo.DEBIVON = oMandant.DEBIVON;
+                            if (!oMandant.IsDEBIBISNull())
+                                oMergeMandantinfo.DEBIBIS = oMandant.DEBIBIS;
+                            if (!oMandant.IsKREDIVONNull())
+                                oMergeMandantinfo.KREDIVON = oMandant.KREDIVON;
+                            if (!oMandant.IsKREDIBISNull())
+                                oMergeMandantinfo.KREDIBIS = oMandant.KREDIBIS;
+                            if (!oMandant.IsUSTIDNull())
+                                oMergeMandantinfo.USTID = oMandant.USTID;
+                            if (!oMandant.IsBANKKONTONull())
+                                oMergeMandantinfo.BANKKONTO = oMandant.BANKKONTO;
+                            if (!oMandant.IsBANKKONTO2Null())
+                                oMergeMandantinfo.BANKKONTO2 = oMandant.BANKKONTO2;
+                            if (!oMandant.IsBLZNull())
+                                oMergeMandantinfo.BLZ = oMandant.BLZ;
+                            if (!oMandant.IsBLZ2Null())
+                                oMergeMandantinfo.BLZ2 = oMandant.BLZ2;
+                            if (!oMandant.IsIBANNull())
+                                oMergeMandantinfo.IBAN = oMandant.IBAN;
+                            if (!oMandant.IsIBAN2Null())
+                                oMergeMandantinfo.IBAN2 = oMandant.IBAN2;
+                            if (!oMandant.IsFIRMENBEZNull())
+                                oMergeMandantinfo.FIRMENBEZ = oMandant.FIRMENBEZ;
+                            if (!oMandant.IsSTRASSENull())
+                                oMergeMandantinfo.STRASSE = oMandant.STRASSE;
+                            if (!oMandant.IsPLZNull())
+                                oMergeMandantinfo.PLZ = oMandant.PLZ.ToString();
+                            if (!oMandant.IsORTNull())
+                                oMergeMandantinfo.ORT = oMandant.ORT;
+                            if (!oMandant.IsLANDNull())
+                                oMergeMandantinfo.LAND = oMandant.LAND;
+                            if (!oMandant.IsTEL1Null())
+                                oMergeMandantinfo.TEL1 = oMandant.TEL1;
+                            if (!oMandant.IsTEL2Null())
+                                oMergeMandantinfo.TEL2 = oMandant.TEL2;
+                            if (!oMandant.IsFAXNull())
+                                oMergeMandantinfo.FAX = oMandant.FAX;
+                            if (!oMandant.IsEMAILNull())
+                                oMergeMandantinfo.EMAIL = oMandant.EMAIL;
+                            if (!oMandant.IsWEBNull())
+                                oMergeMandantinfo.WEB = oMandant.WEB;
+                            if (!oMandant.IsPOSTFACHNull())
+                                oMergeMandantinfo.POSTFACH = oMandant.POSTFACH;
 
                             #endregion
                         }
