@@ -168,9 +168,9 @@ namespace UAManagement.FENSAREX
 
             foreach (string sRecht in strlRechte)
             {
-                // Only the 21 positions defined in RechtePosition are read, so every input string
-                // must be at least 21 characters long or indexing throws.
-                for (int i = 0; i < 21; i++)
+                // Only the 21 positions defined in RechtePosition are read; positions a shorter
+                // input string does not hold count as '0'.
+                for (int i = 0; i < 21 && i < sRecht.Length; i++)
                 {
                     if (sRecht[i] == '1')
                     {
@@ -190,9 +190,8 @@ namespace UAManagement.FENSAREX
             return Enumerable.Repeat('0', GLOBRECHTELEN).ToArray();
         }
         /// <summary>
-        /// Accepts any string of at least 10 characters. That is shorter than the 21 positions
-        /// MakeSumGlobRechte indexes, so a string passing this check can still throw there;
-        /// GetObjectFromString reads the missing positions as '0'.
+        /// Accepts any string of at least 10 characters. MakeSumGlobRechte and
+        /// GetObjectFromString read the missing positions as '0'.
         /// </summary>
         public static bool IsValidGlobaleRechte(string sGlobRechte)
         {
@@ -735,8 +734,11 @@ namespace UAManagement.FENSAREX
                 {
                     while (olRdr.Read())
                     {
-                        // Add throws on a duplicate KUERZEL. A NULL RECHTE value turns into an
-                        // empty string, which then throws when it is indexed.
+                        // Add throws on a duplicate KUERZEL. A user without rights (NULL) is skipped.
+                        if (olRdr.IsDBNull(olRdr.GetOrdinal("RECHTE")))
+                        {
+                            continue;
+                        }
                         dicSourceRechte.Add(olRdr["KUERZEL"].ToString(), olRdr["RECHTE"].ToString());
                     }
                 }
@@ -764,8 +766,8 @@ namespace UAManagement.FENSAREX
                     while (olRdr.Read())
                     {
                         // The group name is compared case-insensitively, so any casing of
-                        // AUTO_ANLAGE is skipped.
-                        if (olRdr["NAME"].ToString().ToUpper() == "AUTO_ANLAGE")
+                        // AUTO_ANLAGE is skipped, as is a group without rights (NULL).
+                        if (olRdr["NAME"].ToString().ToUpper() == "AUTO_ANLAGE" || olRdr.IsDBNull(olRdr.GetOrdinal("RECHTE")))
                         {
                             continue;
                         }
