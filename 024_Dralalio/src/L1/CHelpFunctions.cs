@@ -277,7 +277,7 @@ where  GRUPPE.INAKTIV = 0 and BENKUERZEL = ?";
 
             foreach (string strRecht in strlRechte)
             {
-                for (int i = 0; i < 20; i++)
+                for (int i = 0; i < 20 && i < strRecht.Length; i++)
                 {
                     if (strRecht[i] == '1')
                         charArray[i] = '1';
