@@ -1356,7 +1356,8 @@ where ALLE_BENUTZER_IN_EINGELADENE_GRUPPE.GRPNAME=?  and GRUPPEN_IN_DENEN_STELLV
 
             for (int i = 0; i < vertreter.Count; i++)
             {
-                TraverseDown(vertreter[i], ref vertretende, con);
+                List<CStellvertreterInfo> lstVertretende = new List<CStellvertreterInfo>();
+                TraverseDown(vertreter[i], ref lstVertretende, con);
             }
         }
 
