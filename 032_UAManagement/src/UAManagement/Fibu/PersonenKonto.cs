@@ -460,7 +460,20 @@ namespace UAManagement.Fibu
 
                     if (kontenVorschlagInfo != null)
                     {
-                        Sys_Konten_Vorschlag.Create(kontenVorschlagInfo, con);
+                        Sys_Konten_VorschlagInfo kvInfo = Sys_Konten_Vorschlag.Create(kontenVorschlagInfo, con);
+                        if (kvInfo == null || kvInfo.Error != null)
+                        {
+                            // The account row would point to a suggestion that does not exist.
+                            sqlCmd = new OdbcCommand("delete from LIEFERANTEN where MANDNR =? and KANZLEI =? and FIBU =? and BETRIEBNR =? and NR = ? and  SA=?", con);
+                            sqlCmd.Parameters.AddWithValue("", result.MANDNR);
+                            sqlCmd.Parameters.AddWithValue("", result.KANZLEI);
+                            sqlCmd.Parameters.AddWithValue("", result.FIBU);
+                            sqlCmd.Parameters.AddWithValue("", result.BETRIEBNR);
+                            sqlCmd.Parameters.AddWithValue("", result.NR);
+                            sqlCmd.Parameters.AddWithValue("", result.SA);
+                            sqlCmd.ExecuteNonQuery();
+                            return null;
+                        }
                     }
                 }
                 catch (Exception)
