@@ -9,21 +9,24 @@ namespace UAManagement.Fibu
     public static class CSysVorschlag
     {
         /// <summary>
-        /// Writes the account suggestion and, when given, the booking lines. The result is the
+        /// Writes the account suggestion and the booking lines, each when given. The result is the
         /// passed object, with Error set when a part could not be written.
         /// </summary>
         public static SysVorschlagInfo Create(SysVorschlagInfo info, OdbcConnection con)
         {
-            if (info == null || info.KontoVorschlag == null)
+            if (info == null)
             {
                 return new SysVorschlagInfo { Error = new CManageError("Der Buchungsvorschlag ist ungültig.") };
             }
-            info.KontoVorschlag.UID = info.UID;
-            Sys_Konten_VorschlagInfo kv = Sys_Konten_Vorschlag.Create(info.KontoVorschlag, con);
-            if (kv == null || kv.Error != null)
+            if (info.KontoVorschlag != null)
             {
-                info.Error = kv != null ? kv.Error : new CManageError("Der Kontenvorschlag konnte nicht angelegt werden.");
-                return info;
+                info.KontoVorschlag.UID = info.UID;
+                Sys_Konten_VorschlagInfo kv = Sys_Konten_Vorschlag.Create(info.KontoVorschlag, con);
+                if (kv == null || kv.Error != null)
+                {
+                    info.Error = kv != null ? kv.Error : new CManageError("Der Kontenvorschlag konnte nicht angelegt werden.");
+                    return info;
+                }
             }
             if (info.Buchungsvorschlaege != null)
             {
@@ -37,19 +40,22 @@ namespace UAManagement.Fibu
         }
 
         /// <summary>
-        /// Updates the account suggestion and, when given, replaces the booking lines.
+        /// Updates the account suggestion and replaces the booking lines, each when given.
         /// </summary>
         public static BoolResult Update(SysVorschlagInfo info, OdbcConnection con)
         {
-            if (info == null || info.KontoVorschlag == null)
+            if (info == null)
             {
                 return new BoolResult(false, "Der Buchungsvorschlag ist ungültig.");
             }
-            info.KontoVorschlag.UID = info.UID;
-            IntResult ir = Sys_Konten_Vorschlag.Update(info.KontoVorschlag, con);
-            if (ir.Result != 0)
+            if (info.KontoVorschlag != null)
             {
-                return new BoolResult { Result = false, Error = ir.Error ?? new CManageError("Der Kontenvorschlag konnte nicht gespeichert werden.") };
+                info.KontoVorschlag.UID = info.UID;
+                IntResult ir = Sys_Konten_Vorschlag.Update(info.KontoVorschlag, con);
+                if (ir.Result != 0)
+                {
+                    return new BoolResult { Result = false, Error = ir.Error ?? new CManageError("Der Kontenvorschlag konnte nicht gespeichert werden.") };
+                }
             }
             if (info.Buchungsvorschlaege != null)
             {
