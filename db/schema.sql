@@ -2024,7 +2024,7 @@ SELECT sst.UID_THIS, sst.ARO, sst.A_NAME, sst.A_DATUM, sst.A_ZEIT,
 
 -- Goods receipt and orders: the goods receipts of a delivery note (SYS_WARENEINGANG, archived
 -- SYS_WARENEINGANG_ARC), the receipts an outside system delivers (SYS_EXT_WE, archived
--- SYS_EXT_WE_ARC and SYS_ORDER_ARC, which SysExtWe.LoadFromArc reads by DOC_UID_ARC), the
+-- SYS_EXT_WE_ARC, which SysExtWe.LoadFromArc reads by DOC_UID_ARC), the
 -- matches of invoice lines with receipts and their corrections (SYS_BU_WK, archived SYS_BU_WK_ARC),
 -- orders (SYS_ORDER) and the CSV import profiles of orders with their field positions and their
 -- watched folders per mandant (SYS_CSV2ORDER_*). Columns as the code's INSERT lists name them;
@@ -2162,54 +2162,6 @@ CREATE TABLE IF NOT EXISTS SYS_EXT_WE (
 );
 
 CREATE TABLE IF NOT EXISTS SYS_EXT_WE_ARC (
-  EXT_WE_ID                    VARCHAR(64) NOT NULL,
-  ID_CSV2ORDER                 VARCHAR(64) NULL,
-  EINLESE_DATUM                DATETIME NULL,
-  EINLESER                     VARCHAR(255) NULL,
-  QUELLE                       VARCHAR(255) NULL,
-  INT_ARTIKEL_NR               VARCHAR(255) NULL,
-  INT_ARTIKEL_BEZ              VARCHAR(255) NULL,
-  MENGE                        DOUBLE NULL,
-  MENGE_ART                    VARCHAR(255) NULL,
-  NETTO_PREIS                  DOUBLE NULL,
-  BRUTTO_PREIS                 DOUBLE NULL,
-  MWST                         DOUBLE NULL,
-  EAN                          VARCHAR(255) NULL,
-  PZN                          VARCHAR(255) NULL,
-  EXT_ARTIKEL_NR               VARCHAR(255) NULL,
-  EXT_ARTIKEL_BEZ              VARCHAR(255) NULL,
-  IDENT1                       VARCHAR(255) NULL,
-  IDENT2                       VARCHAR(255) NULL,
-  IDENT3                       VARCHAR(255) NULL,
-  IDENT4                       VARCHAR(255) NULL,
-  IDENT5                       VARCHAR(255) NULL,
-  IDENT6                       VARCHAR(255) NULL,
-  IDENT7                       VARCHAR(255) NULL,
-  IDENT8                       VARCHAR(255) NULL,
-  IDENT9                       VARCHAR(255) NULL,
-  BESTELL_DATUM                DATETIME NULL,
-  BESTELLER                    VARCHAR(255) NULL,
-  ORIGIN                       TEXT NULL,
-  LIEF_HEFT_ID                 VARCHAR(64) NULL,
-  DOC_UID                      VARCHAR(64) NULL,
-  DOC_UID_ARC                  VARCHAR(64) NULL,
-  PARENT_UID                   VARCHAR(64) NULL,
-  INT_LIEFERANT                BIGINT NOT NULL DEFAULT 0,
-  EXT_LIEFERANT                VARCHAR(255) NULL,
-  PROCESSED_BY_WFSERVER        INT NOT NULL DEFAULT 0,
-  MANDNR                       INT NULL,
-  KANZLEI                      INT NULL,
-  BETRIEBNR                    INT NULL,
-  FIBU                         INT NULL,
-  WE_DATUM                     DATETIME NULL,
-  WE_SCHEIN_NR                 VARCHAR(255) NULL,
-  DELETE_FLAG                  INT NOT NULL DEFAULT 0,
-  KONTENVORSCHLAG              BIGINT NULL,
-  PRIMARY KEY (EXT_WE_ID),
-  KEY (DOC_UID_ARC)
-);
-
-CREATE TABLE IF NOT EXISTS SYS_ORDER_ARC (
   EXT_WE_ID                    VARCHAR(64) NOT NULL,
   ID_CSV2ORDER                 VARCHAR(64) NULL,
   EINLESE_DATUM                DATETIME NULL,
