@@ -167,7 +167,7 @@ namespace UAWebCommon.AuthModels
         }
 
         /// <summary>
-        /// Also replaces the stored refresh token, with null when the response has none.
+        /// Also replaces the stored refresh token; when the response has none, it is kept.
         /// </summary>
         public Dictionary<string,string> ExtractTokenDictionary(string responseContent)
         {
@@ -175,7 +175,8 @@ namespace UAWebCommon.AuthModels
 
             string sGetRefreshTokenVal = "";
             tokenDictionary.TryGetValue("refresh_token", out sGetRefreshTokenVal);
-            _sRefreshToken = sGetRefreshTokenVal;
+            if (sGetRefreshTokenVal != null)
+                _sRefreshToken = sGetRefreshTokenVal;
             return tokenDictionary;
         }
     }
