@@ -437,6 +437,10 @@ namespace UAWebCommon.DocAccess
             WorkflowManager.Disconnect(proxy);
             if (hasAccess)
             {
+                if (_sDocUID != docUID || _sKuerzel != sKuerzel)
+                {
+                    _sPageUID = "";
+                }
                 _sDocUID = docUID;
                 _sKuerzel = sKuerzel;
             }
