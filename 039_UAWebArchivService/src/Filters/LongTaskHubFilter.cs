@@ -40,12 +40,17 @@ namespace UAWebArchivService.Filters
             }
             catch (Exception ex)
             {
-                // The exception is kept in the context instead of rethrown, so the after step
-                // always runs.
+                // The exception is kept in the context and rethrown only after the after step, so
+                // the after step always runs.
                 executedContext = new HttpActionExecutedContext(actionContext, ex);
             }
 
             await this.InternalActionExecuted(executedContext, cancellationToken);
+
+            if (executedContext.Response == null && executedContext.Exception != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(executedContext.Exception).Throw();
+            }
 
             return executedContext.Response;
         }
