@@ -495,6 +495,7 @@ namespace Dralalio.Thmb
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Stapeleigenschaften";
 			this.Load += new System.EventHandler(this.DlgProperties_Load);
+			this.KeyPreview = true;
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DlgPropertiesStapel_KeyDown);
 			this.DlgProperties_Fill_Panel.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.uaFormManager1)).EndInit();
