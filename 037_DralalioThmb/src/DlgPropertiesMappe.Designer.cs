@@ -316,6 +316,7 @@ namespace Dralalio.Thmb
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Mappeneigenschaften";
             this.Load += new System.EventHandler(this.DlgProperties_Load);
+            this.KeyPreview = true;
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DlgPropertiesMappe_KeyDown);
             this.DlgProperties_Fill_Panel.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.uaFormManager1)).EndInit();
