@@ -99,7 +99,8 @@ namespace Dralalio.Thmb
 		private void CopyToClipboard()
 		{
 			// Copies the displayed label text, so the clipboard holds what the user sees.
-			Clipboard.SetText(ulUIdValue.Text);
+			if (!string.IsNullOrEmpty(ulUIdValue.Text))
+				Clipboard.SetText(ulUIdValue.Text);
 		}
 
 		private void DlgPropertiesMappe_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
