@@ -458,9 +458,10 @@ namespace Dralalio.UACommonUD
                         }
                         catch (Exception ex)
                         {
-                            // A lookup error is shown, and the export continues with the documents
-                            // that had not been dropped until then.
+                            // A lookup error is shown and the transfer ends, so no unchecked
+                            // document is exported.
                             _SystemContext.Resources.MessageBox.ShowError(ex.ToString(), "SEPA-Transfer");
+                            return false;
                         }
                     }
 
