@@ -176,6 +176,11 @@ namespace UAWebManagementService.Controller
                 {
                     UserInfo[] arrUserInfo = userInfos.Result.Where(c => c.INAKTIV == (int)InactiveState.Active && c.CAN_RECEIVE_REDIRECT == 1).ToArray();
 
+                    foreach (UserInfo info in arrUserInfo)
+                    {
+                        info.PASSWORT = null;
+                    }
+
                     observableResult.ResultObjectCollection = arrUserInfo;
                 }
 
@@ -217,6 +222,11 @@ namespace UAWebManagementService.Controller
                     if (canWorkAsDeputy != (int)IsActive.Invalid)
                     { 
                         userInfos.Result = userInfos.Result.Where(c => c.CAN_WORK_AS_DEPUTY == canWorkAsDeputy).ToArray();
+                    }
+
+                    foreach (UserInfo info in userInfos.Result)
+                    {
+                        info.PASSWORT = null;
                     }
 
                     observableResult.ResultObjectCollection = userInfos.Result;
