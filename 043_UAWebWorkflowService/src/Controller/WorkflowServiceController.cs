@@ -758,7 +758,7 @@ namespace UAWebWorkflowService.Controller
                 }
                 else
                 {
-                    result.ResultObject.BEZEICHNUNG = description.Trim();
+                    result.ResultObject.BEZEICHNUNG = (description ?? "").Trim();
                     CKostenStelle.Update(result.ResultObject, con);
                 }
             }
@@ -1164,7 +1164,7 @@ namespace UAWebWorkflowService.Controller
             }
             catch (Exception ex)
             {
-                sachKonten.Error = new CManageError(ex.ToString());
+                result.Error = new CManageError(ex.ToString());
             }
             return Ok(result);
         }
@@ -1337,7 +1337,7 @@ namespace UAWebWorkflowService.Controller
             }
             catch (Exception ex)
             {
-                personenKonten.Error = new CManageError(ex.ToString());
+                result.Error = new CManageError(ex.ToString());
             }
             return Ok(result);
         }
@@ -1925,8 +1925,9 @@ namespace UAWebWorkflowService.Controller
                         throw new Exception(sMessage);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    result.Error = new CManageError(ex.Message);
                 }
                 finally
                 {
@@ -2516,13 +2517,14 @@ namespace UAWebWorkflowService.Controller
                                     break;
                                 }
                             case WorkflowStorageOption.WorkflowStorageTypes.SeparateStacks:
-                                approvedStack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, storageOption.ApprovedContainerName, null, null, con).Result[0];
-                                rejectedStack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, storageOption.RejectedContainerName, null, null, con).Result[0];
-                                if (string.IsNullOrWhiteSpace(approvedStack.NAME))
+                                stack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, null, null, 1, con).Result[0];
+                                approvedStack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, storageOption.ApprovedContainerName, null, null, con).Result.FirstOrDefault();
+                                rejectedStack = Stapel.GetBy_User_Mandant_Modul_StackNameAndCo(User.Identity.Name, nMandNr, jobInfos[0].Kanzlei, jobInfos[0].BetriebNr, 0, storageOption.RejectedContainerName, null, null, con).Result.FirstOrDefault();
+                                if (approvedStack == null || string.IsNullOrWhiteSpace(approvedStack.NAME))
                                 {
                                     approvedStack = Stapel.Create(Guid.NewGuid().ToString("N"), User.Identity.Name, storageOption.ApprovedContainerName, "", 0, stack.LO_ID, nMandNr, Stapel.StackTypes.STANDARD, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", stack.KANZLEI, stack.BETRIEBNR, con.ConnectionString);
                                 }
-                                if (string.IsNullOrWhiteSpace(rejectedStack.NAME))
+                                if (rejectedStack == null || string.IsNullOrWhiteSpace(rejectedStack.NAME))
                                 {
                                     rejectedStack = Stapel.Create(Guid.NewGuid().ToString("N"), User.Identity.Name, storageOption.RejectedContainerName, "", 0, stack.LO_ID, nMandNr, Stapel.StackTypes.STANDARD, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(), "", stack.KANZLEI, stack.BETRIEBNR, con.ConnectionString);
                                 }
