@@ -185,7 +185,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
          _Validator.UnregisterControls();
 
          //Vorhandene Controls entfernen
-         for (int i = Controls.Count - 1; i > 0; i--)
+         for (int i = Controls.Count - 1; i >= 0; i--)
          {
             // Walking from the end keeps the indices of the controls not yet visited valid while
             // controls are removed.
