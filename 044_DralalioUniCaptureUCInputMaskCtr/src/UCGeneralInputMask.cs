@@ -315,7 +315,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
                 }
                 else if (nAutosave == 0)
                 {
-                    DialogResult dlgRes = MessageBox.Show(this, "Erfassungsdaten wurden geändert. Speichern?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    DialogResult dlgRes = MessageBox.Show(this, "Erfassungsdaten wurden geändert. Speichern?", Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 
                     switch (dlgRes)
                     {
