@@ -535,6 +535,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
         internal void ShowIndex(UDDocIndex idx, CDocumentData docData, bool bIsRechnung, bool bAllowToEnable, bool bFixedARO)
         {
             _DocIndex = idx;
+            _bIsRechnung = bIsRechnung;
 
             if (_DocIndex != null)
             {
@@ -1996,6 +1997,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
                     {
                         myConnection1 = new OdbcConnection(Context.SystemContext.Data.DBContext.ConnStrUD);
                         myCommand1 = new OdbcCommand(sSQL, myConnection1);
+                        m_bAroWritable = false;
                         myCommand1.Parameters.AddWithValue("", sNewAro);
                         myCommand1.Parameters.AddWithValue("", Context.UserContext.Data.StrKuerzel);
                         myConnection1.Open();                        // ARO Schreibrecht ermitteln
