@@ -455,7 +455,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl.ManagementCtrl
             }
             else
             {
-                SetVisibilityFromManagmentRoleModel(_ManagementDataObj.ManagementRoleModel);
+                SetVisibilityFromManagmentRoleModel(_ManagementDataObj != null ? _ManagementDataObj.ManagementRoleModel : _ManagementRoleModel);
                 this.Enabled = false;
                 ClearForm();
             }
