@@ -1164,7 +1164,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl
                         int iy = DateTime.Now.Year;
                         if (iy > 2000)
                             iy -= 2000;
-                        temp = $"{months[Math.Max(11, (DateTime.Now.Month - 1))]} {iy:00}";
+                        temp = $"{months[Math.Min(11, (DateTime.Now.Month - 1))]} {iy:00}";
                     }
 
                     // If the first two characters are numeric, they give the month directly; for
@@ -1175,7 +1175,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl
                         foreach (var month in months)
                         {
                             montemp++;
-                            if (month == monStr)
+                            if (month == temp.Substring(0, 3))
                             {
                                 break;
                             }
