@@ -137,8 +137,6 @@ namespace Dralalio.Bririvan.UDDataUICtrl
             box_RuleSet.Items.Clear();
             box_RuleSet.Text = ""; // SelectedIndex = 0; geht nicht, weil die unter Umständen leere Liste noch nicht aktualisiert wurde
             box_DocClassList.Text = "";
-            // und wir müssen die Ui "manuell" aktualisieren
-            box_DocClassList.SelectedIndex = 0; // auch wenn SelectedIndex nicht geändert wird - Event muss aufgerufen werden
         }
 
 
@@ -279,6 +277,9 @@ namespace Dralalio.Bririvan.UDDataUICtrl
             foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair in _dictFoderFullNames)
                 // der DataValue ist der folderName mit unterstrichen, der DisplayValue ist nur der Ordnernamen mit Backslash und Pfad
                 box_DocClassList.Items.Add(keyValuePair.Key, keyValuePair.Value); // (ARO, aro_folderfullname)
+
+            // und wir müssen die Ui "manuell" aktualisieren
+            box_DocClassList.SelectedIndex = 0; // auch wenn SelectedIndex nicht geändert wird - Event muss aufgerufen werden
         }
 
         private void box_RuleSet_SelectionChanged(object sender, System.EventArgs e)
@@ -361,6 +362,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl
                 box_RuleSet.SelectedIndex = box_RuleSet.Items.Count - 1;
                 LoadCurSelectedRule();
                 UpdateRuleSetNames();
+                box_RuleSet.Text = dlg.RSName;
             }
         }
 
@@ -371,6 +373,8 @@ namespace Dralalio.Bririvan.UDDataUICtrl
                 return;
             // Altes Mask-Objekt für den späteren Vergleich zwichschenspeichern
             Dralalio.UACommonUD.Mask oldMask = ucRuleManager1.RuleMask;
+            if (oldMask == null)
+                return;
             // Mask speichern um in DB aufzuräumen
             ucRuleManager1.SaveData(false, true, false);
             // Kanzlei and BetriebNr must be read before RuleMask is set to null, because the
