@@ -894,6 +894,7 @@ namespace Dralalio.Bririvan.UDDataUICtrl
             this.label1.Size = new System.Drawing.Size(12, 12);
             this.label1.TabIndex = 1;
             this.label1.Click += new System.EventHandler(this.lblHelp_Click);
+            this.label1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lblHelp_MouseUp);
             // 
             // erp1
             // 
