@@ -291,8 +291,8 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
                     }
 
-                    // Types that buildField does not build, including the default types above 100,
-                    // get no value here either.
+                    // Types that buildField does not build get no value here either; types above
+                    // 100 are filled as 255-character text boxes.
                     switch (m_lFieldDescriptions[i].ExtArt)
                     {
                         case INPUTART.InputArtTeilZahlung:
@@ -342,6 +342,10 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                             break;
                         case INPUTART.InputArtDescriptionComboBox:
                             SetValueDescriptionComboFeld(bReadOnly, m_lFieldDescriptions[i]);
+                            break;
+                        default:
+                            if (m_lFieldDescriptions[i].ExtArt > 100)
+                                SetValueTextBoxSstring(bReadOnly, m_lFieldDescriptions[i]);
                             break;
                     }
                 }
@@ -589,7 +593,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 // with a default text that is not a date makes ToDateTime throw.
                 if (feldbeschreibung.art == (int)DBStructInputCaps.INPUT_ART.Datum)
                 {
-                    if (string.Equals(feldbeschreibung.Value, "") == false)
+                    if (string.IsNullOrEmpty(sValue) == false)
                         sValue = Convert.ToDateTime(sValue).ToString("dd.MM.yyyy");
                 }
 
@@ -654,7 +658,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
                 if (feldbeschreibung.art == (int)DBStructInputCaps.INPUT_ART.Datum)
                 {
-                    if (string.Equals(feldbeschreibung.Value, "") == false)
+                    if (string.IsNullOrEmpty(sValue) == false)
                         sValue = Convert.ToDateTime(sValue).ToString("dd.MM.yyyy");
                 }
 
@@ -1626,10 +1630,8 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                     if (double.TryParse(strUms, out ums))
                     {
                         ums = Math.Abs(ums);
-                        // This indexer throws KeyNotFoundException when "Umsatz" was collected but
-                        // no "SH" entry exists; it relies on both fields being on the mask
-                        // together.
-                        string strSH = dicFieldData["SH"];
+                        // Without an "SH" entry the turnover keeps a positive sign.
+                        string strSH = dicFieldData.ContainsKey("SH") ? dicFieldData["SH"] : "";
                         int signum = 1;
                         switch (strSH)
                         {
