@@ -579,7 +579,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                             if (ctrl is CErfasUltraComboBox)
                             {
                                 CErfasAddButton but = (ctrl as CErfasUltraComboBox).but;
-                                but.Location = new Point(item.XA + item.XE, item.YA);
+                                but.Location = new Point(item.XE + 1, item.YA);
 
                             }
                         }
