@@ -840,7 +840,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                     case "SH Splitt":
                         this.udg_SplitBuch.DisplayLayout.Bands[0].Columns["SH"].Header.Caption = item.Label;                        
                         break;
-                    case "BU":
+                    case "BU Splitt":
                         this.udg_SplitBuch.DisplayLayout.Bands[0].Columns["SL_BU"].Header.Caption = item.Label;
                         this.udg_SplitBuch.DisplayLayout.Bands[0].Columns["SL_BU"].Hidden = (item.Visible == false);
                         break;
