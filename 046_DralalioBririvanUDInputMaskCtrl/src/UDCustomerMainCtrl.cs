@@ -38,6 +38,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
         private string _sOldIdxErfasMaskName = string.Empty;
         private string _sAktIdxErfasMaskName = string.Empty;
+        private string _sBuiltMaskName = string.Empty;
 
         private List<IFieldBaseGUI> _dynamicFields = null;
         private CFieldCreator _FeldErzeuger = null;
@@ -151,9 +152,11 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 }
                 else
                 {
-                    // The current mask name comes from the document itself. Save writes it back
-                    // when the document has none.
+                    // The current mask name comes from the document itself. A document without
+                    // one takes the mask built by SetNewMask, which Save writes back.
                     _sAktIdxErfasMaskName = _DocIndex.GetIndexField(IDX_Name4CustomMaskName);
+                    if (string.IsNullOrEmpty(_sAktIdxErfasMaskName))
+                        _sAktIdxErfasMaskName = _sBuiltMaskName;
                 }
             }
         }
@@ -737,6 +740,8 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             {
                 IFieldBaseGUI[] arrGUIFelder = GetFieldInfos(sMaskName);
                 BuildMaske(arrGUIFelder);
+                _sBuiltMaskName = sMaskName;
+                _sAktIdxErfasMaskName = sMaskName;
             }
             catch (Exception)
             {
