@@ -396,10 +396,20 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                         Infragistics.Win.Misc.UltraLabel lblChanged = null;
                         string strDescription = "";
 
-                        edGKonto.Text = dlgSachkonten.Nr.ToString();
-                        strDescription = dlgSachkonten.StrBeschreibung;
-                        lblChanged = ulGKontoName;
-                        ValidatorManager.GetFieldValidator(this.edGKonto).Validate();
+                        if (sender is Infragistics.Win.UltraWinEditors.UltraTextEditor && string.Equals((sender as Infragistics.Win.UltraWinEditors.UltraTextEditor).Name, edKonto.Name))
+                        {
+                            edKonto.Text = dlgSachkonten.Nr.ToString();
+                            strDescription = dlgSachkonten.StrBeschreibung;
+                            lblChanged = ulKonto;
+                            ValidatorManager.GetFieldValidator(this.edKonto).Validate();
+                        }
+                        else
+                        {
+                            edGKonto.Text = dlgSachkonten.Nr.ToString();
+                            strDescription = dlgSachkonten.StrBeschreibung;
+                            lblChanged = ulGKontoName;
+                            ValidatorManager.GetFieldValidator(this.edGKonto).Validate();
+                        }
                         if (lblChanged != null) SetUltraLableText4Description(lblChanged, strDescription);
                         SetFocusByNextAktiv(sender);
                     }
