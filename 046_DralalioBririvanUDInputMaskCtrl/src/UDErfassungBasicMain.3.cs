@@ -156,7 +156,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                         case "Infragistics.Win.UltraWinEditors.UltraWinCalc.UltraCalculatorDropDown":
                         case "Dralalio.UACommonUD.Felder.Controls.CCalcEditor":
                             double dUmsatz = 0;
-                            double.TryParse(szFieldValue, out dUmsatz);
+                            double.TryParse(szFieldValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, Context.SystemContext.Data.CurrentCultureInfo, out dUmsatz);
 
                             if (ctrl.Tag.ToString().Equals("Umsatz"))
                             {
@@ -513,7 +513,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 				if (!string.IsNullOrEmpty(szSum))
 				{
 					double sum = 0;
-					if (double.TryParse(szSum,out sum))
+					if (double.TryParse(szSum, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, Context.SystemContext.Data.CurrentCultureInfo, out sum))
 					{
 						// Rebuilds the sign from the "SH" field, whatever sign the typed amount
 						// had: 12.50 with "H" is stored as -12.50. Any "SH" value other than "S"
