@@ -589,7 +589,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
             long lKonto = 0;
             // A number that cannot be parsed, no external bookkeeping connection, or account 0 all
             // give an empty description.
-            if (long.TryParse(strKontoNr, out lKonto) && _ExternFibu != null)
+            if (long.TryParse(strKontoNr, out lKonto) && _ExternFibu != null && _ExternFibu.Konten != null)
             {
                 if (lKonto == 0)
                 {
@@ -762,8 +762,10 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
 
                     // A creation time that is null or the 1900-01-01 placeholder is replaced with
                     // the current time.
-                    if (rowW.IsERSTELLTNull() || rowW.ERSTELLT == dtTemp)
+                    if (row.IsERSTELLTNull() || row.ERSTELLT == dtTemp)
                         rowW.ERSTELLT = System.DateTime.Now;
+                    else
+                        rowW.ERSTELLT = row.ERSTELLT;
 
                     // POS is the 1-based position in the grid table. For example, the third row
                     // gets 3, so the saved order follows the table order.
