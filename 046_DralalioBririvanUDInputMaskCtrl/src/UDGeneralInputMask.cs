@@ -1341,7 +1341,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                                         case DialogResult.Cancel:
                                         case DialogResult.Abort:
                                         case DialogResult.No:
-                                            _udMainMask.ResetDirtyFlag();
+                                            _udSplitMask.DirtyFlag = false;
                                             break;
                                         case DialogResult.OK:
                                         case DialogResult.Yes:
