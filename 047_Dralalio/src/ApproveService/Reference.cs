@@ -246,13 +246,11 @@ namespace Dralalio.ApproveService {
         [System.Runtime.Serialization.DataMemberAttribute()]
         public new int WFTYPE {
             get {
-                return this.WFTypeField;
+                return base.WFTYPE;
             }
             set {
-                if ((object.ReferenceEquals(this.WFTypeField, value) != true)) {
-                    this.WFTypeField = value;
-                    this.RaisePropertyChanged("WFTYPE");
-                }
+                this.WFTypeField = value;
+                base.WFTYPE = value;
             }
         }
         
