@@ -272,7 +272,7 @@ namespace Dralalio
                     {
                         odcSelectSWA.ExecuteNonQuery();
                     }
-                    catch (Exception) { }
+                    catch (Exception) { throw; }
                     oResult.Result = true;
                 }
 
