@@ -167,9 +167,9 @@ namespace Dralalio.Common
             if (_UserContext.Data.StrKuerzel == "SU" && _UserContext.LicModel == LicenseModel.EncryptedArchive)
             {
                 //Fall der SU hat Leserechte auf das Archiv.
-                strSQL = "SELECT SYS_SUCHTAB.UID_HEFT FROM SYS_SUCHTAB where SYS_SUCHTAB.UID_THIS = ?";
-                // For the super user in encrypted mode, the lookup has no read-right join. An
-                // empty result falls back to the workflow access check below.
+                strSQL = string.Format("SELECT SYS_SUCHTAB.UID_HEFT FROM {0}_ORDNER INNER JOIN SYS_SUCHTAB ON (SYS_SUCHTAB.UID_THIS = ? AND {0}_ORDNER.ARO=SYS_SUCHTAB.ARO)", _UserContext.Data.StrKuerzel);
+                // For the super user in encrypted mode, the lookup joins the user's folder table
+                // as the read-right check. An empty result falls back to the workflow access check below.
                 odcCmdCAP = new OdbcCommand(strSQL, conn);
                 odcCmdCAP.Parameters.AddWithValue("", doc.GetDocIndex().DocUID ?? string.Empty);
                 readCmdCAP = odcCmdCAP.ExecuteReader();
