@@ -101,7 +101,8 @@ namespace Dralalio.Common
                     if (!System.IO.File.Exists(sPDFfile)) {
                         var fileLst = new List<string>();
                         foreach (var page in doc.DocPages)
-                            fileLst.Add(page.fDocFile.strPath);
+                            if (Path.GetFileName(page.fDocFile.strPath) != "Aufteilung.txt")
+                                fileLst.Add(page.fDocFile.strPath);
 
                         string autor =
                             $"{_UserContext.Data.StrKuerzel} ({_UserContext.Data.StrUserName})";
@@ -251,7 +252,7 @@ namespace Dralalio.Common
                 dlinfo.IssuedFrom = _UserContext.Data.StrKuerzel;
                 dlinfo.IssuedTo = "";
                 dlinfo.ValidFrom = DateTime.Now;
-                dlinfo.DocUID = "";
+                dlinfo.DocUID = doc.GetDocIndex().DocUID;
                 dlinfo.PublishUID = Guid.NewGuid().ToString("N").ToUpper();
                 dlinfo.Source = DL_DOC_SOURCE.ARCHIVE;
                 dlinfo.IssueType = ISSUE_TYPE.DOCUMENT_VIEW;
