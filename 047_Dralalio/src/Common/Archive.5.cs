@@ -84,7 +84,7 @@ namespace Dralalio.Common
                                         // case-sensitively by the default dictionary comparer.
                                         var sLinePair = line.Split(new string[] { "==" }, 2, StringSplitOptions.None);
                                         // beim DATEV sind Einträge Case-sensitiv. man kann VJ und vj haben. Wegen Dictionary im einfachheit halber nehme ich nur den ersten Eintrag auf.
-                                        if (!oIndex.ContainsKey(sLinePair[0]))
+                                        if (sLinePair.Length == 2 && !oIndex.ContainsKey(sLinePair[0]))
                                             oIndex.Add(sLinePair[0], sLinePair[1].Trim());
                                     }
                                 }
