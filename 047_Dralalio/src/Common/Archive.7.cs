@@ -98,6 +98,11 @@ namespace Dralalio.Common
                     mainConn.Open();
                     tam.Connection = mainConn;
                     tam.FillByHEFT_ID(dtm, docUID);
+                    if (dtm.Rows.Count == 0)
+                    {
+                        conn.Close();
+                        return udopIdx;
+                    }
                     dSBewegungsDaten.SYS_BU_MAIN_ARCRow drArc = dtm.Rows[0] as dSBewegungsDaten.SYS_BU_MAIN_ARCRow;
                     if (drArc.IsBELEGDATUMNull())
                         dr.BELEGDATUM = dt;
@@ -157,7 +162,7 @@ namespace Dralalio.Common
                     dr.BKZ = drArc.BKZ;
 
                     if (drArc.IsEING_DATUMNull())
-                        drArc.EING_DATUM = new DateTime(1900, 1, 1);
+                        dr.EING_DATUM = new DateTime(1900, 1, 1);
                     else
                     {
                         dr.EING_DATUM = drArc.EING_DATUM;
@@ -352,13 +357,13 @@ namespace Dralalio.Common
                     }
 
                     if (drArc.IsLEISTUNGSDATUMNull())
-                        drArc.LEISTUNGSDATUM = new DateTime(1900, 1, 1);
+                        dr.LEISTUNGSDATUM = new DateTime(1900, 1, 1);
                     else
                     {
                         dr.LEISTUNGSDATUM = drArc.LEISTUNGSDATUM;
 
-                        var key = _SystemContext.Data.DicDBColIndexZuordnungMain["LEISTUNGSDATUM"];
-                        if (!udopIdx.IndexFields.ContainsKey(key) && (drArc.LEISTUNGSDATUM != new DateTime(1900, 1, 1)))
+                        var key = _SystemContext.Data.DicDBColIndexZuordnungMain.ContainsKey("LEISTUNGSDATUM") ? _SystemContext.Data.DicDBColIndexZuordnungMain["LEISTUNGSDATUM"] : null;
+                        if (key != null && !udopIdx.IndexFields.ContainsKey(key) && (drArc.LEISTUNGSDATUM != new DateTime(1900, 1, 1)))
                         {
                             udopIdx.IndexFields[key] = drArc.LEISTUNGSDATUM.ToString("yyyy-MM-dd");
                         }
