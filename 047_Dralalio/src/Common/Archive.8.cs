@@ -404,27 +404,28 @@ values (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
 										newSplit.KOST_1_BEZ_ = split.KOST_1_BEZ_;
 										newSplit.KOST_2_BEZ_ = split.KOST_2_BEZ_;
 										newSplit.UKNR = split.UKNR;
+										newSplit.BU_SLPIT_GUID = split.BU_SLPIT_GUID;
 										// Unset string and date fields are not copied. They keep
 										// whatever the new row holds by default.
-										if(!string.IsNullOrEmpty(split.SYS_STRING_01))
+										if(!split.IsSYS_STRING_01Null() && !string.IsNullOrEmpty(split.SYS_STRING_01))
 											newSplit.SYS_STRING_01 = split.SYS_STRING_01;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_02))
+										if(!split.IsSYS_STRING_02Null() && !string.IsNullOrEmpty(split.SYS_STRING_02))
 											newSplit.SYS_STRING_02 = split.SYS_STRING_02;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_03))
+										if(!split.IsSYS_STRING_03Null() && !string.IsNullOrEmpty(split.SYS_STRING_03))
 											newSplit.SYS_STRING_03 = split.SYS_STRING_03;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_04))
+										if(!split.IsSYS_STRING_04Null() && !string.IsNullOrEmpty(split.SYS_STRING_04))
 											newSplit.SYS_STRING_04 = split.SYS_STRING_04;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_05))
+										if(!split.IsSYS_STRING_05Null() && !string.IsNullOrEmpty(split.SYS_STRING_05))
 											newSplit.SYS_STRING_05 = split.SYS_STRING_05;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_06))
+										if(!split.IsSYS_STRING_06Null() && !string.IsNullOrEmpty(split.SYS_STRING_06))
 											newSplit.SYS_STRING_06 = split.SYS_STRING_06;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_07))
+										if(!split.IsSYS_STRING_07Null() && !string.IsNullOrEmpty(split.SYS_STRING_07))
 											newSplit.SYS_STRING_07 = split.SYS_STRING_07;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_08))
+										if(!split.IsSYS_STRING_08Null() && !string.IsNullOrEmpty(split.SYS_STRING_08))
 											newSplit.SYS_STRING_08 = split.SYS_STRING_08;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_09))
+										if(!split.IsSYS_STRING_09Null() && !string.IsNullOrEmpty(split.SYS_STRING_09))
 											newSplit.SYS_STRING_09 = split.SYS_STRING_09;
-										if(!string.IsNullOrEmpty(split.SYS_STRING_10))
+										if(!split.IsSYS_STRING_10Null() && !string.IsNullOrEmpty(split.SYS_STRING_10))
 											newSplit.SYS_STRING_10 = split.SYS_STRING_10;
 										if(!split.IsSYS_DATUM_01Null())
 											newSplit.SYS_DATUM_01 = split.SYS_DATUM_01;
@@ -481,25 +482,25 @@ values (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)";
 										// Empty or null source values are skipped here. An empty
 										// string therefore never clears a value already present on
 										// the archive split row.
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_01))
+										if(!spLRow.IsSYS_STRING_01Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_01))
 											exisitingSplit.SYS_STRING_01 = spLRow.SYS_STRING_01;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_02))
+										if(!spLRow.IsSYS_STRING_02Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_02))
 											exisitingSplit.SYS_STRING_02 = spLRow.SYS_STRING_02;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_03))
+										if(!spLRow.IsSYS_STRING_03Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_03))
 											exisitingSplit.SYS_STRING_03 = spLRow.SYS_STRING_03;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_04))
+										if(!spLRow.IsSYS_STRING_04Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_04))
 											exisitingSplit.SYS_STRING_04 = spLRow.SYS_STRING_04;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_05))
+										if(!spLRow.IsSYS_STRING_05Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_05))
 											exisitingSplit.SYS_STRING_05 = spLRow.SYS_STRING_05;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_06))
+										if(!spLRow.IsSYS_STRING_06Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_06))
 											exisitingSplit.SYS_STRING_06 = spLRow.SYS_STRING_06;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_07))
+										if(!spLRow.IsSYS_STRING_07Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_07))
 											exisitingSplit.SYS_STRING_07 = spLRow.SYS_STRING_07;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_08))
+										if(!spLRow.IsSYS_STRING_08Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_08))
 											exisitingSplit.SYS_STRING_08 = spLRow.SYS_STRING_08;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_09))
+										if(!spLRow.IsSYS_STRING_09Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_09))
 											exisitingSplit.SYS_STRING_09 = spLRow.SYS_STRING_09;
-										if(!string.IsNullOrEmpty(spLRow.SYS_STRING_10))
+										if(!spLRow.IsSYS_STRING_10Null() && !string.IsNullOrEmpty(spLRow.SYS_STRING_10))
 											exisitingSplit.SYS_STRING_10 = spLRow.SYS_STRING_10;
 										if(!spLRow.IsSYS_DATUM_01Null())
 											exisitingSplit.SYS_DATUM_01 = spLRow.SYS_DATUM_01;
