@@ -87,6 +87,11 @@ namespace Dralalio.Common
 				docIndex.ParentDocUID,
 				szNewDocUID,
 				_UserContext.Data.StrKuerzel);
+			if (iArcRet != 1)
+			{
+				arcReleaseHeftung(handleHeftung);
+				return null;
+			}
 			if (szNewDocUID.ToString() != docIndex.DocUID)
 				docIndex.DocUID = szNewDocUID.ToString();
 			// The handle is released only after the new UID has been copied out of the buffer.
@@ -811,10 +816,13 @@ order by SYS_WF_ARC_HISTORY.ERSTELLT
 			{
 				using (OdbcConnection connection = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
 				{
-					foreach (SysWiedervorlageInfo item in wiedervorlagemail.Result)
+					if (wiedervorlagemail != null)
 					{
-						item.STATE = SysWiedervorlage.Status.StatusBearbeitung;
-						SysWiedervorlage.Update(item, connection);
+						foreach (SysWiedervorlageInfo item in wiedervorlagemail.Result)
+						{
+							item.STATE = SysWiedervorlage.Status.StatusBearbeitung;
+							SysWiedervorlage.Update(item, connection);
+						}
 					}
 					if (bCancel)
 						return null;
@@ -848,14 +856,14 @@ order by SYS_WF_ARC_HISTORY.ERSTELLT
 						if (bCancel)
 							break;
 						UDDocument doc = arc.GetAsUDDocument(sDocUID, tmpdir);
-						UDDocIndex UDDocIndex = doc.GetDocIndex();
 						if (doc == null)
 						{
-							string sLogText = string.Format("Externes DMS: Dokument konnte nicht ausgelagert werden: {1} ",
+							string sLogText = string.Format("Externes DMS: Dokument konnte nicht ausgelagert werden: {0} ",
 									sDocUID);
 							sbLog.AppendLine(sLogText);
 							continue;
 						}
+						UDDocIndex UDDocIndex = doc.GetDocIndex();
 						// Nur Eingangsrechnungen zum Export zu einem externen DMS anbieten
 						if (!CHelpers.IsRechnung(UDDocIndex.FolderNameIntern))
 						{
