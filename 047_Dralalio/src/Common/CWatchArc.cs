@@ -18,6 +18,10 @@ namespace Dralalio.Common
 
         private DsWatchArc dsWa;
 
+        private class ArcSkippedException : Exception
+        {
+        }
+
         // factory
         public static CWatchArc Create(string sWatchDir, string sInitFile)
         {
@@ -129,8 +133,8 @@ namespace Dralalio.Common
 
 
         /// <summary>
-        /// One pass over the watch folder. Every PDF found is passed to ArcFile and then moved into
-        /// the save subfolder, whatever the archive result was. The method always returns true.
+        /// One pass over the watch folder. Every PDF found is passed to ArcFile and, once archived,
+        /// moved into the save subfolder. The method always returns true.
         /// </summary>
         public bool SingleRun()
         {
@@ -150,7 +154,14 @@ namespace Dralalio.Common
                 if (fi.Extension.ToUpper().Equals(".PDF"))
                 {
                     string sSaveFile = string.Format(@"{0}\{1}", sSaveDir, fi.Name);
-                    ArcFile(fi.FullName, dsWa, arc);
+                    try
+                    {
+                        ArcFile(fi.FullName, dsWa, arc);
+                    }
+                    catch (ArcSkippedException)
+                    {
+                        continue;
+                    }
                     // File.Move throws when the target exists. A file whose name is already in
                     // save is deleted from the watch folder instead.
                     if (!File.Exists(sSaveFile))
@@ -178,7 +189,7 @@ namespace Dralalio.Common
             }
             catch
             {
-                return;
+                throw new ArcSkippedException();
             }
             try
             {
@@ -186,7 +197,7 @@ namespace Dralalio.Common
             }
             catch
             {
-                return;
+                throw new ArcSkippedException();
             }
 
             // Each '_'-separated part is a two-character tag followed by its value. For example,
@@ -245,12 +256,12 @@ namespace Dralalio.Common
 
             Document.SetDocIndex(Index);
 
-            if (arc.ArchiveNewDocument(Document) == Archive.ArchiveNewDocumentResult.OK)
+            if (arc.ArchiveNewDocument(Document) != Archive.ArchiveNewDocumentResult.OK)
             {
+                throw new ArcSkippedException();
             }
 
-            // Printed after every attempt that got past the lock test, whether or not archiving
-            // returned OK.
+            // Printed after every attempt whose archiving returned OK.
             Console.WriteLine(Path.GetFileName(sFileName));
         }
 
