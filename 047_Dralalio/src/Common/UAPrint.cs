@@ -98,6 +98,9 @@ namespace Dralalio.Common
 
         #region Import DLL Functions
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         [DllImport("commonVALLERA.dll", EntryPoint = "v0HoleDok")]
         public static extern int v0HoleDok(
                 string szUID,
@@ -467,8 +470,12 @@ namespace Dralalio.Common
                                         // of the plain one.
                                         UAAnno.Manager.DrawLayerToImage(_Imaging1.GetBitmapFromGdPictureImage(imgID), ref bmp);
 
-                                        int imgIDAnno = _Imaging1.CreateGdPictureImageFromHBitmap(bmp.GetHbitmap());
+                                        IntPtr hBmp = bmp.GetHbitmap();
+                                        int imgIDAnno = _Imaging1.CreateGdPictureImageFromHBitmap(hBmp);
+                                        DeleteObject(hBmp);
+                                        bmp.Dispose();
                                         _Imaging1.PrintFit(imgIDAnno);
+                                        _Imaging1.ReleaseGdPictureImage(imgIDAnno);
 
                                     }
                                     else
@@ -487,6 +494,7 @@ namespace Dralalio.Common
                                 _Imaging1.PrintFit(imgID);
                             }
 
+                            _Imaging1.ReleaseGdPictureImage(imgID);
                             break;
                         }
                     case "TXT":
