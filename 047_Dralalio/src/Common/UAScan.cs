@@ -521,6 +521,7 @@ namespace Dralalio.Common
 					bRetVal.TwainCondition = null;
 					bRetVal.TwainResult = null;
 					bRetVal.TwainStatus = null;
+					return bRetVal;
 				}
 
 			}
@@ -538,6 +539,14 @@ namespace Dralalio.Common
 			}
 
 			ScanPath = strScanPath;
+			if (string.IsNullOrEmpty(ScanPath))
+			{
+				bRetVal.ScanStatus = ScanStatus.SCANPATH;
+				bRetVal.TwainCondition = null;
+				bRetVal.TwainResult = null;
+				bRetVal.TwainStatus = null;
+				return bRetVal;
+			}
 
 
 			// The driver dialog stays hidden, so only the capabilities set below and by the config
@@ -669,6 +678,14 @@ namespace Dralalio.Common
 			}
 
 			ScanPath = strScanPath;
+			if (string.IsNullOrEmpty(ScanPath))
+			{
+				bRetVal.ScanStatus = ScanStatus.SCANPATH;
+				bRetVal.TwainCondition = null;
+				bRetVal.TwainResult = null;
+				bRetVal.TwainStatus = null;
+				return bRetVal;
+			}
 
 
 			_Imaging.TwainSetHideUI(true);
