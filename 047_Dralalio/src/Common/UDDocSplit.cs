@@ -51,7 +51,7 @@ namespace Dralalio.Common
             // carries the number, nothing changes and the result is still true.
             foreach (SYS_BU_SPLITRow dr in _sys_bu_SplitDataTable.Rows)
             {
-                if (dr.SPLITNR == nSplittNummer)
+                if (dr.RowState != DataRowState.Deleted && dr.SPLITNR == nSplittNummer)
                 {
 
                     try
@@ -238,7 +238,7 @@ namespace Dralalio.Common
 
             foreach (SYS_BU_SPLITRow dr in _sys_bu_SplitDataTable.Rows)
             {
-                _Splits.Add(CreateSplittInfo4TableRow(dr));
+                if (dr.RowState != DataRowState.Deleted) _Splits.Add(CreateSplittInfo4TableRow(dr));
             }
         }
 
@@ -451,14 +451,14 @@ namespace Dralalio.Common
 
                 foreach (SYS_BU_SPLITRow dr in _sys_bu_SplitDataTable.Rows)
                 {
-                    if (dr.SPLITNR > nMaxSplitNummer) nMaxSplitNummer = dr.SPLITNR;
+                    if (dr.RowState != DataRowState.Deleted && dr.SPLITNR > nMaxSplitNummer) nMaxSplitNummer = dr.SPLITNR;
                 }
 
                 // The maximum must be complete before this pass; otherwise a zero row could
                 // receive a number a later row already has.
                 foreach (SYS_BU_SPLITRow dr in _sys_bu_SplitDataTable.Rows)
                 {
-                    if (dr.SPLITNR == 0)
+                    if (dr.RowState != DataRowState.Deleted && dr.SPLITNR == 0)
                     {
                         nMaxSplitNummer++;
                         dr.SPLITNR = nMaxSplitNummer;
