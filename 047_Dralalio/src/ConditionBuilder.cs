@@ -160,6 +160,8 @@ namespace Dralalio
                 if (!bColumnCompatible)
                     throw new Exception("Dieser Operator ist nicht mit dem Spaltentyp kompatibel! (Spaltenname: '" + _curColumn._externName + "' Spaltentyp: '" + art.ToString() + "')");
 
+                if (conjunction != SqlConjunction.AND)
+                    throw new Exception("Intervallabfragen sind nur mit einer UND-Verknüpfung pro Spalte erlaubt! (z.B.: ... and X>100 and X<1000)");
                 if (op == SqlOperatorNum.greaterthanorequalto)
                 {
                     if (!string.IsNullOrEmpty(_curIntervalCondBegin))
