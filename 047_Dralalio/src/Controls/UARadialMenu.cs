@@ -75,7 +75,21 @@ namespace Dralalio.Controls
                 if (shownCopy[i] != this)
                     shownCopy[i].UAClose();
             }
-            _ShownControls.Add(this);
+            if (!_ShownControls.Contains(this))
+                _ShownControls.Add(this);
+        }
+
+        private RadialMenuTool FindParentTool(RadialMenuTool parent, RadialMenuTool child)
+        {
+            foreach (RadialMenuTool tool in parent.Tools)
+            {
+                if (tool == child)
+                    return parent;
+                var found = FindParentTool(tool, child);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
 
@@ -103,6 +117,7 @@ namespace Dralalio.Controls
                 // Relies on an earlier drill-down having set _LastDrillDownTool; the wedges then
                 // match the level holding that tool.
                 this.MenuSettings.WedgeCount = _LastDrillDownTool.ParentCollection.Count;
+                _LastDrillDownTool = FindParentTool(this.FindRootTool(), _LastDrillDownTool);
             }
         }
 
