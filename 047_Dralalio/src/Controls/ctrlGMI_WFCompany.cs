@@ -154,6 +154,10 @@ namespace Dralalio.Controls
                             // running.
                             if (!gridGetMyInvoiceCompanies.IsDisposed)
                             {
+                                if (token.IsCancellationRequested)
+                                {
+                                    token.ThrowIfCancellationRequested();
+                                }
                                 gridGetMyInvoiceCompanies.DataSource = rlcs;
                                 _warningProvider.ResetError();
                                 if (rlcs.Length > 0)
@@ -298,7 +302,7 @@ namespace Dralalio.Controls
             Dralalio.UACommonDlg.DlgSelectWorkflowWithoutRights dlgSelectWF = new UACommonDlg.DlgSelectWorkflowWithoutRights(_udWorkflows);
             if (dlgSelectWF.ShowDialog() == DialogResult.OK)
             {
-                var row = gridGetMyInvoiceCompanies.Selected.Rows[0];
+                var row = gridGetMyInvoiceCompanies.Selected.Rows.Count > 0 ? gridGetMyInvoiceCompanies.Selected.Rows[0] : null;
                 if (row != null)
                 {
                     var rlc = row.ListObject as RespListCompanies;
@@ -344,7 +348,7 @@ namespace Dralalio.Controls
             DlgPersonenkonten dlgPers = new DlgPersonenkonten(_currentMandInfo.MANDANTENNR, _currentMandInfo.KANZLEI, 0, _fibu, (int)UAManagement.CAbgleich.KontoTyp.Kreditor, _sysContext.Data.DBContext.ConnStrUD, "", _currentMandInfo.LFR_NR_EQ_KTO_NR == 1, common_cs.UniarchModul.Indexierung);
             if (dlgPers.ShowDialog() == DialogResult.OK)
             {
-                var row = gridGetMyInvoiceCompanies.Selected.Rows[0];
+                var row = gridGetMyInvoiceCompanies.Selected.Rows.Count > 0 ? gridGetMyInvoiceCompanies.Selected.Rows[0] : null;
                 if (row != null)
                 {
                     var rlc = row.ListObject as RespListCompanies;
@@ -453,10 +457,11 @@ namespace Dralalio.Controls
             {
                 _currentMandInfo.GMI_API_KEY = "";
                 gridGetMyInvoiceCompanies.DataSource = new RespListCompanies[0];
+                SetEnabledGMIButtons(false);
             }
 
             // Index 0 is the "no selection" entry, which is stored as an empty workflow.
-            if (uceStandardWorkflow.SelectedIndex != 0)
+            if (uceStandardWorkflow.SelectedIndex > 0)
             {
                 _currentMandInfo.GMI_WORKFLOW = uceStandardWorkflow.SelectedItem.DisplayText;
             }
@@ -550,7 +555,7 @@ namespace Dralalio.Controls
         /// </summary>
         private void btnAktive_Click(object sender, EventArgs e)
         {
-            var row = gridGetMyInvoiceCompanies.Selected.Rows[0];
+            var row = gridGetMyInvoiceCompanies.Selected.Rows.Count > 0 ? gridGetMyInvoiceCompanies.Selected.Rows[0] : null;
             if (row != null)
             {
                 var rlc = row.ListObject as RespListCompanies;
@@ -601,6 +606,8 @@ namespace Dralalio.Controls
         /// </summary>
         private void btnResetWorkflow_Click(object sender, EventArgs e)
         {
+            if (gridGetMyInvoiceCompanies.Selected.Rows.Count == 0)
+                return;
             var row = gridGetMyInvoiceCompanies.Selected.Rows[0];
             RespListCompanies rlc = row.ListObject as RespListCompanies;
             using (var conn = new System.Data.Odbc.OdbcConnection(_sysContext.Data.DBContext.ConnStrUD))
@@ -618,6 +625,8 @@ namespace Dralalio.Controls
 
         private void btnResetKonto_Click(object sender, EventArgs e)
         {
+            if (gridGetMyInvoiceCompanies.Selected.Rows.Count == 0)
+                return;
             var row = gridGetMyInvoiceCompanies.Selected.Rows[0];
             RespListCompanies rlc = row.ListObject as RespListCompanies;
             using (var conn = new System.Data.Odbc.OdbcConnection(_sysContext.Data.DBContext.ConnStrUD))
