@@ -351,7 +351,7 @@ where KUERZEL=? and MANDANTENRECHTE.FIBU=?";
                 if (currentlyDeputized.StellvertreterInfo.Length > 0)
                 {
                     DlgManageVertretende dmv = new DlgManageVertretende(
-                        (cbeStellvertreter.SelectedItem.ListObject as UserInfo).KUERZEL, 
+                        sStellvertreterIdentifier, 
                         m_sKuerzel, 
                         currentlyDeputized, 
                         _fibu, 
