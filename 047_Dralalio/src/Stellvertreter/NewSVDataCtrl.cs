@@ -79,7 +79,7 @@ namespace Dralalio.Stellvertreter {
 			switch ( (UAManagement.FENSAREX.StellvertreterTypes)cbeTyp.SelectedItem.DataValue ) {
 				case UAManagement.FENSAREX.StellvertreterTypes.BENUTZER:
 					UAManagement.FENSAREX.UserInfos infos = UAManagement.FENSAREX.User.GetAll ( m_con );
-					if ( m_curUsrInfo == null ) {
+					if ( m_curUsrInfo == null && infos.Error == null ) {
 						// Looked up once per control. First throws if m_UsedKuerzel is not among
 						// the users; Equals compares case-sensitively.
 						m_curUsrInfo = infos.Result.Where ( c => c.KUERZEL.Equals ( m_UsedKuerzel ) ).First ();
@@ -117,6 +117,9 @@ namespace Dralalio.Stellvertreter {
 		}
 
 		private void cbeStellvertreter_ValueChanged ( object sender , System.EventArgs e ) {
+			if ( cbeStellvertreter.SelectedItem == null ) {
+				return;
+			}
 			m_info.StellvertreterTyp = (UAManagement.FENSAREX.StellvertreterTypes)((int)cbeTyp.SelectedItem.DataValue );
 
 			// The selected DataValue is stored as the identifier and reused below as the Kuerzel
