@@ -74,6 +74,7 @@ namespace Dralalio.Stellvertreter
                 // Refresh Entries
                 StellvertreterInfos = CStellvertreter.GetById(m_UsrInfo.KUERZEL, m_con);
                 m_bsv = new BenManCtrl.Entitys.CBenutzerStellvertreter(StellvertreterInfos, m_sysContext);
+                ugStellvertreter.DataSource = m_bsv;
                 ugStellvertreter.Rows.Refresh(RefreshRow.RefreshDisplay, true);
             }
         }
@@ -293,6 +294,7 @@ namespace Dralalio.Stellvertreter
                 // Refresh !!!
                 StellvertreterInfos = CStellvertreter.GetById(m_UsrInfo.KUERZEL, m_con);
                 m_bsv = new BenManCtrl.Entitys.CBenutzerStellvertreter(StellvertreterInfos, m_sysContext);
+                ugStellvertreter.DataSource = m_bsv;
                 ugStellvertreter.Rows.Refresh(RefreshRow.RefreshDisplay, true);
             }
         }
@@ -425,7 +427,7 @@ namespace Dralalio.Stellvertreter
                     EndDatum = new DateTime(EndDatum.Year, EndDatum.Month, EndDatum.Day, 23, 59, 59);
                 // Same rule as IsStellvertreterItemAktiv: rows not yet ended keep edit and delete
                 // enabled.
-                if ((StartDatum > Nowdatum) || (EndDatum > Nowdatum))
+                if ((m_UsrInfo == null || m_UsrInfo.INAKTIV != 1) && ((StartDatum > Nowdatum) || (EndDatum > Nowdatum)))
                     SetStatusEditButtons(true);
                 else
                     SetStatusEditButtons(false);
