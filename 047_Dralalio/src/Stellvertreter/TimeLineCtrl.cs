@@ -96,10 +96,10 @@ namespace Dralalio.Stellvertreter
                 if (cbTimeEnd.SelectedItem != null)
                 {
                     TimeSpan ts = (TimeSpan)cbTimeEnd.SelectedItem.DataValue;
-                    // The seconds of this TimeSpan are not used below, so an all-day end comes
-                    // back as 23:59:00.
+                    // The seconds of this TimeSpan are kept below, so an all-day end comes
+                    // back as 23:59:59.
                     if( HoleDay ) ts = new TimeSpan(23, 59, 59);
-                    DateTime dtFinal = new DateTime(dtOnly.Year, dtOnly.Month, dtOnly.Day, ts.Hours, ts.Minutes, 0);
+                    DateTime dtFinal = new DateTime(dtOnly.Year, dtOnly.Month, dtOnly.Day, ts.Hours, ts.Minutes, ts.Seconds);
                     return dtFinal;
                 }
                 else return dtOnly;
@@ -378,7 +378,7 @@ namespace Dralalio.Stellvertreter
                 dtDummy = dtDummy.AddMinutes(30);
                 // Sobald der Tag um ist muss dies gekennzeichnet werden -> es wird nachfolgend 
                 // um Mitternacht ein neuen Tag eingeleitet
-                if (dtDummy.Day > dtDtime.Day)
+                if (dtDummy.Date > dtDtime.Date)
                 {
                     // Once set, this stays true for every later item of this list.
                     bNextDay = true;
