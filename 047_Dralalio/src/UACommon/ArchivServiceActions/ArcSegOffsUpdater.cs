@@ -117,6 +117,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
 
 					string[] timeParts = parameterCharValue.Split(':');
 					DateTime dtParameter = new DateTime(dbTime.Value.Year, dbTime.Value.Month, dbTime.Value.Day, int.Parse(timeParts[0]), int.Parse(timeParts[1]), int.Parse(timeParts[2]));
+					if (dtParameter > dbTime.Value) dtParameter = dtParameter.AddDays(-1);
 
 					// Fires only when the configured time falls between the previous run and now,
 					// by database time. Example: 07:30:00 with previous run 07:25 and now 07:35
@@ -144,7 +145,8 @@ namespace Dralalio.UACommon.ArchivServiceActions
 			var nNewOffSet = 0;
 			try
 			{
-				var myDBCon = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD);
+				using (var myDBCon = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD))
+				{
 				nMaxOffSet = GetMaxOffSetFromSysDokumente(myDBCon);
 				nActOffSet = GetActSegOffSet(myDBCon);
 				// FindNewMaxOffSet stops at the first writable (or missing) segment, so the base
@@ -159,12 +161,15 @@ namespace Dralalio.UACommon.ArchivServiceActions
 					string strDeleteActOffSet = "DELETE FROM SYSPARA_ WHERE NAME='SYS_ARC_BASE_SEG'";
 					string strInsertNewOffSet = "INSERT INTO SYSPARA_ (NAME, INT_WERT) VALUES ('SYS_ARC_BASE_SEG', ?)";
 					if (myDBCon.State != ConnectionState.Open) { myDBCon.Open(); }
-					OdbcCommand cmdDelete = new OdbcCommand(strDeleteActOffSet, myDBCon);
-					OdbcCommand cmdInsert = new OdbcCommand(strInsertNewOffSet, myDBCon);
+					using (OdbcCommand cmdDelete = new OdbcCommand(strDeleteActOffSet, myDBCon))
+					using (OdbcCommand cmdInsert = new OdbcCommand(strInsertNewOffSet, myDBCon))
+					{
 					cmdInsert.Parameters.AddWithValue("NR", nNewOffSet);
 					// Delete runs before insert so that only one SYS_ARC_BASE_SEG row remains.
 					cmdDelete.ExecuteNonQuery();
 					cmdInsert.ExecuteNonQuery();
+					}
+				}
 				}
 			}
 			catch (Exception ex)
