@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
+using System.Globalization;
 using Dralalio.Context;
 using UAManagement;
 using UAManagement.Context;
@@ -74,7 +75,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
                 // check below is then true and mails go out on this first run. At 14:00 on 10
                 // March, 9 March 00:00 is stored, the next run is due 10 March 00:00, and the run
                 // goes ahead.
-                if (!DateTime.TryParse(sCharWert, out dtLastExecute))
+                if (!DateTime.TryParseExact(sCharWert, "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dtLastExecute) && !DateTime.TryParse(sCharWert, out dtLastExecute))
                 {
                     dtLastExecute = DateTime.Now.AddDays(-1);
                     CHelpFunctions.LogIfNotRunAsService("JobAdminNotifierAction : LastExecute not set! Set LastExecute Now.", ConsoleColor.Gray);
@@ -83,7 +84,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
                 }
                 CHelpFunctions.LogIfNotRunAsService("JobUserNotifierAction : Last executed " + dtLastExecute.ToString(), ConsoleColor.Gray);
                 // The stored value is date-only ("dd.MM.yyyy"), so the next run is due at the
-                // following midnight. Parsing it back uses the current culture.
+                // following midnight. Parsing it back uses that exact format.
                 DateTime dtNextExecute = dtLastExecute.AddDays(1);
                 DateTime today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0);
                 if (today >= dtNextExecute)
