@@ -76,6 +76,9 @@ namespace Dralalio.UACommon.ArchivServiceActions
 			//Aus String erzeugen
 			if (!DateTime.TryParse(this._sysContext.Data.WFSAMMEL_MAIL_INTERVAL.TimeOfDay, out dtSammelMailTime))
 			{
+				log.WriteLogEntry(LogEntryType.Error,
+					string.Format("Sende-Uhrzeit der Sammel-EMail kann nicht gelesen werden : '{0}'", this._sysContext.Data.WFSAMMEL_MAIL_INTERVAL.TimeOfDay),
+					null);
 			}
 
             // One connection serves every fetch and send in this run and is closed when the using
