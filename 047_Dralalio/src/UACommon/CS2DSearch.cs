@@ -118,9 +118,9 @@ namespace UACommon
             int nCur = FindPosOfS2dMark(All);
             if (nCur != -1)
             {
-                // The character array is sized by the marker's end offset, not by the number of
-                // records.
-                szS2DStr = new char[nCur];
+                // The character array is sized by the bytes after the marker, 16 per record, which
+                // is never less than the number of records.
+                szS2DStr = new char[(All.Length - nCur) / 16];
                 // Two bytes after the marker are skipped before the page size.
                 nCur += 2;
                 List<struct2G2> chrInfoLokal = new List<struct2G2>();
@@ -282,7 +282,6 @@ namespace UACommon
         public bool GetRect(float fBerX, float fBerY, float fBerW, float fBerH, string szSuchStr, out float fFoundX, out float fFoundY, out float fFoundW, out float fFoundH, int nFehlerAllow = -1, int pFirstChrIndex = 0, bool bCaseSensetive = true)
         {
             fFoundW = fFoundY = fFoundX = fFoundH = 0;
-            pFirstChrIndex = 0;
             if (nChrInfo == 0)
                 return false;
             if (string.IsNullOrEmpty(szSuchStr))
@@ -342,16 +341,16 @@ namespace UACommon
                     pChrHigh = null;
                     return false;
                 }
-                // Takes the first occurrence of the matched text in the zone string, which is the
-                // position used for the box.
-                nStartIdx = Convert.ToUInt32(szFound.IndexOf(x));
+                // Takes the first occurrence of the matched text after the skipped characters,
+                // which is the position used for the box.
+                nStartIdx = Convert.ToUInt32(szFound.IndexOf(x, i));
                 if (pFirstChrIndex != 0)
                     pFirstChrIndex += Convert.ToInt32(nStartIdx);
             }
             else
             {
-                // The whole-page search is always case-sensitive, whatever bCaseSensetive says.
-                x = SearchLike(new string(szS2DStr), szSuchStr, nAb, true);
+                // The whole-page search follows bCaseSensetive as well.
+                x = SearchLike(new string(szS2DStr), szSuchStr, nAb, bCaseSensetive);
                 if (string.IsNullOrEmpty(x))
                 {
                     pChrHigh = null;
@@ -438,7 +437,7 @@ namespace UACommon
                 r.top = (int)(nHeight * przTop);
                 r.right = r.left + (int)(nWeight * przWidth);
                 r.bottom = r.top + (int)(nHeight * przHeight);
-                System.Drawing.Rectangle rr = new System.Drawing.Rectangle(r.left, r.top, r.right, r.bottom);
+                System.Drawing.Rectangle rr = new System.Drawing.Rectangle(r.left, r.top, r.right - r.left, r.bottom - r.top);
                 for (uint i = 0; i < nChrInfo; i++)
                 {
                     System.Drawing.Point pLeftTop = new System.Drawing.Point(chrInfo[i].Left, chrInfo[i].Top);
@@ -495,7 +494,7 @@ namespace UACommon
                 r.top = (int)(nHeight * przTop);
                 r.right = r.left + (int)(nWeight * przWidth);
                 r.bottom = r.top + (int)(nHeight * przHeight);
-                System.Drawing.Rectangle rr = new System.Drawing.Rectangle(r.left, r.top, r.right, r.bottom);
+                System.Drawing.Rectangle rr = new System.Drawing.Rectangle(r.left, r.top, r.right - r.left, r.bottom - r.top);
                 for (ushort i = 0; i < nChrInfo; i++)
                 {
                     System.Drawing.Point pLeftTop = new System.Drawing.Point(chrInfo[i].Left, chrInfo[i].Top);
@@ -529,7 +528,7 @@ namespace UACommon
                                     if (S2dIdx != null)
                                         S2dIdx[nCharInRec] = UInt16.MaxValue;
                                     nCharInRec++;
-                                    if (S2dIdx.Length <= nCharInRec)
+                                    if (S2dIdx != null && S2dIdx.Length <= nCharInRec)
                                     {
                                         sResult = "";
                                         return false;
@@ -560,7 +559,7 @@ namespace UACommon
                             nLen2++;
                         }
                         nCharInRec++;
-                        if (S2dIdx.Length <= nCharInRec)
+                        if (S2dIdx != null && S2dIdx.Length <= nCharInRec)
                         {
                             sResult = "";
                             return false;
@@ -618,7 +617,7 @@ namespace UACommon
 				// Right and bottom are clipped to the scan size.
 				r.right = Math.Min(Convert.ToInt32(nWeight), r.left + (int)(nWeight * przWidth));
 				r.bottom = Math.Min(Convert.ToInt32(nHeight), r.top + (int)(nHeight * przHeight));
-                System.Drawing.Rectangle rr = new System.Drawing.Rectangle(r.left, r.top, r.right, r.bottom);
+                System.Drawing.Rectangle rr = new System.Drawing.Rectangle(r.left, r.top, r.right - r.left, r.bottom - r.top);
                 // Starts with the first character's zone so that a zone change can be detected.
                 Byte nZone = chrInfo[0].Zone;
                 for (ushort i = 0; i < nChrInfo; i++)
@@ -644,7 +643,7 @@ namespace UACommon
                                     sResultX[nCharInRec] = (char)0;
                                     if (nS2DIdx != null)
                                         nS2DIdx[nCharInRec] = UInt16.MaxValue;
-                                    sResult = new string(sResultX);
+                                    sResult = new string(sResultX, 0, (int)nCharInRec);
                                     return true;
                                 }
                                 nCurLines++;
@@ -677,15 +676,14 @@ namespace UACommon
                         if (nCharInRec >= (nLen - 1))
                         {
                             sResultX[nCharInRec] = (char)0;
-                            sResult = new string(sResultX);
+                            sResult = new string(sResultX, 0, (int)nCharInRec);
                             return true;
                         }
                     }
                 }
                 sResultX[nCharInRec] = (char)0;
-                // The string is built from the whole buffer, so it is 65535 characters long and
-                // padded with NUL after the text.
-                sResult = new string(sResultX);
+                // The string ends before the NUL, so its length equals the characters written.
+                sResult = new string(sResultX, 0, (int)nCharInRec);
                 return true;
             }
             else
@@ -718,6 +716,7 @@ namespace UACommon
                 char[] cNewLine = { (char)0, (char)'\r', (char)'\n' };
                 System.Drawing.Point P = new System.Drawing.Point(0, 0);
                 ushort nSChars = 0;
+                cResult = new char[2 * nChrInfo + 1];
                 byte nZone = chrInfo[0].Zone;
 
                 List<OCR_LINE> sortList = new List<OCR_LINE>();
@@ -780,7 +779,7 @@ namespace UACommon
         /// <param name="cResult">Das Ergebnis</param>
         private void SortOCRLine(ushort nOcrChar, OCR_LINE[] line, char[] cResult)
         {
-            cResult = new char[2 * nOcrChar];
+            Array.Clear(cResult, 0, cResult.Length);
             int nCurZone = line[0].nZone;
             int nIstIdx = 0;
             int nW = 0;
@@ -795,7 +794,7 @@ namespace UACommon
                         // left edges 100 and 160 with a previous width of 10 give 60 / 20 = 3
                         // spaces.
                         nW = (line[i].x - line[i - 1].x) / (2 * line[i - 1].w);
-                        for (int j = 0; j < nW; j++)
+                        for (int j = 0; j < nW && nIstIdx < cResult.Length - 2 * (nOcrChar - i) - 1; j++)
                         {
                             cResult[nIstIdx] = ' ';
                             nIstIdx++;
