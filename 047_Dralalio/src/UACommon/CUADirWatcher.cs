@@ -238,7 +238,7 @@ namespace Dralalio.UACommon
                     OnInfo(this, new InfoEventArgs(string.Format("Dateien Pfad : {0} - Anzahl : {1} ", sUeDir, sFiles.Length)));
                     OnInfo(this, new InfoEventArgs(string.Format("GetWatcherObjFromPath({0})", sUeDir)));
                     WatcherObject WatchObj = GetWatcherObjFromPath(sUeDir);
-                    OnInfo(this, new InfoEventArgs(string.Format("WatcherObjFromPath : {0}", WatchObj.WatcherFilter)));
+                    OnInfo(this, new InfoEventArgs(string.Format("WatcherObjFromPath : {0}", WatchObj?.WatcherFilter)));
 
                     foreach (string sfile in sFiles)
                     {
@@ -281,7 +281,7 @@ namespace Dralalio.UACommon
 
                     OnInfo(this, new InfoEventArgs(string.Format("GetWatcherObjFromPath({0})", sUeDir)));
                     WatcherObject WatchObj = GetWatcherObjFromPath(sUeDir);
-                    OnInfo(this, new InfoEventArgs(string.Format("WatcherObjFromPath : {0}", WatchObj.WatcherFilter)));
+                    OnInfo(this, new InfoEventArgs(string.Format("WatcherObjFromPath : {0}", WatchObj?.WatcherFilter)));
 
 
                     // A watcher with an empty filter, as AddDir creates for modules other than the
@@ -343,7 +343,7 @@ namespace Dralalio.UACommon
                                 sExtensionkey = _lstFilter.Where(c => c.ToUpper() == sExtension.ToUpper()).FirstOrDefault();
 
                             }
-                            if (sExtensionkey != null || WatchObj.AllowAllFiles)
+                            if (sExtensionkey != null || (WatchObj != null && WatchObj.AllowAllFiles))
                                 sFilesToWatch.Add(sfile);
                         }
 
@@ -547,7 +547,7 @@ namespace Dralalio.UACommon
                         fsw.Deleted += new FileSystemEventHandler(Fsw_Deleted);
                         fsw.Error += new ErrorEventHandler(fsw_Error);
 
-                        if (_modul == common_cs.UniarchModul.DRALALIO_DOKUMENTE)
+                        if (_modul == common_cs.UniarchModul.DRALALIO_DOKUMENTE || _modul == common_cs.UniarchModul.DRALALIO_NEXTSTEP)
                         {
                             // The module filter "*.tif;*.tiff;..." becomes "tif;tiff;..." because
                             // the event handlers compare against the extension with its dot
@@ -841,7 +841,7 @@ namespace Dralalio.UACommon
                             WatchObj = lstWatcherObj.Where(c => sDirectoryName.StartsWith(c.Watcher.Path)).FirstOrDefault();
                         }
 
-                        if (WatchObj != null)
+                        if (WatchObj != null && !string.IsNullOrEmpty(WatchObj.WatcherFilter))
                         {
 
 
