@@ -313,7 +313,8 @@ namespace Dralalio.UACommon
         {
             bool retVal = true;
 
-            OdbcConnection conn = new OdbcConnection(_BaseSystemContext.ConContext.ConnStrUD);
+            using (OdbcConnection conn = new OdbcConnection(_BaseSystemContext.ConContext.ConnStrUD))
+            {
             conn.Open();
 
             this.ClearRows();
@@ -335,6 +336,7 @@ namespace Dralalio.UACommon
             
             retVal = !bHasError;
             return retVal;
+            }
         }
 
         /// <summary>
@@ -345,7 +347,8 @@ namespace Dralalio.UACommon
         {
             bool retVal = true;
             
-            OdbcConnection conn = new OdbcConnection(_BaseSystemContext.ConContext.ConnStrUD);
+            using (OdbcConnection conn = new OdbcConnection(_BaseSystemContext.ConContext.ConnStrUD))
+            {
             conn.Open();
 
             BoolResult boolRes = ChainedDocsChecker.DELETE_CHAIN_LINKS(archiveDocUID, conn, true);
@@ -368,6 +371,7 @@ namespace Dralalio.UACommon
             }
 
             return retVal;
+            }
         }
     }
 }
