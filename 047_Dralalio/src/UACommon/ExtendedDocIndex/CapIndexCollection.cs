@@ -394,7 +394,7 @@ namespace Dralalio.UACommon.ExtendedDocIndex
       _LastExceptions.Clear();
       bool bRes = true;
 
-      if (this.DocIndex != null && CHelpers.IsRechnung(this.DocIndex.FolderNameIntern))
+      if (this.DocIndex != null && CHelpers.IsRechnung(this.DocIndex.FolderNameIntern) && this.FibuMainIndex != null)
       {
         this.UpdateSysBuMainIndexFromSysIndex(false, false);
       }
@@ -441,7 +441,7 @@ namespace Dralalio.UACommon.ExtendedDocIndex
       List<Exception> exList = null;
       bool bRes = true;
 
-      CapIndexCollection idx = new CapIndexCollection(systemContext.Data.GetBaseSystemContext(), capDocUID);
+      CapIndexCollection idx = new CapIndexCollection(systemContext.Data.GetBaseSystemContext(), capDocUID, true);
       if (idx.Load())
       {
         if (!idx.TransferFromArchive(archivUID))
