@@ -164,6 +164,8 @@ namespace Dralalio.UACommon
             if (annotationsDeleted.Count > 0)
             {
                 var br = SysXRechAnno.Delete(annotationsDeleted.ToArray(), con);
+                if (br.Error != null)
+                    return new BoolResult(false, br.Error.ErrorMsg);
                 if (br.Error == null)
                 {
                     // Memory is pruned only after the database delete reported no error.
@@ -233,6 +235,8 @@ namespace Dralalio.UACommon
                     }
 
                     var br = SysXRechAnno.Delete(annotationsDeleted.ToArray(), con);
+                    if (br.Error != null)
+                        return new BoolResult(false, br.Error.ErrorMsg);
                     if (br.Error == null)
                     {
                         List<SysXRechAnnoInfo> lAnno = null;
@@ -285,6 +289,8 @@ namespace Dralalio.UACommon
                     return new BoolResult(false, "Anmerkung kann nur vom Ersteller bearbeitet werden.");
 
                 var br = SysXRechAnno.Update(info, dbtype, con);
+                if (br.Error != null)
+                    return new BoolResult(false, br.Error.ErrorMsg);
                 if (br.Error == null)
                 {
                     // The list holds the same annotation objects as MainAnnotations. Editing
@@ -386,6 +392,8 @@ namespace Dralalio.UACommon
                 }
 
                 var br = SysXRechAnno.Update(info, dbtype, con);
+                if (br.Error != null)
+                    return new BoolResult(false, br.Error.ErrorMsg);
                 if (br.Error == null)
                 {
                     anno2Edit.ANNOTEXT = info.ANNOTEXT;
@@ -636,6 +644,14 @@ namespace Dralalio.UACommon
             {
                 _LastExceptions.Add(result.Error);
             }
+            if (_MainPosition != null)
+            {
+                BoolResult resMain = SysXRechPositions.SaveToDB(new[] { _MainPosition }, DocUID, con, false);
+                if (resMain.Error != null)
+                {
+                    _LastExceptions.Add(resMain.Error);
+                }
+            }
 
             foreach (var row in _RowCollection)
             {
@@ -670,9 +686,9 @@ namespace Dralalio.UACommon
             }
 
             //2023-09-13 Die Anmerkungen der Hauptdaten gesondert behandeln
-            var task = SysXRechPositions.GetByIdAsync(DocUID, SysXRechAnno.HeftAnnoPos0Key, con, false);
-            // The main position is looked up under the current DocUID, not sDocUID. Its
-            // annotations are deleted, then saved again against that same source position ID.
+            var task = SysXRechPositions.GetByIdAsync(sDocUID, SysXRechAnno.HeftAnnoPos0Key, con, false);
+            // The main position is looked up under the target sDocUID. Its annotations are
+            // deleted; a new main position is later created there for the main annotations.
             task.Wait();
             if (task.Result != null)
             {
@@ -714,12 +730,22 @@ namespace Dralalio.UACommon
                 }
             }
 
-            if (task.Result != null)
+            if (MainAnnotations != null)
             {
-                BoolResult res = SysXRechAnno.SaveToDB(MainAnnotations, task.Result.ID, _BaseSystemContext.ConContext.DbType, con, false);
-                if (res.Error != null)
+                InvoicePositionDataViewModelInfo mainNew = null;
+                BoolResult brMain = SysXRechPositions.Create(sDocUID, SysXRechAnno.HeftAnnoPos0Key, "", "", "", "", 0f, 0f, "", "", "", "", "", "",
+                              out mainNew, con);
+                if (!brMain.Result)
                 {
-                    _LastExceptions.Add(res.Error);
+                    _LastExceptions.Add(brMain.Error);
+                }
+                else
+                {
+                    BoolResult res = SysXRechAnno.SaveToDB(MainAnnotations, mainNew.ID, _BaseSystemContext.ConContext.DbType, con, false);
+                    if (res.Error != null)
+                    {
+                        _LastExceptions.Add(res.Error);
+                    }
                 }
             }
             return _LastExceptions.Count == 0;
@@ -824,9 +850,12 @@ namespace Dralalio.UACommon
                         // copies do not share keys with the live rows. The new IDs remain on the
                         // in-memory rows after the call.
                         row.ID = Guid.NewGuid().ToString("N");
-                        foreach (var annotation in row.Annotations)
+                        if (row.Annotations != null)
                         {
-                            annotation.X_RECH_POSITION_ID = row.ID;
+                            foreach (var annotation in row.Annotations)
+                            {
+                                annotation.X_RECH_POSITION_ID = row.ID;
+                            }
                         }
                     }
                     // The final argument true is used in this class only for archive writes.
@@ -853,6 +882,8 @@ namespace Dralalio.UACommon
 
                     for (int i = 0; i < _RowCollection.Count; i++)
                     {
+                        if (_RowCollection[i].Annotations == null)
+                            continue;
                         BoolResult saveRet = SysXRechAnno.SaveToDB(_RowCollection[i].Annotations, _RowCollection[i].ID, _BaseSystemContext.ConContext.DbType, con, true);
                         if (saveRet.Error != null)
                         {
