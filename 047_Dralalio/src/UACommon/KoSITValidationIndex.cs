@@ -336,6 +336,8 @@ where HEFT_ID = ?";
             try
             {
               bHasValue = true;
+              bHasError = info.COUNT_ERRORS > 0;
+              bHasWarning = info.COUNT_WARNINGS > 0;
               // The short report is XML_DATA passed through unchanged.
               sHtmlShortReport = info.XML_DATA;
             }
