@@ -108,7 +108,7 @@ namespace UACommon
 				{
 					t_j = t[j - 1];
 					// A '?' in t matches any character and a '#' in t matches any digit in s.
-					if ((bCaseSensitiv || s_i - 'a' - t_j - 'A' == 0) && s_i != t_j && t_j != '?' && (!(s_i >= (char)'0' && s_i <= (char)'9' && t_j == (char)'#')) && !((t_j == ' ' || s_i == ' ') && !bSpaceSensitiv))
+					if ((bCaseSensitiv || char.ToLowerInvariant(s_i) != char.ToLowerInvariant(t_j)) && s_i != t_j && t_j != '?' && (!(s_i >= (char)'0' && s_i <= (char)'9' && t_j == (char)'#')) && !((t_j == ' ' || s_i == ' ') && !bSpaceSensitiv))
 						cost = 1;
 					else
 						cost = 0;
@@ -196,10 +196,10 @@ namespace UACommon
 				{
 					// Reading a from nStartIdx lets SearchLike compare each window in place.
 					char lhs = a[i - 1 + nStartIdx];
-					char rhs = a[j - 1 + nStartIdx];
+					char rhs = b[j - 1];
 					int nCost;
 					// '?' in b matches anything and '#' in b matches any digit in a.
-					if ((bCaseSensitiv || lhs - 'a' - b[j - 1] - 'A' != 0) && lhs != b[j - 1] && b[j - 1] != (char)'?' && ((b[j - 1] != (char)' ' && rhs != (char)' ') || bSpaceSensitiv) && (!((lhs >= (char)'0' && lhs <= (char)'9') && b[j - 1] == (char)'#')))
+					if ((bCaseSensitiv || lhs - 'a' - b[j - 1] - 'A' != 0) && lhs != b[j - 1] && b[j - 1] != (char)'?' && ((rhs != (char)' ' && lhs != (char)' ') || bSpaceSensitiv) && (!((lhs >= (char)'0' && lhs <= (char)'9') && b[j - 1] == (char)'#')))
 						nCost = 1;
 					else
 						nCost = 0;
