@@ -369,8 +369,8 @@ namespace Dralalio.UACommon
             }
 
             bool bRet = false;
-            // Both column lists must keep the same order. LEISTUNGSDATUM is not listed, so it is
-            // not copied. The new UID goes in as a literal with single quotes doubled, and null
+            // Both column lists must keep the same order.
+            // The new UID goes in as a literal with single quotes doubled, and null
             // becomes an empty string; the source ID stays a parameter.
             string sql1 = @"insert into SYS_BU_MAIN (
 HEFT_ID
@@ -433,6 +433,7 @@ HEFT_ID
 ,SYS_DATUM_04
 ,SYS_DATUM_05
 ,RG_ART
+,LEISTUNGSDATUM
 ) select '" + (sNewUID ?? string.Empty).Replace("'", "''") + @"'
 ,WKZ
 ,BRUTTO
@@ -493,6 +494,7 @@ HEFT_ID
 ,SYS_DATUM_04
 ,SYS_DATUM_05
 ,RG_ART
+,LEISTUNGSDATUM
 from SYS_BU_MAIN where HEFT_ID = ?";
             try
             {
