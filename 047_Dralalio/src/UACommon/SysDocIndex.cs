@@ -348,9 +348,9 @@ namespace Dralalio.UACommon
 
                         if (o != null && int.TryParse(o.ToString(), out i))
                         {
-                            // More than one counted row means EXIST_LINKED; one or zero means
+                            // At least one counted row means EXIST_LINKED; zero means
                             // EXIST_NO_LINKED.
-                            if (i > 1)
+                            if (i > 0)
                                 eRet = IndexCheckRet.EXIST_LINKED;
 
                             else
