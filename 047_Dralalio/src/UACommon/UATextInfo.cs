@@ -240,7 +240,7 @@ namespace UACommon
 
         private bool FindBetrag(string sBetrag)
         {
-            string sBetrag2 = sBetrag.Replace(".", ",").Trim();
+            string sBetrag2 = sBetrag.Replace(".", "\\.").Trim();
             // The amount must be surrounded by whitespace, and one optional space on each side of
             // the comma allows OCR splits. For example "12,50" also matches " 12 ,50 ".
             sBetrag2 = "[\\s]" + sBetrag2.Replace(",", "[ ]?,[ ]?") + "[\\s]";
@@ -260,7 +260,7 @@ namespace UACommon
 
         private bool CheckUst(string sBrutto)
         {
-            string regexMatchUST = @"(1|' ')( )?(6|7|9)( ){0,}(| |\,|.)?( ){0,}(\0\0|\,\0\0|\,\0)?( ){0,}[%]";
+            string regexMatchUST = @"(1|' ')( )?(6|7|9)( ){0,}(| |\,|.)?( ){0,}(00|\,00|\,0)?( ){0,}[%]";
             Regex r = new Regex(regexMatchUST);
             Match m = null;
             // Returns true at the first line whose rate match leads FindBetrag to a hit. It
@@ -273,7 +273,7 @@ namespace UACommon
                     double dUst = sPrzToDouble(m.Value);
                     // An unparseable sBrutto throws here and is not caught in this method.
                     double dfBrutto = Convert.ToDouble(sBrutto);
-                    double dfNetto = dfBrutto * (1 - (dUst / 100));
+                    double dfNetto = dfBrutto / (1 + (dUst / 100));
                     if (FindBetrag(dfNetto))
                         return true;
                 }
@@ -386,7 +386,7 @@ namespace UACommon
             {
                 if ((cg[i - 1] >= '0') && (cg[i - 1] <= '9'))
                 {
-                    cg[i] = '\0';
+                    Array.Resize(ref cg, i);
                     l = cg.Length;
                     break;
                 }
@@ -423,7 +423,10 @@ namespace UACommon
             }
             cg = KonvertOCRZahl(sTmp).ToCharArray();
 
-            l = sBetrag.Length;
+            l = Array.IndexOf(cg, '\0');
+            if (l < 0)
+                return "";
+            Array.Resize(ref cg, l + 2);
             for (int i = l; i >= Math.Max(0, l - 3); i--)
             {
                 cg[i + 1] = cg[i];
