@@ -141,6 +141,7 @@ namespace Dralalio.UACommon.Wiedervorlage
         // collects on this path is therefore not returned.
         if (replaces_4.Result == null || replaces_4.Result.Length < 1 || this._Canceled)
         {
+          replaces_4 = (SysWiedervorlageInfos) null;
           cuserContext = (CUserContext) null;
           CManageError cmanageError2 = (CManageError) null;
           return CManageError.EmptyToNull(cmanageError2);
@@ -202,6 +203,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               continue;
             }
 
+            str2 = string.Empty;
             // Only entries that carry a document id get a published link.
             if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.HEFT_ID))
             {
@@ -413,6 +415,7 @@ namespace Dralalio.UACommon.Wiedervorlage
         replaces_4 = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.MAIL);
         if (replaces_4.Result == null || replaces_4.Result.Length < 1 || this._Canceled)
         {
+          replaces_4 = (SysWiedervorlageInfos) null;
           cuserContext = (CUserContext) null;
           CManageError cmanageError2 = (CManageError) null;
           return CManageError.EmptyToNull(cmanageError2);
@@ -677,6 +680,7 @@ namespace Dralalio.UACommon.Wiedervorlage
         wiedervorlageList = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.INTERN);
         if (wiedervorlageList.Result == null || wiedervorlageList.Result.Length < 1 || this._Canceled)
         {
+          wiedervorlageList = (SysWiedervorlageInfos) null;
           userContext = (CUserContext) null;
           CManageError cmanageError2 = (CManageError) null;
           return CManageError.EmptyToNull(cmanageError2);
@@ -834,7 +838,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               // The subject gets the prefix "(WV) ". The folder Guid ties the DMS entry to the
               // task folder. WV_DATUM is passed twice, together with the joined index text and the
               // client description, which is "" for DATEV.
-              CManageError cmanageError = CVorgang.WriteDMSEntry(out errmsg, "(WV) " + wv.BETREFF, wv.VON_WEM, wv.AN_WEN, vorgangsOrdner.Guid, wv.WV_DATUM, 0, false, wv.EMPFAENGERART, (int) result, wv.MANDANTNR, wv.KANZLEI, wv.BETRIEBNR, mandantInfo.BESCHR, str3_docBox, str, wv.WV_DATUM, sysDb);
+              CManageError cmanageError = CVorgang.WriteDMSEntry(out errmsg, "(WV) " + wv.BETREFF, wv.VON_WEM, wv.AN_WEN, vorgangsOrdner.Guid, wv.WV_DATUM, 0, false, wv.EMPFAENGERART, (int) result, wv.MANDANTNR, wv.KANZLEI, wv.BETRIEBNR, mandantInfo != null ? mandantInfo.BESCHR : "", str3_docBox, str, wv.WV_DATUM, sysDb);
               if (cmanageError != null)
               {
                 // On failure the folder is removed again, so no task folder is left behind without
