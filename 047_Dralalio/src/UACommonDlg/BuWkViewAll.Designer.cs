@@ -72,6 +72,7 @@ namespace Dralalio.UACommonDlg
 
 		private void orderGrid1_Load(object sender, EventArgs e)
 		{
+			cmbOwner.ValueMember = "Key";
 			cmbOwner.DataSource = new KeyValuePair<WK_TYPE, string>[] {
 				new KeyValuePair<WK_TYPE, string>(WK_TYPE.ALL_DATA, "Alle"),
 				new KeyValuePair<WK_TYPE, string>(WK_TYPE.ALL_DATA, "Alle akt. Lieferant"),
