@@ -112,7 +112,7 @@ namespace Dralalio.UACommonDlg
             orderGrid1.LoadData(new BuWkInfo[0]);
         }
 
-        private string[] _arrsSelectedBuWkIDs = null;
+        private string[] _arrsSelectedBuWkIDs = new string[0];
 
         public void SelectRowsForDocLink(BuWkModel[] linkedModels)
         {
@@ -126,10 +126,12 @@ namespace Dralalio.UACommonDlg
             var selectedBusinessForLinkArgs = new SelectedWKArgs();
             
             var InfoArr = e.BuWKInfos;
-            // An empty selection returns early, so the IDs from the previous selection stay in
-            // place and no event is raised.
+            // An empty selection clears the stored IDs and returns early, so no event is raised.
             if (InfoArr == null || InfoArr.Length == 0)
+            {
+                _arrsSelectedBuWkIDs = new string[0];
                 return;
+            }
             // Subscribers get the EXT_WE_ID values, while the ID_BU_WK values are kept for
             // resetting corrections.
             selectedBusinessForLinkArgs.Selected_WK_UIDs = InfoArr.Select(s=>s.EXT_WE_ID).ToArray();
