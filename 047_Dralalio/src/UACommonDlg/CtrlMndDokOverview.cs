@@ -114,7 +114,7 @@ AND MANDANTENRECHTE.KANZLEI = 0
  AND SYS_STAPEL.MODUL = 0 " + StrBenFilter + 
  @"GROUP BY 
  USER_ID, FULLNAME, MANDNR, MANDANTEN.BESCHR, SYS_STAPEL.NAME
- ORDER BY MANDNR ", (int)_fib);
+ ORDER BY USER_ID, MANDNR ", (int)_fib);
 
                 if (!string.IsNullOrEmpty(_sUserKuerzel))
                 {
@@ -339,13 +339,20 @@ AND MANDANTENRECHTE.KANZLEI = 0
 
             TreeNode tn = null;
             // In user-first mode, level 1 is a client node and level 2 one of its stacks.
-            if (e.Node.Level == 1)
+            if (!_bFillByMandant && e.Node.Level == 1)
             {
                 tn = e.Node;
             }
-            if (e.Node.Level == 2)
+            if (!_bFillByMandant && e.Node.Level == 2)
             {
                 tn = e.Node.Parent;
+            }
+            // In client-first mode, the client node is the root of the selected node.
+            if (_bFillByMandant)
+            {
+                tn = e.Node;
+                while (tn.Parent != null)
+                    tn = tn.Parent;
             }
             if (tn != null)
             {
