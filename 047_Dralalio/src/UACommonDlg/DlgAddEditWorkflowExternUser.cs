@@ -139,6 +139,10 @@ namespace Dralalio.UACommonDlg
                 }
             }
 
+            string sOldUsername = _bEditMode ? _externUserInfo.EXT_USERNAME : null;
+            string sOldEMail = _bEditMode ? _externUserInfo.EXT_EMAIL : null;
+            SCOPE_TYPE oldScope = _bEditMode ? _externUserInfo.EXT_SCOPE_TYPE : default(SCOPE_TYPE);
+
             if (_bEditMode)
             {
                 _CanUpdate = true;
@@ -204,7 +208,12 @@ namespace Dralalio.UACommonDlg
                                                            _externUserInfo.EXT_SCOPE_TYPE,
                                                            openCn);
 
-                if (res.Result == true)
+                bool bUnchanged = _bEditMode
+                                  && String.Equals(sOldUsername, _externUserInfo.EXT_USERNAME)
+                                  && String.Equals(sOldEMail, _externUserInfo.EXT_EMAIL)
+                                  && oldScope == _externUserInfo.EXT_SCOPE_TYPE;
+
+                if (res.Result == true && !bUnchanged)
                 {
                     MessageBox.Show("Der Benutzer existiert bereits.");
                     // Keeps the dialog open so the user can change the entry.
