@@ -219,6 +219,7 @@ namespace Dralalio.UACommonDlg
                 zsi = CZUGFerd.AddKontierungsInfo(zsi, _sysContext);
                 if (zsi.Error != null) {
                     MessageBox.Show(zsi.Error.ErrorMsg, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    this.DialogResult = DialogResult.None;
                 }
             
             }
@@ -235,10 +236,12 @@ namespace Dralalio.UACommonDlg
                 _zsi.SL_BU = txtSL_BU.Text;
 
                 // The returned object replaces _zsi, and its Error reports whether the update
-                // failed.
+                // failed. An error of an earlier attempt is cleared first.
+                _zsi.Error = null;
                 _zsi = CZUGFerd.UpdateKontierungsInfo(_zsi, _sysContext);
                 if (_zsi.Error != null) {
                     MessageBox.Show(_zsi.Error.ErrorMsg, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    this.DialogResult = DialogResult.None;
                 }
             }
         }
