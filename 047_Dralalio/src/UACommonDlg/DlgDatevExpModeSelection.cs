@@ -414,6 +414,9 @@ namespace Dralalio.UACommonDlg
 					if(dlgResult != DialogResult.Yes) {
 						e.Cancel = true;
 					}
+					else {
+						_bArchivierenIntern = true;
+					}
 				}
 			}
 
