@@ -120,7 +120,7 @@ namespace Dralalio.UACommonDlg
             // ubtnDTVUnternehmenOnlinePath
             // 
             this.ubtnDTVUnternehmenOnlinePath.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.ubtnDTVUnternehmenOnlinePath.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.ubtnDTVUnternehmenOnlinePath.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ubtnDTVUnternehmenOnlinePath.Location = new System.Drawing.Point(11, 100);
             this.ubtnDTVUnternehmenOnlinePath.Name = "ubtnDTVUnternehmenOnlinePath";
             this.ubtnDTVUnternehmenOnlinePath.Size = new System.Drawing.Size(278, 23);
