@@ -320,6 +320,8 @@ namespace UACommonDlg
                         this._uosTyps.CheckedItem = li;
                     }
                 }
+                this._ucbAnnoBranding.Checked = false;
+                this._ucbAnnoBranding.Enabled = false;
                 this._gbExportTypes.Enabled = false;
             }
         }
