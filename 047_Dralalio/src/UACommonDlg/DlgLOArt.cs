@@ -379,7 +379,7 @@ namespace UACommonDlg
             // The port column text was written with nPort.ToString(), so it converts back to the
             // same integer.
             dlg.Port = Convert.ToInt32( lvWCF.SelectedItems[0].SubItems[1].Text);
-            dlg.Binding = 1;
+            dlg.Binding = Convert.ToInt32(lvWCF.SelectedItems[0].SubItems[2].Value);
             dlg.Sys_id = (string)lvWCF.SelectedItems[0].Tag;
 
             if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
