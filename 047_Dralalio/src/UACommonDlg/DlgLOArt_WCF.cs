@@ -74,7 +74,17 @@ namespace UACommonDlg
             // This throws if no item is selected. The constructor selects index 0, so an entry is
             // always selected at first. Tags 1 to 9 follow the list order.
             get { return (int)this.cmbBinding.SelectedItem.Tag; }
-            set { this.cmbBinding.SelectedItem.Tag = value; }
+            set
+            {
+                foreach (Infragistics.Win.ValueListItem item in this.cmbBinding.Items)
+                {
+                    if (object.Equals(item.Tag, value))
+                    {
+                        this.cmbBinding.SelectedItem = item;
+                        break;
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -254,6 +264,7 @@ namespace UACommonDlg
                 // closing the client. The timer is stopped so that it cannot fire again.
                 this.TCPtimeouttimer.Stop();
                 this.TCPtimeouttimer.Close();
+                this.TCPtimeout = true;
             }
 
             //Wenn kein Fehler aufgetreten ist
