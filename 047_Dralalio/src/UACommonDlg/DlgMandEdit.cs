@@ -337,10 +337,12 @@ namespace Dralalio.UACommonDlg
 			_info.FIBU=m_iFibuState;
 			_info.BESCHR = (!string.Equals(tbDescription.Text.ToString(), string.Empty))? tbDescription.Text : string.Empty;
 			// This is safe to convert because CheckKrediDebiKreis has already converted the same
-			// text during btnOK_Click. BELEGNUMMER throws on non-numeric text; its designer
-			// default is "1".
+			// text during btnOK_Click. BELEGNUMMER keeps its previous value on text that is not a
+			// valid int; its designer default is "1".
 			_info.SKTOLEN =Convert.ToInt32(tbchsSachkontoNrLength.Text);
-			_info.BELEGNUMMER = Convert.ToInt32(tbchsAnfBelegNr.Text);
+			int iBelegNr;
+			if (int.TryParse(tbchsAnfBelegNr.Text, out iBelegNr))
+				_info.BELEGNUMMER = iBelegNr;
 			long result = 0;
 			// DSN credentials are only kept for DATANORM. Both parts are joined as "pwd;uid" and
 			// encrypted. dlgMandEdit_Load splits them in that same order. If either part is empty,
@@ -661,9 +663,15 @@ namespace Dralalio.UACommonDlg
 		/// </summary>
 		private bool CheckKrediDebiKreis()
 		{
-			// Convert.ToInt32 throws on empty or non-numeric text, so this runs before any range
+			// Empty or non-numeric text restores the stored length, so this runs before any range
 			// check.
-			int nSKTOLEN=Convert.ToInt32(tbchsSachkontoNrLength.Text);
+			int nSKTOLEN;
+			if (!int.TryParse(tbchsSachkontoNrLength.Text, out nSKTOLEN))
+			{
+				tbchsSachkontoNrLength.Text = _info.SKTOLEN.ToString();
+				DialogResult = DialogResult.None;
+				return false;
+			}
 
 			// Prüfung Kreditor/Debitorkreis
 			switch (m_iFibuState)
