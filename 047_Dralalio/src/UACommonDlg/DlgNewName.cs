@@ -90,6 +90,7 @@ namespace UACommonDlg
             if (_nnNameMaxLenght.HasValue)
                 uteNewName.MaxLength = _nnNameMaxLenght.Value;
 
+            uteNewName.Text = _oldName;
             uteNewName.SelectAll();
             uteNewName.Focus();
         }
