@@ -47,6 +47,9 @@ namespace UACommonDlg
 
 		private void _btnOK_Click(object sender, System.EventArgs e)
 		{
+			// Without a user context there is nothing to write back.
+			if (_UserContext == null)
+				return;
 			// The option items carry DataValue 0, 1 and 2, and that value is cast straight into
 			// SearchNextDocModi. The enum's numeric values must therefore match those items.
 			Dralalio.Context.SearchNextDocModi modi = (Dralalio.Context.SearchNextDocModi)Enum.ToObject(typeof(Dralalio.Context.SearchNextDocModi), _uos.Value);
