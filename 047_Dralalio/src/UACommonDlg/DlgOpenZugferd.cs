@@ -195,7 +195,18 @@ public partial class DlgOpenZugferd : Form
 
     private void btnRefresh_Click(object sender, EventArgs e)
     {
-        GetInsertFilesToListView();
+        try
+        {
+            GetInsertFilesToListView();
+        }
+        catch(Exception ex)
+        {
+            MessageBox.Show(
+                "Es ist ein Fehler aufgetreten : " + ex.Message,
+                "ZUGFerd",
+                MessageBoxButtons.OK,
+                MessageBoxIcon.Error);
+        }
     }
 
     /// <summary>
