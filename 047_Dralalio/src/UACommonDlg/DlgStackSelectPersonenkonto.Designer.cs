@@ -82,7 +82,10 @@ namespace Dralalio.UACommonDlg
       long result = 0;
       long.TryParse(this.edKonto.Text, out result);
       if (result <= 0L)
+      {
+        this.DialogResult = DialogResult.None;
         return;
+      }
       Dralalio.UACommonUD.Konten.CPersonenkonto personenkonto = this._externfibu.Konten.GetPersonenkonto(result);
       if (personenkonto != null)
       {
@@ -90,7 +93,10 @@ namespace Dralalio.UACommonDlg
         this.ulKonto.Text = personenkonto.sDescription;
       }
       if (this._capContext.UserContext.Data.KontoNrPruef && !UAManagement.BoolResult.ToBool(UAManagement.Fibu.SachKonto.IsKassenNummer(result, this._capContext.MandantContext.Data.MandantNr, this._capContext.MandantContext.Data.Kanzlei, (int) this._capContext.SystemContext.Data.Fibu, this._capContext.MandantContext.Data.GlbBetriebNr, this._capContext.SystemContext.Data.DBContext.ConnStrUD)))
+      {
+        this.DialogResult = DialogResult.None;
         return;
+      }
       this._nPK_NR = result;
     }
 
