@@ -249,6 +249,7 @@ namespace Dralalio.UACommonDlg
 
                         _ugSchlagWoerter.BeginUpdate();
                         entfernen.ForEach(o => _lInfos.Remove(o as VO_Schlagwort));
+                        _ugSchlagWoerter.DataBind();
                         _ugSchlagWoerter.EndUpdate();
                     }
                     
