@@ -433,6 +433,11 @@ namespace UACommonDlg
       }
       else
       {
+        if (_idx == null)
+        {
+          DialogResult = DialogResult.Cancel;
+          return;
+        }
         //Die ML Infos im XML ersetzen
         SysWiedervorlageInfos swvInfos = new SysWiedervorlageInfos()
           { Result = _infos.OrderBy(s => s.WV_DATUM).ToArray() };
@@ -470,6 +475,8 @@ namespace UACommonDlg
     /// </summary>
     private void btnAddTermin_Click(object sender, EventArgs e)
     {
+      if (_infos == null)
+        return;
       // The placeholder item means no user or group has been chosen yet.
       if (string.Equals((cbxAn.SelectedItem as ValueListItem).DisplayText, "Auswählen..."))
       {
