@@ -541,10 +541,12 @@ namespace Dralalio.UACommonDlg
                     if (me != null)
                     {
                         MessageBox.Show(this, me.ErrorMsg, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        loadSettings = new ArcExportUDSettings();
                     }
                     else if (loadSettings == null)
                     {
                         MessageBox.Show(this, "Das Profil konnte nicht geladen werden.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        loadSettings = new ArcExportUDSettings();
                     }
                     else
                     {
