@@ -204,13 +204,19 @@ namespace Dralalio.UACommonDlg.SEPA
 
                 // SEPA Journal Einträge laden
                 ZV_ARCInfo[] zvs = ZV_ARC.GetByMandNr(nMandNr, nKanzlei, 0, nFIBU, out strError, dbConn);
-                // On a null result or an error text the grid keeps its previous rows and no
-                // message is shown. The method returns true in every case.
+                // On a null result or an error text the grid is emptied, a message is shown and
+                // the method returns false.
                 if ((zvs != null) && (strError == null))
                 {
                     this.gridZV.DataSource = zvs;
 
                     this.gridZV.UpdateData();
+                }
+                else
+                {
+                    this.gridZV.DataSource = new ZV_ARCInfo[] { };
+                    MessageBox.Show("Fehler beim Laden des Journals:\n\n" + strError, "Journal", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
             }
             return true;
