@@ -506,6 +506,8 @@ namespace Dralalio.UACommonDlg
         private void osFilter_ValueChanged(object sender, EventArgs e)
         {
             ChangeFilter((short)osFilter.Value);
+            if (chkAutoWeissAbgleich.Checked)
+                nParaFilter = nParaFilter | 16;
             SceyeOptions = SetIntoIniStr(SceyeOptions, OptionsStringStart.Filter, ((short)osFilter.Value).ToString("00"));
         }
 
