@@ -158,7 +158,7 @@ namespace Dralalio.UACommonDlg
                                 if (task.Result.Error != null)
                                 {
                                     Console.WriteLine(string.Format("Server Status : {0} - {1}", task.Result.Result, task.Result.Error.ErrorMsg));
-                                    row.Cells["UnboundServerInfoString"].Value = task.Result.Error.ErrorMsg;
+                                    this.Invoke(new MethodInvoker(() => row.Cells["UnboundServerInfoString"].Value = task.Result.Error.ErrorMsg));
                                 }
                                 if (row != null)
                                     this.Invoke(new MethodInvoker(() => row.Cells["ubStatus"].Appearance.Image = pic));
