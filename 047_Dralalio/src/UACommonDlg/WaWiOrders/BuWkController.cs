@@ -133,10 +133,14 @@ namespace Dralalio.UACommonDlg.WaWiOrders
       _GridViewAll.AutoDocLinkRequested -= _GridViewAll_AutoDocLinkRequested;
       _GridViewAll.LinkDataRequested    -= _GridViewAll_LinkDataRequested;
       _GridViewAll.SelectionChanged     -= _GridViewAll_SelectionChanged;
+      _GridViewAll.MarkNavigationChanged -= _GridViewAll_MarkNavigationChanged;
       _GridViewAll = null;
 
       _GridViewDoc.UpdateDataRequested     -= _GridViewDoc_UpdateDataRequested;
       _GridViewDoc.UnlinkDataRequested     -= _GridViewDoc_UnlinkDataRequested;
+      _GridViewDoc.SelectionChanged        -= _GridViewDoc_SelectionChanged;
+      _GridViewDoc.MarkModusChanged        -= _GridViewDoc_MarkModusChanged;
+      _GridViewDoc.MarkNavigationChanged   -= _GridViewDoc_MarkNavigationChanged;
       _GridViewDoc = null;
 
     }
@@ -291,18 +295,25 @@ namespace Dralalio.UACommonDlg.WaWiOrders
       // Full-text pages are extracted on the calling thread before the task starts. Only building
       // the index runs in the background.
       var docPages = _DocMan.GetAllFulltextPages(sHeftUID, sTmpDir);
+      _IndexCreationWaitHandle.Reset();
       Task.Factory.StartNew(() =>
       {
-        var index = BuWkControllerBase.BuildDocSearchIndex(sHeftUID, docPages, cancelToken);
-        Directory.Delete(sTmpDir, true);
-        // A build for a document that is no longer selected is thrown away, so a slower earlier
-        // build cannot replace the index of the current document.
-        if(index!=null && index.DocUID == _StateContext.SelectedHeftUID)
-        stateContext.SelectedDocTermIndex = index;
-        // Set even when the result is null or thrown away, so a thread blocked in
-        // GetSearchDocIndex wakes up. AutoResetEvent releases one waiter per Set.
-        _IndexCreationWaitHandle.Set();
-      }, cancelToken);
+        try
+        {
+          var index = BuWkControllerBase.BuildDocSearchIndex(sHeftUID, docPages, cancelToken);
+          Directory.Delete(sTmpDir, true);
+          // A build for a document that is no longer selected is thrown away, so a slower earlier
+          // build cannot replace the index of the current document.
+          if(index!=null && index.DocUID == _StateContext.SelectedHeftUID)
+          stateContext.SelectedDocTermIndex = index;
+        }
+        finally
+        {
+          // Set even when the result is null or thrown away, so a thread blocked in
+          // GetSearchDocIndex wakes up. AutoResetEvent releases one waiter per Set.
+          _IndexCreationWaitHandle.Set();
+        }
+      }, cancelToken).ContinueWith(t => _IndexCreationWaitHandle.Set(), TaskContinuationOptions.OnlyOnCanceled);
     }
 
     public override DocSearchIndex GetSearchDocIndex(bool waitForCompleteCreation, BuWkStateContext state)
