@@ -421,7 +421,7 @@ left join SYS_EXT_WE AS SEW ON SYS_EXT_WE.EXT_WE_ID = SEW.PARENT_UID";
                     // marks: the date bounds, then the supplier, then MANDNR, BETRIEBNR, FIBU and
                     // KANZLEI. That is not the order of the method arguments, where iKanzlei comes
                     // first.
-                    query += @" where " + sWherePart + @" and (ID_BU_WK is not null OR SYS_EXT_WE.DELETE_FLAG<>1)  AND SEW.EXT_WE_ID IS NULL AND SYS_EXT_WE.MANDNR=? AND SYS_EXT_WE.BETRIEBNR=? AND SYS_EXT_WE.FIBU=? AND SYS_EXT_WE.KANZLEI=? ORDER BY SYS_EXT_WE.BESTELL_DATUM";
+                    query += @" where " + sWherePart + @" and (ID_BU_WK is not null OR SYS_EXT_WE.DELETE_FLAG<>1)  AND SEW.EXT_WE_ID IS NULL AND SYS_EXT_WE.MANDNR=? AND SYS_EXT_WE.BETRIEBNR=? AND SYS_EXT_WE.FIBU=? AND SYS_EXT_WE.KANZLEI=? ORDER BY SYS_EXT_WE.BESTELL_DATUM, SYS_EXT_WE.EXT_WE_ID, BU_WK.RECH_HEFT_ID";
                     command.Parameters.AddWithValue("", iMandant);
                     command.Parameters.AddWithValue("", iBetriebsNr);
                     command.Parameters.AddWithValue("", nFibu);
@@ -429,7 +429,7 @@ left join SYS_EXT_WE AS SEW ON SYS_EXT_WE.EXT_WE_ID = SEW.PARENT_UID";
                 }
                 else
                 {
-                    query += @" WHERE  (ID_BU_WK is not null OR SYS_EXT_WE.DELETE_FLAG<>1) AND SEW.EXT_WE_ID IS NULL AND SYS_EXT_WE.MANDNR=? AND SYS_EXT_WE.BETRIEBNR=? AND SYS_EXT_WE.FIBU=? AND SYS_EXT_WE.KANZLEI=? ORDER BY SYS_EXT_WE.BESTELL_DATUM";
+                    query += @" WHERE  (ID_BU_WK is not null OR SYS_EXT_WE.DELETE_FLAG<>1) AND SEW.EXT_WE_ID IS NULL AND SYS_EXT_WE.MANDNR=? AND SYS_EXT_WE.BETRIEBNR=? AND SYS_EXT_WE.FIBU=? AND SYS_EXT_WE.KANZLEI=? ORDER BY SYS_EXT_WE.BESTELL_DATUM, SYS_EXT_WE.EXT_WE_ID, BU_WK.RECH_HEFT_ID";
                     command.Parameters.AddWithValue("", iMandant);
                     command.Parameters.AddWithValue("", iBetriebsNr);
                     command.Parameters.AddWithValue("", nFibu);
