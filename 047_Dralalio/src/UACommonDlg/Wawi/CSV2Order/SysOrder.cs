@@ -125,19 +125,19 @@ namespace Dralalio.UACommonDlg.Wawi.CSV2Order
                 OdbcCommand odbcCmd = new OdbcCommand(sqlStr, odbcCon);
                 // The order must match the SET list. ID is bound last because WHERE ID=? is the
                 // last placeholder.
-                odbcCmd.Parameters.AddWithValue("BESTELL_DATUM", usedSysOrder.BESTELL_DATUM);
-                odbcCmd.Parameters.AddWithValue("BESTELLER", usedSysOrder.BESTELLER);
+                odbcCmd.Parameters.AddWithValue("BESTELL_DATUM", (usedSysOrder.BESTELL_DATUM == null) ? DBNull.Value : (object)usedSysOrder.BESTELL_DATUM);
+                odbcCmd.Parameters.AddWithValue("BESTELLER", (usedSysOrder.BESTELLER == null) ? "" : usedSysOrder.BESTELLER);
                 odbcCmd.Parameters.AddWithValue("MENGE", usedSysOrder.MENGE);
-                odbcCmd.Parameters.AddWithValue("MENGE_ART", usedSysOrder.MENGE_ART);
+                odbcCmd.Parameters.AddWithValue("MENGE_ART", (usedSysOrder.MENGE_ART == null) ? "" : usedSysOrder.MENGE_ART);
                 odbcCmd.Parameters.AddWithValue("PREIS_NETTO", usedSysOrder.PREIS_NETTO);
                 odbcCmd.Parameters.AddWithValue("MWST", usedSysOrder.MWST);
                 odbcCmd.Parameters.AddWithValue("PREIS_BRUTTO", usedSysOrder.PREIS_BRUTTO);
-                odbcCmd.Parameters.AddWithValue("INT_ARTIKEL_NR", usedSysOrder.INT_ARTIKEL_NR);
-                odbcCmd.Parameters.AddWithValue("INT_ARTIKEL_BEZ", usedSysOrder.INT_ARTIKEL_BEZ);
-                odbcCmd.Parameters.AddWithValue("EXT_ARTIKEL_NR", usedSysOrder.EXT_ARTIKEL_NR);
-                odbcCmd.Parameters.AddWithValue("EXT_ARTIKEL_BEZ", usedSysOrder.EXT_ARTIKEL_BEZ);
-                odbcCmd.Parameters.AddWithValue("EAN", usedSysOrder.EAN);
-                odbcCmd.Parameters.AddWithValue("PZN", usedSysOrder.PZN);
+                odbcCmd.Parameters.AddWithValue("INT_ARTIKEL_NR", (usedSysOrder.INT_ARTIKEL_NR == null) ? "" : usedSysOrder.INT_ARTIKEL_NR);
+                odbcCmd.Parameters.AddWithValue("INT_ARTIKEL_BEZ", (usedSysOrder.INT_ARTIKEL_BEZ == null) ? "" : usedSysOrder.INT_ARTIKEL_BEZ);
+                odbcCmd.Parameters.AddWithValue("EXT_ARTIKEL_NR", (usedSysOrder.EXT_ARTIKEL_NR == null) ? "" : usedSysOrder.EXT_ARTIKEL_NR);
+                odbcCmd.Parameters.AddWithValue("EXT_ARTIKEL_BEZ", (usedSysOrder.EXT_ARTIKEL_BEZ == null) ? "" : usedSysOrder.EXT_ARTIKEL_BEZ);
+                odbcCmd.Parameters.AddWithValue("EAN", (usedSysOrder.EAN == null) ? "" : usedSysOrder.EAN);
+                odbcCmd.Parameters.AddWithValue("PZN", (usedSysOrder.PZN == null) ? "" : usedSysOrder.PZN);
                 odbcCmd.Parameters.AddWithValue("FIRMEN_ID", (usedSysOrder.FIRMEN_ID == null) ? "" : usedSysOrder.FIRMEN_ID);
                 odbcCmd.Parameters.AddWithValue("ANGEBOT_HEFT_ID", (usedSysOrder.ANGEBOT_HEFT_ID == null) ? "" : usedSysOrder.ANGEBOT_HEFT_ID);
                 odbcCmd.Parameters.AddWithValue("ERLEDIGT", usedSysOrder.ERLEDIGT);
