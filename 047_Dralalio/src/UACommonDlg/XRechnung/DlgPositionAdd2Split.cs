@@ -161,6 +161,7 @@ namespace Dralalio.UACommonDlg.XRechnung
                             this.edGKonto.Text = frmDlg.Nr.ToString() + "." + frmDlg.UKNr.ToString();
                         else
                             this.edGKonto.Text = frmDlg.Nr.ToString();
+                        _lUKNR = frmDlg.UKNr;
                         SetUltraLableText4Description(this.ulGKontoName, frmDlg.StrBeschreibung);
                     }
                 }
@@ -229,9 +230,9 @@ namespace Dralalio.UACommonDlg.XRechnung
                 KostMenge = this.edKostMenge.Text,
                 Belegfeld2 = this.edBeleg2.Text
             };
-            // Only a plain whole number is taken as the contra account. Any other text, such as
-            // "1200.3" with a sub-account suffix, stores 0.
-            if (!long.TryParse(edGKonto.Text, out long gkonto))
+            // Only the whole number before any "." sub-account suffix, such as 1200 in "1200.3",
+            // is taken as the contra account. Any other text stores 0.
+            if (!long.TryParse(edGKonto.Text.Split('.')[0], out long gkonto))
                 _basis.GKonto = 0;
             else
                 _basis.GKonto = gkonto;
