@@ -39,8 +39,7 @@ namespace Dralalio.UACommonDlg.XRechnung
             // still runs.
             try
             {
-                if (args?.Bitmap == null) { return; }
-                BitmapReceived?.Invoke(this, args);
+                if (args?.Bitmap != null) { BitmapReceived?.Invoke(this, args); }
             }
             catch (Exception)
             {
