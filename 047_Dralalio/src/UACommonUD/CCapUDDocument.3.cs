@@ -96,7 +96,7 @@ namespace Dralalio.UACommonUD
                         // the shared cancel flag itself. The method returns this right away,
                         // skipping index filling, validation and the final Ersteller/ModifyDate
                         // update.
-                        if (SystemContext.Resources.ProgressInfo.CancelOperation)
+                        if (SystemContext.Resources.ProgressInfo != null && SystemContext.Resources.ProgressInfo.CancelOperation)
                         {
                             if (progressBarHandle == 0)
                                 _SystemContext.Resources.ProgressInfo.CancelOperation = false;
@@ -356,7 +356,7 @@ namespace Dralalio.UACommonUD
                         {
                             lkIDUsed = true;
                             // Tell the page to use these rules from the start, instead of building its own set from ndmsk's. 
-                            NDCode code = ((CPage)ItemCollection[0]).GetBarcode(lkIDRules.ToArray());
+                            NDCode code = p.GetBarcode(lkIDRules.ToArray());
                             // A page without a code leaves basedFileName unchanged, so the value
                             // found last wins. It stays empty if no page yields one.
                             if (code != null && !string.IsNullOrEmpty(code.sValue))
@@ -364,7 +364,7 @@ namespace Dralalio.UACommonUD
                         }
 
                         ++iCount;
-                        if (SystemContext.Resources.ProgressInfo.CancelOperation)
+                        if (SystemContext.Resources.ProgressInfo != null && SystemContext.Resources.ProgressInfo.CancelOperation)
                         {
                             if (progressBarHandle == 0)
                                 _SystemContext.Resources.ProgressInfo.CancelOperation = false;
@@ -412,7 +412,8 @@ namespace Dralalio.UACommonUD
                 // Wenn iResult = -1, dann wurde die Abfrage abgebrochen...
                 if (iResult < 0)
                 {
-                    if (this._SystemContext.Resources.ProgressInfo.CancelOperation)
+                    try { Directory.Delete(TmpDir, true); } catch (Exception) { }
+                    if (this._SystemContext.Resources.ProgressInfo != null && this._SystemContext.Resources.ProgressInfo.CancelOperation)
                     {
                         if (progressBarHandle == 0)
                             _SystemContext.Resources.ProgressInfo.CancelOperation = false;
@@ -421,11 +422,13 @@ namespace Dralalio.UACommonUD
                     }
                     else
                     {
+                        if (this._SystemContext.Resources.ProgressInfo != null && bShowProgressBar)
+                            this._SystemContext.Resources.ProgressInfo.Stop(progressBarHandle);
                         return this;
                     }
                 }
 
-                if (_SystemContext.Resources != null)
+                if (_SystemContext.Resources != null && _SystemContext.Resources.ProgressInfo != null)
                 {
                     this._SystemContext.Resources.ProgressInfo.CancelBtnEnabled = true;
                 }
