@@ -273,6 +273,7 @@ namespace Dralalio.UACommonUD
             StringBuilder VKNR = new StringBuilder(51);
             StringBuilder VORNAME = new StringBuilder(51);
             StringBuilder SONSTIGES = new StringBuilder(51);
+            bool bIndexOk = true;
 
             // This is checked only after the template dialog, so a locked document still shows the
             // dialog before returning false.
@@ -405,6 +406,7 @@ namespace Dralalio.UACommonUD
                         }
                         catch
                         {
+                            bIndexOk = false;
                         }
                     }
                     cnt++;
@@ -436,7 +438,7 @@ namespace Dralalio.UACommonUD
             // Raised even when no page had text and the index was left untouched.
             OnDocModified(new DocChangedEventArgs(CONTAINER_ACTION.INDEX_CHANGED, Guid));
             _SystemContext.Resources.ProgressInfo.Stop(ProgrsID);
-            return true;
+            return bIndexOk;
         }
 
         public bool AnalyseKVK14(KVK_VORLAGE Vorlage = null)
@@ -471,6 +473,7 @@ namespace Dralalio.UACommonUD
             StringBuilder DMP = new StringBuilder(51);
             StringBuilder ASV = new StringBuilder(51);
             StringBuilder SONSTIGES = new StringBuilder(51);
+            bool bIndexOk = true;
 
 
 
@@ -615,6 +618,7 @@ namespace Dralalio.UACommonUD
                             }
                             catch
                             {
+                                bIndexOk = false;
                             }
                         }
                     }
@@ -645,7 +649,7 @@ namespace Dralalio.UACommonUD
             }
             OnDocModified(new DocChangedEventArgs(CONTAINER_ACTION.INDEX_CHANGED, Guid));
             _SystemContext.Resources.ProgressInfo.Stop(ProgrsID);
-            return true;
+            return bIndexOk;
         }
 
 
