@@ -198,7 +198,7 @@ namespace Dralalio.UACommonUD
 
 		public bool ImportKostenstellen()
 		{
-			if (!CanImportKostenstellen)
+			if (!CanExportKostenstellen)
 				return false;
 
 			bool nError = true;
@@ -256,7 +256,7 @@ namespace Dralalio.UACommonUD
 
 			_LastErrorMessage = String.Empty;
 			// Hole Personenkonten aus Finanzbuchhaltung
-			if (CanImportStammdaten())
+			if (CanExportStammdaten())
 			{
 				try
 				{
