@@ -213,7 +213,7 @@ namespace Dralalio.UACommonUD
                     nextlinepos += newlineheight;
 
                     newrowsize.X = LeftMargin;
-                    newrowsize.Y = nextlinepos;
+                    newrowsize.Y = nextlinepos - newlineheight;
                     newrowsize.Height = newlineheight;
 
                     // Row bottoms are collected for the horizontal gridlines. Striping uses the
