@@ -54,6 +54,8 @@ namespace Dralalio.UACommonUD
         {
             _sMWST = sMWST;
             uceMWST.Visible = true;
+            groupBox1.Size = new Size(groupBox1.Size.Width, groupBox1.Size.Height + 30);
+            this.Size = new Size(this.Size.Width, this.Size.Height + 30);
             tableLayoutPanel1.PerformLayout();
         }
 
