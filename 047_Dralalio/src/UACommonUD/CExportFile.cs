@@ -219,7 +219,7 @@ namespace Dralalio.UACommonUD
                         Doc.FullTextFile.GetFile(sTextPath);
                     }
 
-                    if (_bWithTXT)
+                    if (_bWithAnno)
                     {
                         string sDataPath = common_cs.CHelpers.CleanPath(path.FolderGuid) + Path.DirectorySeparatorChar + "Data";
                         if (!Directory.Exists(sDataPath)) Directory.CreateDirectory(sDataPath);
