@@ -27,7 +27,7 @@ namespace Dralalio.UACommonUD
                 }
                 else { sfd.InitialDirectory = sDefaultPath; }
 
-                sfd.AddExtension = false;
+                sfd.AddExtension = true;
                 sfd.SupportMultiDottedExtensions = false;
                 // The suggested name is today's date as yyyyMMdd plus "_JournalExport_" plus the
                 // client number, for example client 42 gives yyyyMMdd_JournalExport_42.
