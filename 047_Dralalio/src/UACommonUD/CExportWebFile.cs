@@ -280,7 +280,7 @@ namespace Dralalio.UACommonUD
                     if (!Directory.Exists(sDir)) Directory.CreateDirectory(sDir);
                     page.FullTextFile.GetFile(sDir); //alle Dateien (Volltext) am richtigen Ort anlegen
                 }
-                if (_bWithTXT)
+                if (_bWithAnno)
                 {
                     string sDir = CHelpers.CleanPath(sDirFolder) + @"\Data";
                     if (!Directory.Exists(sDir)) Directory.CreateDirectory(sDir);
@@ -494,7 +494,7 @@ namespace Dralalio.UACommonUD
             {
                 try
                 {
-                    Directory.Delete(sDocumentPos, true);
+                    Directory.Delete(sDirFolder, true);
                 }
                 catch (Exception)
                 {
