@@ -25,6 +25,8 @@ namespace Dralalio.UACommonUD
         private string _ExportXmlFileName = "";
         private bool _bOnlyXML = false;
         protected bool _bSetDocState = true;
+        // Documents accepted into the current package, marked once Close has written the file.
+        private List<KeyValuePair<CCapUDDocument, Dralalio.Common.UDDocIndex>> _PendingDocStates = new List<KeyValuePair<CCapUDDocument, Dralalio.Common.UDDocIndex>>();
 
         private CSystemContext _SystemContext = null;
         private CUserContext _UserContext = null;
@@ -245,10 +247,32 @@ namespace Dralalio.UACommonUD
             {
                 return false;
             }
+            foreach (KeyValuePair<CCapUDDocument, Dralalio.Common.UDDocIndex> pending in _PendingDocStates)
+                MarkDocExported(pending.Key, pending.Value);
+            _PendingDocStates.Clear();
             // This point is reached only when writing succeeded or was skipped. A failed write
             // returns false with the export still marked open.
             this.bIsOpen = false;
             return true;
+        }
+
+        private void MarkDocExported(CCapUDDocument Heftung, Dralalio.Common.UDDocIndex docIndex)
+        {
+            DocState docState = new DocState();
+            // NONE is turned into NOT_EXPORTED before the exported flag is ORed in, and
+            // any flags already present are kept.
+            if (Heftung.ExportStatus == ExportingState.NONE)
+                Heftung.ExportStatus = ExportingState.NOT_EXPORTED;
+            docState.ExportingState = Heftung.ExportStatus | ExportingState.DMS_EXPORTED;
+            // Exported documents are locked against further editing.
+            docState.EditingState = EditingState.LOCKED;
+            Heftung.DocumentState = docState;
+
+            // The local date is stored in yyyy-MM-dd form, and the index change is saved
+            // together with the new state.
+            docIndex.SetIndexField("DMS-Export am", System.DateTime.Now.ToString("yyyy-MM-dd"));
+
+            docIndex.SaveToDB(this._SystemContext);
         }
         #endregion
         /// <summary>
@@ -573,6 +597,7 @@ namespace Dralalio.UACommonUD
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
                 finally
                 {
@@ -821,21 +846,8 @@ namespace Dralalio.UACommonUD
                 // Sollte der Export des Dokuments markiert werden
                 if (_bSetDocState)
                 {
-                    DocState docState = new DocState();
-                    // NONE is turned into NOT_EXPORTED before the exported flag is ORed in, and
-                    // any flags already present are kept.
-                    if (Heftung.ExportStatus == ExportingState.NONE)
-                        Heftung.ExportStatus = ExportingState.NOT_EXPORTED;
-                    docState.ExportingState = Heftung.ExportStatus | ExportingState.DMS_EXPORTED;
-                    // Exported documents are locked against further editing.
-                    docState.EditingState = EditingState.LOCKED;
-                    Heftung.DocumentState = docState;
-
-                    // The local date is stored in yyyy-MM-dd form, and the index change is saved
-                    // together with the new state.
-                    docIndex.SetIndexField("DMS-Export am", System.DateTime.Now.ToString("yyyy-MM-dd"));
-
-                    docIndex.SaveToDB(this._SystemContext);
+                    // The marking is applied by Close once the XML file has been written.
+                    _PendingDocStates.Add(new KeyValuePair<CCapUDDocument, Dralalio.Common.UDDocIndex>(Heftung, docIndex));
                 }
             }
             else
