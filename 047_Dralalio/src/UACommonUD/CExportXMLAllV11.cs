@@ -1695,6 +1695,19 @@ namespace Dralalio.UACommonUD
                     MessageBox.Show(ex.Message);
                     bCreateMultiSuccess = false;
                   }
+                  finally
+                  {
+                    try
+                    {
+                      if (File.Exists(sMultipageTifPath))
+                        File.Delete(sMultipageTifPath);
+                    }
+                    catch (Exception ex)
+                    {
+                      if (_SystemContext.Data.LOG_ARC_EXPORT)
+                        LogPool.Get(ProductName.UAServer, "").WriteLogEntry(LogEntryType.DEBUG, string.Format("{0}::ExpDocument{1} Fehler beim Löschen von: {2} - Details: {3}", sMsgKlassenName, Environment.NewLine, sMultipageTifPath, ex));
+                    }
+                  }
                   // A failed container build rejects the document, and no branded container is
                   // attempted.
                   bAllowExport = bCreateMultiSuccess;
@@ -2190,6 +2203,7 @@ namespace Dralalio.UACommonUD
                 archIdRow.DOCUMENTSRow = docRow;
                 archIdRow.NAME = "ArchivID";
                 archIdRow.WERT = linkArcDoc.id;
+                lIndexRows.Add(archIdRow);
                 var extInfo = idxLinked.ExtDocIndex.GetInfoData();
                 foreach (var kvp in extInfo)
                 {
@@ -2466,8 +2480,8 @@ namespace Dralalio.UACommonUD
                         fileRow = ds.FILES.NewFILESRow();
                         fileRow.SYS_ID = Guid.NewGuid().ToString("N");
                         fileRow.DOCUMENTSRow = docRow;
-                        fileRow.ART = 3;
-                        fileRow.MD5 = pu.fFullTextFile.strHash;
+                        fileRow.ART = 4;
+                        fileRow.MD5 = pu.fAnnoFile.strHash;
                         fileRow.ERSTELLT = annofInf.CreationTime;
                         fileRow.FILESIZE = annofInf.Length;
                         fileRow.ERSTELLER = sKuerzel;
