@@ -51,11 +51,11 @@ namespace Dralalio.UACommonUD
 		{
 			get
 			{
-				return this._bExportWithChainedDocs;
+				return this._bExportWithBuWk;
 			}
 			set
 			{
-				this._bExportWithChainedDocs = value;
+				this._bExportWithBuWk = value;
 			}
 		}
 
@@ -2308,6 +2308,7 @@ namespace Dralalio.UACommonUD
                 // name.
                 if (!this.bIsFolderEntry)
                 {
+                    this.bIsOpen = false;
                     if (!Close())
                     {
                         return false;
@@ -2501,6 +2502,7 @@ namespace Dralalio.UACommonUD
                                         arcRow.DOCUMENTSRow = heftung;
                                         arcRow.NAME = "ArchivID";
                                         arcRow.WERT = linkArcDoc.id;
+                                        lIndexRows.Add(arcRow);
 
                                         foreach (var kvp in indexContainer.ExtDocIndex.GetInfoData())
                                         {
