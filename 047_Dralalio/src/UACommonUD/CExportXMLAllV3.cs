@@ -1727,6 +1727,7 @@ namespace Dralalio.UACommonUD
                 {
                     CSachkonto tmpSachkonto = new CSachkonto
                     {
+                        Nr = sachkonto.Nr,
                         MandNr = sachkonto.MandNr,
                         Kanzlei = sachkonto.Kanzlei,
                         BetriebsNr = sachkonto.BetriebsNr,
@@ -1757,7 +1758,7 @@ namespace Dralalio.UACommonUD
                             tmpSachkonto.Unterkonten = new UKNRInfo[] { subUknRInfo };
                         }
                     }
-                    lSachKonten.Add(sachkonto);
+                    lSachKonten.Add(tmpSachkonto);
                 }
                 else
                 {
