@@ -337,7 +337,7 @@ namespace Dralalio.UACommonUD
             // and suffix match ignores case.
             if (_mappedMand != null)
             {
-                foreach (DsXMLExport3.INDEXRow rowIndex in ds.INDEX)
+                foreach (DsXMLExport5.INDEXRow rowIndex in ds.INDEX)
                 {
                     if (rowIndex.NAME.ToUpper() == "MANDANT")
                     {
@@ -1492,8 +1492,11 @@ namespace Dralalio.UACommonUD
             // Without a folder entry, every document is written to its own XML file right away.
             // The result of writing it decides the return value.
             if (!this.bIsFolderEntry)
+            {
+                base.bIsOpen = false;
                 if (!this.Close())
                     return false;
+            }
 
             // Skipped and failed documents are not counted, so GetReport may show fewer exported
             // than requested.
