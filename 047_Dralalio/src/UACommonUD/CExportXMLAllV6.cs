@@ -1267,9 +1267,10 @@ namespace Dralalio.UACommonUD
                                 string filePath = string.Format("{0} ({1})", _UserContext.Data.StrKuerzel, _UserContext.Data.StrUserName);
 
                                 // GetTempFileName creates an empty file that the converter then
-                                // overwrites. It is tracked in lTempFiles, but it is deleted only
-                                // on the failure path.
+                                // overwrites. It is tracked in lTempFiles and deleted once its
+                                // copy exists.
                                 string tifFile = System.IO.Path.GetTempFileName();
+                                lTempFiles.Add(tifFile);
                                 bool bRet = false;
                                 try
                                 {
@@ -1311,6 +1312,13 @@ namespace Dralalio.UACommonUD
                                         // The container is copied, not moved, into Exportfiles
                                         // under a GUID name with an uppercase extension.
                                         System.IO.File.Copy(tifFile, tmpFile, true);
+                                        try
+                                        {
+                                            System.IO.File.Delete(tifFile);
+                                        }
+                                        catch (Exception)
+                                        {
+                                        }
                                         FileInfo fiTiff = new FileInfo(tmpFile);
                                         if (fiTiff != null)
                                         {
