@@ -1897,6 +1897,21 @@ namespace Dralalio.UACommonUD
                                         System.Windows.Forms.MessageBox.Show(ex.Message);
                                         bCreateMultiSuccess = false;
                                     }
+                                    finally
+                                    {
+                                        try
+                                        {
+                                            if (File.Exists(tmp))
+                                                File.Delete(tmp);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            if (_SystemContext.Data.LOG_ARC_EXPORT)
+                                                LogPool
+                                                .Get(ProductName.ClientServerService)
+                                                .WriteLogEntry(LogEntryType.DEBUG, string.Format(@"DsXMLExport7::ExpDocument{0} Fehler beim Löschen von: {1} - Details: {2}", Environment.NewLine, tmp, ex));
+                                        }
+                                    }
                                     // The document is exported only if the combined file was made.
                                     bAllowExport = bCreateMultiSuccess;
                                 }
