@@ -1735,6 +1735,18 @@ namespace Dralalio.UACommonUD
                                         MessageBox.Show(expTiffPdfEx.Message);
                                         bCreateMultiSuccess = false;
                                     }
+                                    finally
+                                    {
+                                        try
+                                        {
+                                            if (File.Exists(tempFile))
+                                                File.Delete(tempFile);
+                                        }
+                                        catch (Exception eDelTempFile)
+                                        {
+                                            if (_SystemContext.Data.LOG_ARC_EXPORT) LogPool.Get(ProductName.USI_DMS_ARCHIV, "").WriteLogEntry(LogEntryType.DEBUG, $"CExportXMLAllV8::ExpDocument{Environment.NewLine}" + $" Fehler beim Löschen von: {tempFile} - Details: {eDelTempFile}");
+                                        }
+                                    }
 
                                     // Any failure while merging leaves this false, and the
                                     // document is rejected.
@@ -2236,6 +2248,7 @@ namespace Dralalio.UACommonUD
                     {
                         CSachkonto s = new CSachkonto()
                         {
+                           Nr = sk.Nr,
                            MandNr = sk.MandNr,
                            Kanzlei = sk.Kanzlei,
                            BetriebsNr = sk.BetriebsNr,
@@ -2267,7 +2280,7 @@ namespace Dralalio.UACommonUD
                                 }
                             }
                         }
-                        lSachKonten.Add(sk);
+                        lSachKonten.Add(s);
                     }
                     else
                     {
