@@ -2721,6 +2721,7 @@ namespace Dralalio.UACommonUD
                                         lastIndexRow.DOCUMENTSRow = docsRow;
                                         lastIndexRow.NAME = "ArchivID";
                                         lastIndexRow.WERT = linkArcDoc.id;
+                                        lIndexRows.Add(lastIndexRow);
 										
                                         StringKeyValuePaarInfo[] infoIndextExtE = collIdx.ExtDocIndex.GetInfoData();
 
