@@ -267,6 +267,8 @@ namespace Dralalio.UACommonUD
             catch(System.Exception ex)
             {
                 _fsExporXml = null;
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 _sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, ex.Message);
                 return false;
             }
@@ -380,6 +382,8 @@ namespace Dralalio.UACommonUD
                 // If the client or user rows fail, the new XML file is closed and deleted, and
                 // Open fails.
                 if (_fsExporXml != null) _fsExporXml.Close();
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
 
                 try
                 {
@@ -594,6 +598,7 @@ namespace Dralalio.UACommonUD
                     // Das gibt es nicht in der Liste
                     CSachkonto newKonto = new CSachkonto()
                     {
+                        Nr = sk.Nr,
                         MandNr = sk.MandNr,
                         Kanzlei = sk.Kanzlei,
                         BetriebsNr = sk.BetriebsNr,
@@ -623,7 +628,7 @@ namespace Dralalio.UACommonUD
                             newKonto.Unterkonten = new UAManagement.Fibu.UKNRInfo[] { newUknr };
                         }
                     }
-                    lSachKonten.Add(sk);
+                    lSachKonten.Add(newKonto);
                 }
                 else
                 {
