@@ -2748,7 +2748,7 @@ namespace Dralalio.UACommonUD
 											sMsgKlassenName + "::ExpDocument" + Environment.NewLine + " Hole ChainedDocs Historie Einträge....");
 									}
 
-									StringResult historyRes = CExportDS.GetDMS_AnmerkungenByDocUid(row.HEFT_ID, _SystemContext, konSql);
+									StringResult historyRes = CExportDS.GetDMS_AnmerkungenByDocUid(linkArcDoc.id, _SystemContext, konSql);
 
 									if (historyRes.Error == null)
 									{//DMS-Hitsrory ist nicht für die Fibu!
@@ -3010,7 +3010,7 @@ namespace Dralalio.UACommonUD
 												//BER-2392 fehlende Thumbs - 15.12.2021
 												List<string> lstThumbso = null;
 
-												if (uaDoc.DocPages.Count > 0)
+												if (uaDoc.DocPages.Count > 0 && uaDoc.DocPages[0].fThumbFile.strPath != null)
 												{
 													// thmbidx.dat lists thumb file names by page
 													// position. It is used when a page's recorded thumb
