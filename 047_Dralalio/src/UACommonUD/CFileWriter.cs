@@ -188,11 +188,11 @@ namespace Dralalio.UACommonUD
 				}
 			}
 
-			// Close runs here while bIsFolderEntry is still true, and it is only reset afterwards.
-			// CExportZip.Close therefore keeps its temp directory after a single-folder export,
-			// but deletes it after ExpDocuments or ExpStapel, where the flag is already false.
+			// bIsFolderEntry is reset before Close runs here, so CExportZip.Close deletes its temp
+			// directory after a single-folder export as well as after ExpDocuments or ExpStapel.
 			if (!bIsStapelEntry)
 			{
+				bIsFolderEntry = false;
 				if (!Close()) //schliesst einen Export
 					return false;
 			}
@@ -704,6 +704,7 @@ namespace Dralalio.UACommonUD
 				sw.Close();
 				// The writer is set to null so that a second Close does nothing.
 				sw = null;
+				bIsOpen = false;
 				GC.Collect();
 				GC.WaitForPendingFinalizers();
 			}
@@ -762,13 +763,13 @@ namespace Dralalio.UACommonUD
 		/// <returns>true wenn Export erfolgreich</returns>
 		public override bool ExpDocument(CCapUDDocument Heftung)
 		{
-			// When called outside a folder or stack export, this call opens the file itself and
-			// closes it again after this one document. In a batch, the caller keeps the file open.
+			// When called on its own, this call opens the file itself and closes it again after
+			// this one document. In a batch, the file stays open until the caller closes it.
 			bool bNeedToClose = false;
 			if (!bIsOpen)
 			{
 				bIsOpen = Open(); //öffnet einen Export
-				bNeedToClose = true;
+				bNeedToClose = !bIsFolderEntry;
 			}
 
 			if (!bIsOpen) return false;
@@ -1036,8 +1037,7 @@ namespace Dralalio.UACommonUD
 		protected override bool Close()
 		{
 			common_cs.Zipper zip = new common_cs.Zipper();
-			// The whole temp directory goes into the zip, including files left there by earlier
-			// folder exports.
+			// The whole temp directory goes into the zip.
 			zip.AddDirectory(_strTempDir);
 			// DateTime.Now.ToString() follows the current culture. Colons are not allowed in
 			// Windows file names, so they become dots and spaces become underscores. For example,
@@ -1051,9 +1051,8 @@ namespace Dralalio.UACommonUD
 			zip.SaveProgress += zip_SaveProgress;
 			zip.Save(newPathAndFilename);
 
-			// The temp directory is deleted only when the export did not come from ExpFolder's own
-			// Close. ExpFolder still has bIsFolderEntry set at that point, so the folder's files
-			// stay in the temp directory.
+			// The temp directory is deleted only when bIsFolderEntry is not set. ExpFolder clears
+			// the flag before its own Close, so the folder's files are removed as well.
 			if (!bIsFolderEntry)
 			{
 				if (System.IO.Directory.Exists(_strTempDir)) 
