@@ -298,8 +298,9 @@ where DIST_FELDER.ARO='{0}' and (SYS_MASKEN.MASK_NAME='GLBREGEL' OR SYS_MASKEN.M
             command.CommandText = strSQL;
             command.Connection = conn;
 
-            OdbcDataReader reader = command.ExecuteReader();
             Dictionary<string, int> fieldsDict = new Dictionary<string,int>();
+            using (command)
+            using (OdbcDataReader reader = command.ExecuteReader())
             while (reader.Read())
             {
                 string sMaskName = reader["MASK_NAME"].ToString();
