@@ -337,12 +337,12 @@ namespace Dralalio.UACommonUD
 
 				}
 
-				// Every target folder must have a same-named source folder here. Otherwise the
-				// dictionary lookup throws and the whole call reports failure.
+				// Target folders without a same-named source folder are skipped here.
 				if (bRechteAbgleichen && dicRegFromOrdIds.Count > 0)
 				{
 					foreach (var ayaId in regTargetInfo.Ordner)
 					{
+						if (!dicRegFromOrdIds.ContainsKey(ayaId.ONAME.ToUpper())) continue;
 						command.Parameters.Clear();
 						// Group rights of the source folder are repeated for the target folder,
 						// except for the group "Administratoren".
@@ -391,7 +391,7 @@ select NAME, ? ,SCHREIBEN,LESEN,LOESCHEN  from GRUPPENRECHTE where ARO = ? and n
 			if (aCSV2OrderProfilesMandInfo_from.Count > 0)
 			{
 				var aCSV2OrderProfilesMandInfo_to = new List<CSV2OrderProfilesMandantInfo>();
-				var bMergeModusTmp = bMergeModus;
+				var bMergeModusTmp = !bMergeModus;
 				if (bMergeModus)
 				{
 
@@ -418,6 +418,7 @@ select NAME, ? ,SCHREIBEN,LESEN,LOESCHEN  from GRUPPENRECHTE where ARO = ? and n
 							item.ID = sMDSumMandId;
 							item.MANDANTENNR = nMandNrTo;
 							item.KANZLEI = nKanzleiNrTo;
+							item.FIBU = nFibuTo;
 							aCSV2OrderProfilesMandInfo_to.Add(item);
 						}                        
 					}
@@ -2157,7 +2158,7 @@ FROM SYS_KONTEN_VORSCHLAG where UID=?;", sNewUIDForSYS_KONTEN_VORSCHLAG);
 					}
 					else throw new Exception(String.Format("Fehler beim Laden der Zielmaske {0}", mi.Name));
 				}
-				else if (mi.Name.ToUpper().Contains(String.Format("{0}_ausgangsrechnung", nMandNrFrom.ToString("00000000")).ToUpper()))
+				else if (mi.Name.ToUpper().Contains(String.Format("{0}_ausgangsrechnung", nMandNrFrom.ToString("00000000")).ToUpper()) && !mi.Name.ToUpper().Contains(String.Format("L_{0}_ausgangsrechnung", nMandNrFrom.ToString("00000000")).ToUpper()))
 				{
 					int i = 0;
 					// The variant number is the last character of the mask name, so only 0–9 work.
@@ -2366,9 +2367,9 @@ where  (kontenT.BESCHREIBUNG = kontenS.BESCHREIBUNG and uknrT.UKNR is NULL)"
 				cmd.Parameters.AddWithValue("", nFibuTo);
 				cmd.Parameters.AddWithValue("", 0);
 
-				// The dictionary is keyed by the sub-account number. The same UKNR under two
-				// matching accounts makes Add throw.
-				var oCountUKNRToCopy = new Dictionary<int, long>();
+				// Each entry pairs the sub-account number with its account number. The same UKNR
+				// may appear under several matching accounts.
+				var oCountUKNRToCopy = new List<KeyValuePair<int, long>>();
 				using (OdbcDataReader odr = cmd.ExecuteReader())
 				{
 					while (odr.Read())
@@ -2377,7 +2378,7 @@ where  (kontenT.BESCHREIBUNG = kontenS.BESCHREIBUNG and uknrT.UKNR is NULL)"
 						long l = 0;
 						if (Int32.TryParse(odr["UK"].ToString(), out i) && Int64.TryParse(odr["SK"].ToString(), out l))
 						{
-							oCountUKNRToCopy.Add(i, l);
+							oCountUKNRToCopy.Add(new KeyValuePair<int, long>(i, l));
 						}						
 					}
 				}
