@@ -182,7 +182,8 @@ namespace Dralalio.UACommonUD
             {
                 try
                 {
-                    OdbcConnection aConn = new OdbcConnection( bsc.ConContext.ConnStrUD );
+                    using (OdbcConnection aConn = new OdbcConnection( bsc.ConContext.ConnStrUD ))
+                    {
                     aConn.Open();
                     OdbcCommand aCmd = new OdbcCommand(szSQL, aConn);
                     long nKontoNr;
@@ -217,6 +218,7 @@ namespace Dralalio.UACommonUD
                         nMnd13b = nM;
                     }
                     aDataReader.Close();
+                    }
                 }
                 catch
                 {
@@ -514,7 +516,8 @@ namespace Dralalio.UACommonUD
 
             try
             {
-                OdbcConnection aConn = new OdbcConnection(_bsc.ConContext.ConnStrUD);
+                using (OdbcConnection aConn = new OdbcConnection(_bsc.ConContext.ConnStrUD))
+                {
                 aConn.Open();
                 OdbcCommand aCmd = new OdbcCommand(szSQL, aConn);
                 OdbcDataReader aDataReader = aCmd.ExecuteReader();
@@ -543,6 +546,7 @@ namespace Dralalio.UACommonUD
                     }
                 }
                 aDataReader.Close();
+                }
             }
             catch
             {
