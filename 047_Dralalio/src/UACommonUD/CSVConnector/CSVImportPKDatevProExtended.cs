@@ -82,6 +82,7 @@ namespace Dralalio.UACommonUD.CSVConnector
                                 // ref, so the answer carries over to later rows. CANCEL aborts the
                                 // whole import.
                                 targetValueObj = ConvertFieldValueToInt(csvKontoNr.SystemColumnCaption, rImport[csvKontoNrSystemTableCol].ToString(), ref IntConvOptions);
+                                Int64.TryParse(Convert.ToString(targetValueObj), out sqlKontoNr);
                                 if (IntConvOptions == INT_CONVERT_OPTIONS.CANCEL)
                                 {
                                     return null;
@@ -120,7 +121,7 @@ namespace Dralalio.UACommonUD.CSVConnector
                                 continue;
 
                             string valueStr = (string)rImport[csvSystemTableCol];
-                            if (_Settings.ColumnSettings[i].SystemColumnName == "U_ST_ID")
+                            if (_Settings.ColumnSettings[i].SystemColumnName == "U_ST_ID" && csvEGLand != null)
                             {
                                 // The country code is prepended before truncation, so ColumnLength
                                 // applies to the combined value. Example: "DE" and "123456789"
