@@ -200,9 +200,9 @@ namespace Dralalio.UACommonUD.CSVConnector
             DataColumn col = cols[sColumnName];
             if (col == null)
             {
-                System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(sColumnName, @"Feld \\[(\\d+\\)]");
+                System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(sColumnName, @"Feld \[(\d+)\]");
                 if (m.Success)
-                    col = cols[System.Convert.ToInt32(m.Groups[1])];
+                    col = cols[System.Convert.ToInt32(m.Groups[1].Value)];
             }
             return col;
         }
