@@ -160,6 +160,7 @@ namespace Dralalio.UACommonUD.CSVConnector
                         System.Windows.Forms.MessageBox.Show(ex.Message, "Import",
                             System.Windows.Forms.MessageBoxButtons.OK,
                             System.Windows.Forms.MessageBoxIcon.Error);
+                        sr.Close();
                         return null;
                     }
                 }
@@ -194,6 +195,7 @@ namespace Dralalio.UACommonUD.CSVConnector
                                     throw new Exception("Leere Feldbezeichnungen sind nicht zulässig!");
 
                                 MessageBox.Show("Leere Feldbezeichnungen sind nicht zulässig!", "Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                sr.Close();
                                 return null;
                             }
                         }
