@@ -179,6 +179,7 @@ namespace Dralalio.UACommonUD.CSVConnector
                                 value = CSVImportPK.ConvertFieldValueToInt(colSettingNR.SystemColumnCaption, rSource[col].ToString(), ref convOption);
                                 if (convOption == INT_CONVERT_OPTIONS.CANCEL)
                                     return null;
+                                long.TryParse(Convert.ToString(value), out lTempValue);
                             }
 
                             SAColumnSetting settingSA = (SAColumnSetting)_Settings.ColumnSettings[i];
