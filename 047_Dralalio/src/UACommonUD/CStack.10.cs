@@ -109,6 +109,8 @@ namespace Dralalio.UACommonUD
                             DialogResult pEingabeErgebnis = pKVKVorlageDlg.ShowDialog();
                             if ((pEingabeErgebnis != DialogResult.OK))
                             {
+                                _SystemContext.Resources.ProgressInfo.Stop(iProgessBar);
+                                this.EndUpdate();
                                 return;
                             }
                             pKvkVorlageDaten = pKVKVorlageDlg.Result;
