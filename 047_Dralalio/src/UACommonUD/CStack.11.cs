@@ -237,9 +237,11 @@ namespace Dralalio.UACommonUD
             List<string> lstObjectIds = new List<string>();
             // Collects the page IDs of every document in every folder and deskews them in one
             // pass.
-            foreach (CFolder folder in _collection)
+            foreach (IStackItem item in _collection)
             {
-                foreach (CCapUDDocument document in folder.ItemCollection)
+                // Sonderfall Einzelimages: a document held directly by the stack is taken as is.
+                IEnumerable<object> documents = item.IsFolder ? (IEnumerable<object>)item.ItemCollection : new object[] { item };
+                foreach (CCapUDDocument document in documents)
                 {
                     foreach (CPage page in document.ItemCollection)
                     {
