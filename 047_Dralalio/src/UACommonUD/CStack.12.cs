@@ -103,6 +103,7 @@ namespace Dralalio.UACommonUD
                 // progress always finishes. Returns false when cancelled.
                 if (_SystemContext.Resources.ProgressInfo.CancelOperation)
                 {
+                    this.EndUpdate();
                     _SystemContext.Resources.ProgressInfo.Stop(progressHandle);
                     return false;
                 }
@@ -119,7 +120,8 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public int GetArchivedCount()
         {
-            return GetArchivedCount(new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD));
+            using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+                return GetArchivedCount(conn);
         }
 
         public int GetArchivedCount(OdbcConnection conn)
@@ -145,7 +147,8 @@ namespace Dralalio.UACommonUD
         }
         public int GetFixedDocCount()
         {
-            return GetFixedDocCount(new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD));
+            using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+                return GetFixedDocCount(conn);
         }
         public int GetFixedDocCount(OdbcConnection conn)
         {
@@ -169,7 +172,8 @@ namespace Dralalio.UACommonUD
 
         public int GetFixedDocAndNotExportedCount(bool bDMSExportType)
         {
-            return GetFixedDocAndNotExportedCount(new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD), bDMSExportType);
+            using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+                return GetFixedDocAndNotExportedCount(conn, bDMSExportType);
         }
 
         public int GetFixedDocAndNotExportedCount(OdbcConnection conn, bool bDMSExportType)
@@ -202,7 +206,8 @@ namespace Dralalio.UACommonUD
 
         public int GetDocStateExpFibuCount(bool bSTAT_EXP_FIBU)
         {
-            return GetDocStateExpFibuCount(bSTAT_EXP_FIBU, new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD));
+            using (OdbcConnection conn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
+                return GetDocStateExpFibuCount(bSTAT_EXP_FIBU, conn);
         }
 
         public int GetDocStateExpFibuCount(bool bSTAT_EXP_FIBU, OdbcConnection conn)
@@ -449,7 +454,7 @@ namespace Dralalio.UACommonUD
             }
             // An empty approved name sets all four e-invoice container names to "E-Rechnung",
             // overwriting the other three even if they were set.
-            if (string.IsNullOrWhiteSpace(wfso.XRApprovedContainerName))
+            if (wfso != null && string.IsNullOrWhiteSpace(wfso.XRApprovedContainerName))
             {
                 wfso.XRApprovedContainerName = "E-Rechnung";
                 wfso.XRRejectedContainerName = "E-Rechnung";
@@ -615,7 +620,7 @@ namespace Dralalio.UACommonUD
                                 sFolderId = folder.Guid;
                                 bRefreshTreeView = (oCStackImport != null && (StackManager.ActiveStackUid != oCStackImport.Guid)) || oCStackImport == null;
                                 referencedStackDocCount = bRefreshTreeView ? UAManagement.Capture.Stapel.GetDocCountFromDB(oCStackImport.Guid, conn) : 0;
-                                res = wfmgr.InsertToStack(sWF_ID, this.Guid, folder.Guid, _UserContext.Data.StrKuerzel, conn);
+                                res = wfmgr.InsertToStack(sWF_ID, oCStackImport.Guid, folder.Guid, _UserContext.Data.StrKuerzel, conn);
                             }
                         }
                         break;
@@ -766,6 +771,11 @@ namespace Dralalio.UACommonUD
             JSJobInfo jobinfo = dbJobStore.GetJobInfo(sWF_ID, conn);
             CStack oCStackImport = null;
 
+            if (jobinfo == null)
+            {
+                conn.Close();
+                return false;
+            }
             bool isXRechnung = Dralalio.UACommon.XRHelper.ContainsXRechnung(sWF_ID, jobinfo.FolderID, conn, _SystemContext.Data.DBContext.DbType);
             if (isXRechnung)
             {
@@ -824,6 +834,7 @@ namespace Dralalio.UACommonUD
             List<PageChangedEventArgs> lPages = new List<PageChangedEventArgs>();
             foreach (CCapUDDocument doc in folder.ItemCollection)
             {
+                lPages.Clear();
                 foreach (CPage page in doc.ItemCollection)
                 {
                     lPages.Add(new PageChangedEventArgs(CONTAINER_ACTION.CREATED, PAGE_ACTION.NONE, page.Data.SYS_ID, page.DocFile.Data.SYS_ID));
