@@ -368,7 +368,7 @@ namespace Dralalio.UACommonUD
             NONE = 0,
             ARCHIVED = 1,
             DMS_EXPORTED = 2, 
-            FIBU_EXPORTED = 3,
+            FIBU_EXPORTED = 4,
         }
 
 
