@@ -119,6 +119,10 @@ namespace Dralalio.UACommonUD
                                                         theDriveHeftDocData.WORKING_JOB_ID = "";
                                                         UAManagement.Capture.Document.Modify(theDriveHeftDocData, connection);
                                                     }
+                                                    else
+                                                    {
+                                                        theDriveHeftDocData = jobFolderDocs[0];
+                                                    }
                                                     foreach (UAManagement.Capture.CDocumentData jobFolderDoc in jobFolderDocs)
                                                     {
                                                         if (jobFolderDoc.ID == theDriveHeftDocData.ID)
@@ -223,7 +227,7 @@ namespace Dralalio.UACommonUD
                                                     docChangedEventArgsList.Add(new DocChangedEventArgs(CONTAINER_ACTION.DELETED, workingDocDatas[0].ID));//ThumbWorkingDoc
 
                                                     // Meldung Folder is changed
-                                                    fcea.Add(new FolderChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, theDriveHeftDocData.MAPPEN_ID, docChangedEventArgsList.ToArray()));
+                                                    fcea.Add(new FolderChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, workingDocDatas[0].MAPPEN_ID, docChangedEventArgsList.ToArray()));
 
                                                     // CHECK RESULT
                                                     listJobResults.Add(new KeyValuePair<string, string>(theDriveHeftDocData.ID, autoJobInfo.WORKING_JOB_ID));
@@ -289,7 +293,8 @@ namespace Dralalio.UACommonUD
                                                         docChangedEventArgsList.Add(new DocChangedEventArgs(CONTAINER_ACTION.DELETED, theDriveHeftDocData.ID));//ThumbWorkingDoc
 
                                                         // Meldung Folder is changed
-                                                        fcea.Add(new FolderChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, singleJobDoc.MAPPEN_ID, docChangedEventArgsList.ToArray()));
+                                                        fcea.Add(new FolderChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, theDriveHeftDocData.MAPPEN_ID, docChangedEventArgsList.ToArray()));
+                                                        docChangedEventArgsList.Clear();
 
                                                         // CHECK RESULT
                                                         listJobResults.Add(new KeyValuePair<string, string>(singleJobDoc.ID, autoJobInfo.WORKING_JOB_ID));
