@@ -435,6 +435,8 @@ namespace Dralalio.UACommonUD
                     // reloaded and updated, so listeners get only the final DMS event and not one
                     // message per step.
                     this.SuspressMessage = true;
+                    try
+                    {
                     this.RemoveFromCollection(folder);
 
                     // For this dialog, the index is removed and the target ARO cleared only when
@@ -467,7 +469,11 @@ namespace Dralalio.UACommonUD
 
                     Reload();
                     Update();
-                    this.SuspressMessage = false;
+                    }
+                    finally
+                    {
+                        this.SuspressMessage = false;
+                    }
 
                     // If the processed folder was the active one, the selection moves to this
                     // stack so it does not point at a folder that has left the stack.
@@ -569,6 +575,8 @@ namespace Dralalio.UACommonUD
                 // The manager stays in update mode until EndUpdate further down, which also covers
                 // the deletion of the emptied source folders.
                 this.StackManager.BeginUpdate();
+                try
+                {
                 // The documents are inserted at position 0 of the new folder.
                 this.StackManager.Move(strDocumentGuids, folder.Guid, 0);
 
@@ -679,7 +687,11 @@ namespace Dralalio.UACommonUD
                     }
                 }
 
-                this.StackManager.EndUpdate();
+                }
+                finally
+                {
+                    this.StackManager.EndUpdate();
+                }
 
                 // During an update the change events are queued under the lock instead of being
                 // raised. Nothing is sent or queued while messages are suppressed.
@@ -813,6 +825,8 @@ namespace Dralalio.UACommonUD
                     // Folder messages are suppressed only while the folder is renamed and edited.
                     // They are turned back on before the folder is removed from the stack.
                     folder.SuspressMessage = true;
+                    try
+                    {
 
                     if (dlg is UACommonDlg.DlgDmsAuftragUD)
                     {
@@ -895,7 +909,11 @@ namespace Dralalio.UACommonUD
                         folder.Edit("", dlg.Betreff, folder.Pos, UAManagement.FolderTypes.DMS);
 
 
-                    folder.SuspressMessage = false;
+                    }
+                    finally
+                    {
+                        folder.SuspressMessage = false;
+                    }
                     this.RemoveFromCollection(folder);
 
                     if (dlg is UACommonDlg.DlgDMSAuftragUC)
