@@ -140,6 +140,7 @@ namespace Dralalio.UACommonUD
                     mappe.SaveToDB();
 
                     int iErrorCount = 0;
+                    bool bTiffError = false;
 
                     using (OdbcConnection Connection = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                     {
@@ -214,11 +215,24 @@ namespace Dralalio.UACommonUD
                                             // file and writes the adjusted image back under the
                                             // original name kept in newFilename.
                                             FileInfoItem.Key.MoveTo(FileInfoItem.Key.FullName + "_X");
-                                            // A failed conversion returns at once; the remaining
-                                            // files are not processed and the folder's EndUpdate
-                                            // is not reached.
-                                            if (!ImageHelper.AdjustColorTypeOnTiff(FileInfoItem.Key.FullName, newFilename, FileInfoItem.Value))
-                                                return -1;
+                                            // A failed conversion puts the original file back under
+                                            // its name, the remaining files are still processed and
+                                            // -1 is returned once the folder is finished.
+                                            bool bAdjusted = false;
+                                            try
+                                            {
+                                                bAdjusted = ImageHelper.AdjustColorTypeOnTiff(FileInfoItem.Key.FullName, newFilename, FileInfoItem.Value);
+                                            }
+                                            catch (Exception)
+                                            {
+                                            }
+                                            if (!bAdjusted)
+                                            {
+                                                bTiffError = true;
+                                                if (System.IO.File.Exists(newFilename))
+                                                    System.IO.File.Delete(newFilename);
+                                                FileInfoItem.Key.MoveTo(newFilename);
+                                            }
                                         }
                                     }
 
@@ -302,6 +316,9 @@ namespace Dralalio.UACommonUD
                     //select new folder
                     if (mappe.ItemCollection.Count > 0)
                         this.StackManager.ActiveFolderUid = mappe.Guid;
+
+                    if (bTiffError)
+                        return -1;
                 }
                 else
                     this.EndUpdate();
