@@ -667,7 +667,7 @@ namespace Dralalio.UACommonUD
                                                                 PAGE_ACTION.NONE, dDoc.Guid, page.DocFile.Data.SYS_ID);
                         }
                         DocChangedEventArgs davArDocEvArgs = new DocChangedEventArgs(CONTAINER_ACTION.CREATED,
-                                                                                    (item as CFolder).Guid, pEvArea);
+                                                                                    dDoc.Guid, pEvArea);
                         docEvArv.Add(davArDocEvArgs);
                     }
 
