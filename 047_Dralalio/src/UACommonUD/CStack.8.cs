@@ -582,7 +582,8 @@ namespace Dralalio.UACommonUD
             }
             catch (Exception e)
             {
-
+                bIntegretyOK = false;
+                _SystemContext.Resources.MessageBox.ShowError("Beim Löschen ist ein Fehler aufgetreten:\n\n" + e.Message, "Löschen");
             }
             finally
             {
