@@ -700,6 +700,7 @@ namespace Dralalio.UACommonUD
                                     firstDocUID = d.Guid;
                                 }
                             }
+                            continue;
                         }
                         if (ImageHelper.IsPDF(filename))
                         {
