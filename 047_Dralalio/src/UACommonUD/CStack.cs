@@ -565,6 +565,15 @@ namespace Dralalio.UACommonUD
                                 // with an error.
                                 if (string.IsNullOrWhiteSpace(sParentID))
                                 {
+                                    foreach (var movedDoc in duplicatedDocs)
+                                    {
+                                        OdbcCommand odbcRollbackCommand = new OdbcCommand("UPDATE SYS_DMS_HEFT SET MAPPEN_ID=? WHERE ID=?", db);
+                                        odbcRollbackCommand.Parameters.AddWithValue("", movedDoc.MAPPEN_ID);
+                                        odbcRollbackCommand.Parameters.AddWithValue("", movedDoc.DUPL_ID);
+                                        odbcRollbackCommand.ExecuteNonQuery();
+                                        Document.DeleteWithoutRenumber(movedDoc.ID, db);
+                                    }
+                                    Folder.Delete(newFolderResult, db, true);
                                     boolResult.Error = new CManageError("Die originale Mappen-ID der Heftung konnte nicht identifiziert werden.");
                                     boolResult.Result = false;
                                     return boolResult;
