@@ -321,7 +321,7 @@ namespace Dralalio.UACommonUD
 
         public bool ExportFolderUC(CFolder arrFolder, string sOutFileName)
             {
-            return ExportFoldersUD( new CFolder[] { arrFolder}, sOutFileName);
+            return ExportFoldersUC( new CFolder[] { arrFolder}, sOutFileName);
           }
 
         public bool ExportFoldersUC( CFolder[] arrFolders, string sOutFileName )
@@ -386,6 +386,8 @@ namespace Dralalio.UACommonUD
         public int  ExpDocumentsUA(string[] sUAHeftIDsArr, string sOutPutDir, int nMandNr, int nKanzleiNr, int nBetriebNr, out string sOutMessage, bool bCheckMarkAsDeleted, out Dictionary<string, string> resUDD2_IDs, bool bAllowConvertPdfToTif = false)
             {
             resUDD2_IDs = new Dictionary<string , string>( StringComparer.OrdinalIgnoreCase );
+            int nMandNrParam = nMandNr;
+            int nKanzleiNrParam = nKanzleiNr;
             sOutMessage = "";
             bool bRetValue = true;
             int nDocExportedCounter = 0;
@@ -478,7 +480,7 @@ PRIMARY KEY (HEFT_ID))";
                             strArrCheck4MarkAsDeleted = sUAHeftIDsArr;
                             }
 
-                        strArrCheck4MarkAsDeleted = Check4DoubleKey( sUAHeftIDsArr, out string[] checkedUAHeftIDsArr );
+                        strArrCheck4MarkAsDeleted = Check4DoubleKey( strArrCheck4MarkAsDeleted, out string[] checkedUAHeftIDsArr );
                         if( checkedUAHeftIDsArr.Length > 0 ) {
                             sw.WriteLine( "ArchivIds Duplikate" );
                             foreach( string id in checkedUAHeftIDsArr ) {
@@ -612,6 +614,8 @@ order by ARO;";
                                  string strTempIdx1 = ( t == 0 ? "" : $"({t.ToString( "00" )})" );
                                 int mndFromAro = -1;
                                 int kanzFromAro = 0;
+                                nMandNr = nMandNrParam;
+                                nKanzleiNr = nKanzleiNrParam;
                                 if( CHelpers.IsRechnung( sAro , out mndFromAro , out kanzFromAro ) ) {
                                     nMandNr = mndFromAro;
                                     nKanzleiNr = kanzFromAro;
@@ -1567,7 +1571,7 @@ order by ARO;";
                         var tmpMANDANTENRow = (tmpDs.MANDANTEN.Rows [0] as DsXMLExport.MANDANTENRow);
                         vorlauf = new UDD_Vorlauf {
                             Existed_UDD_DateiPfad = sUDD_DateiPfad ,
-                            UDD_Type = UDDType.UDD3 ,
+                            UDD_Type = UDDType.UDD2 ,
                             DataDir = sTmpDir ,
                             DsData = tmpDs ,
                             MandantNR = tmpMANDANTENRow.MANDANTENNR ,
@@ -1585,7 +1589,7 @@ order by ARO;";
                         {
                         vorlauf = new UDD_Vorlauf {
                             Existed_UDD_DateiPfad = sUDD_DateiPfad ,
-                            UDD_Type = UDDType.UDD3 ,
+                            UDD_Type = UDDType.UDD2 ,
                             DataDir = sTmpDir ,MandantNR = -1 ,
                             MandantName = "-------- Allgemein --------" ,
                             Kanzlei = 0 , BetriebNr = 0 ,
