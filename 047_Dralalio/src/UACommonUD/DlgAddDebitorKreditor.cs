@@ -69,7 +69,6 @@ namespace Dralalio.UACommonUD
 			int PKTOLEN, string sConnection,
 			long lDebiVon, long lDebiBis, long lKrediVon, long lKrediBis, bool bCheckKontoNr)
 		{
-			bKrediIsLief = true;
 			InitializeComponent();
 
 			Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular,
