@@ -72,8 +72,11 @@ namespace Dralalio.UACommonUD
 				_nBU = Convert.ToInt32(txtBU.Value);
 			// Resetting DialogResult to None overrides the button's OK result, so the dialog stays
 			// open while no account number is set.
-			if (txtKontoNummer.Value == null)
+			if (txtKontoNummer.Value == null || String.IsNullOrEmpty(txtKontoNummer.Value.ToString()))
+			{
 				DialogResult = DialogResult.None;
+				return;
+			}
 			_nKontoNr = Convert.ToInt64(txtKontoNummer.Value);
 			_strBeschreibung = this.txtBeschreibung.Text;
 		}
