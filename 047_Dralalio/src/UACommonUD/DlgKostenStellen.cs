@@ -130,6 +130,7 @@ namespace Dralalio.UACommonUD
             }
             else
             {
+                InitializeComponent();
                 _ExternFibu = null;
                 SetEditableBtnVisible(false);
             }
@@ -1027,6 +1028,7 @@ namespace Dralalio.UACommonUD
                         {
                             using (OdbcConnection odbcCon = new OdbcConnection(ecustomfibu.DatevApiController.SysContext.Data.DBContext.ConnStrUD))
                             {
+                                odbcCon.Open();
                                 // Entries are sent one by one inside the busy indicator. The first
                                 // failure stops the loop, and entries sent before it stay in the
                                 // external system.
