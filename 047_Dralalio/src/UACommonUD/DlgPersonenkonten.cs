@@ -1493,8 +1493,9 @@ namespace Dralalio.UACommonUD
                             }
 
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            MessageBox.Show(this, "Die Lerneinstellungen konnten nicht geändert werden.\n\n" + ex.Message, "Lerneinstellungen", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
@@ -1510,10 +1511,10 @@ namespace Dralalio.UACommonUD
             {
                 using (OdbcConnection conn = new OdbcConnection(this._sConnectionString))
                 {
+                    StringBuilder errors = new StringBuilder();
                     try
                     {
                         conn.Open();
-                        StringBuilder errors = new StringBuilder();
                         // With no selection only the hint is shown; the loop does nothing and the
                         // list is still reloaded below.
                         if (this.ultraGrid1.Selected.Rows.Count == 0)
@@ -1546,8 +1547,10 @@ namespace Dralalio.UACommonUD
                         }
 
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        errors.AppendLine(ex.Message);
+                        MessageBox.Show(errors.ToString(), "Lerndaten löschen", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
 
                     // Reloads the list after every attempt so the learning-data icons match the
