@@ -70,7 +70,7 @@ namespace Dralalio.UACommonUD
         /// </summary>
         [DisplayName(@"Verzeichnis")]
         [Description("Dies ist eine Beschreibung, die unten erscheint")]
-        [TypeConverter(typeof(Int32Converter))]
+        [TypeConverter(typeof(StringConverter))]
         public string Pfad1
         {
             get
