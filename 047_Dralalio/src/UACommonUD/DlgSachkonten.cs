@@ -549,7 +549,7 @@ namespace Dralalio.UACommonUD
           {
             this.ultraGrid1.Selected.Rows.Clear();
             if(this.ultraGrid1.ActiveRow != null)
-              this.ultraGrid1.ActiveRow = this.ultraGrid1.Selected.Rows[0];
+              this.ultraGrid1.ActiveRow = this.ultraGrid1.Rows[0];
             // The first row is selected after every rebuild. The code at 513 reads
             // Selected.Rows[0] and relies on this.
             this.ultraGrid1.Selected.Rows.Add(this.ultraGrid1.Rows[0]);
@@ -939,7 +939,8 @@ namespace Dralalio.UACommonUD
       if (e.KeyCode == System.Windows.Forms.Keys.Return)
       {
         GetSelectedValues();
-        this.DialogResult = DialogResult.OK;
+        if (this.ultraGrid1.Selected.Rows.Count > 0)
+          this.DialogResult = DialogResult.OK;
       }
     }
 
