@@ -208,7 +208,8 @@ namespace Dralalio.UACommonUD
     private void UbtnApply_Click(object sender, EventArgs e)
     {
       // Keine Mandant Import
-      if (!(_uddVorlauf.TargetARO.ToUpper().StartsWith("MANDANTEN:") || _uddVorlauf.TargetARO.ToUpper().StartsWith("KANZLEI:")) || 
+      if (_uddVorlauf.TargetARO == null ||
+          !(_uddVorlauf.TargetARO.ToUpper().StartsWith("MANDANTEN:") || _uddVorlauf.TargetARO.ToUpper().StartsWith("KANZLEI:")) || 
           !(_uddVorlauf.TargetARO.ToUpper().EndsWith(":RECHNUNGEN") || _uddVorlauf.TargetARO.ToUpper().EndsWith(":EINGANGSRECHNUNGEN") || _uddVorlauf.TargetARO.ToUpper().EndsWith(":AUSGANGSRECHNUNGEN")))
       {
         DialogResult = DialogResult.OK;
