@@ -176,9 +176,9 @@ namespace Dralalio.UACommonUD
             if (obj == null)
                 return base.Equals(obj);
 
-            // An argument of any other type throws InvalidCastException.
+            // An argument of any other type yields false.
             if (!(obj is DocState))
-                throw new InvalidCastException("The 'obj' argument is not a Person object.");
+                return false;
             else
                 return Equals(obj as DocState);
         }
