@@ -216,6 +216,7 @@ namespace Dralalio.UACommonUD
                                     WFID = System.Guid.Empty,
                                     DocId = ""
                                 });
+                            return lstResult.ToArray();
                         }
                     }
 
@@ -460,6 +461,7 @@ namespace Dralalio.UACommonUD
 
                                 if (prozResult.Error == StartWorkflowResult.WorkflowError.SERVER_NOT_AVAILABLE)
                                 {
+                                    lstResult.Add(prozResult);
                                     break;
                                 }
 
@@ -474,7 +476,7 @@ namespace Dralalio.UACommonUD
                         }
                         catch (Exception)
                         {
-                            lstResult.Add(prozResult);
+                            lstResult.Add(new StartWorkflowResult() { Error = StartWorkflowResult.WorkflowError.UNKNOWN_ERROR, WFID = System.Guid.Empty, DocId = "" });
                         }
                         finally
                         {
