@@ -434,7 +434,7 @@ namespace Dralalio.UACommonUD.ExportDialoge.Datev
         private DataTable BuildViewTordalioTable()
         {
             DsDatev.DatevProPKVorschauDataTable dtResult = new DsDatev.DatevProPKVorschauDataTable();
-            DsLieferanten.LIEFERANTENDataTable tPK_ExtFibu = _ExternFibu.Konten.BuildPersonenkontenDataTable();
+            DsLieferanten.LIEFERANTENDataTable tPK_ExtFibu = (_ExternFibu != null && _ExternFibu.Konten != null) ? _ExternFibu.Konten.BuildPersonenkontenDataTable() : null;
             
             if (_ExternFibu != null && _ExternFibu.Konten != null && tPK_ExtFibu != null)
             {
