@@ -131,17 +131,18 @@ namespace Dralalio.UACommonUD.ExportDialoge.Datev
         } // CExpDatevPK ===============================================================
 
         /// <summary>
-        /// Returns false if the folder cannot be created or cleared. Otherwise returns the result
-        /// of the Datev write.
+        /// Returns false if no export directory is set or the folder cannot be created or cleared.
+        /// Otherwise returns the result of the Datev write.
         /// </summary>
         public bool WriteExp(Dralalio.DB.DsLieferanten.LIEFERANTENDataTable ExpTable)
         {
             // "C:\": Not Ok! "C:\\": Ok!
+            if (_sDatevExportDir.Length == 0)
+                return false;
             if (_sDatevExportDir[_sDatevExportDir.Length - 1] != '\\') // Nix doppeltes Slash machen!
             {
-                // DatevExportDir must be non-empty, since the check above reads its last
-                // character. The backslash is appended to the field itself, so later calls find it
-                // and never add a second one.
+                // The backslash is appended to the field itself, so later calls find it and never
+                // add a second one.
                 _sDatevExportDir += "\\";
             } // if
 
