@@ -1375,6 +1375,9 @@ namespace Dralalio.UACommonUD.ExternalFibu {
 					break;
 			}
 
+			if (nDirektExport == 0)
+				return true;
+
 			StringBuilder strbuf = new StringBuilder(256);
 			common_cs.CHelpers.GetPrivateProfileString(@"WAC", "INSTALLPATH", "", strbuf, 255, _SystemContext.Data.DirectoryContext.UnidesIniPath);
 			string strFile = System.IO.Path.Combine(strbuf.ToString(), "KuliImport.exe");
@@ -1558,6 +1561,9 @@ namespace Dralalio.UACommonUD.ExternalFibu {
 					}
 					break;
 			}
+
+			if (nDirektExport == 0)
+				return true;
 
 			StringBuilder strbuf = new StringBuilder(256);
 
