@@ -172,13 +172,13 @@ namespace Dralalio.UACommonUD.Felder.Controls
         /// <summary>
         /// Returns 0 for an empty IBAN, or a valid IBAN with a BIC. Returns -1 when
         /// CHelpers.bISIBAN rejects the IBAN, and -2 for a valid IBAN with an empty BIC. The result
-        /// comes from the current contents of both text boxes.
+        /// comes from the given IBAN text and the current contents of the BIC text box.
         /// </summary>
         private int ValidateIBANSilent(string _e)
         {
-            if (!string.IsNullOrWhiteSpace(this.txtIBAN.Text))
+            if (!string.IsNullOrWhiteSpace(_e))
             {
-                if (!CHelpers.bISIBAN(this.txtIBAN.Text.Clone().ToString()))
+                if (!CHelpers.bISIBAN(_e.Clone().ToString()))
                 {
                     return -1;
                 }
