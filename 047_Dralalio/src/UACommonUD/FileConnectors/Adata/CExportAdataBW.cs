@@ -104,7 +104,7 @@ namespace Dralalio.UACommonUD.FileConnectors.Adata
 			List<UD_DOC_DOUBLETTE> doubList = new List<UD_DOC_DOUBLETTE>();
 			if (idxList != null && idxList.Count > 0)
 			{
-				using (OdbcConnection conn = new OdbcConnection(_systemContext.Data.DBContext.ConnStrUD))
+				using (OdbcConnection checkConn = new OdbcConnection(_systemContext.Data.DBContext.ConnStrUD))
 				{
 					// Each pair is compared once, with j starting after i, so a match within the
 					// selection is listed under the earlier document only. Three equal documents
@@ -120,7 +120,7 @@ namespace Dralalio.UACommonUD.FileConnectors.Adata
 								idxList[i].Sys_bu_MainRow.BELEGDATUM,
 								idxList[i].Sys_bu_MainRow.BRUTTO,
 								_userContext.Data.StrKuerzel,
-								conn,
+								checkConn,
 								FIBU.Adata);
 						if (archDoublettes.Length > 0)
 						{
@@ -262,13 +262,17 @@ namespace Dralalio.UACommonUD.FileConnectors.Adata
 				return false;
 			} 
 
+            SystemLock sysLock = null;
+            OdbcConnection conn = null;
+            StreamWriter sw = null;
+            bool bLocked = false;
             try
             {
                 // The lock key joins client, office and business number. For example, MandantNr
                 // 12, Kanzlei 3 and GlbBetriebNr 4 give "12_3_4", so only exports for the same
                 // combination wait on each other.
-                SystemLock sysLock = new SystemLock(UAManagement.SystemClasses.SystemLock.LockTypes.OUT_EXPORT, string.Format("{0}_{1}_{2}", _mandantContext.Data.MandantNr, _mandantContext.Data.Kanzlei ,_mandantContext.Data.GlbBetriebNr), _userContext.Data.StrKuerzel, _systemContext.Data.DBContext.DbType);
-                OdbcConnection conn = new OdbcConnection(_systemContext.Data.DBContext.ConnStrUD);
+                sysLock = new SystemLock(UAManagement.SystemClasses.SystemLock.LockTypes.OUT_EXPORT, string.Format("{0}_{1}_{2}", _mandantContext.Data.MandantNr, _mandantContext.Data.Kanzlei ,_mandantContext.Data.GlbBetriebNr), _userContext.Data.StrKuerzel, _systemContext.Data.DBContext.DbType);
+                conn = new OdbcConnection(_systemContext.Data.DBContext.ConnStrUD);
                 // The lock and connection are used only with auto-numbering, because only then are
                 // document numbers taken from AdataBelegnummer while writing. It waits up to 5
                 // minutes. Any result other than Locked aborts before the file is created.
@@ -277,6 +281,7 @@ namespace Dralalio.UACommonUD.FileConnectors.Adata
                     conn.Open();
                     if (sysLock.WaitForAccess(new TimeSpan(0, 5, 0), conn) != SystemLock.LockResult.Locked)
                         return false;
+                    bLocked = true;
 
                     // AdataCanExport stays false while the lock is held. It is set back to true
                     // only after the file has been written.
@@ -285,7 +290,6 @@ namespace Dralalio.UACommonUD.FileConnectors.Adata
                 }
                 // Datei öffnen
                 
-                StreamWriter sw;
                 try
                 {
                     // The file is overwritten, since append is false. The header declares
@@ -317,12 +321,22 @@ namespace Dralalio.UACommonUD.FileConnectors.Adata
                 {
                     _mandantContext.Data.AdataCanExport = true;
                     sysLock.ReleaseLock(conn);
+                    bLocked = false;
                     if (conn.State == ConnectionState.Open)
                         conn.Close();
                 }
             }
             finally
             {
+                if (sw != null)
+                    sw.Dispose();
+                if (bLocked)
+                {
+                    _mandantContext.Data.AdataCanExport = true;
+                    sysLock.ReleaseLock(conn);
+                }
+                if (conn != null && conn.State == ConnectionState.Open)
+                    conn.Close();
             }
 
             // Neue Export-Status setzen.
