@@ -177,10 +177,9 @@ inner join (select si.HEFT_ID
                                 if (entry != null)
                                 {
                                     string sWert = reader["Wert"].ToString();
-                                    // Any value containing a dot or hyphen is stored as the date.
-                                    // Every other value is stored as the receipt number, including
-                                    // a 'Belegfeld 1' value that contains one of those characters.
-                                    if (sWert.Contains(".") || sWert.Contains("-"))
+                                    // The 'Datum' row is stored as the date and the 'Belegfeld 1'
+                                    // row is stored as the receipt number.
+                                    if (string.Equals(reader["NAME"].ToString().Trim(), "Datum", StringComparison.OrdinalIgnoreCase))
                                         entry.Datum = sWert;
                                     else
                                         entry.Belegnummer = sWert;
@@ -188,7 +187,7 @@ inner join (select si.HEFT_ID
                                 else
                                 {
                                     string sWert = reader["Wert"].ToString();
-                                    bool bIsDate = sWert.Contains(".") || sWert.Contains("-");
+                                    bool bIsDate = string.Equals(reader["NAME"].ToString().Trim(), "Datum", StringComparison.OrdinalIgnoreCase);
                                     listDatevExports.Add(new DatevExportCheckPeriodEntry
                                     {
                                         HeftId = sHeftId,
