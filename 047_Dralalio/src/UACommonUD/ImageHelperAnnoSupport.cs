@@ -130,8 +130,8 @@ namespace Dralalio.UACommonUD
             {
                 case SINGLE_FILE_FORMAT.TIF:
                     {
-                        // All TIF output uses CCITT Group 4, a bilevel compression.
-                        bResult = (img.SaveAsTIFF(id, sOutFileName, GdPicture.TiffCompression.TiffCompressionCCITT4) == GdPicture.GdPictureStatus.OK);
+                        // Bilevel images use CCITT Group 4, all others LZW.
+                        bResult = (img.SaveAsTIFF(id, sOutFileName, img.GetBitDepth(id) == 1 ? GdPicture.TiffCompression.TiffCompressionCCITT4 : GdPicture.TiffCompression.TiffCompressionLZW) == GdPicture.GdPictureStatus.OK);
                         break;
                     }
                 case SINGLE_FILE_FORMAT.PNG:
@@ -346,7 +346,7 @@ namespace Dralalio.UACommonUD
             {
                 case SINGLE_FILE_FORMAT.TIF:
                     //auf tif normalisieren!
-                    bResult = (img.SaveAsTIFF(id, sOutFileName, GdPicture.TiffCompression.TiffCompressionCCITT4) == GdPicture.GdPictureStatus.OK);
+                    bResult = (img.SaveAsTIFF(id, sOutFileName, img.GetBitDepth(id) == 1 ? GdPicture.TiffCompression.TiffCompressionCCITT4 : GdPicture.TiffCompression.TiffCompressionLZW) == GdPicture.GdPictureStatus.OK);
                     break;
                 case SINGLE_FILE_FORMAT.PNG:
                     bResult = (img.SaveAsPNG(id, sOutFileName) == GdPicture.GdPictureStatus.OK);
