@@ -166,9 +166,13 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev {
                 BuildDatevProperties(sFileName);
 
                 // The preview is rebuilt only when the file exists and both the client number and
-                // the account length match. Otherwise the previous preview stays in place.
+                // the account length match. Otherwise the previous preview is cleared.
                 if (CustomiseProperty())
                     BuildDestinationTable();
+                else {
+                    _tPK_DestOrig = new LIEFERANTENDataTable();
+                    _uGridDestination.DataSource = BuildViewDestTable();
+                }
 
                 _appSettingsCtrl.Refresh();
             }
@@ -359,10 +363,9 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev {
                             _MandantenContext.Data.DTV_IMPORTFILE_PK = _propDataClass.DatevFileName;
                         }
 
+                        MessageBox.Show("Der Importvorgang ist abgeschlossen.", "Import", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                        DialogResult = System.Windows.Forms.DialogResult.OK;
                     }
-
-                    MessageBox.Show("Der Importvorgang ist abgeschlossen.", "Import", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
-                    DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
             }
             else if (b && string.IsNullOrEmpty(sErrorMessage)) {
@@ -384,9 +387,9 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev {
                         _MandantenContext.Data.DTV_IMPORTFILE_PK = _propDataClass.DatevFileName;
                     }
 
+                    MessageBox.Show("Der Importvorgang ist abgeschlossen.", "Import", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
-                MessageBox.Show("Der Importvorgang ist abgeschlossen.", "Import", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
-                DialogResult = System.Windows.Forms.DialogResult.OK;
             }
         }
 
