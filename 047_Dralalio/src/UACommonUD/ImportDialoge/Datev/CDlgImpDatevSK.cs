@@ -212,12 +212,14 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev
         private void BuildDatevProperties(string sFileName)
         {
             // A null result becomes an empty table, so the grids and loops never see null. The old
-            // preview in _tSK_DestOrig is not cleared and keeps the previous file's rows until
-            // BuildDestinationTable runs again.
+            // preview in _tSK_DestOrig is cleared and stays empty until BuildDestinationTable runs
+            // again.
             DsKonten.KONTENDataTable oLastDataTable = _propDataClass.Load(sFileName);
             if (oLastDataTable == null) oLastDataTable = new DsKonten.KONTENDataTable();
             _tSK_SourceOrig = oLastDataTable;
             _uGridSource.DataSource = BuildViewSourceTable();
+            _tSK_DestOrig = new DsKonten.KONTENDataTable();
+            _uGridDestination.DataSource = BuildViewDestTable();
         }
 
         /// <summary>
