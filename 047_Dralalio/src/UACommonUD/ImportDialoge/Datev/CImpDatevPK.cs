@@ -156,12 +156,15 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev
 
             int iMandantNr = 0;
             // If the client number in the header does not parse as an integer, the file is
-            // rejected. _Dat keeps the data it just read and SachKontoLen keeps its earlier value,
-            // so BuildTable can still return that table.
+            // rejected. The reader is replaced by an unloaded instance, so BuildTable returns no
+            // table from the rejected file.
             if (int.TryParse(_Dat.Vorlauf.sMandant, out iMandantNr))
                 _iMandantNr = iMandantNr;
             else
             {
+                _Dat = new Dralalio.UACommonUD.FileConnectors.Datev.CDatev(_MandantenContext);
+                _iMandantNr = 0;
+                _iSachKontoLen = _Dat.SKLen;
                 MessageBox.Show("Die Datei ist keine Datev-Postversanddatei.", "Datev-Import", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return null;
             }
