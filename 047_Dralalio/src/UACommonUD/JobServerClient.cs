@@ -29,11 +29,31 @@ namespace Dralalio.UACommonUD
             // Dispose do nothing.
             if (_Service != null)
             {
-                ((System.ServiceModel.ICommunicationObject)_Service).Close();
+                System.ServiceModel.ICommunicationObject comm = (System.ServiceModel.ICommunicationObject)_Service;
+                try
+                {
+                    if (comm.State == System.ServiceModel.CommunicationState.Faulted)
+                        comm.Abort();
+                    else
+                        comm.Close();
+                }
+                catch (System.ServiceModel.CommunicationException)
+                {
+                    comm.Abort();
+                }
+                catch (TimeoutException)
+                {
+                    comm.Abort();
+                }
 
-                ((IDisposable)_Service).Dispose();
-            
-                _Service = null;
+                try
+                {
+                    ((IDisposable)_Service).Dispose();
+                }
+                finally
+                {
+                    _Service = null;
+                }
             }
         }
 
