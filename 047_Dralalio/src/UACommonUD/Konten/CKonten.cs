@@ -454,6 +454,7 @@ namespace Dralalio.UACommonUD.Konten
         {
             // The existence check uses the key fields of pk itself, not the active client context.
             // An existing record yields -1 before anything is written.
+            if (pk.Kanzlei == -1) pk.Kanzlei = pk.MandNr;
             PersonenKontoInfo pkTest = PersonenKonto.GetById(pk.MandNr, 
                 pk.Kanzlei,
                 pk.FIBU, 
@@ -945,11 +946,13 @@ namespace Dralalio.UACommonUD.Konten
                 try
                 {
                     //Dritt-Ebene
-                    PersonenKonto.Delete(pkInfoExist.MANDNR, pkInfoExist.KANZLEI, pkInfoExist.FIBU, pkInfoExist.BETRIEBNR, pkInfoExist.NR, pkInfoExist.SA, _con);
+                    CManageError meDel = PersonenKonto.Delete(pkInfoExist.MANDNR, pkInfoExist.KANZLEI, pkInfoExist.FIBU, pkInfoExist.BETRIEBNR, pkInfoExist.NR, pkInfoExist.SA, _con);
+                    if (meDel != null) return -2;
                     //Zweit-Ebene
                     PersonenKonto.Create(pkInfoExist.MANDNR, pkInfoExist.KANZLEI, pkInfoExist.FIBU, pkInfoExist.BETRIEBNR, pkInfoExist.NR, pkInfoExist.SA, pkInfoExist.BEZEICHNUNG, _con);
                     //Erst-Ebene
-                    PersonenKonto.Update(pkInfoExist, _con);
+                    UAManagement.BoolResult upDatev = PersonenKonto.Update(pkInfoExist, _con);
+                    if (upDatev == null || upDatev.Result == false) return -2;
                 }
                 catch
                 {
@@ -1049,19 +1052,20 @@ namespace Dralalio.UACommonUD.Konten
         public bool CheckStandardKontierung(long nLieferant, CSachkonto sk)
         {
             if (sk.Kanzlei == -1) sk.Kanzlei = sk.MandNr;
-            // ODBC parameters are positional. The five AddWithValue calls must stay in the order
-            // of the "?" placeholders: MANDNR, KANZLEI, FIBU, BETRIEBNR, NR.
+            // ODBC parameters are positional. The six AddWithValue calls must stay in the order
+            // of the "?" placeholders: MANDNR, KANZLEI, FIBU, BETRIEBNR, NR, KONTO.
             using (OdbcCommand cmd = new OdbcCommand("", _con))
             {
                 cmd.CommandText = "select COUNT(*) from LIEFERANTEN\r\n" +
                 "inner join SYS_KONTEN_VORSCHLAG on LIEFERANTEN.VORSCHLAG_UID=SYS_KONTEN_VORSCHLAG.UID\r\n" +
                 "where\r\n" +
-                "LIEFERANTEN.MANDNR=? and LIEFERANTEN.KANZLEI=? and LIEFERANTEN.FIBU=? and LIEFERANTEN.BETRIEBNR=? and LIEFERANTEN.NR=? ";
+                "LIEFERANTEN.MANDNR=? and LIEFERANTEN.KANZLEI=? and LIEFERANTEN.FIBU=? and LIEFERANTEN.BETRIEBNR=? and LIEFERANTEN.NR=? and SYS_KONTEN_VORSCHLAG.KONTO=? ";
 
                 cmd.Parameters.AddWithValue("", sk.MandNr);
                 cmd.Parameters.AddWithValue("", sk.Kanzlei);
                 cmd.Parameters.AddWithValue("", sk.Fibu);
                 cmd.Parameters.AddWithValue("", sk.BetriebsNr);
+                cmd.Parameters.AddWithValue("", nLieferant);
                 cmd.Parameters.AddWithValue("", sk.Nr);
                 
                 if ((int)cmd.ExecuteScalar() > 0) return true;
