@@ -631,7 +631,7 @@ namespace Dralalio.UACommonUD
 
             try
             {
-                OdbcCommand cmd = new OdbcCommand("DELETE FROM SYS_XRECH_POSITIONS_ARC where ID in (\r\n                 SELECT UID_THIS FROM SYS_SUCHTAB where ARO like ? )", con);
+                OdbcCommand cmd = new OdbcCommand("DELETE FROM SYS_XRECH_POSITIONHEADER_ARC where ID in (\r\n                 SELECT UID_THIS FROM SYS_SUCHTAB where ARO like ? )", con);
                 cmd.Parameters.AddWithValue("", sARO);
                 cmd.ExecuteNonQuery();
             }
