@@ -981,7 +981,7 @@ namespace Dralalio.UACommonUD
             }
             catch (Exception)
             {
-
+                return OperationResult.ERROR;
             }
             // Re-reading fetches the MASK_ID the database assigned to a new row. LoadRulesFromDB
             // and SaveRulesToDB need that Id.
