@@ -53,7 +53,9 @@ namespace Dralalio.UACommonUD.Rules
 
                 // Each part is compared as serialised XML and skipped when it is empty on both
                 // sides.
-                if (!thisEmptyVarsplit || !otherRuleEmptyVarsplit)
+                if (thisEmptyVarsplit != otherRuleEmptyVarsplit)
+                    return false;
+                if (!thisEmptyVarsplit)
                 {
 
                     CXmlSerializer.Serialise(VorschlagInfo.Buchungsvorschlaege, out string furstConto);
@@ -63,7 +65,9 @@ namespace Dralalio.UACommonUD.Rules
                 }
 
                 // Normalize makes a null and an empty KOST1, KOST2 or TEXT serialise the same way.
-                if (!thisEmptyKonto || !otherRuleEmptyKonto)
+                if (thisEmptyKonto != otherRuleEmptyKonto)
+                    return false;
+                if (!thisEmptyKonto)
                 {
                     CXmlSerializer.Serialise(Normalize(VorschlagInfo.KontoVorschlag), out string furstConto);
                     CXmlSerializer.Serialise(Normalize(r.VorschlagInfo.KontoVorschlag), out string secondConto);
