@@ -48,7 +48,7 @@ namespace Dralalio.UACommonUD.Rules
                             Kreditor = x.KREDITOR,
                             LastEditor = x.LAST_EDITOR,
                             LastUpdate = x.LAST_UPDATE,
-                            Locked = x.IsUSER_LOCKEDNull(),
+                            Locked = !x.IsUSER_LOCKEDNull() && x.USER_LOCKED != "",
                             Mandant = x.MANDANT,
                             Name = x.MASK_NAME
                         }).ToList();
