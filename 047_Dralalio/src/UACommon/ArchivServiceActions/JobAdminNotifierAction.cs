@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Odbc;
+using System.Globalization;
 using UAManagement;
 using UAManagement.Context;
 using UAManagement.FENSAREX;
@@ -78,8 +79,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
 				}
 
 				// INT_WERT is the age in days of finished jobs; CHAR_WERT holds the last run date
-				// as dd.MM.yyyy. That date must parse with DateTime.TryParse under the current
-				// culture.
+				// as dd.MM.yyyy and is parsed back in that exact format.
 				CBaseContext.LoadSysPara("JOBSERVER_EMAIL_NOTIFICATION_4_ADMIN_FINISHED_JOBS_INTERVAL", ref parameterValue, ref parameterCharValue, ref executionLogCharValue, con);
 				DateTime dtLastExecute = DateTime.Now;
 				if (!parameterValue.HasValue)
@@ -87,7 +87,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
 					CHelpFunctions.LogIfNotRunAsService("JobAdminNotifierAction : Interval not set! Set Default 7 Days.", ConsoleColor.DarkGray);
 					parameterValue = 7;
 				}
-				if (!DateTime.TryParse(parameterCharValue, out dtLastExecute))
+				if (!DateTime.TryParseExact(parameterCharValue, "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dtLastExecute) && !DateTime.TryParse(parameterCharValue, out dtLastExecute))
 				{
 					// Yesterday at midnight is stored, so the very first run already sends.
 					dtLastExecute = DateTime.Now.AddDays(-1);
