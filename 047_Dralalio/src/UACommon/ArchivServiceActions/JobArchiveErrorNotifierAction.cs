@@ -1,5 +1,6 @@
 using System;
 using System.Data.Odbc;
+using System.Globalization;
 using UAManagement;
 using UAManagement.Context;
 using UAManagement.FENSAREX;
@@ -84,7 +85,7 @@ namespace Dralalio.UACommon.ArchivServiceActions
 					CHelpFunctions.LogIfNotRunAsService("JobArchiveErrorNotifierAction : Interval not set! Set Default 7 Days.", ConsoleColor.Gray);
 					parameterValue = 7;
 				}
-				if (!DateTime.TryParse(parameterCharValue, out dtLastExecute))
+				if (!DateTime.TryParseExact(parameterCharValue, "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dtLastExecute) && !DateTime.TryParse(parameterCharValue, out dtLastExecute))
 				{
 					// Now is stored as the last run date, so the first mail comes only after a
 					// full interval.
