@@ -213,7 +213,7 @@ namespace Dralalio.UACommonUD.CSVConnector
                             // Cells are cast directly to string, so the source columns must hold
                             // string values.
                             string strValue = (string)rSource[colSource];
-                            if (_Settings.ColumnSettings[i].SystemColumnName == "U_ST_ID")
+                            if (_Settings.ColumnSettings[i].SystemColumnName == "U_ST_ID" && colSettingEngL != null)
                             { 
                                 // The prefix is added before truncation, so ColumnLength applies
                                 // to the joined text. Example: "XX" and "123" give "XX123".
