@@ -185,11 +185,14 @@ using common_cs;
             }
 
             // A header client number that does not parse as an integer marks the file as not a
-            // 'DATEV pro' file. _iMandantNr then keeps its previous value.
+            // 'DATEV pro' file. The file state is then reset as for a missing file.
             if(int.TryParse(_Dat.Vorlauf.sMandant, out iTmpMandantNr))
                 _iMandantNr = iTmpMandantNr;
             else
             {
+                _Dat               = new CDatevPro(_MandantenContext, Guid.NewGuid().ToString("N").ToUpper());
+                _iMandantNr        = 0;
+                _iSachKontoLen     = _Dat.Vorlauf.nSKLen;
                 MessageBox.Show("Die Datei ist keine 'DATEV pro' Datei.", "'DATEV pro' Import", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return null;
             }
