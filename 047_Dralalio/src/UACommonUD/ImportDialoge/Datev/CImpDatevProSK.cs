@@ -66,11 +66,14 @@ namespace Dralalio.UACommonUD.ImportDialoge.Datev
 
             i = 0;
             // A client number that does not parse as an integer is treated as "not a DATEV pro
-            // file". SachKontoLen then also keeps its previous value.
+            // file". The file state is then reset as for a missing file.
             if (int.TryParse(_Dat.Vorlauf.sMandant, out i))
                 _iMandantNr = i;
             else
             {
+                _Dat = new CDatevPro(_MandantenContext, Guid.NewGuid().ToString("N").ToUpper());
+                _iMandantNr = 0;
+                _iSachKontoLen = _Dat.Vorlauf.nSKLen;
                 MessageBox.Show(@"Die Datei ist keine 'DATEV pro' Datei.", @"'DATEV pro' Import", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return null;
             }
