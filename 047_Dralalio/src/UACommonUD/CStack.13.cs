@@ -215,6 +215,9 @@ namespace Dralalio.UACommonUD
             catch (Exception ex)
             {
                 strError = "Fehler: " + ex.ToString();
+                ret.DocId = sDocId;
+                ret.Error = StartWorkflowResult.WorkflowError.UNKNOWN_ERROR;
+                folder.AddDocument(doc, -1);
             }
             BoolResult boolRes;
             // Success is judged by a non-empty WFID, not by ret.Error. A start that threw keeps
@@ -230,9 +233,10 @@ namespace Dralalio.UACommonUD
 
 
             // The DELETED notification for the document and its pages is raised only when the
-            // error is none of these. For the listed errors, no notification is sent even though
+            // start did not throw and the error is none of these. For the listed errors, no notification is sent even though
             // the document was already taken out of the folder.
-            if (ret.Error != StartWorkflowResult.WorkflowError.SHUTDOWN_PROGRESS &&
+            if (string.IsNullOrEmpty(strError) &&
+                ret.Error != StartWorkflowResult.WorkflowError.SHUTDOWN_PROGRESS &&
                 ret.Error != StartWorkflowResult.WorkflowError.DB_OPEN &&
                 ret.Error != StartWorkflowResult.WorkflowError.ADDIN_ERROR &&
                 ret.Error != StartWorkflowResult.WorkflowError.LOAD_INDEX &&
