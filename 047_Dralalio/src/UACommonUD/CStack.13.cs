@@ -748,9 +748,9 @@ namespace Dralalio.UACommonUD
                             }
 
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-                            throw;
+                            log.Add(ex.Message);
                         }
                     }
                     // The folder joins the stack only after all selected documents were fetched.
