@@ -177,9 +177,8 @@ namespace Dralalio.UACommonUD
     public bool ImportPK(string strBuPeriode, CAbgleich.KontoTyp kontotyp)
     {
       this._LastErrorMessage = string.Empty;
-      // With no import interface nothing is read, and true is returned as if the import had
-      // succeeded.
-      if (this.CanImportStammdaten() == false)
+      // With no export interface there is nothing to read, and true is returned.
+      if (this.CanExportStammdaten() == false)
         return true;
 
       try
