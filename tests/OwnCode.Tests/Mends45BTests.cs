@@ -1,0 +1,135 @@
+using System;
+using System.Data.Odbc;
+using System.IO;
+using common_cs;
+using Dralalio.Context;
+using Dralalio.DB;
+using Dralalio.UACommonUD;
+using Ionic.Zip;
+using Tests.Shared;
+using UAManagement;
+using UAManagement.Fibu;
+using Xunit;
+
+namespace OwnCode.Tests
+{
+    // Mends of issue 45 in 047's stack and exchange code (part B): the preload of a UDD2 exchange
+    // file and the personal accounts a bookkeeping plug-in hands over.
+    public class Mends45BTests
+    {
+        // A bookkeeping plug-in that hands its creditors over (export side) and takes nothing back
+        // (no import side).
+        class ExportingFibu : ICustomFibu, IStammDatenExport
+        {
+            public readonly long Nr;
+            public ExportingFibu(long nr) { Nr = nr; }
+
+            public IStammDatenExport StammdatenExport => this;
+            public IBewegungsDatenImport BewegungsdatenImport => null;
+            public IStammDatenImport StammdatenImport => null;
+            public IMandantExport MandantExport => null;
+
+            public CCustomKonto[] GetKreditorList(int nMandNr, int nKanzlei, int nBetriebNr) => new[] { new CCustomKonto { nNr = Nr, sBeschreibung = "Elektro Blitz GmbH" } };
+            public CCustomKonto[] GetDebitorList(int nMandNr, int nKanzlei, int nBetriebNr) => new CCustomKonto[0];
+            public CCustomKonto[] GetSachkontoList(int nMandNr, int nKanzlei, int nBetriebNr) => new CCustomKonto[0];
+            public void GetSachkontoInfo(long nNumber, out string sBeschreibung) { sBeschreibung = ""; }
+
+            public void GetKreditorInfo(long nNR, out string sBEZEICHNUNG, out string sU_ST_ID, out string sSTEUERNR, out string sKOST_1, out string sKOST_2, out string sKOST_WERT,
+                out string sBANKKONTO, out string sBLZ, out string sBANKKONTO2, out string sBLZ2, out string sIBAN, out string sIBAN2,
+                out string sSTRASSE, out int nPLZ, out string sORT, out string sPOSTFACH, out string sLAND, out string sTEL1, out string sTEL2,
+                out string sFAX, out string sEMAIL, out string sKUNDENNR, out string sFIRMENBEZ, out int nUKNR, out string sBIC1, out string sBIC2)
+            {
+                sBEZEICHNUNG = "Elektro Blitz GmbH"; sU_ST_ID = "DE811111111"; sSTEUERNR = sKOST_1 = sKOST_2 = sKOST_WERT = "";
+                sBANKKONTO = sBLZ = sBANKKONTO2 = sBLZ2 = sIBAN2 = ""; sIBAN = "DE21300500000001234567";
+                sSTRASSE = "Hauptstrasse 7"; nPLZ = 12345; sORT = "Musterstadt"; sPOSTFACH = sTEL1 = sTEL2 = sFAX = sEMAIL = sKUNDENNR = "";
+                sLAND = "DE"; sFIRMENBEZ = "Elektro Blitz GmbH"; nUKNR = 0; sBIC1 = sBIC2 = "";
+            }
+
+            public void GetDebitorInfo(long nNR, out string sBEZEICHNUNG, out string sU_ST_ID, out string sSTEUERNR, out string sKOST_1, out string sKOST_2, out string sKOST_WERT,
+                out string sBANKKONTO, out string sBLZ, out string sBANKKONTO2, out string sBLZ2, out string sIBAN, out string sIBAN2,
+                out string sSTRASSE, out int nPLZ, out string sORT, out string sPOSTFACH, out string sLAND, out string sTEL1, out string sTEL2,
+                out string sFAX, out string sEMAIL, out string sKUNDENNR, out string sFIRMENBEZ, out int nUKNR, out string sBIC1, out string sBIC2)
+            {
+                throw new InvalidOperationException("no debitors");
+            }
+        }
+
+        // The creditors of a plug-in that only hands them over are imported into the client's
+        // personal accounts.
+        [Fact]
+        public void CreditorsOfAnExportingPlugIn_Import_AreStoredForTheClient()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+            int nr = 79000000 + new Random().Next(900000);
+            using (OdbcConnection con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                try
+                {
+                    CCustomConnect fibu = new CCustomConnect(sc, uc, mc, new ExportingFibu(nr));
+                    Assert.True(fibu.ImportPK("", UAManagement.CAbgleich.KontoTyp.Kreditor), fibu.LastErrorMessage);
+
+                    PersonenKontoInfo stored = PersonenKonto.GetById(1, 0, (int)sc.Data.Fibu, 0, nr, 2, con, false);
+                    Assert.True(stored != null, "the creditor " + nr + " was not imported");
+                    Assert.Equal("Elektro Blitz GmbH", stored.BEZEICHNUNG);
+                }
+                finally
+                {
+                    using (OdbcCommand cmd = new OdbcCommand("DELETE FROM LIEFERANTEN WHERE MANDNR = 1 AND NR = ?", con))
+                    {
+                        cmd.Parameters.AddWithValue("", nr);
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+
+        // A UDD2 exchange file (Export.xml and its files, zipped) is taken as UDD2 by the preload,
+        // so the import hands it to the UDD2 importer.
+        [Fact]
+        public void Udd2ExchangeFile_Preload_IsTakenAsUdd2()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "m45b-" + Guid.NewGuid().ToString("N"));
+            string content = Path.Combine(dir, "inhalt");
+            Directory.CreateDirectory(Path.Combine(content, "Exportfiles"));
+            try
+            {
+                DsXMLExport ds = new DsXMLExport();
+                DsXMLExport.BEARBEITERRow user = ds.BEARBEITER.NewBEARBEITERRow();
+                user.BUCHUNGSZEITRAUM = "012025";
+                user.EXPORTIERT_AM = "31.01.2025";
+                user.NAME = "Sachbearbeiter";
+                user.USER = "SU";
+                ds.BEARBEITER.AddBEARBEITERRow(user);
+                DsXMLExport.MANDANTENRow client = ds.MANDANTEN.NewMANDANTENRow();
+                client.MANDANTENNR = 1;
+                client.BESCHR = "Muster GmbH";
+                client.KANZLEI = 0;
+                client.BETRIEBNR = 0;
+                ds.MANDANTEN.AddMANDANTENRow(client);
+                ds.WriteXml(Path.Combine(content, "Export.xml"));
+                File.WriteAllText(Path.Combine(content, "Exportfiles", "liesmich.txt"), "Belege");
+                string file = Path.Combine(dir, "Austausch.UDD2");
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.AddDirectory(content);
+                    zip.Save(file);
+                }
+
+                CUDD2.UDD_Vorlauf vorlauf;
+                BoolResult res = CUDD2.GetUDDVorlaufWithTmpDir(file, out vorlauf, Path.Combine(dir, "tmp"));
+
+                Assert.True(res.Result, res.Error?.ErrorMsg);
+                Assert.Equal(1, vorlauf.MandantNR);
+                Assert.Equal(CUDD2.UDDType.UDD2, vorlauf.UDD_Type);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
