@@ -441,7 +441,7 @@ namespace Dralalio.UACommonUD
     {
       // This returns before LastErrorMessage is cleared, so a message from an earlier call
       // survives.
-      if (this.CanImportStammdaten() == false)
+      if (this.CanExportStammdaten() == false)
         return true;
       try
       {
