@@ -49,7 +49,7 @@ namespace Dralalio
                         types.Add(DtvConnectRequestTypes.IMPORT_KREDI);
                     if (AutoDebitorenImport && Import(list, "Debitoren", () => fibu.ImportPK(per, global::UAManagement.CAbgleich.KontoTyp.Debitor)))
                         types.Add(DtvConnectRequestTypes.IMPORT_DEBI);
-                    if (AutoKostenstellenImport && fibu.CanImportKostenstellen && Import(list, "Kostenstellen", () => fibu.ImportKostenstellen()))
+                    if (AutoKostenstellenImport && fibu.CanExportKostenstellen && Import(list, "Kostenstellen", () => fibu.ImportKostenstellen()))
                         types.Add(DtvConnectRequestTypes.IMPORT_KST);
 
                     if (con != null && types.Count > 0)
