@@ -166,12 +166,13 @@ namespace Dralalio.UACommonUD.ExportDialoge.Datev
         }
 
         /// <summary>
-        /// Expects a non-empty DatevExportDir, since an empty string makes the last-character check
-        /// throw. Returns false when the folder cannot be created or cleared, otherwise the result
-        /// of CDatev.Write.
+        /// Returns false when no DatevExportDir is set or the folder cannot be created or cleared,
+        /// otherwise the result of CDatev.Write.
         /// </summary>
         public bool WriteExp(DsKonten.KONTENDataTable ExpTable)
         {
+            if (_sDatevExportDir.Length == 0)
+                return false;
             // The trailing backslash is needed because the folder names below are joined by plain
             // concatenation. The field keeps the added separator afterwards.
             if (!(_sDatevExportDir[_sDatevExportDir.Length - 1] == '\\'))
