@@ -343,6 +343,8 @@ namespace Dralalio.UACommonUD
       catch (Exception ex)
       {
         this._fsExporXml = null;
+        if (this._fsLockFile != null) this._fsLockFile.Close();
+        this._fsLockFile = null;
 
         this._sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}",
                                                _ExportXmlFileName, Environment.NewLine, ex.Message);
@@ -467,6 +469,8 @@ namespace Dralalio.UACommonUD
         // Die versuchte Xml-Datei wird gelöscht, falls sie erfolgreich erstellt wurde
         if(_fsExporXml != null)
           _fsExporXml.Close();
+        if (this._fsLockFile != null) this._fsLockFile.Close();
+        this._fsLockFile = null;
         // On a failure in the header data, the XML file just created is closed and deleted. Errors
         // from the delete are ignored.
         try
