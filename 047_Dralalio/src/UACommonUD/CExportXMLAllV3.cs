@@ -234,6 +234,8 @@ namespace Dralalio.UACommonUD
             catch (Exception exp)
             {
                 _fsExporXml = null;
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 _sLastErrorMessage =
                     String.Format(@"Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, exp.Message);
                 return false;
@@ -357,6 +359,8 @@ namespace Dralalio.UACommonUD
                 // If the first dataset access fails, the XML file is closed and deleted again, so
                 // no empty file is left behind.
                 if (_fsExporXml != null) _fsExporXml.Close();
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
 
                 // Exportdatei wieder löschen, wenn leer.
                 try
