@@ -191,6 +191,8 @@ namespace Dralalio.UACommonUD
             catch (Exception xcp)
             {
                 _fsExporXml = null;
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 _sLastErrorMessage = string.Format(
                     "Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, xcp.Message);
                 return false;
@@ -310,6 +312,8 @@ namespace Dralalio.UACommonUD
 
                 if (_fsExporXml != null)
                     _fsExporXml.Close();
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 try
                 {
                     File.Delete(_ExportXmlFileName);
