@@ -210,6 +210,8 @@ namespace Dralalio.UACommonUD
 			catch(Exception exc)
 			{
 				_fsExporXml = null;
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 				_sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, exc.Message);
 				return false;
 			}
@@ -325,6 +327,8 @@ namespace Dralalio.UACommonUD
 			{
 				_sLastErrorMessage = string.Format("Fehler beim ersten Zugriff auf DsXMLExport.{0}{1}", Environment.NewLine, exc.Message);
 				if (_fsExporXml != null) _fsExporXml.Close();
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 				try
 				{
 					System.IO.File.Delete(_ExportXmlFileName);
