@@ -323,6 +323,8 @@ namespace Dralalio.UACommonUD
                     .WriteLogEntry(LogEntryType.WARNING, "DsXMLExport7 Fehler beim Erstellen des lock File: " + ex.ToString() + @" - [return false]");
                 // Set back to null so the stream is not treated as the package output.
                 _fsExporXml = null;
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 _sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, ex.Message);
                 return false;
             }
@@ -475,6 +477,8 @@ namespace Dralalio.UACommonUD
                 _sLastErrorMessage = string.Format("Fehler beim ersten Zugriff auf DsXMLExport.{0}{1}", Environment.NewLine, ex.Message);
                 if (_fsExporXml != null)
                     _fsExporXml.Close();
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 try
                 {
                     File.Delete(_ExportXmlFileName);
