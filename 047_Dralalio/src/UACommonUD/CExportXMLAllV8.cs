@@ -251,6 +251,8 @@ namespace Dralalio.UACommonUD
             {
                 if (_SystemContext.Data.LOG_ARC_EXPORT) LogPool.Get(ProductName.USI_DMS_ARCHIV, "").WriteLogEntry(LogEntryType.ERROR, "CExportXMLAllV8 Fehler beim Erstellen des lock File: " + ex.ToString() + " - [return false]");
                 _fsExporXml = null;
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 _sLastErrorMessage = String.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, ex.Message);
                 return false;
             }
@@ -379,6 +381,8 @@ namespace Dralalio.UACommonUD
                 // file is left behind.
                 if (_fsExporXml != null)
                     _fsExporXml.Close();
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
                 try
                 {
                     File.Delete(_ExportXmlFileName);
