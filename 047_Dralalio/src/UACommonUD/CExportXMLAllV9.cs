@@ -335,6 +335,8 @@ namespace Dralalio.UACommonUD
 					LogPool.Get( ProductName.DLL).WriteLogEntry( LogEntryType.ERROR, this.sMsgKlassenName + " Fehler beim Erstellen des lock File: " + e.ToString() + " - [return false]", (CAutoMailProperties) null);
 				
 				_fsExporXml = null;
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 				
 				_sLastErrorMessage = string.Format( "Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, e.Message);
 				
@@ -486,6 +488,8 @@ namespace Dralalio.UACommonUD
 				// file is left behind.
 				if ( _fsExporXml != null)
 					_fsExporXml.Close();
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 					
 				try
 				{
