@@ -305,6 +305,8 @@ namespace Dralalio.UACommonUD
 				}
 
 				_fsExporXml = null;
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 				_sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}",
 					_ExportXmlFileName, Environment.NewLine, e.Message);
 				return false;
@@ -472,6 +474,8 @@ namespace Dralalio.UACommonUD
 				// block the delete.
 				if (_fsExporXml != null)
 					_fsExporXml.Close();
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 
 				try
 				{
