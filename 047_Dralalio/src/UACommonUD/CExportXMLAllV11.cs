@@ -258,6 +258,8 @@ namespace Dralalio.UACommonUD
         if (_SystemContext.Data.LOG_ARC_EXPORT)
           LogPool.Get(ProductName.UAServer, "").WriteLogEntry(LogEntryType.WARN, sMsgKlassenName + " Fehler beim Erstellen des lock File: " + ex.ToString() + " - [return false]");
         _fsExporXml = null;
+        if (_fsLockFile != null) _fsLockFile.Close();
+        _fsLockFile = null;
 
         _sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, ex.Message);
         return false;
@@ -394,6 +396,8 @@ namespace Dralalio.UACommonUD
         // open.
         if(_fsExporXml != null)
           _fsExporXml.Close();
+        if (_fsLockFile != null) _fsLockFile.Close();
+        _fsLockFile = null;
         try
         {
           File.Delete(_ExportXmlFileName);
