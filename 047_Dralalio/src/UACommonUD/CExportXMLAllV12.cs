@@ -349,6 +349,8 @@ namespace Dralalio.UACommonUD
                 if (_SystemContext.Data.LOG_ARC_EXPORT) LogPool.Get(ProductName.Server).WriteLogEntry(LogEntryType.ERROR, sMsgKlassenName + " Fehler beim Erstellen des lock File: " + ex.ToString() + " - [return false]");
 
                 _fsExporXml = null;
+                if (_fsLockFile != null) _fsLockFile.Close();
+                _fsLockFile = null;
 
                 _sLastErrorMessage = string.Format("Fehler beim Erstellen Xml-Datei {0}.{1}{2}", _ExportXmlFileName, Environment.NewLine, ex.Message);
                 return false;
@@ -481,6 +483,8 @@ namespace Dralalio.UACommonUD
 				// On failure the XML just created is closed and deleted.
 				if (this._fsExporXml != null)
 					this._fsExporXml.Close();
+				if (_fsLockFile != null) _fsLockFile.Close();
+				_fsLockFile = null;
 				try
 				{
 					File.Delete(_ExportXmlFileName);
