@@ -1628,8 +1628,11 @@ namespace Dralalio.UACommonUD
 
       // Shut down
       if (bIsFolderEntry == false)
+      {
+        bIsOpen = false;
         if (Close() == false)
           return false;
+      }
 
 
       // The counter is reached only when the document succeeded and, outside folder exports, the
