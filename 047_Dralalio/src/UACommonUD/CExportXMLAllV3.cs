@@ -1535,7 +1535,11 @@ namespace Dralalio.UACommonUD
                 // Outside a folder export, each document is written to its own XML file right
                 // away. A failing Close makes the call return false even if the document itself
                 // succeeded, and the document is then not counted.
-                if (!bIsFolderEntry) if (!this.Close()) return false;
+                if (!bIsFolderEntry)
+                {
+                    bIsOpen = false;
+                    if (!this.Close()) return false;
+                }
 
                 // Only documents that were fully committed are counted. Skipped documents returned
                 // earlier and never reach this line.
