@@ -1607,9 +1607,12 @@ namespace Dralalio.UACommonUD
 			// When bIsFolderEntry is false, Close runs right after this document and writes the
 			// file. A failing Close also fails the document.
 			if(!bIsFolderEntry)
+			{
+			bIsOpen = false;
 			if(!Close()) 
 			{
 				bRes=false;
+			}
 			}
 
 			// Only successfully exported documents are counted. GetReport uses this counter.
