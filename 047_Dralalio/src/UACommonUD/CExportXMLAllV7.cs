@@ -2251,8 +2251,11 @@ namespace Dralalio.UACommonUD
 
                 // Outside a folder run, each document closes the package right after itself.
                 if (!bIsFolderEntry)
+                {
+                    bIsOpen = false;
                     if (!Close())
                         return false;
+                }
 
 
                 // Only exported documents are counted. Skipped ones returned earlier and are not
