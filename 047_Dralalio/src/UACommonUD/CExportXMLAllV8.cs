@@ -2019,8 +2019,11 @@ namespace Dralalio.UACommonUD
                 // releases the file at once. A failed Close makes this call return false even for
                 // an accepted document, and that document is not counted.
                 if (!bIsFolderEntry)
+                {
+                    bIsOpen = false;
                     if (!Close())
                         return false;
+                }
 
                 // Only accepted documents count for GetReport; skipped and rejected ones do not.
                 if (bAllowExport)
