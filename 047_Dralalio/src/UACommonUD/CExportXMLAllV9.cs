@@ -2521,8 +2521,11 @@ namespace Dralalio.UACommonUD
 			// Outside a folder run the export is closed after this single document, so each call
 			// produces its own XML file.
 			if ( !bIsFolderEntry)
+			{
+				bIsOpen = false;
 				if ( !Close())
 					return false;
+			}
 			
 			// Only documents that were actually added are counted; GetReport compares this count
 			// with the number of documents to export.
