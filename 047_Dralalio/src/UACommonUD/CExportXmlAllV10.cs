@@ -2580,8 +2580,11 @@ namespace Dralalio.UACommonUD
 				// Outside a folder run the export is closed after this single document, giving one
 				// XML file per document.
 				if (!bIsFolderEntry)
+				{
+					bIsOpen = false;
 					if (!Close())
 						return false;
+				}
 
 				// Only added documents are counted. Early returns for already exported or
 				// non-green documents count as neither success nor failure.
