@@ -2030,8 +2030,11 @@ namespace Dralalio.UACommonUD
         // away. Close writes the XML, closes the lock file and deletes the temp directory, and a
         // later call has to run Open again.
         if (!bIsFolderEntry)
+        {
+          bIsOpen = false;
           if (!Close())
             return false;
+        }
 
         // Only accepted documents are counted. Skipped documents return true but do not count, so
         // GetReport may show fewer than were processed.
