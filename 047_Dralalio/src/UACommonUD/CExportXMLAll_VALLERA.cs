@@ -1886,6 +1886,7 @@ namespace Dralalio.UACommonUD
             // this document. A failing Close returns false, and the counter is not incremented.
             if (!bIsFolderEntry) // Einzelexport: XML sofort schreiben und schließen
             {
+                bIsOpen = false;
                 if (!Close())
                 {
                     return false;
