@@ -1417,6 +1417,17 @@ namespace Dralalio.UACommonUD
                     System.Windows.Forms.MessageBox.Show(ex.Message);
                     ok = false;
                   }
+                  finally
+                  {
+                    try
+                    {
+                      if (System.IO.File.Exists(strTempFileName))
+                        System.IO.File.Delete(strTempFileName);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                  }
 
                   bResult = ok;
                 }
