@@ -1283,6 +1283,17 @@ namespace Dralalio.UACommonUD
                                         MessageBox.Show(exp.Message);
                                         bRes2 = false;
                                     }
+                                    finally
+                                    {
+                                        try
+                                        {
+                                            if (File.Exists(tmpFile))
+                                                File.Delete(tmpFile);
+                                        }
+                                        catch (Exception)
+                                        {
+                                        }
+                                    }
 
                                     bRes = bRes2;
                                 }
