@@ -1273,6 +1273,15 @@ namespace Dralalio.UACommonUD
                                     System.Windows.Forms.MessageBox.Show(xcp.Message);
                                     bPageCreated = false;
                                 }
+                                finally
+                                {
+                                    try
+                                    {
+                                        if (File.Exists(spTmpFn))
+                                            File.Delete(spTmpFn);
+                                    }
+                                    catch (Exception) { }
+                                }
 
                                 bOk = bPageCreated;
                             }
