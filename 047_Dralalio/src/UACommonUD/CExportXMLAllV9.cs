@@ -2150,6 +2150,19 @@ namespace Dralalio.UACommonUD
 											
 											bCreateMultiSuccess = false;
 										}
+										finally
+										{
+											try
+											{
+												if ( File.Exists( sTmpTiffFile))
+													File.Delete( sTmpTiffFile);
+											}
+											catch ( Exception e)
+											{
+												if (this._SystemContext.Data.LOG_ARC_EXPORT)
+													LogPool.Get( ProductName.DLL).WriteLogEntry( LogEntryType.DEBUG, string.Format( "{0}::ExpDocument{1} Fehler beim Löschen von: {2} - Details: {3}", this.sMsgKlassenName, Environment.NewLine, sTmpTiffFile, e), (CAutoMailProperties) null);
+											}
+										}
 
 										// In container mode the document succeeds only if the
 										// container was created.
