@@ -2154,6 +2154,23 @@ namespace Dralalio.UACommonUD
 
 										bCreateMultiSuccess = false;
 									}
+									finally
+									{
+										try
+										{
+											if (File.Exists(tempMultiTiffFile))
+												File.Delete(tempMultiTiffFile);
+										}
+										catch (Exception exFile)
+										{
+											if (_SystemContext.Data.LOG_ARC_EXPORT)
+											{
+												UAManagement.Logging.LogPool.Get(ProductName.DRALALIO).WriteLogEntry(LogEntryType.DEBUG,
+													string.Format("{0}::ExpDocument{1} Fehler beim Löschen von: {2} - Details: {3}",
+													sMsgKlassenName, Environment.NewLine, tempMultiTiffFile, exFile));
+											}
+										}
+									}
 
 									// Without a container file the document is not exported.
 									bAllowExport = bCreateMultiSuccess;
