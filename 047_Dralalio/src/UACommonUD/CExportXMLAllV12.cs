@@ -1917,8 +1917,8 @@ namespace Dralalio.UACommonUD
 
                                             if (_SystemContext.Data.LOG_ARC_EXPORT) LogPool.Get(ProductName.Server).WriteLogEntry(LogEntryType.INFORMATION, sMsgKlassenName + "::ExpDocument" + Environment.NewLine + " Kopiere Datei: " + sTempFile + " nach " + sToPath);
 
-                                            // Copied, not moved, so the temp file stays where it
-                                            // is. The target name is a fresh GUID, so the
+                                            // Copied, not moved; the finally below deletes the temp
+                                            // file. The target name is a fresh GUID, so the
                                             // overwrite flag only matters for an identical name.
                                             File.Copy(sTempFile, sToPath, true);
 
@@ -1978,6 +1978,18 @@ namespace Dralalio.UACommonUD
                                         // document.
                                         MessageBox.Show(ex.Message);
                                         bCreateMultiSuccess = false;
+                                    }
+                                    finally
+                                    {
+                                        try
+                                        {
+                                            if (File.Exists(sTempFile))
+                                                File.Delete(sTempFile);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            if (_SystemContext.Data.LOG_ARC_EXPORT) LogPool.Get(ProductName.Server).WriteLogEntry(LogEntryType.INFORMATION, string.Format("{0}::ExpDocument{1} Fehler beim Löschen von: {2} - Details: {3}", sMsgKlassenName, Environment.NewLine, sTempFile, ex));
+                                        }
                                     }
 
                                     bAllowExport = bCreateMultiSuccess;
