@@ -1618,6 +1618,15 @@ namespace Dralalio.UACommonUD
                                 System.Windows.Forms.MessageBox.Show(ex.Message);
                                 rendCont = false;
                             }
+                            finally
+                            {
+                                try
+                                {
+                                    if (File.Exists(sOutFile))
+                                        File.Delete(sOutFile);
+                                }
+                                catch (Exception) { }
+                            }
 
                             // The document fails if no container was produced.
                             bRet = rendCont;
