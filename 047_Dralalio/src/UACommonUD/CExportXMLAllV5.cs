@@ -1684,8 +1684,6 @@ namespace Dralalio.UACommonUD
                 {
                     UAManagement.Fibu.SachKontoInfo info = UAManagement.Fibu.SachKonto.GetById(_MandantenContext.Data.MandantNr, _MandantenContext.Data.Kanzlei, (int)_SystemContext.Data.Fibu,
                     _MandantenContext.Data.GlbBetriebNr, nKontoNr, oc);
-                    // The object added to the list carries every sub-account the lookup returned,
-                    // so the UNTERKONTEN rows list all of them.
                     sKonto = new CSachkonto
                     {
                         Nr = info.NR,
@@ -1717,6 +1715,7 @@ namespace Dralalio.UACommonUD
                 {
                     CSachkonto key = new CSachkonto
                     {
+                        Nr = sKonto.Nr,
                         MandNr = sKonto.MandNr,
                         Kanzlei = sKonto.Kanzlei,
                         BetriebsNr = sKonto.BetriebsNr,
@@ -1743,7 +1742,7 @@ namespace Dralalio.UACommonUD
                             key.Unterkonten = new UAManagement.Fibu.UKNRInfo[] { info3 };
                         }
                     }
-                    lSachKonten.Add(sKonto);
+                    lSachKonten.Add(key);
                 }
                 else
                 {
