@@ -1816,6 +1816,7 @@ namespace Dralalio.UACommonUD
                 {
                     Dralalio.UACommonUD.Konten.CSachkonto skMem = new Dralalio.UACommonUD.Konten.CSachkonto()
                     {
+                        Nr = sk.Nr, 
                         MandNr = sk.MandNr, 
                         Kanzlei = sk.Kanzlei, 
                         BetriebsNr = sk.BetriebsNr, 
@@ -1843,7 +1844,7 @@ namespace Dralalio.UACommonUD
                             skMem.Unterkonten = new UAManagement.Fibu.UKNRInfo[] { memUk};
                         }
                     }
-                    lSachKonten.Add(sk);
+                    lSachKonten.Add(skMem);
                 }
                 else
                 {
