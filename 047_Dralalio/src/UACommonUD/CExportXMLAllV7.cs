@@ -2480,6 +2480,7 @@ namespace Dralalio.UACommonUD
                 {
                     CSachkonto neu = new CSachkonto()
                     {                        
+                        Nr = sk.Nr,
                         MandNr = sk.MandNr,
                         Kanzlei = sk.Kanzlei,
                         BetriebsNr = sk.BetriebsNr,
@@ -2512,7 +2513,7 @@ namespace Dralalio.UACommonUD
                             }
                         }
                     }
-                    lSachKonten.Add(sk);
+                    lSachKonten.Add(neu);
                 }
                 else
                 {
