@@ -3620,6 +3620,7 @@ namespace Dralalio.UACommonUD
 					{
 						CSachkonto skontoNew = new CSachkonto()
 						{
+							Nr = sKonto.Nr,
 							MandNr = sKonto.MandNr,
 							Kanzlei = sKonto.Kanzlei,
 							BetriebsNr = sKonto.BetriebsNr,
@@ -3650,7 +3651,7 @@ namespace Dralalio.UACommonUD
 							}
 						}
 						
-						lSachKonten.Add( sKonto);
+						lSachKonten.Add( skontoNew);
 					}
 					else
 					{
