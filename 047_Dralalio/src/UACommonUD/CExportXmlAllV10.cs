@@ -3580,6 +3580,7 @@ namespace Dralalio.UACommonUD
 
 					if (cfind == null)
 					{
+						sk.Unterkonten = sk.Unterkonten.Where(f => f.UKNR == nUnterKonto).ToArray();
 						lSachKonten.Add(sk);
 					}
 					else
