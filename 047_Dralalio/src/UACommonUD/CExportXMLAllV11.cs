@@ -2864,6 +2864,7 @@ namespace Dralalio.UACommonUD
         {
           Konten.CSachkonto liToAdd = new CSachkonto()
           {
+            Nr = toAdd.Nr,
             MandNr = toAdd.MandNr,
             Kanzlei = toAdd.Kanzlei,
             BetriebsNr = toAdd.BetriebsNr,
@@ -2890,7 +2891,7 @@ namespace Dralalio.UACommonUD
               liToAdd.Unterkonten = new UAManagement.Fibu.UKNRInfo[] { uknr };
             }
           }
-          lSachKonten.Add(toAdd);
+          lSachKonten.Add(liToAdd);
         }
         else
         {
