@@ -3193,6 +3193,7 @@ namespace Dralalio.UACommonUD
 				{
 					CSachkonto skInsert = new CSachkonto()
 					{
+						Nr = sk.Nr,
 						MandNr = sk.MandNr,
 						Kanzlei = sk.Kanzlei,
 						BetriebsNr = sk.BetriebsNr,
@@ -3219,7 +3220,7 @@ namespace Dralalio.UACommonUD
 							skInsert.Unterkonten = new UKNRInfo[] { neu };
 						}
 					}
-                    lSachKonten.Add(sk);
+                    lSachKonten.Add(skInsert);
 				}
 				else
 				{
