@@ -2690,7 +2690,7 @@ namespace Dralalio.UACommonUD
                                     if (this._SystemContext.Data.LOG_ARC_EXPORT)
                                         LogPool.Get(ProductName.DLL).WriteLogEntry(LogEntryType.DEBUG, this.sMsgKlassenName + "::ExpDocument" + Environment.NewLine + " Hole ChainedDocs Historie Einträge....", (CAutoMailProperties)null);
 
-                                    UAManagement.StringResult resHistorie = GetDMS_AnmerkungenByDocUid(docsRow.HEFT_ID, _SystemContext, objConnArc);
+                                    UAManagement.StringResult resHistorie = GetDMS_AnmerkungenByDocUid(linkArcDoc.id, _SystemContext, objConnArc);
 									if ( resHistorie.Error == null)
 									{
 										docsRow.DMS_HISTORY = resHistorie.Result;
