@@ -2170,7 +2170,7 @@ namespace Dralalio.UACommonUD
 
               if (_SystemContext.Data.LOG_ARC_EXPORT)
                 LogPool.Get(ProductName.UAServer, "").WriteLogEntry(LogEntryType.DEBUG, sMsgKlassenName + "::ExpDocument" + Environment.NewLine + " Hole ChainedDocs Historie Einträge....");
-              var historyInfos = GetDMS_AnmerkungenByDocUid(docRow.HEFT_ID
+              var historyInfos = GetDMS_AnmerkungenByDocUid(linkArcDoc.id
                                                     , _SystemContext
                                                     , connDms);
               if (historyInfos.Error == null)
