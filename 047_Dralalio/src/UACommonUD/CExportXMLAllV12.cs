@@ -2476,7 +2476,7 @@ namespace Dralalio.UACommonUD
 
                                     if (_SystemContext.Data.LOG_ARC_EXPORT) LogPool.Get(ProductName.Server).WriteLogEntry(LogEntryType.INFORMATION, sMsgKlassenName + "::ExpDocument" + Environment.NewLine + " Hole ChainedDocs Historie Einträge....");
 
-                                    StringResult result = GetDMS_AnmerkungenByDocUid(heftung.HEFT_ID, _SystemContext, connection);
+                                    StringResult result = GetDMS_AnmerkungenByDocUid(linkArcDoc.id, _SystemContext, connection);
                                     if (result.Error == null)
                                     {
                                         heftung.DMS_HISTORY = result.Result;
