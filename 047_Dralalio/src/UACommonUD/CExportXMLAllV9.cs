@@ -2997,7 +2997,7 @@ namespace Dralalio.UACommonUD
 												// The thumbnail index file is read so that
 												// thumbnails can still be found when their recorded
 												// path no longer exists.
-												if ( linkDoc.DocPages.Count > 0)
+												if ( linkDoc.DocPages.Count > 0 && linkDoc.DocPages[ 0].fThumbFile.strPath != null)
 											    {
 													//Hole der orginalen Thumbs im Fall das das orig temp-Verz.gelöscht wurde
 													pageOriginalFileDirectoryPath = Path.GetDirectoryName( linkDoc.DocPages[ 0].fThumbFile.strPath);
