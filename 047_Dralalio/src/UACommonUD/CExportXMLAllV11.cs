@@ -2392,7 +2392,7 @@ namespace Dralalio.UACommonUD
                     // thmbidx.dat lists thumbnail file names, one per line in page order, read
                     // with the system default encoding. It is used only when a page's own
                     // thumbnail path does not exist.
-                    if (archDoc.DocPages.Count > 0)
+                    if (archDoc.DocPages.Count > 0 && archDoc.DocPages[0].fThumbFile.strPath != null)
                     {
                       string sDirThumbs = Path.GetDirectoryName(archDoc.DocPages[0].fThumbFile.strPath);
                       string fileinDir = Path.Combine(sDirThumbs, "thmbidx.dat");
