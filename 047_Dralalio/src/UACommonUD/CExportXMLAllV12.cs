@@ -2701,7 +2701,7 @@ namespace Dralalio.UACommonUD
 											{
                                                 //Sonderlocke: Achtung, hier muss in die ThumbDatei geschaut werden, da vom Servler (Archiv) auf dem File-Server die thumbidx.dat nicht aufbebaut wird und die Namen der Thumbdateien von den ursprünglichen Namen abweichen.
                                                 List<string> lines = null;
-                                                if (importDoc.DocPages.Count > 0)
+                                                if (importDoc.DocPages.Count > 0 && importDoc.DocPages[0].fThumbFile.strPath != null)
                                                 {
                                                     //Ort des ursprünglichen Thumbnail-Containers
                                                     string sThumbPath = Path.GetDirectoryName(importDoc.DocPages[0].fThumbFile.strPath);
