@@ -596,6 +596,7 @@ namespace Dralalio
 				strDimpDir = dlg.DIMP_EXP_DIR;
 				bDTV_PRO_FESTSCHREIBUNG = dlg.DTV_PRO_FESTSCHREIBUNG;
 				bDTV_PRO_BELEGLINK_TORDALIO1 = dlg.DTV_PRO_BELEGLINK_TORDALIO1;
+				bUseArchive = dlg.ArchivierenIntern;
 
 				iDimpVersion = dlg.DIMP_Version;
 				// Each value is written only when it differs from the stored one, so unchanged
@@ -636,8 +637,6 @@ namespace Dralalio
 					_SystemContext.Data.DIMP_Version = iDimpVersion;
 				if (MandantenContext.Data.DTVBD_EXP_PRO_BELEGLINK_TORDALIO1 != bDTV_PRO_BELEGLINK_TORDALIO1)
 					MandantenContext.Data.DTVBD_EXP_PRO_BELEGLINK_TORDALIO1 = bDTV_PRO_BELEGLINK_TORDALIO1;
-				// bUseArchive is never read back from the dialog, so this comparison always holds
-				// the stored value and nothing is written.
 				if (_SystemContext.Data.ArchiveIntern != bUseArchive)
 					_SystemContext.Data.ArchiveIntern = bUseArchive;
 			}
