@@ -63,11 +63,12 @@ if ! odbcinst -q -d -n "MariaDB Unicode" >/dev/null 2>&1; then
     | odbcinst -i -d -r >/dev/null
 fi
 # The code writes '' into DATETIME columns (e.g. a document's LOCK_TIME) as the MySQL of its time took it;
-# each connection leaves MariaDB's strict mode for that.
+# each connection leaves MariaDB's strict mode for that. OPTION=2 (found rows): an update counts the rows it
+# matched, as on SQL Server, so an update that changes nothing still reports its row.
 init="SET SESSION sql_mode='NO_ENGINE_SUBSTITUTION'"
 for d in "$DB" "$DMS"; do
   odbcinst -u -s -l -n "$d" >/dev/null 2>&1 || true
-  printf '[%s]\nDriver=MariaDB Unicode\nSERVER=localhost\nSOCKET=%s\nDATABASE=%s\nINITSTMT=%s\n' "$d" "$sock" "$d" "$init" \
+  printf '[%s]\nDriver=MariaDB Unicode\nSERVER=localhost\nSOCKET=%s\nDATABASE=%s\nOPTION=2\nINITSTMT=%s\n' "$d" "$sock" "$d" "$init" \
     | odbcinst -i -s -l -r >/dev/null
 done
 echo "databases $DB, $DMS ready; ODBC DSNs $DB, $DMS (login: OS account $OSUSER over $sock)"
