@@ -326,7 +326,7 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl
                 switch (this.GetAutosaveFlag())
                 {
                     case 0:
-                        switch (MessageBox.Show(this, "Erfassungsdaten wurden geändert. Speichern?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                        switch (MessageBox.Show(this, "Erfassungsdaten wurden geändert. Speichern?", Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
                         {
                             case DialogResult.Yes:
                             case DialogResult.OK:
