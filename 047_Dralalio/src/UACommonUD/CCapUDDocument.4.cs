@@ -594,7 +594,7 @@ namespace Dralalio.UACommonUD
                     int nAkt = DateTime.Now.Year;
                     // The year is reduced to two digits. For example, 2024 gives 24.
                     if (nAkt > 2000) nAkt -= 2000;
-                    sBUPeriode = months[Math.Max(11, DateTime.Now.Month - 1)] + " " + nAkt.ToString("00");
+                    sBUPeriode = months[Math.Min(11, DateTime.Now.Month - 1)] + " " + nAkt.ToString("00");
                 }
                 // A numeric month prefix is used directly. For example, "03 ..." gives 3.
                 string monthString = sBUPeriode.Substring(0, 2);
@@ -604,7 +604,7 @@ namespace Dralalio.UACommonUD
                     foreach (string mo in months)
                     {
                         nMonth++;
-                        if (mo == monthString)
+                        if (mo == sBUPeriode.Substring(0, 3))
                         {
                             break;
                         }
