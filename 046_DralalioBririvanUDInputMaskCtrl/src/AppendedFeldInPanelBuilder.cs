@@ -1627,7 +1627,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                 if (!string.IsNullOrEmpty(strUms))
                 {
                     double ums = 0;
-                    if (double.TryParse(strUms, out ums))
+                    if (double.TryParse(strUms, NumberStyles.Float | NumberStyles.AllowThousands, _ci, out ums))
                     {
                         ums = Math.Abs(ums);
                         // Without an "SH" entry the turnover keeps a positive sign.
