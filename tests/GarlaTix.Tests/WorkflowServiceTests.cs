@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using Newtonsoft.Json.Linq;
 using Approval.Tests;
 using Xunit;
@@ -146,6 +147,47 @@ namespace GarlaTix.Tests
             Assert.Equal("Warte auf Lieferschein", (string)postbacks.Single()["POSTBACK_REASON"]);
             Assert.Null((string)_api.Delete(approver, "api/wf/workflows/deletepostback/" + run.WfId).Json["ResultObject"]["Error"]);
             Assert.Equal(run.WfId, (string)Tasks(approver).Single()["WF_INSTANCEID"]);
+        }
+
+        // SU files completed workflows into separate stacks whose names are new: the pickup makes
+        // the stack for approved workflows and moves the approved workflow's folder into it.
+        [Fact]
+        public void PickupIntoSeparateStacksMakesTheStackThatIsMissing()
+        {
+            string approver = WebApi.NewUserWithoutRights(), name = "Freigabe " + approver;
+            JToken built = _api.Post(_su, "api/wf/workflows/buildapprovewf", new { Users = new[] { new { Kuerzel = approver, Identity = approver } }, Groups = new object[0], Name = name, Receiver = "SU", UnReceiver = "SU", Modul = "Unicapture", Type = 0, Split = false }).Json;
+            Assert.True((bool)built["ResultObject"], built.ToString());
+            JToken sendable = _api.Get(_su, "api/wf/workflows/getsendableworkflows?nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=" + (int)common_cs.UniarchModul.Unicapture + "&nOEMType=0").Json;
+            string workflow = (string)sendable["ResultObjectCollection"].Single(w => ((string)w["Name"]).StartsWith(name))["WF_ID"];
+            string doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 30)).DocId;
+            JToken started = _api.Post(_su, "api/wf/workflows/sendworkflowmulti?sKuerzel=SU&nMandNr=1&nKanzlei=0&nBetriebNr=0&nModul=1&sAbsenderMail=&sWorkflowID=" + workflow + "&sAnmerkung=Bitte", new[] { doc }).Json;
+            string docId = (string)started["ResultObjectCollection"][0]["DOCID"];
+            string wfId = (string)WebApi.Sql("select WF_INSTANCEID from WFINVITEDUSER where KUERZEL = ?", approver);
+            var decision = new { InstanceId = wfId, VendorId = approver, Kuerzel = approver, Value = true, WfDecisionTyp = 0 };
+            Assert.True((bool)_api.Post(WebApi.Token(approver), "api/wf/workflows/submit/" + docId, decision).Json["ResultObject"]["Result"]);
+            JToken job = _api.Get(_su, "api/wf/workflows/getcompletedworkflowsbyuser?nUniarchModul=" + (int)common_cs.UniarchModul.Unicapture).Json["ResultObjectCollection"].Single(j => (string)j["ID"] == wfId);
+            Assert.Equal("Genehmigt", (string)job["WFCOMPLETEDSTATUS"]);
+
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6), approved = "Genehmigt " + suffix;
+            object old = WebApi.Sql("select WERT from SYS_USER_PREF where KUERZEL = 'SU' and SCHLUESSEL = 'WORKFLOW_STORAGE_TYPE_UD'");
+            WebApi.Sql("delete from SYS_USER_PREF where KUERZEL = 'SU' and SCHLUESSEL = 'WORKFLOW_STORAGE_TYPE_UD'");
+            WebApi.Sql("insert into SYS_USER_PREF (KUERZEL, SCHLUESSEL, WERT) values ('SU', 'WORKFLOW_STORAGE_TYPE_UD', ?)", "SeparateStacks<#>Abgelehnt " + suffix + "<#>" + approved + "<#>Abgebrochen " + suffix);
+            Answer picked;
+            try
+            {
+                picked = _api.Post(_su, "api/wf/workflows/pickUpWorkflows?nMandNr=1", new[] { job });
+            }
+            finally
+            {
+                WebApi.Sql("delete from SYS_USER_PREF where KUERZEL = 'SU' and SCHLUESSEL = 'WORKFLOW_STORAGE_TYPE_UD'");
+                if (old != null && old != DBNull.Value)
+                    WebApi.Sql("insert into SYS_USER_PREF (KUERZEL, SCHLUESSEL, WERT) values ('SU', 'WORKFLOW_STORAGE_TYPE_UD', ?)", old);
+            }
+
+            Assert.True(picked.Status == HttpStatusCode.OK, picked.ToString());
+            string stack = (string)picked.Json["ResultObject"]["STACK_ID"];
+            Assert.Equal(approved, (string)WebApi.Sql("select NAME from SYS_STAPEL where ID = ? and USER_ID = 'SU'", stack));
+            Assert.Equal(stack, (string)WebApi.Sql("select STAPEL_ID from SYS_MAPPEN where ID = ?", (string)job["FolderID"]));
         }
     }
 }
