@@ -18,10 +18,6 @@ namespace Dralalio.Common
 
         private DsWatchArc dsWa;
 
-        private class ArcSkippedException : Exception
-        {
-        }
-
         // factory
         public static CWatchArc Create(string sWatchDir, string sInitFile)
         {
@@ -154,14 +150,8 @@ namespace Dralalio.Common
                 if (fi.Extension.ToUpper().Equals(".PDF"))
                 {
                     string sSaveFile = string.Format(@"{0}\{1}", sSaveDir, fi.Name);
-                    try
-                    {
-                        ArcFile(fi.FullName, dsWa, arc);
-                    }
-                    catch (ArcSkippedException)
-                    {
+                    if (!ArcFile(fi.FullName, dsWa, arc))
                         continue;
-                    }
                     // File.Move throws when the target exists. A file whose name is already in
                     // save is deleted from the watch folder instead.
                     if (!File.Exists(sSaveFile))
@@ -175,9 +165,10 @@ namespace Dralalio.Common
 
         /// <summary>
         /// Files one PDF. The folder comes from the first init row and the index fields are parsed
-        /// from the file name.
+        /// from the file name. Returns false when another process holds the file or archiving
+        /// fails.
         /// </summary>
-        private static void ArcFile(string sFileName, DsWatchArc dsWA, Archive arc)
+        private static bool ArcFile(string sFileName, DsWatchArc dsWA, Archive arc)
         {
             FileStream fs = null;
 
@@ -189,7 +180,7 @@ namespace Dralalio.Common
             }
             catch
             {
-                throw new ArcSkippedException();
+                return false;
             }
             try
             {
@@ -197,7 +188,7 @@ namespace Dralalio.Common
             }
             catch
             {
-                throw new ArcSkippedException();
+                return false;
             }
 
             // Each '_'-separated part is a two-character tag followed by its value. For example,
@@ -258,11 +249,12 @@ namespace Dralalio.Common
 
             if (arc.ArchiveNewDocument(Document) != Archive.ArchiveNewDocumentResult.OK)
             {
-                throw new ArcSkippedException();
+                return false;
             }
 
             // Printed after every attempt whose archiving returned OK.
             Console.WriteLine(Path.GetFileName(sFileName));
+            return true;
         }
 
         /// <summary>
