@@ -1310,7 +1310,6 @@ namespace Dralalio.UACommonUD
 
                                     if (bRet)
                                     {
-                                        lTempFiles.Add(tifFile);
                                         string sFilename = Guid.NewGuid().ToString("N");
                                         string tmpFile = System.IO.Path.Combine(sExpSubFilesDir, sFilename + "." + sExt);
                                         // The container is copied, not moved, into Exportfiles
