@@ -212,8 +212,9 @@ namespace Dralalio.UACommonUD
         private static int AddPageFile(string heft_guid, int seitenzaehler, int art, int lo_id, string filename, string md5, string file_UID, long nFileSize, DateTime modifyDate, string strErsteller, string sConnStrUD)
         {
             const string kcssInsertPageFile = "INSERT INTO SYS_DMS_DOC(SYS_ID, HEFT_ID, SEITE, ART, LO_ID, DATEINAME, MD5, EXTENSION, ERSTELLT, FILESIZE, ERSTELLER) VALUES (?,?,?,?,?,?,?,?,?,?, ?)";
+            OdbcConnection odbcConn = new OdbcConnection(sConnStrUD);
             OdbcCommand dbCmdInsertPageFile = new OdbcCommand(kcssInsertPageFile,
-                                                      new OdbcConnection(sConnStrUD));
+                                                      odbcConn);
 
             dbCmdInsertPageFile.Parameters.AddWithValue(String.Empty, file_UID);
             dbCmdInsertPageFile.Parameters.AddWithValue(String.Empty, heft_guid);
@@ -230,10 +231,16 @@ namespace Dralalio.UACommonUD
             int iResult = 0;
             try
             {
+                odbcConn.Open();
                 iResult = dbCmdInsertPageFile.ExecuteNonQuery();
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                dbCmdInsertPageFile.Dispose();
+                odbcConn.Dispose();
             }
 
             if (iResult == 0)
@@ -510,6 +517,7 @@ namespace Dralalio.UACommonUD
             if (FindFolder == null)
             {
                 // the folder doesn't exists
+                odbcConn.Close();
                 return -2;
             }
 
@@ -566,6 +574,7 @@ namespace Dralalio.UACommonUD
             }
             catch (Exception)
             {
+                odbcConn.Close();
                 return -3;
             }
             return 0;
@@ -579,13 +588,15 @@ namespace Dralalio.UACommonUD
         {
             try
             {
-                OdbcConnection odbcConn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD);
-                odbcConn.Open();
-
-                using (OdbcCommand dbCmd = new OdbcCommand("DELETE FROM SYS_DMS_HEFT WHERE ID = ?", odbcConn))
+                using (OdbcConnection odbcConn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
                 {
-                    dbCmd.Parameters.AddWithValue(String.Empty, strID);
-                    dbCmd.ExecuteNonQuery();
+                    odbcConn.Open();
+
+                    using (OdbcCommand dbCmd = new OdbcCommand("DELETE FROM SYS_DMS_HEFT WHERE ID = ?", odbcConn))
+                    {
+                        dbCmd.Parameters.AddWithValue(String.Empty, strID);
+                        dbCmd.ExecuteNonQuery();
+                    }
                 }
             }
             catch (Exception )
@@ -604,13 +615,15 @@ namespace Dralalio.UACommonUD
 
             try
             {
-                OdbcConnection odbcConn = new OdbcConnection(sConnStr);
-                odbcConn.Open();
-
-                using (OdbcCommand dbCmd = new OdbcCommand("DELETE FROM SYS_DMS_HEFT WHERE ID = ?", odbcConn))
+                using (OdbcConnection odbcConn = new OdbcConnection(sConnStr))
                 {
-                    dbCmd.Parameters.AddWithValue(String.Empty, strID);
-                    dbCmd.ExecuteNonQuery();
+                    odbcConn.Open();
+
+                    using (OdbcCommand dbCmd = new OdbcCommand("DELETE FROM SYS_DMS_HEFT WHERE ID = ?", odbcConn))
+                    {
+                        dbCmd.Parameters.AddWithValue(String.Empty, strID);
+                        dbCmd.ExecuteNonQuery();
+                    }
                 }
             }
             catch (Exception)
@@ -629,21 +642,23 @@ namespace Dralalio.UACommonUD
             // delete file
             int nResponse = 0;
 
-            OdbcConnection odbcConn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD);
-            odbcConn.Open();
-
-            using (OdbcCommand dbCmd = new OdbcCommand("DELETE FROM SYS_DMS_DOC WHERE SYS_ID = ? ", odbcConn))
+            using (OdbcConnection odbcConn = new OdbcConnection(_SystemContext.Data.DBContext.ConnStrUD))
             {
-                dbCmd.Parameters.AddWithValue(String.Empty, ID);
-                dbCmd.Parameters.AddWithValue(String.Empty, SeitenNummer);
+                odbcConn.Open();
 
-                try
+                using (OdbcCommand dbCmd = new OdbcCommand("DELETE FROM SYS_DMS_DOC WHERE SYS_ID = ? ", odbcConn))
                 {
-                    dbCmd.ExecuteNonQuery();
-                }
-                catch (Exception)
-                {
-                    nResponse = -1;
+                    dbCmd.Parameters.AddWithValue(String.Empty, ID);
+                    dbCmd.Parameters.AddWithValue(String.Empty, SeitenNummer);
+
+                    try
+                    {
+                        dbCmd.ExecuteNonQuery();
+                    }
+                    catch (Exception)
+                    {
+                        nResponse = -1;
+                    }
                 }
             }
             return nResponse;
@@ -661,14 +676,16 @@ namespace Dralalio.UACommonUD
                 if (strNewName.Length > 63)
                     strNewName = strNewName.Substring(0, 63);
 
-                OdbcConnection odbcConn = new OdbcConnection(sConnStr);
-                odbcConn.Open();
-
-                using (OdbcCommand dbCmd = new OdbcCommand("UPDATE SYS_DMS_HEFT SET NAME = ? WHERE ID = ?", odbcConn))
+                using (OdbcConnection odbcConn = new OdbcConnection(sConnStr))
                 {
-                    dbCmd.Parameters.AddWithValue(String.Empty, strNewName);
-                    dbCmd.Parameters.AddWithValue(String.Empty, HEFT_ID);
-                    dbCmd.ExecuteNonQuery();
+                    odbcConn.Open();
+
+                    using (OdbcCommand dbCmd = new OdbcCommand("UPDATE SYS_DMS_HEFT SET NAME = ? WHERE ID = ?", odbcConn))
+                    {
+                        dbCmd.Parameters.AddWithValue(String.Empty, strNewName);
+                        dbCmd.Parameters.AddWithValue(String.Empty, HEFT_ID);
+                        dbCmd.ExecuteNonQuery();
+                    }
                 }
             }
             catch (System.Exception)
@@ -687,15 +704,16 @@ namespace Dralalio.UACommonUD
             int nResponse = 0;
             try
             {
-                OdbcConnection odbcConn = new OdbcConnection(sConnStr);
-
-                odbcConn.Open();
-                
-                using (OdbcCommand dbCmd = new OdbcCommand("UPDATE SYS_DMS_DOC SET DATEINAME = ? WHERE SYS_ID = ?", odbcConn))
+                using (OdbcConnection odbcConn = new OdbcConnection(sConnStr))
                 {
-                    dbCmd.Parameters.AddWithValue(String.Empty, strNewName);
-                    dbCmd.Parameters.AddWithValue(String.Empty, FILE_ID);
-                    dbCmd.ExecuteNonQuery();
+                    odbcConn.Open();
+
+                    using (OdbcCommand dbCmd = new OdbcCommand("UPDATE SYS_DMS_DOC SET DATEINAME = ? WHERE SYS_ID = ?", odbcConn))
+                    {
+                        dbCmd.Parameters.AddWithValue(String.Empty, strNewName);
+                        dbCmd.Parameters.AddWithValue(String.Empty, FILE_ID);
+                        dbCmd.ExecuteNonQuery();
+                    }
                 }
             }
             catch (Exception)
