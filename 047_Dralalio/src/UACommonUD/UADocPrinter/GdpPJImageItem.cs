@@ -48,6 +48,8 @@ namespace Dralalio.UACommonUD.UADocPrinter
 
         // laden
         int pdfLoaded = gdImaging.CreateGdPictureImageFromFile(_page.fDocFile.strPath);
+        if (pdfLoaded == 0)
+           return false;
         Bitmap bitmapOutput;
         bitmapOutput = (Bitmap)gdImaging.GetBitmapFromGdPictureImage(pdfLoaded);
 
