@@ -110,7 +110,7 @@ namespace Dralalio.UACommonUD.UADocPrinter
            _dgiBuilder.DrawNoRowsText(args.Graphics, "Keine DMS-Information vorhanden.");
            // An empty table gives a single page with the caption and the notice text, and no grid.
            args.HasMorePages = false;
-           return true;
+           return false;
          }
        }
        #endregion
@@ -136,7 +136,7 @@ namespace Dralalio.UACommonUD.UADocPrinter
        }
        #endregion
 
-       return true;
+       return args.HasMorePages;
      }
    }
 }
