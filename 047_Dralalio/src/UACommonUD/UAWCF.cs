@@ -116,7 +116,6 @@ namespace Dralalio.UACommonUD
 
             ret = _uas.SetDocMetaDataUDExt3_VALLERA(sHeftID, nMandNr, nKanzlei, index);
             Disconnect();
-            ret.Result = true;
 
             return ret;
         }
@@ -152,7 +151,6 @@ namespace Dralalio.UACommonUD
 
             ret = _uas.SetDocMetaDataUDExt4_VALLERA(sHeftID, nMandNr, nKanzlei, index);
             Disconnect();
-            ret.Result = true;
 
             return ret;
         }
@@ -188,7 +186,6 @@ namespace Dralalio.UACommonUD
 
             ret = _uas.SetDocMetaDataUDExt_VALLERA(sHeftID, nMandNr, index);
             Disconnect();
-            ret.Result = true;
 
             return ret;
         }
@@ -300,7 +297,6 @@ namespace Dralalio.UACommonUD
 
             ret = _uas.SetDocMetaDataUDExt(sHeftID, nMandNr, index);
             Disconnect();
-            ret.Result = true;
 
             return ret;
         }
@@ -336,7 +332,6 @@ namespace Dralalio.UACommonUD
 
             ret = _uas.SetDocMetaDataUDExt3(sHeftID, nMandNr, nKanzlei, index);
             Disconnect();
-            ret.Result = true;
 
             return ret;
         }
@@ -1260,6 +1255,7 @@ namespace Dralalio.UACommonUD
         {
             string sError;
             _uas = GetJobServerClient(_jobServerInfo, out sError);
+            if (_uas == null) return string.Empty;
 
             jobby.UserContext = null;
             jobby.SystemContext = null;
@@ -1398,6 +1394,7 @@ namespace Dralalio.UACommonUD
         {
             string sWcfError;
             _uas = GetJobServerClient(_jobServerInfo, out sWcfError);
+            if (_uas == null) return string.Empty;
             string sRet = _uas.AddPage(sHefttID, nPos);
 
             Disconnect();
@@ -1730,7 +1727,7 @@ namespace Dralalio.UACommonUD
                 }
 
                 //Die Datei wird nun komplett erstellt. Das übertragen im chunck-mode. auf der Serverseite wird die datei erzeugt.
-                ret = _uas.AddChunkFileItem(sPageId, DOK_ART.Original, chunk, sFullFilename, sErsteller);
+                ret = _uas.AddChunkFileItem(sPageId, dokArt, chunk, sFullFilename, sErsteller);
             }
             Disconnect();
 
