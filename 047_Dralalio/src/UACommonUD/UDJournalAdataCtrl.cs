@@ -946,6 +946,7 @@ SELECT BU_SPLIT_ID
             // 
             // _ugMain
             // 
+            this._ugMain.ContextMenuStrip = this.contextMenuStrip1;
             this._ugMain.DataSource = this.mainBindingSource;
             appearance2.BackColor = System.Drawing.Color.White;
             appearance2.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
