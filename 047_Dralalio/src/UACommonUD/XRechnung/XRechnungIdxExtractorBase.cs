@@ -539,7 +539,7 @@ namespace Dralalio.UACommonUD.XRechnung
                                                             {
                                                                 sBez = "Gegenkonto";
 
-                                                                splitInfo.GKONTO = personenKonto.KONTO;
+                                                                splitInfo.GKONTO = personenKonto.KontenVorschlag.KONTO;
                                                             }
                                                             if (!string.IsNullOrWhiteSpace(personenKonto.KontenVorschlag.KOST1)) splitInfo.KOST1 = personenKonto.KontenVorschlag.KOST1.ToString();
                                                             if (!string.IsNullOrWhiteSpace(personenKonto.KontenVorschlag.KOST2)) splitInfo.KOST2 = personenKonto.KontenVorschlag.KOST2.ToString();
@@ -702,7 +702,7 @@ namespace Dralalio.UACommonUD.XRechnung
                                                 var splitInfoALLOW = new Dralalio.Common.SplitInfo();
                                                 splitInfoALLOW.GKONTO = 0;
                                                 splitInfoALLOW.HEFT_ID = docUID;
-                                                splitInfoALLOW.BUTEXT = string.Format(@"{0} (zzgl. {1}% MwSt)", da.Document_level_allowance_reason.Value, da.Document_level_allowance_VAT_rate.Value);
+                                                splitInfoALLOW.BUTEXT = string.Format(@"{0} (zzgl. {1}% MwSt)", da.Document_level_allowance_reason?.Value, da.Document_level_allowance_VAT_rate.Value);
                                                 splitInfoALLOW.SPLITNR = 0;
 
                                                 uDDocSplitCollection.AddRow(splitInfoALLOW);
@@ -757,7 +757,7 @@ namespace Dralalio.UACommonUD.XRechnung
                                                 var splitInfoALLOW = new Dralalio.Common.SplitInfo();
                                                 splitInfoALLOW.GKONTO = 0;
                                                 splitInfoALLOW.HEFT_ID = docUID;
-                                                splitInfoALLOW.BUTEXT = string.Format(@"{0} (zzgl. {1}% MwSt)", dc.Document_level_charge_reason.Value, dc.Document_level_charge_VAT_rate.Value);
+                                                splitInfoALLOW.BUTEXT = string.Format(@"{0} (zzgl. {1}% MwSt)", dc.Document_level_charge_reason?.Value, dc.Document_level_charge_VAT_rate.Value);
                                                 splitInfoALLOW.SPLITNR = 0;
 
                                                 uDDocSplitCollection.AddRow(splitInfoALLOW);
@@ -941,7 +941,7 @@ namespace Dralalio.UACommonUD.XRechnung
             }
 
             // Die Zieldatei für die Normierung temp. Verzeichnis generieren (Dateiname: Guid, Erweiterung: *.xml)
-            string sNormedFile = Path.Combine(sNormedFileDirectory, Path.ChangeExtension(Path.GetFileName(Path.GetTempFileName()), @"xml"));
+            string sNormedFile = Path.Combine(sNormedFileDirectory, Path.ChangeExtension(Guid.NewGuid().ToString("N"), @"xml"));
             string sSyncDir = $@"{ _baseSystemContext.Dirs.DEF_SYNC}\XR";
             try
             {
@@ -1345,7 +1345,7 @@ namespace Dralalio.UACommonUD.XRechnung
             }
 
             //  Die Zieldatei für die Normierung im temp. Verzeichnis generieren (Dateiname: Guid, Erweiterung: *.xml)
-            string sNormedFile = Path.Combine(sNormedFileDirectory, Path.ChangeExtension(Path.GetFileName(Path.GetTempFileName()), @"xml"));
+            string sNormedFile = Path.Combine(sNormedFileDirectory, Path.ChangeExtension(Guid.NewGuid().ToString("N"), @"xml"));
             string sSyncDir = $@"{ sDEF_SYNC }\XR";
 
             File.Copy(Filename, sNormedFile);
@@ -1504,7 +1504,7 @@ namespace Dralalio.UACommonUD.XRechnung
 
                 kernBuchungsdaten.SellerName = oInvoice.SELLER.Seller_name?.Value;
                 kernBuchungsdaten.SellerVATIdentifier = oInvoice.SELLER.Seller_VAT_identifier?.Value;
-                kernBuchungsdaten.SellerTaxRegistrationIdentifier = oInvoice.SELLER.Seller_legal_registration_identifier?.Value;
+                kernBuchungsdaten.SellerTaxRegistrationIdentifier = oInvoice.SELLER.Seller_tax_registration_identifier?.Value;
 
                 if (oInvoice.DELIVERY_INFORMATION != null)
                     kernBuchungsdaten.ActualDeliveryDate
