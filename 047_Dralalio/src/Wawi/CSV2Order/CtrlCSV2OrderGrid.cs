@@ -340,7 +340,7 @@ namespace Dralalio.Wawi.CSV2Order
 
         /// <summary>
         /// Add and Edit do no database work here; they only reload the list. Any exception,
-        /// including a failed DELETE, ends in false without a message.
+        /// including a failed DELETE, is shown to the user and ends in false.
         /// </summary>
         private bool HandleListTask(ListTaskType TaskType, int nSelectedIndex, SysExtWeInfo _SysExtWeEntry)
         {
@@ -463,9 +463,10 @@ namespace Dralalio.Wawi.CSV2Order
                         break;
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 retval = false;
+                MessageBox.Show(ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             return retval;
