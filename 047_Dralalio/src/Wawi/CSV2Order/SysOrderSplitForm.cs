@@ -107,7 +107,7 @@ namespace Dralalio.Wawi.CSV2Order
            {
                if (!String.IsNullOrWhiteSpace(txtCuttedMenge.Text))
                {
-                   int iSelIndex = txtCuttedMenge.SelectionStart - 1;
+                   int iSelIndex = Math.Max(txtCuttedMenge.SelectionStart - 1, 0);
 
                    txtCuttedMenge.Text = txtCuttedMenge.Text.Remove(iSelIndex, 1);
                    if(iSelIndex > 0)
