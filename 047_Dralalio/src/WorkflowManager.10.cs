@@ -130,7 +130,8 @@ namespace Dralalio
                 TextReader sr = new StringReader(aracString);
 
                 DsJobs jobsDs = new DsJobs();
-                jobsDs.SYS_DMS_JOBS.ReadXml(sr);
+                if (!string.IsNullOrWhiteSpace(aracString))
+                    jobsDs.SYS_DMS_JOBS.ReadXml(sr);
 
                 foreach (DsJobs.SYS_DMS_JOBSRow jr in jobsDs.SYS_DMS_JOBS)
                 {
@@ -599,6 +600,7 @@ where SYS_DMS_JOBS.ID=? order by WFINVITEDUSER.TIME_STAMP", con);
                     listHisEntrys.Add(hisEntry);
                 }
                 cWfInstanceInfo.History = listHisEntrys.ToArray();
+                reader.Close();
 
                 for (int i = 0; i < cWfInstanceInfo.History.Length; i++)
                 {
