@@ -154,6 +154,12 @@ namespace Dralalio
                     //Nothing to do
                 }
             }
+            if (container == null)
+            {
+                result.ErrorFlag = ImportWorkflowPackageError.CREATE_DATA_OBJECT;
+                result.ErrorMessage = "Fehler beim Erstellen des Daten-Objekts.";
+                return result;
+            }
             // When the data template already exists, the option is BUILD_NEW if the comparison
             // fails and APPEND if the stored template holds all fields. When no such template
             // exists, the option is left unset here.
@@ -207,13 +213,13 @@ namespace Dralalio
                     try
                     {
                         importInfo.FileByteStream = fs;
-                        // An exception from the import call is swallowed, so the caller gets the
-                        // empty result created at the start.
+                        // An exception from the import call is reported in the ErrorMessage of
+                        // the result created at the start.
                         result = client.ImportWorkflowPackage(importInfo);
                     }
                     catch (Exception ex)
                     {
-
+                        result.ErrorMessage = "Fehler beim Importieren des Workflowpakets.\n\nDetails : " + ex.ToString();
                     }
                     finally
                     {
