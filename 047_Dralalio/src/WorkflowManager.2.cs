@@ -492,6 +492,7 @@ namespace Dralalio
             }
             finally
             {
+                Disconnect(approveService);
             }
 
             return uaUser;
@@ -536,6 +537,10 @@ WFTYPE = wf.WFTYPE
             }
             catch (Exception ex)
             {
+            }
+            finally
+            {
+                Disconnect(approveService);
             }
 
             return null;
