@@ -932,9 +932,9 @@ namespace Dralalio
             }
             catch
             {
-                // Here and at the later catch, the result carries only the DocId. Error is not set
-                // and so keeps the enum's default value.
+                // The start failed before the call, reported like the later catch.
                 res = new Dralalio.ApproveService.StartWorkflowResult();
+                res.Error = Dralalio.ApproveService.StartWorkflowResult.WorkflowError.UNKNOWN_ERROR;
                 res.DocId = sDocId;
                 return res;
             }
@@ -945,9 +945,13 @@ namespace Dralalio
                 res = approveService.StartWorkflowFromId(nMandNr, nKanzlei, nBetriebNr, nSourceModul, sAbsender, sAbsenderEmail, sDocId, sWorkflowID, sAnmerkung, sGroupRole, "");
                 Disconnect(approveService);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 res = new Dralalio.ApproveService.StartWorkflowResult();
+                if (ex is TimeoutException)
+                    res.Error = Dralalio.ApproveService.StartWorkflowResult.WorkflowError.SERVICE_TIMEOUT_EXCEPTION;
+                else
+                    res.Error = Dralalio.ApproveService.StartWorkflowResult.WorkflowError.UNKNOWN_ERROR;
                 res.DocId = sDocId;
                 return res;
             }
