@@ -107,7 +107,7 @@ namespace Dralalio
 
             foreach (string item in VolltextDateien)
             {
-                if (sysContext.Resources.ProgressInfo != null)
+                if (sysContext.Resources?.ProgressInfo != null)
                     sysContext.Resources.ProgressInfo.Step(
                         level: progressLevel,
                         step: -1,
@@ -198,7 +198,7 @@ namespace Dralalio
             // Muss eigentlich nicht sein, aber fehlkonfigurierte Datenbanken 
             // haben hier Lücken und müssen daher zwingend angegeben werden.
             allText.Append(":::FT_V{0}:::" + 1.ToString());
-            if (sysContext.Resources.ProgressInfo != null)
+            if (sysContext.Resources?.ProgressInfo != null)
                 sysContext.Resources.ProgressInfo.Stop(progressLevel);
 
             // The directory must be deleted only after the read loop, because the readers work on
