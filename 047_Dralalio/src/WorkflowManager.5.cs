@@ -451,7 +451,11 @@ where MAPPEN_ID=? and SYS_DMS_PAGES.POS=1 and SYS_DMS_DOC.ART=0";
                 strUID = reader["ID"].ToString();
             }
             if (string.IsNullOrEmpty(strUID))
+            {
+                reader.Close();
+                con.Close();
                 return false;
+            }
             if (!reader.IsClosed)
                 reader.Close();
 
@@ -537,6 +541,8 @@ where MAPPEN_ID=? and SYS_DMS_PAGES.POS=1 and SYS_DMS_DOC.ART=0";
                 try
                 {
                     Server = GetApproveService();                        
+                    if (Server != null)
+                        Disconnect(Server);
                 }
                 catch 
                 {
@@ -599,6 +605,8 @@ where MAPPEN_ID=? and SYS_DMS_PAGES.POS=1 and SYS_DMS_DOC.ART=0";
                 try
                 {
                      Server = GetApproveService();
+                     if (Server != null)
+                         Disconnect(Server);
                         
                 }
                 catch 
