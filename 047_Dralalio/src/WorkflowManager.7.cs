@@ -406,7 +406,7 @@ where SYS_DMS_JOBS.ID = ? ";
                                     WorkflowExtraInfo info = new WorkflowExtraInfo();
                                     info.Key = "Kost 2";
                                     info.Value = kost2;
-                                    if (CanAddInfo(viewManagerFields, "KOST ^2"))
+                                    if (CanAddInfo(viewManagerFields, "KOST 2"))
                                         infos.Add(info);
 
                                 }
