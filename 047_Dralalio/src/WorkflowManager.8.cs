@@ -408,7 +408,8 @@ namespace Dralalio
                     DateTime dBelegDatum = new DateTime(1900, 1, 1);
                     DateTime dStnDate = new DateTime(1900, 1, 1);
 
-                    DateTime.TryParse(kvp.Value, out dBelegDatum);
+                    if (!DateTime.TryParse(kvp.Value, out dBelegDatum))
+                      dBelegDatum = dStnDate;
 
                     // Date fields are added only when the parsed value differs from 01.01.1900.
                     // Date fields that fail this check are not added by the other branch either.
