@@ -549,18 +549,21 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
             {
             }
 
-            if (WFCompletedInfo.EmpfaengerArt == (int)WELTADOREmpfaengerArt.SENDTYPE_BENUTZER)
+            foreach (CWFCompletedInfo job in WfsCompletedInfolist)
             {
-                if (!String.IsNullOrEmpty(WFCompletedInfo.AN))
+                if (job.EmpfaengerArt == (int)WELTADOREmpfaengerArt.SENDTYPE_BENUTZER)
                 {
-                    var userinfo = UAManagement.FENSAREX.User.GetById(WFCompletedInfo.AN, con);
-                    if (userinfo.Error == null)
-                        WFCompletedInfo.Fullname = userinfo.CombinedUserString;
+                    if (!String.IsNullOrEmpty(job.AN))
+                    {
+                        var userinfo = UAManagement.FENSAREX.User.GetById(job.AN, con);
+                        if (userinfo.Error == null)
+                            job.Fullname = userinfo.CombinedUserString;
+                        else
+                            job.Fullname = "";
+                    }
                     else
-                        WFCompletedInfo.Fullname = "";
+                        job.Fullname = "";
                 }
-                else
-                    WFCompletedInfo.Fullname = "";
             }
 
             return WfsCompletedInfolist.ToArray();
