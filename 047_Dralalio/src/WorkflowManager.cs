@@ -98,7 +98,8 @@ namespace Dralalio
             }
             catch (Exception ex)
             {
-                // Result is left as set before the failure, so callers must check Error as well.
+                // On failure, Result is false and Error holds the exception text.
+                retVal.Result = false;
                 retVal.Error = new CManageError(ex.ToString());
             }
             finally
@@ -401,6 +402,17 @@ namespace Dralalio
 
             string sSYSID = "";
             WFD_FieldInfo[] mainViewFields = new WFD_FieldInfo[0];
+            try
+            {
+                if (con.State != ConnectionState.Open)
+                {
+                    con.Open();
+                }
+            }
+            catch (Exception)
+            {
+                return new Dictionary<string, string>();
+            }
             OdbcCommand com = new OdbcCommand("", con);
             com.CommandText = "select SYS_ID from WFDATAFIELDS where ART=?";
             com.Parameters.AddWithValue("", (int)WFS_ART.e_ViewManager);
@@ -435,18 +447,6 @@ namespace Dralalio
                     GetViewManagerFieldsFromString(sViewValue, out mainViewFields, out _, out _);
             }
 
-
-            try
-            {
-                if (con.State != ConnectionState.Open)
-                {
-                    con.Open();
-                }
-            }
-            catch (Exception)
-            {
-                return new Dictionary<string, string>();
-            }
 
             UniarchModul sourceModul = UniarchModul.e_None;
             Dictionary<string, string> retVal = new Dictionary<string, string>();
