@@ -60,7 +60,7 @@ namespace Dralalio
             if (mainViewFields.Length == 0) return true;
 
             WFD_FieldInfo fieldInfo = mainViewFields.Where(c => c.Name.ToUpper() == sFieldName).FirstOrDefault();
-            if (!fieldInfo.HideValue) return true;
+            if (fieldInfo == null || !fieldInfo.HideValue) return true;
 
             return false;
         }
@@ -712,6 +712,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -728,6 +729,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -744,6 +746,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -760,6 +763,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -776,6 +780,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -792,6 +797,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -808,6 +814,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -824,6 +831,7 @@ namespace Dralalio
         {
             string sError;
             IApproveService approveService = GetApproveService(out sError);
+            if (approveService == null && string.IsNullOrWhiteSpace(sError)) sError = "Workflow-Service steht nicht zur Verfügung.";
             BoolResult bResult = new BoolResult(false, null);
             if (!string.IsNullOrWhiteSpace(sError))
             {
@@ -2126,9 +2134,10 @@ namespace Dralalio
                     historyEntry.TEXT = reader["ANMERKUNG"].ToString();
                     historyEntry.EntryType = (WFHistoryEntryType)reader["ENTRYTYPE"];
                     historyEntry.UserInfo = reader["USERINFO"].ToString();
-                    historyEntry.WF_INSTANCE_ID = wfInstanceInfo.WFInfo.WF_ID;
+                    historyEntry.WF_INSTANCE_ID = wfInstanceInfo.InstanceID;
                     historyEntries.Add(historyEntry);
                 }
+                reader.Close();
                 wfInstanceInfo.History = historyEntries.ToArray();
 
                 for (int i = 0; i < wfInstanceInfo.History.Length; i++)
