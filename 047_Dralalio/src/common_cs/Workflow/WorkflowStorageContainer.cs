@@ -86,6 +86,8 @@ namespace common_cs.Workflow
                 if (sti.Error != null)
                     return null;
             }
+            else
+                return null;
             CStackData stackdata = new CStackData();
             stackdata.ART = sti.ART;
             stackdata.BESCHREIBUNG = sti.BESCHREIBUNG;
