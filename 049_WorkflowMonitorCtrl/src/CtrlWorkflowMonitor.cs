@@ -574,6 +574,21 @@ namespace WorkflowMonitorCtrl
             panel.Controls.Add(valueLabel, 1, panel.RowCount);
         }
 
+        private void ClearDetailPanel(TableLayoutPanelExt panel)
+        {
+            Control[] oldControls = panel.Controls.Cast<Control>().ToArray();
+            Font[] ownFonts = oldControls.Select(c => c.Font).Where(f => !ReferenceEquals(f, panel.Font)).ToArray();
+            panel.Controls.Clear();
+            foreach (Control control in oldControls)
+            {
+                control.Dispose();
+            }
+            foreach (Font font in ownFonts)
+            {
+                font.Dispose();
+            }
+        }
+
         private void gridArchivedWorkflows_InitializeRow(object sender,
                                                          Infragistics.Win.UltraWinGrid.InitializeRowEventArgs e)
         {
@@ -877,7 +892,10 @@ namespace WorkflowMonitorCtrl
                     if (!string.IsNullOrWhiteSpace(row.Cells["An"].Text))
                     {
                         userInfo = User.GetById(row.Cells["An"].Text, this._con);
-                        row.Cells["Fullname"].Value = userInfo.CombinedUserString;
+                        if (userInfo != null)
+                        {
+                            row.Cells["Fullname"].Value = userInfo.CombinedUserString;
+                        }
                     }
                 }
                 else
@@ -925,7 +943,7 @@ namespace WorkflowMonitorCtrl
             if (this.gridArchivedWorkflos.Selected.Rows.Count == 0 || this.gridArchivedWorkflos.Selected.Rows[0].Cells == null)
             {
                 this.tableLayoutPanelExt1.SuspendLayout();
-                this.tableLayoutPanelExt1.Controls.Clear();
+                this.ClearDetailPanel(this.tableLayoutPanelExt1);
                 this.tableLayoutPanelExt1.RowStyles.Clear();
                 this.tableLayoutPanelExt1.ResumeLayout();
                 return;
@@ -933,7 +951,7 @@ namespace WorkflowMonitorCtrl
             try
             {
                 this.tableLayoutPanelExt1.SuspendLayout();
-                this.tableLayoutPanelExt1.Controls.Clear();
+                this.ClearDetailPanel(this.tableLayoutPanelExt1);
                 this.tableLayoutPanelExt1.RowStyles.Clear();
 
                 // RowStyles was cleared just above, so this always adds a fixed 15-pixel style for
@@ -1006,9 +1024,9 @@ namespace WorkflowMonitorCtrl
                                 // Approve, reject and acknowledge entries are recognized by the
                                 // start of their upper-cased text, and get the user info appended
                                 // in parentheses.
-                                if (e2.TEXT.ToUpper().StartsWith("GENEHMIGT")
-                                    || e2.TEXT.ToUpper().StartsWith("ABGELEHNT")
-                                    || e2.TEXT.ToUpper().StartsWith("ZUR KENNTNIS GENOMMEN"))
+                                if ((e2.TEXT ?? "").ToUpper().StartsWith("GENEHMIGT")
+                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ABGELEHNT")
+                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ZUR KENNTNIS GENOMMEN"))
                                 {
                                     this.BuildTableRow($"  {e2.Fullname} ({e2.TIME_STAMP:dd.MM.yyyy H:mm:ss})  : ", e2.TEXT + "  (" + e2.UserInfo + ")", this.tableLayoutPanelExt1, true);
                                 }
@@ -1049,7 +1067,7 @@ namespace WorkflowMonitorCtrl
             if (this.gridWorkflows.Selected.Rows.Count == 0 || this.gridWorkflows.Selected.Rows[0].Cells == null)
             {
                 this.tableLayoutPanel1.SuspendLayout();
-                this.tableLayoutPanel1.Controls.Clear();
+                this.ClearDetailPanel(this.tableLayoutPanel1);
                 this.tableLayoutPanel1.RowStyles.Clear();
                 this.tableLayoutPanel1.ResumeLayout();
                 return;
@@ -1057,7 +1075,7 @@ namespace WorkflowMonitorCtrl
             try
             {
                 this.tableLayoutPanel1.SuspendLayout();
-                this.tableLayoutPanel1.Controls.Clear();
+                this.ClearDetailPanel(this.tableLayoutPanel1);
                 this.tableLayoutPanel1.RowStyles.Clear();
 
                 if (this.tableLayoutPanel1.RowStyles.Count == 0)
@@ -1122,9 +1140,9 @@ namespace WorkflowMonitorCtrl
                             this._nRowCounter = 1;
                             foreach (var e2 in workflowDefinition.History)
                             {
-                                if (e2.TEXT.ToUpper().StartsWith("GENEHMIGT")
-                                    || e2.TEXT.ToUpper().StartsWith("ABGELEHNT")
-                                    || e2.TEXT.ToUpper().StartsWith("ZUR KENNTNIS GENOMMEN"))
+                                if ((e2.TEXT ?? "").ToUpper().StartsWith("GENEHMIGT")
+                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ABGELEHNT")
+                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ZUR KENNTNIS GENOMMEN"))
                                 {
                                     this.BuildTableRow($"  {e2.Fullname} ({e2.TIME_STAMP:dd.MM.yyyy H:mm:ss})  : ", e2.TEXT + "  (" + e2.UserInfo + ")", this.tableLayoutPanel1, true);
                                 }
@@ -1285,10 +1303,14 @@ namespace WorkflowMonitorCtrl
         protected override bool ProcessCmdKey(ref Message msg,
                                               Keys keyData)
         {
-            // F5 is swallowed when FireRefreshOnF5 is set. Returning true stops further key
-            // handling, and nothing else is raised here.
+            // F5 raises RefreshView when FireRefreshOnF5 is set. Returning true stops further key
+            // handling.
             if (keyData == Keys.F5 && this.FireRefreshOnF5)
             {
+                if (this.RefreshView != null)
+                {
+                    this.RefreshView(this, new EventArgs());
+                }
                 return true;
             }
 
@@ -1298,7 +1320,7 @@ namespace WorkflowMonitorCtrl
             {
                 if (this.ultraTabControl1.ActiveTab.Key == "RunningWorkflows")
                 {
-                    if (!this.IsWorkflowMonitorViewEnabled)
+                    if (!this.IsWorkflowMonitorViewEnabled && !this.gridWorkflows.ContainsFocus)
                     {
                         this.FireWorkflowSelectedIfRowSelected(WorkflowContainerInfo.ContainerType.FOLDER);
                     }
