@@ -1202,7 +1202,7 @@ namespace Dralalio
                                                                           (int)_StapelManager.Modul, 200000, _MandantenContext.Data.MandantNr, Stapel.StackTypes.STANDARD, DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString(),
                                                                           _MandantenContext.Data.Kanzlei, _MandantenContext.Data.GlbBetriebNr, string.Empty, string.Empty, -1, con);
       // An error from Stapel.Create leads to null. The caller shows a message and stops the fetch.
-      if (stap != null && stap.Error != null)
+      if (stap == null || stap.Error != null)
         return null;
 
 
