@@ -551,7 +551,7 @@ where SYS_DMS_JOBS.ID =?";
                                                 DateTime dtVal = new DateTime(1900, 1, 1);
                                                 DateTime dtTestVal = new DateTime(1900, 1, 1);
                                                 DateTime.TryParse(kvp.Value, out dtVal);
-                                                if (dtVal != dtTestVal)
+                                                if (dtVal != dtTestVal && dtVal != DateTime.MinValue)
                                                 {
                                                     WorkflowExtraInfo work = new WorkflowExtraInfo();
                                                     work.Key = kvp.Key;
