@@ -1849,7 +1849,7 @@ namespace Dralalio
                                 DateTime dtValue = new DateTime(1900, 1, 1);
                                 DateTime dtEmpty = new DateTime(1900, 1, 1);
                                 DateTime.TryParse(feldWert.DicValue, out dtValue);
-                                if (dtValue != dtEmpty)
+                                if (dtValue != dtEmpty && dtValue != DateTime.MinValue)
                                 {
                                     jobInfo.Add(feldWert.DicKey, dtValue.ToString("dd.MM.yyyy", _baseSystemContext.CurrentCultureInfo));
                                 }
