@@ -541,8 +541,7 @@ where MAPPEN_ID=? and SYS_DMS_PAGES.POS=1 and SYS_DMS_DOC.ART=0";
                 try
                 {
                     Server = GetApproveService();                        
-                    if (Server != null)
-                        Disconnect(Server);
+                    Disconnect(Server);
                 }
                 catch 
                 {
@@ -605,8 +604,7 @@ where MAPPEN_ID=? and SYS_DMS_PAGES.POS=1 and SYS_DMS_DOC.ART=0";
                 try
                 {
                      Server = GetApproveService();
-                     if (Server != null)
-                         Disconnect(Server);
+                     Disconnect(Server);
                         
                 }
                 catch 
