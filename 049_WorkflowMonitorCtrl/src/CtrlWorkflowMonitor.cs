@@ -1024,9 +1024,10 @@ namespace WorkflowMonitorCtrl
                                 // Approve, reject and acknowledge entries are recognized by the
                                 // start of their upper-cased text, and get the user info appended
                                 // in parentheses.
-                                if ((e2.TEXT ?? "").ToUpper().StartsWith("GENEHMIGT")
-                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ABGELEHNT")
-                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ZUR KENNTNIS GENOMMEN"))
+                                string upperText = (e2.TEXT ?? "").ToUpper();
+                                if (upperText.StartsWith("GENEHMIGT")
+                                    || upperText.StartsWith("ABGELEHNT")
+                                    || upperText.StartsWith("ZUR KENNTNIS GENOMMEN"))
                                 {
                                     this.BuildTableRow($"  {e2.Fullname} ({e2.TIME_STAMP:dd.MM.yyyy H:mm:ss})  : ", e2.TEXT + "  (" + e2.UserInfo + ")", this.tableLayoutPanelExt1, true);
                                 }
@@ -1140,9 +1141,10 @@ namespace WorkflowMonitorCtrl
                             this._nRowCounter = 1;
                             foreach (var e2 in workflowDefinition.History)
                             {
-                                if ((e2.TEXT ?? "").ToUpper().StartsWith("GENEHMIGT")
-                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ABGELEHNT")
-                                    || (e2.TEXT ?? "").ToUpper().StartsWith("ZUR KENNTNIS GENOMMEN"))
+                                string upperText = (e2.TEXT ?? "").ToUpper();
+                                if (upperText.StartsWith("GENEHMIGT")
+                                    || upperText.StartsWith("ABGELEHNT")
+                                    || upperText.StartsWith("ZUR KENNTNIS GENOMMEN"))
                                 {
                                     this.BuildTableRow($"  {e2.Fullname} ({e2.TIME_STAMP:dd.MM.yyyy H:mm:ss})  : ", e2.TEXT + "  (" + e2.UserInfo + ")", this.tableLayoutPanel1, true);
                                 }
