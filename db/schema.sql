@@ -3185,7 +3185,7 @@ CREATE TABLE IF NOT EXISTS WFFETCHBACK_ESCALATION (
 );
 
 
--- Approval server (issue 25): the job store reads TRYCOUNT of a job as a number, and the start of
+-- Approval server: the job store reads TRYCOUNT of a job as a number, and the start of
 -- an approval workflow (ApproveService.StartWorkflowFromId) does not set it.
 ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0;
 
@@ -3193,7 +3193,7 @@ ALTER TABLE SYS_DMS_JOBS MODIFY TRYCOUNT INT NOT NULL DEFAULT 0;
 -- back as a number (GetJobInfoObject: source module of a job-server job), so a new job starts with 0.
 ALTER TABLE SYS_DMS_JOBS MODIFY SOURCEMODUL INT NOT NULL DEFAULT 0;
 
--- Web services (issue 27): columns the capture code reads as numbers. Stapel reads LO_ID and
+-- Web services: columns the capture code reads as numbers. Stapel reads LO_ID and
 -- BUPERIODE of SYS_STAPEL as int; Document reads DOCFIX, SEPA_STATE, GMI_UID and RG_ART of
 -- SYS_DMS_HEFT as int, and the document the web upload inserts leaves the first three to the
 -- table's defaults; Folder reads ERROR_FLAG of SYS_MAPPEN as int, which the folder the web
@@ -3203,7 +3203,7 @@ ALTER TABLE SYS_MAPPEN MODIFY ERROR_FLAG INT NOT NULL DEFAULT 0;
 ALTER TABLE SYS_DMS_HEFT MODIFY DOCFIX INT NOT NULL DEFAULT 0, MODIFY SEPA_STATE INT NOT NULL DEFAULT 0,
   MODIFY GMI_UID INT NOT NULL DEFAULT 0, MODIFY RG_ART INT NULL;
 
--- Capture SDK (issue 28): the booking of a document is read back with RG_ART as a number
+-- Capture SDK: the booking of a document is read back with RG_ART as a number
 -- (SysBuMain.GetByHeftID, also of the archived booking), as in SYS_DMS_HEFT.
 ALTER TABLE SYS_BU_MAIN MODIFY RG_ART INT NULL;
 ALTER TABLE SYS_BU_MAIN_ARC MODIFY RG_ART INT NULL;

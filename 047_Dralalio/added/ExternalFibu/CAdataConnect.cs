@@ -1,4 +1,4 @@
-// Missing own code (issues 11/12): the connector of the ADATA Fibu, named by SystemJobExecuteActions
+// Missing own code: the connector of the ADATA Fibu, named by SystemJobExecuteActions
 // (CreateExternFibu) and IExternalFibuHelper; the ADATA split mask (046) hands it to CAdataFuncEx.
 // Accounts come from the product's own tables (see CLocalKontenConnect); bookings go out through the
 // ADATA booking export CExportAdataBW, which asks for the target file itself (so the period and

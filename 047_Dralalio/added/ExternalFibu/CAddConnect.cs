@@ -1,4 +1,4 @@
-// Missing own code (issues 11/12): the connector of the ADDON Fibu, named by SystemJobExecuteActions
+// Missing own code: the connector of the ADDON Fibu, named by SystemJobExecuteActions
 // (CreateExternFibu) and IExternalFibuHelper. The entry masks (046) and the booking proposal dialog
 // test for it to apply the reverse-charge (§ 13b) rules of this Fibu. The tree holds no exchange
 // format of ADDON, so it exchanges nothing: see CLocalKontenConnect.

@@ -1,4 +1,4 @@
-// Missing own code (issues 11/12): the common part of the ADDON and ADATA connectors (CAddConnect,
+// Missing own code: the common part of the ADDON and ADATA connectors (CAddConnect,
 // CAdataConnect), written from their callers (SystemJobExecuteActions.CreateExternFibu,
 // IExternalFibuHelper, the entry masks of 046, Dlg_SYS_BU_VorschlagEdit) and the connectors beside
 // them (CWACConnect, CDatevConnect, CCustomConnect). The tree holds no exchange format of these Fibus
