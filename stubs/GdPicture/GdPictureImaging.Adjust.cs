@@ -1,4 +1,4 @@
-// Stand-in for GdPicture.GdPictureImaging, part 3: the page corrections and colour conversions the
+// Stand-in for the GdPicture.GdPictureImaging members for the page corrections and colour conversions the
 // document viewer's image menu calls (ImageViewer): brightness, contrast, gamma, histogram
 // equalisation, shear, colour reduction to a palette (with or without ordered dithering), 12/16-bit
 // colour depth, halftone, intensity detection, removal of punched holes and of inverted (white on
