@@ -237,21 +237,21 @@ namespace UAView
 					{
 						this.m_loadedDocCompounds.Clear();
 						Form form2 = null;
-						int num = this.ultraTabbedMdiManager1.MdiParent.MdiChildren.Cast<Form>().Where((Form c) => c is HeftViewWnd).Count<Form>();
-						if (num > 0)
+						int heftWindowCount = this.ultraTabbedMdiManager1.MdiParent.MdiChildren.Cast<Form>().Where((Form c) => c is HeftViewWnd).Count<Form>();
+						if (heftWindowCount > 0)
 						{
 							foreach (Form form3 in this.ultraTabbedMdiManager1.MdiParent.MdiChildren)
 							{
 								if (form3.Text.Equals("Heftung"))
 								{
-									if (num == 1)
+									if (heftWindowCount == 1)
 									{
 										heftViewWnd = (HeftViewWnd)form3;
 										form2 = form3;
 										break;
 									}
 									form3.Close();
-									num--;
+									heftWindowCount--;
 								}
 							}
 						}
@@ -398,7 +398,7 @@ namespace UAView
 					}
 					// For every tab group, its last "Heftung" tab, found scanning from the end, is
 					// moved right after the selected tab of the last group.
-					int num2 = this.ultraTabbedMdiManager1.TabGroups.Count - 1;
+					int lastGroupIndex = this.ultraTabbedMdiManager1.TabGroups.Count - 1;
 					foreach (MdiTabGroup current in this.ultraTabbedMdiManager1.TabGroups)
 					{
 						for (int i = current.Tabs.Count - 1; i >= 0; i--)
@@ -406,18 +406,18 @@ namespace UAView
 							MdiTab mdiTab3 = current.Tabs[i];
 							if (mdiTab3.Form.Text == "Heftung")
 							{
-								mdiTab3.Reposition(this.ultraTabbedMdiManager1.TabGroups[num2].SelectedTab, MdiTabPosition.Next);
+								mdiTab3.Reposition(this.ultraTabbedMdiManager1.TabGroups[lastGroupIndex].SelectedTab, MdiTabPosition.Next);
 								break;
 							}
 						}
 					}
 					Orientation orientation2;
-					bool flag2;
-					this.GetTabOrientation(out orientation2, out flag2);
+					bool regroup;
+					this.GetTabOrientation(out orientation2, out regroup);
 					// In split layout the current bundle tab goes to the group keyed "heftgroup".
 					// If that group is missing, it is created after group 0 with the returned
 					// orientation.
-					if (this.ultraTabbedMdiManager1.TabGroups.Count > 0 && flag2)
+					if (this.ultraTabbedMdiManager1.TabGroups.Count > 0 && regroup)
 					{
 						MdiTab mdiTabFromForm = this.docViewerHelper.GetMdiTabFromForm(this.CurrentHeftWnd);
 						MdiTabGroup groupFromKey = this.docViewerHelper.GetGroupFromKey("heftgroup");
