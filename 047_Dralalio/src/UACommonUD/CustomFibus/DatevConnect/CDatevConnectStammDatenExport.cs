@@ -314,17 +314,17 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                 var wirtschaftsJahr = _DatevApiController.WirtschaftsJahr;
 
                 #region KOST 1
-                Dictionary<string, string> list1 = new Dictionary<string, string>();
-                Dictionary<string, string> list2 = new Dictionary<string, string>();
-                StringArrayResult returnKST1 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.KOST1, out list1);
+                Dictionary<string, string> kost1Entries = new Dictionary<string, string>();
+                Dictionary<string, string> kost2Entries = new Dictionary<string, string>();
+                StringArrayResult returnKST1 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.KOST1, out kost1Entries);
                 // Both requests run before either result is checked. A failed KOST1 request still
                 // leaves the KOST2 entries in the result, and the reverse.
-                StringArrayResult returnKST2 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.KOST2, out list2);
+                StringArrayResult returnKST2 = _DatevApiController.StammDatenOperator.GetKostenstellenAsIntern(wirtschaftsJahr, KostenStellenArt.KOST2, out kost2Entries);
                 if (returnKST1.Error is null)
                 {
-                    if (list1.Count > 0)
+                    if (kost1Entries.Count > 0)
                     {
-                        foreach (var kst1 in list1)
+                        foreach (var kst1 in kost1Entries)
                         {
                             UDKostenStelleInfo udKST = new UDKostenStelleInfo();
                             udKST.Art = CUDKostenStelle.KStArt.KOST1;
@@ -339,9 +339,9 @@ namespace Dralalio.UACommonUD.CustomFibus.DatevConnect
                 #region KOST 2
                 if (returnKST2.Error is null)
                 {
-                    if (list2.Count > 0)
+                    if (kost2Entries.Count > 0)
                     {
-                        foreach (var kst2 in list2)
+                        foreach (var kst2 in kost2Entries)
                         {
                             UDKostenStelleInfo udKST = new UDKostenStelleInfo();
                             udKST.Art = CUDKostenStelle.KStArt.KOST2;
