@@ -124,24 +124,24 @@ namespace Dralalio.UACommon.Wiedervorlage
       if (!_SystemContext.Data.Allow_Wiedervorlage)
         return null;
 
-      SysWiedervorlageInfos replaces_4 = (SysWiedervorlageInfos) null;
+      SysWiedervorlageInfos dueEntries = (SysWiedervorlageInfos) null;
       CUserContext cuserContext;
       string str = "";
       SysWiedervorlageInfo sysWiedervorlageInfo = (SysWiedervorlageInfo) null;
       try
       {
-        string str2 = string.Empty;
+        string viewerLink = string.Empty;
         cuserContext = new CUserContext();
         // A failed system login throws before any entry is loaded, so the finally block finds
         // nothing to reset or archive.
         if (cuserContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.SUCCESSFUL)
           throw new Exception("CWiedervorlage Mail versenden: Das Einloggen des Systemusers ist fehlgeschlagen.");
-        replaces_4 = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.DLINK);
+        dueEntries = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.DLINK);
         // The return value is fixed before the finally block runs. Anything the finally block
         // collects on this path is therefore not returned.
-        if (replaces_4.Result == null || replaces_4.Result.Length < 1 || this._Canceled)
+        if (dueEntries.Result == null || dueEntries.Result.Length < 1 || this._Canceled)
         {
-          replaces_4 = (SysWiedervorlageInfos) null;
+          dueEntries = (SysWiedervorlageInfos) null;
           cuserContext = (CUserContext) null;
           CManageError cmanageError2 = (CManageError) null;
           return CManageError.EmptyToNull(cmanageError2);
@@ -151,7 +151,7 @@ namespace Dralalio.UACommon.Wiedervorlage
           // Claims every loaded entry as READ_FOR_TASK before anything is sent. The finally block
           // depends on this mark: an entry that still carries it after a cancel, a break or an
           // exception goes back to UNPROCESSED instead of being archived.
-          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in replaces_4.Result)
+          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
             sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_FOR_TASK;
             SysWiedervorlage.Update(sysWiedervorlageInfo1, sysDb);
@@ -167,7 +167,7 @@ namespace Dralalio.UACommon.Wiedervorlage
           if (!Directory.Exists(str))
             Directory.CreateDirectory(str);
           SysWiedervorlageInfo info = (SysWiedervorlageInfo) null;
-          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in replaces_4.Result)
+          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
             // Cancel is checked only between entries. An entry that is already being sent runs to
             // the end.
@@ -203,7 +203,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               continue;
             }
 
-            str2 = string.Empty;
+            viewerLink = string.Empty;
             // Only entries that carry a document id get a published link.
             if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.HEFT_ID))
             {
@@ -222,17 +222,17 @@ namespace Dralalio.UACommon.Wiedervorlage
                 DeepLinkMng.SavePublishDeepLinkToDB(info2, sysDb);
                 // The link reads "<UAWebHostUri>/PDV?PID=<32 hex digits>" and ends up as the last
                 // block of the mail body.
-                str2 = info2.Hostname + "/PDV?PID=" + info2.PublishUID;
+                viewerLink = info2.Hostname + "/PDV?PID=" + info2.PublishUID;
             }
 
             Dralalio.Common.Archive archive = new Dralalio.Common.Archive(this._SystemContext, cuserContext);
             Dictionary<string, string> indexFields = archive.GetDocIndex(sysWiedervorlageInfo1.HEFT_ID).IndexFields;
-            string str3_docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
+            string docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
             // Document name rules: "" when the index has no A_NAME key, "Beleg_" when the key
             // exists but is empty, otherwise the stored value. All three send paths use the same
             // rule.
             string paramValue = indexFields.ContainsKey("A_NAME") ? string.IsNullOrEmpty(indexFields["A_NAME"]) ? "Beleg_" : indexFields["A_NAME"] : "";
-            CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage DeepLink erstellt:{0}{1}{0}{2}{0}{3}", (object)Environment.NewLine, (object)str3_docBox, (object)paramValue, (object)sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
+            CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage DeepLink erstellt:{0}{1}{0}{2}{0}{3}", (object)Environment.NewLine, (object)docBox, (object)paramValue, (object)sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
 
             // EMPFAENGERART 0 mails every member of the group named in AN_WEN, and 1 mails the
             // single user with that id. Any other value sends nothing, yet the entry is still
@@ -246,43 +246,43 @@ namespace Dralalio.UACommon.Wiedervorlage
                 {
                   foreach (UserInfo userInfo in userInfos.Result)
                   {
-                    StringResult externFolderNameView = Ordner.GetExternFolderNameView(str3_docBox, sysDb);
-                    string info_7 = string.Empty;
+                    StringResult externFolderNameView = Ordner.GetExternFolderNameView(docBox, sysDb);
+                    string groupFolderName = string.Empty;
                     // If the folder name can't be read, that line stays empty and the entry does
                     // not fail.
                     if (externFolderNameView.Error == null)
-                      info_7 = externFolderNameView.Result;
+                      groupFolderName = externFolderNameView.Result;
                     // Addresses that are empty or lack '@' are skipped silently, and the entry
                     // still counts as sent.
                     if (!string.IsNullOrEmpty(userInfo.EMAIL) && userInfo.EMAIL.Contains('@'))
                     {
-                      string str5 = string.Empty;
+                      string infoBlock = string.Empty;
                       if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
-                        str5 = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
+                        infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
                       // {5} is the group from AN_WEN, {6} the optional info block and {7} the
                       // viewer link. Date and time come from WV_DATUM in the current culture, as
                       // day.month.four-digit year and 24-hour time.
-                      string str3 = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}\n\n\n{7}", (object)sysWiedervorlageInfo1.VON_WEM, (object)sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)info_7, (object)paramValue, (object)sysWiedervorlageInfo1.AN_WEN, (object)str5, (object)str2);
+                      string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}\n\n\n{7}", (object)sysWiedervorlageInfo1.VON_WEM, (object)sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)groupFolderName, (object)paramValue, (object)sysWiedervorlageInfo1.AN_WEN, (object)infoBlock, (object)viewerLink);
                       // No attachments on this path: the recipient gets the link only.
-                      StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, str3, sysDb, (string[]) null, false);
+                      StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
                     }
                   }
                 }
                 break;
               case 1:
                 UserInfo userInfo1 = User.GetById((string) sysWiedervorlageInfo1.AN_WEN, sysDb);
-                StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(str3_docBox, sysDb);
-                string info_8 = string.Empty;
+                StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(docBox, sysDb);
+                string userFolderName = string.Empty;
                 if (externFolderNameView1.Error == null)
-                  info_8 = externFolderNameView1.Result;
+                  userFolderName = externFolderNameView1.Result;
                 if (!string.IsNullOrEmpty(userInfo1.EMAIL) && userInfo1.EMAIL.Contains('@'))
                 {
-                  string str4 = string.Empty;
+                  string infoBlock = string.Empty;
                   if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
-                    str4 = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
+                    infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
 
-                  string str3 = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}\n\n\n{6}", (object)sysWiedervorlageInfo1.VON_WEM, (object)sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)info_8, (object)paramValue, (object)str4, (object)str2);
-                  StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, str3, sysDb, (string[]) null, false);
+                  string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}\n\n\n{6}", (object)sysWiedervorlageInfo1.VON_WEM, (object)sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)userFolderName, (object)paramValue, (object)infoBlock, (object)viewerLink);
+                  StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
                 }
                 break;
             }
@@ -329,11 +329,11 @@ namespace Dralalio.UACommon.Wiedervorlage
         // works from the in-memory STATE, not from the database. READ_FOR_TASK goes back to
         // UNPROCESSED for the next run. READ_SUCCESS and READ_ERROR are copied to the archive
         // table and then deleted, so failed entries are not retried.
-        if (replaces_4 != null && replaces_4.Result != null && replaces_4.Result.Length > 0)
+        if (dueEntries != null && dueEntries.Result != null && dueEntries.Result.Length > 0)
         {
           using (OdbcConnection sysDb = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
           {
-            foreach (SysWiedervorlageInfo info in replaces_4.Result)
+            foreach (SysWiedervorlageInfo info in dueEntries.Result)
             {
               if (info.STATE == SysWiedervorlage.Status.READ_FOR_TASK)
               {
@@ -403,7 +403,7 @@ namespace Dralalio.UACommon.Wiedervorlage
       if (!_SystemContext.Data.Allow_Wiedervorlage)
         return null;
 
-      SysWiedervorlageInfos replaces_4 = (SysWiedervorlageInfos) null;
+      SysWiedervorlageInfos dueEntries = (SysWiedervorlageInfos) null;
       CUserContext cuserContext;
       string str = "";
       SysWiedervorlageInfo sysWiedervorlageInfo = (SysWiedervorlageInfo) null;
@@ -412,17 +412,17 @@ namespace Dralalio.UACommon.Wiedervorlage
         cuserContext = new CUserContext();
         if (cuserContext.Build(this._SystemContext, "5973916284575656", "SU", "", LicenseModel.UACLOUD) != CUserContext.Result.SUCCESSFUL)
           throw new Exception("CWiedervorlage Mail versenden: Das Einloggen des Systemusers ist fehlgeschlagen.");
-        replaces_4 = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.MAIL);
-        if (replaces_4.Result == null || replaces_4.Result.Length < 1 || this._Canceled)
+        dueEntries = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.MAIL);
+        if (dueEntries.Result == null || dueEntries.Result.Length < 1 || this._Canceled)
         {
-          replaces_4 = (SysWiedervorlageInfos) null;
+          dueEntries = (SysWiedervorlageInfos) null;
           cuserContext = (CUserContext) null;
           CManageError cmanageError2 = (CManageError) null;
           return CManageError.EmptyToNull(cmanageError2);
         }
         using (OdbcConnection sysDb = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
         {
-          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in replaces_4.Result)
+          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
             sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_FOR_TASK;
             SysWiedervorlage.Update(sysWiedervorlageInfo1, sysDb);
@@ -438,7 +438,7 @@ namespace Dralalio.UACommon.Wiedervorlage
           if (!Directory.Exists(str))
             Directory.CreateDirectory(str);
           SysWiedervorlageInfo info = (SysWiedervorlageInfo) null;
-          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in replaces_4.Result)
+          foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
             if (this._Canceled)
               break;
@@ -510,9 +510,9 @@ namespace Dralalio.UACommon.Wiedervorlage
                   stringList.Add(pageUnion.fDocFile.strPath);
               }
               Dictionary<string, string> indexFields = udDocument.GetDocIndex().IndexFields;
-              string str3_docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
+              string docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
               string paramValue = indexFields.ContainsKey("A_NAME") ? string.IsNullOrEmpty(indexFields["A_NAME"]) ? "Beleg_" : indexFields["A_NAME"] : "";
-              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Mail erstellt:{0}{1}{0}{2}{0}{3}", (object)Environment.NewLine, (object)str3_docBox, (object)paramValue, (object)sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
+              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Mail erstellt:{0}{1}{0}{2}{0}{3}", (object)Environment.NewLine, (object)docBox, (object)paramValue, (object)sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
               
               switch (sysWiedervorlageInfo1.EMPFAENGERART)
               {
@@ -522,36 +522,36 @@ namespace Dralalio.UACommon.Wiedervorlage
                   {
                     foreach (UserInfo userInfo in userInfos.Result)
                     {
-                      StringResult externFolderNameView = Ordner.GetExternFolderNameView(str3_docBox, sysDb);
-                      string info_7 = string.Empty;
+                      StringResult externFolderNameView = Ordner.GetExternFolderNameView(docBox, sysDb);
+                      string groupFolderName = string.Empty;
                       if (externFolderNameView.Error == null)
-                        info_7 = externFolderNameView.Result;
+                        groupFolderName = externFolderNameView.Result;
                       if (!string.IsNullOrEmpty(userInfo.EMAIL) && userInfo.EMAIL.Contains('@'))
                       {
-                        string str4 = string.Empty;
+                        string infoBlock = string.Empty;
                         if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
-                          str4 = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
+                          infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
                         // Unlike the link mail there is no link placeholder, because the file
                         // travels as an attachment.
-                        string str3 = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}", (object) sysWiedervorlageInfo1.VON_WEM, (object) sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), (object) sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), (object) info_7, (object) paramValue, (object) sysWiedervorlageInfo1.AN_WEN, (object) str4);
-                        StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, str3, sysDb, stringList.ToArray(), false);
+                        string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}", (object) sysWiedervorlageInfo1.VON_WEM, (object) sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), (object) sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), (object) groupFolderName, (object) paramValue, (object) sysWiedervorlageInfo1.AN_WEN, (object) infoBlock);
+                        StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
                       }
                     }
                   }
                   break;
                 case 1:
                   UserInfo userInfo1 = User.GetById((string) sysWiedervorlageInfo1.AN_WEN, sysDb);
-                  StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(str3_docBox, sysDb);
-                  string info_8 = string.Empty;
+                  StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(docBox, sysDb);
+                  string userFolderName = string.Empty;
                   if (externFolderNameView1.Error == null)
-                    info_8 = externFolderNameView1.Result;
+                    userFolderName = externFolderNameView1.Result;
                   if (!string.IsNullOrEmpty(userInfo1.EMAIL) && userInfo1.EMAIL.Contains('@'))
                   {
-                    string str4 = string.Empty;
+                    string infoBlock = string.Empty;
                     if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
-                      str4 = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
-                    string str3 = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}", (object) sysWiedervorlageInfo1.VON_WEM, (object) sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), (object) sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), (object) info_8, (object) paramValue, (object) str4);
-                    StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, str3, sysDb, stringList.ToArray(), false);
+                      infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
+                    string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}", (object) sysWiedervorlageInfo1.VON_WEM, (object) sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), (object) sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), (object) userFolderName, (object) paramValue, (object) infoBlock);
+                    StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
                   }
                   break;
               }
@@ -602,11 +602,11 @@ namespace Dralalio.UACommon.Wiedervorlage
               executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", (object) Environment.NewLine, (object) ex.ToString()));
           }
         }
-        if (replaces_4 != null && replaces_4.Result != null && replaces_4.Result.Length > 0)
+        if (dueEntries != null && dueEntries.Result != null && dueEntries.Result.Length > 0)
         {
           using (OdbcConnection sysDb = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
           {
-            foreach (SysWiedervorlageInfo info in replaces_4.Result)
+            foreach (SysWiedervorlageInfo info in dueEntries.Result)
             {
               if (info.STATE == SysWiedervorlage.Status.READ_FOR_TASK)
               {
@@ -787,9 +787,9 @@ namespace Dralalio.UACommon.Wiedervorlage
               stackManager.ActiveStackUid = systemStack.Guid;
 
               Dictionary<string, string> indexFields = udDocument.GetDocIndex().IndexFields;
-              string str3_docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
+              string docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
               string paramValue = indexFields.ContainsKey("A_NAME") ? string.IsNullOrEmpty(indexFields["A_NAME"]) ? "Beleg_" : indexFields["A_NAME"] : "";
-              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Vorgang erstellt:{0}{1}{0}{2}{0}{3}", (object) Environment.NewLine, (object) str3_docBox, (object) paramValue, (object) wv.HEFT_ID), ConsoleColor.Gray);
+              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Vorgang erstellt:{0}{1}{0}{2}{0}{3}", (object) Environment.NewLine, (object) docBox, (object) paramValue, (object) wv.HEFT_ID), ConsoleColor.Gray);
 
               StringBuilder sbIndexFields = new StringBuilder();
               foreach (KeyValuePair<string, string> keyValuePair in indexFields)
@@ -838,7 +838,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               // The subject gets the prefix "(WV) ". The folder Guid ties the DMS entry to the
               // task folder. WV_DATUM is passed twice, together with the joined index text and the
               // client description, which is "" for DATEV.
-              CManageError cmanageError = CVorgang.WriteDMSEntry(out errmsg, "(WV) " + wv.BETREFF, wv.VON_WEM, wv.AN_WEN, vorgangsOrdner.Guid, wv.WV_DATUM, 0, false, wv.EMPFAENGERART, (int) result, wv.MANDANTNR, wv.KANZLEI, wv.BETRIEBNR, mandantInfo != null ? mandantInfo.BESCHR : "", str3_docBox, str, wv.WV_DATUM, sysDb);
+              CManageError cmanageError = CVorgang.WriteDMSEntry(out errmsg, "(WV) " + wv.BETREFF, wv.VON_WEM, wv.AN_WEN, vorgangsOrdner.Guid, wv.WV_DATUM, 0, false, wv.EMPFAENGERART, (int) result, wv.MANDANTNR, wv.KANZLEI, wv.BETRIEBNR, mandantInfo != null ? mandantInfo.BESCHR : "", docBox, str, wv.WV_DATUM, sysDb);
               if (cmanageError != null)
               {
                 // On failure the folder is removed again, so no task folder is left behind without
@@ -863,13 +863,13 @@ namespace Dralalio.UACommon.Wiedervorlage
                       {
                         foreach (UserInfo userInfo in userInfos.Result)
                         {
-                          StringResult externFolderNameView = Ordner.GetExternFolderNameView(str3_docBox, sysDb);
-                          string info_7 = string.Empty;
+                          StringResult externFolderNameView = Ordner.GetExternFolderNameView(docBox, sysDb);
+                          string groupFolderName = string.Empty;
                           if (externFolderNameView.Error == null)
-                            info_7 = externFolderNameView.Result;
+                            groupFolderName = externFolderNameView.Result;
                           if (!string.IsNullOrEmpty(userInfo.EMAIL) && userInfo.EMAIL.Contains('@'))
                           {
-                            string body = string.Format("Für die Gruppe {5} wurde ein Dokument zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{6}", (object)wv.VON_WEM, (object)wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)info_7, (object)paramValue, (object)wv.AN_WEN, (object)wv.INFO);
+                            string body = string.Format("Für die Gruppe {5} wurde ein Dokument zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{6}", (object)wv.VON_WEM, (object)wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)groupFolderName, (object)paramValue, (object)wv.AN_WEN, (object)wv.INFO);
                             StandardSMTPMail.Send(userInfo.EMAIL, (string)wv.BETREFF, body, sysDb, (string[])null, false);
                           }
                         }
@@ -877,13 +877,13 @@ namespace Dralalio.UACommon.Wiedervorlage
                       break;
                     case 1:
                       UserInfo userInfo1 = User.GetById((string)wv.AN_WEN, sysDb);
-                      StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(str3_docBox, sysDb);
-                      string info_8 = string.Empty;
+                      StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(docBox, sysDb);
+                      string userFolderName = string.Empty;
                       if (externFolderNameView1.Error == null)
-                        info_8 = externFolderNameView1.Result;
+                        userFolderName = externFolderNameView1.Result;
                       if (!string.IsNullOrEmpty(userInfo1.EMAIL) && userInfo1.EMAIL.Contains('@'))
                       {
-                        string body = string.Format("Es wurde ein Dokument zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{5}", (object)wv.VON_WEM, (object)wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)info_8, (object)paramValue, (object)wv.INFO);
+                        string body = string.Format("Es wurde ein Dokument zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{5}", (object)wv.VON_WEM, (object)wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)userFolderName, (object)paramValue, (object)wv.INFO);
                         StandardSMTPMail.Send(userInfo1.EMAIL, (string)wv.BETREFF, body, sysDb, (string[])null, false);
                       }
                       break;
