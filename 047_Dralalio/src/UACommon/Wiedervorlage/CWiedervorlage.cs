@@ -57,10 +57,10 @@ namespace Dralalio.UACommon.Wiedervorlage
         // ODBC binds "?" placeholders by position and ignores parameter names, so the parameters
         // must be added in the order MANDANTNR, KANZLEI, FIBU.
         OdbcCommand odbcCommand = new OdbcCommand("DELETE FROM SYS_WIEDERVORLAGE where MANDANTNR=? and KANZLEI=? and FIBU=?", con);
-        odbcCommand.Parameters.AddWithValue("", (object) nMandNr);
-        odbcCommand.Parameters.AddWithValue("", (object) nKanzlei);
+        odbcCommand.Parameters.AddWithValue("", nMandNr);
+        odbcCommand.Parameters.AddWithValue("", nKanzlei);
         // The FIBU enum is stored as its integer value.
-        odbcCommand.Parameters.AddWithValue("", (object) (int) fibu);
+        odbcCommand.Parameters.AddWithValue("", (int) fibu);
         odbcCommand.ExecuteNonQuery();
       }
       catch (Exception ex)
@@ -80,9 +80,9 @@ namespace Dralalio.UACommon.Wiedervorlage
       try
       {
         OdbcCommand odbcCommand = new OdbcCommand("DELETE FROM SYS_WIEDERVORLAGE_ARC where MANDANTNR=? and KANZLEI=? and FIBU=?", con);
-        odbcCommand.Parameters.AddWithValue("", (object) nMandNr);
-        odbcCommand.Parameters.AddWithValue("", (object) nKanzlei);
-        odbcCommand.Parameters.AddWithValue("", (object) (int) fibu);
+        odbcCommand.Parameters.AddWithValue("", nMandNr);
+        odbcCommand.Parameters.AddWithValue("", nKanzlei);
+        odbcCommand.Parameters.AddWithValue("", (int) fibu);
         odbcCommand.ExecuteNonQuery();
       }
       catch (Exception ex)
@@ -104,7 +104,7 @@ namespace Dralalio.UACommon.Wiedervorlage
       {
         byDbSrvDateNow = SysWiedervorlage.GetByDBSrvDateNow(this._SystemContext.Data.DBContext.DbType, sysDb, true, art);
         if (byDbSrvDateNow.Error != null)
-          throw new Exception(string.Format("CWiedervorlage: Ein Fehler ist in GetByDBSrvDateNow aufgetreten. {0}{1}", (object) Environment.NewLine, (object) byDbSrvDateNow.Error.ErrorMsg));
+          throw new Exception(string.Format("CWiedervorlage: Ein Fehler ist in GetByDBSrvDateNow aufgetreten. {0}{1}", Environment.NewLine, byDbSrvDateNow.Error.ErrorMsg));
       }
       return byDbSrvDateNow;
     }
@@ -184,7 +184,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
               if (boolResult.Error != null || !boolResult.Result)
               {
-                string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+                string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
                 sbDistMailFailursLog.AppendLine(str3);
                 continue;
               }
@@ -197,7 +197,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             if (!Enum.TryParse<UniarchModul>(sysWiedervorlageInfo1.MODUL.ToString(), out result))
             {
               sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_ERROR;
-              string str4 = string.Format("WVID{0}: Das Zielmodul konnte nicht bestimmt werden.", (object) sysWiedervorlageInfo1.UID);
+              string str4 = string.Format("WVID{0}: Das Zielmodul konnte nicht bestimmt werden.", sysWiedervorlageInfo1.UID);
               sbDistMailFailursLog.AppendLine(str4);
               info = sysWiedervorlageInfo1;
               continue;
@@ -232,7 +232,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             // exists but is empty, otherwise the stored value. All three send paths use the same
             // rule.
             string paramValue = indexFields.ContainsKey("A_NAME") ? string.IsNullOrEmpty(indexFields["A_NAME"]) ? "Beleg_" : indexFields["A_NAME"] : "";
-            CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage DeepLink erstellt:{0}{1}{0}{2}{0}{3}", (object)Environment.NewLine, (object)docBox, (object)paramValue, (object)sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
+            CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage DeepLink erstellt:{0}{1}{0}{2}{0}{3}", Environment.NewLine, docBox, paramValue, sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
 
             // EMPFAENGERART 0 mails every member of the group named in AN_WEN, and 1 mails the
             // single user with that id. Any other value sends nothing, yet the entry is still
@@ -262,7 +262,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                       // {5} is the group from AN_WEN, {6} the optional info block and {7} the
                       // viewer link. Date and time come from WV_DATUM in the current culture, as
                       // day.month.four-digit year and 24-hour time.
-                      string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}\n\n\n{7}", (object)sysWiedervorlageInfo1.VON_WEM, (object)sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)groupFolderName, (object)paramValue, (object)sysWiedervorlageInfo1.AN_WEN, (object)infoBlock, (object)viewerLink);
+                      string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}\n\n\n{7}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), groupFolderName, paramValue, sysWiedervorlageInfo1.AN_WEN, infoBlock, viewerLink);
                       // No attachments on this path: the recipient gets the link only.
                       StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
                     }
@@ -281,7 +281,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                   if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
                     infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
 
-                  string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}\n\n\n{6}", (object)sysWiedervorlageInfo1.VON_WEM, (object)sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)userFolderName, (object)paramValue, (object)infoBlock, (object)viewerLink);
+                  string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}\n\n\n{6}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), userFolderName, paramValue, infoBlock, viewerLink);
                   StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
                 }
                 break;
@@ -297,7 +297,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
             if (boolResult.Error != null || !boolResult.Result)
             {
-              string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+              string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
               sbDistMailFailursLog.AppendLine(str3);
             }
             info = (SysWiedervorlageInfo) null;
@@ -323,7 +323,7 @@ namespace Dralalio.UACommon.Wiedervorlage
         }
         catch (Exception ex)
         {
-          executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", (object) Environment.NewLine, (object) ex.ToString()));
+          executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", Environment.NewLine, ex.ToString()));
         }
         // The closing step opens its own connection because the one above is already disposed. It
         // works from the in-memory STATE, not from the database. READ_FOR_TASK goes back to
@@ -341,7 +341,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
                 if (boolResult.Error != null || !boolResult.Result)
                 {
-                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
                   executingErrorMessages.AppendLine(newValue);
                 }
                 continue;
@@ -351,7 +351,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               SysWiedervorlageArcInfo arcInfo = SysWiedervorlage.SaveInArcTable(info.UID, this._SystemContext.Data.DBContext.DbType, sysDb);
               if (arcInfo.Error != null)
               {
-                string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.SaveInArcTable aufgetreten. {0}{1}", (object) Environment.NewLine, (object) arcInfo.Error.ErrorMsg);
+                string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.SaveInArcTable aufgetreten. {0}{1}", Environment.NewLine, arcInfo.Error.ErrorMsg);
                 executingErrorMessages.AppendLine(newValue);
               }
               else
@@ -359,7 +359,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 CManageError cmanageError2 = SysWiedervorlage.Delete(info.UID, sysDb, true);
                 if (cmanageError2 != null)
                 {
-                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Delete aufgetreten. {0}{1}", (object) Environment.NewLine, (object) cmanageError2.ErrorMsg);
+                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Delete aufgetreten. {0}{1}", Environment.NewLine, cmanageError2.ErrorMsg);
                   executingErrorMessages.AppendLine(newValue);
                 }
               }
@@ -373,17 +373,17 @@ namespace Dralalio.UACommon.Wiedervorlage
         {
           // On an exception, the report starts with "WVID" and the UID of the entry in progress,
           // on a line of its own.
-          str1 = sysWiedervorlageInfo != null ? string.Format("WVID{0}{1}", (object) sysWiedervorlageInfo.UID, (object) Environment.NewLine) : "";
+          str1 = sysWiedervorlageInfo != null ? string.Format("WVID{0}{1}", sysWiedervorlageInfo.UID, Environment.NewLine) : "";
           newValue1 = cmanageError.ErrorMsg;
         }
         // The report joins three parts in this order: the thrown error, the per-entry errors and
         // the closing-step errors. It stays null only when all three are empty.
         if (!string.IsNullOrEmpty(newValue1) || sbDistMailFailursLog.Length > 0 || executingErrorMessages.Length > 0)
         {
-          newValue1 = !string.IsNullOrEmpty(newValue1) ? string.Format("{0}{1}{2}", (object) str1, (object) newValue1, (object) Environment.NewLine) : "";
-          string str2 = sbDistMailFailursLog.Length > 0 ? string.Format("Gesammelte Fehler:{0}", (object) sbDistMailFailursLog.ToString()) : "";
-          string str3 = executingErrorMessages.Length > 0 ? string.Format("In Abschluss Gesammelte Fehler:{0}", (object) executingErrorMessages.ToString()) : "";
-          cmanageError = new CManageError(string.Format("{0}{1}{2}", (object) newValue1, (object) str2, (object) str3));
+          newValue1 = !string.IsNullOrEmpty(newValue1) ? string.Format("{0}{1}{2}", str1, newValue1, Environment.NewLine) : "";
+          string str2 = sbDistMailFailursLog.Length > 0 ? string.Format("Gesammelte Fehler:{0}", sbDistMailFailursLog.ToString()) : "";
+          string str3 = executingErrorMessages.Length > 0 ? string.Format("In Abschluss Gesammelte Fehler:{0}", executingErrorMessages.ToString()) : "";
+          cmanageError = new CManageError(string.Format("{0}{1}{2}", newValue1, str2, str3));
         }
       }
       return cmanageError;
@@ -448,7 +448,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
               if (boolResult.Error != null || !boolResult.Result)
               {
-                string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+                string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
                 sbDistMailFailursLog.AppendLine(str3);
                 continue;
               }
@@ -458,7 +458,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             if (!Enum.TryParse<UniarchModul>(sysWiedervorlageInfo1.MODUL.ToString(), out result))
             {
               sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_ERROR;
-              string str4 = string.Format("WVID{0}: Das Zielmodul konnte nicht bestimmt werden.", (object) sysWiedervorlageInfo1.UID);
+              string str4 = string.Format("WVID{0}: Das Zielmodul konnte nicht bestimmt werden.", sysWiedervorlageInfo1.UID);
               sbDistMailFailursLog.AppendLine(str4);
               info = sysWiedervorlageInfo1;
             }
@@ -474,7 +474,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 if (mandantInfo.Error != null)
                 {
                   sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_ERROR;
-                  string str3 = string.Format("WVID{5}: SendArcDocsAsMail: Fehler beim Initialisieren des Mandanten mit ID {{MANDANTENNUMMER {0}, KANZLEI {1}, FIBU {2} }} {3}{4}", (object) sysWiedervorlageInfo1.MANDANTNR, (object) sysWiedervorlageInfo1.KANZLEI, (object) (int) this._SystemContext.Data.Fibu, (object) Environment.NewLine, (object) mandantInfo.Error.ErrorMsg, (object) sysWiedervorlageInfo1.UID);
+                  string str3 = string.Format("WVID{5}: SendArcDocsAsMail: Fehler beim Initialisieren des Mandanten mit ID {{MANDANTENNUMMER {0}, KANZLEI {1}, FIBU {2} }} {3}{4}", sysWiedervorlageInfo1.MANDANTNR, sysWiedervorlageInfo1.KANZLEI, (int) this._SystemContext.Data.Fibu, Environment.NewLine, mandantInfo.Error.ErrorMsg, sysWiedervorlageInfo1.UID);
                   sbDistMailFailursLog.AppendLine(str3);
                   info = sysWiedervorlageInfo1;
                   continue;
@@ -495,7 +495,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               if (udDocument == null)
               {
                 sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_ERROR;
-                string str3 = string.Format("WVID{0}: SendArcDocsAsMail : Dokument konnte nicht ausgelagert werden: {1} ", (object) sysWiedervorlageInfo1.UID, (object) sysWiedervorlageInfo1.HEFT_ID);
+                string str3 = string.Format("WVID{0}: SendArcDocsAsMail : Dokument konnte nicht ausgelagert werden: {1} ", sysWiedervorlageInfo1.UID, sysWiedervorlageInfo1.HEFT_ID);
                 sbDistMailFailursLog.AppendLine(str3);
                 info = sysWiedervorlageInfo1;
                 continue;
@@ -512,7 +512,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               Dictionary<string, string> indexFields = udDocument.GetDocIndex().IndexFields;
               string docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
               string paramValue = indexFields.ContainsKey("A_NAME") ? string.IsNullOrEmpty(indexFields["A_NAME"]) ? "Beleg_" : indexFields["A_NAME"] : "";
-              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Mail erstellt:{0}{1}{0}{2}{0}{3}", (object)Environment.NewLine, (object)docBox, (object)paramValue, (object)sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
+              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Mail erstellt:{0}{1}{0}{2}{0}{3}", Environment.NewLine, docBox, paramValue, sysWiedervorlageInfo1.HEFT_ID), ConsoleColor.Gray);
               
               switch (sysWiedervorlageInfo1.EMPFAENGERART)
               {
@@ -533,7 +533,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                           infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
                         // Unlike the link mail there is no link placeholder, because the file
                         // travels as an attachment.
-                        string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}", (object) sysWiedervorlageInfo1.VON_WEM, (object) sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), (object) sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), (object) groupFolderName, (object) paramValue, (object) sysWiedervorlageInfo1.AN_WEN, (object) infoBlock);
+                        string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), groupFolderName, paramValue, sysWiedervorlageInfo1.AN_WEN, infoBlock);
                         StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
                       }
                     }
@@ -550,7 +550,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                     string infoBlock = string.Empty;
                     if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
                       infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
-                    string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}", (object) sysWiedervorlageInfo1.VON_WEM, (object) sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), (object) sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), (object) userFolderName, (object) paramValue, (object) infoBlock);
+                    string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), userFolderName, paramValue, infoBlock);
                     StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
                   }
                   break;
@@ -564,7 +564,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
             if (boolResult.Error != null || !boolResult.Result)
             {
-              string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+              string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
               sbDistMailFailursLog.AppendLine(str3);
             }
             info = (SysWiedervorlageInfo) null;
@@ -599,7 +599,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               Thread.Sleep(1000);//kann sein das da noch nachträglich dateizugriffe auf dem lock entstehen. granularere verwaltung wäre SEHR aufwendig
             }
             if (num == 5)
-              executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", (object) Environment.NewLine, (object) ex.ToString()));
+              executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", Environment.NewLine, ex.ToString()));
           }
         }
         if (dueEntries != null && dueEntries.Result != null && dueEntries.Result.Length > 0)
@@ -614,7 +614,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
                 if (boolResult.Error != null || !boolResult.Result)
                 {
-                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
                   executingErrorMessages.AppendLine(newValue);
                 }
                 continue;
@@ -622,7 +622,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               SysWiedervorlageArcInfo arcInfo = SysWiedervorlage.SaveInArcTable(info.UID, this._SystemContext.Data.DBContext.DbType, sysDb);
               if (arcInfo.Error != null)
               {
-                string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.SaveInArcTable aufgetreten. {0}{1}", (object) Environment.NewLine, (object) arcInfo.Error.ErrorMsg);
+                string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.SaveInArcTable aufgetreten. {0}{1}", Environment.NewLine, arcInfo.Error.ErrorMsg);
                 executingErrorMessages.AppendLine(newValue);
               }
               else
@@ -630,7 +630,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 CManageError cmanageError2 = SysWiedervorlage.Delete(info.UID, sysDb, true);
                 if (cmanageError2 != null)
                 {
-                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Delete aufgetreten. {0}{1}", (object) Environment.NewLine, (object) cmanageError2.ErrorMsg);
+                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Delete aufgetreten. {0}{1}", Environment.NewLine, cmanageError2.ErrorMsg);
                   executingErrorMessages.AppendLine(newValue);
                 }
               }
@@ -642,15 +642,15 @@ namespace Dralalio.UACommon.Wiedervorlage
         string newValue1 = string.Empty;
         if (cmanageError != null)
         {
-          str1 = sysWiedervorlageInfo != null ? string.Format("WVID{0}{1}", (object) sysWiedervorlageInfo.UID, (object) Environment.NewLine) : "";
+          str1 = sysWiedervorlageInfo != null ? string.Format("WVID{0}{1}", sysWiedervorlageInfo.UID, Environment.NewLine) : "";
           newValue1 = cmanageError.ErrorMsg;
         }
         if (!string.IsNullOrEmpty(newValue1) || sbDistMailFailursLog.Length > 0 || executingErrorMessages.Length > 0)
         {
-          newValue1 = !string.IsNullOrEmpty(newValue1) ? string.Format("{0}{1}{2}", (object) str1, (object) newValue1, (object) Environment.NewLine) : "";
-          string str2 = sbDistMailFailursLog.Length > 0 ? string.Format("Gesammelte Fehler: {0}", (object) sbDistMailFailursLog.ToString()) : "";
-          string str3 = executingErrorMessages.Length > 0 ? string.Format("In Abschluss Gesammelte Fehler: {0}", (object) executingErrorMessages.ToString()) : "";
-          cmanageError = new CManageError(string.Format("{0}{1}{2}", (object) newValue1, (object) str2, (object) str3));
+          newValue1 = !string.IsNullOrEmpty(newValue1) ? string.Format("{0}{1}{2}", str1, newValue1, Environment.NewLine) : "";
+          string str2 = sbDistMailFailursLog.Length > 0 ? string.Format("Gesammelte Fehler: {0}", sbDistMailFailursLog.ToString()) : "";
+          string str3 = executingErrorMessages.Length > 0 ? string.Format("In Abschluss Gesammelte Fehler: {0}", executingErrorMessages.ToString()) : "";
+          cmanageError = new CManageError(string.Format("{0}{1}{2}", newValue1, str2, str3));
         }
       }
       return cmanageError;
@@ -717,7 +717,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               BoolResult rstSysWvStateUpdate = SysWiedervorlage.Update(info, sysDb);
               if (rstSysWvStateUpdate.Error != null || !rstSysWvStateUpdate.Result)
               {
-                string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) rstSysWvStateUpdate.Error.ErrorMsg, (object) info.UID);
+                string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, rstSysWvStateUpdate.Error.ErrorMsg, info.UID);
                 errorsInFetching.AppendLine(str3);
                 continue;//einfach als nicht bearbeitet speichern
               }
@@ -728,7 +728,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             if (!Enum.TryParse<UniarchModul>(wv.MODUL.ToString(), out result))
             {
               wv.STATE = SysWiedervorlage.Status.READ_ERROR;
-              string err1 = string.Format("WVID{0}: Das Zielmodul konnte nicht bestimmt werden.", (object) wv.UID);
+              string err1 = string.Format("WVID{0}: Das Zielmodul konnte nicht bestimmt werden.", wv.UID);
               errorsInFetching.AppendLine(err1);
               info = wv;
               continue;
@@ -742,7 +742,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               if (mandantInfo.Error != null)
               {
                 wv.STATE = SysWiedervorlage.Status.READ_ERROR;
-                string err2 = string.Format("WVID{5}: SendArcDocsAsVorgang: Fehler beim Initialisieren des Mandanten mit ID {{MANDANTENNUMMER {0}, KANZLEI {1}, FIBU {2} }} {3}{4}", (object) wv.MANDANTNR, (object) wv.KANZLEI, (object) (int) this._SystemContext.Data.Fibu, (object) Environment.NewLine, (object) mandantInfo.Error.ErrorMsg, (object) wv.UID);
+                string err2 = string.Format("WVID{5}: SendArcDocsAsVorgang: Fehler beim Initialisieren des Mandanten mit ID {{MANDANTENNUMMER {0}, KANZLEI {1}, FIBU {2} }} {3}{4}", wv.MANDANTNR, wv.KANZLEI, (int) this._SystemContext.Data.Fibu, Environment.NewLine, mandantInfo.Error.ErrorMsg, wv.UID);
                 errorsInFetching.AppendLine(err2);
                 info = wv;
                 continue;
@@ -762,7 +762,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             if (udDocument == null)
             {
               wv.STATE = SysWiedervorlage.Status.READ_ERROR;
-              string err2 = string.Format("WVID{0}: SendArcDocsAsVorgang : Dokument konnte nicht ausgelagert werden: {1} ", (object) wv.UID, (object) wv.HEFT_ID);
+              string err2 = string.Format("WVID{0}: SendArcDocsAsVorgang : Dokument konnte nicht ausgelagert werden: {1} ", wv.UID, wv.HEFT_ID);
               errorsInFetching.AppendLine(err2);
               info = wv;
               continue;
@@ -777,7 +777,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             if (systemStack == null)
             {
               wv.STATE = SysWiedervorlage.Status.READ_ERROR;
-              string err2 = string.Format("WVID{0}: SYSTEM Stapel konnte nicht initialisiert werden.", (object) wv.UID);
+              string err2 = string.Format("WVID{0}: SYSTEM Stapel konnte nicht initialisiert werden.", wv.UID);
               errorsInFetching.AppendLine(err2);
             }
             else
@@ -789,26 +789,26 @@ namespace Dralalio.UACommon.Wiedervorlage
               Dictionary<string, string> indexFields = udDocument.GetDocIndex().IndexFields;
               string docBox = indexFields.ContainsKey("SYS_ARO") ? indexFields["SYS_ARO"] : "";
               string paramValue = indexFields.ContainsKey("A_NAME") ? string.IsNullOrEmpty(indexFields["A_NAME"]) ? "Beleg_" : indexFields["A_NAME"] : "";
-              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Vorgang erstellt:{0}{1}{0}{2}{0}{3}", (object) Environment.NewLine, (object) docBox, (object) paramValue, (object) wv.HEFT_ID), ConsoleColor.Gray);
+              CHelpFunctions.LogIfNotRunAsService(string.Format("{0}Wiedervorlage Vorgang erstellt:{0}{1}{0}{2}{0}{3}", Environment.NewLine, docBox, paramValue, wv.HEFT_ID), ConsoleColor.Gray);
 
               StringBuilder sbIndexFields = new StringBuilder();
               foreach (KeyValuePair<string, string> keyValuePair in indexFields)
-                sbIndexFields.AppendFormat("{0}: {1}", (object) keyValuePair.Key, (object) keyValuePair.Value);
+                sbIndexFields.AppendFormat("{0}: {1}", keyValuePair.Key, keyValuePair.Value);
               // Index fields are joined without a separator, e.g. "A_NAME: xSYS_ARO: y". Above
               // CVorgang.SYS_DMS_INFO2_LEN characters the text is cut to its first 1020 characters
               // plus "...", 1023 in all.
-              string str = sbIndexFields.Length > CVorgang.SYS_DMS_INFO2_LEN ? string.Format("{0}...", (object) sbIndexFields.ToString().Substring(0, 1020)) : sbIndexFields.ToString();
+              string str = sbIndexFields.Length > CVorgang.SYS_DMS_INFO2_LEN ? string.Format("{0}...", sbIndexFields.ToString().Substring(0, 1020)) : sbIndexFields.ToString();
               CultureInfo cultureInfo = CultureInfo.CurrentCulture;
               int charLimitIFOrdner = 64;
               int charLimitIFBetreff = 29;
-              string from = wv.VON_WEM.Length > charLimitIFBetreff ? string.Format("{0}...", (object) wv.VON_WEM.Substring(0, charLimitIFBetreff - 3)) : wv.VON_WEM;
+              string from = wv.VON_WEM.Length > charLimitIFBetreff ? string.Format("{0}...", wv.VON_WEM.Substring(0, charLimitIFBetreff - 3)) : wv.VON_WEM;
               string wvDate = wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo);
               string wvTime = wv.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo);
               string ifOrdnerVon = $"Wiedervorlage von {wv.VON_WEM} {wvDate} {wvTime}";
               // The folder title is limited to 64 characters. A 70-character title keeps 61
               // characters plus "...", which gives 64.
               if (ifOrdnerVon.Length > charLimitIFOrdner)
-                  ifOrdnerVon = string.Format("{0}...", (object) ifOrdnerVon.Substring(0, charLimitIFOrdner - 3));
+                  ifOrdnerVon = string.Format("{0}...", ifOrdnerVon.Substring(0, charLimitIFOrdner - 3));
               //target folder
               CFolder vorgangsOrdner = (CFolder) null;
               // Every entry gets a new folder of type NORMAL on the system stack.
@@ -830,7 +830,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 // info is not set here either. As with the stack case, the closing step archives
                 // the entry from its in-memory READ_ERROR.
                 wv.STATE = SysWiedervorlage.Status.READ_ERROR;
-                string err2 = string.Format("WVID{0}: SendArcDocsAsVorgang: Das Dokument konnte nicht konvertiert werden: HEFT_ID{1}", (object) wv.UID, (object) wv.HEFT_ID);
+                string err2 = string.Format("WVID{0}: SendArcDocsAsVorgang: Das Dokument konnte nicht konvertiert werden: HEFT_ID{1}", wv.UID, wv.HEFT_ID);
                 errorsInFetching.AppendLine(err2);
                 continue;
               }
@@ -845,7 +845,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 // a DMS entry.
                 stackManager.DeleteFolderFromID(vorgangsOrdner.Guid);
                 wv.STATE = SysWiedervorlage.Status.READ_ERROR;
-                string err2 = string.Format("WVID{0}: Das Dokument mit GUID:{1} konnte nicht als Vorgang verschickt werden.", (object) wv.UID, (object) wv.HEFT_ID);
+                string err2 = string.Format("WVID{0}: Das Dokument mit GUID:{1} konnte nicht als Vorgang verschickt werden.", wv.UID, wv.HEFT_ID);
                 errorsInFetching.AppendLine(err2);
               }
               else
@@ -869,7 +869,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                             groupFolderName = externFolderNameView.Result;
                           if (!string.IsNullOrEmpty(userInfo.EMAIL) && userInfo.EMAIL.Contains('@'))
                           {
-                            string body = string.Format("Für die Gruppe {5} wurde ein Dokument zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{6}", (object)wv.VON_WEM, (object)wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)groupFolderName, (object)paramValue, (object)wv.AN_WEN, (object)wv.INFO);
+                            string body = string.Format("Für die Gruppe {5} wurde ein Dokument zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{6}", wv.VON_WEM, wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), groupFolderName, paramValue, wv.AN_WEN, wv.INFO);
                             StandardSMTPMail.Send(userInfo.EMAIL, (string)wv.BETREFF, body, sysDb, (string[])null, false);
                           }
                         }
@@ -883,7 +883,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                         userFolderName = externFolderNameView1.Result;
                       if (!string.IsNullOrEmpty(userInfo1.EMAIL) && userInfo1.EMAIL.Contains('@'))
                       {
-                        string body = string.Format("Es wurde ein Dokument zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{5}", (object)wv.VON_WEM, (object)wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), (object)wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), (object)userFolderName, (object)paramValue, (object)wv.INFO);
+                        string body = string.Format("Es wurde ein Dokument zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{5}", wv.VON_WEM, wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), userFolderName, paramValue, wv.INFO);
                         StandardSMTPMail.Send(userInfo1.EMAIL, (string)wv.BETREFF, body, sysDb, (string[])null, false);
                       }
                       break;
@@ -899,7 +899,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             BoolResult rstInt = SysWiedervorlage.Update(info, sysDb);
             if (rstInt.Error != null || !rstInt.Result)
             {
-              string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) rstInt.Error.ErrorMsg, (object) info.UID);
+              string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, rstInt.Error.ErrorMsg, info.UID);
               errorsInFetching.AppendLine(str3);
             }
             info = (SysWiedervorlageInfo) null;
@@ -921,7 +921,7 @@ namespace Dralalio.UACommon.Wiedervorlage
         }
         catch (Exception ex)
         {
-          executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", (object) Environment.NewLine, (object) ex.ToString()));
+          executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", Environment.NewLine, ex.ToString()));
         }
         if (wiedervorlageList != null && wiedervorlageList.Result != null && wiedervorlageList.Result.Length > 0)
         {
@@ -935,7 +935,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 BoolResult boolResult = SysWiedervorlage.Update(info, sysDb);
                 if (boolResult.Error != null || !boolResult.Result)
                 {
-                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", (object) Environment.NewLine, (object) boolResult.Error.ErrorMsg, (object) info.UID);
+                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
                   executingErrorMessages.AppendLine(newValue);
                 }
                 continue;
@@ -943,7 +943,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               SysWiedervorlageArcInfo arcInfo = SysWiedervorlage.SaveInArcTable(info.UID, this._SystemContext.Data.DBContext.DbType, sysDb);
               if (arcInfo.Error != null)
               {
-                string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.SaveInArcTable aufgetreten. {0}{1}", (object) Environment.NewLine, (object) arcInfo.Error.ErrorMsg);
+                string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.SaveInArcTable aufgetreten. {0}{1}", Environment.NewLine, arcInfo.Error.ErrorMsg);
                 executingErrorMessages.AppendLine(newValue);
               }
               else
@@ -951,7 +951,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 CManageError cmanageError2 = SysWiedervorlage.Delete(info.UID, sysDb, true);
                 if (cmanageError2 != null)
                 {
-                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Delete aufgetreten. {0}{1}", (object) Environment.NewLine, (object) cmanageError2.ErrorMsg);
+                  string newValue = string.Format("Ein Fehler ist in SysWiedervorlage.Delete aufgetreten. {0}{1}", Environment.NewLine, cmanageError2.ErrorMsg);
                   executingErrorMessages.AppendLine(newValue);
                 }
               }
@@ -962,15 +962,15 @@ namespace Dralalio.UACommon.Wiedervorlage
         string newValue1 = string.Empty;
         if (errMng != null)
         {
-          str = lastProcessdWiedervorlage != null ? string.Format("WVID{0}{1}", (object) lastProcessdWiedervorlage.UID, (object) Environment.NewLine) : "";
+          str = lastProcessdWiedervorlage != null ? string.Format("WVID{0}{1}", lastProcessdWiedervorlage.UID, Environment.NewLine) : "";
           newValue1 = errMng.ErrorMsg;
         }
         if (!string.IsNullOrEmpty(newValue1) || errorsInFetching.Length > 0 || executingErrorMessages.Length > 0)
         {
-          newValue1 = !string.IsNullOrEmpty(newValue1) ? string.Format("{0}{1}{2}", (object) str, (object) newValue1, (object) Environment.NewLine) : "";
-          string str1 = errorsInFetching.Length > 0 ? string.Format("Gesammelte Fehler: {0}", (object) errorsInFetching.ToString()) : "";
-          string str2 = executingErrorMessages.Length > 0 ? string.Format("In Abschluss Gesammelte Fehler: {0}", (object) executingErrorMessages.ToString()) : "";
-          errMng = new CManageError(string.Format("{0}{1}{2}", (object)newValue1, (object)str1, (object)str2));
+          newValue1 = !string.IsNullOrEmpty(newValue1) ? string.Format("{0}{1}{2}", str, newValue1, Environment.NewLine) : "";
+          string str1 = errorsInFetching.Length > 0 ? string.Format("Gesammelte Fehler: {0}", errorsInFetching.ToString()) : "";
+          string str2 = executingErrorMessages.Length > 0 ? string.Format("In Abschluss Gesammelte Fehler: {0}", executingErrorMessages.ToString()) : "";
+          errMng = new CManageError(string.Format("{0}{1}{2}", newValue1, str1, str2));
         }
       }
       return errMng;
