@@ -118,16 +118,16 @@ namespace Dralalio.UACommon.Wiedervorlage
     public CManageError SendArcDocsAsDeepLink()
     {
       CultureInfo cultureInfo = CultureInfo.CurrentCulture;
-      CManageError cmanageError = (CManageError) null;
+      CManageError cmanageError = null;
       StringBuilder sbDistMailFailursLog = new StringBuilder();
 
       if (!_SystemContext.Data.Allow_Wiedervorlage)
         return null;
 
-      SysWiedervorlageInfos dueEntries = (SysWiedervorlageInfos) null;
+      SysWiedervorlageInfos dueEntries = null;
       CUserContext cuserContext;
       string str = "";
-      SysWiedervorlageInfo sysWiedervorlageInfo = (SysWiedervorlageInfo) null;
+      SysWiedervorlageInfo sysWiedervorlageInfo = null;
       try
       {
         string viewerLink = string.Empty;
@@ -141,9 +141,9 @@ namespace Dralalio.UACommon.Wiedervorlage
         // collects on this path is therefore not returned.
         if (dueEntries.Result == null || dueEntries.Result.Length < 1 || this._Canceled)
         {
-          dueEntries = (SysWiedervorlageInfos) null;
-          cuserContext = (CUserContext) null;
-          CManageError cmanageError2 = (CManageError) null;
+          dueEntries = null;
+          cuserContext = null;
+          CManageError cmanageError2 = null;
           return CManageError.EmptyToNull(cmanageError2);
         }
         using (OdbcConnection sysDb = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
@@ -160,13 +160,13 @@ namespace Dralalio.UACommon.Wiedervorlage
           // READ_FOR_TASK, so the finally block resets all of them.
           if (this._Canceled)
           {
-            CManageError cmanageError2 = (CManageError) null;
+            CManageError cmanageError2 = null;
             return CManageError.EmptyToNull(cmanageError2);
           }
           str = CHelpers.CreateUniquePath(Path.GetTempPath());
           if (!Directory.Exists(str))
             Directory.CreateDirectory(str);
-          SysWiedervorlageInfo info = (SysWiedervorlageInfo) null;
+          SysWiedervorlageInfo info = null;
           foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
             // Cancel is checked only between entries. An entry that is already being sent runs to
@@ -188,7 +188,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 sbDistMailFailursLog.AppendLine(str3);
                 continue;
               }
-              info = (SysWiedervorlageInfo) null;
+              info = null;
             }
             UniarchModul result;
             // Enum.TryParse also succeeds for any integer string, whether or not it is a defined
@@ -241,7 +241,7 @@ namespace Dralalio.UACommon.Wiedervorlage
             switch (sysWiedervorlageInfo1.EMPFAENGERART)
             {
               case 0:
-                UserInfos userInfos = User.GetInGroup((string) sysWiedervorlageInfo1.AN_WEN, sysDb);
+                UserInfos userInfos = User.GetInGroup(sysWiedervorlageInfo1.AN_WEN, sysDb);
                 if (userInfos.Error == null)
                 {
                   foreach (UserInfo userInfo in userInfos.Result)
@@ -262,15 +262,15 @@ namespace Dralalio.UACommon.Wiedervorlage
                       // {5} is the group from AN_WEN, {6} the optional info block and {7} the
                       // viewer link. Date and time come from WV_DATUM in the current culture, as
                       // day.month.four-digit year and 24-hour time.
-                      string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}\n\n\n{7}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), groupFolderName, paramValue, sysWiedervorlageInfo1.AN_WEN, infoBlock, viewerLink);
+                      string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}\n\n\n{7}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", cultureInfo), groupFolderName, paramValue, sysWiedervorlageInfo1.AN_WEN, infoBlock, viewerLink);
                       // No attachments on this path: the recipient gets the link only.
-                      StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
+                      StandardSMTPMail.Send(userInfo.EMAIL, sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
                     }
                   }
                 }
                 break;
               case 1:
-                UserInfo userInfo1 = User.GetById((string) sysWiedervorlageInfo1.AN_WEN, sysDb);
+                UserInfo userInfo1 = User.GetById(sysWiedervorlageInfo1.AN_WEN, sysDb);
                 StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(docBox, sysDb);
                 string userFolderName = string.Empty;
                 if (externFolderNameView1.Error == null)
@@ -281,8 +281,8 @@ namespace Dralalio.UACommon.Wiedervorlage
                   if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
                     infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
 
-                  string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}\n\n\n{6}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), userFolderName, paramValue, infoBlock, viewerLink);
-                  StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
+                  string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}\n\n\n{6}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", cultureInfo), userFolderName, paramValue, infoBlock, viewerLink);
+                  StandardSMTPMail.Send(userInfo1.EMAIL, sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, (string[]) null, false);
                 }
                 break;
             }
@@ -300,10 +300,10 @@ namespace Dralalio.UACommon.Wiedervorlage
               string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
               sbDistMailFailursLog.AppendLine(str3);
             }
-            info = (SysWiedervorlageInfo) null;
+            info = null;
           }
         }
-        cuserContext = (CUserContext) null;
+        cuserContext = null;
       }
       catch (Exception ex)
       {
@@ -397,16 +397,16 @@ namespace Dralalio.UACommon.Wiedervorlage
     public CManageError SendArcDocsAsMail()
     {
       CultureInfo cultureInfo = CultureInfo.CurrentCulture;
-      CManageError cmanageError = (CManageError) null;
+      CManageError cmanageError = null;
       StringBuilder sbDistMailFailursLog = new StringBuilder();
 
       if (!_SystemContext.Data.Allow_Wiedervorlage)
         return null;
 
-      SysWiedervorlageInfos dueEntries = (SysWiedervorlageInfos) null;
+      SysWiedervorlageInfos dueEntries = null;
       CUserContext cuserContext;
       string str = "";
-      SysWiedervorlageInfo sysWiedervorlageInfo = (SysWiedervorlageInfo) null;
+      SysWiedervorlageInfo sysWiedervorlageInfo = null;
       try
       {
         cuserContext = new CUserContext();
@@ -415,9 +415,9 @@ namespace Dralalio.UACommon.Wiedervorlage
         dueEntries = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.MAIL);
         if (dueEntries.Result == null || dueEntries.Result.Length < 1 || this._Canceled)
         {
-          dueEntries = (SysWiedervorlageInfos) null;
-          cuserContext = (CUserContext) null;
-          CManageError cmanageError2 = (CManageError) null;
+          dueEntries = null;
+          cuserContext = null;
+          CManageError cmanageError2 = null;
           return CManageError.EmptyToNull(cmanageError2);
         }
         using (OdbcConnection sysDb = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
@@ -429,7 +429,7 @@ namespace Dralalio.UACommon.Wiedervorlage
           }
           if (this._Canceled)
           {
-            CManageError cmanageError2 = (CManageError) null;
+            CManageError cmanageError2 = null;
             return CManageError.EmptyToNull(cmanageError2);
           }
           // The exported page files live here. The folder must therefore exist until the mails
@@ -437,7 +437,7 @@ namespace Dralalio.UACommon.Wiedervorlage
           str = CHelpers.CreateUniquePath(Path.GetTempPath());
           if (!Directory.Exists(str))
             Directory.CreateDirectory(str);
-          SysWiedervorlageInfo info = (SysWiedervorlageInfo) null;
+          SysWiedervorlageInfo info = null;
           foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
             if (this._Canceled)
@@ -452,7 +452,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 sbDistMailFailursLog.AppendLine(str3);
                 continue;
               }
-              info = (SysWiedervorlageInfo) null;
+              info = null;
             }
             UniarchModul result;
             if (!Enum.TryParse<UniarchModul>(sysWiedervorlageInfo1.MODUL.ToString(), out result))
@@ -517,7 +517,7 @@ namespace Dralalio.UACommon.Wiedervorlage
               switch (sysWiedervorlageInfo1.EMPFAENGERART)
               {
                 case 0:
-                  UserInfos userInfos = User.GetInGroup((string) sysWiedervorlageInfo1.AN_WEN, sysDb);
+                  UserInfos userInfos = User.GetInGroup(sysWiedervorlageInfo1.AN_WEN, sysDb);
                   if (userInfos.Error == null)
                   {
                     foreach (UserInfo userInfo in userInfos.Result)
@@ -533,14 +533,14 @@ namespace Dralalio.UACommon.Wiedervorlage
                           infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
                         // Unlike the link mail there is no link placeholder, because the file
                         // travels as an attachment.
-                        string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), groupFolderName, paramValue, sysWiedervorlageInfo1.AN_WEN, infoBlock);
-                        StandardSMTPMail.Send(userInfo.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
+                        string mailBody = string.Format("Das anhängende Dokument wurde für die Gruppe {5} zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{6}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", cultureInfo), groupFolderName, paramValue, sysWiedervorlageInfo1.AN_WEN, infoBlock);
+                        StandardSMTPMail.Send(userInfo.EMAIL, sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
                       }
                     }
                   }
                   break;
                 case 1:
-                  UserInfo userInfo1 = User.GetById((string) sysWiedervorlageInfo1.AN_WEN, sysDb);
+                  UserInfo userInfo1 = User.GetById(sysWiedervorlageInfo1.AN_WEN, sysDb);
                   StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(docBox, sysDb);
                   string userFolderName = string.Empty;
                   if (externFolderNameView1.Error == null)
@@ -550,8 +550,8 @@ namespace Dralalio.UACommon.Wiedervorlage
                     string infoBlock = string.Empty;
                     if (!string.IsNullOrEmpty(sysWiedervorlageInfo1.INFO))
                       infoBlock = "Zusätzliche Informationen:\n\n" + sysWiedervorlageInfo1.INFO;
-                    string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo), userFolderName, paramValue, infoBlock);
-                    StandardSMTPMail.Send(userInfo1.EMAIL, (string) sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
+                    string mailBody = string.Format("Das anhängende Dokument wurde zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}.\n{3}\nDokument: {4}\n\n\n{5}", sysWiedervorlageInfo1.VON_WEM, sysWiedervorlageInfo1.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo), sysWiedervorlageInfo1.WV_DATUM.ToString("HH:mm", cultureInfo), userFolderName, paramValue, infoBlock);
+                    StandardSMTPMail.Send(userInfo1.EMAIL, sysWiedervorlageInfo1.BETREFF, mailBody, sysDb, stringList.ToArray(), false);
                   }
                   break;
               }
@@ -567,10 +567,10 @@ namespace Dralalio.UACommon.Wiedervorlage
               string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, boolResult.Error.ErrorMsg, info.UID);
               sbDistMailFailursLog.AppendLine(str3);
             }
-            info = (SysWiedervorlageInfo) null;
+            info = null;
           }
         }
-        cuserContext = (CUserContext) null;
+        cuserContext = null;
       }
       catch (Exception ex)
       {
@@ -662,16 +662,16 @@ namespace Dralalio.UACommon.Wiedervorlage
       // Files each due entry as an internal task. The document goes into a new task folder on the
       // module's system stack, a DMS entry is written for the recipient, and a notice mail follows
       // if configured. Claiming, the closing step and the report follow SendArcDocsAsDeepLink.
-      CManageError errMng = (CManageError) null;
+      CManageError errMng = null;
       StringBuilder errorsInFetching = new StringBuilder();
 
       if (!_SystemContext.Data.Allow_Wiedervorlage)
         return null;
 
-      SysWiedervorlageInfos wiedervorlageList = (SysWiedervorlageInfos) null;
+      SysWiedervorlageInfos wiedervorlageList = null;
       CUserContext userContext;
       string randomTempPath = "";
-      SysWiedervorlageInfo lastProcessdWiedervorlage = (SysWiedervorlageInfo) null;
+      SysWiedervorlageInfo lastProcessdWiedervorlage = null;
       try
       {
         userContext = new CUserContext();
@@ -680,9 +680,9 @@ namespace Dralalio.UACommon.Wiedervorlage
         wiedervorlageList = this.GetWiedervorlagen4Now(SysWiedervorlage.WIEDERVORLAGE_ART.INTERN);
         if (wiedervorlageList.Result == null || wiedervorlageList.Result.Length < 1 || this._Canceled)
         {
-          wiedervorlageList = (SysWiedervorlageInfos) null;
-          userContext = (CUserContext) null;
-          CManageError cmanageError2 = (CManageError) null;
+          wiedervorlageList = null;
+          userContext = null;
+          CManageError cmanageError2 = null;
           return CManageError.EmptyToNull(cmanageError2);
         }
         using (OdbcConnection sysDb = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
@@ -696,13 +696,13 @@ namespace Dralalio.UACommon.Wiedervorlage
           }
           if (this._Canceled)
           {
-            CManageError cmanageError2 = (CManageError) null;
+            CManageError cmanageError2 = null;
             return CManageError.EmptyToNull(cmanageError2);
           }
           randomTempPath = CHelpers.CreateUniquePath(Path.GetTempPath());
           if (!Directory.Exists(randomTempPath))
             Directory.CreateDirectory(randomTempPath);
-          SysWiedervorlageInfo info = (SysWiedervorlageInfo) null;
+          SysWiedervorlageInfo info = null;
           foreach (SysWiedervorlageInfo wv in wiedervorlageList.Result)
           {
             if (this._Canceled)
@@ -721,7 +721,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                 errorsInFetching.AppendLine(str3);
                 continue;//einfach als nicht bearbeitet speichern
               }
-              info = (SysWiedervorlageInfo) null;
+              info = null;
             }
 
             UniarchModul result;
@@ -802,8 +802,8 @@ namespace Dralalio.UACommon.Wiedervorlage
               int charLimitIFOrdner = 64;
               int charLimitIFBetreff = 29;
               string from = wv.VON_WEM.Length > charLimitIFBetreff ? string.Format("{0}...", wv.VON_WEM.Substring(0, charLimitIFBetreff - 3)) : wv.VON_WEM;
-              string wvDate = wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider) cultureInfo);
-              string wvTime = wv.WV_DATUM.ToString("HH:mm", (IFormatProvider) cultureInfo);
+              string wvDate = wv.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo);
+              string wvTime = wv.WV_DATUM.ToString("HH:mm", cultureInfo);
               string ifOrdnerVon = $"Wiedervorlage von {wv.VON_WEM} {wvDate} {wvTime}";
               // The folder title is limited to 64 characters. A 70-character title keeps 61
               // characters plus "...", which gives 64.
@@ -858,7 +858,7 @@ namespace Dralalio.UACommon.Wiedervorlage
                   switch (wv.EMPFAENGERART)
                   {
                     case 0:
-                      UserInfos userInfos = User.GetInGroup((string)wv.AN_WEN, sysDb);
+                      UserInfos userInfos = User.GetInGroup(wv.AN_WEN, sysDb);
                       if (userInfos.Error == null)
                       {
                         foreach (UserInfo userInfo in userInfos.Result)
@@ -869,22 +869,22 @@ namespace Dralalio.UACommon.Wiedervorlage
                             groupFolderName = externFolderNameView.Result;
                           if (!string.IsNullOrEmpty(userInfo.EMAIL) && userInfo.EMAIL.Contains('@'))
                           {
-                            string body = string.Format("Für die Gruppe {5} wurde ein Dokument zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{6}", wv.VON_WEM, wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), groupFolderName, paramValue, wv.AN_WEN, wv.INFO);
-                            StandardSMTPMail.Send(userInfo.EMAIL, (string)wv.BETREFF, body, sysDb, (string[])null, false);
+                            string body = string.Format("Für die Gruppe {5} wurde ein Dokument zur Wiedervorlage abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{6}", wv.VON_WEM, wv.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo), wv.WV_DATUM.ToString("HH:mm", cultureInfo), groupFolderName, paramValue, wv.AN_WEN, wv.INFO);
+                            StandardSMTPMail.Send(userInfo.EMAIL, wv.BETREFF, body, sysDb, (string[])null, false);
                           }
                         }
                       }
                       break;
                     case 1:
-                      UserInfo userInfo1 = User.GetById((string)wv.AN_WEN, sysDb);
+                      UserInfo userInfo1 = User.GetById(wv.AN_WEN, sysDb);
                       StringResult externFolderNameView1 = Ordner.GetExternFolderNameView(docBox, sysDb);
                       string userFolderName = string.Empty;
                       if (externFolderNameView1.Error == null)
                         userFolderName = externFolderNameView1.Result;
                       if (!string.IsNullOrEmpty(userInfo1.EMAIL) && userInfo1.EMAIL.Contains('@'))
                       {
-                        string body = string.Format("Es wurde ein Dokument zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{5}", wv.VON_WEM, wv.WV_DATUM.ToString("dd.MM.yyyy", (IFormatProvider)cultureInfo), wv.WV_DATUM.ToString("HH:mm", (IFormatProvider)cultureInfo), userFolderName, paramValue, wv.INFO);
-                        StandardSMTPMail.Send(userInfo1.EMAIL, (string)wv.BETREFF, body, sysDb, (string[])null, false);
+                        string body = string.Format("Es wurde ein Dokument zur Wiedervorlage für Sie abgestellt.\n\nInitiiert von {0} am {1} um {2}\n{3}\nDokument: {4}\n\n{5}", wv.VON_WEM, wv.WV_DATUM.ToString("dd.MM.yyyy", cultureInfo), wv.WV_DATUM.ToString("HH:mm", cultureInfo), userFolderName, paramValue, wv.INFO);
+                        StandardSMTPMail.Send(userInfo1.EMAIL, wv.BETREFF, body, sysDb, (string[])null, false);
                       }
                       break;
                   }
@@ -902,10 +902,10 @@ namespace Dralalio.UACommon.Wiedervorlage
               string str3 = string.Format("Ein Fehler ist in SysWiedervorlage.Update aufgetreten(WVID:{2}). {0}{1}", Environment.NewLine, rstInt.Error.ErrorMsg, info.UID);
               errorsInFetching.AppendLine(str3);
             }
-            info = (SysWiedervorlageInfo) null;
+            info = null;
           }
         }
-        userContext = (CUserContext) null;
+        userContext = null;
       }
       catch (Exception ex)
       {
