@@ -262,17 +262,15 @@ namespace Dralalio.Stellvertreter
             {
                 tag = (int)ugStellvertreter.ActiveRow.Tag;
             }
-            DateTime datum_0 = (DateTime)stvVON.BeginDateTime;
-            DateTime? datum_1 = null;
+            DateTime? endDate = null;
             // For Tag 1 rows the end is rebuilt as 23:59:59 of the end day before comparing.
             if (tag == 1)
-                datum_1 = new DateTime(((DateTime)stvVON.EndDateTime).Year, ((DateTime)stvVON.EndDateTime).Month, ((DateTime)stvVON.EndDateTime).Day, 23, 59, 59);
+                endDate = new DateTime(((DateTime)stvVON.EndDateTime).Year, ((DateTime)stvVON.EndDateTime).Month, ((DateTime)stvVON.EndDateTime).Day, 23, 59, 59);
             else
-                datum_1 = (DateTime)stvVON.EndDateTime;
-            DateTime datum_n = DateTime.Now;
+                endDate = (DateTime)stvVON.EndDateTime;
             // The end of the entry is checked again at click time, since the row may have ended
             // after the buttons were enabled on activation.
-            if (IsStellvertreterItemAktiv((DateTime)stvVON.BeginDateTime, (DateTime)datum_1))
+            if (IsStellvertreterItemAktiv((DateTime)stvVON.BeginDateTime, (DateTime)endDate))
             {
                 DlgAddStellvertreter dlg = new DlgAddStellvertreter(m_UsrInfo.KUERZEL, m_sysContext.Data.Fibu, stvVON, StellvertreterInfos.StellvertreterInfo, m_con);
                 if (dlg.ShowDialog() == DialogResult.OK)
@@ -309,13 +307,13 @@ namespace Dralalio.Stellvertreter
             {
                 tag = (int)ugStellvertreter.ActiveRow.Tag;
             }
-            DateTime? datum_1 = null;
+            DateTime? endDate = null;
             if (tag == 1)
-                datum_1 = new DateTime(((DateTime)stvVON.EndDateTime).Year, ((DateTime)stvVON.EndDateTime).Month, ((DateTime)stvVON.EndDateTime).Day, 23, 59, 59);
+                endDate = new DateTime(((DateTime)stvVON.EndDateTime).Year, ((DateTime)stvVON.EndDateTime).Month, ((DateTime)stvVON.EndDateTime).Day, 23, 59, 59);
             else
-                datum_1 = (DateTime)stvVON.EndDateTime;
+                endDate = (DateTime)stvVON.EndDateTime;
 
-            if (IsStellvertreterItemAktiv((DateTime)stvVON.BeginDateTime, (DateTime)datum_1))
+            if (IsStellvertreterItemAktiv((DateTime)stvVON.BeginDateTime, (DateTime)endDate))
             {
                 // Answering No leaves list, grid and DataChanged untouched.
                 DialogResult result = MessageBox.Show(String.Format("Stellvertreter Informationen\n\n{0}\n\nWollen Sie diese Stellvertretung löschen ?", stvVON.ToString()), "Stellvertretung", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
