@@ -126,7 +126,7 @@ namespace Dralalio.UACommon.Wiedervorlage
 
       SysWiedervorlageInfos dueEntries = null;
       CUserContext cuserContext;
-      string str = "";
+      string tempDir = "";
       SysWiedervorlageInfo sysWiedervorlageInfo = null;
       try
       {
@@ -163,9 +163,9 @@ namespace Dralalio.UACommon.Wiedervorlage
             CManageError cmanageError2 = null;
             return CManageError.EmptyToNull(cmanageError2);
           }
-          str = CHelpers.CreateUniquePath(Path.GetTempPath());
-          if (!Directory.Exists(str))
-            Directory.CreateDirectory(str);
+          tempDir = CHelpers.CreateUniquePath(Path.GetTempPath());
+          if (!Directory.Exists(tempDir))
+            Directory.CreateDirectory(tempDir);
           SysWiedervorlageInfo info = null;
           foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
@@ -318,8 +318,8 @@ namespace Dralalio.UACommon.Wiedervorlage
         {
           // Deletion errors are collected rather than thrown, so the entries below are still reset
           // or archived.
-          if (!string.IsNullOrEmpty(str) && Directory.Exists(str))
-            Directory.Delete(str, true);
+          if (!string.IsNullOrEmpty(tempDir) && Directory.Exists(tempDir))
+            Directory.Delete(tempDir, true);
         }
         catch (Exception ex)
         {
@@ -405,7 +405,7 @@ namespace Dralalio.UACommon.Wiedervorlage
 
       SysWiedervorlageInfos dueEntries = null;
       CUserContext cuserContext;
-      string str = "";
+      string tempDir = "";
       SysWiedervorlageInfo sysWiedervorlageInfo = null;
       try
       {
@@ -434,9 +434,9 @@ namespace Dralalio.UACommon.Wiedervorlage
           }
           // The exported page files live here. The folder must therefore exist until the mails
           // below are sent, and it is removed only in the finally block.
-          str = CHelpers.CreateUniquePath(Path.GetTempPath());
-          if (!Directory.Exists(str))
-            Directory.CreateDirectory(str);
+          tempDir = CHelpers.CreateUniquePath(Path.GetTempPath());
+          if (!Directory.Exists(tempDir))
+            Directory.CreateDirectory(tempDir);
           SysWiedervorlageInfo info = null;
           foreach (SysWiedervorlageInfo sysWiedervorlageInfo1 in dueEntries.Result)
           {
@@ -491,7 +491,7 @@ namespace Dralalio.UACommon.Wiedervorlage
 
               // A null result means the export failed. The entry is marked READ_ERROR and is
               // archived in the closing step.
-              UDDocument udDocument = archive.GetAsUDDocument(sysWiedervorlageInfo1.HEFT_ID, str);
+              UDDocument udDocument = archive.GetAsUDDocument(sysWiedervorlageInfo1.HEFT_ID, tempDir);
               if (udDocument == null)
               {
                 sysWiedervorlageInfo1.STATE = SysWiedervorlage.Status.READ_ERROR;
@@ -582,23 +582,23 @@ namespace Dralalio.UACommon.Wiedervorlage
         // Deletion is tried at most 5 times with a 1 s pause after each failure, so at most about
         // 5 s are spent. After the fifth failure the last exception is reported and the loop
         // stops.
-        if (!string.IsNullOrEmpty(str) && Directory.Exists(str))
+        if (!string.IsNullOrEmpty(tempDir) && Directory.Exists(tempDir))
         {
           Exception ex = (Exception) null;
-          int num = 0;
-          while (Directory.Exists(str) && num < 5)
+          int failedDeletes = 0;
+          while (Directory.Exists(tempDir) && failedDeletes < 5)
           {
             try
             {
-              Directory.Delete(str, true);
+              Directory.Delete(tempDir, true);
             }
             catch (Exception ex1)
             {
               ex = ex1;
-              ++num;
+              ++failedDeletes;
               Thread.Sleep(1000);//kann sein das da noch nachträglich dateizugriffe auf dem lock entstehen. granularere verwaltung wäre SEHR aufwendig
             }
-            if (num == 5)
+            if (failedDeletes == 5)
               executingErrorMessages.AppendLine(string.Format("Der Auslagerungsort konnte nicht gelöscht werden.{0}{1}", Environment.NewLine, ex.ToString()));
           }
         }
