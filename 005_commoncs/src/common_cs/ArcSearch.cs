@@ -433,8 +433,8 @@ namespace common_cs
 			string customOrderSQL = IgGridResponseHelper.BuildSortingSQL(queryCollection);
 			if (!string.IsNullOrEmpty(customOrderSQL))
 				customOrderSQL = " order by " + customOrderSQL;
-			bool flag = queryCollection["searchRevision"] == "true";
-			_arcSearcher.BuildDataTable(pageIndex, pageIndex + pageSize, sCustomFilter, customOrderSQL, queryCollection, flag);
+			bool searchRevision = queryCollection["searchRevision"] == "true";
+			_arcSearcher.BuildDataTable(pageIndex, pageIndex + pageSize, sCustomFilter, customOrderSQL, queryCollection, searchRevision);
 						
 			return _arcSearcher;
 		}
