@@ -142,8 +142,7 @@ namespace ImageViewerControl
            
             if (((EnableCEFSupport==true) && Directory.Exists(this.sLibsDirectory)))
             {
-                SafeHandle cefHandle = (SafeHandle)new CefLibraryHandle(Path.Combine(Path.Combine(this.dirContext.DEF_BIN , "libs"), "libcef.dll"));
-                int num = cefHandle.IsInvalid ? 1 : 0;
+                SafeHandle cefHandle = new CefLibraryHandle(Path.Combine(Path.Combine(this.dirContext.DEF_BIN , "libs"), "libcef.dll"));
                 InitializeChromium();
                 cefHandle.Dispose();
             }
