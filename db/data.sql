@@ -27,7 +27,7 @@ INSERT INTO GRPBEN (GRPNAME, BENKUERZEL) VALUES ('Administratoren', 'SU');
 INSERT INTO MANDANTEN (MANDANTENNR, KANZLEI, FIBU, BESCHR) VALUES (1, 0, 0, 'Mandant 1');
 INSERT INTO MANDANTENRECHTE (KUERZEL, MANDANT, FIBU, KANZLEI) VALUES ('SU', 1, 0, 0);
 
--- System parameters the start chain reads (CSystemContextData.4: SYSTEM ARCVER, SystemUID,
+-- System parameters the start chain reads (CSystemContextData.Startup: SYSTEM ARCVER, SystemUID,
 -- MANDRECHTE), as the product's base script seeds them (CL1.BaseMYSQLScriptsUnides: a new
 -- SystemUID of 32 hex digits, rights per mandant on) with the archive version its updates end at
 -- (CL1.Update430).
