@@ -1,7 +1,7 @@
 // Added for the build: starts of the product's helper programs that callers in 047 use (CPage,
 // CStack, ChromiumPrintItem): page data extraction (EXE/PADAEXT), portfolio extraction (PFExt),
 // deskewing (UAFileDeskew), web page to PDF (UAWebPage2PdfConv) and the KoSIT e-invoice validator
-// in the program folder. As the other starts in CHelpers (see CHelpers.4), the options go in the
+// in the program folder. As the other starts in CHelpers (see CHelpers.ConverterPrograms.cs), the options go in the
 // "--name=value" form and the exit code is the result. These programs are not on this machine:
 // there the start reports the program as missing (PADA_EXE_NOT_FOUND, ARGUMENT_ERROR, -1, false).
 using System;
