@@ -1,4 +1,4 @@
-// Missing own member (survey D, CapContext/CHelpers): CHelpers.StartPFCreateExe, called by 037
+// Missing own member (CapContext/CHelpers): CHelpers.StartPFCreateExe, called by 037
 // (UAThmbCtrl) and by Dralalio.Common.Archive. It packs every file of an input folder into one PDF
 // portfolio by starting the external PFCtr program (path from the configuration, EXE/PFCtr) and
 // waiting for it; the program's exit code is the CreatePDFPortfolioRetCodes value. The parameter

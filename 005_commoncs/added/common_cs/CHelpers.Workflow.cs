@@ -1,4 +1,4 @@
-// Missing own members (survey D) of common_cs.CHelpers that the workflow code of 047 calls
+// Missing own members of common_cs.CHelpers that the workflow code of 047 calls
 // (WorkflowManager, CStack): the ID of the newest revision of a workflow (table WFPOOL: one row per
 // revision, NAME, REVISION, SYS_ID), the display name of an archive folder from its internal ID
 // (table ORDNER: ARO, BESCHR) and the client of an archived document, read from its folder ID

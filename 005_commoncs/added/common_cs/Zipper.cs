@@ -1,4 +1,4 @@
-// Missing own type (survey D): common_cs.Zipper, the zip archive that the export code of 007, 008,
+// Missing own type: common_cs.Zipper, the zip archive that the export code of 007, 008,
 // 013, 041 and 047 builds (AddItem, AddDirectory, Save, SaveProgress, MaxOutputSegmentSize for split
 // archives, NumberOfSegmentsForMostRecentSave). All of that is DotNetZip's ZipFile (package
 // DotNetZip, referenced by this project), so Zipper is a ZipFile.

@@ -1,4 +1,4 @@
-// Missing own members (survey D) of UAManagement.Helpers.CHelpFunctions that the workflow and
+// Missing own members of UAManagement.Helpers.CHelpFunctions that the workflow and
 // capture code of 047 calls: a stored date as dd.MM.yyyy, deleting a temporary folder that may still
 // be in use for a moment, and finding or creating the external workflow user a workflow is sent to
 // (table EXTERN_WORKFLOW_USER through UAManagement.Fibu.WorkflowExternUser).

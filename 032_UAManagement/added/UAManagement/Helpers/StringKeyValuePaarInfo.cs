@@ -1,4 +1,4 @@
-// Missing own type (survey B): callers in 039, 040, 041 and 047 use
+// Missing own type: callers in 039, 040, 041 and 047 use
 // UAManagement.Helpers.StringKeyValuePaarInfo. A class of that name and shape is nested in
 // Dralalio.L1.CL1_UID_Updater (024), but 024 references this assembly, not the other way round,
 // so the callers' type is written here once, with the same members: a key (empty until set) and
