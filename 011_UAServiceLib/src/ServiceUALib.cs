@@ -394,7 +394,7 @@ namespace UAServiceLib
             // conditions must stay in step.
             if (tmpJobRow.WfModul == 0) 
             {
-                //Fehler #56381 Erstmal nur im Scanning aktiv.
+                //Erstmal nur im Scanning aktiv.
                 using (var connTmp = new OdbcConnection(this._SystemContext.Data.DBContext.ConnStrUD))
                 {
                     connTmp.Open();

@@ -151,7 +151,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                     bool arc = false;
                     foreach (PageChangedEventArgs pageArg in args.ChangedPages)
                     {
-                        //BUG 22234 Maske wird doppelt geladen (zusätzliche Seite wurde eingfügt)
+                        //Maske wird doppelt geladen (zusätzliche Seite wurde eingfügt)
                         //INSERTED ALS EINZIGER WERT WIRKT NUR BEI EINFÜGEN OHNE DATEI AUS UDV
                         if (pageArg.Doc_Action == PAGE_ACTION.PAGE_ADDED || pageArg.Doc_Action == PAGE_ACTION.PAGE_ADDED)
                         {

@@ -139,7 +139,7 @@ namespace common_cs
                         }
                         else if (internName == "SYS_SUCHTAB.ARO")
                         {
-                            //jira 319 nach Aro im Modul Fibu-Eingang unterscheiden zwischen Kontoauszüge und Rechnungen
+                            //nach Aro im Modul Fibu-Eingang unterscheiden zwischen Kontoauszüge und Rechnungen
                             if (fibu == Dralalio.Context.FIBU.FIBU_IN && strValue.EndsWith(":RECHNUNGEN"))
                             {
                                 tmp = string.Format(" ({0} = '{1}' OR  {0} = '{2}') ", internName, strValue.Replace(":RECHNUNGEN", ":EINGANGSRECHNUNGEN"), strValue.Replace(":RECHNUNGEN", ":AUSGANGSRECHNUNGEN"));
@@ -630,7 +630,6 @@ END as DOC_LINK
 
             if (glbSettings.DbType == Dralalio.Context.DBType.MYSQL && !string.IsNullOrEmpty(_aroext_join))
             {
-                //Jira: UA-3536
                 _aroext_join = _aroext_join.Replace(TMP_V_KUERZEL_ORDNER_EXT.TableName, (TMP_V_KUERZEL_ORDNER_EXT as TempTableHandlerTwice).DuplicatedTempTable.TableName);
             }
 
@@ -662,7 +661,7 @@ END as DOC_LINK
             }
 
 
-            //Jira: UA-3536 Nummerische Felder push down filtering wegen Performance
+            //Nummerische Felder push down filtering wegen Performance
             string _AROEXT_numerical_field = "";
             string convertJoin = "";
             if (convertFieldsToNumericIfNeeded != null && convertFieldsToNumericIfNeeded.Length > 0)
