@@ -56,7 +56,7 @@ namespace Infragistics.Win.UltraWinToolTip
         }
         static string Text(UltraToolTipInfo i) { return i.ToolTipText ?? (i.ToolTipTextFormatted == null ? null : Regex.Replace(i.ToolTipTextFormatted, "<[^>]+>", "")); }
         public void ShowToolTip(Control control) { ShowToolTip(control, Cursor.Position); }
-        /// <summary>The callers (037 UAThmbCtrl.6) pass false only; the flag is not evaluated and the tip shows at the cursor.</summary>
+        /// <summary>The callers (037 UAThmbCtrl.ScanOcrAndArchive) pass false only; the flag is not evaluated and the tip shows at the cursor.</summary>
         public void ShowToolTip(Control control, bool flag) { ShowToolTip(control, Cursor.Position); }
         public void ShowToolTip(Control control, Point screenLocation)
         {

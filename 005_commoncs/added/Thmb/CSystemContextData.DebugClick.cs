@@ -1,4 +1,4 @@
-// Part of CSystemContextData for the thumbnail control (037 UAThmbCtrl.9): switches the debug
+// Part of CSystemContextData for the thumbnail control (037 UAThmbCtrl.DeleteAndSetActive): switches the debug
 // output of click handling (Debug.WriteLineIf) on; off unless set.
 namespace Dralalio.Context
 {

@@ -1,4 +1,4 @@
-// Part of UAManagement.Helpers.CHelpFunctions for the thumbnail control (037 UAThmbCtrl.16) and the
+// Part of UAManagement.Helpers.CHelpFunctions for the thumbnail control (037 UAThmbCtrl.PdfPortfolio) and the
 // document viewer (007 DocViewerBase): a file name that does not yet exist in a folder.
 using System.IO;
 

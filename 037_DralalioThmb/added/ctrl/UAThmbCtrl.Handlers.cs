@@ -1,5 +1,5 @@
 // Part of UAThmbCtrl that the first commit lacks: the menu, tool bar and tree event handlers the
-// designer files (UAThmbCtrl.Designer, .2.Designer, _ComponentPart4, .17) and Start wire up but no file
+// designer files (UAThmbCtrl.Designer, .ToolBarAndMultiSelectMenu.Designer, .FolderPageDocumentMenus.Designer, .StackAndRadialMenus.Designer) and Start wire up but no file
 // declares. Each handler does what its item says (texts in the designer files) by calling the
 // existing actions of the control (AddPage, Scannen, DoDataExtraction, JobSenden, SetFilterFromTSMI,
 // SelectAllVisible ...) or the actions in UAThmbCtrl.Actions.cs. The EnabledChanged handlers let the

@@ -1,5 +1,5 @@
 // Added for the build: the CSV export dialog of the CSV bookkeeping connector (031 UDInstance
-// ExportCSV/ExportPkAsCSV/ExportSkAsCSV, 037 UAThmbCtrl.12 CSVExport). It shows a preview of the
+// ExportCSV/ExportPkAsCSV/ExportSkAsCSV, 037 UAThmbCtrl.SepaCsvDatevXmlExport CSVExport). It shows a preview of the
 // exporter's table (GetSourceTable(true)), lets the user pick the output file (preset with the
 // profile's OutCSVFileName) and writes it with the exporter; a changed file name is kept in the
 // profile. User, client and office only label the window; the connection string is not needed.

@@ -1,5 +1,5 @@
 // Part of CExportDatevProBW for its callers in 031 (UDInstance.ExportBewegungsdatenDatevPro) and
-// 037 (UAThmbCtrl.13): after the messages of an export were shown, they are dropped so the next
+// 037 (UAThmbCtrl.CsvExportsAndJump): after the messages of an export were shown, they are dropped so the next
 // export with the same object starts without them.
 namespace Dralalio.UACommonUD.FileConnectors.Datev
 {

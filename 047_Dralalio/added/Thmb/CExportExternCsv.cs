@@ -1,5 +1,5 @@
 // Added for the build: the CSV exports to outside systems that the thumbnail control (037
-// UAThmbCtrl.12/.13) and the UC instance (031 UCInstance.ExportWareneingangCSV) start: SAP CSV,
+// UAThmbCtrl.SepaCsvDatevXmlExport/.CsvExportsAndJump) and the UC instance (031 UCInstance.ExportWareneingangCSV) start: SAP CSV,
 // Kathago CSV and goods-receipt (Wareneingang) CSV. Written from their callers: each asks for its
 // target folder through the export path setting of its export type (CExport.GetExportPathSetting),
 // writes one line per exported document with the document's name, ID and index fields (columns in

@@ -1,4 +1,4 @@
-// Added for the build: the export of health-insurance card documents (KVK stacks, 037 UAThmbCtrl.12
+// Added for the build: the export of health-insurance card documents (KVK stacks, 037 UAThmbCtrl.SepaCsvDatevXmlExport
 // tsmikVK_*/tsmiKVK_*). Written from its callers and the KVK settings (KVKEinstellungDlg): every
 // exported document gives one numbered text file "KVK<KVK_COUNT>.txt" in the KVK export folder
 // (DirectoryContext.EXP_KVK), and a copy in EXP_KVK2 when KVK_KOPIE is set; KVK_COUNT counts on.

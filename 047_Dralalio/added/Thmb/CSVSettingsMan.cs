@@ -1,6 +1,6 @@
 // Added for the build: picks the CSV profile for a CSV import or export of the bookkeeping connector
 // (031 UDInstance ExportCSV/ExportPkAsCSV/ExportSkAsCSV/ImportSachkontenCSV/ImportPerskontenCSV,
-// 037 UAThmbCtrl.12 CSVExport). The profile named in the connector settings, else the user's
+// 037 UAThmbCtrl.SepaCsvDatevXmlExport CSVExport). The profile named in the connector settings, else the user's
 // standard profile of that type, is loaded from SYS_CSV_PROFILES; with "ask" (or no name) the user
 // chooses among his profiles of that type. When none is stored, a new profile with the default CSV
 // options is returned. Null means the user cancelled.

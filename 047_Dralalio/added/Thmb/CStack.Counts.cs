@@ -1,4 +1,4 @@
-// Part of CStack for the thumbnail control (037 UAThmbCtrl.20 shows them in the stack properties):
+// Part of CStack for the thumbnail control (037 UAThmbCtrl.DefsJobsAndProperties shows them in the stack properties):
 // the numbers of folders, documents and pages the loaded stack holds.
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Part of CStackManager for the thumbnail control (037 UAThmbCtrl.14 "An vorhergehende Heftung
+// Part of CStackManager for the thumbnail control (037 UAThmbCtrl.DatevConnectAndJobServer "An vorhergehende Heftung
 // anhängen"): selected pages of one document are moved to the end of the document in front of it
 // in the same folder; a document left without pages is deleted.
 using System.Collections.Generic;

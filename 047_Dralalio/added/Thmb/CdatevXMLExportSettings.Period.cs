@@ -1,6 +1,6 @@
 // Part of CdatevXMLExportSettings (draft of the DATEV helper, taken over here): the period helpers of
 // the DATEV "Unternehmen online" XML export that the thumbnail control of 037 calls before exporting
-// (UAThmbCtrl.12.cs / .14.cs).
+// (UAThmbCtrl.SepaCsvDatevXmlExport.cs / .DatevConnectAndJobServer.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;

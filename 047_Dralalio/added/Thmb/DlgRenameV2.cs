@@ -1,5 +1,5 @@
 // Added for the build: the rename dialog the thumbnail control's radial menu opens for a document
-// (037 UAThmbCtrl.16 "Umbenennen"). It is the project's DlgRename, set up for a document in the
+// (037 UAThmbCtrl.PdfPortfolio "Umbenennen"). It is the project's DlgRename, set up for a document in the
 // constructor; the caller reads the new name with GetNewName (and truncates it itself).
 namespace Dralalio.UACommonDlg
 {

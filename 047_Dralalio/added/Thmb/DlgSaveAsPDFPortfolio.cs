@@ -1,5 +1,5 @@
 // Added for the build: the dialog of the thumbnail control's "save as PDF portfolio" (037
-// UAThmbCtrl.16): the target folder (preset with the last one used) and whether annotations are
+// UAThmbCtrl.PdfPortfolio): the target folder (preset with the last one used) and whether annotations are
 // burnt into the pages.
 using System;
 using System.IO;

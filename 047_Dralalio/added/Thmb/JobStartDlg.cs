@@ -1,4 +1,4 @@
-// Added for the build: the job-start dialog of the thumbnail control (UAThmbCtrl.19/.20 send the
+// Added for the build: the job-start dialog of the thumbnail control (UAThmbCtrl.DragOutAndSendAsJob/.DefsJobsAndProperties send the
 // selected folders or documents to the job server with it). Written from its callers: it asks for the
 // job kind (tab), the workflow the job server runs next, the recipient, the client and a description.
 // The workflow list comes from the job server (IServiceUA.GetWorkflowsByModul); the constructor throws

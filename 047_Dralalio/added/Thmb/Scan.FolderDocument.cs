@@ -1,4 +1,4 @@
-// Parts of CFolder and CCapUDDocument for the thumbnail control (037 UAThmbCtrl.6 "Scannen" on a
+// Parts of CFolder and CCapUDDocument for the thumbnail control (037 UAThmbCtrl.ScanOcrAndArchive "Scannen" on a
 // folder or document node): scan through UAScan like CStack.Scan does, then add the scanned files
 // with the file import of the folder (new documents) or of the document (new pages at its end).
 using System;

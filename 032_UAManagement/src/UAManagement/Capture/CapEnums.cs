@@ -33,7 +33,7 @@ namespace UAManagement.Capture
 
         // Kinds some callers test for that no code in the tree sets; what they stand for is not
         // settled, so they stay apart from the three above.
-        Printout = 6,       // 037 UAThmbCtrl.18 (no pages dropped onto such a document)
+        Printout = 6,       // 037 UAThmbCtrl.TreeMenuAndDragOver (no pages dropped onto such a document)
         ARCHIV = 10,        // 047 CCapUDDocument.6 (#170: never red after the field check)
         RG_EINGANG = 11,    // 047 CCapUDDocument.6 (#170)
         PDFPortfolio = 14   // 047 Archive.11
