@@ -1,4 +1,4 @@
-// Own control that the first commit lacks (038 ViewWindows.PublishedDocsWnd, MainView.5
+// Own control that the first commit lacks (038 ViewWindows.PublishedDocsWnd, MainView.SearchAndContainerWindows
 // PublishedDocsContainerOn): the list of published documents (deep links) of UAView. It hosts the
 // existing hit-list variant SearchReportPublishedDocsGrid under a small filter bar (period, issuer,
 // only active ones); "Anzeigen" sets the grid's filter and runs the search. SetContext passes the

@@ -1,4 +1,4 @@
-// Own window that the first commit lacks (MainView.5 SEPAJournalContainerOn, MainView.10,
+// Own window that the first commit lacks (MainView.SearchAndContainerWindows SEPAJournalContainerOn, MainView.DockAndTabEvents,
 // ViewWindows.HeftViewWnd): the MDI window of UAView that hosts the SEPA payment journal
 // (Dralalio.UACommonDlg.SEPA.UVSEPAJournal of 047), built like its neighbour JournalWnd; MainView
 // sets the control's context and listens to its DocSelected.

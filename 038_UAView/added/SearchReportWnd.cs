@@ -1,4 +1,4 @@
-// Own window that the first commit lacks (MainView.2/.5/.6/.10, ViewWindows.HeftViewWnd): the MDI
+// Own window that the first commit lacks (MainView.ConstructorAndLoad/.SearchAndContainerWindows/.JournalContainer/.DockAndTabEvents, ViewWindows.HeftViewWnd): the MDI
 // window "Trefferliste" of UAView that hosts the hit list (Dralalio.Viewer.Controls.SearchReportCtrl
 // .SearchReport of 026); MainView reaches the hit list through the public field searchReport, sets
 // its context and listens to its events.

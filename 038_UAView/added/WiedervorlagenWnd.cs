@@ -1,4 +1,4 @@
-// Own window that the first commit lacks (MainView.5 WiedervorlagenContainerOn, MainView.10,
+// Own window that the first commit lacks (MainView.SearchAndContainerWindows WiedervorlagenContainerOn, MainView.DockAndTabEvents,
 // ViewWindows.HeftViewWnd): the MDI window of UAView that hosts the follow-up list
 // (SearchReportCtrl.WiedervorlagenCtrl of 026), built like its neighbour JournalWnd; MainView sets
 // the control's context and listens to its DocSelected.

@@ -1,5 +1,5 @@
-// Own window that the first commit lacks (MainView.5 WorkflowMonitor_WorkflowSelected,
-// MainView.10): the MDI window "Workflow Heftung" of UAView that shows the document of a workflow
+// Own window that the first commit lacks (MainView.SearchAndContainerWindows WorkflowMonitor_WorkflowSelected,
+// MainView.DockAndTabEvents): the MDI window "Workflow Heftung" of UAView that shows the document of a workflow
 // chosen in the workflow monitor, hosting CtrlWorkflowHeftViewer of 049 (property Viewer). It is
 // created with the monitor window and the tab manager of the main window, which it keeps.
 using System.Windows.Forms;

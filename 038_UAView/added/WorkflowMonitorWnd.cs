@@ -1,4 +1,4 @@
-// Own window that the first commit lacks (MainView.5 WorkflowMonitorContainerOn, MainView.10): the
+// Own window that the first commit lacks (MainView.SearchAndContainerWindows WorkflowMonitorContainerOn, MainView.DockAndTabEvents): the
 // MDI window "WorkflowMonitor" of UAView that hosts the workflow monitor (CtrlWorkflowMonitor of
 // 049); MainView initialises the control through the property WorkflowMonitor and listens to its
 // WorkflowSelected and RefreshView.

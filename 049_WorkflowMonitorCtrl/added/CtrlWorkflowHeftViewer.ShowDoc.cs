@@ -1,5 +1,5 @@
 // Rest of the partial class CtrlWorkflowHeftViewer (049/src): ShowDoc, which UAView calls when a
-// workflow is chosen in the workflow monitor (MainView.5 WorkflowMonitor_WorkflowSelected) and
+// workflow is chosen in the workflow monitor (MainView.SearchAndContainerWindows WorkflowMonitor_WorkflowSelected) and
 // CtrlFullWorkflowMonitorView calls likewise; the first commit lacks it. Written from its callers and
 // the members of the class: an archived workflow (DOC) shows its archive document in the archive
 // viewer; a running workflow (FOLDER) loads its folder (GetFolder) and puts the page files under

@@ -1,4 +1,4 @@
-// Added for the build: CHelpers.GetAROs2FieldName, which UAView (038, MainView.9.cs) calls when an
+// Added for the build: CHelpers.GetAROs2FieldName, which UAView (038, MainView.TabsAndWndProc.cs) calls when an
 // outside search request names an index field: like GetAROs2Volltext (CHelpers.Archive.cs), it gives the
 // folders (ARO) of SYS_SUCHTAB whose documents carry the value in that field (index fields are
 // columns of SYS_SUCHTAB), limited to the folders the user may read.

@@ -1,4 +1,4 @@
-// Own control that the first commit lacks (MainView.Designer, MainView.2/.3/.5/.7/.9/.10): the
+// Own control that the first commit lacks (MainView.Designer, MainView.ConstructorAndLoad/.MenuStates/.SearchAndContainerWindows/.ToolClick/.TabsAndWndProc/.DockAndTabEvents): the
 // search area of UAView, docked at the left of the main window. Written from its callers on the
 // existing parts of the search:
 // - "Archivsuche": the archive tree of 025 (ArcTreeCtrl, folders to search) over a list of the

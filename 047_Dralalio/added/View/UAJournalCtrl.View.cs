@@ -1,4 +1,4 @@
-// Added for the build: the UAJournalCtrl members UAView calls (MainView.3/.7/.10, HeftViewWnd) to
+// Added for the build: the UAJournalCtrl members UAView calls (MainView.MenuStates/.ToolClick/.DockAndTabEvents, HeftViewWnd) to
 // follow the open document in the bookings journal and to switch the system (archive) fields, in
 // the forms the other journals have (UVSEPAJournal, UAJournalMaskCtrl). Rows of the main grid are
 // UAJournalMainAddInfo; HEFT_ID is the document UID (UID_THIS).
