@@ -94,7 +94,7 @@ namespace UCCommonGuiModule.UserSettingsManager.ViewSet { }
 namespace UniconvertContracts { }
 namespace UnidesAE.Settings { }
 namespace common_cs.Devices { }
-// Named in using directives of UDManager.Base.cs / UDInstance.4.cs; inside namespace Dralalio the
+// Named in using directives of UDManager.Base.cs / UDInstance.FetchAndInputMask.cs; inside namespace Dralalio the
 // same names still mean the classes Dralalio.CapInstance, Dralalio.UDInstance and
 // Dralalio.UAInstanceServer.
 namespace CapInstance { }
@@ -103,10 +103,10 @@ namespace UAInstanceServer.ManagementDocManager { }
 // Named only in "using static" directives of UDManager.Base.cs, with no member of them in use.
 namespace UAUMInfoProvider { internal static class UserManager { } }
 namespace UAManagement.Jobs { internal static class IFBStapel { } }
-// Named in "using DocViewerBase;" (UDInstance.cs, UDInstance.2.cs); the class of that name is
+// Named in "using DocViewerBase;" (UDInstance.cs, UDInstance.ViewRegistration.cs); the class of that name is
 // Dralalio.Viewer.Controls.DocViewerCtrl.DocViewerBase, which this global namespace does not touch.
 namespace DocViewerBase { }
-// Named in using directives of UDInstance.2.cs / UDInstance.5.cs; 046 declares them only empty
+// Named in using directives of UDInstance.ViewRegistration.cs / UDInstance.LifecycleAndStackEvents.cs; 046 declares them only empty
 // (an empty namespace does not reach another assembly's metadata), no type lives in them.
 namespace Dralalio.Bririvan.UDInputMaskCtrl.Classes { }
 namespace Dralalio.Bririvan.UDInputMaskCtrl.Datev { }

@@ -1,5 +1,5 @@
 // Own code that the tree lacks: UDInstance.ErrorInfo and UDInstance.UpdateDBSilent, used by
-// UDInstance.UpdateDB and by the client switch (SetMandant, UDInstance.5.cs) with DATEVconnect:
+// UDInstance.UpdateDB and by the client switch (SetMandant, UDInstance.LifecycleAndStackEvents.cs) with DATEVconnect:
 // the automatic import of the accounts the client is set up for (AutoSachkontenImport,
 // AutoKreditorenImport, AutoDebitorenImport, AutoKostenstellenImport) from the external Fibu,
 // without dialogs. Failures are returned (MESSAGE); with DATEVconnect the accounts its log marks

@@ -1,4 +1,4 @@
-// Added for the build: the DATEV account dialogs that UDInstance.7 opens (CDlgExpDatevPK,
+// Added for the build: the DATEV account dialogs that UDInstance.DialogsPrintAndDatev opens (CDlgExpDatevPK,
 // CDlgExpDatevSK, CDlgExpDatevProSK, CDlgImpDatevProSK), not in the snapshot. They are shells
 // around the existing property pages CExpDatevPK / CExpDatevSK / CExpDatevProSK / CImpDatevProSK,
 // in the manner of CDlgExpDatevProPK and CDlgImpDatevSK: settings on the left, a preview grid on the
