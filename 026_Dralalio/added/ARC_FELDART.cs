@@ -1,4 +1,4 @@
-// Own constants that the first commit lacks (SearchReport.5.cs): the field kinds of the hit list's
+// Own constants that the first commit lacks (SearchReport.SelectionAndSearchModes.cs): the field kinds of the hit list's
 // system and search fields, as the int values FelderbeschrBase._art holds. The numbers are the
 // ones ArcSearch.GetSystemFields (047, 005) gives the same system fields: UID/ARO/Archivar 4,
 // CHILD_COUNT 5, A_DATUM 1, A_NAME/A_ZEIT 3, status/lock/link/origin flags 6, SYS_TSA 14, and 8

@@ -30,7 +30,7 @@ namespace UniRestECMDA4DV.Models.Workflow { }
 namespace WCF_Assistent { }
 namespace WiedervorlageRest.Inf.DataTypes { }
 namespace common_cs.Handle { }
-// Targets of using aliases in SearchReport.3.cs that the file never uses.
+// Targets of using aliases in SearchReport.VersionsAndDocActions.cs that the file never uses.
 namespace Dralalio.Common.CHistoryBase.BLU_CODES { }
 namespace Dralalio.Common.UADocInfoBase { }
 namespace WiedervorlageRest.Inf.DataTypes.UA_DOK_INFO { }
