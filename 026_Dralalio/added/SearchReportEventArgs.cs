@@ -1,5 +1,5 @@
 // Own classes that the first commit lacks: the event arguments of the delegates in
-// SearchReportCtrl.2.cs, with the fields their raisers (SearchReport, WiedervorlagenCtrl,
+// SearchReportCtrl.Delegates.cs, with the fields their raisers (SearchReport, WiedervorlagenCtrl,
 // UAJobArchivCtrl) set and their handlers (UAView MainView) read.
 using System;
 
