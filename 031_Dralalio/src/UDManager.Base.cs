@@ -1151,7 +1151,7 @@ namespace Dralalio
                     // Even when no stack was placed, the folder is still set, to
                     // e.CollectingFolder or the first job's folder. It may also be an empty
                     // string.
-                    _StapelManager.ActiveFolderUid = firstFolderId; // archive-does-not-work-as-expected #205
+                    _StapelManager.ActiveFolderUid = firstFolderId;
                 }
             }
             catch (Exception exp)
