@@ -687,7 +687,7 @@ namespace Dralalio
             {
                 if (_UDLief != null)
                 {
-                    UVComponent luvc = (UVComponent)_UDLief;
+                    UVComponent luvc = _UDLief;
                     if (!luvc.SuccessfullRegistered)
                         luvc.SetContext(UniarchModul.UD, _SystemContext, _UserContext, _MandantenContext);
                 }

@@ -384,7 +384,7 @@ namespace UAView
 
 					frmStyle.Browser.DocViewerStyleChanged+=new UAStyleBrowse.UAStyleBrowser.BrowserStyleChanged(Browser_DocViewerStyleChanged);
 					frmStyle.Browser.SaveStyle +=new UAStyleBrowse.UAStyleBrowser.BrowserSaveStyle(Browser_SaveStyle);
-				    frmStyle.ShowDialog((System.Windows.Forms.IWin32Window)this);
+				    frmStyle.ShowDialog(this);
 					SetDefaultCursor();
 				}
 					break;

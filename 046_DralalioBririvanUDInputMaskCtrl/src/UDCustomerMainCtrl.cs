@@ -595,7 +595,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
         {
             if (sender is UAKonto)
             {
-                Dictionary<string, string> nrvalue = ((UAKonto)(sender as UAKonto)).GetIndex();
+                Dictionary<string, string> nrvalue = (sender as UAKonto).GetIndex();
                 ArcFieldInfo[] iaList = (sender as UAKonto).IndexAlias;
 
                 string key = iaList[0].Name;
