@@ -44,7 +44,7 @@ INSERT INTO SYSPARA_ (NAME, INT_WERT, CHAR_WERT) VALUES ('SYSAKTLOPATH', 0, '/va
 INSERT INTO SYS_LAGERORTE (LO_ID, PATH, NAME, SEGSIZE, LO_ART_ID, ZUS_INFO1)
   VALUES (300000, '/var/lib/unides/arc', 'Archiv', 0, NULL, NULL);
 
--- The system archive with its workflow folder (CL1_UID_Updater.24 Create_SystemWorkflowsUngebunden,
+-- The system archive with its workflow folder (CL1_UID_Updater.TrackingAndZugferdSettings Create_SystemWorkflowsUngebunden,
 -- CreateErfassungsregal), and one archive with a shelf and a folder for the documents: its
 -- index fields are the standard fields (name, date, time of archiving, full text) and four of
 -- its own, each with its column in SYS_SUCHTAB (VARCHAR(255) and an index, as
@@ -193,7 +193,7 @@ INSERT INTO EVENT_LEVEL_DESCRIP (INTWERT, DESCRIPT) VALUES
   (64, 'Job'),
   (128, 'LogToDBWithUserInfo');
 
--- The filing states a workflow ends in (CL1_UID_Updater.18 Update_MYSQL_WFAblageStatus).
+-- The filing states a workflow ends in (CL1_UID_Updater.WorkflowDecisionsAndArchiveIds Update_MYSQL_WFAblageStatus).
 INSERT INTO WFABLAGESTATUS (NAME, TYP) VALUES ('Genehmigt', 1), ('Abgelehnt', 1);
 
 -- The workflow base rows, as the updater's MySQL steps write them (CL1_UID_Updater: the XAML

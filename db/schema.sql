@@ -319,7 +319,7 @@ CREATE TABLE IF NOT EXISTS SYS_LAGERORTE (
 );
 
 -- Tables of the typed DataSets' table adapters (047/005 added/DB): Fibu accounts and
--- suppliers (KONTEN, LIEFERANTEN; the latter in the layout of CL1_UID_Updater.22 plus the later
+-- suppliers (KONTEN, LIEFERANTEN; the latter in the layout of CL1_UID_Updater.PaymentsAndXmlExport plus the later
 -- columns of DsLieferanten), recognition masks and rules (SYS_MASKEN, SYS_REGELN: ids given by
 -- the database, Mask.SaveMaskToDB reads them back), watched import folders (SYS_UEDIRS), CSV
 -- profiles (SYS_CSV_PROFILES), stacks, documents, pages and files of the capture (SYS_MAPPEN,
@@ -1026,7 +1026,7 @@ CREATE TABLE IF NOT EXISTS FELDERRECHTE (
 );
 
 -- The rights of each user on each folder over the user's groups, as the updater's MySQL view
--- (CL1_UID_Updater.33 CreateBENUTZERRECHTEView) has it: MIN over 'J'/'N', so a right that one
+-- (CL1_UID_Updater.RightsViewsAndLocks CreateBENUTZERRECHTEView) has it: MIN over 'J'/'N', so a right that one
 -- of the groups grants counts.
 CREATE OR REPLACE VIEW V_BENUTZERRECHTE AS
 SELECT GRPBEN.BENKUERZEL AS KUERZEL,
@@ -1192,7 +1192,7 @@ CREATE TABLE IF NOT EXISTS SYS_STAMPS (
 -- Versions and chains of archived documents: chained documents (predecessor -> successor, and
 -- their archived copies), standard names of chain documents, deleted documents (marker rows and
 -- the log), the documents' locks and check-outs with the views over the version chain
--- (CL1_UID_Updater.33), the doc-to-doc transfer log, publications (deep links) and the
+-- (CL1_UID_Updater.RightsViewsAndLocks), the doc-to-doc transfer log, publications (deep links) and the
 -- workflow/DMS history of a document, resubmissions (Wiedervorlage) and the downloads that the job
 -- server prepares for a user.
 CREATE TABLE IF NOT EXISTS SYS_CHAIN_DOCUMENTS (
@@ -1401,11 +1401,11 @@ CREATE TABLE IF NOT EXISTS SYS_WORKING_SYSTEM_FOLDERS (
 
 
 
--- Users and settings: the display name of each user (BEN_FULLNAME, CL1_UID_Updater.30), the
+-- Users and settings: the display name of each user (BEN_FULLNAME, CL1_UID_Updater.MySqlWorkflowTables), the
 -- mandants a user used last (SYS_LASTUSERMANDS), settings per user and mandant
 -- (SYS_USERMAND_PREF) and per mandant (SYS_MAND_PREF), the description tables of the event log
 -- (EVENT_*_DESCRIP, as CDbFunctions.CreateDescriptionTabeleFromEnum creates them; their rows in
--- data.sql) and the login log view (V_LOGIN_LOGS, CL1_UID_Updater.24).
+-- data.sql) and the login log view (V_LOGIN_LOGS, CL1_UID_Updater.TrackingAndZugferdSettings).
 CREATE OR REPLACE VIEW BEN_FULLNAME AS
 SELECT NAME, KUERZEL, CONCAT(NAME, ' (', KUERZEL, ')') AS FULLNAME FROM BENUTZER;
 
@@ -1468,11 +1468,11 @@ SELECT SERVER_TIME, CLIENT_TIME, EVENT_ART_DESCRIP.DESCRIPT AS ACTIVITY, USER_ID
 -- SYS_ERF_MASKEN_FELDER, and the folder a mask belongs to, SYS_ERF_MASKEN_ORDNER with
 -- ERF_MASKE_UID as Archiv reads it), the check marks of archived documents (SYS_DMS_PRUEF), the
 -- documents a user has open (SYS_DMS_DOC_IN_USE, inserted by position: document, user), the
--- file kinds of a capture document (V_DOC_EXTENSIONS, CL1_UID_Updater.27), the e-invoice data of a
+-- file kinds of a capture document (V_DOC_EXTENSIONS, CL1_UID_Updater.AccountingTemplateFields), the e-invoice data of a
 -- document in capture and archived (*_ARC): EPC QR code lines, KoSIT validation results (the
 -- archive copy is inserted by position), XRechnung header, positions and their notes, and the
 -- mapping of UNTDID 1001 codes to booking keys; the marks of split bookings on pages
--- (SYS_SPLIT_MARK, CL1_UID_Updater.35) and the WIADOK transactions (SYS_WIADOK_DATA).
+-- (SYS_SPLIT_MARK, CL1_UID_Updater.Pop3AndSupportTypes) and the WIADOK transactions (SYS_WIADOK_DATA).
 CREATE TABLE IF NOT EXISTS SYS_ERF_MASKEN (
   UID                          VARCHAR(64) NOT NULL,
   NAME                         VARCHAR(255) NULL,
@@ -1745,12 +1745,12 @@ CREATE TABLE IF NOT EXISTS SYS_WIADOK_DATA (
 
 -- Invoice booking and accounts: ERP queries (ERPQUERYS), bank accounts of a mandant
 -- (MAND_BANKKONTEN), booking-key mapping (SYS_BU_MAPPING), booking proposals of a supplier or
--- mask (SYS_BU_VORSCHLAG, SYS_KONTEN_VORSCHLAG as CL1_UID_Updater.33 builds it), cost centres
--- (SYS_KOSTENSTELLEN2, SYS_KOSTENSTELLEN_460 as CL1_UID_Updater.21 creates it), cost-centre
+-- mask (SYS_BU_VORSCHLAG, SYS_KONTEN_VORSCHLAG as CL1_UID_Updater.RightsViewsAndLocks builds it), cost centres
+-- (SYS_KOSTENSTELLEN2, SYS_KOSTENSTELLEN_460 as CL1_UID_Updater.SearchMasksAndFullText creates it), cost-centre
 -- splits of a document and archived (SYS_KOSTENSTELLENAUFTEILUNG*), country codes (SYS_LKZ), cash
 -- accounts of a mandant (SYS_MAND_KASSE), sub-account numbers of an account (SYS_UKNR), payment
 -- orders (SYS_ZV, archived SYS_ZV_ARC) and the journal views over capture and archive bookings
--- (V_JOURNAL_BU_MAIN, V_JOURNAL_BU_SPLIT, V_SYS_BU_MAIN_SUCHTAB, CL1_UID_Updater.20; the last also
+-- (V_JOURNAL_BU_MAIN, V_JOURNAL_BU_SPLIT, V_SYS_BU_MAIN_SUCHTAB, CL1_UID_Updater.ExternalWorkflowUsers; the last also
 -- with the performance date LEISTUNGSDATUM, which the archive journal UAJournalCtrl reads from it).
 CREATE TABLE IF NOT EXISTS ERPQUERYS (
   ID                           VARCHAR(64) NOT NULL,
@@ -2401,7 +2401,7 @@ CREATE TABLE IF NOT EXISTS SYS_CSV2ORDER_PROFILES_MANDANT (
 -- archived (SYS_JOBS_ARCHIV_ACTIVITY*), job definitions and start options (SYS_JOB_DEF, as
 -- Uid_updator creates it, SYS_JOB_START_OPTION), companies (SYS_COMPANYS), the mail polling
 -- (SYS_POP3_*: accounts with IMAP/SMTP/OAuth settings, pollings, address-to-mandant mapping,
--- message log; CL1_UID_Updater.35 and Uid_updator), the documents already read by OCR
+-- message log; CL1_UID_Updater.Pop3AndSupportTypes and Uid_updator), the documents already read by OCR
 -- (SYS_ARC_DOC_OCR) and the text classification (SYS_KI_*: domains, categories, terms, tags of
 -- the learnt invoices, statistics; the statistics row is inserted by position).
 CREATE TABLE IF NOT EXISTS SYS_JOBS (
@@ -3114,7 +3114,7 @@ CREATE TABLE IF NOT EXISTS WF_SPLITS (
 
 -- Workflow escalation (escalation server 020, 028 Types/Escalation): the escalations of a
 -- workflow by level (WFESCALATIONLEVELS, ESCALATIONTICKS read as long), the actions
--- (WFESCALATIONS as CL1_UID_Updater.4 creates it) with their notify and fetch-back settings
+-- (WFESCALATIONS as CL1_UID_Updater.DeputyAndChainDocuments creates it) with their notify and fetch-back settings
 -- (WFNOTIFY_ESCALATION, WFFETCHBACK_ESCALATION), which action a level uses (WFUSED_ESCALATIONS)
 -- and which ran for an instance (WFEXECUTED_ESCALATIONS). The updater writes these only for SQL
 -- Server; here in their MariaDB form.

@@ -5,7 +5,7 @@ using UAManagement.Logging;
 namespace Dralalio.L1
 {
     /// <summary>
-    /// Update steps that the step list (CL1_UID_Updater.2.cs) runs but whose methods are not in the
+    /// Update steps that the step list (CL1_UID_Updater.StepList.cs) runs but whose methods are not in the
     /// snapshot, rebuilt from their names and their neighbouring steps (same tables and columns in
     /// the other goods-receipt tables, the columns the Wawi and server classes read). The original
     /// step ids are not in the snapshot either, so these steps carry new ids: a database that
