@@ -3,7 +3,7 @@
 // critical / page bookkeeping the workflow events keep, the OCR slot semaphore, the start queues,
 // the alive ping) and the helpers the other parts call (logging, error report, workflow instance
 // creation and start, folder clean-up, SS500 page import). Written from those callers
-// (ServiceUA.cs, ServiceUA.2.cs, ServiceUA.3.cs, ServiceUALib.cs, Class1.cs). Under Mono the WF3
+// (ServiceUA.cs, ServiceUA.DoJobAndShutdown.cs, ServiceUA.AddJobAndFilePool.cs, ServiceUALib.cs, Class1.cs). Under Mono the WF3
 // runtime is the stand-in of stubs/System.Workflow.* (README).
 using System;
 using System.Collections.Generic;
