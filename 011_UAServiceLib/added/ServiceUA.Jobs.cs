@@ -3,7 +3,7 @@
 // of a mandant, instance infos, resume, the approve/reject and cancel messages to running
 // workflows, the server's client credentials and the mandant licence queries. Written from the
 // contract, its clients (047 UAWCF/ServiceUAClient, JobManager, WorkflowMonitor, the JobCharger
-// service) and the approval server's equivalents (013 ApproveService.8.cs). Jobs of this server
+// service) and the approval server's equivalents (013 ApproveService.JobsAndWorkflowInfo.cs). Jobs of this server
 // are the SYS_DMS_JOBS rows of type WCFJobServer (see AddJob).
 using System;
 using System.Collections.Generic;
