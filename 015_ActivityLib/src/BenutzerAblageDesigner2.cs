@@ -133,13 +133,13 @@ namespace ActivityLib
             string sVal = string.Empty;
             if (sValue != null)
             {
-                if (!sValue.ToString().Equals("SYSTEMVAR.ABSENDER"))
+                if (!sValue.Equals("SYSTEMVAR.ABSENDER"))
                 {
-                    sVal = _uas.GetCombinedUserString(sValue.ToString());
+                    sVal = _uas.GetCombinedUserString(sValue);
                 }
                 else
                 {
-                    if (sValue.ToString().Equals("SYSTEMVAR.ABSENDER"))
+                    if (sValue.Equals("SYSTEMVAR.ABSENDER"))
                     {
                         sVal = Resource.RS_FullnameAbsender;
                     }
