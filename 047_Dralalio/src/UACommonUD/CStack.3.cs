@@ -590,7 +590,6 @@ namespace Dralalio.UACommonUD
                                 subCapFolder = tmpSingleFolderInfo;
                                 subCapDoc = tmpSingleDoc;
                                 bObjectFound = true;
-                                //issue 56241 & 56156
                                 if (this.StackManager.ActiveDocumentUid == sAffectedID)
                                 {
                                     // The active selection is cleared because the document is
@@ -610,7 +609,6 @@ namespace Dralalio.UACommonUD
                         {
                             subCapFolder = singleFolderInfo;
                             bObjectFound = true;
-                            //issue 56241 & 56156
                             if (this.StackManager.ActiveFolderUid == sAffectedID)
                             {
                                 // Both ids are cleared so no document of the replaced folder stays
