@@ -1,6 +1,6 @@
 // GetImportColorType: the colour type that file imports of the mandant use, as the import code asks it
-// of the mandant context (CStack.9: colorType ?? _MandantContext.Data.GetImportColorType()). The source
-// calls it but does not declare it; written from that caller and from the colour rule CStack.9 spells
+// of the mandant context (CStack.AddFiles.cs: colorType ?? _MandantContext.Data.GetImportColorType()). The source
+// calls it but does not declare it; written from that caller and from the colour rule CStack.AddFiles.cs spells
 // out: the mandant setting ImportColorType decides (colour, grey scale, black and white); when it is UserDefined,
 // the user's black-and-white preference for UD decides; None (colour) is the fallback.
 using Dralalio.Context;

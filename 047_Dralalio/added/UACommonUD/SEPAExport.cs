@@ -1,4 +1,4 @@
-// Written for the build: SEPAExport (SEPA transfer of a stack's invoices, CStack.13 and the
+// Written for the build: SEPAExport (SEPA transfer of a stack's invoices, CStack.DmsWorkflowAndGmi.cs and the
 // thumbnail tree) was missing from the source. Only what its callers use: the constructor and
 // ExportSepaData, which writes a SEPA credit transfer file (pain.001.001.03) for the documents from
 // their payment records (SYS_ZV, ZV.cs), as the entry mask stores them and the SEPA journal lists

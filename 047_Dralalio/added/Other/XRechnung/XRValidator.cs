@@ -1,6 +1,6 @@
 // Missing own types (survey D): KoSITValidationIndex imports the namespace
 // Dralalio.UACommonUD.XRechnung.XRValidator for KoSITValidationInfo, the info block of one KoSIT
-// validation that it (de)serializes as XML; CStack.9 (namespace Dralalio.UACommonUD) creates an
+// validation that it (de)serializes as XML; CStack.AddFiles.cs (namespace Dralalio.UACommonUD) creates an
 // XRValidator with the working folder, the archive connection string and the database type before it
 // validates e-invoices (the validation itself runs through CHelpers.RunKoSITValidatorC). The class
 // sits in Dralalio.UACommonUD, where CStack finds it; a class of that name in

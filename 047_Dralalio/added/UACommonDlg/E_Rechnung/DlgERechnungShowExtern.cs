@@ -1,4 +1,4 @@
-// DlgERechnungShowExtern: the question the e-invoice import (CStack.9) asks when an e-invoice's base
+// DlgERechnungShowExtern: the question the e-invoice import (CStack.AddFiles.cs) asks when an e-invoice's base
 // data are incomplete: show it in the external viewer (Yes), don't (No), or stop asking for the rest
 // of the import (Cancel). The source uses it but does not declare it; written from that caller.
 using System.Drawing;

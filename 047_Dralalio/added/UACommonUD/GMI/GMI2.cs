@@ -1,6 +1,6 @@
 // Stand-in for the client library of the outside invoice portal service "GetMyInvoices" (namespaces
 // UA.GMI2 and UA.GMI2.Model), which no package registry serves. Only the types and members that the
-// project's code calls are here (CStack.13, CExportGetMyInvoice, ctrlGMI_WFCompany, the ADATA entry mask
+// project's code calls are here (CStack.DmsWorkflowAndGmi.cs, CExportGetMyInvoice, ctrlGMI_WFCompany, the ADATA entry mask
 // of 046, DlgGMIOverView and CFolder.GetCCapUDDocumentFromGetMyInvoice). The portal is an outside web
 // service that this stand-in does not reach: every call answers "not available" (ConnectTest fails with
 // that error, lists are empty, uploads and downloads fail), so the calling code takes its error paths.

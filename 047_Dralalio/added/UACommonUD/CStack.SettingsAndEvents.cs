@@ -1,5 +1,5 @@
 // Rest of the partial class CStack: members its other parts use but do not declare (settings, position,
-// events and the methods that raise them); written from their uses in CStack.cs .. CStack.14.cs.
+// events and the methods that raise them); written from their uses in the other parts.
 using System;
 using System.Data.Odbc;
 using UAManagement.Capture;
