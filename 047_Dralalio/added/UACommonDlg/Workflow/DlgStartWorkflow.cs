@@ -1,6 +1,6 @@
 // DlgStartWorkflow: the choice of the workflow to start on documents, with a note and, for a
 // group-based workflow (WFTYPE 1), the group. The source uses it but does not declare it; written from
-// its callers (Dralalio.CStack, WorkflowManager.12): new DlgStartWorkflow(system context, user
+// its callers (Dralalio.CStack, WorkflowManager.StartFromArchive.cs): new DlgStartWorkflow(system context, user
 // abbreviation, mandant, office, business no., module, note) lists the workflows of the mandant;
 // new DlgStartWorkflow(system context, user context, module, note) those of the user's groups.
 // ShowDialog, SelectedWorkflow (.Name), Anmerkung, SelectedGroup (group name, "" if none).
