@@ -892,7 +892,7 @@ CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_SETTINGS (
 
 -- ZUGFeRD/XRechnung XML of a document (047 added/Other/UACommon/ZUGPFeRDIndex.cs): one row per
 -- document in capture (HEFT_ID) and per archived document; ID is the XML's own id. XMLFILENAME
--- and DATA are the names Archive reads (Common/Archive.11.cs).
+-- and DATA are the names Archive reads (Common/Archive.ExportAndTypes.cs).
 CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_XMLS (
   HEFT_ID                      VARCHAR(64) NOT NULL,
   ID                           VARCHAR(64) NOT NULL,

@@ -236,7 +236,7 @@ static char *to_utf8(const unsigned char *s, size_t n)
 }
 
 /* The SYS_SUCHTAB column of an index field: upper case, every character outside A-Z and 0-9
- * becomes '_' (Archive.10.cs GetIdx, CDbFunctions.NormElementNameVorSql). */
+ * becomes '_' (Archive.LoadPagesAndExport.cs GetIdx, CDbFunctions.NormElementNameVorSql). */
 void arc_column_name(const char *field, char *out, size_t size)
 {
     size_t o = 0;

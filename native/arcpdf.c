@@ -1,6 +1,6 @@
 /* The archive store of commonVALLERA (see archive.c), the parts that write other files:
  *   arcToPDF   joins the pages of a Heftung into DEF_TMP\<user>PD<PDF_LAST:00000>.pdf (PDF_LAST
- *              of the user's SYS_USER_PREF counted up first, as Archive.2/Archive.6 read it
+ *              of the user's SYS_USER_PREF counted up first, as Archive.BuildAndArchive.cs/Archive.NativeArchiving.cs read it
  *              after the call) with their text in the .txt of the same name; the Heftung then
  *              holds that PDF as its one page. Pages may be TIFF (every image of the file is a
  *              page, written as Flate-compressed gray, black-and-white or RGB) or JPEG (taken

@@ -4,7 +4,7 @@
  *   AutoReadRechnungen50, AutoReadLieferscheine (invoice / delivery-note recognition, 047
  *       CRechAnalyse): 0, nothing recognised; the capture index stays as it was and the C# rule
  *       extraction runs after it.
- *   IFLearn, IFLearnExt (learning from an archived invoice, 047 Archive.2.cs): 0, nothing learnt.
+ *   IFLearn, IFLearnExt (learning from an archived invoice, 047 Archive.BuildAndArchive.cs): 0, nothing learnt.
  *   AnalyseKVK08CPP, AnalyseKVK14CPP (the patient box of a health-card referral form, 047
  *       OrdnerKVK/CCapUDDocument): 0; the buffers are left as they came, so the fields stay empty
  *       for manual entry.

@@ -1,4 +1,4 @@
-// CStack (rest): AddFolder in the one-argument form some callers use (Archive.9, UAThmbCtrl.DragDropAndAddPage),
+// CStack (rest): AddFolder in the one-argument form some callers use (Archive.IndexFieldsAndHistory.cs, UAThmbCtrl.DragDropAndAddPage.cs),
 // appending the folder at the end as AddFolder(folder, -1) does.
 namespace Dralalio.UACommonUD
 {

@@ -36,6 +36,6 @@ namespace UAManagement.Capture
         Printout = 6,       // 037 UAThmbCtrl.TreeMenuAndDragOver (no pages dropped onto such a document)
         ARCHIV = 10,        // 047 CCapUDDocument.6 (#170: never red after the field check)
         RG_EINGANG = 11,    // 047 CCapUDDocument.6 (#170)
-        PDFPortfolio = 14   // 047 Archive.11
+        PDFPortfolio = 14   // 047 Archive.ExportAndTypes.cs
     }
 }

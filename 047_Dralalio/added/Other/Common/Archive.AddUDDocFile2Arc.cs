@@ -1,7 +1,7 @@
-// Missing own member: Archive.AddUDDocFile2Arc, called by Archive.ImportDatevBelege (Archive.4)
+// Missing own member: Archive.AddUDDocFile2Arc, called by Archive.ImportDatevBelege (Archive.DeleteMarksAndAddFiles.cs)
 // with the page files of one receipt, its index fields, no extra fields, no target folder, auto-OCR
 // as configured, KI learning on and OriginStoreOptions.DEFAULT. Written from that caller and its
-// neighbours AddUADocFile2Arc (Archive.5) and AddFile2ArcDok (Archive.4): a new UDDocument gets the
+// neighbours AddUADocFile2Arc (Archive.DatevImport.cs) and AddFile2ArcDok (Archive.DeleteMarksAndAddFiles.cs): a new UDDocument gets the
 // index, each file is copied into a per-call temp folder, OCR'd when asked, added as a page, and the
 // document is archived.
 using System;

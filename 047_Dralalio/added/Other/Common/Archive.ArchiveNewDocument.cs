@@ -1,6 +1,6 @@
-// Missing own member (survey D): Archive.ArchiveNewDocument(UADocument). Archive.2 casts a
-// UDDocument to UADocument to reach it ("the cast selects the UADocument overload"), Archive.5 and
-// CWatchArc call it with a plain UADocument. It is the native archiving of Archive.6
+// Missing own member (survey D): Archive.ArchiveNewDocument(UADocument). Archive.BuildAndArchive.cs casts a
+// UDDocument to UADocument to reach it ("the cast selects the UADocument overload"), Archive.DatevImport.cs and
+// CWatchArc call it with a plain UADocument. It is the native archiving of Archive.NativeArchiving.cs
 // (ArchiveNewDocumentNative): store pages and index fields under one Heftung and archive it.
 namespace Dralalio.Common
 {

@@ -1,5 +1,5 @@
 // Missing own members: Archive.GetListFieldEntries, GetTreeFieldEntries and GetIndexFields on a
-// connection string, which the public overloads of Archive (Archive.9) call with the UD
+// connection string, which the public overloads of Archive (Archive.IndexFieldsAndHistory.cs) call with the UD
 // connection. They read the archive field definitions through UAManagement.Archiv.Feld: the
 // entries of a list field (table CMB_<field>), of a tree field (table TRE_<field>) and the index
 // fields of a folder (FELDER, without system fields, with their list and tree entries), and hand

@@ -1,4 +1,4 @@
-// Missing own member: Archive.exportDocs2UD with the choices of DlgExportUD (Archive.10): the
+// Missing own member: Archive.exportDocs2UD with the choices of DlgExportUD (Archive.LoadPagesAndExport.cs): the
 // selected documents of one client are written as exchange files into the chosen folder, mapped to
 // that client (CreateExchangeFilesFromUA with map2MandNr), and the user is told the outcome.
 using System.Collections.Generic;

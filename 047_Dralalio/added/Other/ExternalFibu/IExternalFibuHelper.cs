@@ -1,5 +1,5 @@
 // Missing own type (survey D): Dralalio.UACommonUD.ExternalFibu.IExternalFibuHelper.GetExternFibu,
-// with which the archive (Archive.11) and the system job actions get the connector of the Fibu the
+// with which the archive (Archive.ExportAndTypes.cs) and the system job actions get the connector of the Fibu the
 // installation is set up for. The choice is the one of SystemJobExecuteActions.CreateExternFibu:
 // DATEV (the installation's [MODUS] FIBU=DATEV) and SELF use DATEV, DATEV Pro (FibuExtension "DATEVPRO") or Integra (FibuExtension "INTEGRA"), ADDON
 // and ADATA their own connectors (CAddConnect, CAdataConnect), WACHS the WAC connector; FAV7, FAVW,
