@@ -1,6 +1,6 @@
 // CZUGFerd: ZUGFeRD/Factur-X detection in PDF files and the database access for the account-assignment
 // suggestions of e-invoices. The source uses it but does not declare it; written from its callers
-// (CStack.AddFiles.cs, Archive.DatevImport.cs, DlgOpenZugferd, CCapUDDocument.3, XRechnungIdxExtractorBase, ZUGFeRDManager,
+// (CStack.AddFiles.cs, Archive.DatevImport.cs, DlgOpenZugferd, CCapUDDocument.AnalyseUD.cs, XRechnungIdxExtractorBase, ZUGFeRDManager,
 // DlgAddZUGFeRDSetting).
 // The built-in check reads the PDF itself: an e-invoice PDF (PDF/A-3) carries the invoice XML as an
 // embedded file stream (/Type /EmbeddedFile); the streams are read (Flate-decoded where needed) and the

@@ -34,8 +34,8 @@ namespace UAManagement.Capture
         // Kinds some callers test for that no code in the tree sets; what they stand for is not
         // settled, so they stay apart from the three above.
         Printout = 6,       // 037 UAThmbCtrl.TreeMenuAndDragOver (no pages dropped onto such a document)
-        ARCHIV = 10,        // 047 CCapUDDocument.6 (#170: never red after the field check)
-        RG_EINGANG = 11,    // 047 CCapUDDocument.6 (#170)
+        ARCHIV = 10,        // 047 CCapUDDocument.IndexChecksAndRotation.cs (never red after the field check)
+        RG_EINGANG = 11,    // 047 CCapUDDocument.IndexChecksAndRotation.cs
         PDFPortfolio = 14   // 047 Archive.ExportAndTypes.cs
     }
 }
