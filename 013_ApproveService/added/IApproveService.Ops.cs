@@ -4,7 +4,7 @@
 // 041, 043, 047, 049); the parameter names are those of the client contract, which the messages
 // carry. The data and message contracts below are the server twins of the client's types of the
 // same contract name and namespace (047 added/Other/ApproveService/ProxyDataContracts.cs,
-// src/ApproveService/Reference.2.cs).
+// src/ApproveService/Reference.FieldsAndMembers.cs).
 using System;
 using System.IO;
 using System.Runtime.Serialization;
