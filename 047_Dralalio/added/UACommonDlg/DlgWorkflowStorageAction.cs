@@ -29,21 +29,21 @@ namespace Dralalio.UACommonDlg
         {
             _bXRechnungInSeperateStack = bXRechnungInSeperateStack;
             StorageOption = storageOption ?? new WorkflowStorageOption();
-            Dlg31Layout.InitForm(this, "Workflow-Ablage", 470, 330);
+            SettingsDialogLayout.InitForm(this, "Workflow-Ablage", 470, 330);
 
             rbStandard.Location = new Point(14, 10);
             rbFolder.Location = new Point(14, 34);
             rbStack.Location = new Point(14, 58);
             Controls.AddRange(new Control[] { rbStandard, rbFolder, rbStack });
 
-            Dlg31Layout.AddLabel(this, "Ablage", 130, 88);
-            Dlg31Layout.AddLabel(this, "E-Rechnung", 300, 88);
+            SettingsDialogLayout.AddLabel(this, "Ablage", 130, 88);
+            SettingsDialogLayout.AddLabel(this, "E-Rechnung", 300, 88);
             string[] current = { StorageOption.ApprovedContainerName, StorageOption.RejectedContainerName, StorageOption.InteruptedContainerName, StorageOption.ErrorContainerName };
             string[] currentXR = { StorageOption.XRApprovedContainerName, StorageOption.XRRejectedContainerName, StorageOption.XRInteruptedContainerName, StorageOption.XRErrorContainerName };
             for (int i = 0; i < Outcomes.Length; i++)
             {
                 int y = 112 + i * 30;
-                Dlg31Layout.AddLabel(this, Outcomes[i] + ":", 14, y);
+                SettingsDialogLayout.AddLabel(this, Outcomes[i] + ":", 14, y);
                 _names[i] = new ComboBox { Location = new Point(130, y), Width = 160 };
                 _xrNames[i] = new ComboBox { Location = new Point(300, y), Width = 160 };
                 if (stackManager != null)
@@ -62,7 +62,7 @@ namespace Dralalio.UACommonDlg
                 Controls.Add(_xrNames[i]);
             }
             if (!bXRechnungInSeperateStack)
-                Dlg31Layout.AddLabel(this, "E-Rechnungen werden nicht in einem eigenen Stapel abgelegt.", 14, 236);
+                SettingsDialogLayout.AddLabel(this, "E-Rechnungen werden nicht in einem eigenen Stapel abgelegt.", 14, 236);
 
             switch (StorageOption.WorkflowStorageType)
             {
@@ -73,7 +73,7 @@ namespace Dralalio.UACommonDlg
             rbStandard.CheckedChanged += (s, e) => UpdateEnabled();
             UpdateEnabled();
 
-            Dlg31Layout.AddOkCancel(this).Click += (s, e) => Accept();
+            SettingsDialogLayout.AddOkCancel(this).Click += (s, e) => Accept();
         }
 
         private void UpdateEnabled()

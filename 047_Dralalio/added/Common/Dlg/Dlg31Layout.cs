@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Dralalio.Common.Dlg
 {
-    internal static class Dlg31Layout
+    internal static class SettingsDialogLayout
     {
         /// <summary>Sets the usual properties of a fixed settings dialog.</summary>
         internal static void InitForm(Form form, string sCaption, int nWidth, int nHeight)

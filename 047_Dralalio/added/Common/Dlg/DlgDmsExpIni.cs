@@ -39,10 +39,10 @@ namespace Dralalio.Common.Dlg
             _SystemContext = systemContext;
             _UserContext = userContext;
             bool bUD = modul != UniarchModul.UC;
-            Dlg31Layout.InitForm(this, "Externes DMS", 470, 290);
+            SettingsDialogLayout.InitForm(this, "Externes DMS", 470, 290);
 
             int y = 12;
-            Dlg31Layout.AddLabel(this, "Exportverzeichnis:", 12, y);
+            SettingsDialogLayout.AddLabel(this, "Exportverzeichnis:", 12, y);
             txtPath.SetBounds(130, y, 290, 21);
             var btnPath = new Button { Text = "...", Location = new Point(425, y - 1), Size = new Size(33, 23) };
             btnPath.Click += (s, e) =>
@@ -55,7 +55,7 @@ namespace Dralalio.Common.Dlg
             Controls.Add(btnPath);
 
             y += 32;
-            Dlg31Layout.AddLabel(this, "Dateiformat:", 12, y);
+            SettingsDialogLayout.AddLabel(this, "Dateiformat:", 12, y);
             cbFormat.SetBounds(130, y, 150, 21);
             cbFormat.Items.AddRange(new object[] { "Standard", "Multi-TIFF", "PDF" });
             Controls.Add(cbFormat);
@@ -103,7 +103,7 @@ namespace Dralalio.Common.Dlg
                 Controls.Add(lblHint);
             }
 
-            Button btnOk = Dlg31Layout.AddOkCancel(this);
+            Button btnOk = SettingsDialogLayout.AddOkCancel(this);
             if (!userContext.Data.CanChangeDmsSettings)
             {
                 // Without the right the settings are only shown.

@@ -24,10 +24,10 @@ namespace Dralalio.Common.Dlg
         {
             _SystemContext = systemContext;
             _MandantContext = mandantContext;
-            Dlg31Layout.InitForm(this, sCaption, 380, 460 + nExtraHeight);
+            SettingsDialogLayout.InitForm(this, sCaption, 380, 460 + nExtraHeight);
             _panel = new Panel { Location = new Point(10, 10), Size = new Size(360, 395), AutoScroll = true, BorderStyle = BorderStyle.FixedSingle };
             Controls.Add(_panel);
-            Button btnOk = Dlg31Layout.AddOkCancel(this);
+            Button btnOk = SettingsDialogLayout.AddOkCancel(this);
             btnOk.Click += (s, e) =>
             {
                 BoolResult br = Save(GetFields());

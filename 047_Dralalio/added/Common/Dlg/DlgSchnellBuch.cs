@@ -18,10 +18,10 @@ namespace Dralalio.Common.Dlg
         public DlgSchnellBuch(CUserContext userContext)
         {
             _UserContext = userContext;
-            Dlg31Layout.InitForm(this, "Tastenkürzel Buchen", 320, 130);
+            SettingsDialogLayout.InitForm(this, "Tastenkürzel Buchen", 320, 130);
 
-            Dlg31Layout.AddLabel(this, "Speichern:      Strg +", 12, 15);
-            Dlg31Layout.AddLabel(this, "Übernehmen:  Strg +", 12, 47);
+            SettingsDialogLayout.AddLabel(this, "Speichern:      Strg +", 12, 15);
+            SettingsDialogLayout.AddLabel(this, "Übernehmen:  Strg +", 12, 47);
             cbSave.SetBounds(150, 15, 60, 21);
             cbAccept.SetBounds(150, 47, 60, 21);
             for (char c = 'A'; c <= 'Z'; c++)
@@ -34,7 +34,7 @@ namespace Dralalio.Common.Dlg
             Controls.Add(cbSave);
             Controls.Add(cbAccept);
 
-            Dlg31Layout.AddOkCancel(this).Click += (s, e) =>
+            SettingsDialogLayout.AddOkCancel(this).Click += (s, e) =>
             {
                 if (cbSave.Text == cbAccept.Text)
                 {

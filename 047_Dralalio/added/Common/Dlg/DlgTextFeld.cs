@@ -30,7 +30,7 @@ namespace Dralalio.Common.Dlg
         {
             _SystemContext = systemContext;
             _MandantContext = mandantContext;
-            Dlg31Layout.InitForm(this, sCaption, 380, 330);
+            SettingsDialogLayout.InitForm(this, sCaption, 380, 330);
 
             var grpAuswahl = new GroupBox { Text = "Buchungstext bei Kontoauswahl", Location = new Point(10, 8), Size = new Size(360, 30 + auswahlTexte.Length * 24) };
             _auswahl = new RadioButton[auswahlTexte.Length];
@@ -63,7 +63,7 @@ namespace Dralalio.Common.Dlg
             txtEintrag.Text = Eintrag;
             txtEintrag.Enabled = _art[3].Checked;
 
-            Dlg31Layout.AddOkCancel(this).Click += (s, e) =>
+            SettingsDialogLayout.AddOkCancel(this).Click += (s, e) =>
             {
                 for (int i = 0; i < _auswahl.Length; i++)
                     if (_auswahl[i].Checked)
