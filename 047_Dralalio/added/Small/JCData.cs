@@ -1,4 +1,4 @@
-// Missing own type (survey D): the stored settings of the job-charger service (019_UAJCService),
+// Missing own type: the stored settings of the job-charger service (019_UAJCService),
 // kept in JCService.config next to the service. Members are the ones JCService uses.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Missing own types (survey D): the kinds of metadata importer the job-charger service
+// Missing own types: the kinds of metadata importer the job-charger service
 // (019_UAJCService) tells apart. Importers are plug-ins found through MEF as IMetaDataImport; these
 // interfaces hold the one call the service makes on each kind.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Missing own types (survey D): Dralalio.UACommonUD.Bank.BankHelper and BankData, with which the
+// Missing own types: Dralalio.UACommonUD.Bank.BankHelper and BankData, with which the
 // dialog BlzIban reads the bank code file of the Deutsche Bundesbank (Bankleitzahlendatei) into its
 // BLZ table. The file has one fixed-width record per line (168 characters, ISO-8859-1): bank code 8,
 // payment service provider flag 1, name 58, postal code 5, town 35, short name 27, PAN 5, BIC 11,

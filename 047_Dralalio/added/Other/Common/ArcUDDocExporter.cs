@@ -1,4 +1,4 @@
-// Missing own type (survey D): Archive.GetUDDocExporter hands out an ArcUDDocExporter for the
+// Missing own type: Archive.GetUDDocExporter hands out an ArcUDDocExporter for the
 // logged-in user with the user's temp folder as working folder. No caller uses more than the
 // constructor yet, so the exporter only keeps these two.
 using Dralalio.Context;

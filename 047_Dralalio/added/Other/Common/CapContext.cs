@@ -1,4 +1,4 @@
-// Missing own type (survey D): common_cs.CapContext, the base class of Dralalio.Common.Archive (and
+// Missing own type: common_cs.CapContext, the base class of Dralalio.Common.Archive (and
 // the context type that dialogs such as DlgSetArchiv and DlgStackSelectPersonenkonto take). A
 // module derived from it names the licence models that allow it; it counts as registered only when
 // a user context is given whose licence grants one of them (its key data), the same rule as UVComponent. The

@@ -1,4 +1,4 @@
-// Missing own types (survey D): result states of archive document access (Archive.*) and the kind
+// Missing own types: result states of archive document access (Archive.*) and the kind
 // of change a document container reports (DocChangedEventArgs).
 namespace Dralalio.Common
 {

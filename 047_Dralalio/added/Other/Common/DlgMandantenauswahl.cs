@@ -1,4 +1,4 @@
-// Missing own dialog (survey D): Dralalio.Common.Dlg.DlgMandantenauswahl, the choice of one client
+// Missing own dialog: Dralalio.Common.Dlg.DlgMandantenauswahl, the choice of one client
 // (Mandant) of the current Fibu, written from its callers CtrlSelectionMandant and CSV2OrderGrid_Add:
 // constructed with the archive connection string, the user (may be null), the Fibu and the office
 // mode, optionally with OEM type, ini path and a callback that opens the client manager; Nr is the

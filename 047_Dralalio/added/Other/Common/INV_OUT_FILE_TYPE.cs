@@ -1,4 +1,4 @@
-// Missing own type (survey D): output format of Archive.InvoiceExportAsSingleFile: one multi-page
+// Missing own type: output format of Archive.InvoiceExportAsSingleFile: one multi-page
 // TIFF (BuildTif) or otherwise a PDF (BuildPDF).
 namespace Dralalio.Common
 {

@@ -1,4 +1,4 @@
-// Missing own types (survey D): event data of the OCR text transfer between the document viewer and
+// Missing own types: event data of the OCR text transfer between the document viewer and
 // the capture masks (Dralalio.Common.IOcrTransmitter).
 using System;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Missing type (survey A lists it under GdPicture, but no GdPicture call takes it): UAScan raises its
+// Missing type (not a GdPicture one: no GdPicture call takes it): UAScan raises its
 // static event PageScanned with the sender (null) and the full path of each scanned page file.
 namespace Dralalio.Common
 {

@@ -1,4 +1,4 @@
-// Missing own type (survey D): one split (Splittbuchung) of a booking document, the in-memory form
+// Missing own type: one split (Splittbuchung) of a booking document, the in-memory form
 // of a SYS_BU_SPLIT row as read and written by UDDocSplit and UDDocSplitCollection. Member names
 // are the table's column names; ID is HEFT_ID followed by SPLITNR (see UDDocSplit).
 using System;

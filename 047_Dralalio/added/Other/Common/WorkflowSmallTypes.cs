@@ -1,4 +1,4 @@
-// Missing own types (survey D) that only the workflow client (WorkflowManager*.cs), the archive
+// Missing own types that only the workflow client (WorkflowManager*.cs), the archive
 // class and the system job actions use, written from their call sites:
 //  - EmpfaengerArt / WELTADOREmpfaengerArt: the recipient kind stored with a job (EmpfaengerArt
 //    column); the code reads 0 as a user ("Benutzer", WorkflowManagerBase) and 1 as a group.

@@ -1,4 +1,4 @@
-// Missing own type (survey D): an ErrorProvider that marks a control with the warning icon instead
+// Missing own type: an ErrorProvider that marks a control with the warning icon instead
 // of the error icon (used by ctrlGMI_WFCompany for connection problems that do not block input).
 using System.Drawing;
 using System.Windows.Forms;

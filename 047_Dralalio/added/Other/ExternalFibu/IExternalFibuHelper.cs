@@ -1,4 +1,4 @@
-// Missing own type (survey D): Dralalio.UACommonUD.ExternalFibu.IExternalFibuHelper.GetExternFibu,
+// Missing own type: Dralalio.UACommonUD.ExternalFibu.IExternalFibuHelper.GetExternFibu,
 // with which the archive (Archive.ExportAndTypes.cs) and the system job actions get the connector of the Fibu the
 // installation is set up for. The choice is the one of SystemJobExecuteActions.CreateExternFibu:
 // DATEV (the installation's [MODUS] FIBU=DATEV) and SELF use DATEV, DATEV Pro (FibuExtension "DATEVPRO") or Integra (FibuExtension "INTEGRA"), ADDON

@@ -1,4 +1,4 @@
-// Missing own type (survey D): generic base of the drawable capture-mask fields
+// Missing own type: generic base of the drawable capture-mask fields
 // (FieldDrawable<T> in src/ApproveService/SchemaGenerated.cs). No caller uses a member of it.
 namespace Dralalio.Felder.Interfaces
 {

@@ -1,4 +1,4 @@
-// Missing own type (survey D): Dralalio.IO.Csv.CachedCsvReader, with which CWatchArc reads its
+// Missing own type: Dralalio.IO.Csv.CachedCsvReader, with which CWatchArc reads its
 // definition files: a delimited text with a header line, all records read at once (ToArray) and the
 // columns found by header name (GetFieldIndex). Fields may be enclosed in double quotes, a doubled
 // quote inside stands for one quote, and a quoted field may span lines.

@@ -1,4 +1,4 @@
-// Missing own type (survey D): Dralalio.UACommon.CScanConfig, the scanner settings of UAScan kept in
+// Missing own type: Dralalio.UACommon.CScanConfig, the scanner settings of UAScan kept in
 // an XML file (e.g. KodakScanStation500.xml) as the typed DataSet DsScanConfig (table SYS_ScanConfig:
 // SCHLUESSEL, WERT). A relative file name is taken from the program folder. SetPropertys hands every
 // setting to the open TWAIN source: the key names a TWAIN capability (name or number of

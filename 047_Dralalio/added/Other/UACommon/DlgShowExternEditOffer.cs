@@ -1,4 +1,4 @@
-// Missing own dialog (survey D): DlgShowExternEditOffer. Before a document that is not a single
+// Missing own dialog: DlgShowExternEditOffer. Before a document that is not a single
 // TIF/PDF is edited with its external program, HVExternStarter offers to check it out instead
 // (Yes: DlgCheckInOut; No: lock and edit). AskAgain is false once the user ticks "do not ask again";
 // the caller stores it in the user settings (ShowDlgExternEditOffer).

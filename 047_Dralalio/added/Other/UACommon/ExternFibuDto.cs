@@ -1,4 +1,4 @@
-// Missing own type (survey D): arguments of a system job for the external bookkeeping
+// Missing own type: arguments of a system job for the external bookkeeping
 // (SystemJobTypes.SYS_JOB_EXTERN_FIBU), carried as XML in SystemJobInfo (SetJobArgsData requires
 // [Serializable]) and read by SystemJobExecuteActions.ExecuteExternFibu.
 using System;

@@ -1,4 +1,4 @@
-// Missing own type (survey D): the contract of the periodic archive-service actions
+// Missing own type: the contract of the periodic archive-service actions
 // (src/UACommon/ArchivServiceActions, src/ArchivService), with the members every action implements
 // and ArchivServiceContainer uses.
 namespace Dralalio.UACommon

@@ -1,4 +1,4 @@
-// Missing own type (survey D): kinds of system jobs dispatched by SystemJobExecuteActions.Execute.
+// Missing own type: kinds of system jobs dispatched by SystemJobExecuteActions.Execute.
 namespace Dralalio.UACommon.SystemActivity
 {
     public enum SystemJobTypes

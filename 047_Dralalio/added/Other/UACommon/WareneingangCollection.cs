@@ -1,4 +1,4 @@
-// Missing own type (survey D): the goods-receipt lines (SYS_WARENEINGANG, archive copy
+// Missing own type: the goods-receipt lines (SYS_WARENEINGANG, archive copy
 // SYS_WARENEINGANG_ARC) of one document as an extended document index of CapIndexCollection
 // (IDX_TYPE.WARENEINGANG_INDEX). Storage is done by UAManagement.Wawi.Wareneingang; the shape
 // follows the sibling WawiOrderCollection.

@@ -1,4 +1,4 @@
-// Missing own types (survey D): Dralalio.UACommon.ZUGPFeRDIndex and ZUGPFeRDIndexInfo, written from
+// Missing own types: Dralalio.UACommon.ZUGPFeRDIndex and ZUGPFeRDIndexInfo, written from
 // their callers (CapIndexCollection, CStack, CCapUDDocument, Mandant, the XRechnung extractors, the
 // viewers in 007/008/029/037 and the web services in 040/041).
 // ZUGPFeRDIndex is the extended document index that keeps the e-invoice XML (ZUGFeRD/Factur-X or

@@ -1,4 +1,4 @@
-// Missing own types (survey D): additional index fields ("Zusatzfelder") of the invoice folder as
+// Missing own types: additional index fields ("Zusatzfelder") of the invoice folder as
 // Archive.AddNewZusatzfeld / GetZusatzfelder / UpdateZusatzfeld handle them. Archive maps them to
 // and from FeldInfo: Name, Bound (corner coordinates XA/YA/XE/YE) and the default value kept as text
 // in FeldInfo.INFO.

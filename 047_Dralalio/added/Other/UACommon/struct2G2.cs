@@ -1,4 +1,4 @@
-// Missing own type (survey D): one recognised character of an S2D full-text record as CS2DSearch
+// Missing own type: one recognised character of an S2D full-text record as CS2DSearch
 // reads it: 16 bytes per character (code, confidence, font, size, zone, second code, then the
 // left/right/top/bottom edges as 16-bit values).
 namespace UACommon

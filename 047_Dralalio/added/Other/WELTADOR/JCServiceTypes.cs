@@ -1,4 +1,4 @@
-// Missing own types (survey D): data types of the job-charger service contract IJCService
+// Missing own types: data types of the job-charger service contract IJCService
 // (src/WELTADOR/Services/IJCService.cs), implemented by 019_UAJCService. Members are the ones the
 // service implementation uses.
 using System.Runtime.Serialization;

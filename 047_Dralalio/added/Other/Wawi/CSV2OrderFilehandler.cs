@@ -1,4 +1,4 @@
-// Missing own type (survey D): Dralalio.Wawi.CSV2Order.CSV2OrderFilehandler, written from its callers
+// Missing own type: Dralalio.Wawi.CSV2Order.CSV2OrderFilehandler, written from its callers
 // CSV2OrderWatcher (one handler per client profile, started on each timer tick: watch folder, import,
 // file away) and DlgLoadFile (import of one file chosen by the user). It reads the goods-receipt
 // lines of a CSV file into SYS_EXT_WE (UAManagement.Wawi.SysExtWe), using the column assignment of

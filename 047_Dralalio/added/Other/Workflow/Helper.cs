@@ -1,4 +1,4 @@
-// Missing own type (survey D): Dralalio.Workflow.Helper.Disconnect, with which WorkflowManager.Packages.cs
+// Missing own type: Dralalio.Workflow.Helper.Disconnect, with which WorkflowManager.Packages.cs
 // closes its approval service proxies; the same as WorkflowManager.Disconnect (close the channel,
 // abort it when it has faulted or timed out).
 using Dralalio.ApproveService;

@@ -1,4 +1,4 @@
-// Missing own types (survey D): KoSITValidationIndex imports the namespace
+// Missing own types: KoSITValidationIndex imports the namespace
 // Dralalio.UACommonUD.XRechnung.XRValidator for KoSITValidationInfo, the info block of one KoSIT
 // validation that it (de)serializes as XML; CStack.AddFiles.cs (namespace Dralalio.UACommonUD) creates an
 // XRValidator with the working folder, the archive connection string and the database type before it

@@ -1,4 +1,4 @@
-// Missing xsd-generated classes (survey C, "xsd-generated classes"): src/ZUGFeRD.cs holds part of
+// Missing xsd-generated classes: src/ZUGFeRD.cs holds part of
 // the classes generated from the ZUGFeRD 1.0 (UN/CEFACT cross-industry invoice) schema, in the
 // global namespace; the types it names for its fields are written here. The unqualified data types
 // (udt) carry their text value and the attributes of the schema; the trade aggregates carry no elements,
