@@ -29,7 +29,7 @@ namespace Dralalio.Controls
 
         private void Initialze()
         {
-            //#209 - extend the RM with AnnoContext events - the DrillDownButtonClick Event is always 
+            // extend the RM with AnnoContext events - the DrillDownButtonClick Event is always 
             // raised when the location of a clicked menu item has children.
             this.DrillDownButtonClick += annoRadialMenu_DrillDownButtonClick;
             this.CenterButtonClick += annoRadialMenu_CenterButtonClick;

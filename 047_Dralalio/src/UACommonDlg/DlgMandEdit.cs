@@ -927,7 +927,6 @@ namespace Dralalio.UACommonDlg
 		{
 			if (!String.IsNullOrEmpty(tbUstID.Text))
 			{
-                //#960 
 				string allowBlank = tbUstID.Text;
 				if (!String.IsNullOrEmpty(allowBlank))
 					tbUstID.Text = allowBlank.Replace(" ","").Trim().ToUpper();

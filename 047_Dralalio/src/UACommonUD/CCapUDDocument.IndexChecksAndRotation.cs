@@ -173,7 +173,7 @@ namespace Dralalio.UACommonUD
             string szGegenkonto = "Gegenkonto";
             string szUKNR = "UKNR";
 
-            //#107 erweitert um SA-Abfrage
+            // erweitert um SA-Abfrage
             bool PA = false;
             bool SA = false;
 
@@ -423,7 +423,7 @@ namespace Dralalio.UACommonUD
                 // RG_EINGANG bundles are set to yellow. Other kinds keep their stored state.
                 if (!_SystemContext.Data.EnableFieldValidation)
                 {
-                    if (RG_Art == DocContainerArt.ARCHIV || RG_Art == DocContainerArt.RG_EINGANG) // #170
+                    if (RG_Art == DocContainerArt.ARCHIV || RG_Art == DocContainerArt.RG_EINGANG)
 					{ 
                         SignalLightState = ThumbSLightState.YELLOW;
                         
@@ -440,7 +440,7 @@ namespace Dralalio.UACommonUD
                     // For ARCHIV and RG_EINGANG a red result is lowered to yellow, so these kinds
                     // never end red from this check.
                     if ((SignalLightState == ThumbSLightState.RED || outDocState.SignalLightState == ThumbSLightState.RED) &&
-                        (RG_Art == DocContainerArt.ARCHIV || RG_Art == DocContainerArt.RG_EINGANG)) // #170
+                        (RG_Art == DocContainerArt.ARCHIV || RG_Art == DocContainerArt.RG_EINGANG))
 					{ 
                         outDocState.SignalLightState = ThumbSLightState.YELLOW;
                     }

@@ -65,7 +65,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung)
         {
-            // #13977 
             if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED)
             {
                 // Reports success for a document already exported, so a batch run counts it as
@@ -74,10 +73,8 @@ namespace Dralalio.UACommonUD
             }
             else
             {
-                // #11205
                 if (!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         // A document that is not green is skipped but still reported as success,
@@ -179,7 +176,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -187,10 +183,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -229,7 +223,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         internal override BoolResult DoExportChainDokuments(string sExportHft_UID, string sChainDocPREDECESSOR_ID)
         {
-            // #14604
             return ExportChainDokuments(sExportHft_UID, sChainDocPREDECESSOR_ID, true);
         }
     }
@@ -298,7 +291,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -306,10 +298,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -407,7 +397,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -415,10 +404,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -516,7 +503,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -524,10 +510,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -625,7 +609,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -633,10 +616,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -734,7 +715,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -742,10 +722,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -843,7 +821,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung) {
 
-			// #13977 
 
 			if (Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED) {
 
@@ -851,10 +828,8 @@ namespace Dralalio.UACommonUD
 
 			} else {
 
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if (Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -931,17 +906,14 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public override bool ExpDocument(CCapUDDocument Heftung)
 		{
-            // #13977 
             if(Heftung.ExportStatus == ExportingState.DMS_EXPORTED || Heftung.ExportStatus == ExportingState.DMS_FIBU_EXPORTED)
             {
                 return true;
             }
             else
             {
-                // #11205
                 if(!IgnoreSignallightStateOnXMLExport)
                 {
-                    // #9963
                     if(Heftung.SignalLightState != ThumbSLightState.GREEN)
                     {
                         return true;
@@ -969,7 +941,6 @@ namespace Dralalio.UACommonUD
         /// </summary>
         internal override BoolResult DoExportChainDokuments(string sExportHft_UID, string sChainDocPREDECESSOR_ID)
         {
-            // #14604
             return ExportChainDokuments(sExportHft_UID, sChainDocPREDECESSOR_ID, true);
         }
     }
