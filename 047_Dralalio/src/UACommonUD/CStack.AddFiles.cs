@@ -879,8 +879,7 @@ namespace Dralalio.UACommonUD
         /// </summary>
         void mappe_FolderModified(object sender, FolderChangedEventArgs e)
         {
-            FolderChangedEventArgs args = e as FolderChangedEventArgs;
-            StackChangedEventArgs args2 = new StackChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, this.Guid, args);
+            StackChangedEventArgs args2 = new StackChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, this.Guid, e);
 
             if (Updating)
             {
