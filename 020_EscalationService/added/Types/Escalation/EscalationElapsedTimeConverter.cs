@@ -1,4 +1,4 @@
-// Missing own type (survey D): shows the time after which an escalation level fires
+// Missing own type: shows the time after which an escalation level fires
 // (ESCALATIONTICKS, ticks counted from the job's creation, see Escalationlevel) as German text,
 // like EscalationTypeConverter next to it in Types.Escalation. Only the escalation service calls it.
 using System;
