@@ -890,7 +890,7 @@ CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_SETTINGS (
   PRIMARY KEY (MANDNR, KANZLEI, BETRIEBNR, FIBU, STEUERART, STEUERKATEGORIE, MWST)
 );
 
--- ZUGFeRD/XRechnung XML of a document (047 added/Other/UACommon/ZUGPFeRDIndex.cs): one row per
+-- ZUGFeRD/XRechnung XML of a document (047 added/UACommon/ZUGPFeRDIndex.cs): one row per
 -- document in capture (HEFT_ID) and per archived document; ID is the XML's own id. XMLFILENAME
 -- and DATA are the names Archive reads (Common/Archive.ExportAndTypes.cs).
 CREATE TABLE IF NOT EXISTS SYS_ZUGFERD_XMLS (

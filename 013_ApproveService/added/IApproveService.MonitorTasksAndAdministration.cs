@@ -3,7 +3,7 @@
 // them ended in ActionNotSupported. Only the operations some caller in the tree calls (031, 040,
 // 041, 043, 047, 049); the parameter names are those of the client contract, which the messages
 // carry. The data and message contracts below are the server twins of the client's types of the
-// same contract name and namespace (047 added/Other/ApproveService/ProxyDataContracts.cs,
+// same contract name and namespace (047 added/ApproveService/ProxyDataContracts.cs,
 // src/ApproveService/Reference.FieldsAndMembers.cs).
 using System;
 using System.IO;
