@@ -1,5 +1,5 @@
 // CAdataFuncEx, the part the ADATA entry masks of 046 call (UDAdataMainMask, UDAdataSplitMask,
-// UDErfassungBasicMain), beside the parts in added/UACommonUD/Adata and added/ExternalFibu. Missing
+// UDErfassungBasicMain), beside the other parts in added/UACommonUD/Adata. Missing
 // own members, written from their callers with the same conventions as OnChanged_Brutto: a VAT key
 // is read as its rate in percent, amounts are rounded to cents, deadlines are a date plus days.
 // The defaults of a personal account come from ADATA through CAdata_Func.GetAdataKontoWerteExt (as
