@@ -318,7 +318,7 @@ CREATE TABLE IF NOT EXISTS SYS_LAGERORTE (
   PRIMARY KEY (LO_ID)
 );
 
--- Tables of the typed DataSets' table adapters (047 added/DB, 005 added/Dralalio/DB and added/UAServiceDS): Fibu accounts and
+-- Tables of the typed DataSets' table adapters (047 added/DB and added/UAServiceDS, 005 added/Dralalio/DB and added/UAServiceDS): Fibu accounts and
 -- suppliers (KONTEN, LIEFERANTEN; the latter in the layout of CL1_UID_Updater.PaymentsAndXmlExport plus the later
 -- columns of DsLieferanten), recognition masks and rules (SYS_MASKEN, SYS_REGELN: ids given by
 -- the database, Mask.SaveMaskToDB reads them back), watched import folders (SYS_UEDIRS), CSV
