@@ -9,11 +9,11 @@ namespace Approval.Tests
 {
     // Escalation levels as the workflow designer's level overview (016 DlgStufenUebersicht,
     // DlgNeueEskalationsStufe) edits and deletes them through the approval server of ApprovalServer.
-    public sealed class MendsWorkflowTests : IClassFixture<ApprovalServer>, IDisposable
+    public sealed class EscalationLevelTests : IClassFixture<ApprovalServer>, IDisposable
     {
         readonly ApprovalServer server;
 
-        public MendsWorkflowTests(ApprovalServer server)
+        public EscalationLevelTests(ApprovalServer server)
         {
             this.server = server;
             System.Data.SqlClient.SqlConnection.ClearAllPools();

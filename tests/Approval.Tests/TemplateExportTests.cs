@@ -5,7 +5,7 @@ using Xunit;
 namespace Approval.Tests
 {
     // Mends of issue 41 in the approval service (013) that a run shows.
-    public sealed class MendsApproveTests : IDisposable
+    public sealed class TemplateExportTests : IDisposable
     {
         readonly string root = Path.Combine(Path.GetTempPath(), "mends-approve-" + Guid.NewGuid().ToString("N"));
 

@@ -18,7 +18,7 @@ namespace Archive.Tests
     // The archive search's filters and hit list (common_cs): the web grid's date filters
     // (IgGridResponseHelper), a field-rule value with an apostrophe (FieldIndexRule) and a hit list
     // whose first result field has no caption (SuchTabTyped).
-    public class MendsCommonTests
+    public class ArchiveSearchTests
     {
         // "on" a date as the web grid sends it (milliseconds), on a date column
         [Fact]

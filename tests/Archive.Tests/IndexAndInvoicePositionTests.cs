@@ -18,7 +18,7 @@ namespace Archive.Tests
     // the main annotations of the e-invoice positions survive a Save, and positions added without
     // annotations reach the archive (InvoicePositionDataCollection). Rows are made under new UIDs
     // and removed afterwards.
-    public sealed class Mends45FTests : IDisposable
+    public sealed class IndexAndInvoicePositionTests : IDisposable
     {
         readonly CSystemContext _sc = BehindTheGate.SystemContext();
         readonly string _uid = Guid.NewGuid().ToString("N");

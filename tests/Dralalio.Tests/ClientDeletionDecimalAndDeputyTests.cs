@@ -15,7 +15,7 @@ namespace Dralalio.Tests
     // Issue 45, part G: the archived e-invoice header of a deleted client, a decimal index value
     // in a German setup, and a deputy period crossing midnight at a month's end. Runs on this
     // machine's configuration and database with rows of its own, removed afterwards.
-    public sealed class Mends45GTests : IDisposable
+    public sealed class ClientDeletionDecimalAndDeputyTests : IDisposable
     {
         readonly CBaseSystemContext _ctx = new CBaseSystemContext(null, null);
         readonly string _id = Guid.NewGuid().ToString("N").ToUpper();

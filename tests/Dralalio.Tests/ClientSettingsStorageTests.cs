@@ -13,7 +13,7 @@ namespace Dralalio.Tests
     // and a text property still null is saved as well. Runs on this machine's configuration and
     // database with keys of its own, removed afterwards. Only the client's number and office and
     // the system context are read by the save and the load, so the contexts carry just those.
-    public sealed class MendsCtxTests : IDisposable
+    public sealed class ClientSettingsStorageTests : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 

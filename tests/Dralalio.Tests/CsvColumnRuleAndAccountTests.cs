@@ -17,7 +17,7 @@ namespace Dralalio.Tests
     // rules, a personal account added without its office and the lock flag of rule-set
     // templates. Runs on this machine's configuration and database with rows of its own, removed
     // afterwards.
-    public sealed class Mends45DTests : IDisposable
+    public sealed class CsvColumnRuleAndAccountTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);
         readonly int _mand = 900000 + new Random().Next(90000);

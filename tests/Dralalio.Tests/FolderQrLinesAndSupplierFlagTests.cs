@@ -13,7 +13,7 @@ namespace Dralalio.Tests
     // Issue 43, part A: a folder moved within its stack, the payment QR lines of a copied
     // document, and the problem flag of a supplier account. Runs on this machine's configuration
     // and database with rows of its own, removed afterwards.
-    public sealed class Mends43ATests : IDisposable
+    public sealed class FolderQrLinesAndSupplierFlagTests : IDisposable
     {
         readonly CBaseSystemContext _ctx = new CBaseSystemContext(null, null);
         readonly string _id = Guid.NewGuid().ToString("N").ToUpper();

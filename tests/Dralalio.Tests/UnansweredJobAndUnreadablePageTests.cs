@@ -12,7 +12,7 @@ namespace Dralalio.Tests
 {
     // Issue 47, part A: a job sent while its job server does not answer, and an image page that
     // cannot be read when the print job draws it.
-    public sealed class Mends47ATests
+    public sealed class UnansweredJobAndUnreadablePageTests
     {
         // No job server listens at the address: the job is not taken, shown by an empty job id.
         [Fact]

@@ -8,7 +8,7 @@ namespace Dralalio.Tests
 {
     // Issue 47, part D: the workflow monitor's reading of an archived workflow and of several
     // finished jobs. Runs on this machine's database with rows of its own, removed afterwards.
-    public sealed class Mends47DTests : IDisposable
+    public sealed class WorkflowMonitorReadingTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);
         readonly string _id = "M47D" + Guid.NewGuid().ToString("N").Substring(0, 20);

@@ -8,12 +8,12 @@ namespace GarlaTix.Tests
 {
     // Rights the web services check for another user's data and settings (archive search masks,
     // mail server settings), through the host's pipeline behind the licence gate.
-    public sealed class Mends43GTests : IClassFixture<WebApi>
+    public sealed class OtherUsersDataRightsTests : IClassFixture<WebApi>
     {
         readonly WebApi _api;
         readonly string _su = WebApi.Token("SU");
 
-        public Mends43GTests(WebApi api)
+        public OtherUsersDataRightsTests(WebApi api)
         {
             _api = api;
             BehindTheGate.UserContext(BehindTheGate.SystemContext(), LicenseModel.UNIDES);

@@ -5,12 +5,12 @@ using Xunit;
 namespace GarlaTix.Tests
 {
     // The user lists of the management service, through the host's pipeline behind the licence gate.
-    public sealed class Mends45ATests : IClassFixture<WebApi>
+    public sealed class UserListTests : IClassFixture<WebApi>
     {
         readonly WebApi _api;
         readonly string _su = WebApi.Token("SU");
 
-        public Mends45ATests(WebApi api)
+        public UserListTests(WebApi api)
         {
             _api = api;
         }

@@ -3,7 +3,7 @@ using Xunit;
 namespace Instances.Tests
 {
     // Mends of issue 41 in the L1 layer and the instances (part l1inst).
-    public class MendsL1InstTests
+    public class GlobalRightsTests
     {
         // A rights string of at least 10 characters is valid (IsValidGlobaleRechte); the flags it
         // does not reach read as not granted, the ones it holds are kept. Both readers: the L1

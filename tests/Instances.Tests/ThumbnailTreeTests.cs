@@ -14,7 +14,7 @@ namespace Instances.Tests
     // Mends of issue 43 in the thumbnail tree (037, part F): the tree of the invoice instance
     // (UADocManager, as in the job-start test) over the stack of the instance's own client, its
     // menu actions run as their click runs them, the dialogs they open answered as a user would.
-    public class Mends43FTests : IDisposable
+    public class ThumbnailTreeTests : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
@@ -32,7 +32,7 @@ namespace Instances.Tests
         readonly Instance _i = new Instance();
         readonly Dralalio.Thmb.UAThmbCtrl _tree;
 
-        public Mends43FTests()
+        public ThumbnailTreeTests()
         {
             var manager = new UADocManagerCtrl.UADocManager { Dock = DockStyle.Left };
             _i.Window.Controls.Add(manager);

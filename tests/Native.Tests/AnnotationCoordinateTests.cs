@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Native.Tests
 {
-    public class MendsViewersTests
+    public class AnnotationCoordinateTests
     {
         // A LEAD annotation file writes its coordinates with a decimal dot; on a machine whose
         // culture also uses the dot, a point at 100.4 stays at 100 and is not moved off the page.

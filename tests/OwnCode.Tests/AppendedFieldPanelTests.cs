@@ -10,7 +10,7 @@ namespace OwnCode.Tests
 {
     // The appended fields of the invoice entry mask (AppendedFeldInPanelBuilder): built for one
     // document, then refilled for the next one as the mask does on a document change.
-    public class Mends45ATests
+    public class AppendedFieldPanelTests
     {
         static Feldbeschreibung Field(string name, int extArt, int art, string value)
         {

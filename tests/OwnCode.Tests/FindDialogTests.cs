@@ -4,7 +4,7 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    public class MendsViewersTests
+    public class FindDialogTests
     {
         // The find dialog's "select between two words" marks the text from the first word to the
         // second: forward with the caret at the start of the text, and backward (second word before

@@ -12,7 +12,7 @@ namespace OwnCode.Tests
 {
     // Mends of issue 43 in UAManagement's Fibu and Wawi (part C): payment records and
     // goods-receipt lines as they are stored and read back.
-    public class Mends43CTests
+    public class PaymentAndReceiptLineTests
     {
         static object Scalar(OdbcConnection con, string sql, params object[] values)
         {

@@ -19,7 +19,7 @@ namespace OwnCode.Tests
 {
     // Issue 45, part C: the export classes of UACommonUD. Runs on this machine's configuration and
     // database with rows and folders of its own, removed afterwards.
-    public class Mends45CTests
+    public class UACommonUDExportTests
     {
         static void Sql(OdbcConnection con, string sql, params object[] values)
         {

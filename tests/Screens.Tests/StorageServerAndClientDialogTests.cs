@@ -16,7 +16,7 @@ namespace Screens.Tests
 {
     // Issue 45, part E: dialogs of the common dialogs (047 UACommonDlg), behind the licence gate
     // (tests/Shared): a WCF storage server that cannot be reached, and the client dialog.
-    public class Mends45ETests
+    public class StorageServerAndClientDialogTests
     {
         // A WCF storage server added with a port nobody listens on (the connection is refused
         // at once): the dialog warns, stays open and saves nothing.

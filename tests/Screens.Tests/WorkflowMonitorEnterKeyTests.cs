@@ -14,7 +14,7 @@ namespace Screens.Tests
 {
     // Issue 47, part E: the workflow monitor (049 CtrlWorkflowMonitor) as UAView hosts it (its
     // window WorkflowMonitorWnd, monitor view off), behind the licence gate.
-    public class Mends47ETests
+    public class WorkflowMonitorEnterKeyTests
     {
         // Enter pressed on the selected running workflow in the grid opens it once (it opened twice:
         // at the key's press and at its release).

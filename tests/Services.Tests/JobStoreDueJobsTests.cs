@@ -13,7 +13,7 @@ using Xunit;
 namespace Services.Tests
 {
     // The job store's list of jobs due now (DBJobStore, common_cs) beside the timed start options.
-    public class MendsCommonTests
+    public class JobStoreDueJobsTests
     {
         static void Exec(OdbcConnection con, string sql, params object[] values)
         {

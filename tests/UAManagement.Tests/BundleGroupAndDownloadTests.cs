@@ -11,7 +11,7 @@ namespace UAManagement.Tests
     // Issue 43, part B: a bundle's project number after load and save (Capture/Document), the
     // removal of a user from a group he is not in (FENSAREX/Gruppe) and the deletion of a download
     // entry without folder reference (DownloadableContent), on the database of db/create.sh.
-    public class Mends43BTests
+    public class BundleGroupAndDownloadTests
     {
         // The system DSN of the database as db/create.sh names it; the login comes over its socket
         // (config/sn.ini), as in CConnectionContext's "DSN=unides;UID=;PWD=".

@@ -8,7 +8,7 @@ using Xunit;
 namespace UAManagement.Tests
 {
     // Index fields of the archive (Feld, 033 Archiv/Feld.cs) on the MariaDB of db/create.sh.
-    public class Mends43DTests
+    public class IndexFieldTests
     {
         // The archive database as the shipped configuration names it (Unides.ini, LOGIN/DSN).
         static readonly string ConnStr = "DSN=" + (Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides") + ";UID=;PWD=";

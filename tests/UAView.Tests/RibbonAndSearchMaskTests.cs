@@ -14,7 +14,7 @@ namespace UAView.Tests
 {
     // UAView's ribbon and its search mask editor (UAMaskSearch), behind the licence gate
     // (tests/Shared): the versions button with no hit list open, and a stored mask saved again.
-    public class Mends43ETests
+    public class RibbonAndSearchMaskTests
     {
         // "Versionen anzeigen" pressed after the hit list was closed: the setting is stored.
         [Fact]
