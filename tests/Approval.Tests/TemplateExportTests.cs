@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Approval.Tests
 {
-    // Mends of issue 41 in the approval service (013) that a run shows.
+    // The approval service's (013) export of a workflow template.
     public sealed class TemplateExportTests : IDisposable
     {
         readonly string root = Path.Combine(Path.GetTempPath(), "mends-approve-" + Guid.NewGuid().ToString("N"));

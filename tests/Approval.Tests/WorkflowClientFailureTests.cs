@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Approval.Tests
 {
-    // Issue 47, part C: the workflow client's results when a start or a package import fails.
+    // The workflow client's results when a start or a package import fails.
     public sealed class WorkflowClientFailureTests
     {
         // A package without its data file is refused with an error, not a crash.

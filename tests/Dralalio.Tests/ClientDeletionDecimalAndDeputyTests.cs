@@ -12,9 +12,9 @@ using Xunit;
 
 namespace Dralalio.Tests
 {
-    // Issue 45, part G: the archived e-invoice header of a deleted client, a decimal index value
-    // in a German setup, and a deputy period crossing midnight at a month's end. Runs on this
-    // machine's configuration and database with rows of its own, removed afterwards.
+    // The archived e-invoice header of a deleted client, a decimal index value in a German setup,
+    // and a deputy period crossing midnight at a month's end. Runs on this machine's configuration
+    // and database with rows of its own, removed afterwards.
     public sealed class ClientDeletionDecimalAndDeputyTests : IDisposable
     {
         readonly CBaseSystemContext _ctx = new CBaseSystemContext(null, null);

@@ -13,10 +13,9 @@ using Xunit;
 
 namespace Dralalio.Tests
 {
-    // Issue 45, part D: the placeholder column of a CSV import, the comparison of two cost split
-    // rules, a personal account added without its office and the lock flag of rule-set
-    // templates. Runs on this machine's configuration and database with rows of its own, removed
-    // afterwards.
+    // The placeholder column of a CSV import, the comparison of two cost split rules, a personal
+    // account added without its office and the lock flag of rule-set templates. Runs on this
+    // machine's configuration and database with rows of its own, removed afterwards.
     public sealed class CsvColumnRuleAndAccountTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);

@@ -10,9 +10,9 @@ using Xunit;
 
 namespace Dralalio.Tests
 {
-    // Issue 43, part A: a folder moved within its stack, the payment QR lines of a copied
-    // document, and the problem flag of a supplier account. Runs on this machine's configuration
-    // and database with rows of its own, removed afterwards.
+    // A folder moved within its stack, the payment QR lines of a copied document, and the
+    // problem flag of a supplier account. Runs on this machine's configuration and database with
+    // rows of its own, removed afterwards.
     public sealed class FolderQrLinesAndSupplierFlagTests : IDisposable
     {
         readonly CBaseSystemContext _ctx = new CBaseSystemContext(null, null);

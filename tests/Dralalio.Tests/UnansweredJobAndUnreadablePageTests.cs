@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Dralalio.Tests
 {
-    // Issue 47, part A: a job sent while its job server does not answer, and an image page that
-    // cannot be read when the print job draws it.
+    // A job sent while its job server does not answer, and an image page that cannot be read when
+    // the print job draws it.
     public sealed class UnansweredJobAndUnreadablePageTests
     {
         // No job server listens at the address: the job is not taken, shown by an empty job id.

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Dralalio.Tests
 {
-    // Issue 47, part D: the workflow monitor's reading of an archived workflow and of several
-    // finished jobs. Runs on this machine's database with rows of its own, removed afterwards.
+    // The workflow monitor's reading of an archived workflow and of several finished jobs. Runs on
+    // this machine's database with rows of its own, removed afterwards.
     public sealed class WorkflowMonitorReadingTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Instances.Tests
 {
-    // Mends of issue 41 in the L1 layer and the instances (part l1inst).
+    // A user's global rights as the L1 layer and UAManagement read them.
     public class GlobalRightsTests
     {
         // A rights string of at least 10 characters is valid (IsValidGlobaleRechte); the flags it

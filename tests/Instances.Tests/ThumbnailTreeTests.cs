@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Instances.Tests
 {
-    // Mends of issue 43 in the thumbnail tree (037, part F): the tree of the invoice instance
+    // The thumbnail tree (037): the tree of the invoice instance
     // (UADocManager, as in the job-start test) over the stack of the instance's own client, its
     // menu actions run as their click runs them, the dialogs they open answered as a user would.
     public class ThumbnailTreeTests : IDisposable

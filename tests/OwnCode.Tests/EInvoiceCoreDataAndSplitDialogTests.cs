@@ -8,7 +8,7 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    // Mends of issue 47 in the e-invoice extractor and the goods-receipt split dialog (part B).
+    // The e-invoice extractor and the goods-receipt split dialog.
     public class EInvoiceCoreDataAndSplitDialogTests
     {
         // The seller's tax number (BT-32) reaches the stored core data, not its register number.

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    // Mends of issue 45 in 047's stack and exchange code (part B): the preload of a UDD2 exchange
-    // file and the personal accounts a bookkeeping plug-in hands over.
+    // 047's stack and exchange code: the preload of a UDD2 exchange file and the personal accounts
+    // a bookkeeping plug-in hands over.
     public class ExchangeAndCreditorImportTests
     {
         // A bookkeeping plug-in that hands its creditors over (export side) and takes nothing back

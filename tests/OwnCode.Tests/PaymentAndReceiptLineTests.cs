@@ -10,8 +10,8 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    // Mends of issue 43 in UAManagement's Fibu and Wawi (part C): payment records and
-    // goods-receipt lines as they are stored and read back.
+    // UAManagement's Fibu and Wawi: payment records and goods-receipt lines as they are stored and
+    // read back.
     public class PaymentAndReceiptLineTests
     {
         static object Scalar(OdbcConnection con, string sql, params object[] values)

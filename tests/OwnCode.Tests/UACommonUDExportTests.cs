@@ -17,8 +17,8 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    // Issue 45, part C: the export classes of UACommonUD. Runs on this machine's configuration and
-    // database with rows and folders of its own, removed afterwards.
+    // The export classes of UACommonUD. Runs on this machine's configuration and database with rows
+    // and folders of its own, removed afterwards.
     public class UACommonUDExportTests
     {
         static void Sql(OdbcConnection con, string sql, params object[] values)

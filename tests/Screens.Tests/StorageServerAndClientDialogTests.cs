@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Screens.Tests
 {
-    // Issue 45, part E: dialogs of the common dialogs (047 UACommonDlg), behind the licence gate
+    // Dialogs of the common dialogs (047 UACommonDlg), behind the licence gate
     // (tests/Shared): a WCF storage server that cannot be reached, and the client dialog.
     public class StorageServerAndClientDialogTests
     {

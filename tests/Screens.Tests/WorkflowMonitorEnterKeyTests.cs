@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Screens.Tests
 {
-    // Issue 47, part E: the workflow monitor (049 CtrlWorkflowMonitor) as UAView hosts it (its
+    // The workflow monitor (049 CtrlWorkflowMonitor) as UAView hosts it (its
     // window WorkflowMonitorWnd, monitor view off), behind the licence gate.
     public class WorkflowMonitorEnterKeyTests
     {

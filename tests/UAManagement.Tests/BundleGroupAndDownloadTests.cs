@@ -8,7 +8,7 @@ using Xunit;
 
 namespace UAManagement.Tests
 {
-    // Issue 43, part B: a bundle's project number after load and save (Capture/Document), the
+    // A bundle's project number after load and save (Capture/Document), the
     // removal of a user from a group he is not in (FENSAREX/Gruppe) and the deletion of a download
     // entry without folder reference (DownloadableContent), on the database of db/create.sh.
     public class BundleGroupAndDownloadTests
