@@ -7,7 +7,7 @@ namespace Approval.Tests
     // The approval service's (013) export of a workflow template.
     public sealed class TemplateExportTests : IDisposable
     {
-        readonly string root = Path.Combine(Path.GetTempPath(), "mends-approve-" + Guid.NewGuid().ToString("N"));
+        readonly string root = Path.Combine(Path.GetTempPath(), "template-export-" + Guid.NewGuid().ToString("N"));
 
         public void Dispose()
         {

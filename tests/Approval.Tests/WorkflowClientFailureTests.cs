@@ -38,7 +38,7 @@ namespace Approval.Tests
             var client = new WorkflowManager(BehindTheGate.SystemContext());
 
             Assert.Equal(StartWorkflowResult.WorkflowError.UNKNOWN_ERROR,
-                client.StartWorkflowFromId(-1, 0, 0, 1, "SU", "su@example.org", "do47c", "wf47c", "", "").Error);
+                client.StartWorkflowFromId(-1, 0, 0, 1, "SU", "su@example.org", "dokument", "workflow", "", "").Error);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Archive.Tests
                 }
             }
 
-            string dir = Path.Combine(Path.GetTempPath(), "mends-common-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "archive-search-" + Guid.NewGuid().ToString("N"));
             try
             {
                 Directory.CreateDirectory(dir);

@@ -24,7 +24,7 @@ namespace Dralalio.Tests
         }
 
         readonly CSystemContext _sc = new CSystemContext(false);
-        readonly string _prefix = "MENDSCTX_" + Guid.NewGuid().ToString("N").Substring(0, 10) + "_";
+        readonly string _prefix = "MANDPREF_" + Guid.NewGuid().ToString("N").Substring(0, 10) + "_";
 
         [Fact]
         public void ClientSettingOfAnOfficeIsReadBackAndANullTextIsSaved()

@@ -20,7 +20,7 @@ namespace Dralalio.Tests
     {
         readonly CSystemContext _sc = new CSystemContext(false);
         readonly int _mand = 900000 + new Random().Next(90000);
-        readonly string _tmpl = "UD_Vorlage_M45D_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+        readonly string _tmpl = "UD_Vorlage_Test_" + Guid.NewGuid().ToString("N").Substring(0, 10);
 
         // A mapping that names its CSV column by the placeholder "Feld [n]" finds the n-th column.
         [Fact]

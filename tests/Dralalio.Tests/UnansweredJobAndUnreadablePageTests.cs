@@ -27,7 +27,7 @@ namespace Dralalio.Tests
         [Fact]
         public void ImagePageThatCannotBeReadEndsItsItem()
         {
-            string file = Path.Combine(Path.GetTempPath(), "m47a-" + Guid.NewGuid().ToString("N") + ".png");
+            string file = Path.Combine(Path.GetTempPath(), "no-image-" + Guid.NewGuid().ToString("N") + ".png");
             File.WriteAllText(file, "Seite 1");
             var page = new PAGE_UNION();
             page.fDocFile.strPath = file;

@@ -11,7 +11,7 @@ namespace Dralalio.Tests
     public sealed class WorkflowMonitorReadingTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);
-        readonly string _id = "M47D" + Guid.NewGuid().ToString("N").Substring(0, 20);
+        readonly string _id = "WMON" + Guid.NewGuid().ToString("N").Substring(0, 20);
 
         int Exec(OdbcConnection con, string sql, params object[] values)
         {

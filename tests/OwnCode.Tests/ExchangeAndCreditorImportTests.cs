@@ -92,7 +92,7 @@ namespace OwnCode.Tests
         [Fact]
         public void Udd2ExchangeFile_Preload_IsTakenAsUdd2()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "m45b-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "udd2-exchange-" + Guid.NewGuid().ToString("N"));
             string content = Path.Combine(dir, "inhalt");
             Directory.CreateDirectory(Path.Combine(content, "Exportfiles"));
             try

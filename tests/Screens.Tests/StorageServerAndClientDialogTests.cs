@@ -25,7 +25,7 @@ namespace Screens.Tests
         {
             CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
             CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.Professional);
-            string name = "Mends45E-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = "WcfStore-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -71,7 +71,7 @@ namespace Screens.Tests
         public void ClientDialogKeepsTheStoredAccountLengthWhenTheFieldIsCleared()
         {
             CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
-            var info = new MandantInfo { MANDANTENNR = 4711, BESCHR = "Mends45E", SKTOLEN = 6 };
+            var info = new MandantInfo { MANDANTENNR = 4711, BESCHR = "Mandant1", SKTOLEN = 6 };
             using (var dlg = new DlgMandEdit(sc, false, info))
             {
                 dlg.FibuState = (int)sc.Data.Fibu;

@@ -28,11 +28,11 @@ namespace Services.Tests
         public void JobIsDueWhenItsWorkflowIsTimedOnlyInAnotherModule()
         {
             CSystemContext sys = BehindTheGate.SystemContext();
-            string serverId = "MENDS-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string serverId = "TIMED-" + Guid.NewGuid().ToString("N").Substring(0, 10);
             var info = new UAManagement.Jobs.JSJobInfo
             {
                 ID = Guid.NewGuid().ToString("D"), UserId = "SU", An = "SU", EmpfaengerArt = 0, MandNr = 1, WfModul = (int)WF_MODUL.Rechungswesen,
-                Status = (int)JobStatus.Idle, FolderID = Guid.NewGuid().ToString("N"), NEXTWORKFLOW = "\\Rechnungswesen\\Mend" + serverId + ".dll",
+                Status = (int)JobStatus.Idle, FolderID = Guid.NewGuid().ToString("N"), NEXTWORKFLOW = "\\Rechnungswesen\\Flow" + serverId + ".dll",
                 Betreff = "Job", SERVER_ID = serverId, Erstellt = DateTime.Now
             };
             string display = new WFItem(info.NEXTWORKFLOW, (WF_MODUL)(info.WfModul + 1)).WFDisplayName;

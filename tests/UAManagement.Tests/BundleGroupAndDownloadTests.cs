@@ -60,7 +60,7 @@ namespace UAManagement.Tests
         [Fact]
         public void RemovingANonMemberDoesNotAddHimToTheGroup()
         {
-            const string group = "Mends43B", user = "Q9";
+            const string group = "NoMember", user = "Q9";
             using (var con = new OdbcConnection(ConnStrUD()))
             {
                 con.Open();

@@ -22,7 +22,7 @@ namespace UAManagement.Tests
             {
                 con.Open();
                 string aro = new OdbcCommand("select ARO from ORDNER order by ARO", con).ExecuteScalar().ToString();
-                var fi = new FeldInfo { ARO = aro, Name = "M43D" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper(), ART = (int)DocField.Type.LIST };
+                var fi = new FeldInfo { ARO = aro, Name = "LFLD" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper(), ART = (int)DocField.Type.LIST };
                 try
                 {
                     BoolResult added = Feld.AddNewIndexField(fi, DBType.MYSQL, con);

@@ -51,7 +51,7 @@ namespace UAView.Tests
             CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
             BehindTheGate.UserContext(sc, LicenseModel.Professional);
             string con = sc.Data.DBContext.ConnStrUD;
-            string mask = "Mends43E-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string mask = "MaskTest-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (var db = new OdbcConnection(con))
             {
                 db.Open();
