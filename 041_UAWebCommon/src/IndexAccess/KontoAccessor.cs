@@ -39,6 +39,14 @@ namespace UAWebCommon.IndexAccess
                         result.Error = new CManageError("Der Benutzer '" + sKuerzel + "' besitzt keine Berechtigungen den angeforderten Vorgang durchzuführen!");
                         return result;
                     }
+                    // Rechte auf den Mandanten (MANDANTENRECHTE); für Betriebe gibt es keine eigenen Rechte
+                    var mandant = UAManagement.Fibu.Mandant.GetMandById2User(nMandNr, nKanzlei, (int)settings.BaseSystemContext.ConContext.Fibu, sKuerzel, conn);
+                    if (mandant == null || mandant.Error != null)
+                    {
+                        result.Result = false;
+                        result.Error = mandant?.Error ?? new CManageError("Der Mandant existiert nicht oder die Zugriffsrechte sind unzureichend.");
+                        return result;
+                    }
 
                     result.Result = true;
                     result.Error = null;
