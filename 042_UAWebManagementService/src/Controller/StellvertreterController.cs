@@ -69,6 +69,12 @@ namespace UAWebManagementService.Controller
                 using (OdbcConnection con = new OdbcConnection(bsContext.ConContext.ConnStrUD))
                 {
                     con.Open();
+                    if (IsForeignEntry(newSVInfo.KUERZEL, newSVInfo.ID, con))
+                    {
+                        obsResult.ResultObject = null;
+                        obsResult.Error = new CManageError("Der Eintrag gehört einem anderen Benutzer!");
+                        return Ok(obsResult);
+                    }
                     newSVInfo = CStellvertreter.CreateOrUpdateStellvertreterEntry(newSVInfo, con);
                     if (newSVInfo.Error != null)
                     {
@@ -139,6 +145,12 @@ namespace UAWebManagementService.Controller
                 using (OdbcConnection con = new OdbcConnection(bsContext.ConContext.ConnStrUD))
                 {
                     con.Open();
+                    if (IsForeignEntry(editSVInfo.KUERZEL, editSVInfo.ID, con))
+                    {
+                        obsResult.ResultObject = null;
+                        obsResult.Error = new CManageError("Der Eintrag gehört einem anderen Benutzer!");
+                        return Ok(obsResult);
+                    }
 
                     editSVInfo = CStellvertreter.CreateOrUpdateStellvertreterEntry(editSVInfo, con);
                     if (editSVInfo.Error != null)
@@ -178,6 +190,10 @@ namespace UAWebManagementService.Controller
 
                     foreach (String sID in sArrID)
                     {
+                        if (IsForeignEntry(User.Identity.Name, sID, con))
+                        {
+                            return Ok(false);
+                        }
                         eManageError = CStellvertreter.Delete(sID, con);
                     }
 
@@ -229,6 +245,15 @@ namespace UAWebManagementService.Controller
             }
 
             return Ok(obsResult);
+        }
+
+        // Die Einträge gehören dem angemeldeten Benutzer, wie getallstellvertreter sie liest: der
+        // Kürzel muss seiner sein, und ein gespeicherter Eintrag mit der ID ebenso.
+        private bool IsForeignEntry(string sKuerzel, string sID, OdbcConnection con)
+        {
+            CStellvertreterInfo stored = CStellvertreter.GetStellvertreterByID(sID, con);
+            return !string.Equals(sKuerzel, User.Identity.Name, StringComparison.OrdinalIgnoreCase)
+                || (stored != null && !string.Equals(stored.KUERZEL, User.Identity.Name, StringComparison.OrdinalIgnoreCase));
         }
     }
 }
