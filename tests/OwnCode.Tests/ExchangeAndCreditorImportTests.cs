@@ -13,8 +13,8 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    // 047's stack and exchange code: the preload of a UDD2 exchange file and the personal accounts
-    // a bookkeeping plug-in hands over.
+    // 047's stack and exchange code: the preload of a UDD2 exchange file, the folder rights of a
+    // capture import and the personal accounts a bookkeeping plug-in hands over.
     public class ExchangeAndCreditorImportTests
     {
         // A bookkeeping plug-in that hands its creditors over (export side) and takes nothing back
@@ -129,6 +129,64 @@ namespace OwnCode.Tests
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        // A capture exchange file whose documents go to a folder the user may not write to is not
+        // imported: the import ends with the refusal and adds no import folder to the stack.
+        [Fact]
+        public void CaptureExchangeFileForAFolderWithoutWriteRights_Import_AddsNothing()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+            CStackManager manager = new CStackManager(sc, uc, mc, UniarchModul.CAP);
+            CStack stack = new CStack("", "Stapel", "", UniarchModul.CAP, 0, manager);
+            stack.IsStructLoaded = true;
+            manager.Add(stack, true);
+            manager.ActiveStackUid = stack.Guid;
+            string dir = Path.Combine(Path.GetTempPath(), "udd2-capture-" + Guid.NewGuid().ToString("N"));
+            string content = Path.Combine(dir, "inhalt");
+            Directory.CreateDirectory(Path.Combine(content, "Exportfiles"));
+            using (OdbcConnection con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                try
+                {
+                    DsXMLExport ds = new DsXMLExport();
+                    DsXMLExport.DOCUMENTSRow doc = ds.DOCUMENTS.NewDOCUMENTSRow();
+                    doc.HEFT_ID = Guid.NewGuid().ToString("N").ToUpper();
+                    ds.DOCUMENTS.AddDOCUMENTSRow(doc);
+                    DsXMLExport.INDEXRow aro = ds.INDEX.NewINDEXRow();
+                    aro.DOCUMENTSRow = doc;
+                    aro.NAME = "SYS_ARO";
+                    aro.WERT = "FREMDE_AKTEN";
+                    ds.INDEX.AddINDEXRow(aro);
+                    ds.WriteXml(Path.Combine(content, "Export.xml"));
+                    string file = Path.Combine(dir, "Austausch.UDD2");
+                    using (ZipFile zip = new ZipFile())
+                    {
+                        zip.AddDirectory(content);
+                        zip.Save(file);
+                    }
+
+                    string sMessage;
+                    int imported = new CUDD2(sc, uc, mc, Path.Combine(dir, "tmp"), null, true, UniarchModul.CAP).ImportUDD2_UD(file, manager, out sMessage);
+
+                    Assert.Equal(0, imported);
+                    Assert.Empty(stack.ItemCollection);
+                    Assert.Equal("Keine Schreibrechte auf FREMDE_AKTEN", sMessage);
+                }
+                finally
+                {
+                    using (OdbcCommand cmd = new OdbcCommand("DELETE FROM SYS_MAPPEN WHERE STAPEL_ID = ?", con))
+                    {
+                        cmd.Parameters.AddWithValue("", stack.Guid);
+                        cmd.ExecuteNonQuery();
+                    }
+                    Directory.Delete(dir, true);
+                }
             }
         }
     }

@@ -2159,6 +2159,7 @@ order by ARO;";
                     else if( _eModul == UniarchModul.CAP ) {
                         if( !AROAccessAllowed(ds , out strChCurMandMsg ) ) {
                             sMessage = strChCurMandMsg;
+                            return 0;
                             }
                     }
 
@@ -2773,6 +2774,7 @@ order by ARO;";
                     else if( _eModul == UniarchModul.CAP ) {
                         if( !AROAccessAllowedVALLERA( ds , out strChCurMandMsg ) ) {
                             sMessage = strChCurMandMsg;
+                            return 0;
                             }
                     }
                     CStack cCurrentStack = smStapelManager.GetCurrentStack();
