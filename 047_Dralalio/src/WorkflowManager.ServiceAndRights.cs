@@ -69,7 +69,15 @@ namespace Dralalio
                     binding.ReaderQuotas.MaxStringContentLength = 150000000;
 
                     channelFactory = new ChannelFactory<IApproveService>(binding, endPointAddress);
-                    channelFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+                    if (servInfo.ValidateClientWithChainTrust == 1)
+                    {
+                        channelFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.ChainTrust;
+                        channelFactory.Credentials.ServiceCertificate.Authentication.RevocationMode = System.Security.Cryptography.X509Certificates.X509RevocationMode.NoCheck;
+                    }
+                    else
+                    {
+                        channelFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+                    }
 
                     channelFactory.Credentials.UserName.UserName = "<SERVICE_USER>";
                     channelFactory.Credentials.UserName.Password = "<SERVICE_PASSWORD>";
