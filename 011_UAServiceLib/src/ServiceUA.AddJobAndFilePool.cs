@@ -474,6 +474,8 @@ namespace UAServiceLib
             byte[] bContent = null;
             try
             {
+                if (!IsPathInsideDirectory(_SystemContext.Data.LoContext.LO_PATH, strPathToLoad))
+                    throw new ArgumentException("Die Datei liegt nicht im Pool.", "strFileID");
                 bContent = File.ReadAllBytes(strPathToLoad);
             }
             catch (Exception ex)
@@ -528,6 +530,8 @@ namespace UAServiceLib
             Console.WriteLine("GetFile aus DataPool : " + strPathToLoad);
             try
             {
+                if (!IsPathInsideDirectory(_SystemContext.Data.LoContext.LO_PATH, strPathToLoad))
+                    throw new ArgumentException("Die Datei liegt nicht im Pool.", "strFileID");
                 File.Delete(strPathToLoad);
             }
             catch (Exception)

@@ -189,6 +189,42 @@ namespace Services.Tests
             Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'scan.tif'", pageId));
         }
 
+        // A relative id from a folder of the server to a file of the test's folder (outside the
+        // server's pool and temporary folder): enough ".." to reach the root, then its path.
+        string Outside(string name)
+        {
+            return string.Concat(System.Linq.Enumerable.Repeat("../", 16)) + Path.Combine(_js.Dir, name).TrimStart('/');
+        }
+
+        // The pool's files (LO_PATH) by id and extension: a file of the pool is read and deleted,
+        // one outside it neither read nor deleted (the fault and -1 the operations give for a
+        // file they cannot take).
+        [Fact]
+        public void PoolFilesAreReadAndDeletedOnlyInsideThePool()
+        {
+            string pool = _js.Sys.Data.LoContext.LO_PATH;
+            Directory.CreateDirectory(pool);
+            string id = Guid.NewGuid().ToString("N");
+            File.WriteAllText(Path.Combine(pool, id + ".txt"), "pool");
+            string outside = Path.Combine(_js.Dir, "outside.txt");
+            File.WriteAllText(outside, "outside");
+
+            IServiceUA client = UAWCF.GetJobServerClient(Db);
+            try
+            {
+                Assert.Equal("pool", System.Text.Encoding.ASCII.GetString(client.UAGuidDataAusPool(id, "txt", "")));
+                Assert.ThrowsAny<System.ServiceModel.FaultException>(() => client.UAGuidDataAusPool(Outside("outside"), "txt", ""));
+                Assert.Equal(-1, client.UAGuidDeleteDataAusPool(Outside("outside"), "txt", ""));
+                Assert.True(File.Exists(outside));
+                Assert.Equal(0, client.UAGuidDeleteDataAusPool(id, "txt", ""));
+                Assert.False(File.Exists(Path.Combine(pool, id + ".txt")));
+            }
+            finally
+            {
+                UAWCF.Disconnect(client);
+            }
+        }
+
         static string Md5(string file)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
