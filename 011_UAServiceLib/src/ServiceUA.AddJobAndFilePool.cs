@@ -454,6 +454,8 @@ namespace UAServiceLib
             string strPathToSave = Path.Combine(this._SystemContext.Data.LoContext.LO_PATH, sPath, strFullFileName);
             try
             {
+                if (!IsPathInsideDirectory(Path.Combine(this._SystemContext.Data.LoContext.LO_PATH, sPath), strPathToSave))
+                    throw new ArgumentException("Die Datei liegt nicht im Pool.", "strFullFileName");
                 BinaryWriter bw = new BinaryWriter(File.Open(strPathToSave, FileMode.Append), Encoding.Default);
                 bw.Write(DataBytes);
                 bw.Close();
@@ -639,6 +641,8 @@ namespace UAServiceLib
             PrintInfo(new System.Diagnostics.StackTrace());
             try
             {
+                if (!IsPathInsideDirectory(_SystemContext.Data.LoContext.LO_PATH, Dateiname))
+                    return false;
                 BinaryWriter bw = new BinaryWriter(File.Open(Dateiname, FileMode.Append), Encoding.Default);
                 bw.Write(Data);
                 bw.Close();

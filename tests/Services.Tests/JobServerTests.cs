@@ -225,6 +225,33 @@ namespace Services.Tests
             }
         }
 
+        // OCR data goes into the pool (UAGuidDataInPool gives the file's path on the server) and
+        // is appended there (SendOcrData); a name outside the pool takes no data.
+        [Fact]
+        public void OcrDataIsWrittenAndAppendedOnlyInsideThePool()
+        {
+            Directory.CreateDirectory(Path.Combine(_js.Sys.Data.LoContext.LO_PATH, "_ocrin"));
+            string outside = Path.Combine(_js.Dir, "ocr.txt");
+            File.WriteAllText(outside, "outside");
+
+            IServiceUA client = UAWCF.GetJobServerClient(Db);
+            try
+            {
+                string sPath = client.UAGuidDataInPool(new byte[] { 65, 66 }, Guid.NewGuid().ToString("N") + ".txt");
+                Assert.True(client.SendOcrData(sPath, "", new byte[] { 67 }));
+                Assert.Equal("ABC", File.ReadAllText(sPath));
+                File.Delete(sPath);
+
+                Assert.ThrowsAny<System.ServiceModel.FaultException>(() => client.UAGuidDataInPool(new byte[] { 65 }, Outside("ocr.txt")));
+                Assert.False(client.SendOcrData(outside, "", new byte[] { 67 }));
+                Assert.Equal("outside", File.ReadAllText(outside));
+            }
+            finally
+            {
+                UAWCF.Disconnect(client);
+            }
+        }
+
         static string Md5(string file)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
