@@ -723,6 +723,7 @@ namespace UAServiceLib
                 {
                     fs.Write(Bytes, 0, Bytes.Length);
                 }
+                result.Result = true;
             }
             catch (Exception ex)
             {
