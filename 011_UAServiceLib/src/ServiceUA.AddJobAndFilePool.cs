@@ -715,6 +715,8 @@ namespace UAServiceLib
             string folderID = Path.Combine(_SystemContext.Data.DirectoryContext.DEF_TMP, chunk.ID);
             try
             {
+                if (!IsPathInsideDirectory(_SystemContext.Data.DirectoryContext.DEF_TMP, folderID))
+                    throw new ArgumentException("Der Chunk liegt nicht im temporären Verzeichnis.", "chunk");
                 if (!Directory.Exists(folderID))
                 {
                     Directory.CreateDirectory(folderID);
@@ -742,7 +744,7 @@ namespace UAServiceLib
             string folderID = Path.Combine(_SystemContext.Data.DirectoryContext.DEF_TMP, chunk.ID);
             try
             {
-                if (!Directory.Exists(folderID))
+                if (!IsPathInsideDirectory(_SystemContext.Data.DirectoryContext.DEF_TMP, folderID) || !Directory.Exists(folderID))
                 {
                     throw new Exception("Directory existiert nicht");
                 }
@@ -779,7 +781,12 @@ namespace UAServiceLib
             U_MAN.BoolResult result = new U_MAN.BoolResult();
             string sPath = Path.Combine(_SystemContext.Data.DirectoryContext.DEF_TMP, chunk.ID);
 
-            if (Directory.Exists(sPath))
+            if (!IsPathInsideDirectory(_SystemContext.Data.DirectoryContext.DEF_TMP, sPath))
+            {
+                result.Result = false;
+                result.Error = new CManageError("Der Chunk liegt nicht im temporären Verzeichnis.");
+            }
+            else if (Directory.Exists(sPath))
             {
                 try
                 {

@@ -252,6 +252,34 @@ namespace Services.Tests
             }
         }
 
+        // A chunk lives in a folder of its id in the server's temporary folder: a chunk begun by
+        // the server takes its bytes; an id whose folder lies outside the temporary folder takes
+        // none and deletes nothing.
+        [Fact]
+        public void ChunkFoldersStayInsideTheTemporaryFolder()
+        {
+            string folder = Path.Combine(_js.Dir, "chunk");
+            Directory.CreateDirectory(folder);
+            var outside = new Dralalio.UAServiceLib.Chunk { ID = Outside("chunk"), MD5 = "" };
+
+            IServiceUA client = UAWCF.GetJobServerClient(Db);
+            try
+            {
+                var chunk = client.BeginChunk("");
+                Assert.True(client.TransferChunk(chunk, new byte[] { 1 }).Result);
+                Assert.True(client.DeleteChunk(chunk).Result);
+
+                Assert.False(client.TransferChunk(outside, new byte[] { 1 }).Result);
+                Assert.False(File.Exists(Path.Combine(_js.Dir, "chunk.tmp")));
+                Assert.False(client.DeleteChunk(outside).Result);
+                Assert.True(Directory.Exists(folder));
+            }
+            finally
+            {
+                UAWCF.Disconnect(client);
+            }
+        }
+
         static string Md5(string file)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
