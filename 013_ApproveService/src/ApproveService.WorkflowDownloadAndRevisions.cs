@@ -115,19 +115,19 @@ namespace ApproveService
             switch (sTypeString)
             {
                 case "System.Int32":
-                    listArcFields = FillArcFields(String.Format("SELECT DISTINCT NAME FROM FELDER WHERE {0} order by NAME", sArt));
+                    listArcFields = FillArcFields("SELECT DISTINCT NAME FROM FELDER WHERE {0} order by NAME", sArt);
                     break;
 
                 case "System.String":
-                    listArcFields = FillArcFields(String.Format("SELECT DISTINCT NAME FROM FELDER WHERE {0} order by NAME", sArt));
+                    listArcFields = FillArcFields("SELECT DISTINCT NAME FROM FELDER WHERE {0} order by NAME", sArt);
                     break;
 
                 case "System.DateTime":
-                    listArcFields = FillArcFields(String.Format("SELECT DISTINCT NAME FROM FELDER WHERE {0}  order by NAME", sArt));
+                    listArcFields = FillArcFields("SELECT DISTINCT NAME FROM FELDER WHERE {0}  order by NAME", sArt);
                     break;
 
                 case "System.Single":
-                    listArcFields = FillArcFields(String.Format("SELECT DISTINCT NAME FROM FELDER WHERE {0}  order by NAME", sArt));
+                    listArcFields = FillArcFields("SELECT DISTINCT NAME FROM FELDER WHERE {0}  order by NAME", sArt);
                     break;
 
 
@@ -145,14 +145,23 @@ namespace ApproveService
 
         }
 
-        private List<string> FillArcFields(string sQuery)
+        /// <summary>
+        /// sArt is the designer's filter of field kinds ("ART = 7 OR ART = 14", AddWFDataIdxField):
+        /// that form goes into the query, its numbers as parameters.
+        /// </summary>
+        private List<string> FillArcFields(string sQuery, string sArt)
         {
+            string sWhere = System.Text.RegularExpressions.Regex.Replace(sArt ?? "", "[0-9]+", "?");
+            if (!System.Text.RegularExpressions.Regex.IsMatch(sWhere, @"^\s*ART\s*=\s*\?(\s+OR\s+ART\s*=\s*\?)*\s*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                throw new ArgumentException("Ungültiger Filter der Feldarten : " + sArt, "sArt");
             var Connection = new OdbcConnection(_sysContext.Data.DBContext.ConnStrUD);
             Connection.Open();
             var cmd = new OdbcCommand("", Connection)
             {
-                CommandText = sQuery
+                CommandText = String.Format(sQuery, sWhere)
             };
+            foreach (System.Text.RegularExpressions.Match art in System.Text.RegularExpressions.Regex.Matches(sArt, "[0-9]+"))
+                cmd.Parameters.AddWithValue("", int.Parse(art.Value));
             OdbcDataReader reader = cmd.ExecuteReader();
             var listField = new List<string>();
             while (reader.Read())

@@ -160,6 +160,22 @@ namespace Approval.Tests
             Assert.StartsWith("Lieferschein.png wurde von", Service().GetLastWFHistoryEntryFromDocId(document, new[] { Dralalio.ApproveService.WorkflowProcessType.AddFile }).TEXT);
         }
 
+        // The workflow designer's archive fields of a data field's type (016 AddWFDataIdxField):
+        // its filter of field kinds lists the fields of those kinds; a condition that is no such
+        // filter lists nothing.
+        [Fact]
+        public void ArchiveFieldsOfADataFieldsTypeFollowTheDesignersFilterOfFieldKindsOnly()
+        {
+            IApproveService service = Service();
+
+            string[] fields = service.WFD_ArcFields_Get("System.String", "ART = 4 OR ART = 11 OR ART = 14 OR ART=9 OR ART=10");
+            Assert.Contains("Belegnummer", fields);
+            Assert.Contains("Belegdatum", fields);
+            Assert.DoesNotContain("Betrag", fields);
+            Assert.Contains("Betrag", service.WFD_ArcFields_Get("System.Single", "ART = 5"));
+            Assert.ThrowsAny<System.ServiceModel.FaultException>(() => service.WFD_ArcFields_Get("System.Single", "NAME = 'Lieferant'"));
+        }
+
         // The escalation service's check (020, as its start runs it once) finds the running
         // workflow's escalation level due at once and fetches the workflow back to its sender
         // through the approval server.
