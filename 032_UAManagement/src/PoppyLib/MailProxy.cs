@@ -58,9 +58,9 @@ namespace PoppyLib
             {
                 // Fifty seconds, in milliseconds.
                 mailService.Timeout = 50000;
-                // SSL is implicit TLS only; with useSSL false no STARTTLS is requested and the
-                // session is plain text.
-                mailService.Connect(serverAdress, serverPort, useSSL ? MailKit.Security.SecureSocketOptions.SslOnConnect : MailKit.Security.SecureSocketOptions.None);
+                // SSL is implicit TLS; with useSSL false STARTTLS is used where the server offers
+                // it, else the session is plain text.
+                mailService.Connect(serverAdress, serverPort, useSSL ? MailKit.Security.SecureSocketOptions.SslOnConnect : MailKit.Security.SecureSocketOptions.StartTlsWhenAvailable);
 
                 // A null OAuth mechanism means password sign-in, and userPwd must then hold the
                 // encrypted form.
