@@ -100,6 +100,29 @@ namespace GarlaTix.Tests
             Assert.Contains(done["ResultObjectCollection"], j => (string)j["ID"] == run.WfId && (int)j["Status"] == 4);
         }
 
+        // The approver of a workflow of mandant 1 deletes keywords of a cost centre of mandant 2 and
+        // of mandant 1, and adds one to each: only mandant 1's keyword is deleted and only its new one added.
+        [Fact]
+        public void KeywordsOfAnotherMandantsCostCentreAreNeitherDeletedNorAdded()
+        {
+            Running run = StartWorkflow();
+            string approver = WebApi.Token(run.Approver), query = "?mandNr=1&kanzlei=0&betriebNr=0&WF_ID=" + run.WfId;
+            string foreign = Guid.NewGuid().ToString("N").ToUpper(), own = Guid.NewGuid().ToString("N").ToUpper(), nr = new Random().Next(10000, 99999).ToString();
+            WebApi.Sql("insert into SYS_KOSTENSTELLEN_460 (MANDNR, KANZLEI, FIBU, BETRIEBNR, KOSTENSTELLE, BESCHREIBUNG, ART, ID) values (2, 0, 0, 0, ?, 'Fremd', 1, ?)", nr, foreign);
+            WebApi.Sql("insert into SYS_KOSTENSTELLEN_460 (MANDNR, KANZLEI, FIBU, BETRIEBNR, KOSTENSTELLE, BESCHREIBUNG, ART, ID) values (1, 0, 0, 0, ?, 'Eigen', 1, ?)", nr, own);
+            WebApi.Sql("insert into SYS_SCHLAGWOERTER (ID, ID_GRUPPE, SCHLAGWORT) values (?, ?, 'Fremd')", foreign, foreign);
+            WebApi.Sql("insert into SYS_SCHLAGWOERTER (ID, ID_GRUPPE, SCHLAGWORT) values (?, ?, 'Eigen')", own, own);
+
+            _api.Post(approver, "api/wf/workflows/deleteschlagwortmulti" + query, new[] { own });
+            _api.Post(approver, "api/wf/workflows/deleteschlagwortmulti" + query, new[] { foreign });
+            _api.Post(approver, "api/wf/workflows/addschlagwort" + query + "&Id=" + foreign + "&schlagwort=Neu", "");
+            _api.Post(approver, "api/wf/workflows/addschlagwort" + query + "&Id=" + own + "&schlagwort=Neu", "");
+
+            Assert.Equal("Neu", (string)WebApi.Sql("select SCHLAGWORT from SYS_SCHLAGWOERTER where ID_GRUPPE = ?", own));
+            Assert.Equal(1L, Convert.ToInt64(WebApi.Sql("select count(*) from SYS_SCHLAGWOERTER where ID = ?", foreign)));
+            Assert.Equal(1L, Convert.ToInt64(WebApi.Sql("select count(*) from SYS_SCHLAGWOERTER where ID_GRUPPE = ?", foreign)));
+        }
+
         JToken Tasks(string token)
         {
             return _api.Post(token, "api/wf/workflows/getrealchunk", new { modul = (int)common_cs.UniarchModul.WEB, filter = "", from = 0, to = 10 }).Json["ResultObject"]["Res"];
