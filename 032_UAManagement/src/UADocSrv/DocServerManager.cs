@@ -535,6 +535,10 @@ namespace UADocSrv
                         _srvInfo.SECURITY = false;
                     }                  
                 }              
+                else
+                {
+                    _clientLastConnectionState = ret2;
+                }
             }
             else
             {
