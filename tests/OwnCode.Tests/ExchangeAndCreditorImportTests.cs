@@ -1,5 +1,6 @@
 using System;
 using System.Data.Odbc;
+using System.Drawing;
 using System.IO;
 using common_cs;
 using Dralalio.Context;
@@ -185,6 +186,100 @@ namespace OwnCode.Tests
                         cmd.Parameters.AddWithValue("", stack.Guid);
                         cmd.ExecuteNonQuery();
                     }
+                    Directory.Delete(dir, true);
+                }
+            }
+        }
+
+        // A capture exchange file, as the export writes it (index and file rows nested under their
+        // document, with the schema), whose documents go to a folder the user may write to: the
+        // document arrives in the import folder with its index values and its page.
+        [Fact]
+        public void CaptureExchangeFileForAWritableFolder_Import_AddsTheDocumentWithIndexAndPage()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CStack stack = null;
+            string dir = Path.Combine(Path.GetTempPath(), "udd2-capture-" + Guid.NewGuid().ToString("N"));
+            string content = Path.Combine(dir, "inhalt");
+            Directory.CreateDirectory(Path.Combine(content, "Exportfiles"));
+            const string aro = "MANDANTEN:00000001:POST";
+            string[] folderRows =
+            {
+                "INSERT INTO ARCHIVE (ANAME, BESCHR, PATH) VALUES ('MANDANTEN', 'Mandanten', '')",
+                "INSERT INTO REGALE (AR, ANAME, RNAME, BESCHR, PATH) VALUES ('MANDANTEN:00000001', 'MANDANTEN', '00000001', 'Mandant 1', '')",
+                "INSERT INTO ORDNER (ARO, ONAME, RNAME, ANAME, BESCHR, PATH, ANZFELDER) VALUES ('" + aro + "', 'POST', '00000001', 'MANDANTEN', 'Post', '', 0)",
+                "INSERT INTO GRUPPENRECHTE (NAME, ARO, SCHREIBEN, LESEN, LOESCHEN) VALUES ('Administratoren', '" + aro + "', 'J', 'J', 'J')",
+            };
+            using (OdbcConnection con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                try
+                {
+                    // the folder first, so the sign-in reads it with the user's folders
+                    foreach (string sql in folderRows)
+                        new OdbcCommand(sql, con).ExecuteNonQuery();
+                    CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+                    CMandantContext mc = new CMandantContext();
+                    mc.BuildDataContext(sc, uc, 1, 0, 0);
+                    CStackManager manager = new CStackManager(sc, uc, mc, UniarchModul.CAP);
+                    stack = new CStack("", "Stapel", "", UniarchModul.CAP, 0, manager);
+                    stack.IsStructLoaded = true;
+                    manager.Add(stack, true);
+                    manager.ActiveStackUid = stack.Guid;
+                    string page = Path.Combine(content, "Exportfiles", "SEITE1.png");
+                    using (Bitmap b = new Bitmap(200, 300))
+                        b.Save(page, System.Drawing.Imaging.ImageFormat.Png);
+                    DsXMLExport ds = new DsXMLExport();
+                    DsXMLExport.DOCUMENTSRow doc = ds.DOCUMENTS.NewDOCUMENTSRow();
+                    doc.HEFT_ID = Guid.NewGuid().ToString("N").ToUpper();
+                    foreach (string[] field in new[] { new[] { "SYS_ARO", aro }, new[] { "A_NAME", "Lieferschein 4711" } })
+                    {
+                        DsXMLExport.INDEXRow index = ds.INDEX.NewINDEXRow();
+                        index.DOCUMENTSRow = doc;
+                        index.NAME = field[0];
+                        index.WERT = field[1];
+                        ds.INDEX.AddINDEXRow(index);
+                    }
+                    DsXMLExport.FILESRow file = ds.FILES.NewFILESRow();
+                    file.DOCUMENTSRow = doc;
+                    file.ART = 0;
+                    file.SEITENNR = 1;
+                    file.DATEINAME = page;
+                    ds.FILES.AddFILESRow(file);
+                    ds.DOCUMENTS.AddDOCUMENTSRow(doc);
+                    ds.WriteXml(Path.Combine(content, "Export.xml"), System.Data.XmlWriteMode.WriteSchema);
+                    string udd2 = Path.Combine(dir, "Austausch.UDD2");
+                    using (ZipFile zip = new ZipFile())
+                    {
+                        zip.AddDirectory(content);
+                        zip.Save(udd2);
+                    }
+
+                    string sMessage;
+                    int imported = new CUDD2(sc, uc, mc, Path.Combine(dir, "tmp"), null, true, UniarchModul.CAP).ImportUDD2_UD(udd2, manager, out sMessage);
+
+                    Assert.True(imported == 1, sMessage);
+                    CDocument arrived = Assert.IsAssignableFrom<CDocument>(Assert.Single(Assert.IsAssignableFrom<CFolder>(Assert.Single(stack.ItemCollection)).ItemCollection));
+                    Assert.Equal("Lieferschein 4711", arrived.Name);
+                    Assert.Single(arrived.ItemCollection);
+                    Dralalio.Common.UDDocIndex stored = new Dralalio.Common.UDDocIndex(sc);
+                    stored.LoadFromDB(sc, arrived.Guid);
+                    Assert.Equal(aro, stored.IndexFields["SYS_ARO"]);
+                }
+                finally
+                {
+                    foreach (string sql in new[] { "SYS_INDEX WHERE HEFT_ID IN (SELECT ID FROM SYS_DMS_HEFT WHERE STAPEL_ID = ?)",
+                        "SYS_BU_MAIN WHERE HEFT_ID IN (SELECT ID FROM SYS_DMS_HEFT WHERE STAPEL_ID = ?)",
+                        "SYS_DMS_PAGES WHERE HEFT_ID IN (SELECT ID FROM SYS_DMS_HEFT WHERE STAPEL_ID = ?)",
+                        "SYS_DMS_HEFT WHERE STAPEL_ID = ?", "SYS_MAPPEN WHERE STAPEL_ID = ?" })
+                        using (OdbcCommand cmd = new OdbcCommand("DELETE FROM " + sql, con))
+                        {
+                            cmd.Parameters.AddWithValue("", stack?.Guid ?? "");
+                            cmd.ExecuteNonQuery();
+                        }
+                    foreach (string sql in new[] { "GRUPPENRECHTE WHERE ARO = '" + aro + "'", "ORDNER WHERE ARO = '" + aro + "'",
+                        "REGALE WHERE AR = 'MANDANTEN:00000001'", "ARCHIVE WHERE ANAME = 'MANDANTEN'" })
+                        new OdbcCommand("DELETE FROM " + sql, con).ExecuteNonQuery();
                     Directory.Delete(dir, true);
                 }
             }

@@ -31,8 +31,14 @@ namespace Dralalio.DB
             Tables.Add(new UNTERKONTENDataTable());
             Tables.Add(new WARENEINGANGDataTable());
             DbSchema.Nest(this, "DOCUMENTS", "Main");
-            DbSchema.Nest(this, "DOCUMENTS", "INDEX");
-            DbSchema.Nest(this, "DOCUMENTS", "FILES");
+            // INDEX and FILES nest by the document's HEFT_ID, the column the import selects them by
+            // (CUDD2): hidden, it is filled from the parent row by SetParentRow and by ReadXml.
+            INDEX.Columns.Add("HEFT_ID", typeof(string)).ColumnMapping = MappingType.Hidden;
+            FILES.Columns.Add("HEFT_ID", typeof(string)).ColumnMapping = MappingType.Hidden;
+            DbSchema.Link(this, "DOCUMENTS", "HEFT_ID", "INDEX", "HEFT_ID");
+            DbSchema.Link(this, "DOCUMENTS", "HEFT_ID", "FILES", "HEFT_ID");
+            Relations["DOCUMENTS_INDEX"].Nested = true;
+            Relations["DOCUMENTS_FILES"].Nested = true;
             DbSchema.Nest(this, "DOCUMENTS", "WARENEINGANG");
             DbSchema.Nest(this, "DOCUMENTS", "EXT_INDEX");
             DbSchema.Nest(this, "DOCUMENTS", "EPCQR_INDEX");
