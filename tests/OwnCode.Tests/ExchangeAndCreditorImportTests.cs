@@ -205,8 +205,8 @@ namespace OwnCode.Tests
             const string aro = "MANDANTEN:00000001:POST";
             string[] folderRows =
             {
-                "INSERT INTO ARCHIVE (ANAME, BESCHR, PATH) VALUES ('MANDANTEN', 'Mandanten', '')",
-                "INSERT INTO REGALE (AR, ANAME, RNAME, BESCHR, PATH) VALUES ('MANDANTEN:00000001', 'MANDANTEN', '00000001', 'Mandant 1', '')",
+                "INSERT IGNORE INTO ARCHIVE (ANAME, BESCHR, PATH) VALUES ('MANDANTEN', 'Mandanten', '')",
+                "INSERT IGNORE INTO REGALE (AR, ANAME, RNAME, BESCHR, PATH) VALUES ('MANDANTEN:00000001', 'MANDANTEN', '00000001', 'Mandant 1', '')",
                 "INSERT INTO ORDNER (ARO, ONAME, RNAME, ANAME, BESCHR, PATH, ANZFELDER) VALUES ('" + aro + "', 'POST', '00000001', 'MANDANTEN', 'Post', '', 0)",
                 "INSERT INTO GRUPPENRECHTE (NAME, ARO, SCHREIBEN, LESEN, LOESCHEN) VALUES ('Administratoren', '" + aro + "', 'J', 'J', 'J')",
             };
@@ -278,7 +278,8 @@ namespace OwnCode.Tests
                             cmd.ExecuteNonQuery();
                         }
                     foreach (string sql in new[] { "GRUPPENRECHTE WHERE ARO = '" + aro + "'", "ORDNER WHERE ARO = '" + aro + "'",
-                        "REGALE WHERE AR = 'MANDANTEN:00000001'", "ARCHIVE WHERE ANAME = 'MANDANTEN'" })
+                        "REGALE WHERE AR = 'MANDANTEN:00000001' AND NOT EXISTS (SELECT 1 FROM ORDNER WHERE RNAME = '00000001' AND ANAME = 'MANDANTEN')",
+                        "ARCHIVE WHERE ANAME = 'MANDANTEN' AND NOT EXISTS (SELECT 1 FROM REGALE WHERE ANAME = 'MANDANTEN')" })
                         new OdbcCommand("DELETE FROM " + sql, con).ExecuteNonQuery();
                     Directory.Delete(dir, true);
                 }
