@@ -62,7 +62,7 @@ namespace UAWebManagementService.Controller
                 using (System.Data.Odbc.OdbcConnection con = new System.Data.Odbc.OdbcConnection(machinesettings.BaseSystemContext.ConContext.ConnStrUD))
                 {
                     con.Open();
-                    if (IsGroupOfOtherMandant(Id, mandNr, kanzlei, (int)machinesettings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
+                    if (CSys_Schlagwort.IsGroupOfOtherMandant(Id, mandNr, kanzlei, (int)machinesettings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
                     {
                         result.Error = new CManageError("Die Gruppe gehört zu einem anderen Mandanten.");
                         return this.Ok(result);
@@ -104,7 +104,7 @@ namespace UAWebManagementService.Controller
                     foreach(var s in schlagwortId)
                     {
                         CSys_Schlagwort.Result found = sw.GetByKey(new CSys_SchlagwortKey() { ID = s }, con);
-                        if (found.Data.Length > 0 && IsGroupOfOtherMandant(found.Data[0].ID_GRUPPE, mandNr, kanzlei, (int)machinesettings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
+                        if (found.Data.Length > 0 && CSys_Schlagwort.IsGroupOfOtherMandant(found.Data[0].ID_GRUPPE, mandNr, kanzlei, (int)machinesettings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
                         {
                             result.Error = new CManageError("Das Schlagwort gehört zu einem anderen Mandanten.");
                             break;
@@ -280,26 +280,6 @@ namespace UAWebManagementService.Controller
             }
 
             return this.Ok(info);
-        }
-
-        /// <summary>
-        /// Ob die Schlagwortgruppe (die ID einer Kostenstelle oder die V_ID eines Sachkontos) nur zu
-        /// anderen Mandanten gehört; eine noch an nichts gebundene Gruppe gehört keinem.
-        /// </summary>
-        private static bool IsGroupOfOtherMandant(string sIdGruppe, int mandNr, int kanzlei, int fibu, int betriebNr, System.Data.Odbc.OdbcConnection con)
-        {
-            const string sOwn = " AND MANDNR = ? AND KANZLEI = ? AND FIBU = ? AND BETRIEBNR = ?";
-            using (var cmd = new System.Data.Odbc.OdbcCommand("SELECT (SELECT COUNT(*) FROM SYS_KOSTENSTELLEN_460 WHERE ID = ?) + (SELECT COUNT(*) FROM KONTEN WHERE V_ID = ?), " +
-                "(SELECT COUNT(*) FROM SYS_KOSTENSTELLEN_460 WHERE ID = ?" + sOwn + ") + (SELECT COUNT(*) FROM KONTEN WHERE V_ID = ?" + sOwn + ")", con))
-            {
-                foreach (object value in new object[] { sIdGruppe ?? "", sIdGruppe ?? "", sIdGruppe ?? "", mandNr, kanzlei, fibu, betriebNr, sIdGruppe ?? "", mandNr, kanzlei, fibu, betriebNr })
-                    cmd.Parameters.AddWithValue("", value);
-                using (var rd = cmd.ExecuteReader())
-                {
-                    rd.Read();
-                    return Convert.ToInt32(rd[0]) > 0 && Convert.ToInt32(rd[1]) == 0;
-                }
-            }
         }
     }
 }

@@ -653,28 +653,6 @@ namespace UAWebWorkflowService.Controller
             return string.Empty;
         }
 
-        /// <summary>
-        /// Ob die Schlagwortgruppe (die ID einer Kostenstelle oder die V_ID eines Sachkontos) nur zu
-        /// anderen Mandanten gehört; eine noch an nichts gebundene Gruppe gehört keinem.
-        /// </summary>
-        private static bool IsGroupOfOtherMandant(string sIdGruppe, int mandNr, int kanzlei, int fibu, int betriebNr, OdbcConnection con)
-        {
-            const string sOwn = " AND MANDNR = ? AND KANZLEI = ? AND FIBU = ? AND BETRIEBNR = ?";
-            using (OdbcCommand cmd = new OdbcCommand("SELECT (SELECT COUNT(*) FROM SYS_KOSTENSTELLEN_460 WHERE ID = ?) + (SELECT COUNT(*) FROM KONTEN WHERE V_ID = ?), " +
-                "(SELECT COUNT(*) FROM SYS_KOSTENSTELLEN_460 WHERE ID = ?" + sOwn + ") + (SELECT COUNT(*) FROM KONTEN WHERE V_ID = ?" + sOwn + ")", con))
-            {
-                foreach (object value in new object[] { sIdGruppe ?? "", sIdGruppe ?? "", sIdGruppe ?? "", mandNr, kanzlei, fibu, betriebNr, sIdGruppe ?? "", mandNr, kanzlei, fibu, betriebNr })
-                {
-                    cmd.Parameters.AddWithValue("", value);
-                }
-                using (OdbcDataReader reader = cmd.ExecuteReader())
-                {
-                    reader.Read();
-                    return Convert.ToInt32(reader[0]) > 0 && Convert.ToInt32(reader[1]) == 0;
-                }
-            }
-        }
-
         [HttpGet]
         [Route("sachkontodelete")]
         public IHttpActionResult DeleteSK(int mandNr, int kanzlei, int betriebNr, string WF_ID, long nr)
@@ -808,7 +786,7 @@ namespace UAWebWorkflowService.Controller
                     foreach (string id in schlagwortId)
                     {
                         CDBRecordset<CSys_SchlagwortKey, CSys_SchlagwortInfo>.Result found = schlagwortTable.GetByKey(new CSys_SchlagwortKey() { ID = id }, con);
-                        if (found.Data.Length > 0 && IsGroupOfOtherMandant(found.Data[0].ID_GRUPPE, mandNr, kanzlei, (int)settings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
+                        if (found.Data.Length > 0 && CSys_Schlagwort.IsGroupOfOtherMandant(found.Data[0].ID_GRUPPE, mandNr, kanzlei, (int)settings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
                         {
                             result.Error = new CManageError("Das Schlagwort gehört zu einem anderen Mandanten.");
                             break;
@@ -849,7 +827,7 @@ namespace UAWebWorkflowService.Controller
                     {
                         return ResponseMessage(Request.CreateErrorResponse(HttpStatusCode.Unauthorized, new Exception("")));
                     }
-                    if (IsGroupOfOtherMandant(Id, mandNr, kanzlei, (int)settings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
+                    if (CSys_Schlagwort.IsGroupOfOtherMandant(Id, mandNr, kanzlei, (int)settings.BaseSystemContext.ConContext.Fibu, betriebNr, con))
                     {
                         result.Error = new CManageError("Die Gruppe gehört zu einem anderen Mandanten.");
                         return Ok(result);

@@ -165,6 +165,26 @@ namespace UAManagement.Fibu
 
             return new Result(false, "", info);
         }
+
+        /// <summary>
+        /// Ob die Schlagwortgruppe (die ID einer Kostenstelle oder die V_ID eines Sachkontos) nur zu
+        /// anderen Mandanten gehört; eine noch an nichts gebundene Gruppe gehört keinem.
+        /// </summary>
+        public static bool IsGroupOfOtherMandant(string sIdGruppe, int mandNr, int kanzlei, int fibu, int betriebNr, System.Data.Odbc.OdbcConnection con)
+        {
+            const string sOwn = " AND MANDNR = ? AND KANZLEI = ? AND FIBU = ? AND BETRIEBNR = ?";
+            using (var cmd = new System.Data.Odbc.OdbcCommand("SELECT (SELECT COUNT(*) FROM SYS_KOSTENSTELLEN_460 WHERE ID = ?) + (SELECT COUNT(*) FROM KONTEN WHERE V_ID = ?), " +
+                "(SELECT COUNT(*) FROM SYS_KOSTENSTELLEN_460 WHERE ID = ?" + sOwn + ") + (SELECT COUNT(*) FROM KONTEN WHERE V_ID = ?" + sOwn + ")", con))
+            {
+                foreach (object value in new object[] { sIdGruppe ?? "", sIdGruppe ?? "", sIdGruppe ?? "", mandNr, kanzlei, fibu, betriebNr, sIdGruppe ?? "", mandNr, kanzlei, fibu, betriebNr })
+                    cmd.Parameters.AddWithValue("", value);
+                using (var rd = cmd.ExecuteReader())
+                {
+                    rd.Read();
+                    return Convert.ToInt32(rd[0]) > 0 && Convert.ToInt32(rd[1]) == 0;
+                }
+            }
+        }
         #endregion
     }
     #endregion
