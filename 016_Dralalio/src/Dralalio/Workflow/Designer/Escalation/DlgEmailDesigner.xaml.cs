@@ -101,13 +101,16 @@ namespace Dralalio.Workflow.Designer.Escalation
                     txtPasswd.Password = _nea.Data.SMTPSettingInfo.SMTPPASSWD;
                     cbSLLEnabled.IsChecked = _nea.Data.SMTPSettingInfo.SSLEnabled;
 
-                    // Only LOGIN is restored into the combo box. For other stored types the
-                    // selection stays as it was, and user and password stay enabled.
-                    if(_nea.Data.SMTPSettingInfo.AuthType == AUTH_TYPE.AUTH_LOGIN)
-                    {
-                        cbAUTH_TYPE.SelectedItem = _nea.Data.SMTPSettingInfo.AuthType;
-                    }
+                    // The stored type is restored into the combo box, which raises
+                    // cbAUTH_TYPE_SelectionChanged and enables or disables user and password.
+                    cbAUTH_TYPE.SelectedItem = _nea.Data.SMTPSettingInfo.AuthType;
                     nePort.Value = _nea.Data.SMTPSettingInfo.SMTPPORT;
+                }
+                else
+                {
+                    // Without stored SMTP settings the combo box starts on the first AUTH_TYPE
+                    // value, as for a new action.
+                    this.cbAUTH_TYPE.SelectedIndex = 0;
                 }
 
 
