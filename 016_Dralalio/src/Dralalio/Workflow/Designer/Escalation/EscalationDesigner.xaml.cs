@@ -248,11 +248,12 @@ namespace Dralalio.Workflow.Designer.Escalation
 				}
 
 				// Selecting the first item after a delete keeps Delete and Edit working on a valid
-				// item.
+				// item. The buttons are enabled first, so the selection handler can then disable
+				// Delete for an escalation in use.
 				if (lvEscalations.Items.Count > 0)
 				{
-					lvEscalations.SelectedIndex = 0;
 					SetStateEditButtons(true);
+					lvEscalations.SelectedIndex = 0;
 				}
 				else
 				{
