@@ -417,8 +417,8 @@ namespace WF4Designer.DataDesignerCtrl
                     // Prüft ob das Feld schon in der Templates existiert
                     if (_dataFields != null)
                     {
-                        // With a null or empty _dataFields, nothing is sent to the server, but the
-                        // field is still returned to the caller.
+                        // With a null or empty _dataFields the template has no fields yet, so only
+                        // the existence check is skipped; the insert below runs either way.
                         if (_dataFields.Length != 0)
                         {
                             // This existence check runs outside the try block, so a connection
@@ -428,21 +428,21 @@ namespace WF4Designer.DataDesignerCtrl
                                 MessageBox.Show("Dieses Feld existiert schon.\nBitte wählen Sie einen anderen Namen für das Feld.", "Feld", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 return;
                             }
-
-                            try
-                            {
-                                if (_uas.WFD_GlobalDataField_Insert(_dataIdxField.Name, cbxType.SelectedItem.ToString(), sArcField,
-                                                                    enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataFieldCollection.Result.OK)
-                                {
-                                    MessageBox.Show("Fehler beim hinzufügen des Feldes.", "Feld hinzufügen", MessageBoxButton.OK, MessageBoxImage.Error);
-                                }
-                            }
-                            catch (Exception)
-                            {
-                                MessageBox.Show(Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Warning);
-                                return;
-                            }
                         }
+                    }
+
+                    try
+                    {
+                        if (_uas.WFD_GlobalDataField_Insert(_dataIdxField.Name, cbxType.SelectedItem.ToString(), sArcField,
+                                                            enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataFieldCollection.Result.OK)
+                        {
+                            MessageBox.Show("Fehler beim hinzufügen des Feldes.", "Feld hinzufügen", MessageBoxButton.OK, MessageBoxImage.Error);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        MessageBox.Show(Dralalio.Workflow.Designer.Properties.Resources.S_WF_NOT_AVAILABLE, "TORDALIO WorkflowServer", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        return;
                     }
                 }
             }
