@@ -677,13 +677,13 @@ namespace Dralalio
 					if (kreditorenkonto == null && debitorenkonto != null)
 					{
 						//1. Fall: Debitor vorhanden und Kreditor nicht
-						_UADataUI.Management.SelectedKreditorAccountNr = kontonr;
+						_UADataUI.Management.SelectedDebitorAccountNr = kontonr;
 						return;
 					}
 					else if (kreditorenkonto != null && debitorenkonto == null)
 					{
 						//2. Fall: Kreditor ist vorhanden und Debitor nicht
-						_UADataUI.Management.SelectedDebitorAccountNr = kontonr;
+						_UADataUI.Management.SelectedKreditorAccountNr = kontonr;
 						return;
 					}
 					else if (kreditorenkonto != null && debitorenkonto != null)
