@@ -559,21 +559,18 @@ namespace UAManagement.Archiv
                 if (con.State != ConnectionState.Open)
                     con.Open();
 
-                // The greedy ":.*:" swaps everything between the first and last colon for "%", so
-                // "MANDANTEN:R1:ORD" becomes "MANDANTEN:%:ORD" and matches that folder name on any
-                // shelf. A value with fewer than two colons is left unchanged and is rejected on
-                // the next line.
+                // The replacement leaves a value with fewer than two colons unchanged; such a value
+                // names no folder on a shelf and is rejected on the next line.
                 var gsqlRegEx = Regex.Replace(sARO, @":.*:", @":%:");
                 if (gsqlRegEx == sARO)
                     return false;
 
-                const string sqlText = "select count(*) from ordner where ARO like ?";
+                const string sqlText = "select count(*) from ordner where ARO = ?";
                 var command = new OdbcCommand(sqlText, con);
-                command.Parameters.AddWithValue("", gsqlRegEx);
+                command.Parameters.AddWithValue("", sARO);
                 var o = command.ExecuteScalar();
-                // Exactly one matching row counts as existing; zero rows, or the same folder name
-                // on several shelves, both give false. A count returned as any type other than
-                // Int32 also gives false.
+                // Exactly one row with the given folder's ARO counts as existing. A count returned
+                // as any type other than Int32 gives false.
                 return (o is Int32 && (int)o == 1);
             }
             catch
@@ -620,8 +617,7 @@ namespace UAManagement.Archiv
                 if (gsqlRegEx == sARO)
                     return false;
 
-                // This is an exact match, unlike the LIKE query in IsMandantenOrdnerExist, because
-                // the shelf segment is fixed to BASISREGAL here.
+                // This is an exact match, as in IsMandantenOrdnerExist.
                 const string sqlText = "select count(*) from ordner where ARO = ?";
                 var command = new OdbcCommand(sqlText, con);
                 command.Parameters.AddWithValue("", gsqlRegEx);
