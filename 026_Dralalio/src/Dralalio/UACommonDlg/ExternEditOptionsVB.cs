@@ -89,8 +89,8 @@ namespace Dralalio.UACommonDlg
         [Description("Auf für die interne Heftungsbearbeitung unzulässige Dateitypen prüfen.")]
         public bool ExternEditAskByCheckedOut
         {
-            get { return _userContext.Data.ExternEditAskByCheckedOut; }
-            set { _userContext.Data.ExternEditAskByCheckedOut = value; }
+            get { return _userContext.Data.ShowDlgExternEditOffer; }
+            set { _userContext.Data.ShowDlgExternEditOffer = value; }
         }
     }
 }
