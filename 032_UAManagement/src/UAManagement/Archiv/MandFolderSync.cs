@@ -362,8 +362,7 @@ namespace UAManagement.Archiv
         }
 
         /// <summary>
-        /// True only if exactly one folder matches the ARO after its middle part is replaced by a
-        /// LIKE wildcard.
+        /// True only if exactly one folder has the given ARO.
         /// </summary>
         public static bool IsMandantenOrdnerExist(string sARO, OdbcConnection con)
         {
@@ -384,9 +383,9 @@ namespace UAManagement.Archiv
                 if (mSARO == sARO)
                     return false;
 
-                using (OdbcCommand cmd = new OdbcCommand("select count(*) from ORDNER where ARO like ?", con))
+                using (OdbcCommand cmd = new OdbcCommand("select count(*) from ORDNER where ARO = ?", con))
                 {
-                    cmd.Parameters.AddWithValue("", mSARO);
+                    cmd.Parameters.AddWithValue("", sARO);
                     var ret = cmd.ExecuteScalar();
                     // A count that is not returned as int, such as a long from some ODBC drivers,
                     // gives false.
