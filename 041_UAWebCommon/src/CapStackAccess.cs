@@ -629,6 +629,8 @@ namespace UAWebCommon
 
         public bool SavePageAsAttachment(string sPageID, string sAttachmentName)
         {
+            ThrowIfNotAuthorized();
+
             bool bRetVal = true;
 
             try
@@ -2750,6 +2752,8 @@ where SYS_DMS_HEFT.ID = ?";
 
         public StringResult SplitDocument(string sDocID, int nMandr, int nKanzlei, common_cs.UniarchModul modul)
         {
+            ThrowIfNotAuthorized();
+
             return Dralalio.UACommonUD.CStack.SplitDocument(sDocID, _sKuerzel, nMandr, nKanzlei, modul, _BaseSystemContext);
 
         }
@@ -2789,6 +2793,8 @@ where SYS_DMS_HEFT.ID = ?";
 
         public ObservableResult<CStartAutoJobResult> AppendPagesToPreviousDoc(string[] sArrPageID, int nMandNr, common_cs.UniarchModul modul)
         {
+            ThrowIfNotAuthorized();
+
             ObservableResult<CStartAutoJobResult> result = new ObservableResult<CStartAutoJobResult>(false);
             result.Error = null;
             result.ResultObjectCollection = null;

@@ -61,6 +61,24 @@ namespace GarlaTix.Tests
             Assert.Equal(0, (int)filter["EXPORTING_STATE"]);
         }
 
+        // A second document in the folder: a stack access not authorized on a stack neither appends
+        // its page to the first document nor splits the first one; SU, signed in on the stack, appends it.
+        [Fact]
+        public void PagesAreAppendedOrSplitOnlyByACallerAuthorizedOnTheStack()
+        {
+            CaptureDoc doc = _api.NewCaptureDocument(_su, WebApi.Png(40, 60));
+            string page = (string)_api.Upload(_su, "api/cap/stack/uploadfiles?sStapelID=" + doc.StackId + "&sDestID=" + doc.FolderId + "&sARO=&addFileDestination=2", "seite2.png", WebApi.Png(40, 60)).Json["ResultObjectCollection"][1]["ID"];
+            var access = new UAWebCommon.CapStackAccess(MachineSettings.GetGlobalSettings().BaseSystemContext);
+
+            Assert.Throws<Exception>(() => access.AppendPagesToPreviousDoc(new[] { page }, 1, common_cs.UniarchModul.CAP_WEB));
+            Assert.Throws<Exception>(() => access.SplitDocument(doc.DocId, 1, 0, common_cs.UniarchModul.CAP_WEB));
+            Assert.NotEqual(doc.DocId, (string)WebApi.Sql("select HEFT_ID from SYS_DMS_PAGES where SYS_ID = ?", page));
+            Assert.Equal(doc.DocId, (string)WebApi.Sql("select HEFT_ID from SYS_DMS_PAGES where SYS_ID = ?", doc.PageId));
+
+            _api.Post(_su, "api/cap/stack/appendPagesToPreviousDoc?sStackID=" + doc.StackId + "&nMandNr=1", new[] { page });
+            Assert.Equal(doc.DocId, (string)WebApi.Sql("select HEFT_ID from SYS_DMS_PAGES where SYS_ID = ?", page));
+        }
+
         [Fact]
         public void ViewerShowsThePageImageAndKeepsTheViewModeAndOnlyTheOwnerSeesTheDocument()
         {
