@@ -2536,12 +2536,12 @@ where SYS_DMS_HEFT.ID = ?";
             {
                 CPage cCPage = CPage.GetFromId(_BaseSystemContext, singlePage.Id);
 
-                string sOCRFile = Path.Combine(OcrDir.FullName, cCPage.FullTextFile.Data.SYS_ID + ".txt");
-
                 if (cCPage.FullTextFile == null)
                 {
                     cCPage.CreateOCRText(_sKuerzel, conn);
                 }
+
+                string sOCRFile = cCPage.FullTextFile != null ? Path.Combine(OcrDir.FullName, cCPage.FullTextFile.Data.SYS_ID + ".txt") : string.Empty;
 
                 if (cCPage.FullTextFile != null && !File.Exists(sOCRFile))
                 {
