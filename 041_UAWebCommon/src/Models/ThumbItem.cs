@@ -5,5 +5,5 @@ namespace UAWebCommon.Models;
 
 public class ThumbItem
 {
-    private FILE_ITEM_BASE64 thumb { get; set; }
+    public FILE_ITEM_BASE64 thumb { get; set; }
 }
