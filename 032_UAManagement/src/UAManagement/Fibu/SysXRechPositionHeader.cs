@@ -195,9 +195,14 @@ namespace UAManagement.Fibu
                 cmd.Parameters.AddWithValue("",mainRow.BuyerReference ?? "");
                 cmd.Parameters.AddWithValue("",mainRow.InvoiceNumber ?? "");      
                 cmd.Parameters.AddWithValue("",mainRow.PrecedingInvoiceReference ?? "");
+                // An unset date of 0001-01-01 becomes 1900-01-01, as in SaveToArc.
+                if (mainRow.InvoiceIssueDate == new DateTime(1, 1, 1))
+                    mainRow.InvoiceIssueDate = new DateTime(1900, 1, 1);
                 cmd.Parameters.AddWithValue("",mainRow.InvoiceIssueDate);
                 cmd.Parameters.AddWithValue("",mainRow.InvoiceCurrencyCode ?? "");
                 cmd.Parameters.AddWithValue("",mainRow.PurchaseOrderReference ?? "");
+                if (mainRow.PaymentDueDate == new DateTime(1, 1, 1))
+                    mainRow.PaymentDueDate = new DateTime(1900, 1, 1);
                 cmd.Parameters.AddWithValue("",mainRow.PaymentDueDate);
                 cmd.Parameters.AddWithValue("",mainRow.SellerName ?? "");
                 cmd.Parameters.AddWithValue("",mainRow.BuyerName ?? "");
@@ -295,8 +300,7 @@ namespace UAManagement.Fibu
                 cmd.Parameters.AddWithValue("", mainRow.PrecedingInvoiceReference ?? "");
                 // DateTime.MinValue (year 1) marks an unset date; it is replaced by 1900-01-01
                 // before binding, and the replacement is written back into mainRow, so the
-                // caller's object is changed too. SaveToDB has no such step and binds year 1 as
-                // given.
+                // caller's object is changed too, as in SaveToDB.
                 if(mainRow.InvoiceIssueDate == new DateTime(1, 1, 1))
                     mainRow.InvoiceIssueDate = new DateTime(1900, 1, 1) ;
                 cmd.Parameters.AddWithValue("", mainRow.InvoiceIssueDate);

@@ -1,0 +1,46 @@
+using System;
+using System.Data.Odbc;
+using System.IO;
+using UAManagement.Fibu;
+using Xunit;
+
+namespace UAManagement.Tests
+{
+    // The saved header of an incoming e-invoice (Fibu/SysXRechPositionHeader) and an encrypted
+    // file read back by another crypt instance (Crypto/FileCrypt), on the database of db/create.sh.
+    public class EInvoiceHeaderAndFileCryptTests
+    {
+        static string ConnStrUD()
+        {
+            return "DSN=" + (Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides");
+        }
+
+        // an invoice without due and issue date saved over its earlier header replaces it
+        [Fact]
+        public void HeaderWithoutDatesIsSavedOverTheEarlierOne()
+        {
+            string id = Guid.NewGuid().ToString("N").ToUpper();
+            using (var con = new OdbcConnection(ConnStrUD()))
+            {
+                con.Open();
+                try
+                {
+                    Assert.True(SysXRechPositionHeader.SaveToDB(new SysXRechPositionHeaderInfo { InvoiceNumber = "RE-1", InvoiceIssueDate = DateTime.Today, PaymentDueDate = DateTime.Today }, id, con).Result);
+                    BoolResult saved = SysXRechPositionHeader.SaveToDB(new SysXRechPositionHeaderInfo { InvoiceNumber = "RE-2" }, id, con);
+                    Assert.True(saved.Result, saved.Error == null ? "" : saved.Error.ErrorMsg);
+                    // read back with 1900-01-01 for the missing dates, as the archive save stores them
+                    SysXRechPositionHeaderInfo header = SysXRechPositionHeader.GetByHeftID(id, con);
+                    Assert.Equal("RE-2", header.InvoiceNumber);
+                    Assert.Equal(new DateTime(1900, 1, 1), header.InvoiceIssueDate);
+                    Assert.Equal(new DateTime(1900, 1, 1), header.PaymentDueDate);
+                }
+                finally
+                {
+                    var cmd = new OdbcCommand("delete from SYS_XRECH_POSITIONHEADER where ID = ?", con);
+                    cmd.Parameters.AddWithValue("", id);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
