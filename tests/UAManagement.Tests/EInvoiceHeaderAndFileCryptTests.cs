@@ -1,6 +1,7 @@
 using System;
 using System.Data.Odbc;
 using System.IO;
+using UAManagement.Crypto;
 using UAManagement.Fibu;
 using Xunit;
 
@@ -40,6 +41,25 @@ namespace UAManagement.Tests
                     cmd.Parameters.AddWithValue("", id);
                     cmd.ExecuteNonQuery();
                 }
+            }
+        }
+
+        // a file written by one AES crypt is read whole by another one made later with the same key
+        [Fact]
+        public void AesFileIsReadBackByAnotherCryptWithTheSameKey()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xoml");
+            string xoml = "<Workflow Name=\"Rechnungseingang\"><Step Id=\"1\" /></Workflow>";
+            try
+            {
+                Assert.True(FileCryptBuilder.CreateAesCryptoFileCrypt("Schluessel", "#JSXOML#").WriteToFile(xoml, file));
+                FileCrypt reader = FileCryptBuilder.CreateAesCryptoFileCrypt("Schluessel", "#JSXOML#");
+                Assert.True(reader.IsEncrypted(file));
+                Assert.Equal(xoml, reader.ReadFromFile(file));
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
     }

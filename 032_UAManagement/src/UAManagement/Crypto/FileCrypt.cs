@@ -18,6 +18,8 @@ namespace UAManagement.Crypto
         private static SymmetricAlgorithm InitializeAlgorithm(SymmetricAlgorithm algorithm, byte[] keyBytes, CipherMode mode, PaddingMode paddingMode)
         {
             algorithm.Key = keyBytes;
+            // The file carries no IV: a fixed one lets another instance with the same key read it whole.
+            algorithm.IV = new byte[algorithm.BlockSize / 8];
             algorithm.Mode = mode;
             algorithm.Padding = paddingMode;
             return algorithm;
