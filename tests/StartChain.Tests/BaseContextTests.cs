@@ -32,6 +32,30 @@ namespace StartChain.Tests
             }
         }
 
+        // a cost-centre mapping stored as off is read as off by a context built afterwards
+        [Fact]
+        public void NewContextReadsTheStoredCostCentreMapping()
+        {
+            var bsc = new CBaseSystemContext(null, null);
+            using (var con = new OdbcConnection(bsc.ConContext.ConnStrUD))
+            {
+                con.Open();
+                object stored = new OdbcCommand("select INT_WERT from SYSPARA_ where NAME = 'KostenstellenAufteilungMapUnboundToMain'", con).ExecuteScalar();
+                try
+                {
+                    bsc.KostenstellenAufteilungMapUnboundToMain = false;
+                    Assert.False(new CBaseSystemContext(null, null).KostenstellenAufteilungMapUnboundToMain);
+                }
+                finally
+                {
+                    if (stored == null)
+                        new OdbcCommand("delete from SYSPARA_ where NAME = 'KostenstellenAufteilungMapUnboundToMain'", con).ExecuteNonQuery();
+                    else
+                        bsc.KostenstellenAufteilungMapUnboundToMain = stored.ToString() == "1";
+                }
+            }
+        }
+
         [Fact]
         public void ConfigurationWithoutSnIniIsRefused()
         {

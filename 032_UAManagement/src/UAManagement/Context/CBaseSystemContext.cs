@@ -19,10 +19,9 @@ namespace UAManagement.Context
 
 		private OCR_Mode _OcrMode = OCR_Mode.UNDEFINED;
 		/// <summary>
-		/// Starts with a value rather than null, so the getter never reads the database until a
-		/// null is stored; setting the property does write the row.
+		/// null marks the value as not loaded yet; the getter caches false when the row is missing.
 		/// </summary>
-		private bool? _KostenstellenAufteilungMapUnboundToMain = true; //per default TRUE
+		private bool? _KostenstellenAufteilungMapUnboundToMain = null;
 		/// <summary>
 		/// -1 marks the value as not loaded yet; the getter caches 0 when the row is missing or not
 		/// numeric.
@@ -138,8 +137,6 @@ namespace UAManagement.Context
 		{
 			get
 			{
-				// The field is only null after a null was assigned, so this branch is not reached
-				// otherwise.
 				if (!_KostenstellenAufteilungMapUnboundToMain.HasValue)
 				{
 					using (OdbcConnection con = new OdbcConnection(_conContext.ConnStrUD))
