@@ -233,10 +233,10 @@ namespace UAManagement.Email
             {
                 if (bAsHtml)
                 {
-                    // HTML is rebuilt from the plain text plus the new piece each time. With
-                    // TextBody "Hi" and the pieces "<b>a</b>" then "<i>b</i>", HtmlBody ends as
-                    // "Hi<i>b</i>".
-                    _builder.HtmlBody = _builder.TextBody + sStringToAdd;
+                    // The first piece starts the HTML from the plain text, later pieces extend it.
+                    // With TextBody "Hi" and the pieces "<b>a</b>" then "<i>b</i>", HtmlBody ends
+                    // as "Hi<b>a</b><i>b</i>".
+                    _builder.HtmlBody = (_builder.HtmlBody ?? _builder.TextBody) + sStringToAdd;
                     _messageSmtpMailKit.Body = _builder.ToMessageBody();
                 }
                 else
