@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using common_cs.AppSettings;
+using common_cs.AppSettings.SubListSettings;
 using System.Data;
 using System.Data.Odbc;
 using System.Linq;
@@ -14,8 +17,9 @@ using Xunit;
 namespace Dralalio.Tests
 {
     // The placeholder column of a CSV import, the comparison of two cost split rules, a personal
-    // account added without its office and the lock flag of rule-set templates. Runs on this
-    // machine's configuration and database with rows of its own, removed afterwards.
+    // account added without its office, the lock flag of rule-set templates and the sub-list
+    // dialog of the CSV settings. Runs on this machine's configuration and database with rows of
+    // its own, removed afterwards.
     public sealed class CsvColumnRuleAndAccountTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);
@@ -78,6 +82,19 @@ namespace Dralalio.Tests
             var templates = new RuleTemplate(conn, _sc.Data.Fibu).GetRuleTemplates();
 
             Assert.Equal(new[] { false, true }, new[] { templates.Single(m => m.Name == _tmpl + "F").Locked, templates.Single(m => m.Name == _tmpl + "H").Locked });
+        }
+
+        // Export fields handed to the sub-list dialog of the CSV settings (built without lists, as
+        // the settings grid builds it) hang their setting views on that dialog.
+        [Fact]
+        public void SubListDialogTakesItsFieldsAndTheirViews()
+        {
+            using (var dlg = new DlgSubListSettings())
+            {
+                var item = new SubItem { sName = "Belegdatum", svProperty = new CSettingView() };
+                dlg.SubSetItems = new List<SubItem> { item };
+                Assert.Same(dlg, item.svProperty.Parent);
+            }
         }
 
         public void Dispose()

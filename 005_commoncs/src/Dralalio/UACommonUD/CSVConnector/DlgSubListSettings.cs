@@ -35,7 +35,7 @@ namespace Dralalio.UACommonUD.CSVConnector
             get => this._SubSetItems;
             set
             {
-                foreach (SubItem si in this._SubSetItems)
+                foreach (SubItem si in value)
                 {
                     si.svProperty.Parent = this;
                 }
