@@ -434,11 +434,9 @@ namespace common_cs
                 // Timeout in minutes converted to milliseconds: 5 gives 300000. Large minute
                 // values overflow int.
                 int iTimeOut = 60000 * nTimeoutInMinutes;
-                // ExitCode is read right after the wait. If the process is still running at that
-                // point, reading it throws, so the Kill below is only reached when the process has
-                // ended.
-                p.WaitForExit(iTimeOut);
-                if (p.ExitCode >= 0)
+                // ExitCode is read only when the process ended within the timeout; a process still
+                // running is killed below and keeps the default.
+                if (p.WaitForExit(iTimeOut) && p.ExitCode >= 0)
                 {
                     // The detector's exit code is cast directly to AdjustColorType, so its codes
                     // must match the numeric values of that enum. A negative code keeps the
@@ -448,6 +446,7 @@ namespace common_cs
                 if (!p.HasExited)
                 {
                     p.Kill();
+                    p.WaitForExit();
                 }
                 // The temp folder and password file are removed on every path that reaches this
                 // point, including a timeout.
