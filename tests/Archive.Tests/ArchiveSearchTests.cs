@@ -17,7 +17,7 @@ namespace Archive.Tests
 {
     // The archive search's filters and hit list (common_cs): the web grid's date filters
     // (IgGridResponseHelper), a field-rule value with an apostrophe (FieldIndexRule) and a hit list
-    // whose first result field has no caption (SuchTabTyped).
+    // whose first result field has no caption, searched also with an unreadable date (SuchTabTyped).
     public class ArchiveSearchTests
     {
         // "on" a date as the web grid sends it (milliseconds), on a date column
@@ -95,6 +95,11 @@ namespace Archive.Tests
                 var row = hits.Rows.Cast<System.Data.DataRow>().Single();
                 Assert.Equal(doc.GetDocIndex().DocUID, row[0].ToString());
                 Assert.Equal(value, row[1].ToString());
+
+                // a date that cannot be read in a second field finds nothing, not every document
+                var none = new SuchTabTyped(new[] { new FelderbeschrBase("", "UID_THIS", 0) },
+                    new[] { Tuple.Create(new FelderbeschrBase(field, 4), value), Tuple.Create(new FelderbeschrBase("A_DATUM", 14), "kein Datum") }, 100, false, uc, true);
+                Assert.Empty(none.Rows);
             }
             finally
             {

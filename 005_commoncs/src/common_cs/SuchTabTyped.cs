@@ -238,7 +238,9 @@ namespace common_cs
             {
                 if (tDataFilter != null && tDataFilter.Length > 0)
                 {
-                    _SQLFilter = BuildSQLFieldsFilter(tDataFilter, userContext.Data.SystemContext.Data.DBContext.DbType);
+                    // null means a value that cannot be searched (an unreadable date, a too short
+                    // full-text term): then no document matches, instead of all of them.
+                    _SQLFilter = BuildSQLFieldsFilter(tDataFilter, userContext.Data.SystemContext.Data.DBContext.DbType) ?? "1=0";
                 }
 
                 _UserContext = userContext;

@@ -337,7 +337,9 @@ namespace common_cs
 
                         if (tDataFilter != null && tDataFilter.Length > 0)
                         {
-                            _SQLFilter = BuildSQLFieldsFilter(tDataFilter, sstSettings.DbType, sstSettings.Fibu);
+                            // null means a value that cannot be searched (an unreadable date, a too
+                            // short full-text term): then no document matches, instead of all of them.
+                            _SQLFilter = BuildSQLFieldsFilter(tDataFilter, sstSettings.DbType, sstSettings.Fibu) ?? "1=0";
                         }
                         if (!_SSTSettings.UVStandardFieldSettings.HasValue)
                         {
