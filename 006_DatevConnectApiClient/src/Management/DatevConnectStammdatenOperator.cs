@@ -58,6 +58,7 @@ namespace DatevConnectApiClient.Management
             _nMandNr = nMandNr;
             _nFibu = nFibu;
             _nKanzlei = nKanzlei;
+            _nBetriebNr = nBetriebNr;
             _sDatevClientID = sDatevClientID;
             _sDatevFiscalYearID = sDatevFiscalYearID;
             _nSktoLength = nSktoLength;
