@@ -475,7 +475,7 @@ namespace UAServiceLib
                     JSJobInfo job = jobStore.GetJobInfo(sJobId, con);
                     if (job != null && job.Error == null)
                     {
-                        job.Status = 16;
+                        job.Status = (int)status;
                         jobStore.UpdateJob(job, con);
                     }
                 }

@@ -189,6 +189,19 @@ namespace Services.Tests
             Assert.Equal(Md5(file), Scalar("select MD5 from SYS_DMS_DOC where PAGE_ID = ? and DATEINAME = 'scan.tif'", pageId));
         }
 
+        // A client sets a job's status on the server: the job row takes the status asked for.
+        [Fact]
+        public void JobTakesTheStatusTheClientSets()
+        {
+            string id = _js.AddJob("SU", WF_MODUL.Rechungswesen, JobStatus.InProgess);
+
+            IServiceUA client = UAWCF.GetJobServerClient(Db);
+            Assert.True(client.SetJobStatus(id, JobStatus.Completed));
+            UAWCF.Disconnect(client);
+
+            Assert.Equal((int)JobStatus.Completed, Convert.ToInt32(Scalar("select STATUS from SYS_DMS_JOBS where ID = ?", id)));
+        }
+
         // A relative id from a folder of the server to a file of the test's folder (outside the
         // server's pool and temporary folder): enough ".." to reach the root, then its path.
         string Outside(string name)
