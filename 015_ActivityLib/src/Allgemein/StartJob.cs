@@ -17,8 +17,8 @@ using common_cs.WFJobManagment;
 namespace ActivityLib.Allgemein
 {
   /// <summary>
-  /// Starts a named job through the JobManager, archives the workflow instance and ends with an
-  /// exception once the job server has accepted the job.
+  /// Starts a named job through the JobManager; once the job server has accepted the job, archives
+  /// the workflow instance and ends with an exception.
   /// </summary>
   [Designer(typeof(StartJobDesigner))]
   public sealed class StartJob : NativeActivity<Boolean>
@@ -104,9 +104,12 @@ namespace ActivityLib.Allgemein
           {
 
             sJobReturn = jm.DoJob(jobdata);
-            String sCommentMessage = String.Format("Der Job {0} wurde aus dem Workflow {1} von {2} gestartet",this.Job,wfData.Workflowname,wfData.AbsenderFullname);
-            CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sCommentMessage, WFHistoryEntryType.System, con);
-            wM.GetWFInstanceInfo(context.WorkflowInstanceId.ToString(), con).Archivieren("SU", con);
+            if (!String.IsNullOrWhiteSpace(sJobReturn))
+            {
+              String sCommentMessage = String.Format("Der Job {0} wurde aus dem Workflow {1} von {2} gestartet",this.Job,wfData.Workflowname,wfData.AbsenderFullname);
+              CWFDataHelper.WriteDmsHistoryEntry(context.WorkflowInstanceId.ToString(), sCommentMessage, WFHistoryEntryType.System, con);
+              wM.GetWFInstanceInfo(context.WorkflowInstanceId.ToString(), con).Archivieren("SU", con);
+            }
           }
           catch (Exception)
           {
