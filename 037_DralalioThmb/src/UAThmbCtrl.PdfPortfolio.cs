@@ -282,9 +282,10 @@ namespace Dralalio.Thmb
             string sOutputPath = "";
             bool bWithAnnoBranding = false;
 
-            // The e-invoice check and the portfolio name use only the first selected document.
+            // The portfolio name uses only the first selected document; the e-invoice check covers
+            // every selected document, as all of them are exported in UD.
             CCapUDDocument _doc = _StackManager.GetDocumentFromID(m_dicSelectedDocumentsExtra.Values.First().Key);
-            if (this.Context.Modul == UniarchModul.UD && _doc.RG_Art == DocContainerArt.XRECHNUNG)
+            if (this.Context.Modul == UniarchModul.UD && m_dicSelectedDocumentsExtra.Values.Any(c => _StackManager.GetDocumentFromID(c.Key).RG_Art == DocContainerArt.XRECHNUNG))
             { 
                 MessageBox.Show("E-Rechnungen können nicht in ein PDF-Portfolio konvertiert werden.\n\r\n\rDer Vorgang wird abgebrochen!.", "PDF-Portfolio", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;

@@ -69,6 +69,22 @@ namespace Instances.Tests
                     Assert.Equal(1100, img.Width);
         }
 
+        // "Als PDF-Portfolio speichern" of two selected documents, the second an e-invoice (its
+        // container type as the e-invoice reader stores it): refused before the save dialog opens,
+        // as the folder and stack exports refuse it.
+        [Fact]
+        public void PdfPortfolio_SecondSelectedDocumentIsAnEInvoice_IsRefused()
+        {
+            List<CCapUDDocument> docs = _i.TwoDocuments();
+            using (var con = new System.Data.Odbc.OdbcConnection(_i.Ud.SystemContext.Data.DBContext.ConnStrUD))
+                Assert.True(UAManagement.Capture.Document.SetDocContainerArt(docs[1].Guid, (int)UAManagement.Capture.DocContainerArt.XRECHNUNG, con).Result);
+            docs[1].Reload();
+            Assert.True(_tree.SetSelectedDocs(docs.Select(d => d.Guid).ToList(), false));
+            string seen = "";
+            Instance.Answering(() => { Run("tsmi_SaveAsPDFPortfolioDoc_Alone_Click", null, EventArgs.Empty); return 0; }, f => { seen += f.GetType().GetField("msgbox_text", Any)?.GetValue(f) ?? f.GetType().Name; return Instance.No(f); });
+            Assert.StartsWith("E-Rechnungen können nicht in ein PDF-Portfolio konvertiert werden.", seen);
+        }
+
         // Deleting three folders of which the middle one holds a fixed document: that one stays,
         // the first and the last are deleted.
         [Fact]
