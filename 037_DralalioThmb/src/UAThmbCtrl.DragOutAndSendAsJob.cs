@@ -562,17 +562,23 @@ namespace Dralalio.Thmb
 					catch (FaultException<DatabaseFault> ex)
 					{
 						MessageBox.Show(ex.Reason.ToString(), "Job starten : DatabaseFault", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						cFolder.Edit(_stapel.Guid, folderName, _stapel.ItemCollection.Count + 1, folderTypes);
+						_stapel.Reload();
+						_StackManager.ActiveFolderUid = cFolder.Guid;
 					}
 					catch (FaultException<XMLFault> ex)
 					{
 						MessageBox.Show(ex.Reason.ToString(), "Job starten : XMLFault", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						cFolder.Edit(_stapel.Guid, folderName, _stapel.ItemCollection.Count + 1, folderTypes);
+						_stapel.Reload();
+						_StackManager.ActiveFolderUid = cFolder.Guid;
 					}
 					catch (Exception ex)
 					{
 						MessageBox.Show(ex.Message, "Job starten", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-						// Any other exception restores the folder the same way. Database and XML
-						// faults above show their reason but leave the folder on the system stack.
+						// Any other exception restores the folder the same way, as the database and
+						// XML faults above do after showing their reason.
 						cFolder.Edit(_stapel.Guid, folderName, _stapel.ItemCollection.Count + 1, folderTypes);
 						_stapel.Reload();
 						_StackManager.ActiveFolderUid = cFolder.Guid;
