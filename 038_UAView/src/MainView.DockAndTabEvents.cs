@@ -91,10 +91,12 @@ namespace UAView
                 if (m_loadedDocCompounds.ContainsKey(viewer.StrHeftID))
                 {
                     // Replacing the entry keeps the document ID pointing at the live external
-                    // window. If the ID was not in the dictionary, no entry is added here.
+                    // window.
                     m_loadedDocCompounds.Remove(viewer.StrHeftID);
-                    m_loadedDocCompounds.Add(viewer.StrHeftID, newViewer);
                 }
+                // The old tab's TabClosing may already have removed the entry when its form was
+                // closed; the document ID is registered for the live external window either way.
+                m_loadedDocCompounds.Add(viewer.StrHeftID, newViewer);
 
                 Dralalio.Common.Tool saveTool = viewer.ActiveTool;
 

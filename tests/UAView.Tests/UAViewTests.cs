@@ -253,6 +253,29 @@ namespace UAView.Tests
             Assert.Empty(_errors);
         }
 
+        // The open hit moved to a window of its own (the tab menu's "Heftung frei schwebend"), then
+        // opened from the hit list again: the outside window shows it, so no second tab opens.
+        [Fact]
+        public void HitMovedToItsOwnWindowIsNotOpenedAgain()
+        {
+            string value = "F-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string uid = ArchiveDocument(value);
+            Search(value);
+            Open(uid);
+
+            typeof(MainView).GetMethod("FreeFloatingMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(_mv, new object[] { this, EventArgs.Empty });
+            Pump();
+            HeftViewWnd outside = Application.OpenForms.OfType<HeftViewWnd>().Single(f => f.MdiParent == null);
+            typeof(MainView).GetMethod("GlobalEventHandler", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(_mv, new object[] { this, new DocSelectedEventArgs(uid, false) });
+            Pump();
+            List<HeftViewWnd> tabs = _mv.MdiChildren.OfType<HeftViewWnd>().ToList();
+            outside.Dispose();
+
+            Assert.Empty(tabs);
+            Assert.Empty(_errors);
+        }
 
         // The hit list's "Excel > alle" (its context menu) writes the hits into the file chosen.
         [Fact]
