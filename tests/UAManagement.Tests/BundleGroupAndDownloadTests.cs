@@ -15,7 +15,7 @@ namespace UAManagement.Tests
     {
         // The system DSN of the database as db/create.sh names it; the login comes over its socket
         // (config/sn.ini), as in CConnectionContext's "DSN=unides;UID=;PWD=".
-        static string ConnStrUD()
+        internal static string ConnStrUD()
         {
             return "DSN=" + (Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides");
         }

@@ -11,17 +11,12 @@ namespace UAManagement.Tests
     // file read back by another crypt instance (Crypto/FileCrypt), on the database of db/create.sh.
     public class EInvoiceHeaderAndFileCryptTests
     {
-        static string ConnStrUD()
-        {
-            return "DSN=" + (Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides");
-        }
-
         // an invoice without due and issue date saved over its earlier header replaces it
         [Fact]
         public void HeaderWithoutDatesIsSavedOverTheEarlierOne()
         {
             string id = Guid.NewGuid().ToString("N").ToUpper();
-            using (var con = new OdbcConnection(ConnStrUD()))
+            using (var con = new OdbcConnection(BundleGroupAndDownloadTests.ConnStrUD()))
             {
                 con.Open();
                 try
