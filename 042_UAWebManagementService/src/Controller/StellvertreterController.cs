@@ -194,7 +194,11 @@ namespace UAWebManagementService.Controller
                         {
                             return Ok(false);
                         }
-                        eManageError = CStellvertreter.Delete(sID, con);
+                        CManageError eDeleteError = CStellvertreter.Delete(sID, con);
+                        if (!string.IsNullOrWhiteSpace(eDeleteError.ErrorMsg))
+                        {
+                            eManageError = eDeleteError;
+                        }
                     }
 
                     if (!string.IsNullOrWhiteSpace(eManageError.ErrorMsg))
