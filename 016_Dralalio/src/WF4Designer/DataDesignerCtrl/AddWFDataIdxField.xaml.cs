@@ -394,9 +394,9 @@ namespace WF4Designer.DataDesignerCtrl
                             if (_uas.WFD_GlobalDataField_Update(_fieldToUpdate.Guid, _dataIdxField.Name, cbxType.SelectedItem.ToString(),
                                                             sArcField, enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataFieldCollection.Result.OK)
                             {
-                                // After this error the method does not return, so the dialog still
-                                // closes with DataIdxField set.
+                                // After this error the method returns, so the dialog stays open.
                                 MessageBox.Show("Fehler beim aktualisieren des Feldes.", "Feld hinzufügen", MessageBoxButton.OK, MessageBoxImage.Error);
+                                return;
                             }
                         }
                         catch (Exception)
@@ -437,6 +437,7 @@ namespace WF4Designer.DataDesignerCtrl
                                                             enumOption, txtFieldDescription.Text, "") != Dralalio.ApproveService.CWFDataFieldCollection.Result.OK)
                         {
                             MessageBox.Show("Fehler beim hinzufügen des Feldes.", "Feld hinzufügen", MessageBoxButton.OK, MessageBoxImage.Error);
+                            return;
                         }
                     }
                     catch (Exception)
