@@ -63,19 +63,18 @@ namespace Dralalio.UACommonUD.XRechnung
             // Erstmal die Xrechnung normieren
             string sNormedFile = "";
             string sErrorText = "";
-            // Only UBL and CII XRechnung files are normalised here; the ZUGFeRD type leaves
-            // sNormedFile empty without an error text.
+            // UBL and CII XRechnung files and ZUGFeRD files are normalised here; any other type
+            // ends with an error text.
             switch (common_cs.CHelpers.GetXInvoiceType(sXRechnungXml))
             {
                 case common_cs.CHelpers.XRECHNUNG_TYPE.XRECHNUNG_UBL:
                 case common_cs.CHelpers.XRECHNUNG_TYPE.XRECHNUNG_CROSS_INDUSTRY:
+                case common_cs.CHelpers.XRECHNUNG_TYPE.ZUGFERD_FACTUR_CROSS_INDUSTRY:
                     // Normiere returns the path of the normalised file, or an empty string on
                     // failure; the file is deleted at the end of this method.
                     sNormedFile = XR2HTML.Normiere(sXRechnungXml, _baseSystemContext.Dirs.DEF_SYNC + @"\XR");
                     if (String.IsNullOrEmpty(sNormedFile))
                         sErrorText = $@"Die Datei {sXRechnungXml} Konnte nicht als E-Rechnung eingeladen werden.";
-                    break;
-                case common_cs.CHelpers.XRECHNUNG_TYPE.ZUGFERD_FACTUR_CROSS_INDUSTRY:
                     break;
                 default:
                     sErrorText = $@"Die Datei {sXRechnungXml} Konnte nicht als E-Rechnung erkannt werden.";
@@ -128,10 +127,8 @@ namespace Dralalio.UACommonUD.XRechnung
 
 
 
-                // RG_ART is already written above when this throws. For the
-                // ZUGFERD_FACTUR_CROSS_INDUSTRY type, sNormedFile is still empty here. The
-                // exception is outside the try below, so it leaves the method instead of ending up
-                // in boolResult.
+                // RG_ART is already written above when this throws. The exception is outside the
+                // try below, so it leaves the method instead of ending up in boolResult.
                 if (string.IsNullOrEmpty(sNormedFile) || !File.Exists(sNormedFile))
                 {
                     throw new Exception("Unzulässiger Parameter 'sNormedFile'. Der Pfad ist leer oder nicht erreichbar.");
