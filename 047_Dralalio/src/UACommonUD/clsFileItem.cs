@@ -942,6 +942,7 @@ namespace Dralalio.UACommonUD
                     cmd.Parameters.AddWithValue("", Data.ERSTELLER);
                     cmd.Parameters.AddWithValue("", Data.FILESIZE);
                     cmd.Parameters.AddWithValue("", Data.SYS_ID);
+                    cmd.ExecuteNonQuery();
                 }
             }
             catch (Exception ex)
