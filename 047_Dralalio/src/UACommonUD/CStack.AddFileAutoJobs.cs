@@ -341,6 +341,10 @@ namespace Dralalio.UACommonUD
                     // and order depend on the machine's regional settings.
                     FolderInfo folderAutoData = UAManagement.Capture.Folder.Create(sFolderGuidAuto, string.Format("Mappe {0}", DateTime.Now.ToString("M")), sUserKuerzel
                         , FolderTypes.JOB_WORKING, "", stapelInfo.ID, "", "", odbcCon, "");
+                    if (folderAutoData.Error != null)
+                    {
+                        throw new Exception(string.Format("{0} (MappenID:{1})", folderAutoData.Error.ErrorMsg, sFolderGuidAuto));
+                    }
 
                     // create JobInstance
                     JobInstanceData instanceData = new JobInstanceData(nMandNr, sUserKuerzel, userAdr,
