@@ -171,7 +171,6 @@ namespace Dralalio.UACommonUD
                         uVStandardFieldSettings |= UAManagement.Archiv.UV_SYSFIELDS.UDIncludeRevisionNumber;
 
                     gs.UVStandardFieldSettings = uVStandardFieldSettings;
-                    gs.UVStandardFieldSettings = Context.UserContext.Data.UVStandardFieldSettings;
 
                     // BuildQuery wraps the ARO condition into the subquery that is joined below as
                     // JOINSEL, so its result must expose UID_THIS. It also receives the user's
