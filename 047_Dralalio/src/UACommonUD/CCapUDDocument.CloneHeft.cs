@@ -144,18 +144,18 @@ namespace Dralalio.UACommonUD
                     // check auf vorhandenes Folder (in DB)
                     CFolder pMappe_2 = null;
                     // The target folder is looked up only through a CStackManager three levels up.
-                    // An unknown folder ID ends the clone before anything is written.
+                    // Without one, or with an unknown folder ID, the clone ends before anything is
+                    // written.
                     if (Parent.Parent.Parent is CStackManager)
                     {
                         CStackManager pstackManager = Parent.Parent.Parent as CStackManager;
                         pMappe_2 = pstackManager.GetFolderFromID(sMappenUid);
-                        if (pMappe_2 == null)
-                        {
-                            res.Result = false;
-                            res.Error = new CManageError("Das Zielverzeichnis konnte nicht gefunden werden.");
-                            return null;
-                        }
-
+                    }
+                    if (pMappe_2 == null)
+                    {
+                        res.Result = false;
+                        res.Error = new CManageError("Das Zielverzeichnis konnte nicht gefunden werden.");
+                        return null;
                     }
 
                     // All new IDs are 32 uppercase hex characters without hyphens, for example

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using common_cs;
+using Dralalio.Common;
+using Dralalio.Context;
+using Dralalio.UACommonUD;
+using Dralalio.UACommonUD.Konten;
+using Tests.Shared;
+using UAManagement;
+using UAManagement.Capture;
+using Xunit;
+using StackTypes = UAManagement.Capture.Stapel.StackTypes;
+
+namespace OwnCode.Tests
+{
+    // UACommonUD's cloning of a document, the extended bookkeeping connector and the dialog for a
+    // new ledger account. Runs on this machine's configuration and database with rows and files of
+    // its own, removed afterwards.
+    public class CloneConnectorAndLedgerDialogTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static void Sql(OdbcConnection con, string sql, params object[] values)
+        {
+            using (OdbcCommand cmd = new OdbcCommand(sql, con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        static object Scalar(OdbcConnection con, string sql, params object[] values)
+        {
+            using (OdbcCommand cmd = new OdbcCommand(sql, con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        // A document in a stack that hangs under another stack instead of a stack manager: its
+        // clone into another folder is refused before a row is written, so no copy stays behind.
+        [Fact]
+        public void CloneOfADocumentOutsideAStackManagerLeavesNoCopyBehind()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+            UAManagement.Context.CBaseSystemContext ctx = sc.Data.GetBaseSystemContext();
+            CStackManager manager = new CStackManager(sc, uc, mc, UniarchModul.UD);
+            CStack outer = new CStack("", "Stapel", "", UniarchModul.UD, 0, manager);
+            outer.IsStructLoaded = true;
+            manager.Add(outer, true);
+            CStack stack = new CStack(new CStackData { ID = Guid.NewGuid().ToString("N").ToUpper(), NAME = "Unterstapel", MODUL = (int)UniarchModul.UD,
+                LO_ID = ctx.LOContext.LO_ID, ART = (int)StackTypes.CUSTOM, POS = 1, ERSTELLER = "SU", PARENT = outer });
+            stack.IsStructLoaded = true;
+            CFolder source = new CFolder("", "Mappe", stack.Guid, 1, stack), target = new CFolder("", "Ziel", stack.Guid, 2, stack);
+            string heft = Guid.NewGuid().ToString("N").ToUpper(), page = Guid.NewGuid().ToString("N").ToUpper();
+            string dir = Path.Combine(Path.GetTempPath(), heft);
+            Directory.CreateDirectory(dir);
+            var files = new List<CFileItem>();
+            using (OdbcConnection con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                try
+                {
+                    Assert.Null(Document.Create(heft, source.Guid, "Rechnung", 0, 0, 0, 0, 0, 1, DateTime.Now, "SU", 0, 3, "", "", "", false, "", null, false, 0, 0, false, con).Error);
+                    Sql(con, "insert into SYS_DMS_PAGES (SYS_ID, HEFT_ID, POS) values (?, ?, 1)", page, heft);
+                    UDDocIndex booking = new UDDocIndex(sc);
+                    booking.SetIndexField("Konto", "70001");
+                    booking.Refresh_SYS_BU_MAIN_Row();
+                    Assert.True(booking.SaveToDB(sc, heft));
+                    // the page's image and thumbnail, stored as a scan stores them
+                    string tif = Path.Combine(dir, "seite.tif"), bmp = Path.Combine(dir, "seite.bmp");
+                    using (var image = new Bitmap(60, 40))
+                    {
+                        image.Save(tif, ImageFormat.Tiff);
+                        image.Save(bmp, ImageFormat.Bmp);
+                    }
+                    files.Add(CFileItem.AddNew(ctx, page, new FileInfo(tif), DOK_ART.DOC, "SU"));
+                    files.Add(CFileItem.AddNew(ctx, page, new FileInfo(bmp), DOK_ART.THMB, "SU"));
+                    Assert.DoesNotContain(null, files);
+                    CCapUDDocument doc = new CCapUDDocument(heft, "Rechnung", source, UniarchModul.UD, 1);
+                    doc.ItemCollection.Add(new CPage(ctx, new CPageData { SYS_ID = page, HEFT_ID = heft }, files[0], null, files[1], null));
+
+                    BoolResult res;
+                    Assert.Null(doc.CloneHeft(target.Guid, out res));
+
+                    Assert.False(res.Result);
+                    Assert.True(0 == Convert.ToInt32(Scalar(con, "select count(*) from SYS_DMS_HEFT where DUPL_ID = ?", heft)), res.Error.ErrorMsg);
+                }
+                finally
+                {
+                    Sql(con, "delete from SYS_DMS_DOC where PAGE_ID in (select SYS_ID from SYS_DMS_PAGES where HEFT_ID in (select ID from SYS_DMS_HEFT where DUPL_ID = ?))", heft);
+                    Sql(con, "delete from SYS_DMS_PAGES where HEFT_ID in (select ID from SYS_DMS_HEFT where DUPL_ID = ?)", heft);
+                    Sql(con, "delete from SYS_DMS_HEFT where DUPL_ID = ?", heft);
+                    foreach (CFileItem file in files)
+                        file?.Delete(con);
+                    UDDocIndex.Delete(heft, sc, con);
+                    Sql(con, "delete from SYS_DMS_PAGES where SYS_ID = ?", page);
+                    Sql(con, "delete from SYS_DMS_HEFT where ID = ?", heft);
+                    Directory.Delete(dir, true);
+                }
+            }
+        }
+    }
+}
