@@ -111,5 +111,28 @@ namespace OwnCode.Tests
                 }
             }
         }
+
+        // The dialog for a ledger account of a personal account opens and, on OK, takes the
+        // account number, booking key and description entered.
+        [Fact]
+        public void LedgerAccountDialogTakesTheEnteredAccount()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext(true);
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+
+            using (var dlg = new DlgAddSachkonto(sc, mc, 70001, null))
+            {
+                dlg.KontoNr = 4930;
+                dlg.BU = 9;
+                dlg.Beschreibung = "Bürobedarf";
+                typeof(DlgAddSachkonto).GetMethod("ultraButton3_Click", Any).Invoke(dlg, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(4930, dlg.KontoNr);
+                Assert.Equal(9, dlg.BU);
+                Assert.Equal("Bürobedarf", dlg.Beschreibung);
+            }
+        }
     }
 }

@@ -95,6 +95,7 @@ namespace Dralalio.UACommonUD
 
 			// The account number editor is validated against the client's configured account
 			// length SKTOLEN.
+			_FieldValidator = new CValidatorManager();
 			_FieldValidator.RegisterStdControl(this.txtKontoNummer, mandantenContext.Data.SKTOLEN, true, true, false, true, true, true, false);
 		}
 		private void btnBrowseSachkonten_Click(object sender, EventArgs e)
