@@ -112,6 +112,45 @@ namespace OwnCode.Tests
             }
         }
 
+        // An extended bookkeeping plug-in that takes master data (import side) but hands none over.
+        class TakingFibu : ICustomFibuEx, IStammDatenImportEx
+        {
+            public readonly List<string> Taken = new List<string>();
+
+            public IStammDatenExportEx StammdatenExport => null;
+            public IStammDatenImportEx StammdatenImport => this;
+            public IMandantExportEx MandantExport => null;
+
+            public void SetSachkonto(long nNr, int nMandNr, string sBeschreibung) { Taken.Add(nNr + " " + sBeschreibung); }
+
+            public void SetDebitorKonto(long nNr, int nMandNr, string sU_ST_ID, string sSTEUERNR, string sKOST_WERT, string sBANKKONTO, string sBLZ,
+                string sBANKKONTO2, string sBLZ2, string sIBAN, string sIBAN2, string sBIC1, string sBIC2, string sKUNDENNR, string sFIRMENBEZ,
+                string sMND_NAME, string sMND_STRASSE, int nMND_PLZ, string sMND_ORT, string sMND_POSTFACH, int nMND_13B, string sBEZEICHNUNG) { Taken.Add(nNr + " " + sBEZEICHNUNG); }
+
+            public void SetKreditorKonto(long nNr, int nSA, int nMandNr, string sU_ST_ID, string sSTEUERNR, string sKOST_WERT, string sBANKKONTO, string sBLZ,
+                string sBANKKONTO2, string sBLZ2, string sIBAN, string sIBAN2, string sBIC1, string sBIC2, string sKUNDENNR, string sFIRMENBEZ,
+                string sMND_NAME, string sMND_STRASSE, int nMND_PLZ, string sMND_ORT, string sMND_POSTFACH, int nMND_13B, string sBEZEICHNUNG,
+                string sKOST1, string sKOST2, long nSachkontoNr, int nSteuersatz, int nBU) { Taken.Add(nNr + " " + sBEZEICHNUNG); }
+        }
+
+        // A new ledger account is sent to a plug-in that takes master data, as the account list
+        // sends it: after asking whether a single account can be exported.
+        [Fact]
+        public void NewLedgerAccountIsSentToAPluginThatTakesMasterData()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+            var fibu = new TakingFibu();
+            var connector = new CCustomConnectEx(sc, uc, mc, fibu);
+            var sk = new CSachkonto { Nr = 4930, MandNr = 1, StrBeschreibung = "Bürobedarf" };
+
+            Assert.True(connector.CanExportSingleSK);
+            Assert.True(connector.ExportSingle(sk));
+            Assert.Equal(new[] { "4930 Bürobedarf" }, fibu.Taken);
+        }
+
         // The dialog for a ledger account of a personal account opens and, on OK, takes the
         // account number, booking key and description entered.
         [Fact]

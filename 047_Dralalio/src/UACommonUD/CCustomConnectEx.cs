@@ -125,7 +125,7 @@ namespace Dralalio.UACommonUD
     {
       get
       {
-        return this.CanExportStammdaten();
+        return this.CanImportStammdaten();
       }
       set
       {
@@ -152,22 +152,22 @@ namespace Dralalio.UACommonUD
 
     public bool CanExportSinglePK
     {
-      get { return this.CanExportStammdaten(); }
+      get { return this.CanImportStammdaten(); }
     }
 
     public bool CanExportSingleSK
     {
-      get { return this.CanExportStammdaten(); }
+      get { return this.CanImportStammdaten(); }
     }
 
     public bool CanExportAllSK
     {
-      get { return this.CanExportStammdaten(); }
+      get { return this.CanImportStammdaten(); }
     }
 
     public bool CanExportAllPK
     {
-      get { return this.CanExportStammdaten(); }
+      get { return this.CanImportStammdaten(); }
     }
 
     /// <summary>
@@ -659,12 +659,12 @@ namespace Dralalio.UACommonUD
     }
 
     /// <summary>
-    /// Returns false only when no export interface exists. The external call returns no result that
+    /// Returns false only when no StammdatenImport exists. The external call returns no result that
     /// is checked, so true means "sent", not "accepted".
     /// </summary>
     public bool ExportSingle(CSachkonto sk)
     {
-      if (this.CanExportStammdaten() == false)
+      if (this.CanImportStammdaten() == false)
         return false;
 
       this._iCustomFib.StammdatenImport.SetSachkonto(sk.Nr, sk.MandNr, sk.StrBeschreibung);
@@ -705,7 +705,7 @@ namespace Dralalio.UACommonUD
     /// </summary>
     public bool ExportSingle(CPersonenkonto pk)
     {
-      if (this.CanExportStammdaten() == false)
+      if (this.CanImportStammdaten() == false)
         return false;
 
       switch (pk.SA)
