@@ -233,11 +233,11 @@ namespace Dralalio.UACommonUD.CSVConnector.Exporter
             Feldbeschreibung[] fieldsRO = CAROFieldHelpers.GetRechnungsordnerCustomFields(_MandantenContext.Data.SystemContext.Data.DBContext.ConnStrUD, 
                 _MandantenContext.Data.SystemContext.Data.Fibu, false);
 
+            // After the loop iSrcIndex holds the last fixed index. This increment makes custom
+            // fields and DeepLink continue without a gap, e.g. from 18.
+            iSrcIndex++;
             if (fieldsRO != null)
             {
-                // After the loop iSrcIndex holds the last fixed index. This increment makes custom
-                // fields continue without a gap, e.g. from 18.
-                iSrcIndex++;
                 foreach (Feldbeschreibung fieldRO in fieldsRO)
                 {
                     // A custom field whose external name equals a fixed caption is skipped. The
