@@ -149,6 +149,28 @@ namespace OwnCode.Tests
             Assert.True(connector.CanExportSingleSK);
             Assert.True(connector.ExportSingle(sk));
             Assert.Equal(new[] { "4930 Bürobedarf" }, fibu.Taken);
+
+            // the same with a plug-in of the first kind, through CCustomConnect
+            var plain = new TakingPlainFibu();
+            var plainConnector = new CCustomConnect(sc, uc, mc, plain);
+            Assert.True(plainConnector.CanExportSingleSK);
+            Assert.True(plainConnector.ExportSingle(sk));
+            Assert.Equal(new[] { "4930 Bürobedarf" }, plain.Taken);
+        }
+
+        // A bookkeeping plug-in of the first kind that takes master data but hands none over.
+        class TakingPlainFibu : ICustomFibu, IStammDatenImport
+        {
+            public readonly List<string> Taken = new List<string>();
+
+            public IStammDatenExport StammdatenExport => null;
+            public IBewegungsDatenImport BewegungsdatenImport => null;
+            public IStammDatenImport StammdatenImport => this;
+            public IMandantExport MandantExport => null;
+
+            public bool SetSachkonto(CSachkonto sk) { Taken.Add(sk.Nr + " " + sk.StrBeschreibung); return true; }
+            public bool SetDebitorKonto(CPersonenkonto pk) { Taken.Add(pk.Nr.ToString()); return true; }
+            public bool SetKreditorKonto(CPersonenkonto pk) { Taken.Add(pk.Nr.ToString()); return true; }
         }
 
         // The dialog for a ledger account of a personal account opens and, on OK, takes the

@@ -68,8 +68,8 @@ namespace Dralalio.UACommonUD
 
 		public bool AutoExport
 		{
-			get { return CanExportStammdaten(); }
-			// Assignments are ignored, and the value always follows CanExportStammdaten.
+			get { return CanImportStammdaten(); }
+			// Assignments are ignored, and the value always follows CanImportStammdaten.
 			set { }
 		}
 
@@ -87,22 +87,22 @@ namespace Dralalio.UACommonUD
 
 		public bool CanExportSinglePK
 		{
-			get { return CanExportStammdaten(); }
+			get { return CanImportStammdaten(); }
 		}
 
 		public bool CanExportSingleSK
 		{
-			get { return CanExportStammdaten(); }
+			get { return CanImportStammdaten(); }
 		}
 
 		public bool CanExportAllSK
 		{
-			get { return CanExportStammdaten(); }
+			get { return CanImportStammdaten(); }
 		}
 
 		public bool CanExportAllPK
 		{
-			get { return CanExportStammdaten(); }
+			get { return CanImportStammdaten(); }
 		}
 
 		public bool CanExportKostenstellen
@@ -922,7 +922,7 @@ namespace Dralalio.UACommonUD
 		/// </returns>
 		public bool ExportSingle(CSachkonto sk)
 		{
-			if (!CanExportStammdaten())
+			if (!CanImportStammdaten())
 				return false;
 
 			// setting the account in the EXTERN-FIBU-SYSTEM
@@ -964,7 +964,7 @@ namespace Dralalio.UACommonUD
 		public bool ExportSingle(CPersonenkonto pk)
 		{
 			bool nRet = true;
-			if (!CanExportStammdaten())
+			if (!CanImportStammdaten())
 				return false;
 
 			// Only DEBITOR and KREDITOR accounts are sent. Any other SA value returns true without
