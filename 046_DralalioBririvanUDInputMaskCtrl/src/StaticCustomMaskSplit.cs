@@ -1007,22 +1007,22 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                         case "Währung":
                             cmbWKZ.Enabled = false;
                             break;
-                        case "Umsatz":
+                        case "Umsatz Splitt":
                             // For the remaining fields, an entry marked invisible leaves the
                             // enabled state the base set. Only visible entries copy their Enabled
                             // flag.
                             if (item.Visible)
                                 edUmsatz.Enabled = item.Enabled;
                             break;
-                        case "SH":
+                        case "SH Splitt":
                             if (item.Visible)
                                 edSH.Enabled = item.Enabled;
                             break;
-                        case "BU":
+                        case "BU Splitt":
                             if (item.Visible)
                                 edBU.Enabled = item.Enabled;
                             break;
-                        case "Gegenkonto":
+                        case "Gegenkonto Splitt":
                             if (item.Visible)
                             {
                                 // The lookup button is enabled or disabled together with its
@@ -1038,13 +1038,13 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                             break;
                         case "Konto":
                             break;
-                        case "Text":
+                        case "Text Splitt":
                             if (item.Visible)
                                 edText.Enabled = item.Enabled;
                             break;
                         case "U.St.Id":
                             break;
-                        case "Kost 1":
+                        case "Kost 1 Splitt":
                             if (item.Visible)
                             {
                                 // The Kost 1 button follows its field in the same way.
@@ -1052,26 +1052,26 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                                 ubtnKost1.Enabled = item.Enabled;
                             }
                             break;
-                        case "Kost 2":
+                        case "Kost 2 Splitt":
                             if (item.Visible)
                             {
                                 edKost2.Enabled = item.Enabled;
                                 ubtnKost2.Enabled = item.Enabled;
                             }
                             break;
-                        case "Kost Wert":
+                        case "Kost Wert Splitt":
                             if (item.Visible)
                                 edKostMenge.Enabled = item.Enabled;
                             break;
-                        case "Belegfeld 2":
+                        case "Belegfeld 2 Splitt":
                             if (item.Visible)
                                 edBeleg2.Enabled = item.Enabled;
                             break;
-                        case "Fälligkeit":
+                        case "Fälligkeit Splitt":
                             if (item.Visible)
                                 calFaelligkeit.Enabled = item.Enabled;
                             break;
-                        case "MWST":
+                        case "MWST Splitt":
                             if (item.Visible)
                                 cmbMWST.Enabled = item.Enabled;
                             break;
