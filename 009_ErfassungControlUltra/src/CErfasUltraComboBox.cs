@@ -81,10 +81,8 @@ namespace ErfassungControlUltra
                 but.Text = "+";
                 but.Name = "AddButton";
                 but.feld = feld;
+                CtrCollection.Add(but);
             }
-            // The button is added for every field type, even when it was never positioned or
-            // labelled.
-            CtrCollection.Add(but);
         }
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using Dralalio.Bririvan.UDInputMaskCtrl;
 using Dralalio.Context;
@@ -46,6 +47,18 @@ namespace OwnCode.Tests
                 builder.SetMaskValues(new List<Feldbeschreibung> { Field("Leistungsdatum", INPUTART.InputArtText, (int)Feldbeschreibung.eArt.DATUM, null) }, true);
 
                 Assert.Equal("", panel.Controls["Leistungsdatum"].Text);
+            }
+        }
+
+        // A list field without favourites is a combo box without the "+" button of the favourites
+        // list, so no button is placed on the panel.
+        [Fact]
+        public void ListFieldWithoutFavouritesGetsNoAddButton()
+        {
+            using (var panel = new UserControl())
+            using (AppendedFeldInPanelBuilder builder = Build(panel, Field("Zahlart", INPUTART.InputArtDropDown, (int)Feldbeschreibung.eArt.LISTFIELD_NO_FAVORITE, "Bar")))
+            {
+                Assert.Empty(panel.Controls.OfType<ErfassungControlUltra.CErfasAddButton>());
             }
         }
     }
