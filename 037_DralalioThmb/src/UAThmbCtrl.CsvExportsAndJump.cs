@@ -191,13 +191,12 @@ namespace Dralalio.Thmb
 
             Dictionary<string, UltraTreeNode> selectedFolder = new Dictionary<string, UltraTreeNode>();
             int counter = 0;
-			// This stays true for a stack export because the result of ExpStapel is not kept, so a
-			// stack export always shows the information report.
+			// This stays true only for page and unknown selections, which export nothing.
 			bool bExportOK = true;
             switch (nodeType)
             {
                 case Common.UAContainerType.Stack:
-                    csvWareneingang.ExpStapel(_stapel);
+                    bExportOK = csvWareneingang.ExpStapel(_stapel);
                     break;
                 case Common.UAContainerType.Folder:
                     UACommonUD.CFolder[] folders = new UACommonUD.CFolder[m_dicSelectedFolderExtra.Count];

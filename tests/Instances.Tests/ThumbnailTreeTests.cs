@@ -85,6 +85,27 @@ namespace Instances.Tests
             Assert.StartsWith("E-Rechnungen können nicht in ein PDF-Portfolio konvertiert werden.", seen);
         }
 
+        // "Wareneingang-CSV" of the stack into a fixed export folder that does not exist: the file
+        // cannot be written, and the report tells the user why.
+        [Fact]
+        public void GoodsReceiptCsvOfTheStack_ExportFolderMissing_ReportsTheError()
+        {
+            _i.TwoDocuments();
+            var data = _i.Ud.SystemContext.Data;
+            string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Assert.True(data.SetExportSavingSettingType(Dralalio.Context.CSystemContextData.ExportSavingSettingsType.AlwaysRelativeToKath40, Dralalio.Context.CSystemContextData.ExportType.WARENEINGANG_CSV_EXPORT, missing));
+            try
+            {
+                string seen = "";
+                Instance.Answering(() => { Run("tsmiWareneingangCSV_Stack_Click", null, EventArgs.Empty); return 0; }, f => { seen += f.GetType().GetField("msgbox_text", Any)?.GetValue(f) ?? f.GetType().Name; return Instance.No(f); });
+                Assert.Contains("konnte nicht geschrieben werden", seen);
+            }
+            finally
+            {
+                data.SetExportSavingSettingType(Dralalio.Context.CSystemContextData.ExportSavingSettingsType.AlwaysAsk, Dralalio.Context.CSystemContextData.ExportType.WARENEINGANG_CSV_EXPORT);
+            }
+        }
+
         // Deleting three folders of which the middle one holds a fixed document: that one stays,
         // the first and the last are deleted.
         [Fact]
