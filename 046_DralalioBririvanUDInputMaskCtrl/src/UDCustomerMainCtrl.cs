@@ -259,7 +259,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                             zv_info = ZV.Create(zv_info, conn);
                             if (zv_info.Error != null)
                             {
-                                //Fehler
+                                Context.SystemContext.Resources.MessageBox.ShowError(zv_info.Error.ErrorMsg, "Zahlungsvorschlag");
                             }
                         }
                         else
@@ -272,7 +272,7 @@ namespace Dralalio.Bririvan.UDInputMaskCtrl
                             zv_info = ZV.Modify(_tmpzv, conn);
                             if (zv_info.Error != null)
                             {
-                                //Fehler
+                                Context.SystemContext.Resources.MessageBox.ShowError(zv_info.Error.ErrorMsg, "Zahlungsvorschlag");
                             }
                         }
                     }
