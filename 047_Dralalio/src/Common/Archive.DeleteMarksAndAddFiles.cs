@@ -393,9 +393,12 @@ namespace Dralalio.Common
         string sOCRStoragePath = Path.Combine(sTmpOrderPath, "vt");
         DirectoryInfo diOrder = Directory.CreateDirectory(sTmpOrderPath);
 
-        UDDocument udDok = null;
+        UDDocument udDok = new UDDocument(_SystemContext);
+        udDok.SetDocIndex(idx);
 
         DirectoryInfo diOCR = Directory.CreateDirectory(sOCRStoragePath);
+        Directory.CreateDirectory(Path.Combine(sTmpOrderPath, "_ocrin"));
+        Directory.CreateDirectory(Path.Combine(sTmpOrderPath, "_ocrout"));
         List<string> lstExistingFilenames = new List<string>();
         foreach (PAGE_UNION pd in udDok.DocPages)
         {
@@ -427,6 +430,10 @@ namespace Dralalio.Common
             {
               return new AddFileResult(ArchiveNewDocumentResult.PAGE_CREATION_ERROR, null);
             }
+          }
+          else if (!udDok.AddPage(fiOcrIn.FullName, "", "", "", ""))
+          {
+            return new AddFileResult(ArchiveNewDocumentResult.PAGE_CREATION_ERROR, null);
           }
         }
 

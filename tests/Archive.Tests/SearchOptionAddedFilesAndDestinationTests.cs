@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using common_cs;
+using Dralalio;
+using Dralalio.Common;
+using Dralalio.Context;
+using UAManagement.Archiv;
+using Tests.Shared;
+using Xunit;
+
+namespace Archive.Tests
+{
+    // 047's Archive as its callers use it, behind the licence gate: the search builder's own
+    // last-year option, files archived as a new document with a given index (AddDokFile2Arc) and a
+    // local destination whose path is edited (UALO_Art).
+    public class SearchOptionAddedFilesAndDestinationTests : IDisposable
+    {
+        readonly CSystemContext _sc;
+        readonly CUserContext _uc;
+        readonly Dralalio.Common.Archive _arc;
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "archive-added-" + Guid.NewGuid().ToString("N"));
+
+        public SearchOptionAddedFilesAndDestinationTests()
+        {
+            _sc = BehindTheGate.SystemContext();
+            _uc = BehindTheGate.UserContext(_sc, LicenseModel.Professional);
+            _arc = new Dralalio.Common.Archive(_sc, _uc);
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        // A file added with an index of its own, without OCR, is archived as a new document of one
+        // page that the search finds.
+        [Fact]
+        public void FileAddedWithAnIndexIsArchived()
+        {
+            string aro, field;
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                var cmd = new OdbcCommand("SELECT o.ARO, f.NAME FROM ORDNER o INNER JOIN V_BENUTZERRECHTE r ON (r.ARO = o.ARO AND r.KUERZEL = 'SU' AND r.SCHREIBEN = 'J')" +
+                                          " INNER JOIN FELDER f ON f.ARO = o.ARO WHERE o.ANAME <> 'SYSTEM' AND f.ART = 4 ORDER BY o.ARO, f.NAME", con);
+                using (var rd = cmd.ExecuteReader())
+                {
+                    Assert.True(rd.Read(), "no folder with write right and index field");
+                    aro = rd.GetString(0);
+                    field = rd.GetString(1);
+                }
+            }
+            string file = Path.Combine(_dir, "Notiz.txt");
+            File.WriteAllText(file, "Notiz zum Beleg\n");
+            string value = "T-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            var idx = new UDDocIndex(_sc) { FolderNameIntern = aro };
+            idx.SetNewDocUID();
+            idx.SetIndexField("A_NAME", "Testbeleg");
+            idx.SetIndexField(field, value);
+            // its booking row with the empty booking key the capture code starts with (SysBuMainIndex)
+            idx.Sys_bu_MainRow.SL_BU = "";
+            var mc = new CMandantContext();
+            mc.BuildDataContext(_sc, _uc, 1, 0, 0);
+
+            Dralalio.Common.Archive.AddFileResult res = new Dralalio.Common.Archive(_sc, _uc, mc).AddDokFile2Arc(new[] { file }, idx, false);
+
+            Assert.Equal(Dralalio.Common.Archive.ArchiveNewDocumentResult.OK, res.Status);
+            Assert.Single(res.Dok.DocPages);
+            var hits = new SuchTabTyped(new[] { new FelderbeschrBase("UID_THIS", 0) },
+                new[] { Tuple.Create(new FelderbeschrBase(field, 4), value) }, 100, false, _uc, true);
+            Assert.Equal(new[] { idx.DocUID }, hits.Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
+        }
+    }
+}
