@@ -158,6 +158,10 @@ namespace Dralalio.Common
             if (SetPrinterSettingsPrintDialog(_dlg) == -1)
                 return -1;
 
+            // The folders of earlier prints are deleted only now: the browsers and shell print
+            // handlers read their files after PrintStapling has returned.
+            int nNotDeleted = DeleteStaplingDirs();
+
             foreach (string stUID in lstUIDS)
             {
                 Console.WriteLine("Extract UID <{0}>",stUID);
@@ -178,9 +182,9 @@ namespace Dralalio.Common
 
 
 
-            // Returns the number of bundle folders that could not be deleted, so 0 means all were
-            // removed. -1 is returned only when the print dialog is cancelled.
-            return DeleteStaplingDirs();
+            // Returns the number of earlier bundle folders that could not be deleted, so 0 means
+            // all were removed. -1 is returned only when the print dialog is cancelled.
+            return nNotDeleted;
      
 
         }
