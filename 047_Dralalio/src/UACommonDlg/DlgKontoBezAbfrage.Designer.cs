@@ -83,6 +83,7 @@ namespace Dralalio.UACommonDlg
             this.ubtnDebitor.Size = new System.Drawing.Size(381, 23);
             this.ubtnDebitor.TabIndex = 0;
             this.ubtnDebitor.Text = "ultraButton1";
+            this.ubtnDebitor.Click += new System.EventHandler(this.ubtnKonto_Click);
             // 
             // ubtnKreditorBezeichnung
             // 
@@ -91,6 +92,7 @@ namespace Dralalio.UACommonDlg
             this.ubtnKreditorBezeichnung.Size = new System.Drawing.Size(381, 23);
             this.ubtnKreditorBezeichnung.TabIndex = 0;
             this.ubtnKreditorBezeichnung.Text = "ultraButton1";
+            this.ubtnKreditorBezeichnung.Click += new System.EventHandler(this.ubtnKonto_Click);
             // 
             // ubtnSachkontoBez
             // 
@@ -99,6 +101,7 @@ namespace Dralalio.UACommonDlg
             this.ubtnSachkontoBez.Size = new System.Drawing.Size(381, 23);
             this.ubtnSachkontoBez.TabIndex = 0;
             this.ubtnSachkontoBez.Text = "ultraButton1";
+            this.ubtnSachkontoBez.Click += new System.EventHandler(this.ubtnKonto_Click);
             // 
             // _DlgKontoBezAbfrage_UltraFormManager_Dock_Area_Left
             // 

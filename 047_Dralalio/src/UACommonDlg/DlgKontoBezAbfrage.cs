@@ -12,6 +12,10 @@ namespace Dralalio.UACommonDlg
         private CPersonenkonto persKontoDeb;
         private CPersonenkonto persKontoKred;
 
+        /// <summary>
+        /// The account whose button the user clicked; the dialog then closes with OK.
+        /// </summary>
+        public UACommonUD.CFibuKonto SelectedKonto { get; private set; }
 
         #region Konstruktoren
 
@@ -69,6 +73,17 @@ namespace Dralalio.UACommonDlg
             }
 
 
+        }
+
+        private void ubtnKonto_Click(object sender, System.EventArgs e)
+        {
+            if (sender == this.ubtnSachkontoBez)
+                this.SelectedKonto = this.sachKonto;
+            else if (sender == this.ubtnKreditorBezeichnung)
+                this.SelectedKonto = this.persKontoKred;
+            else
+                this.SelectedKonto = this.persKontoDeb;
+            this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         private void ultraLabel1_Click(object sender, System.EventArgs e)
