@@ -75,5 +75,25 @@ namespace Archive.Tests
                 new[] { Tuple.Create(new FelderbeschrBase(field, 4), value) }, 100, false, _uc, true);
             Assert.Equal(new[] { idx.DocUID }, hits.Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
         }
+
+        // A local destination keeping its name gets its new path.
+        [Fact]
+        public void LocalDestinationKeepsItsNameAndGetsTheNewPath()
+        {
+            string name = "Ziel-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            var art = new UALO_Art(_uc, _sc.Data.DBContext, UniarchModul.UA);
+            Assert.Equal(0, art.AddLocal(name, @"C:\Alt"));
+            try
+            {
+                Assert.Equal(0, art.EditLocal(name, @"C:\Alt", name, @"C:\Neu"));
+
+                var reread = new UALO_Art(_uc, _sc.Data.DBContext, UniarchModul.UA);
+                Assert.Equal(@"C:\Neu", reread.LocalRowCollection.Single(r => r.NAME == name).PATH);
+            }
+            finally
+            {
+                new UALO_Art(_uc, _sc.Data.DBContext, UniarchModul.UA).DeleteLocal(art.Uid);
+            }
+        }
     }
 }

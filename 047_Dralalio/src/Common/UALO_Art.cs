@@ -214,12 +214,12 @@ namespace Dralalio.Common
                 DsVerwaltung2.SYS_LO_ARTRow[] nwRow = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
                 if (nwRow.Length != 0)
                 {
-                    // The new name is checked against this user's local rows before the row is
-                    // changed, so a rename onto an existing name returns -1 and leaves the row as
-                    // it was.
+                    // The new name is checked against this user's other local rows before the row
+                    // is changed, so a rename onto an existing name returns -1 and leaves the row
+                    // as it was.
                     strFilter = string.Format("NAME = '{0}'  AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strNewName), strNewPath, EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.LOCAL);
                     DsVerwaltung2.SYS_LO_ARTRow[] nwCheck = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
-                    if (nwCheck.Length != 0)
+                    if (nwCheck.Any(r => r != nwRow[0]))
                         return -1;
                     nwRow[0].NAME = strNewName;
                     nwRow[0].PATH = strNewPath;
@@ -320,7 +320,7 @@ namespace Dralalio.Common
                     // uses for a global destination returns -1 and leaves the row as it was.
                     strFilter = string.Format("NAME = '{0}'  AND Kuerzel = '{2}' AND TYP = {3}", EscapeFilterValue(strNewName), strNewPath, EscapeFilterValue(_strKuerzel), (int)common_cs.LO_ART_TYP.GLOBAL);
                     DsVerwaltung2.SYS_LO_ARTRow[] nwCheck = ds.SYS_LO_ART.Select(strFilter) as DsVerwaltung2.SYS_LO_ARTRow[];
-                    if (nwCheck.Length != 0)
+                    if (nwCheck.Any(r => r != nwRow[0]))
                         return -1;
                     nwRow[0].NAME = strNewName;
                     nwRow[0].PATH = strNewPath;
