@@ -154,6 +154,8 @@ namespace Dralalio
             //die im SEARCH-Objekt gefundenen
             if (_Config.ShowFibuDeleted.HasValue)
                 sttSettings.ShowFibuDeleted = _Config.ShowFibuDeleted.Value;
+            if (_Config.LastYearLimit.HasValue)
+                sttSettings.UA_VIEW_LAST_YEAR_LIMIT = _Config.LastYearLimit.Value;
 
             //UV System Felder
             sttSettings.UVStandardFieldSettings = UV_SYSFIELDS.All; //Default;

@@ -37,6 +37,19 @@ namespace Archive.Tests
             Directory.Delete(_dir, true);
         }
 
+        // The last-year limit the caller chose reaches the search, not the system setting (off).
+        [Fact]
+        public void SearchUsesTheCallersLastYearLimit()
+        {
+            ArcResultDataView view = _arc.CreateArcSearchBuilder().WithNoCustomColumns()
+                .WithGlobalFilterOption(null, true, null).WithNoFilter()
+                .WithCustomOrder(new Dictionary<string, SORT_ORDER>()).WithLimit(10).Execute();
+
+            var settings = (STT_GLB_SETTINGS)typeof(SuchTabTypedExt)
+                .GetField("_SSTSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.Table);
+            Assert.True(settings.UA_VIEW_LAST_YEAR_LIMIT);
+        }
+
         // A file added with an index of its own, without OCR, is archived as a new document of one
         // page that the search finds.
         [Fact]
