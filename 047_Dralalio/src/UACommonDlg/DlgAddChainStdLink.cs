@@ -60,6 +60,8 @@ namespace Dralalio.UACommonDlg
             InitializeComponent();
             Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 
+            // Cleared before the ID is set, so its TextChanged event fills in the archive name.
+            tbName.Text = "";
             if (!string.IsNullOrWhiteSpace(sUid))
             {
                  tbID.Text = sUid;
@@ -70,7 +72,6 @@ namespace Dralalio.UACommonDlg
             else
                 tbID.Text = "";
 
-            tbName.Text = "";
             StdLinkToTake = null;
         }
         #endregion
