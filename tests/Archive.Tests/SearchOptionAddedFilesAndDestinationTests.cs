@@ -75,8 +75,6 @@ namespace Archive.Tests
             idx.SetNewDocUID();
             idx.SetIndexField("A_NAME", "Testbeleg");
             idx.SetIndexField(field, value);
-            // its booking row with the empty booking key the capture code starts with (SysBuMainIndex)
-            idx.Sys_bu_MainRow.SL_BU = "";
             var mc = new CMandantContext();
             mc.BuildDataContext(_sc, _uc, 1, 0, 0);
 

@@ -28,6 +28,8 @@ namespace Dralalio.Common
         {
             _systemContext = systemContext;
             _mainRow = _mainTable.NewSYS_BU_MAINRow();
+            // the empty booking key a new booking starts with (SysBuMainIndex), read when it is archived
+            _mainRow.SL_BU = "";
             _mainTable.AddSYS_BU_MAINRow(_mainRow);
         }
 
