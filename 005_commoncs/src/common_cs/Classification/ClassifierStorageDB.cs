@@ -55,6 +55,7 @@ namespace common_cs.Classification
         private SequenceProcessQuee<Object> _SequenceProcess = new SequenceProcessQuee<object>();
         private bool _ClassifyCacheWriteBackModus = false;
         private bool _bCancelFlushProcess = false;
+        private bool _bFlushFailed = false;
 
         private ConcurrentQueue<CacheItem> _CacheItems = new ConcurrentQueue<CacheItem>();
 
@@ -74,7 +75,17 @@ namespace common_cs.Classification
             // While a cancel is in progress, pending jobs finish without touching the database.
             if (this._bCancelFlushProcess == false)
             {
-                FlushClassifyUpdates(Int32.MaxValue);
+                try
+                {
+                    if (!FlushClassifyUpdates(Int32.MaxValue))
+                        this._bFlushFailed = true;
+                }
+                catch (OdbcException)
+                {
+                    // The write-back connection could not be opened; the queue stays for the next
+                    // flush.
+                    this._bFlushFailed = true;
+                }
             }
         }
 
@@ -217,7 +228,8 @@ namespace common_cs.Classification
                     if (val.bIsExist == true)
                         sCmd = val.sUpdateCmd;
 
-                    ExecuteCmd(sCmd, _ConnectionCacheWriteBack);
+                    if (!ExecuteCmd(sCmd, _ConnectionCacheWriteBack))
+                        bResult = true;
                     // Records how far the write-back has progressed, as the timestamp of the last
                     // executed item.
                     _LastExecutedFlushCommand = val.dtCommandTimeStamp;
@@ -228,13 +240,13 @@ namespace common_cs.Classification
             } while (iCounter++ < iMaxFlushItemCount && this._bCancelFlushProcess == false && _CacheItems.Count > 0);
 
             _ConnectionCacheWriteBack.Close();
-            // bResult is never changed, so this always returns true.
+            // bResult is set when a command failed, so this returns false then.
             return !bResult;
         }
 
         /// <summary>
         /// Any database error is swallowed and reported only as false. A failing queued command is
-        /// therefore skipped, and the flush goes on with the rest.
+        /// therefore skipped, and the flush goes on with the rest but reports the failure.
         /// </summary>
         private bool ExecuteCmd(string sSQLCmd, OdbcConnection conn)
         {
@@ -363,7 +375,8 @@ namespace common_cs.Classification
         /// <summary>
         /// In write-back mode it returns without waiting and only throttles the queue length.
         /// Otherwise it blocks until the flush has finished, so the change is in the database on
-        /// return.
+        /// return. A flush that failed to write a change throws here; in write-back mode at the
+        /// next call.
         /// </summary>
         void UpdateDB()
         {
@@ -386,6 +399,11 @@ namespace common_cs.Classification
             {
                 this._SequenceProcess.EnqueueJob(null);
                 this._SequenceProcess.WaitForCompleted();
+            }
+            if (this._bFlushFailed)
+            {
+                this._bFlushFailed = false;
+                throw new Exception("Die Klassifizierungsdaten konnten nicht in die Datenbank geschrieben werden.");
             }
         }
 
