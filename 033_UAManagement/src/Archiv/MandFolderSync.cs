@@ -350,13 +350,10 @@ namespace UAManagement.Archiv
                 try
                 {
                     var mandOrderInfo = CreateMandantenFolder(arcBasisOrdner, mand.MANDANTENNR,mand.KANZLEI, iFibu, dbType, con);
-                    // When bSetUserRight is false, a creation error in mandOrderInfo is ignored
-                    // and this client counts as successful.
+                    if (mandOrderInfo.Error != null)
+                        throw new Exception(string.Format("Fehler beim Erstellen der Mandantenordnerstruktur.\n{0}", mandOrderInfo.Error.ErrorMsg));
                     if (bSetUserRight)
                     {
-                        if (mandOrderInfo.Error != null)
-                            throw new Exception(string.Format("Fehler beim Erstellen der Mandantenordnerstruktur.\n{0}", mandOrderInfo.Error.ErrorMsg));
-
                         var usrRes = UAManagement.FENSAREX.User.GetByMandant(mand, con);
                         // A null result means there is nothing to assign, so the client is skipped
                         // without raising an error.

@@ -211,8 +211,7 @@ namespace UAManagement.Archiv
 
         /// <summary>
         /// Creates the folder for every client and, if bSetUserRight is set, grants rights to that
-        /// client's users. When bSetUserRight is false, errors from creating the folder are not
-        /// checked.
+        /// client's users. An error creating a client's folder is returned in either case.
         /// </summary>
         public static CManageError CreateFolderForAllMandanten(OrdnerInfo arcBasisOrdner, bool bSetUserRight, FIBU iFibu, DBType dbType, OdbcConnection con)
         {
@@ -223,11 +222,10 @@ namespace UAManagement.Archiv
                 try
                 {
                     OrdnerInfo mOrdner = CreateMandantenFolder(arcBasisOrdner, mandantRet.MANDANTENNR, mandantRet.KANZLEI, iFibu, dbType, con);
+                    if (mOrdner.Error != null)
+                        throw new Exception(string.Format("Fehler beim Erstellen der Mandantenordnerstruktur.\n{0}", mOrdner.Error.ErrorMsg));
                     if (bSetUserRight)
                     {
-                        if (mOrdner.Error != null)
-                            throw new Exception(string.Format("Fehler beim Erstellen der Mandantenordnerstruktur.\n{0}", mOrdner.Error.ErrorMsg));
-
                         //Mandanten Filter für die Rechtevergabe setzen (Rechte erben nur an Benutzer des gleichen Mandanten)
                         UserInfos userInfos = User.GetByMandant(mandantRet, con);
                         // A null user lookup or a null Result means nothing is granted and the

@@ -1,0 +1,59 @@
+using System;
+using System.Data.Odbc;
+using Dralalio.Context;
+using UAManagement.Archiv;
+using Xunit;
+
+namespace UAManagement.Tests
+{
+    // The folders of a base folder created for every client without granting rights
+    // (Archiv/MandFolderSync), on the database of db/create.sh with a client number of their
+    // own, whose rows are removed afterwards.
+    public class ClientFolderAndCostCentreTests
+    {
+        const int Client = 4755;
+
+        static object Scalar(OdbcConnection con, string sql, params object[] values)
+        {
+            using (var cmd = new OdbcCommand(sql, con))
+            {
+                foreach (object v in values)
+                    cmd.Parameters.AddWithValue("", v);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        // a client folder that cannot be created (its field "Betrag" is text, while the invoice
+        // folder of the archive has "Betrag" as an amount) is reported also when no rights are set
+        [Fact]
+        public void FailedClientFolderIsReportedWithoutRights()
+        {
+            const string aro = "MANDANTEN:00004755:LIEFERSCHEINE";
+            using (var con = new OdbcConnection(BundleGroupAndDownloadTests.ConnStrUD()))
+            {
+                con.Open();
+                bool archiveExisted = Convert.ToInt32(Scalar(con, "select count(*) from ARCHIVE where ANAME = 'MANDANTEN'")) > 0;
+                try
+                {
+                    Scalar(con, "insert into MANDANTEN (MANDANTENNR, KANZLEI, FIBU, BESCHR) values (?, 0, ?, 'Mandant 4755')", Client, (int)FIBU.INTEGRA);
+                    var basis = new OrdnerInfo { Id = "MANDANTEN:BASISREGAL:LIEFERSCHEINE", ANAME = "MANDANTEN", RNAME = "BASISREGAL", ONAME = "LIEFERSCHEINE", Name = "Lieferscheine" };
+                    basis.Felder = new[] { new FeldInfo { ARO = basis.Id, Name = "Betrag", ART = 4 } };
+
+                    CManageError err = MandFolderSync.CreateFolderForAllMandanten(basis, false, FIBU.INTEGRA, DBType.MYSQL, con);
+
+                    Assert.NotNull(err);
+                    Assert.Contains("Betrag", err.ErrorMsg);
+                }
+                finally
+                {
+                    Scalar(con, "delete from FELDER where ARO = ?", aro);
+                    Scalar(con, "delete from ORDNER where ARO = ?", aro);
+                    Scalar(con, "delete from REGALE where AR = 'MANDANTEN:00004755'");
+                    if (!archiveExisted)
+                        Scalar(con, "delete from ARCHIVE where ANAME = 'MANDANTEN'");
+                    Scalar(con, "delete from MANDANTEN where MANDANTENNR = ? and FIBU = ?", Client, (int)FIBU.INTEGRA);
+                }
+            }
+        }
+    }
+}
