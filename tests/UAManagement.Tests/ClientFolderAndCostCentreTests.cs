@@ -2,13 +2,15 @@ using System;
 using System.Data.Odbc;
 using Dralalio.Context;
 using UAManagement.Archiv;
+using UAManagement.Fibu;
 using Xunit;
 
 namespace UAManagement.Tests
 {
     // The folders of a base folder created for every client without granting rights
-    // (Archiv/MandFolderSync), on the database of db/create.sh with a client number of their
-    // own, whose rows are removed afterwards.
+    // (Archiv/MandFolderSync) and the deletion of a client's cost centres of one Fibu
+    // (Fibu/CKostenStelle), on the database of db/create.sh with a client number of their own,
+    // whose rows are removed afterwards.
     public class ClientFolderAndCostCentreTests
     {
         const int Client = 4755;
@@ -52,6 +54,30 @@ namespace UAManagement.Tests
                     if (!archiveExisted)
                         Scalar(con, "delete from ARCHIVE where ANAME = 'MANDANTEN'");
                     Scalar(con, "delete from MANDANTEN where MANDANTENNR = ? and FIBU = ?", Client, (int)FIBU.INTEGRA);
+                }
+            }
+        }
+
+        // deleting the cost centres of a client's Fibu 1 keeps those of its Fibu 0
+        [Fact]
+        public void DeletingCostCentresOfOneFibuKeepsTheOtherFibus()
+        {
+            using (var con = new OdbcConnection(BundleGroupAndDownloadTests.ConnStrUD()))
+            {
+                con.Open();
+                try
+                {
+                    Assert.Null(CKostenStelle.Create(Client, 0, 0, 0, "100", "Verwaltung", 1, con).Error);
+                    Assert.Null(CKostenStelle.Create(Client, 0, 1, 0, "100", "Verwaltung", 1, con).Error);
+
+                    Assert.True(CKostenStelle.DeleteByMandant(Client, 0, 0, 1, con).Result);
+
+                    Assert.Equal(0, Convert.ToInt32(Scalar(con, "select count(*) from SYS_KOSTENSTELLEN_460 where MANDNR = ? and FIBU = 1", Client)));
+                    Assert.Equal(1, Convert.ToInt32(Scalar(con, "select count(*) from SYS_KOSTENSTELLEN_460 where MANDNR = ? and FIBU = 0", Client)));
+                }
+                finally
+                {
+                    Scalar(con, "delete from SYS_KOSTENSTELLEN_460 where MANDNR = ?", Client);
                 }
             }
         }

@@ -206,15 +206,17 @@ namespace UAManagement.Fibu
         }
 
         /// <summary>
-        /// Deletes all cost centres of the client. Its keyword rows are not deleted here.
+        /// Deletes all cost centres of the client in this Fibu. Its keyword rows are not deleted
+        /// here.
         /// </summary>
         public static BoolResult DeleteByMandant(int nMandNr, int nKanzlei, int nBetriebNr, int nFibu, OdbcConnection con)
         {
             BoolResult bResult = new BoolResult(true, null);
             OdbcCommand cmd = new OdbcCommand("", con);
-            cmd.CommandText = "delete from SYS_KOSTENSTELLEN_460 where MANDNR=? and KANZLEI=? and BETRIEBNR=?";
+            cmd.CommandText = "delete from SYS_KOSTENSTELLEN_460 where MANDNR=? and KANZLEI=? and FIBU=? and BETRIEBNR=?";
             cmd.Parameters.AddWithValue("", nMandNr);
             cmd.Parameters.AddWithValue("", nKanzlei);
+            cmd.Parameters.AddWithValue("", nFibu);
             cmd.Parameters.AddWithValue("", nBetriebNr);
             try
             {
