@@ -20,10 +20,9 @@ namespace UAManagement.Wawi
         {
             Dictionary<string, int> dicReturn = new Dictionary<string, int>();
             Dictionary<int, string> dicIntFieldtypeIdx = new Dictionary<int, string>();
-            // The column's position in this result is used as INT_FIELDTYPE, so field types depend
-            // on the order INFORMATION_SCHEMA returns them in; with no ORDER BY that order is up
-            // to the database.
-            String sGetColNames = @"SELECT column_name from INFORMATION_SCHEMA.COLUMNS WHERE table_name = 'SYS_EXT_WE'";
+            // The column's position in this result is used as INT_FIELDTYPE, so the columns are
+            // read in the table's own column order.
+            String sGetColNames = @"SELECT column_name from INFORMATION_SCHEMA.COLUMNS WHERE table_name = 'SYS_EXT_WE' ORDER BY ORDINAL_POSITION";
             String sGetExtFieldIdx = @"SELECT EXT_FIELD_IDX FROM SYS_CSV2ORDER_FIELDIDX WHERE ID_CSV2ORDER = ? AND INT_FIELDTYPE = ?";
             if (odbcCon.State != ConnectionState.Open)
                 odbcCon.Open();
