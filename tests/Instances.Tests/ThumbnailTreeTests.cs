@@ -62,6 +62,8 @@ namespace Instances.Tests
         public void RotateLeft_OnePageOfEachOfTwoDocuments_TurnsBothPages()
         {
             List<CPage> pages = _i.TwoDocuments().Select(d => (CPage)d.ItemCollection[0]).ToList();
+            // the tree was built from the stack without a failure (a failed build leaves it updating)
+            Assert.False(((Infragistics.Win.UltraWinTree.UltraTree)typeof(Dralalio.Thmb.UAThmbCtrl).GetField("ThmbTree", Any).GetValue(_tree)).IsUpdating);
             Assert.True(_tree.SetSelectedPages(pages.Select(p => p.Data.SYS_ID).ToList(), false));
             Run("tsmi_DrehenUndSpeichern_Click", null, EventArgs.Empty);
             foreach (CPage p in pages)

@@ -24,6 +24,9 @@ namespace Dralalio.Thmb
         /// </summary>
         private void buildTreePriv()
         {
+            // A stack whose structure is not loaded yet (files added to it) is loaded before it is shown.
+            if (_stapel != null && !_stapel.IsStructLoaded)
+                _stapel.Reload();
             // The expansion of the nodes survives the rebuild; new folders are shown open.
             HashSet<string> known = new HashSet<string>();
             HashSet<string> expanded = new HashSet<string>();
