@@ -15,8 +15,8 @@ using Xunit;
 namespace Archive.Tests
 {
     // 047's Archive as its callers use it, behind the licence gate: the search builder's own
-    // last-year option, files archived as a new document with a given index (AddDokFile2Arc) and a
-    // local destination whose path is edited (UALO_Art).
+    // last-year option and its pages, files archived as a new document with a given index
+    // (AddDokFile2Arc) and a local destination whose path is edited (UALO_Art).
     public class SearchOptionAddedFilesAndDestinationTests : IDisposable
     {
         readonly CSystemContext _sc;
@@ -48,6 +48,49 @@ namespace Archive.Tests
             var settings = (STT_GLB_SETTINGS)typeof(SuchTabTypedExt)
                 .GetField("_SSTSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.Table);
             Assert.True(settings.UA_VIEW_LAST_YEAR_LIMIT);
+        }
+
+        // Paged two at a time, the search builder shows each of three hits once: every page holds
+        // its full size and no hit falls between two pages.
+        [Fact]
+        public void PagedSearchShowsEveryHitOnce()
+        {
+            string aro, field;
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                var cmd = new OdbcCommand("SELECT o.ARO, f.NAME FROM ORDNER o INNER JOIN V_BENUTZERRECHTE r ON (r.ARO = o.ARO AND r.KUERZEL = 'SU' AND r.SCHREIBEN = 'J')" +
+                                          " INNER JOIN FELDER f ON f.ARO = o.ARO WHERE o.ANAME <> 'SYSTEM' AND f.ART = 4 ORDER BY o.ARO, f.NAME", con);
+                using (var rd = cmd.ExecuteReader())
+                {
+                    Assert.True(rd.Read(), "no folder with write right and index field");
+                    aro = rd.GetString(0);
+                    field = rd.GetString(1);
+                }
+            }
+            string file = Path.Combine(_dir, "Notiz.txt");
+            File.WriteAllText(file, "Notiz zum Beleg\n");
+            string value = "P-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            var mc = new CMandantContext();
+            mc.BuildDataContext(_sc, _uc, 1, 0, 0);
+            foreach (string name in new[] { "Beleg 1", "Beleg 2", "Beleg 3" })
+            {
+                var idx = new UDDocIndex(_sc) { FolderNameIntern = aro };
+                idx.SetNewDocUID();
+                idx.SetIndexField("A_NAME", name);
+                idx.SetIndexField(field, value);
+                Assert.Equal(Dralalio.Common.Archive.ArchiveNewDocumentResult.OK, new Dralalio.Common.Archive(_sc, _uc, mc).AddDokFile2Arc(new[] { file }, idx, false).Status);
+            }
+
+            var names = new List<string>();
+            for (int page = 0; page < 2; page++)
+            {
+                ArcResultDataView view = _arc.CreateArcSearchBuilder().WithNoCustomColumns()
+                    .WithSimpleFilterExpr(new Dictionary<string, string> { { field, value } })
+                    .WithCustomOrder(new Dictionary<string, SORT_ORDER> { { "A_NAME", SORT_ORDER.ASC } }).WithPaging(2).MoveToPage(page);
+                names.AddRange(view.Table.Rows.Cast<System.Data.DataRow>().Select(r => r["A_NAME"].ToString()));
+            }
+            Assert.Equal(new[] { "Beleg 1", "Beleg 2", "Beleg 3" }, names);
         }
 
         // A file added with an index of its own, without OCR, is archived as a new document of one

@@ -177,13 +177,13 @@ namespace common_cs
             // The ROW_NUMBER order sorts on the converted decimal column, so UMSATZ is sorted as a
             // number; only " UMSATZ " with spaces on both sides is replaced.
             _customSQL = _customSQL.Replace(@" UMSATZ ", @" UMSATZ_CONV_DECIMAL ");
-            // Both page bounds are exclusive: limitFrom 0 and limitTo 21 give rows 1 to 20.
+            // limitFrom is exclusive and limitTo inclusive: limitFrom 0 and limitTo 20 give rows 1 to 20.
             return string.Format(@"
 select * from(
 select num_suchtab.*, ROW_NUMBER() OVER ( {3}) AS RowNum from
 ({0}) as num_suchtab 
 ) as res
-where res.RowNum>{1} and res.RowNum<{2} order by RowNum asc
+where res.RowNum>{1} and res.RowNum<={2} order by RowNum asc
 ",
                         sSQLQueryIn,
                         sLimitFrom,
