@@ -37,25 +37,9 @@ namespace Archive.Tests
             Directory.Delete(_dir, true);
         }
 
-        // The last-year limit the caller chose reaches the search, not the system setting (off).
-        [Fact]
-        public void SearchUsesTheCallersLastYearLimit()
+        // A folder with write right for SU and one of its text index fields.
+        void FolderAndField(out string aro, out string field)
         {
-            ArcResultDataView view = _arc.CreateArcSearchBuilder().WithNoCustomColumns()
-                .WithGlobalFilterOption(null, true, null).WithNoFilter()
-                .WithCustomOrder(new Dictionary<string, SORT_ORDER>()).WithLimit(10).Execute();
-
-            var settings = (STT_GLB_SETTINGS)typeof(SuchTabTypedExt)
-                .GetField("_SSTSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.Table);
-            Assert.True(settings.UA_VIEW_LAST_YEAR_LIMIT);
-        }
-
-        // Paged two at a time, the search builder shows each of three hits once: every page holds
-        // its full size and no hit falls between two pages.
-        [Fact]
-        public void PagedSearchShowsEveryHitOnce()
-        {
-            string aro, field;
             using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
             {
                 con.Open();
@@ -68,19 +52,62 @@ namespace Archive.Tests
                     field = rd.GetString(1);
                 }
             }
+        }
+
+        // Archives one document per name with value in field; gives their IDs.
+        List<string> ArchiveDocuments(string aro, string field, string value, params string[] names)
+        {
             string file = Path.Combine(_dir, "Notiz.txt");
             File.WriteAllText(file, "Notiz zum Beleg\n");
-            string value = "P-" + Guid.NewGuid().ToString("N").Substring(0, 10);
             var mc = new CMandantContext();
             mc.BuildDataContext(_sc, _uc, 1, 0, 0);
-            foreach (string name in new[] { "Beleg 1", "Beleg 2", "Beleg 3" })
+            var ids = new List<string>();
+            foreach (string name in names)
             {
                 var idx = new UDDocIndex(_sc) { FolderNameIntern = aro };
                 idx.SetNewDocUID();
                 idx.SetIndexField("A_NAME", name);
                 idx.SetIndexField(field, value);
                 Assert.Equal(Dralalio.Common.Archive.ArchiveNewDocumentResult.OK, new Dralalio.Common.Archive(_sc, _uc, mc).AddDokFile2Arc(new[] { file }, idx, false).Status);
+                ids.Add(idx.DocUID);
             }
+            return ids;
+        }
+
+        // With the last-year limit the caller chose and more hits of the last year than the
+        // search's limit, the search shows hits of the last year, not the older one.
+        [Fact]
+        public void SearchUsesTheCallersLastYearLimit()
+        {
+            string aro, field;
+            FolderAndField(out aro, out field);
+            string value = "L-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string old = ArchiveDocuments(aro, field, value, "Neu 1", "Neu 2", "Alt")[2];
+            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                var cmd = new OdbcCommand("update SYS_SUCHTAB set A_DATUM = ? where UID_THIS = ?", con);
+                cmd.Parameters.AddWithValue("", DateTime.Today.AddYears(-2).ToString("yyyy-MM-dd"));
+                cmd.Parameters.AddWithValue("", old);
+                Assert.Equal(1, cmd.ExecuteNonQuery());
+            }
+
+            ArcResultDataView view = _arc.CreateArcSearchBuilder().WithNoCustomColumns()
+                .WithGlobalFilterOption(null, true, null).WithSimpleFilterExpr(new Dictionary<string, string> { { field, value } })
+                .WithCustomOrder(new Dictionary<string, SORT_ORDER> { { "A_NAME", SORT_ORDER.ASC } }).WithLimit(1).Execute();
+
+            Assert.Equal(new[] { "Neu 1" }, view.Table.Rows.Cast<System.Data.DataRow>().Select(r => r["A_NAME"].ToString()));
+        }
+
+        // Paged two at a time, the search builder shows each of three hits once: every page holds
+        // its full size and no hit falls between two pages.
+        [Fact]
+        public void PagedSearchShowsEveryHitOnce()
+        {
+            string aro, field;
+            FolderAndField(out aro, out field);
+            string value = "P-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            ArchiveDocuments(aro, field, value, "Beleg 1", "Beleg 2", "Beleg 3");
 
             var names = new List<string>();
             for (int page = 0; page < 2; page++)
@@ -99,18 +126,7 @@ namespace Archive.Tests
         public void FileAddedWithAnIndexIsArchived()
         {
             string aro, field;
-            using (var con = new OdbcConnection(_sc.Data.DBContext.ConnStrUD))
-            {
-                con.Open();
-                var cmd = new OdbcCommand("SELECT o.ARO, f.NAME FROM ORDNER o INNER JOIN V_BENUTZERRECHTE r ON (r.ARO = o.ARO AND r.KUERZEL = 'SU' AND r.SCHREIBEN = 'J')" +
-                                          " INNER JOIN FELDER f ON f.ARO = o.ARO WHERE o.ANAME <> 'SYSTEM' AND f.ART = 4 ORDER BY o.ARO, f.NAME", con);
-                using (var rd = cmd.ExecuteReader())
-                {
-                    Assert.True(rd.Read(), "no folder with write right and index field");
-                    aro = rd.GetString(0);
-                    field = rd.GetString(1);
-                }
-            }
+            FolderAndField(out aro, out field);
             string file = Path.Combine(_dir, "Notiz.txt");
             File.WriteAllText(file, "Notiz zum Beleg\n");
             string value = "T-" + Guid.NewGuid().ToString("N").Substring(0, 10);
