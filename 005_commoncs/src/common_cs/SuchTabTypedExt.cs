@@ -322,7 +322,7 @@ namespace common_cs
                                 List<Tuple<FelderbeschrBase, string>> tDataFilterTmp = new List<Tuple<FelderbeschrBase, string>>(tDataFilter);
                                 FelderbeschrBase feld = new FelderbeschrBase("A_Datum", "A_DATUM", (int)UAManagement.Helpers.enumMaskenElemente.Datum);
                                 var d = DateTime.Now;
-                                var strDate = new DateTime(d.Year - 1, d.Month, d.Day).ToString("dd.MM.yyyy");
+                                var strDate = d.AddYears(-1).ToString("dd.MM.yyyy");
                                 tDataFilterTmp.Add(new Tuple<FelderbeschrBase, string>(feld, strDate));
                                 string sqlQuery = BuildQuery(BuildSQLFieldsFilter(tDataFilterTmp.ToArray(), _SSTSettings.DbType, _SSTSettings.Fibu), sCustumDataFilter, iLimit + 1, bSearchAllRevisionDocs, _SSTSettings, TMP_V_KUERZEL_ORDNER_EXT, false);
                                 OdbcCommand cmd = new OdbcCommand("select count(*) from (" + sqlQuery + ") as t", conn);
