@@ -25,26 +25,6 @@ namespace OwnCode.Tests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-        static void Sql(OdbcConnection con, string sql, params object[] values)
-        {
-            using (OdbcCommand cmd = new OdbcCommand(sql, con))
-            {
-                foreach (object v in values)
-                    cmd.Parameters.AddWithValue("", v);
-                cmd.ExecuteNonQuery();
-            }
-        }
-
-        static object Scalar(OdbcConnection con, string sql, params object[] values)
-        {
-            using (OdbcCommand cmd = new OdbcCommand(sql, con))
-            {
-                foreach (object v in values)
-                    cmd.Parameters.AddWithValue("", v);
-                return cmd.ExecuteScalar();
-            }
-        }
-
         // A document in a stack that hangs under another stack instead of a stack manager: its
         // clone into another folder is refused before a row is written, so no copy stays behind.
         [Fact]
@@ -73,7 +53,7 @@ namespace OwnCode.Tests
                 try
                 {
                     Assert.Null(Document.Create(heft, source.Guid, "Rechnung", 0, 0, 0, 0, 0, 1, DateTime.Now, "SU", 0, 3, "", "", "", false, "", null, false, 0, 0, false, con).Error);
-                    Sql(con, "insert into SYS_DMS_PAGES (SYS_ID, HEFT_ID, POS) values (?, ?, 1)", page, heft);
+                    UACommonUDExportTests.Sql(con, "insert into SYS_DMS_PAGES (SYS_ID, HEFT_ID, POS) values (?, ?, 1)", page, heft);
                     UDDocIndex booking = new UDDocIndex(sc);
                     booking.SetIndexField("Konto", "70001");
                     booking.Refresh_SYS_BU_MAIN_Row();
@@ -95,18 +75,18 @@ namespace OwnCode.Tests
                     Assert.Null(doc.CloneHeft(target.Guid, out res));
 
                     Assert.False(res.Result);
-                    Assert.True(0 == Convert.ToInt32(Scalar(con, "select count(*) from SYS_DMS_HEFT where DUPL_ID = ?", heft)), res.Error.ErrorMsg);
+                    Assert.True(0 == Convert.ToInt32(UACommonUDExportTests.Scalar(con, "select count(*) from SYS_DMS_HEFT where DUPL_ID = ?", heft)), res.Error.ErrorMsg);
                 }
                 finally
                 {
-                    Sql(con, "delete from SYS_DMS_DOC where PAGE_ID in (select SYS_ID from SYS_DMS_PAGES where HEFT_ID in (select ID from SYS_DMS_HEFT where DUPL_ID = ?))", heft);
-                    Sql(con, "delete from SYS_DMS_PAGES where HEFT_ID in (select ID from SYS_DMS_HEFT where DUPL_ID = ?)", heft);
-                    Sql(con, "delete from SYS_DMS_HEFT where DUPL_ID = ?", heft);
+                    UACommonUDExportTests.Sql(con, "delete from SYS_DMS_DOC where PAGE_ID in (select SYS_ID from SYS_DMS_PAGES where HEFT_ID in (select ID from SYS_DMS_HEFT where DUPL_ID = ?))", heft);
+                    UACommonUDExportTests.Sql(con, "delete from SYS_DMS_PAGES where HEFT_ID in (select ID from SYS_DMS_HEFT where DUPL_ID = ?)", heft);
+                    UACommonUDExportTests.Sql(con, "delete from SYS_DMS_HEFT where DUPL_ID = ?", heft);
                     foreach (CFileItem file in files)
                         file?.Delete(con);
                     UDDocIndex.Delete(heft, sc, con);
-                    Sql(con, "delete from SYS_DMS_PAGES where SYS_ID = ?", page);
-                    Sql(con, "delete from SYS_DMS_HEFT where ID = ?", heft);
+                    UACommonUDExportTests.Sql(con, "delete from SYS_DMS_PAGES where SYS_ID = ?", page);
+                    UACommonUDExportTests.Sql(con, "delete from SYS_DMS_HEFT where ID = ?", heft);
                     Directory.Delete(dir, true);
                 }
             }

@@ -21,7 +21,7 @@ namespace OwnCode.Tests
     // and folders of its own, removed afterwards.
     public class UACommonUDExportTests
     {
-        static void Sql(OdbcConnection con, string sql, params object[] values)
+        internal static void Sql(OdbcConnection con, string sql, params object[] values)
         {
             using (OdbcCommand cmd = new OdbcCommand(sql, con))
             {
@@ -31,7 +31,7 @@ namespace OwnCode.Tests
             }
         }
 
-        static object Scalar(OdbcConnection con, string sql, params object[] values)
+        internal static object Scalar(OdbcConnection con, string sql, params object[] values)
         {
             using (OdbcCommand cmd = new OdbcCommand(sql, con))
             {

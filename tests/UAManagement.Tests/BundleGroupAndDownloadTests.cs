@@ -20,7 +20,7 @@ namespace UAManagement.Tests
             return "DSN=" + (Environment.GetEnvironmentVariable("UNIDES_DB") ?? "unides");
         }
 
-        static object Scalar(OdbcConnection con, string sql, params object[] values)
+        internal static object Scalar(OdbcConnection con, string sql, params object[] values)
         {
             using (var cmd = new OdbcCommand(sql, con))
             {

@@ -15,16 +15,6 @@ namespace UAManagement.Tests
     {
         const int Client = 4755;
 
-        static object Scalar(OdbcConnection con, string sql, params object[] values)
-        {
-            using (var cmd = new OdbcCommand(sql, con))
-            {
-                foreach (object v in values)
-                    cmd.Parameters.AddWithValue("", v);
-                return cmd.ExecuteScalar();
-            }
-        }
-
         // a client folder that cannot be created (its field "Betrag" is text, while the invoice
         // folder of the archive has "Betrag" as an amount) is reported also when no rights are set
         [Fact]
@@ -34,10 +24,10 @@ namespace UAManagement.Tests
             using (var con = new OdbcConnection(BundleGroupAndDownloadTests.ConnStrUD()))
             {
                 con.Open();
-                bool archiveExisted = Convert.ToInt32(Scalar(con, "select count(*) from ARCHIVE where ANAME = 'MANDANTEN'")) > 0;
+                bool archiveExisted = Convert.ToInt32(BundleGroupAndDownloadTests.Scalar(con, "select count(*) from ARCHIVE where ANAME = 'MANDANTEN'")) > 0;
                 try
                 {
-                    Scalar(con, "insert into MANDANTEN (MANDANTENNR, KANZLEI, FIBU, BESCHR) values (?, 0, ?, 'Mandant 4755')", Client, (int)FIBU.INTEGRA);
+                    BundleGroupAndDownloadTests.Scalar(con, "insert into MANDANTEN (MANDANTENNR, KANZLEI, FIBU, BESCHR) values (?, 0, ?, 'Mandant 4755')", Client, (int)FIBU.INTEGRA);
                     var basis = new OrdnerInfo { Id = "MANDANTEN:BASISREGAL:LIEFERSCHEINE", ANAME = "MANDANTEN", RNAME = "BASISREGAL", ONAME = "LIEFERSCHEINE", Name = "Lieferscheine" };
                     basis.Felder = new[] { new FeldInfo { ARO = basis.Id, Name = "Betrag", ART = 4 } };
 
@@ -48,12 +38,12 @@ namespace UAManagement.Tests
                 }
                 finally
                 {
-                    Scalar(con, "delete from FELDER where ARO = ?", aro);
-                    Scalar(con, "delete from ORDNER where ARO = ?", aro);
-                    Scalar(con, "delete from REGALE where AR = 'MANDANTEN:00004755'");
+                    BundleGroupAndDownloadTests.Scalar(con, "delete from FELDER where ARO = ?", aro);
+                    BundleGroupAndDownloadTests.Scalar(con, "delete from ORDNER where ARO = ?", aro);
+                    BundleGroupAndDownloadTests.Scalar(con, "delete from REGALE where AR = 'MANDANTEN:00004755'");
                     if (!archiveExisted)
-                        Scalar(con, "delete from ARCHIVE where ANAME = 'MANDANTEN'");
-                    Scalar(con, "delete from MANDANTEN where MANDANTENNR = ? and FIBU = ?", Client, (int)FIBU.INTEGRA);
+                        BundleGroupAndDownloadTests.Scalar(con, "delete from ARCHIVE where ANAME = 'MANDANTEN'");
+                    BundleGroupAndDownloadTests.Scalar(con, "delete from MANDANTEN where MANDANTENNR = ? and FIBU = ?", Client, (int)FIBU.INTEGRA);
                 }
             }
         }
@@ -72,12 +62,12 @@ namespace UAManagement.Tests
 
                     Assert.True(CKostenStelle.DeleteByMandant(Client, 0, 0, 1, con).Result);
 
-                    Assert.Equal(0, Convert.ToInt32(Scalar(con, "select count(*) from SYS_KOSTENSTELLEN_460 where MANDNR = ? and FIBU = 1", Client)));
-                    Assert.Equal(1, Convert.ToInt32(Scalar(con, "select count(*) from SYS_KOSTENSTELLEN_460 where MANDNR = ? and FIBU = 0", Client)));
+                    Assert.Equal(0, Convert.ToInt32(BundleGroupAndDownloadTests.Scalar(con, "select count(*) from SYS_KOSTENSTELLEN_460 where MANDNR = ? and FIBU = 1", Client)));
+                    Assert.Equal(1, Convert.ToInt32(BundleGroupAndDownloadTests.Scalar(con, "select count(*) from SYS_KOSTENSTELLEN_460 where MANDNR = ? and FIBU = 0", Client)));
                 }
                 finally
                 {
-                    Scalar(con, "delete from SYS_KOSTENSTELLEN_460 where MANDNR = ?", Client);
+                    BundleGroupAndDownloadTests.Scalar(con, "delete from SYS_KOSTENSTELLEN_460 where MANDNR = ?", Client);
                 }
             }
         }
