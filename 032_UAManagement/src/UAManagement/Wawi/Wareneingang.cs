@@ -270,9 +270,13 @@ namespace UAManagement.Wawi
             }
 
 
+            OdbcTransaction trans = null;
             try
             {
-                OdbcCommand cmdDel = new OdbcCommand("DELETE FROM SYS_WARENEINGANG_ARC WHERE ID=?", conn);
+                trans = conn.BeginTransaction();
+                // the delete and insert run in one transaction, so a failed insert keeps the
+                // archived row
+                OdbcCommand cmdDel = new OdbcCommand("DELETE FROM SYS_WARENEINGANG_ARC WHERE ID=?", conn, trans);
                 cmdDel.Parameters.AddWithValue("ID", wareneingangInfo.WK_ID);
                 cmdDel.ExecuteNonQuery();
 
@@ -318,6 +322,7 @@ namespace UAManagement.Wawi
 ) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)", conn);
 
 
+                cmd.Transaction = trans;
                 cmd.Parameters.AddWithValue("ID", wareneingangInfo.WK_ID);
                 cmd.Parameters.AddWithValue("ID_CSV2ORDER", string.IsNullOrEmpty(wareneingangInfo.ID_CSV2ORDER) ? "" : wareneingangInfo.ID_CSV2ORDER);
                 if (wareneingangInfo.EINLESE_DATUM <= new DateTime(1900, 01, 01, 0, 0, 0))
@@ -387,6 +392,7 @@ namespace UAManagement.Wawi
 
 
                 cmd.ExecuteNonQuery();
+                trans.Commit();
 
                 
                 
@@ -395,6 +401,10 @@ namespace UAManagement.Wawi
             }
             catch
             {
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch { }
+                }
                 return false;
             }
         }
