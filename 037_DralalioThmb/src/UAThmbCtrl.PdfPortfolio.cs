@@ -406,6 +406,12 @@ namespace Dralalio.Thmb
                         strNewUDHeftungFilename = Path.Combine(sTempDirectory, UAManagement.Helpers.CHelpFunctions.GetFreeFileName(sTempDirectory, Path.ChangeExtension(item.DocFile.Data.DATEINAME, "jpg")));
                         _singleFileFormat = Dralalio.UACommonUD.SINGLE_FILE_FORMAT.JPG;
                     }
+                    else
+                    {
+                        // Other pictures (BMP, TIFF, JPE) are copied unchanged by Convert, so
+                        // they keep their stored file name.
+                        strNewUDHeftungFilename = Path.Combine(sTempDirectory, UAManagement.Helpers.CHelpFunctions.GetFreeFileName(sTempDirectory, item.DocFile.Data.DATEINAME));
+                    }
 
                     ImageHelperAnnoSupport.Convert(item.GetAs_PAGE_UNION(), strNewUDHeftungFilename,
                         bWithAnnoBranding, _singleFileFormat, this.Context.SystemContext);

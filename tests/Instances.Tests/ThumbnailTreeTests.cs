@@ -108,6 +108,31 @@ namespace Instances.Tests
             }
         }
 
+        // The progress steps a run shows (their titles).
+        class Steps : common_cs.IdleProgressBar, common_cs.IUAProgressInfo
+        {
+            public readonly List<string> Titles = new List<string>();
+            public new void Step(int step = -1, string title = null, bool refresh = true) { Titles.Add(title); }
+        }
+
+        // The PDF portfolio of one document (BuildUCPDFPortfolioFromDocID) whose page is a BMP
+        // picture: the page goes into the portfolio's folder under its own name (the portfolio
+        // program PFCtr.exe is not here, so the portfolio itself is not written).
+        [Fact]
+        public void PdfPortfolioOfADocument_PageIsABmpPicture_PassesThePageOnUnderItsName()
+        {
+            string tif = _i.Page("C-1003"), bmp = System.IO.Path.ChangeExtension(tif, "bmp");
+            using (var img = Image.FromFile(tif))
+                img.Save(bmp, System.Drawing.Imaging.ImageFormat.Bmp);
+            CStack stack = _i.Ud.StapelManager.GetCurrentStack();
+            Assert.True(Instance.Answering(() => stack.AddFile(new List<string> { bmp }), Instance.No));
+            CCapUDDocument doc = stack.ItemCollection.OfType<CFolder>().Single().ItemCollection.OfType<CCapUDDocument>().Single();
+            var steps = new Steps();
+            _i.Ud.SystemContext.Resources.ProgressInfo = steps;
+            Run("BuildUCPDFPortfolioFromDocID", System.IO.Path.GetDirectoryName(tif), false, doc, true);
+            Assert.Equal(new[] { "C-1003.bmp" }, steps.Titles.Select(System.IO.Path.GetFileName));
+        }
+
         // Deleting three folders of which the middle one holds a fixed document: that one stays,
         // the first and the last are deleted.
         [Fact]
