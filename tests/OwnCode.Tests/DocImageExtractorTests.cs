@@ -1,5 +1,8 @@
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
+using System.Linq;
 using UAWebCommon.DocAccess;
 using UAWebCommon.Helpers;
 using Xunit;
@@ -103,6 +106,17 @@ namespace OwnCode.Tests
                 Assert.True(Dark(loose, 100, 100));
                 Assert.False(Dark(loose, 150, 150));
             }
+        }
+
+        // A PDF page of the web viewer that cannot be rebuilt from its file (no longer in the page
+        // folder) and has no thumbnail: the conversion keeps the page as it is instead of failing.
+        [Fact]
+        public void PdfPageThatCannotBeRebuiltAndHasNoThumbnailIsKept()
+        {
+            PAGE_UNION_EXT pu = new PAGE_UNION_EXT { POS = 1 };
+            pu.page.fDocFile.strPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            PAGE_UNION_EXT kept = DocPageConverter.ConvertPdfBasedToPnGBased(pu, null, 1).Single();
+            Assert.Equal(pu.page.fDocFile.strPath, kept.page.fDocFile.strPath);
         }
     }
 }

@@ -349,9 +349,12 @@ namespace UAWebCommon.DocAccess
             if (!UADocument.CreatePageUnion(puExt.page.fDocFile.strPath, null, null, null, null, ImageFormat.Png, out PAGE_UNION puNew))
                 puNew = puExt.page;
 
-            // SaveAsPNG returns null for an empty thumbnail path, so FullName then throws.
-            FileInfo newFile = SaveAsPNG(puNew.fThumbFile.strPath);
-            puNew.fThumbFile.strPath = newFile.FullName;
+            // An empty thumbnail path is kept, as ConvertThumbBMP2PNG keeps it.
+            if (!string.IsNullOrEmpty(puNew.fThumbFile.strPath))
+            {
+                FileInfo newFile = SaveAsPNG(puNew.fThumbFile.strPath);
+                puNew.fThumbFile.strPath = newFile.FullName;
+            }
             p2.page = puNew;
 
             newPageList.Add(p2);
