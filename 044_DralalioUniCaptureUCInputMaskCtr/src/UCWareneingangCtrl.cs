@@ -242,8 +242,8 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl {
 		#endregion
 
 		/// <summary>
-		/// Set by adding or taking back a line. Cleared by Save, by Init for another document and
-		/// by ResetDirtyFlag.
+		/// Set by adding or taking back a line. Cleared by a successful Save, by Init for another
+		/// document and by ResetDirtyFlag.
 		/// </summary>
 		public bool DirtyFlag{get{return _bDirtyFlag;}}
 
@@ -477,9 +477,10 @@ namespace Dralalio.UniCapture.UCInputMaskCtrl {
 				}
 			} catch (Exception ex) {
 				System.Windows.Forms.MessageBox.Show(ex.ToString(), "Fehler beim Speichern in DB", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				// A failed save keeps DirtyFlag, so a refresh does not reload over the unsaved lines.
+				return;
 			}
 
-			// This runs after a failed save too, so DirtyFlag is false afterwards in every case.
 			_bDirtyFlag = false;
 		}
 		#endregion

@@ -3,9 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
+using common_cs;
+using Dralalio.Context;
 using Dralalio.UACommonDlg.Wawi.BuWkMng;
+using Dralalio.UniCapture.UCInputMaskCtrl;
+using Tests.Shared;
 using Xunit;
 
 namespace OwnCode.Tests
@@ -65,6 +71,42 @@ namespace OwnCode.Tests
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        // A goods-receipt line entered in the capture's entry mask (UCWareneingangCtrl), then a
+        // save that cannot reach the database (its error shown and confirmed): the line is still
+        // to be saved, so a refresh of the view keeps it.
+        [Fact]
+        public void EnteredLineSurvivesAFailedSaveAndTheRefreshAfterIt()
+        {
+            const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+            object connection = typeof(CDBContext).GetField("ConnectionContext", Any).GetValue(sc.Data.DBContext);
+            FieldInfo connStr = typeof(UAManagement.CConnectionContext).GetField("_sUnidesConnectionString", Any);
+            string reachable = (string)connStr.GetValue(connection);
+            using (UCWareneingangCtrl ctrl = new UCWareneingangCtrl())
+            using (System.Windows.Forms.Timer confirm = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                ctrl.Context.SystemContext = sc;
+                ctrl.Context.UserContext = uc;
+                ctrl.Context.MandantContext = mc;
+                typeof(UCWareneingangCtrl).GetMethod("Init", Any).Invoke(ctrl, new object[] { Guid.NewGuid().ToString("N") });
+                ((Control)typeof(UCWareneingangCtrl).GetField("edINT_ARTIKEL_NR", Any).GetValue(ctrl)).Text = "A-4711";
+                typeof(UCWareneingangCtrl).GetMethod("Add_WARENEINGANG", Any).Invoke(ctrl, null);
+
+                confirm.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.DialogResult = DialogResult.OK; };
+                confirm.Start();
+                connStr.SetValue(connection, "DSN=nicht_erreichbar");
+                try { ctrl.Save(); }
+                finally { connStr.SetValue(connection, reachable); }
+                typeof(UCWareneingangCtrl).GetMethod("RefreshView", Any).Invoke(ctrl, null);
+
+                Assert.True(ctrl.DirtyFlag);
+                Assert.Equal(1, (int)typeof(UCWareneingangCtrl).GetMethod("GetRowCount", Any).Invoke(ctrl, null));
             }
         }
     }
