@@ -15,7 +15,7 @@ using Xunit;
 namespace Screens.Tests
 {
     // Two common dialogs (047 UACommonDlg): a standard link to an archived document given by its
-    // ID, and the choice among accounts that share a number.
+    // ID or typed by hand, and the choice among accounts that share a number.
     public class LinkAndAccountDialogTests
     {
         // Opened for an archived document's ID with the database: the name box shows its name.
@@ -56,6 +56,20 @@ namespace Screens.Tests
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        // An ID typed by hand with the database: the first characters bring up no warning.
+        [Fact]
+        public void LinkDialogTypedIdWarnsOfNothingWhileIncomplete()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext(desktop: true);
+            using (var dlg = new DlgAddChainStdLink("SU", "", sc.Data.DBContext.ConnStrUD))
+            {
+                dlg.Show();
+                Screen.Pump();
+                var shown = Screen.Do(() => Screen.Field<TextBox>(dlg, "tbID").Text = "4f2a");
+                Assert.Empty(shown);
             }
         }
 

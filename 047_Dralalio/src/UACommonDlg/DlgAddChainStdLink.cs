@@ -148,9 +148,11 @@ namespace Dralalio.UACommonDlg
 
         private void tbID_TextChanged(object sender, EventArgs e)
         {
-            // Runs on every text change, including each typed character. Without a connection
-            // string the ID is not checked and no name is filled in.
-            if (!string.IsNullOrEmpty(_sConString) && !string.IsNullOrEmpty(tbID.Text))
+            // Runs on every text change, including each typed character, but checks only a
+            // complete ID (one GUID). Without a connection string the ID is not checked and no
+            // name is filled in.
+            Guid uuid;
+            if (!string.IsNullOrEmpty(_sConString) && Guid.TryParse(tbID.Text, out uuid))
             {
                 string sErrorMessage;
                 if (!UACommonUD.ChainedDocsChecker.CheckSandardLink(_sUserKuerzel, tbID.Text, _sConString, out sErrorMessage))
