@@ -103,7 +103,7 @@ namespace Dralalio
             if (string.IsNullOrEmpty(maskName))
                 visibleFelder = GetSystemFields();
             else
-                GetResultColumns(sttSettings.ConnStrUD, maskName, sttSettings.StrKuerzel, fieldFilter, null, true, out resultFelder, out dataFilter, out visibleFelder);
+                GetResultColumns(sttSettings.ConnStrUD, maskName, sttSettings.StrKuerzel, fieldFilter, null, false, out resultFelder, out dataFilter, out visibleFelder);
 
             bool bFillSummryRows = false;
             NameValueCollection igSummeries = new NameValueCollection();
@@ -211,7 +211,7 @@ namespace Dralalio
 
             FelderbeschrBase[] resultFelder, visibleFelder;
             Tuple<FelderbeschrBase, string>[] dataFilter;
-            GetResultColumns(sttSettings.ConnStrUD, sCol_Prof, sttSettings.StrKuerzel, fieldFilter, vtResultCols.ToArray(), true, out resultFelder, out dataFilter, out visibleFelder);
+            GetResultColumns(sttSettings.ConnStrUD, sCol_Prof, sttSettings.StrKuerzel, fieldFilter, vtResultCols.ToArray(), false, out resultFelder, out dataFilter, out visibleFelder);
 
            
 
@@ -309,7 +309,7 @@ namespace Dralalio
 
             FelderbeschrBase[] resultFelder, visibleFelder;
             Tuple<FelderbeschrBase, string>[] dataFilter;
-            GetResultColumns(sttSettings.ConnStrUD, sColumnProfile, sttSettings.StrKuerzel, fieldFilter, vtResultCols?.ToArray(), true, out resultFelder, out dataFilter, out visibleFelder);
+            GetResultColumns(sttSettings.ConnStrUD, sColumnProfile, sttSettings.StrKuerzel, fieldFilter, vtResultCols?.ToArray(), false, out resultFelder, out dataFilter, out visibleFelder);
 
 
            

@@ -15,8 +15,9 @@ using Xunit;
 namespace Archive.Tests
 {
     // 047's Archive as its callers use it, behind the licence gate: the search builder's own
-    // last-year option and its pages, files archived as a new document with a given index
-    // (AddDokFile2Arc) and a local destination whose path is edited (UALO_Art).
+    // last-year option, its pages and a filter on an unknown field, files archived as a new
+    // document with a given index (AddDokFile2Arc) and a local destination whose path is edited
+    // (UALO_Art).
     public class SearchOptionAddedFilesAndDestinationTests : IDisposable
     {
         readonly CSystemContext _sc;
@@ -97,6 +98,19 @@ namespace Archive.Tests
                 .WithCustomOrder(new Dictionary<string, SORT_ORDER> { { "A_NAME", SORT_ORDER.ASC } }).WithLimit(1).Execute();
 
             Assert.Equal(new[] { "Neu 1" }, view.Table.Rows.Cast<System.Data.DataRow>().Select(r => r["A_NAME"].ToString()));
+        }
+
+        // A filter on a field the archive does not know, next to a known one, stops the search
+        // with the unknown name instead of running it with an empty filter slot.
+        [Fact]
+        public void SearchWithAnUnknownFilterFieldNamesTheField()
+        {
+            string aro, field;
+            FolderAndField(out aro, out field);
+            var ex = Assert.Throws<KeyNotFoundException>(() => _arc.CreateArcSearchBuilder().WithAllCustomColumns()
+                .WithSimpleFilterExpr(new Dictionary<string, string> { { field, "x" }, { "KEIN_FELD", "x" } })
+                .WithCustomOrder(new Dictionary<string, SORT_ORDER> { { "A_NAME", SORT_ORDER.ASC } }).WithLimit(10).Execute());
+            Assert.Contains("KEIN_FELD", ex.Message);
         }
 
         // Paged two at a time, the search builder shows each of three hits once: every page holds
