@@ -16,8 +16,8 @@ namespace Archive.Tests
 {
     // 047's Archive as its callers use it, behind the licence gate: the search builder's own
     // last-year option, its pages and a filter on an unknown field, files archived as a new
-    // document with a given index (AddDokFile2Arc) and a local destination whose path is edited
-    // (UALO_Art).
+    // document with a given index (AddDokFile2Arc), a local destination whose path is edited
+    // (UALO_Art) and the stapling folders made again over an earlier run's.
     public class SearchOptionAddedFilesAndDestinationTests : IDisposable
     {
         readonly CSystemContext _sc;
@@ -158,6 +158,20 @@ namespace Archive.Tests
             var hits = new SuchTabTyped(new[] { new FelderbeschrBase("UID_THIS", 0) },
                 new[] { Tuple.Create(new FelderbeschrBase(field, 4), value) }, 100, false, _uc, true);
             Assert.Equal(new[] { idx.DocUID }, hits.Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
+        }
+
+        // The stapling folders of an earlier run, with a file in the base folder, are made anew
+        // and empty.
+        [Fact]
+        public void StaplingFoldersAreMadeAgainOverAnEarlierRun()
+        {
+            string baseDir = Path.Combine(_dir, "stapel") + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(baseDir);
+            File.WriteAllText(Path.Combine(baseDir, "Index.dat"), "1");
+            MethodInfo create = typeof(Dralalio.Common.Archive).GetMethod("CreateStaplingDirs", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            Assert.True((bool)create.Invoke(_arc, new object[] { baseDir }));
+            Assert.Empty(Directory.GetFiles(baseDir));
         }
 
         // A local destination keeping its name gets its new path.

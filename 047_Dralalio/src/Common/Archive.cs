@@ -503,11 +503,16 @@ szUser, int nMandnr);
         {
             //root
             DirectoryInfo dir1 = new DirectoryInfo(strBaseDir);
-            if (dir1.Exists)
+            try
             {
-                dir1.Delete();
+                if (dir1.Exists)
+                    dir1.Delete(true);
+                dir1.Create();
             }
-            dir1.Create();
+            catch (Exception)
+            {
+                return false;
+            }
 
             //ocrin
             string strOCRin = strBaseDir + "_ocrin";
