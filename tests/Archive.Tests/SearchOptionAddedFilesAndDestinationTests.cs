@@ -17,7 +17,8 @@ namespace Archive.Tests
     // 047's Archive as its callers use it, behind the licence gate: the search builder's own
     // last-year option, its pages and a filter on an unknown field, files archived as a new
     // document with a given index (AddDokFile2Arc), a local destination whose path is edited
-    // (UALO_Art) and the stapling folders made again over an earlier run's.
+    // (UALO_Art), the stapling folders made again over an earlier run's and the hand-over of
+    // invoices to an external DMS that cannot take place.
     public class SearchOptionAddedFilesAndDestinationTests : IDisposable
     {
         readonly CSystemContext _sc;
@@ -172,6 +173,17 @@ namespace Archive.Tests
 
             Assert.True((bool)create.Invoke(_arc, new object[] { baseDir }));
             Assert.Empty(Directory.GetFiles(baseDir));
+        }
+
+        // Invoices handed to an external DMS while its system user cannot sign in (the sign-in
+        // ends at the licence refusal) give an error, not the null of success.
+        [Fact]
+        public void InvoicesForAnExternalDmsWithoutSystemUserGiveAnError()
+        {
+            var mc = new CMandantContext();
+            mc.BuildDataContext(_sc, _uc, 1, 0, 0);
+            UAManagement.CManageError err = new Dralalio.Common.Archive(_sc, _uc, mc).SendInvoiceToExternDmsFromArc(new[] { Guid.NewGuid().ToString("N") });
+            Assert.NotNull(err);
         }
 
         // A local destination keeping its name gets its new path.

@@ -838,7 +838,7 @@ order by SYS_WF_ARC_HISTORY.ERSTELLT
 					if (pStack == null)
 					{
 						sbLog.AppendLine("SYSTEM Stapel konnte nicht initialisiert werden.");
-						return null;
+						return new UAManagement.CManageError(sbLog.ToString());
 					}
 
 					// add the 'system' stack to the stackmanager and set it active 
@@ -895,8 +895,9 @@ order by SYS_WF_ARC_HISTORY.ERSTELLT
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				result = new UAManagement.CManageError(ex.Message);
 			}
 
 			return result;
