@@ -17,8 +17,8 @@ using Xunit;
 
 namespace OwnCode.Tests
 {
-    // The export classes of UACommonUD. Runs on this machine's configuration and database with rows
-    // and folders of its own, removed afterwards.
+    // The export classes of UACommonUD and the reload of a stack. Runs on this machine's
+    // configuration and database with rows and folders of its own, removed afterwards.
     public class UACommonUDExportTests
     {
         internal static void Sql(OdbcConnection con, string sql, params object[] values)
@@ -149,6 +149,38 @@ namespace OwnCode.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
                 Directory.Delete(root, true);
+            }
+        }
+
+        // A stack whose folder row has no folder type fails to load; afterwards it no longer holds
+        // back its change messages.
+        [Fact]
+        public void StackThatFailsToLoadReportsItsChangesAgain()
+        {
+            CSystemContext sc = BehindTheGate.SystemContext();
+            CUserContext uc = BehindTheGate.UserContext(sc, LicenseModel.UNIDES);
+            CMandantContext mc = new CMandantContext();
+            mc.BuildDataContext(sc, uc, 1, 0, 0);
+            CStackManager manager = new CStackManager(sc, uc, mc, UniarchModul.UD);
+            CStack stack = new CStack("", "Stapel", "", UniarchModul.UD, 0, manager);
+            manager.Add(stack, true);
+            string folder = Guid.NewGuid().ToString("N").ToUpper();
+            using (OdbcConnection con = new OdbcConnection(sc.Data.DBContext.ConnStrUD))
+            {
+                con.Open();
+                try
+                {
+                    Sql(con, "insert into SYS_MAPPEN (ID, STAPEL_ID, NAME, POS, ERROR_FLAG) values (?, ?, 'Mappe', 1, 0)", folder, stack.Guid);
+
+                    Assert.ThrowsAny<Exception>(() => stack.Reload());
+
+                    Assert.False(stack.SuspressMessage);
+                }
+                finally
+                {
+                    Sql(con, "delete from SYS_MAPPEN where ID = ?", folder);
+                    Sql(con, "delete from SYS_STAPEL where ID = ?", stack.Guid);
+                }
             }
         }
     }

@@ -22,8 +22,8 @@ namespace Dralalio.UACommonUD
         /// </summary>
         public void Reload()
         {
-            // Messages are suppressed while the structure is rebuilt and cleared again after the
-            // load completes.
+            // Messages are suppressed while the structure is rebuilt and cleared again in finally,
+            // also when the load throws.
             SuspressMessage = true;
             List<CPage> pagesToDestruct = null;
             try
@@ -552,18 +552,18 @@ GROUP BY SYS_MAPPEN.STAPEL_ID";
                     }
                 }
 
+                SuspressMessage = false;
+                // Stop is called even when the progress bar was never started for a small batch,
+                // and also when the load throws.
+                if (_SystemContext.Resources != null)
+                    if (_SystemContext.Resources.ProgressInfo != null)
+                        _SystemContext.Resources.ProgressInfo.Stop();
             }
 
             // The structure is marked loaded and listeners are notified only after a load without
             // exceptions.
             IsStructLoaded = true;
-            SuspressMessage = false;
             OnStackModified(new StackChangedEventArgs(CONTAINER_ACTION.CONTENT_CHANGED, this.Guid));
-
-            // Stop is called even when the progress bar was never started for a small batch.
-            if (_SystemContext.Resources != null)
-                if (_SystemContext.Resources.ProgressInfo != null)
-                    _SystemContext.Resources.ProgressInfo.Stop();
 
         }
 
