@@ -11,9 +11,9 @@ using Xunit;
 
 namespace Archive.Tests
 {
-    // A stored page file replaced by new content (CFileItem.UpdateBinary), and a ZUGFeRD invoice
-    // (UN/CEFACT CII of the EN 16931 profile) indexed by the e-invoice extractor, on this
-    // machine's database. Rows are made under new UIDs and removed afterwards.
+    // A stored page file replaced by new content (CFileItem.UpdateBinary) or deleted, and a
+    // ZUGFeRD invoice (UN/CEFACT CII of the EN 16931 profile) indexed by the e-invoice extractor,
+    // on this machine's database. Rows are made under new UIDs and removed afterwards.
     public sealed class StoredFileAndZugferdIndexTests : IDisposable
     {
         readonly CSystemContext _sc = BehindTheGate.SystemContext();
@@ -78,6 +78,33 @@ namespace Archive.Tests
             finally
             {
                 item.Delete();
+            }
+        }
+
+        // A page file item asked to delete another stored file removes that file and its row and
+        // keeps its own file.
+        [Fact]
+        public void DeletingAnotherStoredFileKeepsTheItemsOwnFile()
+        {
+            CBaseSystemContext bc = _sc.Data.GetBaseSystemContext();
+            string source = Path.Combine(_dir, "Seite.txt");
+            File.WriteAllText(source, "Seite 1");
+            CFileItem own = CFileItem.AddNew(bc, _uid, new FileInfo(source), UAManagement.DOK_ART.DOC, "SU");
+            CFileItem other = CFileItem.AddNew(bc, _uid, new FileInfo(source), UAManagement.DOK_ART.DOC, "SU");
+            string otherPath = other.DirectAccess().FullName;
+            try
+            {
+                Assert.True(own.Delete(other.Data.SYS_ID));
+
+                Assert.NotNull(own.DirectAccess());
+                Assert.False(File.Exists(otherPath));
+                using (OdbcConnection con = Open())
+                    Assert.Equal(0L, Convert.ToInt64(Scalar(con, "SELECT COUNT(*) FROM SYS_DMS_DOC WHERE SYS_ID = ?", other.Data.SYS_ID)));
+            }
+            finally
+            {
+                own.Delete();
+                other.Delete();
             }
         }
 

@@ -834,13 +834,12 @@ namespace Dralalio.UACommonUD
         /// <returns></returns>
         public bool Delete(string sSYS_ID, OdbcConnection con)
         {
-            if (string.IsNullOrEmpty(sSYS_ID))
+            if (!string.IsNullOrEmpty(sSYS_ID))
             {
                 if (Data == null || _Data.SYS_ID != sSYS_ID) //< wenn SYS_ID nicht existiert, aber Reference vorhanden ist
                 {
                     var item = LoadData(_BaseSysContext, sSYS_ID);
-                    item.Delete();
-                    return true;
+                    return item != null && item.Delete();
                 }
             }
             // The row is removed before the file. Errors on the file delete are ignored, so true
