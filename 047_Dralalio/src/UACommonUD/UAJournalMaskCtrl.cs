@@ -480,15 +480,18 @@ LEFT OUTER JOIN dbo.SYS_BU_WK_ARC AS sbuwkarc ON sbuwkarc.RECH_HEFT_ID_ARC = sst
         }
 
         /// <summary>
-        /// Loads the journal for the chosen client. It returns without change when no invoice ARO
-        /// exists or the first one is empty.
+        /// Loads the journal for the chosen client. When no invoice ARO exists or the first one is
+        /// empty, it empties the grid's table and returns.
         /// </summary>
         void SetMandant(int nMandNr, int nKanzlei)
         {
             var aros = UAManagement.Fibu.Mandant.GetMandantenRechnungsARO(nMandNr, nKanzlei, Context.SystemContext.Data.Fibu);
 
             if (aros.Length == 0 || string.IsNullOrEmpty(aros[0]))
+            {
+                _Juornal.Clear();
                 return;
+            }
 
             // Standard columns are computed only when no custom mask configuration exists.
             if (Context.SystemContext.Data.GetStaticCustomMaskConfig() == null)
