@@ -2622,7 +2622,7 @@ namespace Dralalio.UACommon.SystemActivity
                         {
 
                             var tmpOutFile = $@"{writtenFile.Directory}\{Path.GetFileNameWithoutExtension(writtenFile.FullName)}.html";
-                            OCR.Export(new string[] { writtenFile.FullName }, tmpOutFile, OCR.EXPORT_TYPE.RTF);
+                            OCR.Export(new string[] { writtenFile.FullName }, tmpOutFile, OCR.EXPORT_TYPE.HTML);
                         }
                         break;
                     case EXPORT_TYPE.RTF:
