@@ -438,8 +438,8 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
                 DB_Command.Parameters.AddWithValue("", id ?? "");
             List<CWFCompletedInfo> WfsCompletedInfolist = new List<CWFCompletedInfo>();
             CWFCompletedInfo WFCompletedInfo = new CWFCompletedInfo();
-            // Every exception from here on is swallowed, and the method then returns whatever jobs
-            // were read up to that point. This can be an empty array.
+            // An exception from here on reaches the caller, so a failed read does not pass as a
+            // short or empty list.
             try
             {
                 using (OdbcDataReader DB_Reader = DB_Command.ExecuteReader())
@@ -547,6 +547,7 @@ ORDER BY WFINVITEDUSER.TIME_STAMP asc";
             }
             catch
             {
+                throw;
             }
 
             foreach (CWFCompletedInfo job in WfsCompletedInfolist)

@@ -62,6 +62,20 @@ namespace Dralalio.Tests
             }
         }
 
+        // Of two finished jobs the second has no creation time: reading them fails instead of
+        // listing the first alone.
+        [Fact]
+        public void CompletedJobThatCannotBeReadFailsTheList()
+        {
+            using (var con = Open())
+            {
+                Exec(con, "insert into SYS_DMS_JOBS (ID, WF_ID, AN, EMPFAENGERART, FOLDERID, MANDNR, KANZLEI, BETRIEBNR, WFMODUL, USERID, SERVERTYP, ERSTELLT, STATUS) values (?, '', 'SU', 0, '', 0, 0, 0, 0, 'SU', 4, now(), 0)", _id + "1");
+                Exec(con, "insert into SYS_DMS_JOBS (ID, WF_ID, AN, EMPFAENGERART, FOLDERID, MANDNR, KANZLEI, BETRIEBNR, WFMODUL, USERID, SERVERTYP, STATUS) values (?, '', 'SU', 0, '', 0, 0, 0, 0, 'SU', 4, 0)", _id + "2");
+
+                Assert.ThrowsAny<InvalidCastException>(() => new WorkflowManager(_sc).GetCompletedWorkflowInfoFromIds(new[] { _id + "1", _id + "2" }, con));
+            }
+        }
+
         public void Dispose()
         {
             using (var con = Open())
