@@ -756,6 +756,15 @@ namespace Dralalio
 
                 #endregion "Fetching Optionen"
 
+                // Without the instance info the workflow cannot be archived, so the fetch ends
+                // before the job row or the folder is touched.
+                if (wfInstanceInfo == null)
+                {
+                    result.Result = false;
+                    result.Error = new CManageError("Workflow-Informationen konnten nicht ermittelt werden.");
+                    return result;
+                }
+
                 BoolResult archivBoolResult = wfInstanceInfo.Archivieren(sKuerzel, con, true);  // Bool true = AdditionalFetch = Aufruf mit/ohne Archivieren
 
                 if (archivBoolResult.Error != null) return archivBoolResult;

@@ -105,9 +105,15 @@ namespace Dralalio
                 }
 
                 wfInfo = null;
-                // wfInfo is used without a null check, so GetWFInstanceInfo must return an object
-                // for this id.
+                // Without the instance info the workflow cannot be archived, so the fetch ends
+                // before the folder is moved or the job row deleted.
                 wfInfo = GetWFInstanceInfo(sWfInstanceId, con);
+                if (wfInfo == null)
+                {
+                    result.Result = false;
+                    result.Error = new CManageError("Workflow-Informationen konnten nicht ermittelt werden.");
+                    return result;
+                }
                 boolRes2 = wfInfo.Archivieren(sKuerzel, con, true);
                 // An Archivieren error is returned as is, before the folder is moved or the job
                 // row deleted.

@@ -6,8 +6,9 @@ using Xunit;
 
 namespace Dralalio.Tests
 {
-    // The workflow monitor's reading of an archived workflow and of several finished jobs. Runs on
-    // this machine's database with rows of its own, removed afterwards.
+    // The workflow monitor's reading of an archived workflow and of several finished jobs, and the
+    // fetch of a job into a stack. Runs on this machine's database with rows of its own, removed
+    // afterwards.
     public sealed class WorkflowMonitorReadingTests : IDisposable
     {
         readonly CSystemContext _sc = new CSystemContext(false);
@@ -73,6 +74,22 @@ namespace Dralalio.Tests
                 Exec(con, "insert into SYS_DMS_JOBS (ID, WF_ID, AN, EMPFAENGERART, FOLDERID, MANDNR, KANZLEI, BETRIEBNR, WFMODUL, USERID, SERVERTYP, STATUS) values (?, '', 'SU', 0, '', 0, 0, 0, 0, 'SU', 4, 0)", _id + "2");
 
                 Assert.ThrowsAny<InvalidCastException>(() => new WorkflowManager(_sc).GetCompletedWorkflowInfoFromIds(new[] { _id + "1", _id + "2" }, con));
+            }
+        }
+
+        // A workflow job without creation time cannot be read for its archiving: the fetch into a
+        // stack is refused with an error.
+        [Fact]
+        public void FetchOfAJobThatCannotBeReadIsRefused()
+        {
+            using (var con = Open())
+            {
+                Exec(con, "insert into SYS_DMS_JOBS (ID, WF_ID, AN, EMPFAENGERART, FOLDERID, MANDNR, KANZLEI, BETRIEBNR, WFMODUL, USERID, SERVERTYP, STATUS) values (?, '', 'SU', 0, ?, 0, 0, 0, 0, 'SU', 4, 0)", _id + "1", _id + "F");
+
+                var res = new WorkflowManager(_sc).InsertToStack(_id + "1", _id + "S", null, "SU", con);
+
+                Assert.False(res.Result);
+                Assert.NotNull(res.Error);
             }
         }
 
