@@ -530,8 +530,13 @@ namespace Dralalio
 				}
 			}
 			catch { return false; }
+			finally
+			{
+				if (dr != null)
+					dr.Close();
+				connUD.Close();
+			}
 
-			dr.Close();
 			return false;
 		}
 #endregion

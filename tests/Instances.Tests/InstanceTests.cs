@@ -397,6 +397,27 @@ namespace Instances.Tests
             Assert.All(docs, d => Assert.Equal(SEPA_State.EXPORTED, d.SepaStatus));
         }
 
+        // The check whether a document id is an archive id (IsArchivID, as the viewer's document
+        // selection asks it), for an id the search table holds: each call gives its connection back.
+        [Fact]
+        public void IsArchivID_AnArchivedId_LeavesNoConnectionOpen()
+        {
+            string uid = Guid.NewGuid().ToString("N");
+            Scalar("INSERT INTO SYS_SUCHTAB (UID_THIS) VALUES (?)", uid);
+            try
+            {
+                const string connections = "SELECT COUNT(*) FROM information_schema.PROCESSLIST";
+                long before = Convert.ToInt64(Scalar(connections));
+                for (int i = 0; i < 5; i++)
+                    Assert.True((bool)typeof(UDInstance).GetMethod("IsArchivID", Any).Invoke(_ud, new object[] { uid }));
+                Assert.Equal(before, Convert.ToInt64(Scalar(connections)));
+            }
+            finally
+            {
+                Scalar("DELETE FROM SYS_SUCHTAB WHERE UID_THIS = ?", uid);
+            }
+        }
+
         // Job start (JobStarten) of a document of the stack through the thumbnail tree (037, its
         // model granted by the licence) up to the job server's answer (JobServerFixture): the
         // per-client job-server licence check (CanMandantSendJobs) refuses.
