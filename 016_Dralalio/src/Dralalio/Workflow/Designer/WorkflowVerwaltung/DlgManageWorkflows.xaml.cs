@@ -859,8 +859,8 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 					{
 						// Each entry name is resolved against the temp folder before anything is
 						// written. A name with ".." or a rooted path resolves outside the base and
-						// throws, so ExtractAll is skipped and no entry of that package is
-						// extracted.
+						// throws, so ExtractAll is skipped, no entry of that package is extracted
+						// and the import stops with the message below.
 						string sEntryPath = Path.GetFullPath(Path.Combine(sPath, entry.FileName));
 						if (!sEntryPath.StartsWith(sBasePath, StringComparison.OrdinalIgnoreCase))
 						{
@@ -871,8 +871,10 @@ namespace Dralalio.Workflow.Designer.WorkflowVerwaltung
 					zip.ExtractAll(sPath);
 					zip.Dispose();
 				}
-				catch (Exception)
+				catch (Exception ex) when (!(ex is ZipException))
 				{
+					// Any other extraction failure is reported like a rejected entry below.
+					throw new ZipException(ex.Message, ex);
 				}
 			}
 			catch (ZipException exZip)
