@@ -161,11 +161,18 @@ namespace Approval.Tests
             using (var con = Open())
                 if (Convert.ToInt32(Scalar(con, "select count(*) from WFGENERATEDEFS where NAME='BLANKTEMPLATE'")) > 0)
                     return;
+            RunUpdaterStep("Create_WFGenerateDefs_MYSQL");
+        }
+
+        // One step of the product's database updater (CL1_UID_Updater), run on this database as
+        // the updater runs it.
+        public void RunUpdaterStep(string step)
+        {
             var cc = new L1.L1_CConnectionContext();
             cc.Init(null, null);
             var l1 = new Dralalio.L1.CL1(cc);
             l1.OpenDbUnides(Context.Data.DBContext.ConnStrUD);
-            typeof(Dralalio.L1.CL1_UID_Updater).GetMethod("Create_WFGenerateDefs_MYSQL", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            typeof(Dralalio.L1.CL1_UID_Updater).GetMethod(step, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(new Dralalio.L1.CL1_UID_Updater(), new object[] { l1 });
         }
     }

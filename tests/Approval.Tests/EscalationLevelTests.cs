@@ -8,7 +8,8 @@ using Xunit;
 namespace Approval.Tests
 {
     // Escalation levels as the workflow designer's level overview (016 DlgStufenUebersicht,
-    // DlgNeueEskalationsStufe) edits and deletes them through the approval server of ApprovalServer.
+    // DlgNeueEskalationsStufe) edits and deletes them through the approval server of ApprovalServer,
+    // and the database updater's step for their notify action's table.
     public sealed class EscalationLevelTests : IClassFixture<ApprovalServer>, IDisposable
     {
         readonly ApprovalServer server;
@@ -51,6 +52,31 @@ namespace Approval.Tests
             Assert.True(service.WFD_EscalationLevel_Delete(data).Result);
             using (OdbcConnection con = server.Open())
                 Assert.Equal(0, Convert.ToInt32(ApprovalServer.Scalar(con, "select count(*) from WFESCALATIONLEVELS where WFID=?", workflow)));
+        }
+
+        // The updater step that adds the notify escalation's "send as collective mail" column, run
+        // on this (MySQL) database while the table lacks the column: the column is there after it.
+        [Fact]
+        public void UpdaterStepExecuteAsSammelMail_AddsTheColumnOnMySql()
+        {
+            const string column = "select count(*) from information_schema.COLUMNS where TABLE_SCHEMA=database() and TABLE_NAME='wfnotify_escalation' and COLUMN_NAME='EXECUTE_AS_SAMMELMAIL'";
+            using (OdbcConnection con = server.Open())
+                ApprovalServer.Exec(con, "alter table WFNOTIFY_ESCALATION drop column EXECUTE_AS_SAMMELMAIL");
+            try
+            {
+                server.RunUpdaterStep("AlterTable_WFNOTIFY_ESCALATION_AddColumn_EXECUTE_AS_SAMMELMAIL");
+                using (OdbcConnection con = server.Open())
+                    Assert.Equal(1, Convert.ToInt32(ApprovalServer.Scalar(con, column)));
+            }
+            finally
+            {
+                // the column as db/schema.sql has it
+                using (OdbcConnection con = server.Open())
+                {
+                    ApprovalServer.Exec(con, "alter table WFNOTIFY_ESCALATION add column if not exists EXECUTE_AS_SAMMELMAIL int not null default 0");
+                    ApprovalServer.Exec(con, "alter table WFNOTIFY_ESCALATION modify EXECUTE_AS_SAMMELMAIL int not null default 0");
+                }
+            }
         }
     }
 }

@@ -362,6 +362,8 @@ namespace Dralalio.L1
                     iRes = l1.RunCommandUD("update WFNOTIFY_ESCALATION set EXECUTE_AS_SAMMELMAIL=0", "Alter Table WFNOTIFY_ESCALATION add EXECUTE_AS_SAMMELMAIL", _sCategory);
 
             }
+            else if (l1.ConnectionContext.DbType == DBType.MYSQL)
+                iRes = l1.RunCommandUD($"alter table WFNOTIFY_ESCALATION add column EXECUTE_AS_SAMMELMAIL int(11) default 0;", "Alter Table WFNOTIFY_ESCALATION add EXECUTE_AS_SAMMELMAIL", _sCategory);
 
             if (iRes == -1)
             {
