@@ -77,20 +77,11 @@ namespace Dralalio.Tests
             using (var con = new OdbcConnection(ctx.ConContext.ConnStrUD))
             {
                 con.Open();
-                void Sql(string sql, params object[] values)
-                {
-                    using (var cmd = new OdbcCommand(sql, con))
-                    {
-                        foreach (object v in values)
-                            cmd.Parameters.AddWithValue("", v);
-                        cmd.ExecuteNonQuery();
-                    }
-                }
                 try
                 {
-                    Sql("insert into SYS_MAPPEN (ID, NAME, ERSTELLT, FOLDERTYPE, POS) values (?, 'Mappe', now(), 0, 1)", id);
+                    WorkflowMonitorReadingTests.Exec(con, "insert into SYS_MAPPEN (ID, NAME, ERSTELLT, FOLDERTYPE, POS) values (?, 'Mappe', now(), 0, 1)", id);
                     Assert.Null(UAManagement.Capture.Document.Create(id, id, "Rechnung", 0, 0, 0, 0, 0, 1, DateTime.Now, "SU", 0, 3, "", "", "", false, "", null, false, 0, 0, false, con).Error);
-                    Sql("insert into SYS_DMS_PAGES (SYS_ID, HEFT_ID, POS) values (?, ?, 1)", id, id);
+                    WorkflowMonitorReadingTests.Exec(con, "insert into SYS_DMS_PAGES (SYS_ID, HEFT_ID, POS) values (?, ?, 1)", id, id);
                     file = CFileItem.AddNew(ctx, id, new FileInfo(png), DOK_ART.DOC, "SU");
                     var request = new ExportRequest { IDs = new[] { id }, ExportType = EXPORT_TYPE.HTML };
 
@@ -104,9 +95,9 @@ namespace Dralalio.Tests
                 finally
                 {
                     file?.Delete(con);
-                    Sql("delete from SYS_DMS_PAGES where SYS_ID = ?", id);
-                    Sql("delete from SYS_DMS_HEFT where ID = ?", id);
-                    Sql("delete from SYS_MAPPEN where ID = ?", id);
+                    WorkflowMonitorReadingTests.Exec(con, "delete from SYS_DMS_PAGES where SYS_ID = ?", id);
+                    WorkflowMonitorReadingTests.Exec(con, "delete from SYS_DMS_HEFT where ID = ?", id);
+                    WorkflowMonitorReadingTests.Exec(con, "delete from SYS_MAPPEN where ID = ?", id);
                     Directory.Delete(dir, true);
                 }
             }

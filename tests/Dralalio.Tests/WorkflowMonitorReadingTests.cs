@@ -14,7 +14,7 @@ namespace Dralalio.Tests
         readonly CSystemContext _sc = new CSystemContext(false);
         readonly string _id = "WMON" + Guid.NewGuid().ToString("N").Substring(0, 20);
 
-        int Exec(OdbcConnection con, string sql, params object[] values)
+        internal static int Exec(OdbcConnection con, string sql, params object[] values)
         {
             using (var cmd = new OdbcCommand(sql, con))
             {
